@@ -1,0 +1,9 @@
+/// <summary>
+/// Byte-backed; MaxType pins 255 as the sentinel beyond the real scene kinds.
+/// </summary>
+public enum ActivitySceneType : byte
+{
+    ItemActivityScene,
+    RuneActivityScene,
+    MaxType = 255
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+/// <summary>
+/// BS_None is 0, the default before loading starts.
+/// </summary>
+public enum BundleStatus
+{
+    BS_None = 0,
+    BS_Loading,
+    BS_Loaded
+}

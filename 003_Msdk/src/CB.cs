@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared parameterless callback.
+/// </summary>
+public delegate void CB();

@@ -1,0 +1,8 @@
+/// <summary>
+/// Sub-pages of the charge screen.
+/// </summary>
+public enum ChargeSubSys
+{
+    Charge,
+    Vip
+}

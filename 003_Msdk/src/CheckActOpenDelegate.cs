@@ -1,0 +1,6 @@
+using ProtoObject;
+
+/// <summary>
+/// Returns whether the activity is currently open.
+/// </summary>
+public delegate bool CheckActOpenDelegate();

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sub-kinds of common UI events.
+/// </summary>
+public enum CommonEventType
+{
+    SysChange,
+    ShowTopUI,
+    HideEndTopUI
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Single purchase or repeated purchase.
+/// </summary>
+public enum EBuyModeType
+{
+    OneTime,
+    MulTime
+}

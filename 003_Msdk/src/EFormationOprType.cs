@@ -1,0 +1,12 @@
+/// <summary>
+/// Kinds of formation operation; None is 0.
+/// </summary>
+public enum EFormationOprType :byte
+{
+    None,
+    Hero,
+    Slot,
+    Out,
+    Lock,
+    Cancel
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Rune operations.
+/// </summary>
+public enum EFuwenFuncType
+{
+    Synthesis,
+    Decompose,
+    Strengthen,
+    Recast,
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Kinds of guide step.
+/// </summary>
+public enum EGuideType
+{
+    Dialog,
+    BtnGuide,
+    DialogAndBtnGuide,
+    FieldOutForbidden,
+    FieldOverBackLobby,
+    UIRelated,
+    ShowHeroDialog,
+    EnterFieldDialog,
+    EnterLobbyDialog,
+    Field3DUIGuide,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// normal means no page change.
+/// </summary>
+public enum EPageUpDown
+{
+    last,
+    next,
+    normal
+}

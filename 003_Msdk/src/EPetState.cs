@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Pet animation states.
+/// </summary>
+public enum EPetState
+{
+    Idle,
+    Run,
+    Show
+}

@@ -1,0 +1,10 @@
+using ProtoObject;
+
+/// <summary>
+/// Banner or post item.
+/// </summary>
+public enum ERegressPackItemType
+{
+    ERegressPackItemType_Banner,
+    ERegressPackItemType_Post,
+}

@@ -1,0 +1,17 @@
+using ProtoTable;
+
+/// <summary>
+/// Sparse explicit values; None implicitly follows FamilyDonate as 16.
+/// </summary>
+public enum ESysTypeDialog
+{
+    MoneyToCoin = 1,
+    PowerPoint = 7,
+    Coloring =9,
+    PointLottery = 11,
+    Family = 12,
+    TeamPveEnterDialog=13,
+    WelfareEnterDialog=14,
+    FamilyDonate = 15,
+    None
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Effect lifecycle in order.
+/// </summary>
+public enum EffectSection
+{
+    WAITING,
+    RUNNING,
+    DEAD
+}

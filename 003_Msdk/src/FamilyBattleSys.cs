@@ -1,0 +1,5 @@
+/// <summary>
+/// Empty placeholder with no members yet.
+/// </summary>
+public class FamilyBattleSys {
+}

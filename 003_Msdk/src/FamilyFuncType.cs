@@ -1,0 +1,24 @@
+/// <summary>
+/// Exit is pinned to 8; the entries after it follow as 9 and up.
+/// </summary>
+public enum FamilyFuncType
+{
+    Chamber,
+    Warehouse,
+    WorkShop,
+    Beastiary,
+    Shop,
+    ClothesShop,
+    Soldier,
+    Exit = 8,
+    GetSalary,
+    FeteSys,
+    GodBless,
+    GodRobber,
+    Slots,
+    Welfare,
+    WenDou,
+    Donate,
+    South,
+    Max
+}

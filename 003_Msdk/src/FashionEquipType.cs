@@ -1,0 +1,9 @@
+/// <summary>
+/// Slot states: locked, empty, equipped.
+/// </summary>
+public enum FashionEquipType
+{
+    Lock,
+    Empty,
+    Equip
+}

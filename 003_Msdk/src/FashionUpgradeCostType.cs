@@ -1,0 +1,10 @@
+/// <summary>
+/// Cost kinds for fashion upgrades.
+/// </summary>
+public enum FashionUpgradeCostType
+{
+    Baptize,
+    Refine,
+    StrengthenFashion,
+    StrengthenWing
+}

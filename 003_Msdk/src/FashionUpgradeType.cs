@@ -1,0 +1,9 @@
+/// <summary>
+/// Fashion upgrade operations.
+/// </summary>
+public enum FashionUpgradeType
+{
+    Strengthen,
+    Baptize,
+    Refine
+}

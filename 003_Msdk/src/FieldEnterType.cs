@@ -1,0 +1,28 @@
+using ProtoObject;
+
+/// <summary>
+/// Byte-backed entry kinds; MaxValue is 255.
+/// </summary>
+public enum FieldEnterType : byte
+{
+    Scene,//普通副本
+    JJC,// 竞技场(士兵比武)
+    JJC_Defend,
+    Mine,// 抢矿(矿山塞琳)
+    Mine_Defend,
+    Expedition,// 爬塔(巴拉赫阵)
+    RewardArmy,// 悬赏委托(出征)
+    PeakedRing_Defend,
+    PeakedRing,// 封神争霸(皇城)
+    MysteryValley,// 大秦遗迹(沉魂谷)
+    PVP_Ai,// PVP系统
+    PVP_Player,
+    HeroField,//武将切磋(混战) 
+    ActivityScene,//活动猎场
+    FamilyRobber,//家族猎场(打劫)
+    TeamPvE,//组队PvE
+    FamilyGodBless,//家族祭神(祭神)
+    PK,//PK系统
+    BarbarianbreakoutTeam, //蛮族组队入侵
+    MaxValue = 255
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Tabs of the friend screen.
+/// </summary>
+public enum FriendTab
+{
+    LatestContracts,
+    Friends,
+    QQFriends
+}

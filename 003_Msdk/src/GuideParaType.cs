@@ -1,0 +1,9 @@
+/// <summary>
+/// Extra parameter for a guide step.
+/// </summary>
+public enum GuideParaType
+{
+    None,
+    LobbyEnterBack,
+    CanPassStep
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Single close callback for the bulletin board.
+/// </summary>
+public interface IBulletinBoardUICallback
+{
+	void CloseBulletinBoard();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Confirms pet decomposition.
+/// </summary>
+public interface IPetDecompositionCallback
+{
+	void OnDecompos();
+}

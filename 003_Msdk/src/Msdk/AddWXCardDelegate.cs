@@ -1,0 +1,7 @@
+namespace Msdk
+{
+	/// <summary>
+	/// Receives a CardRet.
+	/// </summary>
+	public delegate void AddWXCardDelegate(CardRet ret);
+}

@@ -1,0 +1,7 @@
+namespace Msdk
+{
+    /// <summary>
+    /// Receives a RelationRet.
+    /// </summary>
+    public delegate void RelationDelegate (RelationRet ret);
+}

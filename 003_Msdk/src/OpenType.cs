@@ -1,0 +1,8 @@
+/// <summary>
+/// Level is pinned to 0; FieldNode follows implicitly as 1.
+/// </summary>
+public enum OpenType
+{ 
+    Level = 0,
+    FieldNode,
+}

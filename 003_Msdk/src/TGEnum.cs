@@ -1,0 +1,99 @@
+public class TGEnum
+{
+	public enum SwearingCardType
+	{
+		NormalCard,
+		SkillCard
+	}
+
+	public enum RealSwearingCardType
+	{
+		Reason,
+		Season,
+		Story,
+		Ignore,
+		Shout,
+		Sophism,
+		Calm,
+		Angry
+	}
+
+	public enum SwearingPKResult
+	{
+		Win,
+		Lose,
+		Tie
+	}
+
+	public enum PracticedState
+	{
+		/// <summary>
+		/// Starts at 1, so a default zero value matches neither Locked nor UnLocked.
+		/// </summary>
+		Locked = 1,
+		UnLocked
+	}
+
+	public enum PlayerSceneEnum
+	{
+		None,
+		LobbyPlayer,
+		FamilyPlayer,
+		MinePlayer,
+		PvpPlayer,
+		Friend,
+		Chat,
+		TeamPve,
+		RankingList,
+		/// <summary>
+		/// Max acts as a count sentinel, not a real scene.
+		/// </summary>
+		Max
+	}
+
+	public enum PlayerStateEnum
+	{
+		InScene,
+		InFight,
+		/// <summary>
+		/// Explicit 3 leaves value 2 unused; InScene is 0 and InFight is 1.
+		/// </summary>
+		InFamily = 3
+	}
+
+	public enum PlayerFunctionEnum
+	{
+		NONE,
+		PrivateChat,
+		ADDFriend,
+		FamilyInvite,
+		JoinFamily,
+		DeleteFriend,
+		LookLineup,
+		InvitePK
+	}
+
+	public enum OpreatePlayerEnum
+	{
+		ClickScenePlayer,
+		ClickListPlayer,
+		RefreshList
+	}
+
+	public enum FightFieldType
+	{
+		/// <summary>
+		/// Numbering starts at 1, so zero is not a valid field type.
+		/// </summary>
+		Normal = 1,
+		Elite,
+		BOSS,
+		BigElite
+	}
+
+	public enum FightFieldMapType
+	{
+		Normal = 1,
+		Elite
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One message, numbered zero.
+/// </summary>
+internal enum EGC_PERSONAL_MSG
+{
+    EGCPersonalMsg_LineupRsp
+}

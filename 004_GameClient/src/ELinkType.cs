@@ -1,0 +1,9 @@
+/// <summary>
+/// Byte sized; Item is zero.
+/// </summary>
+public enum ELinkType : byte
+{
+    ELinkType_Item,
+    ELinkType_Card,
+    ELinkType_Rune
+}

@@ -1,0 +1,1083 @@
+using System.Runtime.InteropServices;
+
+public abstract partial class GameClient
+{
+	public enum ELimitSystemType
+	{
+		/// <summary>
+		/// Members have no explicit values, so each value is its position in the list; inserting or
+		/// reordering members shifts every later value.
+		/// </summary>
+		ELimitSystemType_None,
+		ELimitSystemType_ShopCommon,
+		ELimitSystemType_ShopMystic,
+		ELimitSystemType_ShopMoney,
+		ELimitSystemType_Friend,
+		ELimitSystemType_Chat,
+		ELimitSystemType_ChatSpeak,
+		ELimitSystemType_Family,
+		ELimitSystemType_FamilyPray,
+		ELimitSystemType_FamilyBless,
+		ELimitSystemType_FamilyRobber,
+		ELimitSystemType_Fashion,
+		ELimitSystemType_FashionFuse,
+		ELimitSystemType_FashionBaptize,
+		ELimitSystemType_FashionRefine,
+		ELimitSystemType_FashionTrain,
+		ELimitSystemType_Wing,
+		ELimitSystemType_WingFuse,
+		ELimitSystemType_WingBaptize,
+		ELimitSystemType_WingRefine,
+		ELimitSystemType_WingTrain,
+		ELimitSystemType_FieldNormal,
+		ELimitSystemType_FieldHard,
+		ELimitSystemType_StarImage,
+		ELimitSystemType_BuyCoin,
+		ELimitSystemType_SkillLevelUp,
+		ELimitSystemType_MopUp,
+		ELimitSystemType_LuckReward,
+		ELimitSystemType_SignReward,
+		ELimitSystemType_Rune,
+		ELimitSystemType_RuneMerge,
+		ELimitSystemType_RuneNewMerge,
+		ELimitSystemType_SignIn,
+		ELimitSystemType_Mine,
+		ELimitSystemType_PvpBottom,
+		ELimitSystemType_HuLao,
+		ELimitSystemType_KaoShangSanJun,
+		ELimitSystemType_DianFeng,
+		ELimitSystemType_Mail,
+		ELimitSystemType_Lottery,
+		ELimitSystemType_BillBoard,
+		ELimitSystemType_Challege,
+		ELimitSystemType_Expedition,
+		ELimitSystemType_SkillActivity,
+		ELimitSystemType_SkillActivityNoPhysic,
+		ELimitSystemType_SkillActivityNoMgic,
+		ELimitSystemType_SkillActivityNoMan,
+		ELimitSystemType_EquipActivity,
+		ELimitSystemType_RuneActivity,
+		ELimitSystemType_PlayerSystem,
+		ELimitSystemType_QuestSystem,
+		ELimitSystemType_CardSystem,
+		ELimitSystemType_BagSystem,
+		ELimitSystemType_AutoFight,
+		ELimitSystemType_FightSpeed2,
+		ELimitSystemType_FightSpeed3,
+		ELimitSystemType_Schedule,
+		ELimitSystemType_LazyUp,
+		ELimitSystemType_DisplayColor,
+		ELimitSystemType_GeneralStory,
+		ELimitSystemType_WarSoul,
+		ELimitSystemType_LotteryActivity,
+		ELimitSystemType_Charge,
+		ELimitSystemType_LotteryBox,
+		ELimitSystemType_Slot,
+		ELimitSystemType_Dungeon,
+		ELimitSystemType_DungeonLottery,
+		ELimitSystemType_GeneralSystem,
+		ELimitSystemType_Practiced,
+		ELimitSystemType_WantedQuest,
+		ELimitSystemType_Team,
+		ELimitSystemType_LectureField,
+		ELimitSystemType_Welfare,
+		ELimitSystemType_TimeLimitedGodCard,
+		ELimitSystemType_SceneGame,
+		ELimitSystemType_SpecialWeapon,
+		ELimitSystemType_Monthcard,
+		ELimitSystemType_AddTimes,
+		ELimitSystemType_FortuneCat,
+		ELimitSystemType_ActPoint,
+		ELimitSystemType_Snatch,
+		ELimitSystemType_GroupPurchase,
+		ELimitSystemType_Carnival,
+		ELimitSystemType_TravelChina,
+		ELimitSystemType_Pet,
+		ELimitSystemType_RuneExplode,
+		ELimitSystemType_RuneStrengthen,
+		ELimitSystemType_RuneRecast,
+		ELimitSystemType_Farm,
+		ELimitSystemType_Equip,
+		ELimitSystemType_FamilyDonate,
+		ELimitSystemType_WishTree,
+		ELimitSystemType_Fishing,
+		ELimitSystemType_Sortition,
+		ELimitSystemType_BuyPlayerPoint,
+		ELimitSystemType_ApplyPvp,
+		ELimitSystemType_Conquer,
+		/// <summary>
+		/// ELimitSystemType_ALL comes before BackflowShop and FamilySouth, so it is not the last
+		/// entry; ELimitSystemType_Max is the one that follows every member.
+		/// </summary>
+		ELimitSystemType_ALL,
+		ELimitSystemType_BackflowShop,
+		ELimitSystemType_FamilySouth,
+		ELimitSystemType_Max
+	}
+
+	public enum ELobbyForm
+	{
+		ELobbyForm_Normal,
+		ELobbyForm_WeiXin,
+		ELobbyForm_QQ
+	}
+
+	public enum ELoginDataType
+	{
+		ELoginDataType_PlatID,
+		ELoginDataType_AppID,
+		ELoginDataType_AppKey,
+		ELoginDataType_AppFrom,
+		ELoginDataType_LoginFrom,
+		ELoginDataType_OpenID,
+		ELoginDataType_OpenKey,
+		ELoginDataType_AccessToken,
+		ELoginDataType_UserIP,
+		ELoginDataType_Extend2,
+		ELoginDataType_ClientVersion,
+		ELoginDataType_SysSoftware,
+		ELoginDataType_SysHardware,
+		ELoginDataType_TelecomOper,
+		ELoginDataType_Network,
+		ELoginDataType_ScreenWidth,
+		ELoginDataType_ScreenHeight,
+		ELoginDataType_Density,
+		ELoginDataType_RegChannel,
+		ELoginDataType_GetChannel,
+		ELoginDataType_CpuHardware,
+		ELoginDataType_MemoryInfo,
+		ELoginDataType_OpenGLRender,
+		ELoginDataType_OpenGLVersion,
+		ELoginDataType_DeviceID,
+		/// <summary>
+		/// ELoginDataType_Count equals the number of login fields (25), which makes it usable as an
+		/// array size.
+		/// </summary>
+		ELoginDataType_Count
+	}
+
+	public enum ELoginForm
+	{
+		ELoginForm_None,
+		ELoginForm_Weixin,
+		ELoginForm_QQ,
+		ELoginForm_WTLogin,
+		ELoginForm_QQHall,
+		ELoginForm_Guest
+	}
+
+	public enum ELotteryCardType
+	{
+		ELotteryCardType_None,
+		ELotteryCardType_Coin,
+		ELotteryCardType_Money,
+		ELotteryCardType_Activity,
+		ELotteryCardType_Max
+	}
+
+	public enum EMineAreaType
+	{
+		EMineAreaType_Clash,
+		MinePlunderPlace,
+		EMineAreaType_Max
+	}
+
+	public enum EMinePlayerStatus
+	{
+		EMinePlayerStatus_None,
+		EMinePlayerStatus_Mining,
+		EMinePlayerStatus_Done
+	}
+
+	public enum EMineralType
+	{
+		EMineralType_None,
+		EMineralType_Mushroom,
+		EMineralType_Crystal,
+		EMineralType_SkillStone,
+		EMineralType_RuneStone,
+		EMineralType_Max
+	}
+
+	public enum EMonsterType
+	{
+		EMonsterType_Normal,
+		EMonsterType_Elite,
+		EMonsterType_Hero,
+		EMonsterType_Leader,
+		EMonsterType_Boss
+	}
+
+	public enum EPetArrtibuteType
+	{
+		EPetArrtibuteType_None,
+		EPetArrtibuteType_Fire,
+		EPetArrtibuteType_Wind,
+		EPetArrtibuteType_Water,
+		EPetArrtibuteType_Magic,
+		EPetArrtibuteType_Max
+	}
+
+	public enum EPetSlot
+	{
+		EPetSlot_1,
+		EPetSlot_2,
+		EPetSlot_3,
+		EPetSlot_Max
+	}
+
+	public enum EPetType
+	{
+		/// <summary>
+		/// Values start at 1, so zero is not a valid pet type.
+		/// </summary>
+		EPetType_Defense = 1,
+		EPetType_Physical,
+		EPetType_Magic,
+		EPetType_Seal,
+		EPetType_Heal
+	}
+
+	public enum EPlayerProfession
+	{
+		EPlayerProfession_None,
+		EPlayerProfession_1,
+		EPlayerProfession_2,
+		EPlayerProfession_3,
+		EPlayerProfession_4,
+		EPlayerProfession_5,
+		EPlayerProfession_Max
+	}
+
+	public enum EPropOpType
+	{
+		EPropOpType_Diff,
+		EPropOpType_Per,
+		EPropOpType_BaseDiff,
+		EPropOpType_BasePer
+	}
+
+	public enum EPvpDropType
+	{
+		EPvpDropType_HuLao_Fight,
+		EPvpDropType_HuLao_Fb,
+		EPvpDropType_HuLao_Finish,
+		EPvpDropType_KaoShang_Meat,
+		EPvpDropType_KaoShang_Fight,
+		EPvpDropType_KaoShang_Fb,
+		EPvpDropType_KaoShang_Finish,
+		EPvpDropType_DianFeng_Fight,
+		EPvpDropType_DianFeng_Fb,
+		EPvpDropType_DianFeng_Finish,
+		EPvpDropType_CampWin
+	}
+
+	public enum EPvpFightType
+	{
+		EPvpFightType_Init,
+		EPvpFightType_AnimationWating1,
+		EPvpFightType_AnimationWating2,
+		EPvpFightType_Pick,
+		EPvpFightType_InPick1,
+		EPvpFightType_InPickAll,
+		EPvpFightType_PReady,
+		EPvpFightType_PReadyAll,
+		EPvpFightType_WaitRival1,
+		EPvpFightType_WaitRival2,
+		EPvpFightType_AllReady,
+		EPvpFightType_Fight,
+		EPvpFightType_WaitClose
+	}
+
+	public enum EPvpRecordType
+	{
+		EPvpRecordType_Win,
+		EPvpRecordType_Lose,
+		EPvpRecordType_Meat,
+		EPvpRecordType_SerialWin,
+		EPvpRecordType_ShutDownSerial,
+		EPvpRecordType_HuLao_FirstBlood,
+		EPvpRecordType_HuLao_Finish,
+		EPvpRecordType_KaoShang_FirstBlood,
+		EPvpRecordType_KaoShang_Finish,
+		EPvpRecordType_DianFeng_FirstBlood,
+		EPvpRecordType_DianFeng_Finish
+	}
+
+	public enum EPvpType
+	{
+		EPvpType_None,
+		EPvpType_HuLao,
+		EPvpType_KaoShang,
+		EPvpType_DianFeng,
+		EPvpType_MatchPvp,
+		EPvpType_Arena
+	}
+
+	public enum EQQVipFlag
+	{
+		EQQVipFlag_None,
+		EQQVipFlag_Normal,
+		EQQVipFlag_NewNormal,
+		/// <summary>
+		/// Supper is 4 and NewSupper is 8, so these two values are distinct single bits; Normal (1)
+		/// and NewNormal (2) also happen to be single bits.
+		/// </summary>
+		EQQVipFlag_Supper = 4,
+		EQQVipFlag_NewSupper = 8
+	}
+
+	public enum EQualityLevel
+	{
+		/// <summary>
+		/// Values start at 1 and rise with the tier, so comparing two values orders them by
+		/// quality.
+		/// </summary>
+		EQualityLevel_White = 1,
+		EQualityLevel_Green,
+		EQualityLevel_Green1,
+		EQualityLevel_Blue,
+		EQualityLevel_Blue1,
+		EQualityLevel_Blue2,
+		EQualityLevel_Purple,
+		EQualityLevel_Purple1,
+		EQualityLevel_Purple2,
+		EQualityLevel_Purple3,
+		EQualityLevel_Purple4,
+		EQualityLevel_Gold,
+		EQualityLevel_Gold1,
+		EQualityLevel_Gold2,
+		EQualityLevel_Gold3,
+		EQualityLevel_Gold4,
+		EQualityLevel_Red,
+		EQualityLevel_Red1,
+		EQualityLevel_Red2,
+		EQualityLevel_Red3,
+		EQualityLevel_Red4,
+		EQualityLevel_Red5,
+		EQualityLevel_Red6,
+		EQualityLevel_Max
+	}
+
+	public enum EQualityType
+	{
+		EQualityType_None,
+		EQualityType_Lower,
+		EQualityType_High,
+		EQualityType_Max
+	}
+
+	public enum EQuestType
+	{
+		EQuestType_Trunk,
+		EQuestType_Daily,
+		EQuestType_Achievement,
+		EQuestType_Branch
+	}
+
+	public enum ERechargeItemTips
+	{
+		ERechargeItemTips_None,
+		ERechargeItemTips_Recommend,
+		ERechargeItemTips_HotSale,
+		ERechargeItemTips_Max
+	}
+
+	public enum ERewardType
+	{
+		/// <summary>
+		/// ERewardType_Invalid is -1, so ERewardType_Money starts at 0.
+		/// </summary>
+		ERewardType_Invalid = -1,
+		ERewardType_Money,
+		ERewardType_Coin,
+		ERewardType_Soul,
+		ERewardType_Credit,
+		ERewardType_Item,
+		ERewardType_PlayerExp,
+		ERewardType_PlayPoint,
+		ERewardType_CardExp,
+		ERewardType_Rune,
+		ERewardType_Card,
+		ERewardType_RiskCoin,
+		ERewardType_PvpCoin,
+		ERewardType_ActPoint,
+		ERewardType_CardToFrag,
+		ERewardType_Wing,
+		ERewardType_Fashion,
+		ERewardType_AppearanceCoin,
+		ERewardType_MineFood,
+		ERewardType_GoldKey,
+		ERewardType_SilverKey,
+		ERewardType_FamilyCoin,
+		ERewardType_FamilyContr,
+		ERewardType_Stone,
+		ERewardType_SmartName,
+		ERewardType_DungeonCoin,
+		ERewardType_Lottery1Ticket,
+		ERewardType_Lottery10Ticket,
+		ERewardType_Pet,
+		ERewardType_PetToMonsterSoul,
+		ERewardType_ExpSkill,
+		ERewardType_FarmNormalSeed,
+		ERewardType_FarmAdvanceSeed,
+		ERewardType_FamilyPrayCoin,
+		ERewardType_InspectCoin,
+		ERewardType_InspectSeniorCoin,
+		ERewardType_BackflowCredit,
+		ERewardType_PetSoul,
+		ERewardType_Max
+	}
+
+	public enum ERunePropType
+	{
+		ERunePropType_Main,
+		ERunePropType_Prefix,
+		ERunePropType_Append,
+		ERunePropType_Max
+	}
+
+	public enum ERuneQuality
+	{
+		ERuneQuality_White,
+		ERuneQuality_Green,
+		ERuneQuality_Blue,
+		ERuneQuality_Purple,
+		ERuneQuality_Gold,
+		ERuneQuality_Max
+	}
+
+	public enum ERuneSlot
+	{
+		ERuneSlot_1,
+		ERuneSlot_2,
+		ERuneSlot_3,
+		ERuneSlot_4,
+		ERuneSlot_5,
+		ERuneSlot_6,
+		ERuneSlot_Max
+	}
+
+	public enum ESceneType
+	{
+		ESceneType_Normal,
+		ESceneType_Hard,
+		ESceneType_Test,
+		ESceneType_Show,
+		ESceneType_Activity,
+		ESceneType_Stone,
+		ESceneType_GeneralStore,
+		ESceneType_FriendActivity,
+		ESceneType_SkillActivity,
+		ESceneType_GeneralStory,
+		ESceneType_HardGeneralStory,
+		ESceneType_FamilyRobber,
+		ESceneType_Dungeon,
+		/// <summary>
+		/// ESceneType_PVE is set to 100, so the scene types after it continue from 101, separate
+		/// from the earlier range 0 to 12.
+		/// </summary>
+		ESceneType_PVE = 100,
+		ESceneType_Challege,
+		ESceneType_Mine,
+		ESceneType_Expedition,
+		ESceneType_FamilyGodBless,
+		ESceneType_Conquer,
+		ESceneType_South,
+		ESceneType_PVP,
+		ESceneType_MatchPvp,
+		ESceneType_ApplyPvp,
+		ESceneType_NodePVP,
+		ESceneType_Max
+	}
+
+	public enum ESellType
+	{
+		ESellType_None,
+		ESellType_Artware
+	}
+
+	public enum EServerBattleType
+	{
+		EServerBattleType_None,
+		EServerBattleType_Conquer,
+		EServerBattleType_South,
+		EServerBattleType_Max
+	}
+
+	public enum EServerState
+	{
+		Close,
+		Recommend,
+		Normal,
+		Busy,
+		Full,
+		Maintenance
+	}
+
+	public enum ESexType
+	{
+		ESexType_None,
+		ESexType_Male,
+		ESexType_Female
+	}
+
+	public enum EShopItemMarkType
+	{
+		EShopItemMarkType_begin,
+		EShopItemMarkType_hot
+	}
+
+	/// <summary>
+	/// A byte underlying type keeps this at one byte wherever it is stored or marshalled.
+	/// </summary>
+	public enum EShopItemType : byte
+	{
+		EShopItemType_Equipment,
+		EShopItemType_Prop,
+		EShopItemType_CardFragment,
+		EShopItemType_OtherFragment,
+		EShopItemType_Rune,
+		EShopItemType_PetFragment
+	}
+
+	public enum EShopType : byte
+	{
+		EShopType_Common,
+		EShopType_Mystic,
+		EShopType_Money,
+		EShopType_Challege,
+		EShopType_Expedition,
+		EShopType_Pvp,
+		EShopType_Family,
+		EShopType_TreasureSys,
+		EShopType_Backflow
+	}
+
+	public enum ESkillActType
+	{
+		/// <summary>
+		/// ESkillActType_None is -1, so ESkillActType_Physical is 0.
+		/// </summary>
+		ESkillActType_None = -1,
+		ESkillActType_Physical,
+		ESkillActType_Magic,
+		ESkillActType_Female,
+		ESkillActType_Man
+	}
+
+	public enum ESkillParamType
+	{
+		/// <summary>
+		/// Values start at 1, so zero is not a valid parameter type.
+		/// </summary>
+		ESkillParamType_Damage = 1,
+		ESkillParamType_Rate,
+		ESkillParamType_Round
+	}
+
+	public enum ESkillResult
+	{
+		ESkillResult_NORMAL,
+		ESkillResult_MISSING,
+		ESkillResult_CRITICAL,
+		ESkillResult_IMMUNE,
+		ESkillResult_BLOCK
+	}
+
+	public enum ESkillSlot
+	{
+		ESkillSlot_1,
+		ESkillSlot_2,
+		ESkillSlot_3,
+		ESkillSlot_4,
+		ESkillSlot_Max
+	}
+
+	public enum ETargetType
+	{
+		ETargetType_Unit,
+		ETargetType_Self,
+		ETargetType_Enemy,
+		ETargetType_Friend,
+		ETargetType_FriendNoSelf,
+		ETargetType_Loc,
+		ETargetType_SelfLoc,
+		ETargetType_RandUnit,
+		ETargetType_Targets,
+		ETargetType_AITarget
+	}
+
+	public enum ETimeLimitDiscountType
+	{
+		ETimeLimitDiscountType_BuyCoin,
+		ETimeLimitDiscountType_BuyPlayPoint,
+		ETimeLimitDiscountType_CostPlayerPoint,
+		ETimeLimitDiscountType_OpenChestL,
+		ETimeLimitDiscountType_OpenChestH,
+		ETimeLimitDiscountType_LotteryL,
+		ETimeLimitDiscountType_LotteryH,
+		ETimeLimitDiscountType_SkillLevelUp,
+		ETimeLimitDiscountType_RuneStrengthen,
+		ETimeLimitDiscountType_RefineAppearace,
+		ETimeLimitDiscountType_ChallengeBuyTime,
+		ETimeLimitDiscountType_HardFieldBuyTime,
+		ETimeLimitDiscountType_DyeingFashionL,
+		ETimeLimitDiscountType_DyeingFashionH,
+		ETimeLimitDiscountType_RefreshShop_Common,
+		ETimeLimitDiscountType_RefreshShop_Mystic,
+		ETimeLimitDiscountType_RefreshShop_Money,
+		ETimeLimitDiscountType_RefreshShop_Challege,
+		ETimeLimitDiscountType_RefreshShop_Expedition,
+		ETimeLimitDiscountType_RefreshShop_Pvp,
+		ETimeLimitDiscountType_RefreshShop_Family,
+		ETimeLimitDiscountType_RefreshShop_TreasureSys,
+		ETimeLimitDiscountType_Max
+	}
+
+	public enum ETravelChinaItemsType
+	{
+		ETravelChinaType_None,
+		ETravelChinaType_IncreaseItem,
+		ETravelChinaType_ReduceItem,
+		ETravelChinaType_Max
+	}
+
+	public enum ETreasureChestKeyType
+	{
+		ETreasureChestKeyType_None,
+		ETreasureChestKeyType_GoldKey,
+		ETreasureChestKeyType_SilverKey
+	}
+
+	public enum EVipFuncType
+	{
+		EVipFuncType_MopTicNum,
+		EVipFuncType_BuyPointTime,
+		EVipFuncType_BuyCoinTime,
+		EVipFuncType_MultiMop,
+		EVipFuncType_RobEsTime,
+		EVipFuncType_DivnationTime,
+		EVipFuncType_FriendNum,
+		EVipFuncType_HardTime,
+		EVipFuncType_ChallengeTicNum,
+		EVipFuncType_RChallengeCd,
+		EVipFuncType_MisShop,
+		EVipFuncType_MonShop,
+		EVipFuncType_ExpeditionTime,
+		EVipFuncType_ExtraExpReward,
+		EVipFuncType_MineTime,
+		EVipFuncType_HuLaoRebornTime,
+		EVipFuncType_SkillPointMax,
+		EVipFuncType_BuyMineFoodTime,
+		EVipFuncType_MineProductFactor,
+		EVipFuncType_FamilyDonateCoinTime,
+		EVipFuncType_FamilyDonateDiamondTime,
+		EVipFuncType_GeneralTime,
+		EVipFuncType_MopExpedition,
+		EVipFuncType_ChallegeFailReputation,
+		EVipFuncType_FamilyDonateExtremeTime,
+		EVipFuncType_TravelChina,
+		EVipFuncType_MatchPvpExReward
+	}
+
+	public enum EVipLevel
+	{
+		EVipLevel_None,
+		EVipLevel_1,
+		EVipLevel_2,
+		EVipLevel_3,
+		EVipLevel_4,
+		EVipLevel_5,
+		EVipLevel_6,
+		EVipLevel_7,
+		EVipLevel_8,
+		EVipLevel_9,
+		EVipLevel_10,
+		EVipLevel_11,
+		EVipLevel_12,
+		EVipLevel_13,
+		EVipLevel_14,
+		EVipLevel_15,
+		EVipLevel_Max
+	}
+
+	public enum EWarSoulAttriType
+	{
+		EWarSoulAttriType_None,
+		EWarSoulAttriType_StarUp,
+		EWarSoulAttriType_Strengthen,
+		EWarSoulAttriType_Awaken,
+		EWarSoulAttriType_StarAwaken,
+		EWarSoulAttriType_StrengthenAwaken,
+		EWarSoulAttriType_StarUpBreak,
+		EWarSoulAttriType_StrengthenBreak,
+		EWarSoulAttriType_StrengthenResonance,
+		EWarSoulAttriType_StarUpResonance,
+		EWarSoulAttriType_Max
+	}
+
+	public enum EWeaponMsgResult
+	{
+		/// <summary>
+		/// Success is 0 and the failures are negative, so a result below zero means the operation
+		/// failed.
+		/// </summary>
+		EWeaponMsgResult_Success,
+		EWeaponMsgResult_LackCoin = -1,
+		EWeaponMsgResult_LackMoney = -2,
+		EWeaponMsgResult_LackItem = -3
+	}
+
+	public enum EWeaponUpgrade
+	{
+		EWeaponUpgrade_Quality,
+		EWeaponUpgrade_Talent,
+		EWeaponUpgrade_Reset,
+		EWeaponUpgrade_Visible
+	}
+
+	public enum EWeatherSkill
+	{
+		EWeatherSkill_Dark,
+		EWeatherSkill_Rain,
+		EWeatherSkill_Moonlight,
+		EWeatherSkill_Sand,
+		EWeatherSkill_Lightning,
+		EWeatherSkill_Sunny,
+		EWeatherSkill_Default
+	}
+
+	public enum EWingsCostType
+	{
+		EWingsCostType_None,
+		EWingsCostType_Coin,
+		EWingsCostType_Money,
+		EWingsCostType_Max
+	}
+
+	public enum EWingsState
+	{
+		EWingsState_None,
+		EWingsState_Own,
+		EWingsState_On,
+		EWingsState_active
+	}
+
+	public enum EWorkState
+	{
+		EWorkState_Idle,
+		EWorkState_Load,
+		EWorkState_Running,
+		EWorkState_Reconnect,
+		EWorkState_Close
+	}
+
+	/// <summary>
+	/// A byte underlying type keeps this at one byte.
+	/// </summary>
+	public enum E_ActivateCodeExchangeErrorType : byte
+	{
+		E_ActivateCodeError_None,
+		E_ActivateCodeError_WrongCode,
+		E_ActivateCodeError_Expire,
+		E_ActivateCodeError_Used,
+		E_ActivateCodeError_SysError,
+		E_ActivateCodeError_BagFull,
+		E_ActivateCodeError_Gifted
+	}
+
+	public enum E_ActivityStat
+	{
+		enum_closed,
+		enum_running,
+		enum_expire
+	}
+
+	public enum EquipmentState
+	{
+		StateError,
+		CanEquip,
+		Equiped,
+		UnEquiped,
+		CanFuse,
+		NoEquip,
+		NoNeedEquip,
+		MaxState
+	}
+
+	/// <summary>
+	/// A byte underlying type keeps this at one byte; NoFamily is 0.
+	/// </summary>
+	public enum FamilyMemberLevel : byte
+	{
+		NoFamily,
+		RankLeader,
+		RankAssist,
+		RankElder,
+		RankElite,
+		RankBase
+	}
+
+	public enum NameActiveType
+	{
+		NameActiveType_NoActive,
+		NameActiveType_Active,
+		NameActiveType_Equip,
+		NameActiveType_EquipHide
+	}
+
+	public enum NameType
+	{
+		NameType_Begin,
+		NameType_ArmyGroup
+	}
+
+	public enum Personal_Class
+	{
+		/// <summary>
+		/// Values start at 1, so zero is not a valid class.
+		/// </summary>
+		personal_normal = 1,
+		personal_challegeAI,
+		personal_minerAI
+	}
+
+	/// <summary>
+	/// Fields are laid out in declaration order with at most 4-byte alignment, so reordering,
+	/// adding or resizing a field changes the layout native code expects.
+	/// </summary>
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4)]
+	public struct SExpeditionBox
+	{
+		public int m_nPassID;
+
+		public int m_nMinLv;
+
+		/// <summary>
+		/// Together with m_nMinLv this gives the player level range the row applies to.
+		/// </summary>
+		public int m_nMaxLv;
+
+		/// <summary>
+		/// The five free drops and the five cost drops are numbered fields rather than an array, so
+		/// their count is fixed by this layout.
+		/// </summary>
+		public int m_nFreeDrop1;
+
+		public int m_nFreeDrop2;
+
+		public int m_nFreeDrop3;
+
+		public int m_nFreeDrop4;
+
+		public int m_nFreeDrop5;
+
+		public int m_nCostDrop1;
+
+		public int m_nCostDrop2;
+
+		public int m_nCostDrop3;
+
+		public int m_nCostDrop4;
+
+		public int m_nCostDrop5;
+
+		public int m_nCoin;
+
+		public int m_nNum;
+	}
+
+	/// <summary>
+	/// Sequential with Pack = 4, like the other expedition records, so the field order must match
+	/// the native side.
+	/// </summary>
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4)]
+	public struct SExpeditionDrop
+	{
+		public int m_nPassID;
+
+		public int m_nDrop1;
+
+		public int m_nDrop2;
+
+		public int m_nDrop3;
+
+		public int m_nDrop4;
+
+		public int m_nCost1;
+
+		public int m_nCost2;
+
+		public int m_nCost3;
+
+		public int m_nCost4;
+	}
+
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4)]
+	public struct SExpeditionInfo
+	{
+		/// <summary>
+		/// With Pack = 4 this 8-byte id starts at offset 0, and the int fields that follow need no
+		/// padding.
+		/// </summary>
+		public long db_player_id_;
+
+		public int scene_node_id_;
+
+		public int player_level_;
+
+		public int player_vip_level_;
+
+		public int headIcon_id_;
+
+		public int frameIcon_id_;
+
+		public int display_card_sid_;
+
+		public int fight_ability_;
+
+		public int pro_id_;
+
+		public int wing_id_;
+
+		public int fashion_id_;
+
+		public int hair_id_;
+
+		public int hair_color_;
+
+		public int body_id_;
+
+		public int body_color_;
+
+		public int weapon_level_;
+
+		/// <summary>
+		/// A string field in a marshalled struct is carried as a pointer to character data, so it
+		/// adds pointer size and not text length to the layout.
+		/// </summary>
+		public string unionName_;
+
+		public string playerName_;
+
+		/// <summary>
+		/// These two single bytes come last, so trailing padding rounds the struct size up to a
+		/// multiple of 4.
+		/// </summary>
+		public byte reward_state_;
+
+		public byte win_flag_;
+	}
+
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4)]
+	public struct SExpeditionSkill
+	{
+		public int m_nID;
+
+		public int m_nType;
+
+		public int m_nSkill;
+
+		public int m_nValueType;
+
+		public string m_pskillName;
+
+		public string m_pskillDesc;
+
+		public string m_pskillIcon;
+
+		public string m_pskillNameIcon;
+
+		public string m_pbgName;
+
+		public string m_pskillValue;
+	}
+
+	/// <summary>
+	/// With Pack = 4, three bytes of padding follow m_RewardType so that m_RewardID starts on a
+	/// 4-byte boundary.
+	/// </summary>
+	[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4)]
+	public struct SPrayLotsRankAward
+	{
+		public int m_RankBgn;
+
+		public int m_RankEnd;
+
+		public byte m_RewardType;
+
+		public int m_RewardID;
+
+		public int m_RewardCount;
+	}
+
+	/// <summary>
+	/// This struct has no StructLayout attribute; it still gets sequential layout by default, but
+	/// with the default packing rather than Pack = 4.
+	/// </summary>
+	public struct SPrayLotsRankInfo
+	{
+		public int m_RankIdx;
+
+		public string m_PlayerName;
+
+		public int m_RankValue;
+	}
+
+	/// <summary>
+	/// Layout: a byte at offset 0, then node_id_ at 4, force_id_ at 8, field_sid_ at 12, and the
+	/// array reference after that.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public struct SSceneNode
+	{
+		public byte is_root_;
+
+		public int node_id_;
+
+		public short force_id_;
+
+		public int field_sid_;
+
+		/// <summary>
+		/// Marshalling copies exactly 16 bytes inline, so the managed array must have length 16
+		/// before it is marshalled to native code.
+		/// </summary>
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+		public byte[] adjoins_;
+	}
+
+	public enum SnatchBugType
+	{
+		/// <summary>
+		/// Each member's value equals the quantity it names.
+		/// </summary>
+		buy_1 = 1,
+		buy_10 = 10
+	}
+
+	public enum SnatchFuncType
+	{
+		fun_roulette,
+		extra_award_5s,
+		extra_award_20s,
+		extra_award_50s,
+		extra_award_100s,
+		extra_award_200s
+	}
+
+	public struct fieldInfo
+	{
+		public int field_type_;
+
+		public int open_flag_;
+
+		public int mulitiple_flag_;
+	}
+
+	/// <summary>
+	/// This delegate takes a field type and returns a bool.
+	/// </summary>
+	public delegate bool getAddTimesActivityStatedelegate(int feild_type);
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using GameFramework;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One mail entry; the body is stored as head, content and end parts.
+/// </summary>
+public class GameMail
+{
+    public long mail_sid_ = 0;
+    public string sender_;
+    public string theme_;
+    public string content_head_;
+    public string content_;
+    public string content_end_;
+    public byte state_ = 0;
+    public DateTime time_;
+    public List<GameClient.PlayerReward> accessory_;
+}

@@ -1,0 +1,92 @@
+/// <summary>
+/// GMsgIDNone is zero and marks no message.
+/// </summary>
+public enum GeneralMessageID
+{
+    GMsgIDNone,
+    FileVersion,
+    AddTimes,
+    RefreshShopGoods,
+    FortuneCatActivityState,
+    FortuneCatLotteryInfo,
+    BuyFortuneCat,
+    ShareAGiftAllInfo,
+    ShareAGiftStatus,
+    CompetitiveActivityInfo,
+    GetActivityReward,
+    SendItemState,
+    EnhancePromontionStatus,
+    TimeLimitDiscountStatus,
+    TimeLimitDiscountData,
+    SnatchAwardMultiRespone,
+    SnatchAwardSingleRespone,
+    SnatchBoxRespone,
+    SnatchInfoRespone,
+    SnatchSimpleInfoRespone,
+    RedPacketRebateInfo,
+    DrawRedPacketRebateReward,
+    GroupPurchaseNotice,
+    GroupPurchaseGetInfo,
+    GroupPurchaseBuy,
+    DropRankSysInfo,
+    DropRankExchangeReward,
+    DropRankItemInfo,
+    DropRankInfoChange,
+    SortIndex,
+    LectureDealCards,
+    ItemExchangeSysInfo,
+    ItemExchangeReward,
+    RankedArenaWorship,
+    RankedArenaDeclaration,
+    RankedArenaSignature,
+    RankedArenaChallengeList,
+    RankedArenaWorshipNum,
+    RankedTArenaWorship,
+    WorshipReward,
+    TimeLimitGodCardInfo,
+    ShakeHeartAppear,
+    GetShakeReward,
+    FishPondConfigInfo,
+    FishPondFishingRodInfo,
+    FishPondFishingRewards,
+    FishPondBuyFishPondVitality,
+    SpurtCurInfo,
+    /// <summary>
+    /// Explicit 49 equals the value the position gives.
+    /// </summary>
+    SpurtRewardRet,
+    /// <summary>
+    /// The jump to 62 leaves 50 to 61 unused; later entries count up from 62, ending with
+    /// ExchangeActivateCode at 88.
+    /// </summary>
+    SpurtFreshCompleteVal = 49,
+    /// <summary>
+    /// Add new IDs only at the end so existing numbers stay fixed.
+    /// </summary>
+    RechargeActivityInfo = 62,
+    GetRechargeRewardRet,
+    FreshRechargeInfo,
+    ShopDiscountTimeInfo,
+    GetDropItemsChangeGoodsActInfo,
+    GetDropRewardRet,
+    FreshDropItemsInfo,
+    commerceSynStat,
+    commerceActOp,
+    HoildayActInfo,
+    CurHoildayIndex,
+    GetTimeLimitDiscountReaminTimes,
+    ConfigFileHotUpdate,
+    SelectGiveActivity,
+    BackflowCreditChange,
+    CarnivalGlobalReward,
+    BackFlowActivityProtocolID,
+    FriendCallback,
+    FriendBind,
+    FriendBindQuery,
+    PlatformComment,
+    QueryQQGroupBindInfo,
+    BindQQGroupResp,
+    UnbindQQGroup,
+    UpdateFriendBind,
+    ExchangeActivateCode
+}

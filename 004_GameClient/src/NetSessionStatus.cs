@@ -1,0 +1,4 @@
+/// <summary>
+/// format and args follow string.Format placeholders.
+/// </summary>
+public delegate void LogDelegate(GameClient.EGameLogLevel level, string format, params object[] args);
