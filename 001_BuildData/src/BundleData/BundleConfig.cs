@@ -22,6 +22,8 @@ namespace BundleData
 		[global::ProtoBuf.ProtoEnum(Name = @"BYTES", Value = 6)] BYTES = 6,
 		[global::ProtoBuf.ProtoEnum(Name = @"MATERIAL", Value = 7)] MATERIAL = 7,
 		[global::ProtoBuf.ProtoEnum(Name = @"COMMON", Value = 8)] COMMON = 8,
+		// The names ProtoSerializer writes and reads, on the same stored values 1-8.
+		World = SCENE, NGUI = EFFECT, UGUI = MODEL, Fx = UI, Prefab = SOUND, Texture = BYTES, Animator = MATERIAL, Atlas = COMMON,
 	}
 
 	/// <summary>
