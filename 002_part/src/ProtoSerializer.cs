@@ -1,6 +1,6 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
 using System;
-using BundleType = BundleData.BundleType;
+namespace BundleData; // BundleType here is BundleData.BundleType, not the global BundleType of 003_Msdk
 
 /// <summary>
 /// Each type in knownTypes is handled by its own Write and Read pair below. The field numbers and

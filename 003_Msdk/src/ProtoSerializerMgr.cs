@@ -1,6 +1,7 @@
 using UnityEngine;
 using ProtoBuf;
 using System.IO;
+using BundleData;
 
 public class ProtoSerializerMgr : Singleton<ProtoSerializerMgr>
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using System.Linq;
+using BundleData;
 using Xunit;
 
 // I10: the config tables written and read back through the precompiled ProtoSerializer,
