@@ -1,0 +1,209 @@
+// Stand-in for UnityEngine.GameObject: a named node with a Transform and components, active state,
+// tag and layer, component lookup (a placeholder hands out the component the code asks for),
+// SendMessage/BroadcastMessage, and Find by name or path among the scene's active objects.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_components = new List<Component>();
+        readonly Transform m_transform;
+        internal bool m_activeSelf = true;
+        internal string m_tag = "Untagged";
+        internal bool m_placeholder;   // art that is not in the repository: hands out what the code looks up
+        internal bool m_asset;         // a loaded asset (prefab): outside the scene, no life cycle
+        internal bool m_dontDestroy;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name, params Type[] components) : this(name, true)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+        internal GameObject(string name, bool inScene)
+        {
+            this.name = name;
+            m_transform = new Transform { m_gameObject = this };
+            m_components.Add(m_transform);
+            if (inScene) EngineLoop.s_roots.Add(this);
+        }
+
+        public Transform transform { get { return m_transform; } }
+        public GameObject gameObject { get { return this; } }
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public string tag { get { return m_tag; } set { m_tag = value; } }
+        public bool CompareTag(string tag) { return m_tag == tag; }
+
+        public bool activeSelf { get { return m_activeSelf; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_destroyed) return false;
+                for (Transform t = m_transform; t != null; t = t.m_parent)
+                    if (!t.gameObject.m_activeSelf) return false;
+                return true;
+            }
+        }
+        // Active and in the scene (not an asset): what the life cycle runs on.
+        internal bool Live { get { return activeInHierarchy && !m_transform.root.gameObject.m_asset; } }
+
+        public void SetActive(bool value)
+        {
+            if (m_activeSelf == value || m_destroyed) return;
+            bool was = Live;
+            m_activeSelf = value;
+            if (was != Live) EngineLoop.SetLive(this, !was);
+        }
+
+        // ---- components ----
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform)) return m_transform;
+            foreach (RequireComponent need in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type t in new[] { need.m_Type0, need.m_Type1, need.m_Type2 })
+                    if (t != null && GetComponent(t, false) == null) AddComponent(t);
+            var c = (Component)Activator.CreateInstance(componentType, true);
+            c.m_gameObject = this;
+            m_components.Add(c);
+            if (c is MonoBehaviour mb)
+            {
+                EngineLoop.s_behaviours.Add(mb);
+                if (Live) EngineLoop.AwakeAndEnable(mb);
+            }
+            return c;
+        }
+
+        static bool CanAdd(Type t)
+        {
+            return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters;
+        }
+
+        internal Component GetComponent(Type type, bool handOut)
+        {
+            foreach (Component c in m_components)
+                if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+            return handOut && m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+        }
+        public Component GetComponent(Type type) { return GetComponent(type, true); }
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T), true); }
+        public Component GetComponent(string type)
+        {
+            return m_components.FirstOrDefault(c => c.GetType().Name == type && !c.m_destroyed);
+        }
+        public Component[] GetComponents(Type type) { return m_components.Where(c => type.IsInstanceOfType(c) && !c.m_destroyed).ToArray(); }
+        public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+
+        internal IEnumerable<GameObject> Subtree(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) yield break;
+            yield return this;
+            foreach (Transform child in m_transform.m_children.ToArray())
+                foreach (GameObject go in child.gameObject.Subtree(includeInactive)) yield return go;
+        }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (GameObject go in Subtree(includeInactive))
+            {
+                Component c = go.GetComponent(type, false);
+                if (c != null) return c;
+            }
+            return m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            return Subtree(includeInactive).SelectMany(go => go.GetComponents(type)).ToArray();
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+            {
+                if (!t.gameObject.activeInHierarchy) continue;
+                Component c = t.gameObject.GetComponent(type, false);
+                if (c != null) return c;
+            }
+            return m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+        }
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+        {
+            var found = new List<Component>();
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents(type));
+            return found.ToArray();
+        }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
+
+        // ---- messages ----
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (GameObject go in Subtree(false).ToArray()) received |= Messages.Send(go, methodName, parameter);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool received = false;
+            for (Transform t = m_transform; t != null; t = t.m_parent) received |= Messages.Send(t.gameObject, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+        }
+
+        // ---- finding in the scene ----
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                bool rooted = name.StartsWith("/");
+                string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
+                IEnumerable<GameObject> starts = rooted ? EngineLoop.s_roots : EngineLoop.AllSceneObjects();
+                foreach (GameObject go in starts.ToArray())
+                {
+                    if (go.name != parts[0] || !go.activeInHierarchy) continue;
+                    Transform hit = parts.Length > 1 ? go.transform.FindPath(parts[1], false) : go.transform;
+                    if (hit != null && hit.gameObject.activeInHierarchy) return hit.gameObject;
+                }
+                return null;
+            }
+            return EngineLoop.AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return EngineLoop.AllSceneObjects().Where(go => go.m_tag == tag && go.activeInHierarchy).ToArray();
+        }
+
+        internal override void DestroyNow() { EngineLoop.DestroyGameObject(this); }
+    }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}
