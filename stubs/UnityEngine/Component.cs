@@ -14,6 +14,13 @@ namespace UnityEngine
         public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
 
+        // Unity 4's shortcuts to a component of the same object.
+        public Animation animation { get { return m_gameObject.animation; } }
+        public Renderer renderer { get { return m_gameObject.renderer; } }
+        public Camera camera { get { return m_gameObject.camera; } }
+        public Collider2D collider2D { get { return m_gameObject.collider2D; } }
+        public ParticleSystem particleSystem { get { return m_gameObject.particleSystem; } }
+
         internal override string GetName() { return m_gameObject != null ? m_gameObject.name : base.GetName(); }
         internal override void SetName(string value) { if (m_gameObject != null) m_gameObject.name = value; else base.SetName(value); }
 

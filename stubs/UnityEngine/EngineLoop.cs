@@ -4,7 +4,7 @@
 // nested routines, async operations), Invoke timers, LateUpdate, objects destroyed this frame go,
 // WaitForEndOfFrame coroutines, and the input's down/up edges clear. Reset() empties the scene between
 // tests. Input state is set through Input's host setters (Input.cs); the Java platform through
-// AndroidJavaHost (Android.cs).
+// AndroidJavaHost (Android.cs). Roots and IsPlaceholder let the host show the screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +23,12 @@ namespace UnityEngine
         internal sealed class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
 
         public const float DefaultDeltaTime = 1f / 30f;
+
+        // What Application.platform reports.
+        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
+
+        // Set when the game calls Application.Quit.
+        public static bool QuitRequested;
 
         // The scene's root objects, in order (what the host shows as the screen).
         public static IReadOnlyList<GameObject> Roots { get { return s_roots; } }
@@ -48,6 +54,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "Update");
             RunCoroutines(false);
             RunInvokes();
+            NavMeshAgent.MoveAll(Time.deltaTime);
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "LateUpdate");
             RunDestroyQueue();
             RunCoroutines(true);
@@ -69,6 +76,11 @@ namespace UnityEngine
             s_invokes.Clear();
             s_destroyQueue.Clear();
             s_pendingOperations.Clear();
+            NavMeshAgent.s_agents.Clear();
+            AndroidJavaHost.Calls.Clear();
+            Resources.Forget();
+            SceneManagement.SceneManager.ResetScene();
+            QuitRequested = false;
             Time.ResetTime();
             Input.ResetState();
         }

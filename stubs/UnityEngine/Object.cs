@@ -43,6 +43,7 @@ namespace UnityEngine
             if (!IsAlive(obj)) return;
             EngineLoop.s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {

@@ -1,0 +1,96 @@
+// Stand-in for UnityEngine.Resources, TextAsset and ScriptableObject. The game's art and resources are
+// not in the repository: Load hands out a blank placeholder of the asked type (a placeholder
+// GameObject for prefabs and components, an empty instance otherwise), the same one for the same path.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.FullName + ":" + path;
+            if (!s_loaded.TryGetValue(key, out Object asset) || !asset)
+                s_loaded[key] = asset = Placeholders.Asset(systemTypeInstance, path);
+            return asset;
+        }
+        public static Object LoadAssetAtPath(string assetPath, Type type) { return Load(assetPath, type); }
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var request = new ResourceRequest();
+            request.m_work = () => request.asset = Load(path, type);
+            return request;
+        }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(null); }
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        internal static void Forget() { s_loaded.Clear(); }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal ResourceRequest() : base(null) { }
+        public Object asset { get; internal set; }
+    }
+
+    // Blank stand-ins for the art that the repository does not hold.
+    internal static class Placeholders
+    {
+        internal static Object Asset(Type type, string path)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(name, false) { m_placeholder = true, m_asset = true };
+                return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) return ScriptableObject.CreateInstance(type);
+            if (type.IsAbstract) return null;
+            var blank = (Object)(type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, Type.EmptyTypes) != null
+                ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type));
+            blank.name = name;
+            return blank;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        byte[] m_bytes = new byte[0];
+
+        public TextAsset() { }
+        internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+
+        public string text { get { return WWW.Decode(m_bytes); } }
+        public byte[] bytes { get { return m_bytes; } }
+        public override string ToString() { return text; }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            foreach (string message in new[] { "Awake", "OnEnable" })
+            {
+                var m = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                try { m?.Invoke(so, null); }
+                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            }
+            return so;
+        }
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+        void OnAfterDeserialize();
+    }
+}
