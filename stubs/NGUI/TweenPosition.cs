@@ -1,0 +1,40 @@
+// Stand-in for NGUI's TweenPosition: moves its object from `from` to `to` (local position, or world
+// position when worldSpace). A tween added at run time (no prefab data here) starts with both at the current position.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+    public bool worldSpace;
+
+    public Vector3 value
+    {
+        get { return worldSpace ? transform.position : transform.localPosition; }
+        set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
+    }
+
+    [SerializeField] bool mHasValues;
+
+    protected void Awake()
+    {
+        if (mHasValues) return;
+        mHasValues = true;
+        from = to = value;
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.from = comp.value;
+        comp.to = pos;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

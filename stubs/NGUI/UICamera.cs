@@ -1,0 +1,150 @@
+// Stand-in for NGUI's UICamera: the event system that tells UI objects about touches and reports
+// the current touch, the hovered and the selected object.
+//
+// The click contract (the host's side: Player and tests). Nothing is drawn, so nothing is ray-cast:
+// the host names the object that its touch hits, and UICamera delivers the touch as NGUI does once
+// its raycast has hit that object.
+//   UICamera.Click(go)      sets the current-touch state: current (the first UICamera) and
+//                           currentCamera, currentTouchID -1, currentTouch (pressed = current = go),
+//                           hoveredObject = go, lastWorldPosition = go's world position; then sends
+//                           OnPress(true) to go, selects it (OnSelect(false) to the old selection,
+//                           OnSelect(true) to go), sends OnPress(false) and OnClick. Afterwards no touch
+//                           is down: currentTouch and hoveredObject are null, currentTouchID -100.
+//   UICamera.Drag(go, delta, steps)  the same touch, dragged by delta split in steps: OnPress(true),
+//                           OnDragStart, OnDrag(step) for each step (currentTouch.delta holds the step,
+//                           pos and totalDelta add up), OnDragEnd, OnPress(false); no OnClick.
+//   Both return false and send nothing when NGUI's raycast could not hit the object: it is missing
+//   or inactive, its collider is disabled, or (without a collider) its UIButton is not enabled.
+//   UICamera.Notify(go, name, arg)  NGUI's own entry: one message to an active object's components.
+// The messages go out with SendMessage, so UIButton, UIToggle, UIEventListener, UIDragScrollView ...
+// and the game's own components (its button-message component listens to OnClick and OnPress) react.
+using System.Collections.Generic;
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos, lastPos, delta, totalDelta;
+        public GameObject pressed, current, dragged;
+        public bool dragStarted;
+    }
+
+    static readonly List<UICamera> s_list = new List<UICamera>();
+    static GameObject s_selected;
+
+    public static UICamera current;
+    public static Camera currentCamera;
+    public static MouseOrTouch currentTouch;
+    public static int currentTouchID = -100;
+    public static GameObject hoveredObject;
+    public static Vector3 lastWorldPosition;
+
+    public Camera cachedCamera { get { return GetComponent<Camera>(); } }
+
+    // The camera of the first UICamera: the one that handles events.
+    public static Camera mainCamera { get { return s_list.Count > 0 ? s_list[0].cachedCamera : null; } }
+
+    // Changing the selection tells the old object OnSelect(false) and the new one OnSelect(true).
+    public static GameObject selectedObject
+    {
+        get { return s_selected; }
+        set
+        {
+            if (s_selected == value) return;
+            GameObject old = s_selected;
+            s_selected = value;
+            if (old != null) Notify(old, "OnSelect", false);
+            if (value != null) Notify(value, "OnSelect", true);
+        }
+    }
+
+    protected void OnEnable()
+    {
+        s_list.Add(this);
+        if (currentCamera == null) currentCamera = cachedCamera;
+    }
+
+    protected void OnDisable() { s_list.Remove(this); }
+
+    protected void Update()
+    {
+        if (s_list.Count > 0 && s_list[0] == this)
+        {
+            current = this;
+            currentCamera = cachedCamera;
+        }
+    }
+
+    // No geometry: true while a host touch is on an object (from its press to its release).
+    public static bool Raycast(Vector3 inPos) { return hoveredObject != null; }
+
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        if (obj == null) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
+        else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static bool Click(GameObject go)
+    {
+        if (!BeginTouch(go)) return false;
+        Notify(go, "OnPress", true);
+        selectedObject = go;
+        Notify(go, "OnPress", false);
+        Notify(go, "OnClick", null);
+        EndTouch();
+        return true;
+    }
+
+    public static bool Drag(GameObject go, Vector2 delta, int steps = 1)
+    {
+        if (!BeginTouch(go)) return false;
+        Notify(go, "OnPress", true);
+        selectedObject = go;
+        currentTouch.dragged = go;
+        currentTouch.dragStarted = true;
+        Notify(go, "OnDragStart", null);
+        steps = Mathf.Max(1, steps);
+        for (int i = 0; i < steps; ++i)
+        {
+            MouseOrTouch t = currentTouch;
+            t.delta = delta / steps;
+            t.lastPos = t.pos;
+            t.pos += t.delta;
+            t.totalDelta += t.delta;
+            Notify(go, "OnDrag", t.delta);
+        }
+        Notify(go, "OnDragEnd", null);
+        Notify(go, "OnPress", false);
+        EndTouch();
+        return true;
+    }
+
+    static bool BeginTouch(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy) return false;
+        Collider col = NGUITools.Get<Collider>(go);
+        UIButton button = NGUITools.Get<UIButton>(go);
+        if (col != null ? !col.enabled : button != null && !button.isEnabled) return false;
+        if (s_list.Count > 0)
+        {
+            current = s_list[0];
+            currentCamera = current.cachedCamera;
+        }
+        lastWorldPosition = go.transform.position;
+        Vector2 pos = currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(lastWorldPosition) : Vector2.zero;
+        currentTouchID = -1;
+        currentTouch = new MouseOrTouch { pos = pos, lastPos = pos, pressed = go, current = go };
+        hoveredObject = go;
+        return true;
+    }
+
+    static void EndTouch()
+    {
+        currentTouch = null;
+        currentTouchID = -100;
+        hoveredObject = null;
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for NGUI's UIPlayAnimation: plays the clip of an Animation (the target, else the first
+// one in its object) and runs onFinished (with UIPlayAnimation.current set) in the frame after the
+// animation has stopped playing.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPlayAnimation : MonoBehaviour
+{
+    public static UIPlayAnimation current;
+
+    public Animation target;
+    public string clipName;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    bool mPlaying;
+    bool mForward;
+
+    // onlyIfDifferent: a play in the direction already playing is not started again.
+    public void Play(bool forward, bool onlyIfDifferent)
+    {
+        if (target == null) target = GetComponentInChildren<Animation>();
+        if (target == null) return;
+        if (onlyIfDifferent && mPlaying && mForward == forward) return;
+        mForward = forward;
+        mPlaying = true;
+        enabled = true;
+        if (string.IsNullOrEmpty(clipName)) target.Play();
+        else target.Play(clipName);
+    }
+
+    protected void Update()
+    {
+        if (!mPlaying || (target != null && target.isPlaying)) return;
+        mPlaying = false;
+        UIPlayAnimation before = current;
+        current = this;
+        EventDelegate.Execute(onFinished);
+        current = before;
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for NGUI's UISprite: a widget showing one named sprite of an atlas; it keeps the atlas and the name.
+using UnityEngine;
+
+public class UISprite : UIBasicSprite
+{
+    [SerializeField] UIAtlas mAtlas;
+    [SerializeField] string mSpriteName;
+
+    public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}

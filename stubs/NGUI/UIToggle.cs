@@ -1,0 +1,48 @@
+// Stand-in for NGUI's UIToggle: an on/off value. Of the enabled toggles that share a non-zero
+// group, at most one is on: turning one on turns the others off, and one that is on is only turned
+// off by another coming on (unless optionCanBeNone). A click flips it. Every change shows or hides
+// activeSprite and runs onChange with UIToggle.current set.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : UIWidgetContainer
+{
+    static readonly List<UIToggle> s_list = new List<UIToggle>();
+
+    public static UIToggle current;
+
+    public int group;
+    public UIWidget activeSprite;
+    public bool optionCanBeNone;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    [SerializeField] bool mIsActive;
+
+    public bool value
+    {
+        get { return mIsActive; }
+        set { if (group == 0 || value || optionCanBeNone) Set(value); }
+    }
+
+    protected void OnEnable() { s_list.Add(this); }
+    protected void OnDisable() { s_list.Remove(this); }
+
+    protected void OnClick()
+    {
+        if (enabled) value = !value;
+    }
+
+    void Set(bool state)
+    {
+        if (mIsActive == state) return;
+        if (state && group != 0)
+            foreach (UIToggle other in s_list.ToArray())
+                if (other != this && other.group == group) other.Set(false);
+        mIsActive = state;
+        if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+        UIToggle before = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = before;
+    }
+}
