@@ -114,7 +114,7 @@ public class UIGrid : UIWidgetContainer
         {
             Vector3 p = list[i].localPosition;
             p.x = cells[i].x * cellWidth - shiftX;
-            p.y = -cells[i].y * cellHeight - shiftY;
+            p.y = 0f - cells[i].y * cellHeight - shiftY;
             list[i].localPosition = p;
         }
     }
