@@ -43,8 +43,14 @@ public class UICamera : MonoBehaviour
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
-    // The camera of the first UICamera: the one that handles events.
-    public static Camera mainCamera { get { return s_list.Count > 0 ? s_list[0].cachedCamera : null; } }
+    // The first live UICamera handles events.
+    static UICamera First()
+    {
+        s_list.RemoveAll(c => c == null);
+        return s_list.Count > 0 ? s_list[0] : null;
+    }
+
+    public static Camera mainCamera { get { UICamera first = First(); return first != null ? first.cachedCamera : null; } }
 
     // Changing the selection tells the old object OnSelect(false) and the new one OnSelect(true).
     public static GameObject selectedObject
@@ -70,7 +76,7 @@ public class UICamera : MonoBehaviour
 
     protected void Update()
     {
-        if (s_list.Count > 0 && s_list[0] == this)
+        if (First() == this)
         {
             current = this;
             currentCamera = cachedCamera;
@@ -128,11 +134,8 @@ public class UICamera : MonoBehaviour
         Collider col = NGUITools.Get<Collider>(go);
         UIButton button = NGUITools.Get<UIButton>(go);
         if (col != null ? !col.enabled : button != null && !button.isEnabled) return false;
-        if (s_list.Count > 0)
-        {
-            current = s_list[0];
-            currentCamera = current.cachedCamera;
-        }
+        current = First();
+        if (current != null) currentCamera = current.cachedCamera;
         lastWorldPosition = go.transform.position;
         Vector2 pos = currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(lastWorldPosition) : Vector2.zero;
         currentTouchID = -1;

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UIPlayAnimation: plays the clip of an Animation (the target, else the first
 // one in its object) and runs onFinished (with UIPlayAnimation.current set) in the frame after the
-// animation has stopped playing.
+// animation has stopped playing. Nothing moves, so a clip plays for its length in either direction;
+// the direction only matters to onlyIfDifferent.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -35,6 +35,7 @@ public class UIToggle : UIWidgetContainer
     void Set(bool state)
     {
         if (mIsActive == state) return;
+        s_list.RemoveAll(t => t == null);
         if (state && group != 0)
             foreach (UIToggle other in s_list.ToArray())
                 if (other != this && other.group == group) other.Set(false);
