@@ -12,8 +12,6 @@ public class EventDelegate
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
 
-    public bool isValid { get { return mCallback != null; } }
-
     public bool Execute()
     {
         if (mCallback == null) return false;
@@ -51,14 +49,6 @@ public class EventDelegate
             }
             ++i;
         }
-    }
-
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        if (list != null)
-            foreach (EventDelegate del in list)
-                if (del != null && del.isValid) return true;
-        return false;
     }
 
     // Set: the list holds this callback alone.

@@ -10,9 +10,6 @@ public class UICenterOnChild : MonoBehaviour
     public OnCenterCallback onCenter;
 
     UIScrollView mScrollView;
-    GameObject mCenteredObject;
-
-    public GameObject centeredObject { get { return mCenteredObject; } }
 
     protected void OnEnable() { Recenter(); }
 
@@ -56,7 +53,6 @@ public class UICenterOnChild : MonoBehaviour
         Vector4 clip = sv.panel != null ? sv.panel.finalClipRegion : Vector4.zero;
         Vector3 p = sv.transform.InverseTransformPoint(target.position);
         sv.MoveRelative(new Vector3(sv.canMoveHorizontally ? clip.x - p.x : 0f, sv.canMoveVertically ? clip.y - p.y : 0f, 0f));
-        mCenteredObject = target.gameObject;
-        if (onCenter != null) onCenter(mCenteredObject);
+        if (onCenter != null) onCenter(target.gameObject);
     }
 }

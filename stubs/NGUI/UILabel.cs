@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UILabel: keeps its text, colours and font size, and measures the text with a
 // plain model, since no font is drawn: a character is half the font size wide (a wide CJK one the
-// full size), a line is the font size high plus spacingY, and NGUI's markup ([ff0000], [-], [b],
+// full size), a line is the font size high, and NGUI's markup ([ff0000], [-], [b],
 // [url=...] ...) takes no room. Text wraps at the width (ResizeFreely never wraps); ResizeFreely
 // sizes the label to its text and ResizeHeight its height.
 using System.Collections.Generic;
@@ -15,8 +15,6 @@ public class UILabel : UIWidget
     [SerializeField] int mFontSize = 16;
     [SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
     [SerializeField] int mMaxLineCount;
-    public bool supportEncoding = true;
-    public int spacingY;
     public Color effectColor = Color.black;
     public Color gradientTop = Color.white;
     public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
@@ -72,7 +70,7 @@ public class UILabel : UIWidget
         for (int i = 0; i < mText.Length; ++i)
         {
             char c = mText[i];
-            if (c == '[' && supportEncoding)
+            if (c == '[')
             {
                 Match m = s_markup.Match(mText, i);
                 if (m.Success)
@@ -111,7 +109,7 @@ public class UILabel : UIWidget
     {
         float w = 0f;
         foreach (List<Glyph> line in lines) w = Mathf.Max(w, LineWidth(line));
-        return new Vector2(w, lines.Count == 0 ? 0f : lines.Count * mFontSize + (lines.Count - 1) * spacingY);
+        return new Vector2(w, lines.Count == 0 ? 0f : lines.Count * mFontSize);
     }
 
     // The link ([url=...]) of the character at a world position, or null. Lines start at the top of
@@ -121,7 +119,7 @@ public class UILabel : UIWidget
         Vector3 local = transform.InverseTransformPoint(worldPos);
         Vector4 rect = LocalRect();
         List<List<Glyph>> lines = Layout();
-        int row = Mathf.FloorToInt((rect.w - local.y) / (mFontSize + spacingY));
+        int row = Mathf.FloorToInt((rect.w - local.y) / mFontSize);
         if (row < 0 || row >= lines.Count) return null;
         List<Glyph> line = lines[row];
         float start = Mathf.Lerp(rect.x, rect.z - LineWidth(line), NGUIMath.GetPivotOffset(mPivot).x);

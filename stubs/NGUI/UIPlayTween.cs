@@ -11,7 +11,6 @@ public class UIPlayTween : MonoBehaviour
     public GameObject tweenTarget;
     public int tweenGroup;
     public bool includeChildren;
-    public bool resetOnPlay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     int mActive;
@@ -26,7 +25,6 @@ public class UIPlayTween : MonoBehaviour
             if (tw.tweenGroup != tweenGroup) continue;
             ++mActive;
             tw.Play(forward);
-            if (resetOnPlay) tw.ResetToBeginning();
             EventDelegate.Add(tw.onFinished, OnTweenFinished, true);
         }
     }

@@ -20,7 +20,6 @@ public abstract class UIRect : MonoBehaviour
     }
 
     public Transform cachedTransform { get { return transform; } }
-    public GameObject cachedGameObject { get { return gameObject; } }
 
     // Anchors tie a rectangle's edges to other rectangles as the prefab sets them; no prefab data is
     // here and the game sets none, so there is nothing to follow.
