@@ -1,7 +1,7 @@
 // Stand-in for Unity's animation components (legacy Animation with AnimationState/AnimationClip, and
 // Animator): nothing moves; Play and CrossFade set the state, time runs with the frame loop, and a
 // clip that is not looped stops playing once its length has passed. The clips are art that the
-// repository does not hold: on a placeholder object, playing a clip by name makes a blank one.
+// repository does not hold: on a placeholder object, asking for a clip by name makes a blank one.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length { get; set; }
+        public float length { get; internal set; }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
     }
@@ -49,9 +49,18 @@ namespace UnityEngine
         public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
         internal bool Running
         {
-            get { return m_playing && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length); }
+            get { return m_playing && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || (speed >= 0f ? time < length : time > 0f)); }
         }
-        internal void Start() { m_time = 0f; m_startedAt = Time.time; m_playing = true; }
+        // Play goes on from the current time, rewinding a clip that has played through.
+        internal void Start()
+        {
+            float t = time;
+            if (speed >= 0f ? t >= length : t <= 0f) t = speed >= 0f ? 0f : length;
+            m_time = t;
+            m_startedAt = Time.time;
+            m_playing = true;
+        }
+        internal void Halt() { m_playing = false; m_time = 0f; }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -59,11 +68,19 @@ namespace UnityEngine
         readonly List<AnimationState> m_states = new List<AnimationState>();
         AnimationClip m_clip;
 
-        public AnimationClip clip { get { return m_clip; } set { m_clip = value; if (value != null && this[value.name] == null) AddClip(value, value.name); } }
+        public AnimationClip clip { get { return m_clip; } set { m_clip = value; if (value != null && Find(value.name) == null) AddClip(value, value.name); } }
         public WrapMode wrapMode { get; set; }
         public bool playAutomatically { get; set; } = true;
         public bool isPlaying { get { return m_states.Any(s => s.Running); } }
-        public AnimationState this[string name] { get { return m_states.FirstOrDefault(s => s.name == name); } }
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (Find(name) == null && gameObject.m_placeholder) AddClip(new AnimationClip { name = name }, name);
+                return Find(name);
+            }
+        }
+        AnimationState Find(string name) { return m_states.FirstOrDefault(s => s.name == name); }
 
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -72,24 +89,22 @@ namespace UnityEngine
         }
         public AnimationClip GetClip(string name) { return this[name]?.clip; }
         public int GetClipCount() { return m_states.Count; }
-        public bool IsPlaying(string name) { return this[name]?.Running ?? false; }
+        public bool IsPlaying(string name) { return Find(name)?.Running ?? false; }
 
         public bool Play() { return m_clip != null && Play(m_clip.name); }
         public bool Play(string animation)
         {
             AnimationState state = this[animation];
-            if (state == null && gameObject.m_placeholder) AddClip(new AnimationClip { name = animation }, animation);
-            state = this[animation];
             if (state == null) return false;
-            foreach (AnimationState s in m_states) s.m_playing = false;
+            foreach (AnimationState s in m_states) if (s != state) s.Halt();
             if (wrapMode != WrapMode.Default && state.clip.wrapMode == WrapMode.Default) state.wrapMode = wrapMode;
             state.Start();
             return true;
         }
         public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void Stop() { foreach (AnimationState s in m_states) s.m_playing = false; }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.m_playing = false; }
+        public void Stop() { foreach (AnimationState s in m_states) s.Halt(); }
+        public void Stop(string name) { Find(name)?.Halt(); }
 
         public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
     }
