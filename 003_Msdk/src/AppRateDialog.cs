@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// App-rating dialog with five stars; OK reports the selected count, which is 1 to 5.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One stat row showing name, current value, next-level value and gain, with a striped background.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One tutorial trigger row: it opens on reaching a field node or on a hero level, and optionally

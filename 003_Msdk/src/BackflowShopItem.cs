@@ -1,6 +1,6 @@
 using UnityEngine;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 public class BackflowShopItem
 {

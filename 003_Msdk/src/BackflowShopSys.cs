@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 public class BackflowShopSys : IEventHandler
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Protocol;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 using MobileProto;
 using ClientGlobal;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Inventory screen view: pools item slot boxes, drives the category tabs and forwards every click

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 using Games.GlobeDefine;
 using Games.LogicObj;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// A lazily created singleton that owns every fighter on the field, keyed by hero ID, and forwards

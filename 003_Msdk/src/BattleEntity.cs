@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Keeps the logical position, rotation and shader values separate from the GameObject, so getters

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// The copy shares the same SSkillData instance.

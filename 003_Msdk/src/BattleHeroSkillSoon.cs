@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Orders by due time, set time plus wait time, earliest first; e.g. 10+2 sorts before 9+4. Equal

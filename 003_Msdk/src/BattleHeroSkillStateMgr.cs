@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 using Protocol;
 using ProtoTable;
 

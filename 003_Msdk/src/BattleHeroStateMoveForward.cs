@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Carries the skill and its targets from Prepare through MoveForward into Attack;

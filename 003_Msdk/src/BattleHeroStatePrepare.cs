@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Same payload as the forward parameter, passed on unchanged once the wind-up ends.

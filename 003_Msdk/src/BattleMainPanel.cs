@@ -1,4 +1,4 @@
-using GameClient;using ProtoBuf;using System;using System.Collections;using System.Collections.Generic;using System.Linq;
+using static GameClient;using ProtoBuf;using System;using System.Collections;using System.Collections.Generic;using System.Linq;
 using UnityEngine;
 using BehaviorLibrary;
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Msdk;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 //与回流好友绑定UI
 public class BindFriendSysUI

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One recommended-hero head inside the boss introduction, created from the prefab that the manager

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Singleton that owns the boss introduction data and its dialog, and loads and unloads the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Boss introduction dialog. It shows the boss's name, description, recommended heroes, skills and

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 //技能描述
 public class BossIntroduceSkillUI

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Wraps one treasure chest spawned under a spawn point. It builds the chest's animator from the

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;using GameClient;
+using System.Collections.Generic;using static GameClient;
 
 public class CardDestinyPanelUI 
 {

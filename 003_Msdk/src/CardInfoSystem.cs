@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using Utils;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Module.Log;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 
 public class CardInfoHero

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 
 public class CardsBagUI : IInteractedSysUiCallback

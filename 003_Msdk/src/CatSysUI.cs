@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using Protocol;
 using ProtoBuf;
-using GameClient;
+using static GameClient;
 
 
 public class CatSysUI : MiniGamesSysUIBase

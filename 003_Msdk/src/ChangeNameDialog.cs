@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using Msdk;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using ProtoBuf;
-using GameClient;
+using static GameClient;
 using ProtoBuf.Meta;
 
 /************************************************************************************/

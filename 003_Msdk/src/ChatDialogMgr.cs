@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GameClient;
+using static GameClient;
 using Module.Log;
 
 public class ChatDialogMgr : IEventHandler, IChatDialogCallback

@@ -1,5 +1,5 @@
 using ClientServerCommon;
-using GameClient;
+using static GameClient;
 using Protocol;
 using ProtoTable;
 using ScrollRectExpand;

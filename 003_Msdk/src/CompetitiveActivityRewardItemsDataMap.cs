@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 [Serializable]
 public class SportsItemData

@@ -1,6 +1,6 @@
 using System;
 using DataCenter;
-using GameClient;
+using static GameClient;
 using Package;
 using ProtoTable;
 using Table;

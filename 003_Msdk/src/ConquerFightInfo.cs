@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DataCenter;
-using GameClient;
+using static GameClient;
 using Package;
 using ProtoTable;
 using Table;

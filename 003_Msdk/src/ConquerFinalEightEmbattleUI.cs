@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
  /// <summary>
  /// Final-eight lineup screen: shows either the player's own lineup with a save countdown, or an

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
  /// <summary>
  /// Knockout lineup screen: shows the player's editable lineup with a save countdown, or an

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using Protocol;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using Engine;
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 public class ConquerSysExchangePanelScript
 {

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// 单笔消费返利 数据管理

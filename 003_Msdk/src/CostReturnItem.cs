@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One single-purchase rebate row: its description, claims left out of the limit, reward icons and

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Panel for the spending rewards. It depends on CostReturnManager.m_dic holding the loaded

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Quest and achievement screen. The list shows either trunk plus branch quests or achievements,

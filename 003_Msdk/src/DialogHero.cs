@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 //剧情对话里面的role对象
 public class DialogHero : BattleEntity

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Toggle for whether the player accepts duel requests.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Pairs one challenge entry with the card display list shown alongside it.

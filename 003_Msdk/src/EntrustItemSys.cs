@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 public class UINpcDialog
 {
     UILabel context;

@@ -1,5 +1,5 @@
 using Battle;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Listens to every server reply and turns family replies into notices, red dots and scene changes.

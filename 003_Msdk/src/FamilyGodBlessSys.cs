@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 using System;
 
 

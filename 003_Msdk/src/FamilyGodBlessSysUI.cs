@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Challenge panel showing the opponent's portrait, name, level, power and team heads. The prefab

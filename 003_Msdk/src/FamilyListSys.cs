@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 
 
-using GameClient;
+using static GameClient;
 using Family.FamilySysChamber;
 using TG.Utils;
 using EVDEFEN.Data;

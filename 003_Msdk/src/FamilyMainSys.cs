@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Family.FamilyWelfare;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using System;
 using Network;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Family.FamilySysChamber;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Holds the data for one item used when merging outfits.

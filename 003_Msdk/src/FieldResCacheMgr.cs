@@ -85,11 +85,11 @@ public class FieldResCacheMgr : IEventHandler
 	public void Init(GameClient.EArmyForm m_formationId)
 	{
 		//卸载无用的预设
-		Dictionary<int, GameClient.GameCard> guardList = GameClient.game_client_.getArmyFormation((byte)m_formationId);
+		Dictionary<int, GameCard> guardList = GameClient.game_client_.getArmyFormation((byte)m_formationId);
 		if (guardList != null)
 		{
 			List<int> nowCardList = new List<int>();
-			Dictionary<int, GameClient.GameCard>.Enumerator it = guardList.GetEnumerator();
+			Dictionary<int, GameCard>.Enumerator it = guardList.GetEnumerator();
 
 			while (it.MoveNext())
 			{

@@ -2,7 +2,7 @@ using System;
 
 using UnityEngine;
 
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Single access point for field warnings; the UI is kept in the shared cache so it survives

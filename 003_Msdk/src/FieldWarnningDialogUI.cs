@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-using GameClient;
+using static GameClient;
 using System;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using System.Collections.Generic;
 using UnityEngine;
 using System;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// 战斗力动态显示
 /// </summary>

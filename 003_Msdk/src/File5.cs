@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// 组队邀请 展示 dialog

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 
 public class FormationHeroInSlotUI : FormationHeroInfoUI

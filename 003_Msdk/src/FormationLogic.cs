@@ -1,6 +1,6 @@
 #region Using Declarations
 
-using GameClient;
+using static GameClient;
 using System.Collections.Generic;
 
 #endregion Using Declarations

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Battle-slot grid. Each child of the hero head node gets one slot view, in child order.

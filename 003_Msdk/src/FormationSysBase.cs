@@ -1,6 +1,6 @@
 using Att;
 using DataTable;
-using GameClient;
+using static GameClient;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

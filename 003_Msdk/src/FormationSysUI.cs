@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Root of the formation screen. It owns the formation panel and hero panel, and forwards every

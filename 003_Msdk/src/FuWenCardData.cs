@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using System.Collections.Generic;
 using Module.Log;
 /// <summary>

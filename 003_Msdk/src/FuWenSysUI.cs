@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 // 符文系统主界面UI
 public class FuWenSysUI

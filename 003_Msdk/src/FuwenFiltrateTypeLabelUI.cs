@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Holder of a label and an id. The constructor ignores its argument and assigns neither field.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using Protocol;
 using System.Collections.Generic;
 

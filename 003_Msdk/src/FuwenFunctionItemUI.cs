@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One rune cell. Child sprites or labels that are missing are skipped, so one prefab works with or

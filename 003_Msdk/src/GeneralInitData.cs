@@ -24,12 +24,12 @@ public class GeneralInitData
         for (int i = 0; i < GameClient.getLoyalLevelDataCount(); i++)
         {
             GeneralLevelData data = new GeneralLevelData();
-            GameClient.GeneralLevelData info = GameClient.getLoyalLevelData(i + 1);
+            GeneralLevelData info = GameClient.getLoyalLevelData(i + 1);
             if (info == null)
             {
                 continue;
             }
-            data.id = info.m_nID;
+            data.id = info.id;
             data.stage = info.stage;
             data.level = info.level;
             data.loyalty = info.loyalty;
@@ -78,7 +78,7 @@ public class GeneralInitData
         for (int i = 0; i < GameClient.getLoyalTeamDataCount(); i++)
         {
             GeneralTeamData data = new GeneralTeamData();
-            GameClient.GeneralData info = GameClient.getLoyalTeamData(i + 1);
+            GeneralTeamData info = GameClient.getLoyalTeamData(i + 1);
             if (info == null)
             {
                 continue;
@@ -402,38 +402,4 @@ public class GeneralLoyalData
     public string male; //男武将模型
     public string famale;//女武将模型
     public List<GameClient.PlayerReward> items;
-}
-
-public class GeneralLevelData
-{
-    public int id;   //id
-    public int stage;//武将阶级
-    public int level;//武将等级
-    public int loyalty;//武将忠诚度
-    public int speed;//速度
-    public int allspeed;//队伍速度
-    public int hp;//气血
-    public int phyAttack;//物攻
-    public int magAttack;//法攻
-    public int phyDefence;//物防
-    public int magDefence;//法防
-    public int crit;//暴击率
-    public int hit;//命中率
-    public int dodge;//防爆
-}
-
-public class GeneralTeamData
-{
-    public int groupId;     //大组id
-    public int teamId;           // 小组 id
-    public string teamName;  //小组名字
-    public int genrralId1;    //武将1 id
-    public int genrralId2;    //武将2 id
-    public int genrralId3;    //武将3 id
-    public int foodId1;  //武将食物 id
-    public int foodId2;  //武将食物 id
-    public int foodId3;  //武将食物 id
-    public string foodIcon1; //武将食物 icon
-    public string foodIcon2; //武将食物 icon
-    public string foodIcon3; //武将食物 icon
 }

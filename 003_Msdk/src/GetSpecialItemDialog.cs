@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Singleton that creates the popup on demand and destroys it when its fade finishes.

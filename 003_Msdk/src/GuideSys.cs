@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using GameClient;
+using static GameClient;
 
 // 引导系统
 public class GuideSys : IDialogCallBack

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 /// <summary>
 /// Per-card view state for the hero list; HeroCardInfo.SetCardInfo reads every field.

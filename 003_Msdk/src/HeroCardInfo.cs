@@ -1,7 +1,7 @@
 using UnityEngine;
 using ProtoTable;
 using System;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// One cell in the hero list. A click on a card that holds a slot asks to take it off, otherwise it
 /// asks to put the card id on.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using Proto;
 using System.Collections.Generic;
 using System;

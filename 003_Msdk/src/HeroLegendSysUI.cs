@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 ///侠义挑战主界面
 public class HeroLegendSysUI

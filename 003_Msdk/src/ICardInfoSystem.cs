@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Card detail screen callbacks, covering skills, rank, stars, equipment, pet slots and destiny.

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// IsHasHandler lets a dispatcher ask before calling. HandleMessage returns a bool telling the

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Mine callbacks. Players are identified by 64-bit ids.

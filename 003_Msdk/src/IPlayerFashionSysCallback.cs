@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Fashion screen callbacks. Strengthen and buy each take their own cost type.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Mono.Xml;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 
 

@@ -4,7 +4,7 @@
 ///======================================
 
 using ClientServerCommon;
-using GameClient;
+using static GameClient;
 using Protocol;
 using ProtoTable;
 using UnityEngine;

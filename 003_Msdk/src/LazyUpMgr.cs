@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Floating name, title and camp label drawn over a player's head in the UI camera's space.

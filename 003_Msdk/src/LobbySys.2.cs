@@ -1,7 +1,7 @@
 using Engine;
 using Engine.Graphic;
 using Engine.Utility;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

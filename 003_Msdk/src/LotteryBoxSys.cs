@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Logic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Screen that lists loot boxes with their timers and free opens, shows the possible rewards and

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using Proto;
 using ProtoTable;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// Content for the reward dialog. When the data itself is non-null, MineGetRewardUI expects
 /// m_infoList to be non-null too.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 /** 
 *@Description: 开采掠夺主界面
 */

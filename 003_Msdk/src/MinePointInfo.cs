@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using UnityEngine;
 /// <summary>
 /// Scene-side state of one mining point: its effect, collider, standing position and mineral type.

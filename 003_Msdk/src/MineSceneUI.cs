@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GameClient;
+using static GameClient;
 using System.Collections.Generic;
 
 /** 

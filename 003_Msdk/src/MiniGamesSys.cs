@@ -338,7 +338,7 @@ public class MiniGamesSys : IEventHandler
     }
 
     //通过sgItem 得到miniGameData
-    private MiniGameData GetMiniGameDataBysgItem( GameClient.SceneGameItem sgItem)
+    private MiniGameData GetMiniGameDataBysgItem( MiniGameData sgItem)
     {
         MiniGameData miniGameData = new MiniGameData
         {

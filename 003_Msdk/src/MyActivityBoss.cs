@@ -4,7 +4,7 @@ using Games.GlobeDefine;
 using Games.RunTime;
 using Games.LogicObj;
 using ScriptTable = GameClient;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using Games.Events;
 using System.Linq;

@@ -1,5 +1,5 @@
 using Client_SceneData;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using System;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

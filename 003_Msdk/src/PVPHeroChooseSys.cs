@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Network;
 using ProtoBuf;
-using GameClient;
+using static GameClient;
 using GameData;
 using Module.Log;
 using ClientServiceSystem;

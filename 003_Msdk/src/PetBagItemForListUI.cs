@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Detail shown for an owned pet in the bag: star level, protection state and a sleeping mark.

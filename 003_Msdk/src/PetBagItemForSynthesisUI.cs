@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Fragment entry. It shows the owned and needed counts and either a combine button or a get

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One bag slot that shows either an owned pet or a fragment, keeping both sub-views and switching

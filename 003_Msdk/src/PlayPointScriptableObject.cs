@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// 乐点换礼

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Upgrade page with three modes, where the int value of FashionUpgradeType picks the tab toggle

@@ -1,6 +1,6 @@
 using System;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

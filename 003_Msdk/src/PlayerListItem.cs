@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using GameClient;
+using static GameClient;
 using Module.Log;
 public class ReciverData
 {

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using ClientService;
 /// <summary>
 /// Mine-slot entry for one player in the mining scene. It adds slot, mineral, raid count and timing

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// 角色Prefab所需的所有信息
 /// （wings，body，head等）

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UICommon;
 using UnityEngine;
 using Ern;
-using GameClient;
+using static GameClient;
 using Module.Log;
 using ProtoBuf;
 

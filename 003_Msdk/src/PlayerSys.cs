@@ -4,7 +4,7 @@ using UIWidgets;
 using UnityEngine;
 using UnityEngine.UI;
 using DataTable;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// The character screen: it owns the tab panels, routes server replies to them and keeps the

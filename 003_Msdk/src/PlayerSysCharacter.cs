@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 #region For Player
 //新的换装系统，根据时装部位来穿戴
@@ -19,7 +19,7 @@ public class PlayerSysCharacter
         m_camera = PubMethod.GetInstanceGObyPath("SharePrefab/NormalRenderCamera");
 
         int player_id = GameClient.game_client_.getPlayerCardSid();
-        GameClient.GameCard card = GameClient.game_client_.card_bag_.getGameCard(player_id);
+        GameCard card = GameClient.game_client_.card_bag_.getGameCard(player_id);
         if (card != null)
         {
             string modelRes = PubMethod.GetRealModelRes(card.card_data_.cardRes_);

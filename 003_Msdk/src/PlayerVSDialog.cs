@@ -2,7 +2,7 @@ using UnityEngine;
 using Carriage.UIBasicInterface.View;
 using System.Collections.Generic;
 using System;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Plays the versus intro: the dialog's first Animation clip on entry and the second on Out. A

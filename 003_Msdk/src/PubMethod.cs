@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using GF;
 using GamePlayer;
-using GameClient;
+using static GameClient;
 using TCommonEvent;
 using System.Security.Cryptography;
 using System.Text;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Drives the leaderboard panel: owns a fixed pool of row views, the viewer's own row and a preview

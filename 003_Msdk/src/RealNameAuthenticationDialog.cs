@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// This is a lazy singleton. Its prefabs load asynchronously, and it listens for server events only

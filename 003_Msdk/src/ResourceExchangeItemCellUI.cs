@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One item icon cell at 0.9 scale; pressing shows its tip and releasing hides it.

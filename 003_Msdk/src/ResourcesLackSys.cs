@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Singleton for the resource-shortage prompt, which offers a jump elsewhere or a tip.

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using Proto;
 using System;
 using System.Collections.Generic;

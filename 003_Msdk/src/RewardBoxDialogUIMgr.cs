@@ -2,7 +2,7 @@
 /// 奖励界面管理器，统一管理。
 /// </summary>
 
-using GameClient;
+using static GameClient;
 using PDP;
 using ProtoTable;
 using System.Collections.Generic;

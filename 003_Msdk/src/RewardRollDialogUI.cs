@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// A pool of banner slots made from the prefab's children. Every 0.4 seconds at most one queued

@@ -1,6 +1,6 @@
 using System;
 using Network;
-using GameClient;
+using static GameClient;
 using UnityEngine;
 using Engine.Utility;
 using Engine;

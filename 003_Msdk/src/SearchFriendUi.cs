@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Object = UnityEngine.Object;
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 public class SearchFriendUi
 {
 	private UIScrollView _scrollView;

@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Mine battle result: a fixed reward and a random extra reward, each given as type, id and count.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Shop;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 using System;
 using Protocol;
 using Network;

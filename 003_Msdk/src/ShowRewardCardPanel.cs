@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// Reward preview panel. It shows 10 entries per page, with tabs either by reward kind (card or
 /// item) or by card attack type when cardClassify is set.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
 using Utils;
-using GameClient;
+using static GameClient;
 using ProtoTable;
 
 public class SlotsSys : SubSysBase

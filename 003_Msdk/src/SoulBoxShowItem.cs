@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// One reward cell in a preview list: an item icon, a row of stars and a rarity badge with a glow

@@ -4,7 +4,7 @@ using Games.SoulData;
 using Games.Guide;
 using GameCmd;
 using Games.GlobeDefine;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 using ManagerData;
 using Games.GlobeData;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameClient;
+using static GameClient;
 
 [Serializable]
 public class SpecialItemInfo : LocalDataBase

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameClient;
+using static GameClient;
 
 public class SpecialSysEnterConfigMap : SerializableDictionary<int, SpecailSysEnterConfigData>, LocalDataMapBase, ISerializationCallbackReceiver
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Msdk;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 //召回界面
 
 public class SummonFriendsSysUI

@@ -4,7 +4,7 @@ using UnityEngine;
 
 using System.Collections;
 using Phantom;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 
 /// <summary>

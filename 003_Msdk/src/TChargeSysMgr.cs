@@ -1,4 +1,4 @@
-using GameClient;
+using static GameClient;
 using Games.GlobeDefine;
 using Games.LogicObj;
 using Games.Scene;

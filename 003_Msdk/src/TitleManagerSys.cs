@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// Singleton that holds the owned-title list, the title currently picked in the panel and the hide
 /// choice, and listens for server and system events.

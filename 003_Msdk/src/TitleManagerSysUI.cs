@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// NGUI panel built from the "TitleSys/TitleManagerSys" prefab under the UI camera; writes the

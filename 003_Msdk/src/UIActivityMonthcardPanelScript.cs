@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Module.Log;
-using GameClient;
+using static GameClient;
 using Protocol;
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using ProtoTable;
 using DataCenter;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Shows one daily discount offer. The prefab loads asynchronously, so every UI field stays null

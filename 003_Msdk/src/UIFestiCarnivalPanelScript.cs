@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using GameClient;
+using static GameClient;
 
 //----------------
 public class UIFestiCarnivalPanelScript

@@ -1,6 +1,6 @@
 //公用玩家头像
 using UnityEngine;
-using GameClient;
+using static GameClient;
 using Msdk;
 using System;
 

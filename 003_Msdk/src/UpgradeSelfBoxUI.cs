@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// 封装符文界面中的UpgradeSelf弹出框

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// Lazily created single pop-up; the dialog object is built on first Show and rebuilt after

@@ -3,7 +3,7 @@ using System;
 using System.Runtime;
 using Logic;
 using Utility;
-using GameClient;
+using static GameClient;
 using Module;
 using UnityEngine;
 using ProtoBuf;

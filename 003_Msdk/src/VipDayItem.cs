@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Utility;
 using UI;
 using SPELL;
-using GameClient;
+using static GameClient;
 using LuaInterface;
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Module.Log;
-using GameClient;
+using static GameClient;
 
 
 public class VipDayPanel

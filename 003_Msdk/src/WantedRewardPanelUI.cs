@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Games;
-using GameClient;
+using static GameClient;
 using ProtoBuf;
 
 /// <summary>

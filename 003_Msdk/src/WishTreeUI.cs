@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// View for the wish tree: the level slider, the wish or harvest button, the countdowns and the

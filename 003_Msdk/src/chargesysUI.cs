@@ -1,7 +1,7 @@
 using UnityEngine;
 using Protocol;
 using ProtoTable;
-using GameClient;
+using static GameClient;
 using System;
 using System.Collections.Generic;
 using Network;

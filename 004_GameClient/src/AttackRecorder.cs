@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 /// <summary>
 /// Groups the effects that one attack delays, keyed by attack_id_, so they can be applied together
 /// later.

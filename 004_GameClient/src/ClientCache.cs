@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using static GameClient;
 
 /// <summary>
 /// Old and new sort positions plus money reward, kept together for one challenge result.

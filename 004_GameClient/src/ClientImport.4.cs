@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using GameClient;
+using static GameClient;
 using System;
 
 

@@ -1,5 +1,3 @@
-using Games.GlobeDefine;
-using GameFramework;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

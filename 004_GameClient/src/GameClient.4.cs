@@ -67,7 +67,7 @@ public abstract partial class GameClient {
 				this.client_work_state_ = GameClient.EWorkState.EWorkState_Reconnect;
 				// The first reconnect attempt is scheduled five seconds out on the getDateSec
 				// clock, e.g. 1000 becomes 1005.
-				this.next_try_connect_time_ = this.getDateSec() + 5;
+				this.next_try_connect_time_ = getDateSec() + 5;
 				HandleNetworkDrop();
 				return true;
 			} else {

@@ -403,9 +403,9 @@ public abstract partial class GameClient
 		return group;
 	}
 
-	public SceneGameItem getSceneGameCell(int type)
+	public MiniGameData getSceneGameCell(int type)
 	{
-		SceneGameItem item = new SceneGameItem ();
+		MiniGameData item = new MiniGameData ();
 		IntPtr[] p = new IntPtr[ 10 ];
 		if(ClientImport.getSceneGameItem(type, p ))
 		{
@@ -894,9 +894,9 @@ public abstract partial class GameClient
         return cData;
     }
 
-    public static GeneralData getLoyalTeamData(int nID)
+    public static GeneralTeamData getLoyalTeamData(int nID)
     {
-        GeneralData cData = new GeneralData();
+        GeneralTeamData cData = new GeneralTeamData();
         LoyalTeamField pData = null;
         IntPtr p = ClientImport.getLoyalTeamData(nID);
         if (p == IntPtr.Zero)

@@ -236,7 +236,7 @@ public abstract partial class GameClient
 	/// <summary>
 	/// Created at construction, so handlers can write to it without a null check.
 	/// </summary>
-	public DamageShowInfos damage_show_infos_ = new DamageShowInfos();	// 加伤减伤信息
+	public DamageShowInfos damage_show_infos_ = new DamageShowInfos(null);	// 加伤减伤信息
     // field info
 	public int delay_close_field_;							// delay_close_field flag
 

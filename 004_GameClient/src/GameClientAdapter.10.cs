@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Binding;
 internal partial class GameClientAdapter
 {
 	/// <summary>

@@ -707,7 +707,7 @@ internal partial class GameClientAdapter
             LinkBlock link_block = new LinkBlock(GameClient);
             // The item id travels as the link text, and the link type tells the chat display how
             // to resolve it.
-            link_block.linkType_ = (int)LinkBlock.LinkType.LinkType_Item;
+            link_block.linkType_ = (int)ELinkType.ELinkType_Item;
             link_block.str_content_ = item_id.ToString();
             one_message.message_block_.Add(link_block);
 
@@ -738,7 +738,7 @@ internal partial class GameClientAdapter
 
             LinkBlock link_block = new LinkBlock(GameClient);
             // The card id travels as the link text, with the card link type.
-            link_block.linkType_ = (int)LinkBlock.LinkType.LinkType_Card;
+            link_block.linkType_ = (int)ELinkType.ELinkType_Card;
             link_block.str_content_ = card_id.ToString();
             one_message.message_block_.Add(link_block);
 

@@ -3,11 +3,8 @@ using System;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Ipc;
-using DataPool;
+using static GameClient;
 
-using SceneNodeInfo = GameClient.SceneNodeInfo;
-using GameCard = GameClient.GameCard;
 using BagCard = GameClient.BagCard;
 using SSkillData = GameClient.SSkillData;
 using SSceneData = GameClient.SSceneData;
@@ -36,7 +33,7 @@ using EBillBoardType = GameClient.EBillBoardType;
 delegate void DelegateOnBasyerinit(UInt64 color);
 delegate void DelegateOnPlayerinit(ref PlayerData pdata);
 delegate void DelegateOnSyncPlayer(int op_client_id, ref PlayerData pdata);
-delegate void DelegateOnRecvPacket(UInt16 uId, IPointer<Object> pPointer);
+delegate void DelegateOnRecvPacket(UInt16 uId, IPointer<object> pPointer);
 delegate void DelegateOnChatMessage(ref ChatInfoData player);
 
 delegate void DelegateOnFinishQuestCmd(int client_id, int local_client_id, ref SQuestFinished cmd);
@@ -287,7 +284,7 @@ partial class GameClientAdapter
             if (player == null)
                 return;
 
-            GameClient.GameCard card = player.card_bag_.getGameCard(card_sid);
+            GameCard card = player.card_bag_.getGameCard(card_sid);
             // getGameClient is null-checked, but the card is not. An unknown card_sid ends up in
             // the catch block as a logged exception.
             card.official_rank_skill_[skill_slot].skill_data_ = skill_data;
@@ -371,7 +368,7 @@ partial class GameClientAdapter
             if (player == null)
                 return;
 
-            GameClient.GameCard game_card = player.card_bag_.getGameCard(card_sid);
+            GameCard game_card = player.card_bag_.getGameCard(card_sid);
             if (game_card != null)
             {
                 // A flag_ of 0 marks the slot as opened. Unknown cards are skipped silently, with

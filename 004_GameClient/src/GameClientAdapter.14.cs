@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Runtime.InteropServices;
 using System;
 using System.Collections.Generic;
-using ClientServer;
 
 partial class GameClientAdapter
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 
-using tsf4g_tdr_csharp;
 
 internal partial class GameClientAdapter
 {

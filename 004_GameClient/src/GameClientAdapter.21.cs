@@ -265,7 +265,7 @@ partial class GameClientAdapter
       EGC_PERSONAL_MSG command = (EGC_PERSONAL_MSG)cmd;
       switch(command)
       {
-        case EGC_PERSONAL_MSG.EGCPersonalMsg_UpdateLineup:
+        case EGC_PERSONAL_MSG.EGCPersonalMsg_LineupRsp:
             gc.handlePersonalLineupRsp(ret);
             break;
         // Commands other than lineup updates are ignored without notifying the game client.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System.Runtime.InteropServices;
+using static GameClient;
 
 
 

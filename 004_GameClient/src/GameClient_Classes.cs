@@ -409,6 +409,46 @@ public abstract partial class GameClient
         return skill;
     }
 
+    public SSkillData getSkillData(int skill_id, int level)
+    {
+        return getSSkillData(ClientImport.getSSkillData(skill_id, (byte)level));
+    }
+
+    public SWingsData getWingsData(int guid)
+    {
+        IntPtr p = ClientImport.getSWingsData(guid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWingsData)Marshal.PtrToStructure(p, typeof(SWingsData));
+    }
+
+    public SFashionData getFashionData(int guid)
+    {
+        IntPtr p = ClientImport.getSFashionData(guid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SFashionData)Marshal.PtrToStructure(p, typeof(SFashionData));
+    }
+
+    public static SPetData getPetData(int pet_sid)
+    {
+        IntPtr p = ClientImport.getSPetData(pet_sid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SPetData)Marshal.PtrToStructure(p, typeof(SPetData));
+    }
+
+    public double getGlobalVar(string key_str)
+    {
+        return ClientImport.getGlobalVar(key_str);
+    }
+
     //=========================================
     // 获得阵型技能
     //=========================================

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameClient;
+using static GameClient;
 
 /// <summary>
 /// A countdown for one scene node. left_sec_ runs down toward 0, and max_sec_ defaults to 60

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using static GameClient;
 
 /// <summary>
 /// Owns the TCP channel and a table of status objects. changeStatus only records a pending status,

@@ -1,4 +1,4 @@
-namespace GameClient
+public abstract partial class GameClient
 {
     /// <summary>
     /// These are per-card equipment flags, one for enhancement and one for awakening.

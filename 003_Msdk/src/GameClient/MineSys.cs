@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace GameClient
+public abstract partial class GameClient
 {
     public class MineSys: SubSysBase,IMineSystem
     {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-namespace GameClient
+public abstract partial class GameClient
 {
     /// <summary>
     /// count_ is the stack size of a single item instance, identified by item_id_.

@@ -4,7 +4,7 @@ using System.Xml;
 using UnityEngine;
 using System;
 
-namespace GameClient
+public abstract partial class GameClient
 {
 
     /// <summary>

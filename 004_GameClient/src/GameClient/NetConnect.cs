@@ -1,6 +1,6 @@
-using GameClient;
+using static GameClient;
 
-namespace GameClient
+public abstract partial class GameClient
 {
     /// <summary>
     /// One state of the session. leave() of the old state is expected to run before enter() of the

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-namespace GameClient
+public abstract partial class GameClient
 {
 
     /// <summary>

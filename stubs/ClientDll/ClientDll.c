@@ -1,0 +1,1005 @@
+/* Stand-in for ClientDll, the game's own native core (the library ClientImport*.cs bind to). It is
+ * not the game: every function ClientImport declares is here with a matching C signature and returns
+ * what lets its callers run: 0, NULL or false; createGameClient returns the id it is given;
+ * doLoadConfig returns -1, "all configs loaded"; encode and decode leave the bytes as they are. A
+ * set_* or set* registration function keeps the callback pointer it is handed, in a variable named
+ * after it, so that a later step can call it. Nothing of the game is computed. */
+
+struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
+
+#define CALLBACK(name) void *name##_cb; void name(void *cb) { name##_cb = cb; }
+
+int createGameClient(int a) { return a; }
+void *getBuffInfo(int a0, int a1) { return 0; }
+void *getGeneralStory(int a0, int a1) { return 0; }
+void closeGameClient(int a) { }
+int loadConfigs(void) { return 0; }
+int doLoadConfig(int a) { return -1; }
+void initGameWork(const char *a0, const char *a1, const char *a2) { }
+void closeGameWork(void) { }
+void reloadFileDataRes(const char *a0, const char *a1) { }
+void reloadActivityConfigFile(const char *a0, const char *a1) { }
+void startReconnect(int a) { }
+void sendCSConnect(int a) { }
+long long getPlayerDBId(int a) { return 0; }
+void saveNativeSaves(int a0, int a1, char **a2, char **a3) { }
+void gameWorkUpdate(int a0, double a1) { }
+int checkResponseProtocol(const char *a) { return 0; }
+void adjustTime(int a) { }
+void beginStopGame(int a0, double a1) { }
+void endStopGame(int a0, double a1) { }
+int handleGameMessage(int a0, unsigned char *a1, int a2) { return 0; }
+int loginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
+int tloginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
+int getRandName(int a0, unsigned char *a1) { return 0; }
+int handleTextInput(int a0, const char *a1) { return 0; }
+int isSkipUnitRound(int a0, int a1) { return 0; }
+int getProtocolID(const char *a) { return 0; }
+int encode(unsigned char *a0, int a1, int a2) { return 0; }
+int decode(unsigned char *a0, int a1, int a2) { return 0; }
+int canCastSkill(int a0, int a1, int a2) { return 0; }
+void skillAttack(int a0, int a1, int a2, int a3, unsigned char a4) { }
+void *getSceneData(int a) { return 0; }
+void *getSceneDataFromName(const char *a) { return 0; }
+int getSceneNode(const char *a0, void *a1) { return 0; }
+int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
+void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { }
+int getFieldHistoryScore(int a) { return 0; }
+void *getSNodeField(const char *a0, int a1) { return 0; }
+void *getSFightField(int a) { return 0; }
+void *getSouthField(int a) { return 0; }
+void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
+void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
+void *getSOfficialRankProp(int a0, unsigned char a1) { return 0; }
+void *getSPlayerExpData(int a) { return 0; }
+void *getSCardExpData(int a) { return 0; }
+void *getSCardData(int a) { return 0; }
+int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }
+void *getDefaultSkill(int a0, int a1) { return 0; }
+void *getSSkillData(int a0, unsigned char a1) { return 0; }
+int getSSkillMoudleId(int a) { return 0; }
+void *getSSkillDataByRawId(int a0, unsigned char a1) { return 0; }
+void setAddTimesActivityOpenflag(int a0, int a1) { }
+void setAddTimesSubActFlag(int a0, struct fieldInfo a1) { }
+unsigned char isMaxLevelSkill(int a0, int a1, int a2) { return 0; }
+int checkNodeField(int a0, int a1, int a2) { return 0; }
+int checkEquipItem(int a0, int a1, unsigned char a2, unsigned short *a3) { return 0; }
+int getEquipItemMaxNum(int a0, int a1, unsigned char a2) { return 0; }
+int getUseExpItemMaxNum(int a0, int a1, int a2) { return 0; }
+void *getSCardStarData(unsigned char a) { return 0; }
+int getCardStarStatus(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
+int getCurStarImageNum(int a) { return 0; }
+void *getStarImageData(int a0, int a1) { return 0; }
+void *getStarImageDataByGuid(int a) { return 0; }
+void getStarImageCurProgress(int a0, int *a1, int *a2) { }
+int getCardPropsGrowth(int a0, int a1, double *a2, double *a3, double *a4, double *a5, double *a6) { return 0; }
+int getCardPropsStarGrowth(int a0, int a1, int a2, float *a3, float *a4, float *a5) { return 0; }
+int getCardPropsStarNum(int a0, int a1, int a2, double *a3, double *a4, double *a5) { return 0; }
+int getStarImageAddProps(int a0, int *a1, double *a2) { return 0; }
+void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5) { }
+int getChallegeReward(int a0, int a1, int a2, int *a3, int *a4) { return 0; }
+void *getSItemData(unsigned short a) { return 0; }
+int getSArmyFormation(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
+int getKindomRelation(int a0, int a1, int a2) { return 0; }
+int getSkillTargets(int a0, int a1, int a2, int *a3, void **a4) { return 0; }
+int getPropDictionary(int *a0, void **a1) { return 0; }
+int getUnitZhanLi(int a0, int a1) { return 0; }
+int getAIZhanLi(int a) { return 0; }
+int getUnitRankZhanLi(int a0, int a1, int a2) { return 0; }
+int getSkillDescParams(int a0, int a1, int a2, int *a3, double *a4) { return 0; }
+int getSkillDescParams2(int a0, int a1, int a2, int *a3, double *a4) { return 0; }
+int getSkillAddOnAppearace(int a0, int a1, int a2) { return 0; }
+int getWarSoulAddOnAppearace(int a) { return 0; }
+int getCardSkills(int a0, int *a1) { return 0; }
+int getFieldUnitProps(int a0, int a1, double *a2, double *a3, double *a4, double *a5) { return 0; }
+int getUnitProps(int a0, int a1, double *a2, double *a3) { return 0; }
+int getUnitInitProps(int a0, int a1, int *a2, double *a3) { return 0; }
+int getUnitRankProp(int a0, int a1, int a2, const char *a3) { return 0; }
+int getFightPointRoundMax(int a) { return 0; }
+int getCardSpeed(int a) { return 0; }
+void *getSSkillLevelData(int a0, unsigned char a1) { return 0; }
+void getUserTeamSkills(int a0, void **a1) { }
+void getTeamSkills(int a0, unsigned char a1, void **a2) { }
+int getFieldUnits(int a0, int a1, int *a2, int *a3) { return 0; }
+int getPvpFieldUnits(int a0, int a1, int *a2, int *a3) { return 0; }
+int getFieldSkills(int a0, int a1, int *a2) { return 0; }
+int getFieldUnitKingdom(int a0, int a1) { return 0; }
+int getFieldBossId(int a0, int *a1, int *a2) { return 0; }
+int getFieldBossSkills(int a0, int a1, int *a2) { return 0; }
+void *getActivityFieldAward(int a) { return 0; }
+int getFightFieldDropItems(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
+int getSmartNameList(int a0, void **a1) { return 0; }
+void *getEuipSmartName(int a) { return 0; }
+unsigned char getSmartNameActiveType(int a0, int a1) { return 0; }
+void *getSmartNameData(int a) { return 0; }
+void *getSQuestData(int a) { return 0; }
+void *getShopItemData(int a) { return 0; }
+void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3) { }
+int getShopRefreshCost(int a0, int a1) { return 0; }
+int getShopRefreshCostType(int a) { return 0; }
+void *getShopRefreshSubstitudeItem(int a0, int a1) { return 0; }
+int getQuestReward(int a0, int a1, void **a2) { return 0; }
+void *getQuestDesc(int a0, int a1) { return 0; }
+int getRuneSuitIds(int *a) { return 0; }
+void *getRuneSuitData(int a) { return 0; }
+void *getRuneStarData(int a) { return 0; }
+void *getRuneStrengthenData(int a) { return 0; }
+int getRuneStrengthenMaxLevel(void) { return 0; }
+float getRuneStrengthenMainGrowth(int a0, int a1, int a2) { return 0; }
+int getRunePropRange(int a0, int a1, float *a2, float *a3) { return 0; }
+float getRuneStarPropValue(int a0, int a1, int a2, int a3) { return 0; }
+int getRuneRecastCostItem(int a0, int *a1, int *a2) { return 0; }
+void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5) { }
+int getLotteryCoinCardFreeNum(int a) { return 0; }
+int getLotteryCoinCardFreeCd(int a) { return 0; }
+int getLotteryMoneyCardFreeCd(int a) { return 0; }
+int getLotteryActivityCardFreeCd(int a) { return 0; }
+int getMineLastTime(long long a) { return 0; }
+int getMinerLottoryCost(int a) { return 0; }
+int getMinePastTime(long long a) { return 0; }
+int getMineCurState(long long a) { return 0; }
+void getMineCurAward(long long a0, int *a1, int *a2, int *a3) { }
+int getMineAwardSpeed(long long a) { return 0; }
+int getMineRobResNum(int a0, long long a1) { return 0; }
+int getMineFoodNum(int a) { return 0; }
+int getMineFoodRemainTotalSec(int a) { return 0; }
+int getMineFoodRemainSec(int a) { return 0; }
+int tickIncreaseMineFood(int a0, double a1) { return 0; }
+void *getMiningReward(int a) { return 0; }
+void *getMiner(long long a) { return 0; }
+int getShopTimeCd(int a0, unsigned char a1) { return 0; }
+double getGlobalVar(const char *a) { return 0; }
+int getGlobalRewards(const char *a0, void **a1) { return 0; }
+int getVersionBuildID(void) { return 0; }
+void *getVersionBuildStr(void) { return 0; }
+void *getSActiviryData(int a) { return 0; }
+void *getSignInData(int a0, int a1) { return 0; }
+int getCurVipNeedMoney(int a) { return 0; }
+void *getRechargeData(int a) { return 0; }
+int getRechargeItems(int *a) { return 0; }
+int getRechargeItemHadBuy(int a0, int a1) { return 0; }
+int getChallegeAwardRuleDataBeginGuid(void) { return 0; }
+int getChallegeAwardRuleDataNum(void) { return 0; }
+void *getChallegeAwardRuleDataByGuid(int a) { return 0; }
+int getMyChallegeAwardRuleDataGuid(int a) { return 0; }
+void *getChallegeMaxSortRewardByGuid(int a) { return 0; }
+int getChallegeMaxSortRewardNum(void) { return 0; }
+int getChallegeMaxSortRewardGuidByIndex(int a) { return 0; }
+int getChallegeMaxSortRewardAll(void **a) { return 0; }
+int getChallegeEverydayRewardAll(void **a) { return 0; }
+int getChallegeAchievedAwardNum(int a) { return 0; }
+int getChallegeAchievedGuidByIndex(int a0, int a1, int *a2, int *a3) { return 0; }
+unsigned char getSceneChestState(int a0, int a1) { return 0; }
+unsigned char getDailyResetTimes(int a0, int a1) { return 0; }
+int getPlayerBuyCurrencyTime(int a0, int a1) { return 0; }
+int getPlayerBuyCurrencyCost(int a0, int a1, int a2, int a3, unsigned char *a4) { return 0; }
+int getPlayerBuyCurrencyCostWithDiscount(int a0, int a1, int a2, int a3, unsigned char *a4, int a5, float a6) { return 0; }
+int getBuyCoinSerialTime(int a) { return 0; }
+int getAllBuyCurrencyTime(int a0, int a1) { return 0; }
+int getBuyCurrencySerialTime(int a0, int a1, int a2, int a3) { return 0; }
+void *getAIExData(int a) { return 0; }
+int getActivityRemainTime(int a0, int a1) { return 0; }
+int getFriendGiftIds(int *a) { return 0; }
+void *getFriendGiftData(int a) { return 0; }
+int checkArmyFormation(int a0, int a1, int a2) { return 0; }
+int getAllRewardCoin(int a0, int a1) { return 0; }
+int getPlayerGuideIndex(int a) { return 0; }
+int getNextExpeditionFlag(int a) { return 0; }
+void *getExpeditionInfo(int a0, int a1, int *a2, void **a3) { return 0; }
+void *getExpeditionSelectInfo(int a0, int a1) { return 0; }
+int getSkillList(int a0, int *a1) { return 0; }
+int getExpTotalStar(int a) { return 0; }
+int getMopupNode(int a) { return 0; }
+int getMopupEndNode(int a) { return 0; }
+void *getExpeditionSkillTable(int a0, int a1) { return 0; }
+void *getExpeditionBoxTable(int a0, int a1, int a2) { return 0; }
+void *getExpeditionDropTable(int a0, int a1) { return 0; }
+int getExpSkillSelID(int a0, int a1) { return 0; }
+int getDivinationTime(int a) { return 0; }
+int getExpeditionReward(int a0, void **a1, int *a2) { return 0; }
+unsigned char getDailyCount(int a0, int a1) { return 0; }
+unsigned char getDailyExtendCount(int a0, int a1) { return 0; }
+float getPlayerCardDeadFlag(int a0, int a1, int a2) { return 0; }
+int getTipsFlagNotHappened(int a0, const char *a1) { return 0; }
+int getVipFuncNum(int a0, int a1, int a2) { return 0; }
+int getSVipFunc(int a0, int a1, void **a2) { return 0; }
+int getUserBillBoardProp(int a0, int a1) { return 0; }
+int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
+int getActivityReward(int a0, int a1, int a2, void **a3, int *a4) { return 0; }
+int getGeneralReward(int a0, int a1, void **a2) { return 0; }
+int getGeneralStoryOpenChestCost(int a0, const char *a1, int a2, int a3) { return 0; }
+int getGeneralStoryPassedLayerCount(int a) { return 0; }
+int getDisplayRewards(int a0, int a1, void **a2) { return 0; }
+int getDecomposeRewards(int a0, int a1, void **a2) { return 0; }
+void *getLimitSystemData(int a) { return 0; }
+void *getTopListData(int a0, int a1) { return 0; }
+void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
+int getActivityIndexItemSum(void) { return 0; }
+void getActivityIndexIDs(int *a0, int a1) { }
+void *getActivityIndexItemByActivityID(int a) { return 0; }
+int getActivityItemSum(void) { return 0; }
+void getActivityItemIDs(int *a0, int a1) { }
+void *getActivityItemByItemID(int a) { return 0; }
+void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
+void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
+int getShopDiscountStat(int a) { return 0; }
+long long getShopDiscountEndTime(int a) { return 0; }
+int getShopDiscountActivityID(int a) { return 0; }
+void *getTowardsPlayerName(int a) { return 0; }
+int getAllLimitSystemDataIds(int *a) { return 0; }
+int getAllOneScoreOfGodActivity(int a0, int *a1) { return 0; }
+int getAllGodCardOneScoreIds(int a0, int *a1, int a2) { return 0; }
+int getAllGodCardTopListActivitys(int a) { return 0; }
+int isPassTheFieldNode(int a0, int a1) { return 0; }
+void *getSAppearaceFuseOdds(int a0, unsigned char a1) { return 0; }
+void *getSAppearaceFuseFix(int a) { return 0; }
+void *getSAppearanceShop(int a) { return 0; }
+void *getSFashionData(int a) { return 0; }
+int getDisplayEffectsNum(int a0, int a1) { return 0; }
+void *getSColorStyleData(int a0, int a1, int a2) { return 0; }
+void *getSAppearanceAttriValue(int a0, int a1, int a2) { return 0; }
+void *getSAppearanceItems(int a0, int *a1, void **a2, int *a3, int *a4, double *a5) { return 0; }
+int getSAppearaceFuseStoneAll(void **a) { return 0; }
+int getSWarSoulActiveAll(void **a) { return 0; }
+int getSAllWarSoulAttri(int a0, int *a1, int *a2) { return 0; }
+void *getSWarSoulActive(int a) { return 0; }
+void *getSAppearanceLockEffect(int a) { return 0; }
+void *getSAppearaceBaptizeRefine(int a0, int a1) { return 0; }
+void *getSAppearaceFuseStone(int a) { return 0; }
+void *getSAppearaceEffects(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
+void *getSWarSoulAwaken(int a0, int a1) { return 0; }
+void *getSWarSoulStar(int a0, int a1) { return 0; }
+void *getSWarSoulStarResonance(int a) { return 0; }
+void *getSWarSoulStarResonanceOnIndex(int a) { return 0; }
+void *getSWarSoulStrengthenResonance(int a) { return 0; }
+void *getSWarSoulStrengthenResonanceOnLevel(int a) { return 0; }
+void *getSWarSoulStrengthen(int a0, int a1) { return 0; }
+int getWingsProps(int a0, int *a1, double *a2) { return 0; }
+int getFashionProps(int a0, int *a1, double *a2) { return 0; }
+int getColorStyleDataNumOnProf(int a0, int a1, int a2) { return 0; }
+void *getHuLaoPvpInfo(int a) { return 0; }
+int getHuLaoRevengeList(int a0, int *a1) { return 0; }
+float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
+void *showHuLaoSortReward(int a0, int a1) { return 0; }
+int getPvpFightRecord(int a0, void **a1) { return 0; }
+int showHuLaoExReward(int a0, unsigned char a1, void **a2) { return 0; }
+int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3) { return 0; }
+int getNowMatchPvpRollRecord(int a0, void **a1) { return 0; }
+void *getPvpData(int a0, unsigned char a1, int a2) { return 0; }
+void *getPvpTargetData(int a) { return 0; }
+void *getPveTargetData(int a) { return 0; }
+void *getSWingsData(int a) { return 0; }
+void *getSWarSoulLevelData(int a) { return 0; }
+int getWarSoulProps(int a0, int *a1, double *a2) { return 0; }
+int getWarSoulFightAbility(int a) { return 0; }
+int getWarSoulMaxLevel(void) { return 0; }
+int getSCountOfAppearaceFuseOdds(void) { return 0; }
+void *getSOneOfAppearaceFuseOdds(int a) { return 0; }
+int getSCountOfAppearaceFuseFix(void) { return 0; }
+void *getSOneOfAppearaceFuseFix(int a) { return 0; }
+int getSWingsAbility(int a) { return 0; }
+int getSWarSoulAbility(int a0, int a1) { return 0; }
+int getSFashionAbility(int a) { return 0; }
+int getSCountOfWingsData(void) { return 0; }
+void *getSOneOfWingsData(int a) { return 0; }
+int getSCountOfFashionData(void) { return 0; }
+void *getSOneOfFashionData(int a) { return 0; }
+int getSCountOfFashionShop(void) { return 0; }
+void *getSOneOfFashionShop(int a) { return 0; }
+int getSCountOfWingsShop(void) { return 0; }
+void *getSOneOfWingsShop(int a) { return 0; }
+void *getSForceLimitData(int a0, int a1) { return 0; }
+int getVipShopItemGroupCount(void) { return 0; }
+int getVipShopItemGroupInfo(int a0, int *a1, float *a2, float *a3, int *a4) { return 0; }
+int getVipShopItemInfo(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
+void *filterSensitiveWords(const char *a) { return 0; }
+void *getSlotReward(int a0, int a1) { return 0; }
+int getSlotNum(int a0, int *a1, int *a2) { return 0; }
+int getSlotMaxNum(int a0, int a1, int *a2, int *a3) { return 0; }
+int getFamilyActivityOpen(int a0, int a1) { return 0; }
+int getRoundDropRewardByType(int a0, unsigned char a1, unsigned char *a2, void **a3) { return 0; }
+int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; }
+int getQQVipAwardItem(int a0, void **a1) { return 0; }
+int getSceneGameItem(int a0, void **a1) { return 0; }
+int getSceneGameReward(int a0, int a1, int a2, void **a3) { return 0; }
+int getWeaponQualityItem(int a0, void **a1) { return 0; }
+int getWeaponTalentItem(int a0, int a1, int a2, void **a3) { return 0; }
+int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
+int getFarmInfo(int a0, int *a1, void **a2) { return 0; }
+int getStealLog(int a0, int *a1, void **a2) { return 0; }
+int getMuckLog(int a0, int *a1, void **a2) { return 0; }
+int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
+void *getFarmBufferTable(int a) { return 0; }
+float getEnhanceParama(int a0, unsigned char a1) { return 0; }
+int getWeaponTalentLevelAttr(int a0, int a1, void **a2) { return 0; }
+int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5) { return 0; }
+int getWeaponTalentResetItems(int a0, int a1, int *a2, int *a3, int *a4, int *a5) { return 0; }
+int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
+void *getFamilyTableCell(int a) { return 0; }
+void *getFamilyPrayCell(int a) { return 0; }
+int getFamilyBuildMaxLev(int a) { return 0; }
+int getPracticedDataCount(void) { return 0; }
+int getChestDataCount(void) { return 0; }
+void *getPracticedData(int a) { return 0; }
+void *getChestData(int a) { return 0; }
+void *getTeamMatchCell(int a) { return 0; }
+void *getTeamPartner(int a0, int a1) { return 0; }
+void *getTeamInfo(int a) { return 0; }
+int getTeamPartnerCount(int a) { return 0; }
+void *getActiveOpenAtCell(int a) { return 0; }
+void *getDungeonInfo(int a) { return 0; }
+void *getDungeonMonster(int a0, int a1) { return 0; }
+int getDungeonMonsterCount(int a) { return 0; }
+void *getDungeonWarrior(int a0, int a1) { return 0; }
+int getDungeonWarriorCount(int a) { return 0; }
+void *getDungeonBoss(int a) { return 0; }
+void *getDungeonStats(int a) { return 0; }
+int getPersonalLineupCardNum(long long a0, unsigned char a1) { return 0; }
+void *getPersonalLineupCard(long long a0, unsigned char a1, int a2) { return 0; }
+void *getPersonalInfo(long long a) { return 0; }
+int getPersonalClass(const char *a) { return 0; }
+int getRandCardID(int a) { return 0; }
+int fightFieldPassed(int a0, int a1) { return 0; }
+void *getFarmConfigData(int a) { return 0; }
+int getFarmConfigSize(void) { return 0; }
+void *getFarmPlantsData(int a) { return 0; }
+int getFarmPlantsSize(void) { return 0; }
+int getCurFightingStatus(int a) { return 0; }
+int getSouthArmyForm(int a) { return 0; }
+float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3) { return 0; }
+float getSouthCardHPRate(int a0, int a1, int a2) { return 0; }
+void *getSouthSecretRandom(int a) { return 0; }
+void *getSouthArchData(int a0, int a1) { return 0; }
+void *getSouthAchmentData(int a) { return 0; }
+int getSouthAchmentSize(void) { return 0; }
+void *getSouthAttackData(int a) { return 0; }
+int getSouthAttackSize(void) { return 0; }
+void *getSouthData(int a0, int a1) { return 0; }
+void *getSouthTrunkData(int a0, int a1) { return 0; }
+void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
+int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
+int getSouthAttackRewardSize(void) { return 0; }
+void *getLoyalLevelData(int a) { return 0; }
+void *getLoyalData(int a) { return 0; }
+void *getLoyalTeamData(int a) { return 0; }
+int getLoyalLevelDataCount(void) { return 0; }
+int getLoyalDataCount(void) { return 0; }
+int getLoyalTeamDataCount(void) { return 0; }
+void *getFateData(int a0, int a1, int a2) { return 0; }
+void *getCardAttrData(int a0, int a1) { return 0; }
+int isFieldNeedLockAccelerate(int a) { return 0; }
+int getFightRankReward(int a0, int a1, void **a2) { return 0; }
+int gmSetFightRandSeed(int a) { return 0; }
+int getPrayLotsRankData(int a0, void **a1) { return 0; }
+void *getPrayLotsHitReward(int a) { return 0; }
+int loadMsgRecord(const char *a) { return 0; }
+int playMsgRecord(int a0, int a1) { return 0; }
+int setBinaryFlag(int a) { return 0; }
+int getTravelChinaItemsInfo(int a0, void **a1) { return 0; }
+int getTravelChinaDataInfo(void **a) { return 0; }
+int getIDIPZeroProfitFlag(int a) { return 0; }
+int getIDIPZeroProfitEndTime(int a) { return 0; }
+int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6) { return 0; }
+void *getLuckRewardInfo(int a0, int a1, int a2) { return 0; }
+int getExpeditionMaxTotalStar(int a) { return 0; }
+void getExpeditionRewardedStar(int a0, int *a1) { }
+int showExpeditionStarRewardByGuid(int a0, int *a1, void **a2) { return 0; }
+void *getChallegeInfo(void) { return 0; }
+void *getFightRankConfig(const char *a) { return 0; }
+void *getFortuneGiftData(int a) { return 0; }
+int getFortuneGiftDataIds(int *a) { return 0; }
+void *getSingleConsumeData(int a) { return 0; }
+int getSingleConsumeDataIds(int *a) { return 0; }
+void *getConsumeGiftData(int a) { return 0; }
+int getConsumeGiftDataIds(int *a) { return 0; }
+void *getDailyVipData(int a) { return 0; }
+int getDailyVipDataIds(int *a) { return 0; }
+int getGroupPurchaseDatas(void **a) { return 0; }
+int getRedPacketRebateDatas(void **a) { return 0; }
+void *getDropRankRewardData(int a) { return 0; }
+int getDropRankRewardDataIds(int *a) { return 0; }
+void *getDropRankItem(int a) { return 0; }
+int getDropRankItemIds(int *a) { return 0; }
+void *getSeniorChestCostData(int a) { return 0; }
+int getSeniorChestCostDataIds(int *a) { return 0; }
+void *getSeniorChestItem(int a) { return 0; }
+int getSeniorChestItemIds(int *a) { return 0; }
+int getTimeLimitDiscountDatas(void **a) { return 0; }
+int getEnhancePromotionDatas(void **a) { return 0; }
+void *getShareAGiftData(int a) { return 0; }
+int getShareAGiftDataIds(int *a) { return 0; }
+void *getCompetitiveActivityItem(int a0, int a1) { return 0; }
+int getCompetitiveActivityItemIds(int *a0, int a1) { return 0; }
+void *getMonthCardItem(int a) { return 0; }
+int getMonthCardItemIds(int *a) { return 0; }
+void *getGatherItemTableData(int a) { return 0; }
+int getGatherItemTableDataIds(int *a) { return 0; }
+void *getSDailyDiscountDayItem(int a) { return 0; }
+int getSDailyDiscountDayItemIds(int *a) { return 0; }
+void *getSDailyDiscountDetailItem(int a) { return 0; }
+int getSDailyDiscountDetailItemIds(int *a) { return 0; }
+int getTimeGodCardDatas(void **a) { return 0; }
+int getCollectMasterDatas(void **a) { return 0; }
+void *getOnlineRewardData(int a) { return 0; }
+int getOnlineRewardDataIds(int *a) { return 0; }
+int getCarnivalItemDatas(void **a) { return 0; }
+int getCarnivalConfigData(void **a) { return 0; }
+int getHolidayCarnivalItemDatas(void **a) { return 0; }
+int getHolidayCarnivalConfigData(void **a) { return 0; }
+int getCheckLotteryLimitMax(int a) { return 0; }
+int getCheckLotteryLimitCurCnt(int a0, int a1) { return 0; }
+void *getSPetData(int a) { return 0; }
+void *getSPetStarData(int a0, int a1) { return 0; }
+void *getSPetAwakenData(int a0, int a1) { return 0; }
+void *getSPetExpData(int a) { return 0; }
+int getGamePetMainPropIndexes(int a0, int a1, int *a2) { return 0; }
+int getGamePetAllPropsByParam(int a0, int a1, int a2, int a3, int a4, int *a5, double *a6) { return 0; }
+int getGamePetSimplePropByParam(int a0, int a1, int a2, int a3, int a4, int a5, double *a6) { return 0; }
+int getPetZhanLi(int a0, int a1) { return 0; }
+int getPetCombineCardId(int a0, int a1, int *a2) { return 0; }
+int getCardCombinePets(int a0, int a1, int *a2) { return 0; }
+int getPetFateDatas(int a0, int a1, void **a2) { return 0; }
+void getPetMaxInfo(int a0, int a1, int *a2, int *a3, int *a4) { }
+int getAllPetFragIds(int a0, int *a1) { return 0; }
+CALLBACK(setHandleException)
+CALLBACK(setGetTimeAgent)
+CALLBACK(setReadFileAgent)
+CALLBACK(setSendGameMessage)
+CALLBACK(setSendGameMessageByLocalClientID)
+CALLBACK(setGameOutputLog)
+CALLBACK(set_adjustTime)
+CALLBACK(set_handleConnectOK)
+CALLBACK(set_handleReconnectOK)
+CALLBACK(set_handleClientClose)
+CALLBACK(set_handleNativeSaves)
+CALLBACK(set_handleProtocolResponse)
+CALLBACK(set_handleHintMessage)
+CALLBACK(set_handlePlayerInit)
+CALLBACK(set_handlePlayerLogin)
+CALLBACK(set_handleUserData)
+CALLBACK(set_handleCreatePlayer)
+CALLBACK(set_handleRefreshPlayer)
+CALLBACK(set_handleChatMessage)
+CALLBACK(set_handlePlayerBaseInfo)
+CALLBACK(set_handleWorldShowItem)
+CALLBACK(set_handleWorldShowCard)
+CALLBACK(set_handleCreateScene)
+CALLBACK(set_handleResetDailyCounter)
+CALLBACK(set_handleEnterScene)
+CALLBACK(set_handleLeaveScene)
+CALLBACK(set_handleCreateField)
+CALLBACK(set_handleEnterField)
+CALLBACK(set_handleCamera)
+CALLBACK(set_handleFieldOK)
+CALLBACK(set_handleCloseFieldBegin)
+CALLBACK(set_handleLeaveField)
+CALLBACK(set_handleBackground)
+CALLBACK(set_handleRoundBegin)
+CALLBACK(set_handleAddRoundUnit)
+CALLBACK(set_handleRefreshRoundUnit)
+CALLBACK(set_handlePrepareSkillOK)
+CALLBACK(set_handleFinishSelectSkill)
+CALLBACK(set_handleRoundActionOK)
+CALLBACK(set_handleCastOK)
+CALLBACK(set_handleCastTeamSkill)
+CALLBACK(set_handleTeamSkillEnd)
+CALLBACK(set_showAttackBegin)
+CALLBACK(set_showAttack)
+CALLBACK(set_handleUnitAttackEnd)
+CALLBACK(set_showAttackBack)
+CALLBACK(set_showAttackEnd)
+CALLBACK(set_showAttackerEnd)
+CALLBACK(set_handleAddState)
+CALLBACK(set_handleRemoveState)
+CALLBACK(set_handleStateRoundChange)
+CALLBACK(set_showStateDamage)
+CALLBACK(set_handleAddUnit)
+CALLBACK(set_handleDelUnit)
+CALLBACK(set_handleUnitRevive)
+CALLBACK(set_handleUnitDead)
+CALLBACK(set_handleAutoFight)
+CALLBACK(set_handleUnitPropChange)
+CALLBACK(set_handleUnitDisplayState)
+CALLBACK(set_handleFightPoint)
+CALLBACK(set_handleUnitSkillInit)
+CALLBACK(set_handleUnitSkillBegin)
+CALLBACK(set_handleTeamSkillInit)
+CALLBACK(set_handleLearnTeamSkill)
+CALLBACK(set_handleEquipTeamSkill)
+CALLBACK(set_handleCoolDown)
+CALLBACK(set_handleUnitBegin)
+CALLBACK(set_handleRefreshNextRoundUnit)
+CALLBACK(set_handleFieldResults)
+CALLBACK(set_handlePvpSerialResult)
+CALLBACK(set_handleSkillLevelUp)
+CALLBACK(set_handleSkillOpen)
+CALLBACK(set_handleGetSkillPoint)
+CALLBACK(set_handleAddCard)
+CALLBACK(set_handleFateActive)
+CALLBACK(set_handleChangeGeneralState)
+CALLBACK(set_handleDelCard)
+CALLBACK(set_handleResetGeneralState)
+CALLBACK(set_handleEquipCard)
+CALLBACK(set_handleUnequipCard)
+CALLBACK(set_handleAddRuneInst)
+CALLBACK(set_handleAddShowRuneInst)
+CALLBACK(set_handleAddShowRuneProp)
+CALLBACK(set_handleEquipRuneInst)
+CALLBACK(set_handleEquipAutoRuneInst)
+CALLBACK(set_handleUnequipRuneInst)
+CALLBACK(set_handleDelRuneInst)
+CALLBACK(set_handleRunePropAdd)
+CALLBACK(set_handleRuneExpChange)
+CALLBACK(set_handleSellRuneInst)
+CALLBACK(set_handleRuneStrengthen)
+CALLBACK(set_handleRuneStarUp)
+CALLBACK(set_handleCloseSystemArray)
+CALLBACK(set_handleIDIPForbidden)
+CALLBACK(set_handleRuneExplode)
+CALLBACK(set_handleRuneRecast)
+CALLBACK(set_handleRuneRecastSelect)
+CALLBACK(set_handleRuneMerge)
+CALLBACK(set_handleRuneNewMerge)
+CALLBACK(set_handleRuneNewMerges)
+CALLBACK(set_handleFuwenSlotsLimit)
+CALLBACK(set_handleSellFashion)
+CALLBACK(set_handleDeleteFashion)
+CALLBACK(set_handleAddFashion)
+CALLBACK(set_handleBaptizeRefineFashion)
+CALLBACK(set_handleBaptizeRefineWings)
+CALLBACK(set_handleFuseWingsArray)
+CALLBACK(set_handleFuseFashionArray)
+CALLBACK(set_handleBuyFashion)
+CALLBACK(set_handleBeginAcceptPlayerFashion)
+CALLBACK(set_handleBeginAcceptPlayerWings)
+CALLBACK(set_handleBeginAcceptPlayerWingsArray)
+CALLBACK(set_handleAddWingsArray)
+CALLBACK(set_handleBuyWingsArray)
+CALLBACK(set_handleBeginAcceptPlayerFashionArray)
+CALLBACK(set_handleBeginAcceptPlayerFashionSucArray)
+CALLBACK(set_handleBeginAcceptPlayerFashionFaileArray)
+CALLBACK(set_handleBeginAcceptPlayerWarSoul)
+CALLBACK(set_handleSetPlayerWarSoulAttri)
+CALLBACK(set_handleAddFashionArray)
+CALLBACK(set_handleCommonMessage)
+CALLBACK(set_handlePlayerGodCardActDataBegin)
+CALLBACK(set_handlePlayerGodActScore)
+CALLBACK(set_handleGodCardActTopList)
+CALLBACK(set_handlePlayerGodCardActData)
+CALLBACK(set_handleFashionProps)
+CALLBACK(set_handleFashionPropsAddAllSkill)
+CALLBACK(set_handleFuseFashion)
+CALLBACK(set_handleFashionPropsAddEffectAttris)
+CALLBACK(set_handleFashionPropsAddOneSkill)
+CALLBACK(set_handleFashionPropsLeaderEffectAttri)
+CALLBACK(set_handleEquipFashion)
+CALLBACK(set_handleUnequipFashion)
+CALLBACK(set_handleFuseAppearaceStone)
+CALLBACK(set_handleLockList)
+CALLBACK(set_handleSetFashionColor)
+CALLBACK(set_handleAntiData)
+CALLBACK(set_handleFuseWings)
+CALLBACK(set_handleAddWings)
+CALLBACK(set_handleDelWings)
+CALLBACK(set_handleSellWings)
+CALLBACK(set_handleEquipWings)
+CALLBACK(set_handleRemoveEquipWings)
+CALLBACK(set_handleDragEquipApperance)
+CALLBACK(set_handleCloseSystem)
+CALLBACK(set_handleOpenSystem)
+CALLBACK(set_handleSetWarSoulState)
+CALLBACK(set_handleActiveWarSoulSuc)
+CALLBACK(set_handleAllWarSoulStateClose)
+CALLBACK(set_handleAllWarSoulState)
+CALLBACK(set_handleSetOneWarSoul)
+CALLBACK(set_handleSetOneWarSoulState)
+CALLBACK(set_handleResonanceWarSoul)
+CALLBACK(set_handleAddItem)
+CALLBACK(set_handleChangeItem)
+CALLBACK(set_handleDelItem)
+CALLBACK(set_handleUpdatePFieldID)
+CALLBACK(set_handleEquipItem)
+CALLBACK(set_handleUnequipItem)
+CALLBACK(set_handleEquipAllItems)
+CALLBACK(set_handleCardLevelUp)
+CALLBACK(set_handleCardExpChange)
+CALLBACK(set_handleCardStar)
+CALLBACK(set_handleCardActiveOk)
+CALLBACK(set_handleCardOfficialRankUp)
+CALLBACK(set_handleDialog)
+CALLBACK(set_handleChangeCardFragment)
+CALLBACK(set_handleUseItem)
+CALLBACK(set_handleSellItem)
+CALLBACK(set_handleBuyItem)
+CALLBACK(set_handleSellArtwareItem)
+CALLBACK(set_handleSynthEquip)
+CALLBACK(set_handleMultilevelSynthEquip)
+CALLBACK(set_handleFieldProgress)
+CALLBACK(set_handleRandomName)
+CALLBACK(set_handleAddQuest)
+CALLBACK(set_handleQuestCount)
+CALLBACK(set_handleQuestState)
+CALLBACK(set_handleFinishQuest)
+CALLBACK(set_handleBuyWarSoulSuccess)
+CALLBACK(set_handleBuyCustomColorSuccess)
+CALLBACK(set_handleRemoveQuest)
+CALLBACK(set_handleAchievement)
+CALLBACK(set_handleBranch)
+CALLBACK(set_handleSetShowAppearace)
+CALLBACK(set_handleAppearaceTicketChange)
+CALLBACK(set_handleSkipLogin)
+CALLBACK(set_handleMoneyChange)
+CALLBACK(set_handleArriveAccount)
+CALLBACK(set_handleVipChange)
+CALLBACK(set_handleSignIn)
+CALLBACK(set_handleBuyRechargeItemOk)
+CALLBACK(set_handleCoinChange)
+CALLBACK(set_handlePetSoulNumChange)
+CALLBACK(set_handleSoulChange)
+CALLBACK(set_handleTreasureCoinChange)
+CALLBACK(set_handleMineUpdateFood)
+CALLBACK(set_handleCreditChange)
+CALLBACK(set_handleHunShiChange)
+CALLBACK(set_handleRiskCoinChange)
+CALLBACK(set_handlePvpCoinChange)
+CALLBACK(set_handleFamilyPrayCoinChange)
+CALLBACK(set_handleFamilyCoinChange)
+CALLBACK(set_handleActPointChange)
+CALLBACK(set_handleInspectCoinChange)
+CALLBACK(set_handleInspectSeniorCoinChange)
+CALLBACK(set_handleLotteryTicketChange)
+CALLBACK(set_handlePlayerExpChange)
+CALLBACK(set_handlePlayerLevelUp)
+CALLBACK(set_handlePlayerStarUp)
+CALLBACK(set_handlePlayerFieldScoreChange)
+CALLBACK(set_handleMopUpNodeEnd)
+CALLBACK(set_handlePlayPoint)
+CALLBACK(set_handleUpdateBuyPlayPointTime)
+CALLBACK(set_handleUpdateBuySkillPointTime)
+CALLBACK(set_handleCardExpPool)
+CALLBACK(set_handleGetSceneChestReward)
+CALLBACK(set_handleAutoGetFightReward)
+CALLBACK(set_handleNewMail)
+CALLBACK(set_handleModMailState)
+CALLBACK(set_handleDelMail)
+CALLBACK(set_handleGetMailAccessoryOK)
+CALLBACK(set_handleEnterShop)
+CALLBACK(set_handleShopItemsRefreshed)
+CALLBACK(set_handleLotteryResult)
+CALLBACK(set_handleLotteryMustData)
+CALLBACK(set_handleLotteryActivitySoulBoxData)
+CALLBACK(set_handleSendTreasureChestInfo)
+CALLBACK(set_handleOpenTreasureChest)
+CALLBACK(set_handleTreasureKeyChange)
+CALLBACK(set_handleTreasureSysInfo)
+CALLBACK(set_handleSendLectureSysInfo)
+CALLBACK(set_handleSettleFightResult)
+CALLBACK(set_handleSendRolePlatformInfo)
+CALLBACK(set_handlePracticedSysInfo)
+CALLBACK(set_handleUnlcokPlatform)
+CALLBACK(set_handleSettlePractice)
+CALLBACK(set_handleSetCard)
+CALLBACK(set_handleCarnivalItemStatus)
+CALLBACK(set_handleCarnivalGlobaleStatus)
+CALLBACK(set_handleBeginMondayWelfareStatus)
+CALLBACK(set_handleSingleMondayWelfareStatus)
+CALLBACK(set_handleEndMondayWelfareStatus)
+CALLBACK(set_handleSendMondayWelfareSingleStatus)
+CALLBACK(set_handleAddSmartName)
+CALLBACK(set_handleRemoveSmartName)
+CALLBACK(set_handleChangeActiveState)
+CALLBACK(set_handleEuipSmartName)
+CALLBACK(set_handleBeginVipWelfareDataStatus)
+CALLBACK(set_handleVipWelfareDataStatus)
+CALLBACK(set_handleEndVipWelfareDataStatus)
+CALLBACK(set_handleBeginVipShopDataStatus)
+CALLBACK(set_handleVipShopDataStatus)
+CALLBACK(set_handleEndVipShopDataStatus)
+CALLBACK(set_handleSendVipWelfareSingleStatus)
+CALLBACK(set_handleSendVipShopSingleStatus)
+CALLBACK(set_handleBeginOnlineRewardStatus)
+CALLBACK(set_handleOnlineRewardStatus)
+CALLBACK(set_handleEndOnlineRewardStatus)
+CALLBACK(set_handleSingleOnlineRewardStatus)
+CALLBACK(set_handleHoildayCarnivalItemStatus)
+CALLBACK(set_handleHoildayCarnivalGlobaleStatus)
+CALLBACK(set_handleHoildayCarnGlobalRewardStatus)
+CALLBACK(set_handleDailyDiscountTotalStatus)
+CALLBACK(set_handleBuyDailyDiscountItem)
+CALLBACK(set_receieveMessageFormServer)
+CALLBACK(set_receieveConfigFileFormServer)
+CALLBACK(set_handleConsumeTotalStatus)
+CALLBACK(set_handleConsumeItemStatus)
+CALLBACK(set_handleGetActivityReward)
+CALLBACK(set_handleMonthCardSysInfo)
+CALLBACK(set_handleMonthCardInfo)
+CALLBACK(set_handleGatherCardStatus)
+CALLBACK(set_handleGatherCardReward)
+CALLBACK(set_handleTimeLimitedLoginStatus)
+CALLBACK(set_handleTimeLimitedLoginReward)
+CALLBACK(set_handleFightRankStatus)
+CALLBACK(set_handleFightRankReward)
+CALLBACK(set_handleChallegeEverydayStatus)
+CALLBACK(set_handleChallegeEverydayReward)
+CALLBACK(set_handleRewards)
+CALLBACK(set_handleSearchFriendsResult)
+CALLBACK(set_handleSearchFriendResult)
+CALLBACK(set_handleSearchFriendItem)
+CALLBACK(set_handleAddApplyInfo)
+CALLBACK(set_handleDelApplyInfo)
+CALLBACK(set_handleDelAllApplyInfo)
+CALLBACK(set_handleAddFriendInfo)
+CALLBACK(set_handleDelFriendInfo)
+CALLBACK(set_handleUpdateFriendInfo)
+CALLBACK(set_handleUpdateRecentContacts)
+CALLBACK(set_handleUpdateQQFriends)
+CALLBACK(set_handleGeneralUpdateInfo)
+CALLBACK(set_handleGeneralRst)
+CALLBACK(set_handleGeneralAutoRst)
+CALLBACK(set_handleRefreshGeneral)
+CALLBACK(set_handleRefreshSouth)
+CALLBACK(set_handleRefreshFarm)
+CALLBACK(set_handleRefreshSeedInfo)
+CALLBACK(set_handleUpdatePreventionInfo)
+CALLBACK(set_handleReceievePower)
+CALLBACK(set_handleFriendSysResetDaily)
+CALLBACK(set_handleSendFriendPower)
+CALLBACK(set_handleSendAllFriendsPower)
+CALLBACK(set_handleReceieveAllPower)
+CALLBACK(set_handleUpdateFriendPower)
+CALLBACK(set_handleSearchMinersRsp)
+CALLBACK(set_handleUpdateMiningRsp)
+CALLBACK(set_handleMineRobTargetFreshRsp)
+CALLBACK(set_handleMineBeginMiningRsp)
+CALLBACK(set_handleMineRobPlayerResult)
+CALLBACK(set_handleMineGetRobLogsRsp)
+CALLBACK(set_handleMinePlayerMiningReward)
+CALLBACK(set_handleMineMinerLottoryRsp)
+CALLBACK(set_handleMinePlayerRobed)
+CALLBACK(set_handleMineBeginRobRsp)
+CALLBACK(set_handleMineRevengeRsp)
+CALLBACK(set_handleMineLockTargetRsp)
+CALLBACK(set_handleChallegeInfo)
+CALLBACK(set_handleChallegeLogs)
+CALLBACK(set_handleChallegeSort)
+CALLBACK(set_handleChallegeHistoryRank)
+CALLBACK(set_handleChallegeTop)
+CALLBACK(set_challegeCoolDownChange)
+CALLBACK(set_challegeCountChange)
+CALLBACK(set_challegeAchievedAward)
+CALLBACK(set_handleChallegeInit)
+CALLBACK(set_handleTrueCoinReward)
+CALLBACK(set_handleDivinationReward)
+CALLBACK(set_handleExpeditionSelectInfo)
+CALLBACK(set_handleExpedtionNode)
+CALLBACK(set_handleResetExpedition)
+CALLBACK(set_handleFinishCreateExpedition)
+CALLBACK(set_handleExpeditionAddHpEnd)
+CALLBACK(set_handleExpeditionReviveCard)
+CALLBACK(set_handleExpeditionRoundReward)
+CALLBACK(set_handleExpeditionStarReward)
+CALLBACK(set_handleSceneGroup)
+CALLBACK(set_handleSetNodeOwner)
+CALLBACK(set_handleSetNodeTimer)
+CALLBACK(set_handleDailyCount)
+CALLBACK(set_handleDailyExtendCount)
+CALLBACK(set_handleDianFengScore)
+CALLBACK(set_handleFightCooldown)
+CALLBACK(set_handleUseGiftBox)
+CALLBACK(set_handleExpReward)
+CALLBACK(set_handleExpRefresh)
+CALLBACK(set_handleUseRuneBox)
+CALLBACK(set_handleDailyUpdateProp)
+CALLBACK(set_handleStrikeGuide)
+CALLBACK(set_handleChangeHeadIcon)
+CALLBACK(set_handlePlayerRenameRsp)
+CALLBACK(set_handleBillBoardTop)
+CALLBACK(set_handlePvpSortInfo)
+CALLBACK(set_handleSetBillBoardSort)
+CALLBACK(set_handlePlayerSortChange)
+CALLBACK(set_handleSignActReward)
+CALLBACK(set_handleRefreshLuckActivity)
+CALLBACK(set_handleLuckActivityReward)
+CALLBACK(set_handleSetLuckActivityOpenFlag)
+CALLBACK(set_handlePlayerFirstChargeAward)
+CALLBACK(set_handlePlayerFirstChargeData)
+CALLBACK(set_handlePlayerGodCardActStateClose)
+CALLBACK(set_handlePlayerLargeChargeAward)
+CALLBACK(set_handlePlayerChargeTotalItems)
+CALLBACK(set_handlePlayerDropDoubleState)
+CALLBACK(set_handleActPointReward)
+CALLBACK(set_handleRefreshArenaList)
+CALLBACK(set_handleShowPvpPickList)
+CALLBACK(set_handleReportPvpCampScore)
+CALLBACK(set_handleGetPvpAiInfo)
+CALLBACK(set_handleShowPvpAiInfo)
+CALLBACK(set_handleRivalLeave)
+CALLBACK(set_handleInitArenaSuccess)
+CALLBACK(set_handleStartPvp)
+CALLBACK(set_handleChangeAiState)
+CALLBACK(set_handleShowPvpListRewardScore)
+CALLBACK(set_handleShowPvpFightRewardScore)
+CALLBACK(set_handleTimeOutAttackAi)
+CALLBACK(set_handleShowFormationReady)
+CALLBACK(set_handleSetPvpRebornTime)
+CALLBACK(set_handleClearPvpDead)
+CALLBACK(set_handleEnterPvpPick)
+CALLBACK(set_handlePickEndTime)
+CALLBACK(set_handleEnterFormation)
+CALLBACK(set_handleReportPvpMatch)
+CALLBACK(set_handleSuccessMatchPvp)
+CALLBACK(set_handleFailedMatch)
+CALLBACK(set_handleRivalReady)
+CALLBACK(set_handleShowPvpBoardList)
+CALLBACK(set_handlePvpExReward)
+CALLBACK(set_handleReportPvpRollRecord)
+CALLBACK(set_handleUpdatePvpApplyList)
+CALLBACK(set_handleUpdatePvpReceiveList)
+CALLBACK(set_handleResetApplyPvpSetting)
+CALLBACK(set_handleWorldBroadCast)
+CALLBACK(set_handleLinkMessage)
+CALLBACK(set_handleFamilyCreateRsp)
+CALLBACK(set_handleFamilyJoinRsp)
+CALLBACK(set_handleFamilyRndJoinRsp)
+CALLBACK(set_handleFamilyAcceptJoinRsp)
+CALLBACK(set_handleFamilyRejectJoinRsp)
+CALLBACK(set_handleFamilyLeaveRsp)
+CALLBACK(set_handleFamilyMemberRankAppointRsp)
+CALLBACK(set_handleBrowseFamiliesRsp)
+CALLBACK(set_handleSearchFamilyRsp)
+CALLBACK(set_handleFamilyBrowseJoinAppliesRsp)
+CALLBACK(set_handleFamilyStartPrayRsp)
+CALLBACK(set_handleFamilyLevUpRsp)
+CALLBACK(set_handleFamilyBrowseLogRsp)
+CALLBACK(set_handleFamilyQuerySalaryRsp)
+CALLBACK(set_handleFamilyEnterPrayRsp)
+CALLBACK(set_handleFamilyInitPrayRsp)
+CALLBACK(set_handleFamilyPrayActive)
+CALLBACK(set_handleFamilyActiveOrder)
+CALLBACK(set_handleFamilyPrayAwardRsp)
+CALLBACK(set_handleFamilyPlayerActiveSet)
+CALLBACK(set_handleFamilyPrayLog)
+CALLBACK(set_handleFamilyBrowseMembersRsp)
+CALLBACK(set_handleFamilyLeaderChangeRsp)
+CALLBACK(set_handleFreshFamily)
+CALLBACK(set_handleFamilyInviteJoinRequest)
+CALLBACK(set_handleFamilyAcceptInviteRsp)
+CALLBACK(set_handleFamilyPlayerInfoRsp)
+CALLBACK(set_handleFamilyFamilyInfoRsp)
+CALLBACK(set_handleFamilyMyAppliesRsp)
+CALLBACK(set_handleFamilyRetireRsp)
+CALLBACK(set_handleFamilySetNoticeRsp)
+CALLBACK(set_handleFamilySetNameRsp)
+CALLBACK(set_handleFamilyActiveData)
+CALLBACK(set_handleFamilyDonateRsp)
+CALLBACK(set_handleFamilyInviteJoinRsp)
+CALLBACK(set_handleFamilyObtainSalaryRsp)
+CALLBACK(set_handleFamilySetIconRsp)
+CALLBACK(set_handleFamilyDismissMembersRsp)
+int getFamilyRankMemberNum(int a0, int a1, int a2) { return 0; }
+int getFamilyMaxMemberNum(int a0, int a1) { return 0; }
+CALLBACK(set_handleFamilyEnterActive)
+CALLBACK(set_handleFamilyLeaveActive)
+CALLBACK(set_handleFamilyChestReward)
+CALLBACK(set_handleFamilyFreshChests)
+CALLBACK(set_handleFamilyBlessPlayerInfo)
+CALLBACK(set_handleFamilyStartBless)
+CALLBACK(set_handleRobberInfo)
+CALLBACK(set_handleRobberDetails)
+CALLBACK(set_handleReqFightRobber)
+CALLBACK(set_handleDonateChest)
+CALLBACK(set_handleDonateChestInfo)
+CALLBACK(set_handleLocatePlayerGotoInfo)
+CALLBACK(set_handleLocatePlayerSync)
+CALLBACK(set_handleLocateFreshNearbyRsp)
+CALLBACK(set_handleLocatePlayerGotoRsp)
+CALLBACK(set_handleTeamJoinRsp)
+CALLBACK(set_handleTeamCreateRsp)
+CALLBACK(set_handleTeamInviteRsp)
+CALLBACK(set_handleTeamAcceptInviteRsp)
+CALLBACK(set_handleTeamRejectApplierRsp)
+CALLBACK(set_handleTeamKicked)
+CALLBACK(set_handleTeamKickPartnerRsp)
+CALLBACK(set_handleTeamAutoMatchRsp)
+CALLBACK(set_handleTeamLeaveRsp)
+CALLBACK(set_handleTeamChangeLeaderRsp)
+CALLBACK(set_handleTeamInvitePartner)
+CALLBACK(set_handleTeamJoinAcceptRsp)
+CALLBACK(set_handleTeamInitReadyCheckRsp)
+CALLBACK(set_handleTeamFreshMatchInfoRsp)
+CALLBACK(set_handleTeamBroadcastInviteRsp)
+CALLBACK(set_handleTeamClearAppliesRsp)
+CALLBACK(set_handleTeamBrowseTeamsRsp)
+CALLBACK(set_handleTeamTeamInfo)
+CALLBACK(set_handleTeamShowReadyCheck)
+CALLBACK(set_handleTeamReadyUpdate)
+CALLBACK(set_handleTeamAppliersRsp)
+CALLBACK(set_handleTeamMsg)
+CALLBACK(set_handleSlotResult)
+CALLBACK(set_handleRewardSlot)
+CALLBACK(set_handleGeneralStoryOpenChest)
+CALLBACK(set_handleDungeonMsg)
+CALLBACK(set_handleDungeonShowLotteryRsp)
+CALLBACK(set_handleDungeonLotteryRsp)
+CALLBACK(set_handleDungeonReward)
+CALLBACK(set_handlePersonalMsg)
+CALLBACK(set_handlePingRsp)
+CALLBACK(set_handleSeniorChestData)
+CALLBACK(set_handleSeniorChestRequest)
+CALLBACK(set_handleDoubleDropActivityData)
+CALLBACK(set_handleBuyTravelChinaTimes)
+CALLBACK(set_handleChooseTravelChinaRewards)
+CALLBACK(set_handleRollTravelChinaDice)
+CALLBACK(set_handlePetDecompose)
+CALLBACK(set_handleAddPet)
+CALLBACK(set_handlePetExpChange)
+CALLBACK(set_handlePetLevelUp)
+CALLBACK(set_handlePetStarUp)
+CALLBACK(set_handlePetAwakenRankUp)
+CALLBACK(set_handleDelPet)
+CALLBACK(set_handlePetCombineCard)
+CALLBACK(set_handlePetUncombineCard)
+CALLBACK(set_handleActivePet)
+CALLBACK(set_handlePetRename)
+CALLBACK(set_handleWishingTreeInfo)
+CALLBACK(set_handleWishingTreeBrowseLogs)
+CALLBACK(set_handleDoWishingTree)
+CALLBACK(set_handleDoWishingTreeRewards)
+CALLBACK(set_handleReqPlayerWishingStat)
+void *getSEquipConf(int a) { return 0; }
+void *getSEquipStrengthen(int a0, int a1) { return 0; }
+void *getSEquipAwaken(int a0, int a1) { return 0; }
+void *getSEquipStrengthenByID(int a0, int a1) { return 0; }
+void *getSEquipStrengthenBreakByID(int a0, int a1) { return 0; }
+void *getSEquipAwakenByID(int a0, int a1) { return 0; }
+float calcSEquipAttr(int a0, unsigned char a1, unsigned char a2, int a3) { return 0; }
+int getFuwenCurSlotsLimit(int a0, int a1, int a2) { return 0; }
+CALLBACK(set_handleEquipStrengthen)
+CALLBACK(set_handleEquipStrengthenBreak)
+CALLBACK(set_handleEquipFeedExp)
+CALLBACK(set_handleEquipAwaken)
+CALLBACK(set_handleEquipDropStar)
+CALLBACK(set_handleEquipStrengthenAll)
+CALLBACK(set_handleEquipStrengthenBreakAll)
+CALLBACK(set_handleEquipInfo)
+CALLBACK(set_handleShopDiscountActivityStat)
+CALLBACK(set_handleCommerceConfigHotUpdate)
+CALLBACK(set_handlePlayerLotteryLimitUpdate)
+CALLBACK(set_handleLoginQueueInfo)
+int getServerOpenDays(int a) { return 0; }
+int getServerOpenDaysByTime(int a0, long long a1) { return 0; }
+long long getServerOpenTime(int a) { return 0; }
+void *getLittleRechargeItem(int a) { return 0; }
+int getSLittleRechargeIds(int *a) { return 0; }
+void *getFirstChargeRewardActivityItemItem(int a) { return 0; }
+int getFirstChargeRewardActivityItemIds(int *a) { return 0; }
+void *getRechargeHaveGiftItemItem(int a) { return 0; }
+int getRechargeHaveGiftItemIds(int *a) { return 0; }
+void *getSpurtGiftData(int a) { return 0; }
+int getSpurtGiftDataIds(int *a) { return 0; }
+CALLBACK(set_handleResetRealNameFlag)
+CALLBACK(set_handleRealNameRewards)
+CALLBACK(set_handleXGRequestSwitchRsp)
+CALLBACK(set_handleXGModifySwitchRsp)
+void *getConquerConf(void) { return 0; }
+CALLBACK(set_handleConquerSyncInfo)
+CALLBACK(set_handleConquerJoin)
+CALLBACK(set_handleConquerGetFormation)
+CALLBACK(set_handleConquerGetConqueror)
+CALLBACK(set_handleConquerEmbattle)
+CALLBACK(set_handleConquerBeginStage)
+CALLBACK(set_handleConquerEndStage)
+CALLBACK(set_handleConquerBeginRound)
+CALLBACK(set_handleConquerEndRound)
+CALLBACK(set_handleConquerStartBattle)
+CALLBACK(set_handleConquerSyncBattleInfo)
+CALLBACK(set_handleConquerSyncBattleResult)
+CALLBACK(set_handleConquerDrawReward)
+CALLBACK(set_handleConquerLogInfo)
+CALLBACK(set_handleConquerGetBetInfo)
+CALLBACK(set_handleConquerBetIn)
+CALLBACK(set_handleConquerRankList)
+CALLBACK(set_handleConquerShareVideo)
+CALLBACK(set_handleConquerShopInfo)
+CALLBACK(set_handleConquerShopBuy)
+CALLBACK(set_handleConquerSyncPeakInfo)
