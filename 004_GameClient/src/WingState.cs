@@ -1,0 +1,5 @@
+public enum WingState
+{
+	wing_take_off,
+	wing_on
+}
