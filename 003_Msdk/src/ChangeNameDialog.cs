@@ -67,7 +67,7 @@ public class ChangeNameDialog
 		ishaveRenameCard = data.useRenameCard;
 
 		// Card count is read fresh on each show, from the item ID held in the global variable.
-		int itemCount = GameClient.game_client_.item_bag_.getItemCount((ushort)GameClient.ClientImport.getGlobalVar("GV_PlayerReName_ItemID"));
+		int itemCount = GameClient.game_client_.item_bag_.getItemCount((ushort)ClientImport.getGlobalVar("GV_PlayerReName_ItemID"));
 		CoinLabel.color = Color.yellow;
 
 		// Cards are used only if requested and at least one is held; otherwise the diamond cost is
@@ -93,11 +93,11 @@ public class ChangeNameDialog
 
 			// Red when the player's money is below the diamond cost; the label stays yellow at
 			// exactly the cost.
-			if (data.money < GameClient.ClientImport.getGlobalVar("GV_PlayerReName_Cost"))
+			if (data.money < ClientImport.getGlobalVar("GV_PlayerReName_Cost"))
 			{
 				CoinLabel.color = Color.red;
 			}
-			CoinLabel.text = GameClient.ClientImport.getGlobalVar("GV_PlayerReName_Cost").ToString();
+			CoinLabel.text = ClientImport.getGlobalVar("GV_PlayerReName_Cost").ToString();
 		}
 
 		m_root.SetActive(true);

@@ -24,11 +24,11 @@ public class ChargeSys : SubSysBase,IChargeCallBack
     {
         Debug.Log("id: "+id);
         string name = string.Empty;
-        if (GameClient.GameClient.game_client_.player_ != null)
-            name = GameClient.GameClient.game_client_.player_.playerName_;
+        if (GameClient.game_client_.player_ != null)
+            name = GameClient.game_client_.player_.playerName_;
         // The player's DB id is sent to the platform payment as a string, and the name stays empty
         // when no player object exists. The chosen package id is only logged.
-        var playerDBId = ClientImport.getPlayerDBId(GameClient.GameClient.game_client_.local_client_id_);
+        var playerDBId = ClientImport.getPlayerDBId(GameClient.game_client_.local_client_id_);
         Msdk.WGPlatform.Instance.CallPay(name, playerDBId.ToString());
     }
 
@@ -288,11 +288,11 @@ public class ChargeSys : SubSysBase,IChargeCallBack
         // Only the first 32 ids returned are read into this buffer. Duplicate Ids would make Add
         // throw.
         int[] items = new int[32];
-        int count = GameClient.GameClient.game_client_.getRechargeItems(items);
+        int count = GameClient.game_client_.getRechargeItems(items);
         m_chargeItemInfos = new Dictionary<int, ChargeItemInfo>();
         for (int i = 0; i < count; ++i)
         {
-            SRechargeData srRechargeData = GameClient.GameClient.game_client_.getRechargeData(items[i]);
+            SRechargeData srRechargeData = GameClient.game_client_.getRechargeData(items[i]);
             if (srRechargeData != null)
             {
                 ChargeItemInfo chargeItemInfo = new ChargeItemInfo();
@@ -332,7 +332,7 @@ public class ChargeSys : SubSysBase,IChargeCallBack
         {
             // A copy of the values is handed over so the UI never holds the live dictionary that
             // status replies change.
-            m_ui.Freshen(player.player_vip_level_, player.charge_total_money_, GameClient.GameClient.game_client_.getCurVipNeedMoney(), new List<ChargeItemInfo>(m_chargeItemInfos.Values));
+            m_ui.Freshen(player.player_vip_level_, player.charge_total_money_, GameClient.game_client_.getCurVipNeedMoney(), new List<ChargeItemInfo>(m_chargeItemInfos.Values));
         }
     }
 

@@ -51,7 +51,7 @@ public class CostReturnItem
                 _manager.CSGetAward(_itemData.guid);
 
                 // 领取不会立刻把领取按钮置灰，必须发信息请求
-                GameClient.EldaRaCore.HandleGMCmd("singleconsume_reqstat");
+                EldaRaCore.HandleGMCmd("singleconsume_reqstat");
             });
         }
     }

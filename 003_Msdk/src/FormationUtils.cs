@@ -80,7 +80,7 @@ public static class FormationUiDataHelper
                 FormationHeroInSlotData data = new FormationHeroInSlotData();
                 // The slot's cardId may match no card (an empty slot keeps cardId -1), so card can
                 // be null below.
-                GameCard card = GameClient.GameClient.game_client_.card_bag_.getGameCard(slotDict[slotId].cardId);
+                GameCard card = GameClient.game_client_.card_bag_.getGameCard(slotDict[slotId].cardId);
                 FormationUiDataHelper.GetFormationHeroInfoData(card, data);
 
                 data.selectModel = formationLogic.GetStartOpr().type;
@@ -105,10 +105,10 @@ public static class FormationUiDataHelper
                     // props.
                     double[] baseProps = new double[100];
                     double[] finalProps = new double[100];
-                    GameClient.GameClient.game_client_.getUnitProps(card.game_card_.card_sid_
+                    GameClient.game_client_.getUnitProps(card.game_card_.card_sid_
                         , baseProps
                         , finalProps);
-                    double speed = GameClient.GameClient.game_client_.getUnitProp(finalProps, "speed_");
+                    double speed = GameClient.game_client_.getUnitProp(finalProps, "speed_");
                     data.speed = speed;
                 }
                 else
@@ -134,7 +134,7 @@ public static class FormationUiDataHelper
                 dataList.Insert(pos, data);
                 // Power is summed for every listed slot, including empty ones, using whatever
                 // getUnitZhanLi returns for their cardId.
-                fightNum += GameClient.GameClient.game_client_.getUnitZhanLi(slotDict[slotId].cardId);
+                fightNum += GameClient.game_client_.getUnitZhanLi(slotDict[slotId].cardId);
             }
           
         }

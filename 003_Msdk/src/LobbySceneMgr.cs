@@ -68,7 +68,7 @@ public class LobbySceneMgr : IEventHandler
                 SetSelectedParticle(GetNpcByName(npcName));
                 break;
             case EventMainType.ChangeSysReal:
-                GameClient.ChangeSysPara changeEvt = (GameClient.ChangeSysPara)evt.Para;
+                ChangeSysPara changeEvt = (ChangeSysPara)evt.Para;
                 ESubSys curSubSys = changeEvt.m_targetSys;
                 // Entering any listed subsystem destroys the lobby players and NPCs completely;
                 // the scene root stays and is only hidden.

@@ -80,7 +80,7 @@ public class LuckyDayDialog : IEventHandler,ILuckDayCall
         byte cur_step = 0;
         int[] drop_list = new int[MaxNum];
         int[] drop_order = new int[MaxNum];
-        GameClient.getSerialLuckActInfo(GameClient.ClientMain.game_client_.local_client_id_, (int)activityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
+        GameClient.getSerialLuckActInfo(GameClient.game_client_.local_client_id_, (int)activityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
 
 
 
@@ -91,7 +91,7 @@ public class LuckyDayDialog : IEventHandler,ILuckDayCall
 
             // When no reward info comes back, the entry keeps default id, type and count but is
             // still added, so the dictionary always has MaxNum entries.
-            PlayerReward rewarightReward = GameClient.getLuckRewardInfo(GameClient.ClientMain.game_client_.local_client_id_, (int)activityType, drop_order[i]);
+            PlayerReward rewarightReward = GameClient.getLuckRewardInfo(GameClient.game_client_.local_client_id_, (int)activityType, drop_order[i]);
             if (rewarightReward != null)
             {
                 reward.reward_id_ = rewarightReward.reward_id_;
@@ -131,7 +131,7 @@ public class LuckyDayDialog : IEventHandler,ILuckDayCall
         byte cur_step = 0;
         int[] drop_list = new int[MaxNum];
         int[] drop_order = new int[MaxNum];
-        GameClient.getSerialLuckActInfo(GameClient.ClientMain.game_client_.local_client_id_, (int)activityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
+        GameClient.getSerialLuckActInfo(GameClient.game_client_.local_client_id_, (int)activityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
         // Any nonzero count of rewards taken today counts as received; curCanRewardTodyCount is
         // not consulted.
         if (curRewardTodyCount >= 1)
@@ -174,7 +174,7 @@ public class LuckyDayDialog : IEventHandler,ILuckDayCall
         byte cur_step = 0;
         int[] drop_list = new int[MaxNum];
         int[] drop_order = new int[MaxNum];
-        int retValue = GameClient.getSerialLuckActInfo(GameClient.ClientMain.game_client_.local_client_id_, (int)m_curActivityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
+        int retValue = GameClient.getSerialLuckActInfo(GameClient.game_client_.local_client_id_, (int)m_curActivityType, ref curRewardTodyCount, ref curCanRewardTodyCount, ref cur_step, drop_list, drop_order);
         if (retValue == 0)
         {
             SendRequestLuckStatusCmd();

@@ -244,7 +244,7 @@ public class ActivityFieldPanelData
 
      void IActivitySceneSys.OnShowItemTips(Vector3 position,int itemID)
      {
-         DropTipsInfoData dropTipData = GameClient.PubMethod.GetDropInfoData(itemID,ERewardType.ERT_Item,string.Empty,0);
+         DropTipsInfoData dropTipData = PubMethod.GetDropInfoData(itemID,ERewardType.ERT_Item,string.Empty,0);
          m_sceneSysUI.ShowDropTips(position, dropTipData);
      }
 
@@ -300,7 +300,7 @@ public class ActivityFieldPanelData
          if (_type == ActivitySceneType.ItemActivityScene) 
          {
             //受功能开关控制
-            bool unLock = GameClient.NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.ELST_RichActivity_ActEquipGet) == null;
+            bool unLock = NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.ELST_RichActivity_ActEquipGet) == null;
          
               //判断活动场景逻辑
             int playerPoint = (int)EldaRaCore.GetIntance().player_.play_point_;
@@ -318,7 +318,7 @@ public class ActivityFieldPanelData
          else if (_type == ActivitySceneType.RuneActivityScene)
          {
              //受功能开关控制
-             bool unLock = GameClient.NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.ELST_RichActivity_ActRuneInscription) == null;
+             bool unLock = NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.ELST_RichActivity_ActRuneInscription) == null;
          
              //判断活动场景逻辑
              int playerPoint = (int)EldaRaCore.GetIntance().player_.play_point_;

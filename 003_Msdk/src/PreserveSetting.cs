@@ -42,7 +42,7 @@ public class PreserveSetting
     public int LobbyPlayerNum = 5;
     private bool m_LoginLongWait;
     private bool m_haveARestMes;
-    private Dictionary<int, GameClient.PhoneEffectData> m_rankToPlayerNum;
+    private Dictionary<int, PhoneEffectData> m_rankToPlayerNum;
     private bool m_openOutLine = false;
     private Dictionary<int, bool> m_activityNewMark = new Dictionary<int, bool>();
     private bool m_CBPtalk;
@@ -55,23 +55,23 @@ public class PreserveSetting
         // Device-score thresholds, scanned by InitEffectData. The entry at key 0 must stay: it is
         // the fallback read before the scan, and its RoleEffectLevel and ParticleEffect take their
         // defaults.
-        m_rankToPlayerNum = new Dictionary<int, GameClient.PhoneEffectData>() {
-            { 0, new GameClient.PhoneEffectData() {
+        m_rankToPlayerNum = new Dictionary<int, PhoneEffectData>() {
+            { 0, new PhoneEffectData() {
                     PlayerNum = 5}
             },
-            { 2000, new GameClient.PhoneEffectData() {
+            { 2000, new PhoneEffectData() {
                     RoleEffectLevel = 1,
                     PlayerNum = 8,
                     ParticleEffect = true
                 }
             },
-            { 3000, new GameClient.PhoneEffectData() {
+            { 3000, new PhoneEffectData() {
                     RoleEffectLevel = 2,
                     PlayerNum = 10,
                     ParticleEffect = true
                 }
             },
-            { m_highLevelPhoneRank, new GameClient.PhoneEffectData() {
+            { m_highLevelPhoneRank, new PhoneEffectData() {
                     RoleEffectLevel = 2,
                     PlayerNum = 15,
                     ParticleEffect = true

@@ -8,7 +8,7 @@ using TCommonEvent;
 using System.Security.Cryptography;
 using System.Text;
 using Table;
-using TEventMainType = GameClient.EventMainType;
+using TEventMainType = EventMainType;
 
 /// <summary>
 /// Static UI helpers shared across screens. Nearly everything reads global client state through

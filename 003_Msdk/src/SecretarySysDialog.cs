@@ -537,7 +537,7 @@ public class SecretaryListPanel
             {
                 for (int i = 0; i < data.cardList.Count; i++)
                 {
-                    GameCard gameCard = GameClient.EldaRaCore.GetIntance().GetDataMgr().GetCardBag().getGameCard(itemData.cardList[i]);
+                    GameCard gameCard = EldaRaCore.GetIntance().GetDataMgr().GetCardBag().getGameCard(itemData.cardList[i]);
                     if (gameCard != null)
                     {
                         GameObject childGo = cardsGo.transform.GetChild(i).gameObject;

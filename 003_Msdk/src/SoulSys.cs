@@ -479,7 +479,7 @@ public class SoulSys : IEventHandler
 
     private int getIntensifyLevById(int id)
     {
-        GameClient.WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
+        WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
         if (warSoulBag != null && warSoulBag.all_war_soul_.ContainsKey(id))
         {
             return warSoulBag.all_war_soul_[id].strengthen_level_;
@@ -488,7 +488,7 @@ public class SoulSys : IEventHandler
     }
     private void getUpStarRankAndStarById(int id,out int starLevel)
     {
-        GameClient.WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
+        WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
         if (warSoulBag != null && warSoulBag.all_war_soul_.ContainsKey(id))
         {
             starLevel = warSoulBag.all_war_soul_[id].star_level_;
@@ -498,7 +498,7 @@ public class SoulSys : IEventHandler
 
     private int getAwakenLevById(int id)
     {
-        GameClient.WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
+        WarSoulBag warSoulBag = GameClient.game_client_.war_soul_bag_;
         if (warSoulBag != null && warSoulBag.all_war_soul_.ContainsKey(id))
         {
             return warSoulBag.all_war_soul_[id].awaken_level_;

@@ -237,7 +237,7 @@ public class TGDataMgr
     /// <returns></returns>
     public void ReadSkipHero(FieldEnterType type)
     {
-        if (type == GameClient.FieldEnterType.Scene )
+        if (type == FieldEnterType.Scene )
         {
             m_skipHeroOp = PreserveSetting.GetInstance().SkipHeroOp4Scene;
         }
@@ -349,9 +349,9 @@ public class TGDataMgr
     /// </summary>
     /// <param name="skip"></param>
     /// <param name="type"></param>
-    public void SetSkipHeroOp(bool skip, GameClient.FieldEnterType type)
+    public void SetSkipHeroOp(bool skip, FieldEnterType type)
     {
-        if (type == GameClient.FieldEnterType.Scene)
+        if (type == FieldEnterType.Scene)
         {
             PreserveSetting.GetInstance().SkipHeroOp4Scene = skip;
             m_skipHeroOp = skip;

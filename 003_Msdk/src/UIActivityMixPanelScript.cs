@@ -325,7 +325,7 @@ public class UIActivityMixPanelScript
             SportsItemData configData = CompetitiveActivityRewardItemsDataMap.getDataById(ActivityType.ARENA_MATCH, SportsIds[i]);
             if (configData != null)
             {
-                GameClient.ActivityMixServerData serverData = ActivityMixSysManager.getInstance().GetActivityData(configData.id);                
+                ActivityMixServerData serverData = ActivityMixSysManager.getInstance().GetActivityData(configData.id);                
                 // Entries with no server data are not shown at all.
                 if (serverData == null)
                 {
@@ -373,7 +373,7 @@ public class UIActivityMixPanelScript
             SportsItemData configData = CompetitiveActivityRewardItemsDataMap.getDataById(ActivityType.TOURNAMENT_MATCH, SportsIds[i]);
             if (configData != null)
             {
-                GameClient.ActivityMixServerData serverData = ActivityMixSysManager.getInstance().GetActivityData(configData.id);
+                ActivityMixServerData serverData = ActivityMixSysManager.getInstance().GetActivityData(configData.id);
                 if (serverData == null)
                 {
                     continue;
