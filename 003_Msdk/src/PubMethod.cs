@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using GF;
 using GamePlayer;
-using GameClient;
+using static GameClient;
 using TCommonEvent;
 using System.Security.Cryptography;
 using System.Text;
 using Table;
-using TEventMainType = GameClient.EventMainType;
+using TEventMainType = EventMainType;
 
 /// <summary>
 /// Static UI helpers shared across screens. Nearly everything reads global client state through
