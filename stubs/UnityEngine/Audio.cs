@@ -13,15 +13,11 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get { return clip != null && (loop ? m_startedAt > float.NegativeInfinity : Time.time - m_startedAt < clip.length); } }
 
         public void Play() { m_startedAt = Time.time; }
         public void Stop() { m_startedAt = float.NegativeInfinity; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

@@ -92,7 +92,6 @@ namespace UnityEngine
         public bool isDone { get { return m_isDone; } }
         public float progress { get { return m_isDone ? 1f : 0f; } }
         public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
         internal void Finish()

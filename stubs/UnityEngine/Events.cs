@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { m_listeners?.Clear(); }
         internal void Add(Delegate d) { (m_listeners ??= new List<Delegate>()).Add(d); }
-        internal void Remove(Delegate d) { m_listeners?.Remove(d); }
         internal Delegate[] Listeners { get { return m_listeners?.ToArray() ?? new Delegate[0]; } }
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction a in Listeners) a(); }
     }
 
@@ -32,7 +30,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Listeners) a(arg0); }
     }
 }

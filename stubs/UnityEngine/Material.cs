@@ -31,7 +31,6 @@ namespace UnityEngine
         public float GetFloat(string name) { return Get<float>(name); }
         public void SetTexture(string name, Texture value) { m_properties[name] = value; }
         public Texture GetTexture(string name) { return Get<Texture>(name); }
-        public void SetVector(string name, Vector4 value) { m_properties[name] = value; }
     }
 
     public sealed class Shader : Object

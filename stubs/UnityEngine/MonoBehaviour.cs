@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal bool m_awoken, m_started;
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         // ---- coroutines ----
@@ -55,8 +54,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { EngineLoop.s_invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { EngineLoop.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking() { return EngineLoop.s_invokes.Any(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.s_invokes.Any(i => i.owner == this && i.method == methodName); }
     }
 
     // Finds and calls a script's messages by name, on the script's class or any base class, at any access.

@@ -15,14 +15,10 @@ namespace UnityEngine
         public NavMeshAgent() { s_agents.Add(this); }
 
         public float speed { get; set; } = 3.5f;
-        public float stoppingDistance { get; set; }
         public float acceleration { get; set; } = 8f;
         public float angularSpeed { get; set; } = 120f;
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-        public bool isStopped { get; set; }
-        public bool hasPath { get { return m_hasPath; } }
         public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
-        public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; } }
 
         public bool SetDestination(Vector3 target)
         {
@@ -30,19 +26,17 @@ namespace UnityEngine
             m_hasPath = true;
             return true;
         }
-        public void ResetPath() { m_hasPath = false; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_hasPath = false; return true; }
 
         internal static void MoveAll(float deltaTime)
         {
             s_agents.RemoveAll(a => a.m_destroyed);
             foreach (NavMeshAgent a in s_agents.ToArray())
             {
-                if (!a.enabled || a.isStopped || !a.m_hasPath || !a.gameObject.Live) continue;
+                if (!a.enabled || !a.m_hasPath || !a.gameObject.Live) continue;
                 Vector3 from = a.transform.position;
                 if (a.m_destination != from) a.transform.rotation = Quaternion.LookRotation(a.m_destination - from);
                 a.transform.position = Vector3.MoveTowards(from, a.m_destination, a.speed * deltaTime);
-                if (Vector3.Distance(a.transform.position, a.m_destination) <= Mathf.Max(a.stoppingDistance, 1e-4f)) a.m_hasPath = false;
+                if (Vector3.Distance(a.transform.position, a.m_destination) <= 1e-4f) a.m_hasPath = false;
             }
         }
     }
@@ -51,6 +45,5 @@ namespace UnityEngine
     {
         public bool carving { get; set; }
         public float radius { get; set; } = 0.5f;
-        public Vector3 size { get; set; } = Vector3.one;
     }
 }

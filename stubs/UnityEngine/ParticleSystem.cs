@@ -17,7 +17,6 @@ namespace UnityEngine
         public bool isPlaying { get { return m_playing && !m_paused && (loop || Time.time - m_startedAt < duration); } }
         public bool isPaused { get { return m_paused; } }
         public float time { get { return m_playing ? (Time.time - m_startedAt) * playbackSpeed : 0f; } set { m_startedAt = Time.time - value; } }
-        public bool isStopped { get { return !isPlaying && !m_paused; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)

@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return m_name ?? ""; } }
         public int buildIndex { get { return m_buildIndex; } }
-        public bool isLoaded { get { return true; } }
-        public GameObject[] GetRootGameObjects() { return EngineLoop.s_roots.ToArray(); }
     }
 
     public enum LoadSceneMode { Single = 0, Additive = 1 }
