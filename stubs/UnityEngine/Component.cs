@@ -69,5 +69,6 @@ namespace UnityEngine
                     Messages.Call(mb, value ? "OnEnable" : "OnDisable");
             }
         }
+        public bool isActiveAndEnabled { get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; } }
     }
 }

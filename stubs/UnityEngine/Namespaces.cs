@@ -1,4 +1,5 @@
-// Unity's sub-namespaces that some files import without using anything from them.
+// Stand-in for Unity's sub-namespaces (UnityEngine.UI, .EventSystems, ...) that some files import without
+// using anything from them.
 namespace UnityEngine.UI { internal static class NamespaceMarker { } }
 namespace UnityEngine.EventSystems { internal static class NamespaceMarker { } }
 namespace UnityEngine.Networking { internal static class NamespaceMarker { } }

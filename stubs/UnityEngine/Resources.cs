@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.Resources, TextAsset and ScriptableObject. The game's art and resources are
-// not in the repository: Load hands out a blank placeholder of the asked type (a placeholder
-// GameObject for prefabs and components, an empty instance otherwise), the same one for the same path.
+// Stand-in for UnityEngine.Resources, TextAsset, ScriptableObject and ISerializationCallbackReceiver.
+// The game's art and resources are not in the repository: Load hands out a blank placeholder of the
+// asked type (a placeholder GameObject for prefabs and components, an empty instance otherwise), the
+// same one for the same path.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
