@@ -138,12 +138,11 @@ public static class TGCommonFunc
     }
 
     /// <summary>
-    /// NGUI's way for a button: the callback joins the button's onClick, which runs (with
-    /// UIButton.current set) when the enabled button is clicked.
+    /// The same for a button's object, with a callback that takes no argument.
     /// </summary>
-    public static void AddBtnMsg(this UIButton button, EventDelegate.Callback callback)
+    public static UIButtonMsg AddBtnMsg(this UIButton button, EventDelegate.Callback callback, AudioType audioType = AudioType.BtnClick)
     {
-        EventDelegate.Add(button.onClick, callback);
+        return AddBtnMsg(button.gameObject, go => callback(), UIButtonMsg.Trigger.OnClick, audioType);
     }
 
     /// <summary>

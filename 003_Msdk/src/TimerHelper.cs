@@ -26,20 +26,15 @@ public static class TimerHelper
 
     private static double m_curTime;
 
-    public static int SetTimer(TimerFunctionDelegate func, float delay)
+    public static int SetTimer(TimerFunctionDelegate func, float delay, bool repeat = false)
     {
-        return AddTimer(func, delay, false);
+        m_timers.Add(++m_lastId, new Timer { m_func = func, m_dueTime = m_curTime + delay, m_interval = delay, m_repeat = repeat });
+        return m_lastId;
     }
 
     public static int SetRepeatTimer(TimerFunctionDelegate func, float interval)
     {
-        return AddTimer(func, interval, true);
-    }
-
-    static int AddTimer(TimerFunctionDelegate func, float delay, bool repeat)
-    {
-        m_timers.Add(++m_lastId, new Timer { m_func = func, m_dueTime = m_curTime + delay, m_interval = delay, m_repeat = repeat });
-        return m_lastId;
+        return SetTimer(func, interval, true);
     }
 
     public static void KillTimer(int id)
