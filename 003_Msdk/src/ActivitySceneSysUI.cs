@@ -35,7 +35,7 @@ public class ActivitySceneSysUI
         m_skillTips = new SkillTips(m_sceneSysUI);
 
         GameObject back = TGCommonFunc.GetGameObjectByName(m_sceneSysUI, m_backBtnStr);
-        TGCommonFunc.AddBtnMsg(back, OnBackBtn, UIButtonMsg.Trigger.OnClick, UIClickNoResponseController.AudioType.One);
+        TGCommonFunc.AddBtnMsg(back, OnBackBtn, UIButtonMsg.Trigger.OnClick, AudioType.One);
 
         m_anim = m_sceneSysUI.GetComponent<Animation>();
 

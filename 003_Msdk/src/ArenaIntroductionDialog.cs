@@ -231,9 +231,9 @@ public class ArenaIntroductionDialogUI
         GameObject closeBtn = TGCommonFunc.GetGameObjectByName(m_introductionGo, m_closeBtnStr);
         // Closing destroys the dialog rather than hiding it, so the singleton must rebuild it on
         // the next Show.
-        TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject obj) {ArenaIntroductionDialog.GetInstance().Destroy();}, UIButtonMsg.Trigger.OnClick, UIClickNoResponseController.AudioType.One);
+        TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject obj) {ArenaIntroductionDialog.GetInstance().Destroy();}, UIButtonMsg.Trigger.OnClick, AudioType.One);
         GameObject closeBg = TGCommonFunc.GetGameObjectByName(m_introductionGo, m_closeBgStr);
-        TGCommonFunc.AddBtnMsg(closeBg, delegate(GameObject obj) {ArenaIntroductionDialog.GetInstance().Destroy();}, UIButtonMsg.Trigger.OnClick, UIClickNoResponseController.AudioType.One);
+        TGCommonFunc.AddBtnMsg(closeBg, delegate(GameObject obj) {ArenaIntroductionDialog.GetInstance().Destroy();}, UIButtonMsg.Trigger.OnClick, AudioType.One);
     }
 
     public void SetIntroductionDialog(ArenaRankIntroductionData data)

@@ -56,11 +56,11 @@ public class BagSystemUI
                     allBtnGO = btnGO;
                 }
 
-                TGCommonFunc.AddBtnMsg(btnGO, OnNormalClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.Normal);
+                TGCommonFunc.AddBtnMsg(btnGO, OnNormalClick, UIButtonMsg.Trigger.OnClick, AudioType.Normal);
             }
             else
             {
-                TGCommonFunc.AddBtnMsg(btnGO, OnNormalClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.Back);
+                TGCommonFunc.AddBtnMsg(btnGO, OnNormalClick, UIButtonMsg.Trigger.OnClick, AudioType.Back);
             }
         }
 
@@ -96,7 +96,7 @@ public class BagSystemUI
                 go.transform.parent = m_itemListPanel.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;
-                TGCommonFunc.AddBtnMsg(go, OnItemBoxClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.Back);
+                TGCommonFunc.AddBtnMsg(go, OnItemBoxClick, UIButtonMsg.Trigger.OnClick, AudioType.Back);
                 BagItemBox box = new BagItemBox(go);
                 m_itemBoxList.Add(box);
             }

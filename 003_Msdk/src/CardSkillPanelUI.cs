@@ -117,7 +117,7 @@ public class CardSkillPanelUI
         // The upgrade effect starts hidden, and only StarUpParticle switches it on.
         m_particle.SetActive(false);
 
-        TGCommonFunc.AddBtnMsg(m_levelBtn, OnLevelUpBtn, UIButtonMsg.Trigger.OnClick, EUISoundType.CLICK);
+        TGCommonFunc.AddBtnMsg(m_levelBtn, OnLevelUpBtn, UIButtonMsg.Trigger.OnClick, AudioType.CLICK);
 
         m_skillUIDic = new Dictionary<string, CardSkillUI>();
 

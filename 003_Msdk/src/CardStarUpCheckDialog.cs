@@ -30,10 +30,10 @@ public class CardStarUpCheckDialog
 
         m_cost = TGCommonFunc.GetComponentByName<UILabel>(m_dialogGo, m_costStr);
 
-        TGCommonFunc.AddBtnMsg(submitBtn, OnSubmitBtn, UIButtonMsg.Trigger.OnClick, EUISoundType.CLICK);
-        TGCommonFunc.AddBtnMsg(cancelBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, EUISoundType.CLICK);
-        TGCommonFunc.AddBtnMsg(closeBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, EUISoundType.CLICK);
-        TGCommonFunc.AddBtnMsg(closeBgBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, EUISoundType.CLICK);
+        TGCommonFunc.AddBtnMsg(submitBtn, OnSubmitBtn, UIButtonMsg.Trigger.OnClick, AudioType.CLICK);
+        TGCommonFunc.AddBtnMsg(cancelBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, AudioType.CLICK);
+        TGCommonFunc.AddBtnMsg(closeBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, AudioType.CLICK);
+        TGCommonFunc.AddBtnMsg(closeBgBtn, OnCancelBtn, UIButtonMsg.Trigger.OnClick, AudioType.CLICK);
 
         HideDialog();
     }

@@ -26,10 +26,10 @@ public class DestinyActiveShowUI
         Grid_DestinyList = DestinyList.GetComponent<UIGrid>();
         TGCommonFunc.AddBtnMsg(Btn_Close, delegate {
             callback.OnClose();
-        },UIButtonMsg.Trigger.OnClick,EUISoundType.CLICK);
+        },UIButtonMsg.Trigger.OnClick,AudioType.CLICK);
         TGCommonFunc.AddBtnMsg(Btn_CloseBg, delegate {
             callback.OnClose();
-        },UIButtonMsg.Trigger.OnClick,EUISoundType.CLICK);
+        },UIButtonMsg.Trigger.OnClick,AudioType.CLICK);
 
     }
     /// <summary>

@@ -1,5 +1,4 @@
 using CSProto;
-using GameSoundSpcae;
 using UnityEngine;
 
 /// <summary>

@@ -451,7 +451,7 @@ public class UIOnLineTimeItemScript
         {
             // _data is set after construction through data; a click before that has no id to send.
             onClick(_data.id);
-        }, UIButtonMsg.Trigger.OnClick, BtnSoundConfig.BtnCommon);
+        }, UIButtonMsg.Trigger.OnClick, AudioType.BtnCommon);
 
         Sprite_UnComplete.gameObject.SetActive(true);
         Button_Get.gameObject.SetActive(false);
@@ -515,8 +515,8 @@ public class UIOnLineTimeItemScript
             items.Add(itemData);
             itemUI.Show(itemData, string.Empty);
             itemUI.nameShow = false;
-            TGCommonFunc.AddBtnMsg(item, showTips, UIButtonMsg.Trigger.OnPress, BtnSoundConfig.BtnCommon);
-            TGCommonFunc.AddBtnMsg(item, hideTips, UIButtonMsg.Trigger.OnRelease, BtnSoundConfig.BtnCommon);
+            TGCommonFunc.AddBtnMsg(item, showTips, UIButtonMsg.Trigger.OnPress, AudioType.BtnCommon);
+            TGCommonFunc.AddBtnMsg(item, hideTips, UIButtonMsg.Trigger.OnRelease, AudioType.BtnCommon);
         }
     }
 
@@ -613,7 +613,7 @@ public class UIOnLineTimePanelScript
             {
                 closeSys();
             }
-        }, UIButtonMsg.Trigger.OnClick, BtnSoundConfig.BtnCommon);
+        }, UIButtonMsg.Trigger.OnClick, AudioType.BtnCommon);
     }
 
     public List<UIOnLineTimeItemScript> Items
@@ -666,7 +666,7 @@ public class UIOnLineTimePanelScript
             {
                 closeSys();
             }
-        }, UIButtonMsg.Trigger.OnClick, BtnSoundConfig.BtnCommon);
+        }, UIButtonMsg.Trigger.OnClick, AudioType.BtnCommon);
     }
 
     /// <summary>
@@ -917,7 +917,7 @@ public class FormationHeroInListUI : FormationHeroInfoUI
             {
                 ClickHero(m_data.hero.cardId);
             }
-        }, UIButtonMsg.Trigger.OnClick, BtnSoundConfig.BtnCommon);
+        }, UIButtonMsg.Trigger.OnClick, AudioType.BtnCommon);
         TGCommonFunc.AddLongPressListener(m_root, delegate(GameObject g)
         {
             // The long press reacts only on the card root itself.

@@ -41,7 +41,7 @@ public class PreFamilyBattlePanel
         m_recordList = new FamilyBattleRecordsScrollView(recordGO, recordsPrefab, vsPrefab);
         // 返回按钮
         GameObject back = TGCommonFunc.GetGameObjectByName(m_gameObject, "Button_Back");
-        TGCommonFunc.AddBtnMsg(back, OnBackClick, UIButtonMsg.Trigger.OnClick, GameSoundSpcae.AudioType.SND_Palyer_In);
+        TGCommonFunc.AddBtnMsg(back, OnBackClick, UIButtonMsg.Trigger.OnClick, AudioType.SND_Palyer_In);
     }
 
     /// <summary>

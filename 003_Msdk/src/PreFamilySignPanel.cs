@@ -1,5 +1,4 @@
 using CSProto;
-using GameSoundSpcae;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -273,7 +273,7 @@ public class ShareGiftUI
         TGCommonFunc.AddBtnMsg(this.m_buttonGo.gameObject, delegate(GameObject btn) 
         {
             EldaRaCore.HandleGMCmd("requestSharedStatus");
-        }, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.UI);
+        }, UIButtonMsg.Trigger.OnClick, AudioType.UI);
     }
     private void showTips(GameObject btn)
     {
@@ -377,8 +377,8 @@ public class ShareGiftUI
                             go.transform.localPosition = new Vector3(100 * i, 0f, 0f);
                             go.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
                             // Tips show on press and hide on release rather than on click.
-                            TGCommonFunc.AddBtnMsg(go, showTips, UIButtonMsg.Trigger.OnPress, AudioManager.AudioType.UI);
-                            TGCommonFunc.AddBtnMsg(go, hideTips, UIButtonMsg.Trigger.OnRelease, AudioManager.AudioType.UI);
+                            TGCommonFunc.AddBtnMsg(go, showTips, UIButtonMsg.Trigger.OnPress, AudioType.UI);
+                            TGCommonFunc.AddBtnMsg(go, hideTips, UIButtonMsg.Trigger.OnRelease, AudioType.UI);
 
                         }
                     }

@@ -93,11 +93,11 @@ public class ShopBuyItemDialog
         m_buyPriceL = TGCommonFunc.GetComponentByName<UILabel> (m_root, m_buyPriceName);
         m_buyPriceS = TGCommonFunc.GetComponentByName<UISprite> (m_root, m_buyPriceSpriteName);
         GameObject btnClsoeG = TGCommonFunc.GetGameObjectByName (m_root, "Btn_CloseBg");
-        TGCommonFunc.AddBtnMsg (btnClsoeG, OnBtnCloseClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.UI);
+        TGCommonFunc.AddBtnMsg (btnClsoeG, OnBtnCloseClick, UIButtonMsg.Trigger.OnClick, AudioType.UI);
         GameObject btnCloseG = TGCommonFunc.GetGameObjectByName (m_root, "Btn_Close");
-        TGCommonFunc.AddBtnMsg (btnCloseG, OnBtnCloseClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.UI);
+        TGCommonFunc.AddBtnMsg (btnCloseG, OnBtnCloseClick, UIButtonMsg.Trigger.OnClick, AudioType.UI);
         GameObject leftBtn2G = TGCommonFunc.GetGameObjectByName (m_root, "Btn_Buy");
-        TGCommonFunc.AddBtnMsg (leftBtn2G, OnBtnBuyClick, UIButtonMsg.Trigger.OnClick, AudioManager.AudioType.UI);
+        TGCommonFunc.AddBtnMsg (leftBtn2G, OnBtnBuyClick, UIButtonMsg.Trigger.OnClick, AudioType.UI);
 
         m_callback = callback;
         m_callBackId = -1;

@@ -103,16 +103,16 @@ public class UIActivityMonthcardPanelScript
         // The left buy button is wired to OnClickLeftBtn but the right one to OnClickRightCell, so
         // renaming either handler means changing both constructors.
         TGCommonFunc.AddBtnMsg(Btn_Left_Buy, calls.OnClickLeftBtn, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Right_Buy, calls.OnClickRightCell, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Left_Get, calls.OnClickLeftGet, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Right_Get, calls.OnClickRightGet, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 	}
 
     /// <summary>
@@ -161,16 +161,16 @@ public class UIActivityMonthcardPanelScript
 
 
         TGCommonFunc.AddBtnMsg(Btn_Left_Buy, calls.OnClickLeftBtn, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Right_Buy, calls.OnClickRightCell, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Left_Get, calls.OnClickLeftGet, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
 
         TGCommonFunc.AddBtnMsg(Btn_Right_Get, calls.OnClickRightGet, UIButtonMsg.Trigger.OnClick,
-            (AudioType)AudioManager.AudioEff_Sys.AudioEff_SYS_BANGDING);
+            AudioType.AudioEff_SYS_BANGDING);
     }
 
 	/// <summary>
