@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-// GameClient's nested records and holders that the managed code builds and fills itself.
+// GameClient's nested records and holders that the managed code builds and fills itself, and
+// records that only 003_Msdk's code reads.
 public abstract partial class GameClient
 {
 	public class ActData
@@ -137,6 +138,20 @@ public abstract partial class GameClient
 		public int reward_round_;
 	}
 
+	public class CTravelChinaItems
+	{
+		public int type_;
+		public int index_;
+		public string desc_;
+		public int sign_;
+		public List<PlayerReward> player_rewards_ = new List<PlayerReward>();
+
+		public List<PlayerReward> getPlayerReward()
+		{
+			return player_rewards_;
+		}
+	}
+
 	public class DamageShowData
 	{
 		public int stage_id_;
@@ -181,7 +196,7 @@ public abstract partial class GameClient
 		public int level_full_;
 		public int star_full_;
 		public int exp_;
-		public List<SAttriPair> attrs_;
+		public List<SPropEntity> attrs_ = new List<SPropEntity>();
 	}
 
 	public class FamilyInviteDef
@@ -238,6 +253,11 @@ public abstract partial class GameClient
 	public class GeneralSystem
 	{
 		public List<General> m_sGenerals = new List<General>();
+
+		public General GetGenInfo(int general_id)
+		{
+			return m_sGenerals.Find(g => g.m_usGeneral == general_id);
+		}
 	}
 
 	public class GodCardOneScoreRewardDetialInfo
@@ -296,6 +316,15 @@ public abstract partial class GameClient
 		public string itemAtlas_;
 		public List<SItemData> synth_equip_;
 		public List<SEquipEffectData> item_effects_;
+		public string item_desc_id_;
+		public string item_quality_;
+		public int item_type_;
+		public int subtype_;
+
+		public enum quality_type
+		{
+			TOOL_Q_orange
+		}
 	}
 
 	public class MallItemsData
@@ -411,6 +440,58 @@ public abstract partial class GameClient
 	{
 	}
 
+	public class SAppearaceEffects
+	{
+		public int specific_type_;
+		public string desc_;
+		public int effect_quality;
+		public byte specific_category_;
+		public byte specific_category_1_;
+		public int specific_value_;
+	}
+
+	public class SAppearaceFuseFix
+	{
+		public int item_id_;
+		public int appearace_type_;
+	}
+
+	public class SAppearaceFuseOdds
+	{
+		public int appearace_type_;
+		public int appearace_id_;
+	}
+
+	public class SAppearaceFuseStone
+	{
+		public int fused_id_;
+		public int id_;
+		public int num_;
+	}
+
+	public class SAppearanceEffectData
+	{
+		public int effect_id_;
+		public string card_ids_;
+		public int add_param_x_;
+		public string attri_param_s_;
+		public int add_value_type_;
+	}
+
+	public class SAppearanceItems
+	{
+	}
+
+	public class SAppearanceShop
+	{
+		public int Item_id_;
+		public int guid_;
+		public int cost_money_type_;
+		public int cost_money_num_;
+		public int cost_ticket_type_;
+		public int cost_ticket_num_;
+	}
+
 	public class SBackflowAwardInfo
 	{
 		public byte guid;
@@ -475,6 +556,13 @@ public abstract partial class GameClient
 	{
 	}
 
+	public class SCostItem
+	{
+		public byte cost_type_;
+		public int cost_item_id_;
+		public int cost_item_num_;
+	}
+
 	public class SDropRankItem
 	{
 		public int item_sid_;
@@ -485,6 +573,15 @@ public abstract partial class GameClient
 
 	public class SEventData
 	{
+		public int m_count;
+		public int m_type;
+	}
+
+	public class SForceLimitData
+	{
+		public int force_type_;
+		public int limit_num_;
+		public string des_;
 	}
 
 	public class ShareAGiftData
@@ -520,6 +617,10 @@ public abstract partial class GameClient
 
 	public class SLotteryResultItem
 	{
+		public byte type_;
+		public int card_id_;
+		public int item_id_;
+		public int num_;
 	}
 
 	public class SnatchAwardInfo
@@ -553,6 +654,11 @@ public abstract partial class GameClient
 		public float cost_num;
 	}
 
+	public class SPetExpData
+	{
+		public float next_exp_;
+	}
+
 	public class SPlatformComentInfo
 	{
 		public bool is_show;
@@ -561,6 +667,22 @@ public abstract partial class GameClient
 		public string text_content;
 		public string refuse_button;
 		public string accept_button;
+	}
+
+	public class SPlayerArena
+	{
+		public double black_time_;
+		public int arena_score_;
+		public long remain_reborn_time;
+		public int camp_flag_;
+		public int win_count_;
+		public int fail_count_;
+		public int draw_count_;
+		public int serial_win_count_;
+		public int get_fb_flag_;
+		public int finish_flag_;
+		public long clear_time_;
+		public byte max_serial_win_count_;
 	}
 
 	public class SPlayerLoginData
@@ -584,6 +706,41 @@ public abstract partial class GameClient
 			}
 			return System.Text.Json.JsonSerializer.Serialize(data);
 		}
+
+		public void SetValueStr(ELoginDataType type, string value)
+		{
+			values_[(int)type] = value;
+		}
+
+		public void SetValueInt(ELoginDataType type, int value)
+		{
+			values_[(int)type] = value.ToString();
+		}
+	}
+
+	public class SPvpData
+	{
+		public int pvp_type_;
+		public int[] open_day_;
+		public int ex_win_;
+		public int drop_type1_;
+		public int drop_type2_;
+	}
+
+	public class SPvpRecord
+	{
+		public byte record_type_;
+		public int record_parama_;
+		public string record_str_;
+	}
+
+	public class SPvpRollRecord
+	{
+		public byte record_type_;
+		public int record_parama_;
+		public byte camp_flag_;
+		public string src_name_;
+		public string target_name_;
 	}
 
 	public class SQQGroupInfo
@@ -650,6 +807,18 @@ public abstract partial class GameClient
 		public int server_score_;
 		public Dictionary<int, int> god_act_scores_;
 		public List<PlayerGodCardActTopItem> top_list_;
+	}
+
+	public class SWarSoulActive
+	{
+		public int leader_level_;
+		public int card_quality_;
+		public int card_quality_num_;
+		public int scene_star_all_num_;
+		public int card_num_;
+		public int the_sence_;
+		public int id_;
+		public string icon_;
 	}
 
 	public class UnitSkill

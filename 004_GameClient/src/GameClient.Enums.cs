@@ -1,19 +1,93 @@
 // GameClient's nested enums and its log output delegate, as the code that uses them names them.
 public abstract partial class GameClient
 {
+	public delegate void ClientOutputFun(string text, int level);
+
 	public enum ActivityType
 	{
 		fortunegift,
-		consumegift
+		consumegift,
+		BattleTrials,
+		Seven,
+		DayPK,
+		Fifteen,
+		WingPower,
+		Cronus,
+		PPT,
+		BigAmount,
+		CrazyExchange,
+		GatherCard,
+		MondayWelfare,
+		LitterMonday,
+		AncientBattlefield,
+		HoildayCarnival,
+		discountgift,
+		Signin,
+		SignReward,
+		ActivityType_ActivityRank,
+		SORT_ACTIVITY,
+		ActTypeFightRank,
+		ACTTITY_GROUPON,
+		ACTIVITY_PLAY_POINT_REWARD,
+		PlayPoint,
+		TIME_LIMIT_DISCOUNT,
+		REDPACKET_REBATE,
+		ACTIVITY_TYPE_SHOP,
+		ACTIVITY_TYPE_SPURT_REWARD,
+		ACTIVITY_TYPE_LIMIT_DISCOUNT,
+		Max
 	}
 
-	public delegate void ClientOutputFun(string text, int level);
+	public enum Attri_Effect_Type
+	{
+		eSkill_Content_Attri,
+		eSkill_Content_Skill,
+		eSkill_Content_War_Solu,
+		eSkill_Content_Leader,
+		eSkill_Content_OneSkill
+	}
 
 	public enum EAchievement
 	{
 		EAchievement_Level,
 		EAchievement_Prestige_Rank,
 		EAchievement_Artifact_Rank
+	}
+
+	public enum EAppearaceFuseType
+	{
+		EAFT_Stone,
+		EAFT_Scroll
+	}
+
+	public enum EAppearaceType
+	{
+		EAppearaceType_Clothes,
+		EAppearaceType_Wings
+	}
+
+	public enum EArmyForm
+	{
+		Enemy3,
+		Enemy4,
+		Fixed,
+		Challenge_PVPForm,
+		EArmyForm_None,
+		eArmyForm_Null
+	}
+
+	public enum EBackflowItem
+	{
+		EBIT_Best,
+		EBIT_Lvbu,
+		EBIT_Damage,
+		EBIT_Five_Discount,
+		EBIT_Gold_Quest
+	}
+
+	public enum EBagItemState
+	{
+		EIS_delete
 	}
 
 	public enum EBillBoardType
@@ -50,6 +124,82 @@ public abstract partial class GameClient
 		BILLBOARD_TYPE_PVP,
 		BILLBOARD_TYPE_COUNT,
 		EBT_WealthLevel
+	}
+
+	public enum EBuyType
+	{
+		MALL_MONEY_PROP_TYPE,
+		MALL_TICKET_TYPE,
+		MALL_MONEY_BUY_TYPE,
+		MALL_INTEGRAL_BUY_TYPE,
+		Money,
+		UseMoney,
+		UseGold
+	}
+
+	public enum ECardArrtibuteType
+	{
+	}
+
+	public enum ECardAttackType
+	{
+		ECAT_NONE,
+		ECAT_MAGIC_TYPE,
+		ECAT_HEIGH_MAGIC_TYPE,
+		ECAT_ATTACK_TYPE,
+		ECAT_ASSISTANT_TYPE,
+		ECAT_SPECAIL_TYPE,
+		ECAT_MAX,
+		ECAT_All,
+		ECAT_MagicAndTankType,
+		ECAT_AttackType,
+		ECAT_MagicType,
+		AttackType_Ranged,
+		AttackType_Rush,
+		AttackType_Melly,
+		ECardAttackType_None,
+		ECardAttackType_Tank,
+		ECardAttackType_AP,
+		ECardAttackType_AD,
+		ECardAttackType_HighTank,
+		ECardAttackType_Help,
+		CAT_None,
+		CAT_Attack,
+		CAT_PhsicAttack,
+		CAT_MagicAttack,
+		ECAT_EXP,
+		CAT_ALL,
+		ECT_Max,
+		ECT_MultiTarget,
+		ECT_NormalAD,
+		ECT_NormalAP
+	}
+
+	public enum ECarnivalSystemStatus
+	{
+		SystemCarnivalNone,
+		SystemCarnivalBonus,
+		SystemCarnivalEnd,
+		ECARNIVALSYSTEM_NOTOPEN,
+		ECARNIVALSYSTEM_END,
+		ES_END
+	}
+
+	public enum ECarnivalTaskStatus
+	{
+		TaskHadGetBonus,
+		TaskNotReady,
+		TaskHadComplish,
+		ECARNIVALTASK_OVER,
+		ECARNIVALTASK_NOT_FINISH,
+		ECARNIVALTASK_FINISH,
+		TaskDoing,
+		ECTaskStatus_Complete,
+		ECarnivalTaskStatus_Err,
+		ECarnivalTaskStatus_Over,
+		ECarnivalTaskStatus_Right,
+		ECarnivalTaskStatus_NONE,
+		CANREWARD
 	}
 
 	public enum EClientMode
@@ -124,6 +274,16 @@ public abstract partial class GameClient
 		ECONSUME_TYPE_SILVER
 	}
 
+	public enum EDisplayGetType
+	{
+		EDGT_Clothes,
+		EDGT_SellShop
+	}
+
+	public enum EDisplayType
+	{
+	}
+
 	public enum EDll2CS
 	{
 		EDll2CS_ChallegeShow,
@@ -163,6 +323,26 @@ public abstract partial class GameClient
 		RING
 	}
 
+	public enum EFieldOpenState
+	{
+		ST_NO_OPEN_OPEN,
+		ST_OPENED,
+		ST_OPENED_FIRST,
+		ST_OPENED_CAN_NOT_CHALLENGE,
+		ST_NO_OPEN_CAN_NOT_CHALLENGE,
+		EFS_OPENED
+	}
+
+	public enum EForceType
+	{
+		force_type_0,
+		force_type_1,
+		force_type_2,
+		force_type_3,
+		force_type_4,
+		force_type_5
+	}
+
 	public enum EGameLogLevel
 	{
 		EGameLogLevel_0,
@@ -192,6 +372,53 @@ public abstract partial class GameClient
 
 	}
 
+	public enum EHuLaoCamp
+	{
+		HULAO_CAMP_QUN,
+		HULAO_CAMP_LV,
+		EHuLaoCamp_Lvbu,
+		EHuLaoCamp_Yuan
+	}
+
+	public enum EItemConfigType
+	{
+		EICT_ProStone,
+		EICT_UpStone
+	}
+
+	public enum EItemEffect
+	{
+		INVALID_BASE_ITEM,
+		CARD_FRAG_IMMEDIATE_EXP,
+		EIE_NONE
+	}
+
+	public enum EItemType
+	{
+		GIFT_BOX,
+		EQUIP_RUNE,
+		WINSDEQUIP,
+		EQUIP_DEBRIS,
+		LIMIT_TIME_BOX,
+		EQUIPEMTN,
+		PROPS,
+		GM_CARD,
+		STONE3_ITEM,
+		ItemType_NormalRune,
+		ItemType_UpgradeRune,
+		fraction,
+		card_fraction,
+		Item_Rune_Fragment,
+		CARD,
+		equip_fraction,
+		EITEM_MAX
+	}
+
+	public enum EMoneyType
+	{
+		BindDiamond
+	}
+
 	public enum ENetClientCloseReason
 	{
 		CloseReason_IOExcept,
@@ -199,6 +426,16 @@ public abstract partial class GameClient
 		CloseReason_PongOver,
 		CloseReason_SendMsg,
 		CloseReason_SvrClose
+	}
+
+	public enum ENewLotteryType
+	{
+		ENLT_BOX_GOLD
+	}
+
+	public enum EPlayerFasionState
+	{
+		Body
 	}
 
 	public enum EQuestCounter
@@ -209,6 +446,23 @@ public abstract partial class GameClient
 	public enum EQuestState
 	{
 		EQuestState_Processing
+	}
+
+	public enum EquipValueType
+	{
+		EquipValueType_Percent,
+		EquipValueType_FixedPercent
+	}
+
+	public enum ESceneObjGameType
+	{
+		SOGameType_DrunkKing,
+		SOGameType_CatSeller,
+		SOGameType_ScissorsAndBrick,
+		SOGameType_ShellGame,
+		SOGameType_ShipLendArrow,
+		SOGameType_AForger,
+		SOGameType_Quiz
 	}
 
 	public enum ESearchFriendResult
@@ -231,6 +485,11 @@ public abstract partial class GameClient
 
 	}
 
+	public enum ETalentLevelMolde
+	{
+		ELEVEL_DEFAULT
+	}
+
 	public enum EUnitStatus
 	{
 		USTATUS_IDLE
@@ -239,5 +498,31 @@ public abstract partial class GameClient
 	public enum GameUnitState
 	{
 		GUS_Removed
+	}
+
+	public enum ITEM_CONFIG_EFFECT_TYPE
+	{
+		GIFT_WING_HONOR
+	}
+
+	public enum KKE_PRIZE_ITEM_TYPE
+	{
+		KKE_PRIZE_ITEM_TYLE
+	}
+
+	public enum LIMITED_TYPE
+	{
+		LIMITED_WARFARE_DOUBLEREVENUE
+	}
+
+	public enum SConsumeActivityType
+	{
+		CONSUME_ACTIVITY_SMALLPAY
+	}
+
+	public enum SubSystemID
+	{
+		ESUBSYS_GIFT,
+		ESUBSYS_SORTITION_SYSTEM
 	}
 }
