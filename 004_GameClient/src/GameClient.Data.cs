@@ -43,6 +43,9 @@ public abstract partial class GameClient
 		public int crit_rate_;
 	}
 
+	/// <summary>
+	/// The receive buffer's size, the same 10240 * 10 bytes that initNetWork allocates.
+	/// </summary>
 	public static class C
 	{
 		public const int PACKET_MAX_SIZE = 10240 * 10;
@@ -160,6 +163,11 @@ public abstract partial class GameClient
 		public SRaiseSkillShow raise_skill_;
 	}
 
+	/// <summary>
+	/// Array sizes of the unused delegates in GameClientAdapter.12.cs; the first three are the sizes
+	/// the registered callbacks of the same shape declare (ThandleChallegeInfo, ThandleChallegeLogs,
+	/// ThandleChallegeTop).
+	/// </summary>
 	public static class Data
 	{
 		public const int MAX_CARD_COUNT = 8;
