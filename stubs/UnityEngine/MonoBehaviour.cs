@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal bool m_awoken, m_started;
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         // ---- coroutines ----
@@ -29,7 +28,7 @@ namespace UnityEngine
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!m_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine(this, routine) { m_methodName = methodName };
@@ -55,8 +54,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { EngineLoop.s_invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { EngineLoop.s_invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking() { return EngineLoop.s_invokes.Any(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.s_invokes.Any(i => i.owner == this && i.method == methodName); }
     }
 
     // Finds and calls a script's messages by name, on the script's class or any base class, at any access.
