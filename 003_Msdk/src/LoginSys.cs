@@ -647,7 +647,7 @@ public class LoginSys : SubSysBase, ILoginSysCallback
 
     public void OnConnectedToLoginServer()
     {
-        EldaRaCore.Log("userIp :" + Network.player.ipAddress);
+        EldaRaCore.Log("userIp :" + UnityEngine.Network.player.ipAddress);
         ShowConnectGO(true);
         var loginData = new GameClient.SPlayerLoginData();
 

@@ -109,7 +109,7 @@ public class MSDKOpenAPI : MonoBehaviour
         content.Add("appid", AppID);
         content.Add("openid", _openid);
         content.Add("openkey", AppKey);
-        content.Add("userip", Network.player.ipAddress.ToLower());
+        content.Add("userip", UnityEngine.Network.player.ipAddress.ToLower());
         MethodInfo methodInfo = new MethodInfo(GetProtocol(Method_VerifyLogin), content.GenrateString(), onResult);
         StartCoroutine("PostMsg",methodInfo);
     }

@@ -828,8 +828,8 @@ public override void ExitSys()
                 // Sends the current scene and chosen field to the prepare system as a final boss
                 // entry.
                 PrepareSysPara prepareSysPara = new PrepareSysPara(true, mysterySceneData[m_currentSceneID], fightField, -1, 1, FieldEnterType.FinalBoss);
-                Games.Events.GameEvent evt = new Games.Events.GameEvent();
-                evt.EvtType = Games.Events.EventMainType.ChangeSys;
+                GameEvent evt = new GameEvent();
+                evt.EvtType = EventMainType.ChangeSys;
                 evt.Para = prepareSysPara;
                 EldaRaCore.GetIntance().GetEventMgr().SendEvent(evt);
             }

@@ -1344,7 +1344,7 @@ public class PubMethod
     public static string GetForceLanguageStr(byte forceType)
     {
         EForceType _type = (EForceType)forceType;
-		Table.LanguageMap _lagMap = TGLocalDataManager.GetLocalDataMap<Table.LanguageMap>();
+		LanguageMap _lagMap = TGLocalDataManager.GetLocalDataMap<LanguageMap>();
 		string _str = _lagMap.Translate(_type.ToString(), true);
         
         return _str;
