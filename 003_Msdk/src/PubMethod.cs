@@ -9,6 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Table;
 using TEventMainType = EventMainType;
+using EMysteryEffect = ItemEffect;
 
 /// <summary>
 /// Static UI helpers shared across screens. Nearly everything reads global client state through
