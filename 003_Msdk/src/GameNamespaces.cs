@@ -38,3 +38,4 @@ namespace GF { }
 namespace TCommonEvent { }
 namespace GCGame { }
 namespace Carriage.UIBasicInterface.View { }
+namespace TsiU3DLib { }

@@ -317,7 +317,7 @@ public class QQVipGiftSysUI
                 else if (giftType == GiftType.Get)
                 {
                     //领取礼品
-                    TsiU3DLib.EldaRaCore.HandleGMCmd("getQQVipAward "+m_type);
+                    EldaRaCore.HandleGMCmd("getQQVipAward "+m_type);
                     RewardBoxDialogUIMgr.GetInstance().ShowDialog(data.m_award_list, false, null, "Plan1");
                 }
                 else if (giftType == GiftType.Have)
