@@ -2,46 +2,40 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Sits on a game camera (battle, lobby, expedition) and shows its image effect, the fast bloom
-/// that AddFastBloom gives it, only while the player's setting PreserveSetting.OpenCameraEffect is
-/// on. ChangeCameraEffectEvent, sent when the setting is set, makes every live camera follow it.
-/// Nothing is drawn here, so m_bloomOn keeps whether the bloom shows.
+/// Sits on a game camera and keeps its image effects in line with the player's camera-effect
+/// setting (PreserveSetting.OpenCameraEffect): every live adapter reads it again when the setting
+/// changes. Nothing is drawn, so the effects are a state only.
 /// </summary>
 public class CameraAdapter : MonoBehaviour
 {
-    private static List<CameraAdapter> m_adapters = new List<CameraAdapter>();
+    static readonly List<CameraAdapter> s_adapters = new List<CameraAdapter>();
 
-    public bool m_hasBloom;
+    public bool m_effectOn;
 
-    public bool m_bloomOn;
-
-    void Awake()
+    void OnEnable()
     {
-        m_adapters.Add(this);
+        s_adapters.Add(this);
+        m_effectOn = PreserveSetting.GetInstance().OpenCameraEffect;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
-        m_adapters.Remove(this);
+        s_adapters.Remove(this);
     }
 
+    /// <summary>
+    /// Gives the camera the fast bloom, one of the effects its adapter shows while the setting is on.
+    /// </summary>
     public static void AddFastBloom(GameObject camera)
     {
-        CameraAdapter adapter = TGCommonFunc.AddSingleComponent<CameraAdapter>(camera);
-        adapter.m_hasBloom = true;
-        adapter.ApplySetting();
+        TGCommonFunc.AddSingleComponent<CameraAdapter>(camera);
     }
 
     public static void ChangeCameraEffectEvent()
     {
-        foreach (CameraAdapter adapter in m_adapters)
+        foreach (CameraAdapter adapter in s_adapters)
         {
-            adapter.ApplySetting();
+            adapter.m_effectOn = PreserveSetting.GetInstance().OpenCameraEffect;
         }
-    }
-
-    void ApplySetting()
-    {
-        m_bloomOn = m_hasBloom && PreserveSetting.GetInstance().OpenCameraEffect;
     }
 }

@@ -2,30 +2,30 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Sits on a model whose outline shader follows the player's setting PreserveSetting.OpenOutLine;
-/// ChangeShaderEvent, sent when the setting changes, makes every live model follow it. Nothing is
-/// drawn here, so m_outLineOn keeps whether the outline shows.
+/// Sits on a model and keeps its outline shader in line with the player's outline setting
+/// (PreserveSetting.OpenOutLine): every live script reads it again when the setting changes.
+/// Nothing is drawn, so the outline is a state only.
 /// </summary>
 public class ChangeShaderControlScript : MonoBehaviour
 {
-    private static List<ChangeShaderControlScript> m_scripts = new List<ChangeShaderControlScript>();
+    static readonly List<ChangeShaderControlScript> s_scripts = new List<ChangeShaderControlScript>();
 
     public bool m_outLineOn;
 
-    void Awake()
+    void OnEnable()
     {
-        m_scripts.Add(this);
+        s_scripts.Add(this);
         m_outLineOn = PreserveSetting.GetInstance().OpenOutLine;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
-        m_scripts.Remove(this);
+        s_scripts.Remove(this);
     }
 
     public static void ChangeShaderEvent()
     {
-        foreach (ChangeShaderControlScript script in m_scripts)
+        foreach (ChangeShaderControlScript script in s_scripts)
         {
             script.m_outLineOn = PreserveSetting.GetInstance().OpenOutLine;
         }
