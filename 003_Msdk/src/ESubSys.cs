@@ -69,6 +69,22 @@ public enum ESubSys : byte
     BindFriend = 67, //绑定好友
     Conquer = 68 ,//讨伐System
 
+    // Other names the callers write for the systems above.
+    Login = LOGIN,
+    eLobby = LOBBY, Lobby = LOBBY, LobbySys = LOBBY, SYS_LOBBY = LOBBY,
+    SYS_PREPARE = PREPARE,
+    Formation = FORMATION,
+    SHop = Shop, SHOP = Shop, ShopSys = Shop,
+    CardInfoSys = CARDINFO,
+    ESubSys_CardBagSystem = CARDSBAG,
+    ESUB_ROLE_PET = Pet,
+    Sys_PVP = PVPSystem,
+    SUBSYS_PVP_HERO_CHOOSE = PVPHeroChooseSys,
+    ET_RANKING_SYS = RanklingList,
+    ESubSys_ActivityScene = ActivityScene,
+    ESubSys_FamilyFete = FamilyFeteSys,
+    NewFriend = Friend, NewFriendSys = Friend, NewFriendSystem = Friend, FRIEND = Friend, FriendSys = Friend,
+
     /// <summary>
     /// 255 sits at the top of the byte range, apart from the real systems.
     /// </summary>

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The sub-system manager behind EldaRaCore.GetSubSys and CurSubSys. It creates one instance of
+/// every SubSysBase class in the build, keyed by the ESubSys it passes to its base, and switches
+/// between them on ChangeSys events: a request is kept until the next Update, so a switch asked for
+/// inside a handler or an EnterSys runs once, outside the event dispatch, and the last request of a
+/// frame wins. A switch sets the para's m_lastSys, leaves the current system (ExitSys), enters the
+/// target (EnterSys), then tells the listeners (ChangeSysReal and the CommonEvent SysChange). A
+/// target that no sub-system answers to is refused with an error and the current one stays.
+/// CommonSys is entered once and updated beside the current system.
+/// </summary>
+public class SubSysMgr : IEventHandler
+{
+    Dictionary<ESubSys, SubSysBase> m_subSysDic = new Dictionary<ESubSys, SubSysBase>();
+    SubSysBase m_curSys;
+    SubSysBase m_commonSys;
+    ChangeSysPara m_pendingPara;
+
+    public ESubSys CurSubSys { get; private set; } = ESubSys.NONESYS;
+
+    /// <summary>
+    /// Creates every concrete SubSysBase class with a parameterless constructor that the assembly
+    /// holds, enters CommonSys and starts listening for ChangeSys.
+    /// </summary>
+    public void CreateSubSystems(double time)
+    {
+        foreach (Type type in typeof(SubSysBase).Assembly.GetTypes())
+        {
+            if (type.IsSubclassOf(typeof(SubSysBase)) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                SubSysBase sys = (SubSysBase)Activator.CreateInstance(type);
+                m_subSysDic[sys.SubSysType] = sys;
+            }
+        }
+        if (m_subSysDic.TryGetValue(ESubSys.CommonSys, out m_commonSys))
+        {
+            m_commonSys.EnterSys(time, new ChangeSysPara(ESubSys.CommonSys));
+        }
+        EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(this, EventMainType.ChangeSys);
+    }
+
+    public T GetSubSys<T>() where T : SubSysBase
+    {
+        foreach (SubSysBase sys in m_subSysDic.Values)
+        {
+            if (sys is T)
+            {
+                return (T)sys;
+            }
+        }
+        return null;
+    }
+
+    public T GetSubSys<T>(ESubSys id) where T : SubSysBase
+    {
+        SubSysBase sys;
+        m_subSysDic.TryGetValue(id, out sys);
+        return sys as T;
+    }
+
+    public bool HandleMessage(GameEvent evt)
+    {
+        ChangeSysPara para = evt.Para as ChangeSysPara;
+        if (evt.EvtType != EventMainType.ChangeSys || para == null)
+        {
+            return false;
+        }
+        m_pendingPara = para;
+        return true;
+    }
+
+    public bool IsHasHandler(GameEvent evt)
+    {
+        return evt.EvtType == EventMainType.ChangeSys && evt.Para is ChangeSysPara;
+    }
+
+    public void Update(double time)
+    {
+        if (m_pendingPara != null)
+        {
+            ChangeSysPara para = m_pendingPara;
+            m_pendingPara = null;
+            ChangeSys(time, para);
+        }
+        if (m_curSys != null)
+        {
+            m_curSys.UpdateSys(time);
+        }
+        if (m_commonSys != null && m_commonSys != m_curSys)
+        {
+            m_commonSys.UpdateSys(time);
+        }
+    }
+
+    public void LateUpdate(double time)
+    {
+        if (m_curSys != null)
+        {
+            m_curSys.LateUpdateSys(time);
+        }
+    }
+
+    public void OnApplicationPause(bool pauseStatus)
+    {
+        if (m_curSys != null)
+        {
+            m_curSys.OnApplicationPause(pauseStatus);
+        }
+    }
+
+    void ChangeSys(double time, ChangeSysPara para)
+    {
+        SubSysBase target;
+        if (!m_subSysDic.TryGetValue(para.m_targetSys, out target))
+        {
+            EldaRaCore.LogError("ChangeSys: no sub-system for " + para.m_targetSys);
+            return;
+        }
+        ESubSys endSys = CurSubSys;
+        para.m_lastSys = endSys;
+        if (m_curSys != null)
+        {
+            m_curSys.ExitSys();
+        }
+        m_curSys = target;
+        CurSubSys = para.m_targetSys;
+        target.EnterSys(time, para);
+
+        GameEventMgr eventMgr = EldaRaCore.GetIntance().GetEventMgr();
+        eventMgr.SendEvent(new GameEvent { EvtType = EventMainType.ChangeSysReal, Para = para });
+        CommonEventData data = new CommonEventData();
+        data.m_evtType = CommonEventType.SysChange;
+        data.m_evtParaList = new List<object> { (byte)endSys, (byte)CurSubSys };
+        eventMgr.SendEvent(new GameEvent { EvtType = EventMainType.CommonEvent, Para = data });
+    }
+}
