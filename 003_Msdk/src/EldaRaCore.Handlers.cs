@@ -240,7 +240,6 @@ public partial class EldaRaCore
     public override void HandleLoadOnlineRewardStatusCmd(OnlineRewardData onlineRewardData) => Pump("HandleLoadOnlineRewardStatusCmd", onlineRewardData);
     public override void HandleSingleOnlineRewardStatusCmd(OnlineRewardStatusItem onlineRewardItem) => Pump("HandleSingleOnlineRewardStatusCmd", onlineRewardItem);
     public override void ReceieveConfigFileFormServer(EActConfigUpdateType updateType, string file_name, int file_version, string file_content) => Pump("ReceieveConfigFileFormServer", updateType, file_name, file_version, file_content);
-    public override void HandleDailyDiscountTotalStatusCmd(int sys_on, long end_second, int day_index, int normal_buy_limit, int normal_buy_count, int vip_buy_limit, int vip_buy_count) => Pump("HandleDailyDiscountTotalStatusCmd", sys_on, end_second, day_index, normal_buy_limit, normal_buy_count, vip_buy_limit, vip_buy_count);
     public override void HandleBuyDailyDiscountItemCmd(int item_index, int i_ret) => Pump("HandleBuyDailyDiscountItemCmd", item_index, i_ret);
     public override void HandleConsumeTotalStatusCmd(int type, int status, long end_time, List<SConsumeRewardData> items, int consume_value) => Pump("HandleConsumeTotalStatusCmd", type, status, end_time, items, consume_value);
     public override void HandleConsumeItemStatusCmd(int type, SConsumeRewardData item, int consume_value) => Pump("HandleConsumeItemStatusCmd", type, item, consume_value);
@@ -484,11 +483,9 @@ public partial class EldaRaCore
     public override void handleRankedArenaSignature(string signature_val) => Pump("handleRankedArenaSignature", signature_val);
     public override void handleRankedArenaChallengeList(List<SChallegeInfo> ch_list, Dictionary<Int64, Dictionary<int, ChallegeCardInfo>> cd_dictionary) => Pump("handleRankedArenaChallengeList", ch_list, cd_dictionary);
     public override void handleNetConnectFail() => Pump("handleNetConnectFail");
-    public override void handleAddTimesData(AddTimesData atd) => Pump("handleAddTimesData", atd);
     public override void handleCompetitiveActivityInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleCompetitiveActivityInfo", activity_type, state_, end_time, items);
     public override void handleGetActivityReward(int activity_type, int index, int opr) => Pump("handleGetActivityReward", activity_type, index, opr);
     public override void handleSendItemState(int activity_type, SActivityReward item) => Pump("handleSendItemState", activity_type, item);
-    public override void handleRefreshShop(VarietyStoreData atd) => Pump("handleRefreshShop", atd);
     public override void handleShareAGiftAllInfo(ShareAGiftData atd, int cur_gift_status) => Pump("handleShareAGiftAllInfo", atd, cur_gift_status);
     public override void handleShareAGiftStatus(int cur_gift_status) => Pump("handleShareAGiftStatus", cur_gift_status);
     public override void handleSpurtInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleSpurtInfo", activity_type, state_, end_time, items);

@@ -255,4 +255,30 @@ public partial class EldaRaCore : GameClient
     {
         IsIosReview = flag != 0;
     }
+
+    // The data of these callbacks is kept (EldaRaCore.Managers.cs) before the listeners hear of it;
+    // the timers count the seconds since it came.
+    public override void handleAddTimesData(AddTimesData atd)
+    {
+        timer = 0;
+        StoreAddTimesData(atd);
+        Pump("handleAddTimesData", atd);
+    }
+
+    public override void handleRefreshShop(VarietyStoreData atd)
+    {
+        timerForRefreshStore = 0;
+        StoreVarietyStoreData(atd);
+        Pump("handleRefreshShop", atd);
+    }
+
+    public override void HandleDailyDiscountTotalStatusCmd(int sys_on, long end_second, int day_index, int normal_buy_limit, int normal_buy_count, int vip_buy_limit, int vip_buy_count)
+    {
+        StoreDailyDiscountStatus(sys_on, end_second, day_index, normal_buy_limit, normal_buy_count, vip_buy_limit, vip_buy_count);
+        Pump("HandleDailyDiscountTotalStatusCmd", sys_on, end_second, day_index, normal_buy_limit, normal_buy_count, vip_buy_limit, vip_buy_count);
+    }
+
+    partial void StoreAddTimesData(AddTimesData atd);
+    partial void StoreVarietyStoreData(VarietyStoreData atd);
+    partial void StoreDailyDiscountStatus(int sys_on, long end_second, int day_index, int normal_buy_limit, int normal_buy_count, int vip_buy_limit, int vip_buy_count);
 }
