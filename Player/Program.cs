@@ -1,0 +1,139 @@
+// The host's part: it plays the engine stand-in as Unity's player would. It creates the game's start
+// object, runs frames, and reads commands, one a line (README, "Start"):
+//   show                  the active objects, as a tree, with the texts of their labels
+//   click NAME|PATH       a touch on that active object
+//   type NAME|PATH TEXT   TEXT typed into that input
+//   login ACCOUNT         the account typed into the platform's sign-in
+//   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
+//   run [N]               N frames (30 by default); every other command runs 30 after it
+//   quit
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using UnityEngine;
+
+static class Program
+{
+    const int Frames = 30;
+
+    static void Main()
+    {
+        Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+        SignInSdk.Register(Environment.GetEnvironmentVariable("SIGNIN_ACCOUNT"));
+        new GameObject("GameStart").AddComponent<GameStart>();
+        EngineLoop.RunFrames(Frames);
+        Console.WriteLine("ready: show, click, type, login, call, run, quit");
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            try
+            {
+                Execute(Split(line));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("! " + e.Message);
+            }
+        }
+        foreach (GameObject root in EngineLoop.Roots.ToArray())
+        {
+            root.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    static void Execute(List<string> words)
+    {
+        if (words.Count == 0) return;
+        string rest = string.Join(" ", words.Skip(2));
+        switch (words[0])
+        {
+            case "show": foreach (GameObject root in EngineLoop.Roots) Show(root, ""); return;
+            case "run": EngineLoop.RunFrames(words.Count > 1 ? int.Parse(words[1]) : Frames); return;
+            case "click": Report(UICamera.Click(Find(words[1]))); break;
+            case "type": Report(UIInput.Type(Find(words[1]), rest, false)); break;
+            case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
+            case "call": Call(words[1], words.Skip(2).ToList()); break;
+            default: Console.WriteLine("? " + words[0]); return;
+        }
+        EngineLoop.RunFrames(Frames);
+    }
+
+    static void Report(bool done)
+    {
+        Console.WriteLine(done ? "ok" : "refused");
+    }
+
+    // Words split at spaces; "double quotes" keep spaces in one word.
+    static List<string> Split(string line)
+    {
+        return System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|(\\S+)")
+            .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToList();
+    }
+
+    static void Show(GameObject go, string indent)
+    {
+        if (!go.activeSelf) return;
+        UILabel label = go.GetComponent<UILabel>();
+        Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? "  \"" + label.text + "\"" : ""));
+        foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ");
+    }
+
+    static string PathOf(GameObject go)
+    {
+        return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+    }
+
+    // The first active object whose name, or whose path's end, is what was typed.
+    static GameObject Find(string nameOrPath)
+    {
+        var found = new List<GameObject>();
+        foreach (GameObject root in EngineLoop.Roots) Collect(root, found);
+        return found.FirstOrDefault(go => go.name == nameOrPath || ("/" + PathOf(go)).EndsWith("/" + nameOrPath))
+            ?? throw new ArgumentException("no active object " + nameOrPath);
+    }
+
+    static void Collect(GameObject go, List<GameObject> into)
+    {
+        if (!go.activeSelf) return;
+        into.Add(go);
+        foreach (Transform child in go.transform) Collect(child.gameObject, into);
+    }
+
+    // What the native core does: a callback it was handed, called with the client's id first (the
+    // running client's, unless one more argument is given) and the typed arguments converted to the
+    // parameters' types. A pointer argument is written TYPE{field=value,...}: a GameClient.TYPE
+    // with those fields, put in native memory as the core keeps its records.
+    static void Call(string name, List<string> args)
+    {
+        MethodInfo method = typeof(GameClient).Assembly.GetType("GameClientAdapter").GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            ?? throw new ArgumentException("no callback " + name);
+        ParameterInfo[] parameters = method.GetParameters();
+        if (args.Count == parameters.Length - 1) args.Insert(0, EldaRaCore.GetIntance().local_client_id_.ToString());
+        if (args.Count != parameters.Length) throw new ArgumentException(name + " takes " + string.Join(", ", parameters.Select(p => p.ParameterType.Name + " " + p.Name)));
+        method.Invoke(null, parameters.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
+        Console.WriteLine("called " + name);
+    }
+
+    static object Convert(string text, Type type)
+    {
+        if (type == typeof(string)) return text;
+        if (type.IsEnum) return Enum.Parse(type, text);
+        if (type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
+        if (text == "0") return IntPtr.Zero;
+        int brace = text.IndexOf('{');
+        Type record = typeof(GameClient).GetNestedType(text.Substring(0, brace)) ?? throw new ArgumentException("no record " + text);
+        object value = Activator.CreateInstance(record);
+        foreach (string pair in text.Substring(brace + 1).TrimEnd('}').Split(',', StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] kv = pair.Split('=');
+            FieldInfo field = record.GetField(kv[0].Trim());
+            field.SetValue(value, Convert(kv[1].Trim(), field.FieldType));
+        }
+        IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(value, ptr, false);
+        return ptr;
+    }
+}
