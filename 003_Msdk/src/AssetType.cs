@@ -22,4 +22,8 @@ public enum AssetType
     AT_Effect,
     AT_Npc,
     AT_Prefab,
+
+    // Other names the resource manager's type table writes: the same kinds, and kinds of their own.
+    AT_Default = AT_None, AT_UI = AT_Ui, AT_FxMaterial = AT_Material,
+    AT_Element = AT_Prefab + 1, AT_Font, AT_HitEffect, AT_Model, AT_Skill, AT_Sprt, AT_Unit,
 }

@@ -8,5 +8,10 @@ public enum BundleStatus
 {
     BS_None = 0,
     BS_Loading,
-    BS_Loaded
+    BS_Loaded,
+
+    /// <summary>
+    /// The bundle manager's name for a bundle not started yet.
+    /// </summary>
+    BS_Disable = BS_None,
 }

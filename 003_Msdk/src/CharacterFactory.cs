@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using static GameClient;
-using Ghost;
 
 public class CharacterFactory
 {

@@ -309,8 +309,8 @@ public class CoroutinerStatus : MonoBehaviour
                 // computed at the top used the caller's bundle name.
                 _str = _mgr.GetPlatformStreamingAssetsPath(_path);
 
-                AssetBundle _bundle = _mgr.IsBundleLoaded(_bundleName);
-                if ( null == _bundle
+                AssetBundle _loadedBundle = _mgr.IsBundleLoaded(_bundleName);
+                if ( null == _loadedBundle
                     && !_mgr.m_loadedBundlePath.Contains(_bundleName)
                     )
                 {
@@ -402,18 +402,18 @@ public class CoroutinerStatus : MonoBehaviour
                     {
                         List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_assetPath].cb;
                         Object _obj = null;
-                        // _bundle is null when the name is only in flight and not yet loaded.
+                        // _loadedBundle is null when the name is only in flight and not yet loaded.
                         // Callers then receive a null object.
-                        if (null != _bundle)
+                        if (null != _loadedBundle)
                         {
                             // Tries the full asset path first, then the file name alone. For
                             // "Models/Hero/hero01" the fallback is "hero01". A path without "/"
                             // gives LastIndexOf -1, so the whole string is used.
-                            _obj = _bundle.Load(_assetPath);
+                            _obj = _loadedBundle.Load(_assetPath);
 
                             if (null == _obj)
                             {
-                                _obj = _bundle.Load(_assetPath.Substring(_assetPath.LastIndexOf("/") + 1));
+                                _obj = _loadedBundle.Load(_assetPath.Substring(_assetPath.LastIndexOf("/") + 1));
                             }
                         }
 
@@ -627,8 +627,8 @@ public class CoroutinerStatus : MonoBehaviour
                         continue;
                     }
 
-                    AssetBundle _bundle = _mgr.IsBundleLoaded(_item.bundleName);
-                    if (null == _bundle && !_mgr.m_loadedBundlePath.Contains(_item.bundleName))
+                    AssetBundle _loadedBundle = _mgr.IsBundleLoaded(_item.bundleName);
+                    if (null == _loadedBundle && !_mgr.m_loadedBundlePath.Contains(_item.bundleName))
                     {
                         _mgr.m_loadedBundlePath.Add(_item.bundleName);
                         _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loading);
@@ -722,13 +722,13 @@ public class CoroutinerStatus : MonoBehaviour
                             List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
                             Object _obj = null;
 
-                            if (null != _bundle)
+                            if (null != _loadedBundle)
                             {
-                                _obj = _bundle.Load(_item.assetPath);
+                                _obj = _loadedBundle.Load(_item.assetPath);
 
                                 if (null == _obj)
                                 {
-                                    _obj = _bundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
+                                    _obj = _loadedBundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
                                 }
                             }
                             for (int j = 0; j < cb.Count; j++)
@@ -916,8 +916,8 @@ public class CoroutinerStatus : MonoBehaviour
                         continue;
                     }
 
-                    AssetBundle _bundle = _mgr.IsBundleLoaded(_item.bundleName);
-                    if (null == _bundle && !_mgr.m_loadedBundlePath.Contains(_item.bundleName))
+                    AssetBundle _loadedBundle = _mgr.IsBundleLoaded(_item.bundleName);
+                    if (null == _loadedBundle && !_mgr.m_loadedBundlePath.Contains(_item.bundleName))
                     {
                         _mgr.m_loadedBundlePath.Add(_item.bundleName);
                         _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loading);
@@ -998,18 +998,18 @@ public class CoroutinerStatus : MonoBehaviour
                             List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
                             Object _obj = null;
 
-                            if (null != _bundle)
+                            if (null != _loadedBundle)
                             {
-                                _obj = _bundle.Load(_item.assetPath);
+                                _obj = _loadedBundle.Load(_item.assetPath);
 
                                 if (null == _obj)
                                 {
-                                    _obj = _bundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
+                                    _obj = _loadedBundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
                                     // A third lookup by bundle name covers bundles whose main
                                     // asset is named after the bundle.
                                     if(null == _obj)
                                     {
-                                        _obj = _bundle.Load(_item.bundleName);
+                                        _obj = _loadedBundle.Load(_item.bundleName);
                                     }
 
                                 }

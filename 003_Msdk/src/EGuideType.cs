@@ -13,4 +13,9 @@ public enum EGuideType
     EnterFieldDialog,
     EnterLobbyDialog,
     Field3DUIGuide,
+
+    /// <summary>
+    /// GuideSys's name for a dialog step.
+    /// </summary>
+    DialogGuide = Dialog,
 }

@@ -813,7 +813,7 @@ public class GuideSys : IDialogCallBack
 			// 引导获得武将
 			else if (m_curStep.GuideType == EGuideType.ShowHeroDialog)
 			{
-				uint iCardUid = m_curStep.SpecialId;
+				int iCardUid = m_curStep.SpecialId;
 
 				GameCard herCard = GameClient.game_client_.card_bag_.getGameCard(iCardUid);
 				m_stepIndex++;

@@ -110,7 +110,7 @@ public class LoginSys : SubSysBase, ILoginSysCallback
     public void BackToEnterGame()
     {
         m_loginSysUI.HideSubPanel();
-        m_loginSysUI.ShowEnterGame();
+        m_loginSysUI.ShowEnterGame(true);
     }
 
     public void CloseBulletinBoard()

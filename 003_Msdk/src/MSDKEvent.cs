@@ -23,5 +23,10 @@ public enum MSDKEvent
 	BindGroupEvent,
 	QueryQQGroupKeyEvent,
 	UnbindGroupEvent,
-	RateApp
+	RateApp,
+
+	/// <summary>
+	/// The SDK's sign-in notice (LoginRet) is what LoginSys waits for to pick a server.
+	/// </summary>
+	InitMSDK = LoginRet,
 }

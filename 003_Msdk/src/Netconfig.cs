@@ -82,6 +82,15 @@ public class HistoryServerListData
 /// </summary>
 public class GateWayInfo
 {
+    /// <summary>
+    /// state_ beyond LoginSys's six shown states (0 closed ... 5 maintenance): a server that takes
+    /// no more players, left out of the lists.
+    /// </summary>
+    public enum EServerState
+    {
+        ExpandForbidden = 6,
+    }
+
     public string zone_name_;
     public string server_name_;
     public int show_index;

@@ -7,9 +7,10 @@ using System.Collections.Generic;
 /// between them on ChangeSys events: a request is kept until the next Update, so a switch asked for
 /// inside a handler or an EnterSys runs once, outside the event dispatch, and the last request of a
 /// frame wins. A switch sets the para's m_lastSys, leaves the current system (ExitSys), enters the
-/// target (EnterSys), then tells the listeners (ChangeSysReal and the CommonEvent SysChange). A
-/// target that no sub-system answers to is refused with an error and the current one stays.
-/// CommonSys is entered once and updated beside the current system.
+/// target (EnterSys), drops the UIs that entering it destroys, then tells the listeners
+/// (ChangeSysReal and the CommonEvent SysChange). A target that no sub-system answers to is refused
+/// with an error and the current one stays. CommonSys is entered once and updated beside the
+/// current system.
 /// </summary>
 public class SubSysMgr : IEventHandler
 {
@@ -30,8 +31,7 @@ public class SubSysMgr : IEventHandler
         {
             if (type.IsSubclassOf(typeof(SubSysBase)) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
             {
-                SubSysBase sys = (SubSysBase)Activator.CreateInstance(type);
-                m_subSysDic[sys.SubSysType] = sys;
+                Register((SubSysBase)Activator.CreateInstance(type));
             }
         }
         if (m_subSysDic.TryGetValue(ESubSys.CommonSys, out m_commonSys))
@@ -39,6 +39,14 @@ public class SubSysMgr : IEventHandler
             m_commonSys.EnterSys(time, new ChangeSysPara(ESubSys.CommonSys));
         }
         EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(this, EventMainType.ChangeSys);
+    }
+
+    /// <summary>
+    /// The sub-system answers to the ESubSys it was built with, in place of any other.
+    /// </summary>
+    public void Register(SubSysBase sys)
+    {
+        m_subSysDic[sys.SubSysType] = sys;
     }
 
     public T GetSubSys<T>() where T : SubSysBase
@@ -127,6 +135,7 @@ public class SubSysMgr : IEventHandler
         m_curSys = target;
         CurSubSys = para.m_targetSys;
         target.EnterSys(time, para);
+        InteractedSysUiCacheMgr.GetInstance().HandleSysChange(endSys, CurSubSys);
 
         GameEventMgr eventMgr = EldaRaCore.GetIntance().GetEventMgr();
         eventMgr.SendEvent(new GameEvent { EvtType = EventMainType.ChangeSysReal, Para = para });

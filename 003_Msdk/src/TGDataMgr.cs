@@ -10,6 +10,10 @@ using Network;
 public class TGDataMgr 
 {
     private const string m_skipOpPath = "SkipOpSet";
+    /// <summary>
+    /// Off: a created field from the core switches to the battle at once (PreLoginSys).
+    /// </summary>
+    public static bool DataSwitch;
     public GateWayInfo cur_gate_;
     public NetConfigData configData;
     /// <summary>

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Sits on a game camera and keeps its image effects in line with the player's camera-effect
+/// setting (PreserveSetting.OpenCameraEffect): every live adapter reads it again when the setting
+/// changes. Nothing is drawn, so the effects are a state only.
+/// </summary>
+public class CameraAdapter : MonoBehaviour
+{
+    static readonly List<CameraAdapter> s_adapters = new List<CameraAdapter>();
+
+    public bool m_effectOn;
+
+    void OnEnable()
+    {
+        s_adapters.Add(this);
+        m_effectOn = PreserveSetting.GetInstance().OpenCameraEffect;
+    }
+
+    void OnDisable()
+    {
+        s_adapters.Remove(this);
+    }
+
+    public static void ChangeCameraEffectEvent()
+    {
+        foreach (CameraAdapter adapter in s_adapters)
+        {
+            adapter.m_effectOn = PreserveSetting.GetInstance().OpenCameraEffect;
+        }
+    }
+}
