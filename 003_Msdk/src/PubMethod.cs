@@ -927,11 +927,11 @@ public class PubMethod
         {
             if (shopType == EShopType.MysteryUnion)
             {
-                state = GameClient.game_client_.getVipFuncNum(GameClient.game_client_.player_.player_vip_level_, (int)ePlayerVipFunc.VipFunc_11);
+                state = GameClient.game_client_.getVipFuncNum(GameClient.game_client_.player_.player_vip_level_, (int)EVipFuncType.EVipFuncType_MonShop);
             }
             else if (shopType == EShopType.MysteryVip)
             {
-                state = GameClient.game_client_.getVipFuncNum(GameClient.game_client_.player_.player_vip_level_, (int)ePlayerVipFunc.VipFunc_10);
+                state = GameClient.game_client_.getVipFuncNum(GameClient.game_client_.player_.player_vip_level_, (int)EVipFuncType.EVipFuncType_MisShop);
             }
         }
         else

@@ -35,4 +35,44 @@ public abstract partial class GameClient
 		}
 		return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(data_ptr, typeof(Locate_PlayerInfo_Pack));
 	}
+
+	/// <summary>
+	/// The colour plan of one part (EColorStyleType) of a fashion, or null when the core has none.
+	/// </summary>
+	public SColorStyleData getColorStyleData(int fashion_id, int style_type, int plan_id)
+	{
+		IntPtr data_ptr = ClientImport.getSColorStyleData(fashion_id, style_type, plan_id);
+		if (data_ptr == IntPtr.Zero)
+		{
+			return null;
+		}
+		return (SColorStyleData)Marshal.PtrToStructure(data_ptr, typeof(SColorStyleData));
+	}
+
+	/// <summary>
+	/// 0 when the text holds no blocked word, else 1; the text comes back filtered.
+	/// </summary>
+	public int stringFilter(ref string content)
+	{
+		return FilterWords(ref content) ? 0 : 1;
+	}
+
+	/// <summary>
+	/// A colour plan: its name, what it costs, and its colour for each profession.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SColorStyleData
+	{
+		public string name_;
+		public int cost_item_id_;
+		public int cost_item_cout_;
+		public int money_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)EPlayerProfession.EPlayerProfession_Max)]
+		public int[] fashion_colors_;
+
+		public int getFashionColor(int prof)
+		{
+			return fashion_colors_[prof];
+		}
+	}
 }

@@ -300,7 +300,7 @@ public abstract partial class GameClient
 		public string name_;
 		public string family_name_;
 		public int weapon_level_;
-		public int show_appearace_;
+		public byte show_appearace_;
 		public int pet_sid_;
 		public int pet_awaken_rank_;
 		public string pet_name_;
