@@ -15,7 +15,7 @@ using GODict = System.Collections.Generic.Dictionary<int, UnityEngine.GameObject
 [System.Serializable]
 public class FamilyGodBlessConfigData : LocalDataBase
 {
-    public ActivityType Type;
+    public FamilyGodBlessType Type;
     public string Name;
     public int Level;
     public string Des;
@@ -28,7 +28,7 @@ public class FamilyGodBlessConfigData : LocalDataBase
     {
         string[] datas = strData.Split(splitChar);
         id = getInt(datas[0]);
-        Type = (ActivityType)getInt(datas[0]);
+        Type = (FamilyGodBlessType)getInt(datas[0]);
         Name = datas[1];
         Level = getInt(datas[2]);
         Des = datas[3];
@@ -69,7 +69,7 @@ public class FamilyGodBlessConfigMap : SerializableDictionary<int, FamilyGodBles
     /// Returns null only before the map is filled; once filled, a Type with no row throws
     /// KeyNotFoundException instead.
     /// </summary>
-    public FamilyGodBlessConfigData GetStrContent(ActivityType Type)
+    public FamilyGodBlessConfigData GetStrContent(FamilyGodBlessType Type)
     {
         if (m_dic != null)
         {

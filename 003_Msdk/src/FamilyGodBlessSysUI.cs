@@ -74,9 +74,9 @@ public class FamilyGodBlessSysUI
 
         if (null != infoConfig)
         {
-            // The server's bless type is cast to ActivityType to look up the name and description.
-            m_lab_name.text = infoConfig.GetStrContent((ActivityType)blessType).Name;
-            m_lab_des.text = infoConfig.GetStrContent((ActivityType)blessType).Des;
+            // The server's bless type is cast to FamilyGodBlessType to look up the name and description.
+            m_lab_name.text = infoConfig.GetStrContent((FamilyGodBlessType)blessType).Name;
+            m_lab_des.text = infoConfig.GetStrContent((FamilyGodBlessType)blessType).Des;
         }
         m_lev.text = lev.ToString();
 

@@ -540,7 +540,7 @@ public class FishingSys :IEventHandler
         // it is closed.
         if (string.IsNullOrEmpty(CheckFishingOpen()))
         {
-            if(PubMethod.CheckSysOpen(game_client_.ELimitSystemType.ELST_FISHING_POND, true))
+            if(PubMethod.CheckSysOpen(ELimitSystemType.ELST_FISHING_POND, true))
             {
                 if(fishingData != null && fishingData.vitality > 0)
                 {
@@ -559,11 +559,11 @@ public class FishingSys :IEventHandler
 
     public string CheckFishingOpen()
     {
-        string str = PubMethod.CheckSysOpenWithWarningString(game_client_.ELimitSystemType.ELST_ACTIVITY_FISHING, false, true);
+        string str = PubMethod.CheckSysOpenWithWarningString(ELimitSystemType.ELST_ACTIVITY_FISHING, false, true);
         if (!string.IsNullOrEmpty(str))
         {
-            int serverOpenDay = ClientImport.getServerOpenDays(game_client_.game_client_.local_client_id_);
-            SLimitSystemData data = game_client_.game_client_.getLimitSystemData((int)game_client_.ELimitSystemType.ELST_ACTIVITY_FISHING);
+            int serverOpenDay = ClientImport.getServerOpenDays(game_client_.local_client_id_);
+            SLimitSystemData data = game_client_.getLimitSystemData((int)ELimitSystemType.ELST_ACTIVITY_FISHING);
             if (data != null)
             {
                 int openDay = data.limit_open_server_days_;

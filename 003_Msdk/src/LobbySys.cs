@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TGEnum;
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// Hub screen subsystem: routes lobby button and NPC clicks to feature screens, keeps red dots, new

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// One scene card. A sceneID of 0 hides the card; clicking it passes the stored ID to the callback.

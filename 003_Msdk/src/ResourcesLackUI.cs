@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 using DataTable;
 /// <summary>
 /// Popup shown when the player lacks a resource; the right button jumps to the system that supplies

@@ -1,7 +1,7 @@
 /// <summary>
 /// Each member carries a doc comment naming the activity it selects.
 /// </summary>
-public enum ActivityType
+public enum FamilyGodBlessType
 {
     ///< 洗刷刷
     Wash_Cleanning,
