@@ -414,7 +414,16 @@ public abstract partial class GameClient
 		/// ELoginDataType_Count equals the number of login fields (25), which makes it usable as an
 		/// array size.
 		/// </summary>
-		ELoginDataType_Count
+		ELoginDataType_Count,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ELDT_UIN = ELoginDataType_PlatID,
+		ELDT_PLATFORM_TYPE = ELoginDataType_LoginFrom,
+		ELDT_PLATFORM_ID = ELoginDataType_OpenID,
+		ELDT_PLATFORM_TOKEN = ELoginDataType_AccessToken,
+		ELDT_PHONE_NO = ELoginDataType_Extend2,
+		ELDT_CONNECT_TYPE = ELoginDataType_Network
 	}
 
 	public enum ELoginForm
@@ -440,14 +449,30 @@ public abstract partial class GameClient
 	{
 		EMineAreaType_Clash,
 		MinePlunderPlace,
-		EMineAreaType_Max
+		EMineAreaType_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		EMAT_Fighting = EMineAreaType_Clash,
+		MAT_HotArea = EMineAreaType_Clash,
+		EMAT_Mining = MinePlunderPlace,
+		MAT_PrivateArea = MinePlunderPlace
 	}
 
 	public enum EMinePlayerStatus
 	{
 		EMinePlayerStatus_None,
 		EMinePlayerStatus_Mining,
-		EMinePlayerStatus_Done
+		EMinePlayerStatus_Done,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		EMPS_Nothing = EMinePlayerStatus_None,
+		ServerMineState_free = EMinePlayerStatus_None,
+		EMPS_Mining = EMinePlayerStatus_Mining,
+		ServerMineState_mining = EMinePlayerStatus_Mining,
+		EMPS_MiningOver = EMinePlayerStatus_Done,
+		ServerMineState_finish = EMinePlayerStatus_Done
 	}
 
 	public enum EMineralType
@@ -457,7 +482,15 @@ public abstract partial class GameClient
 		EMineralType_Crystal,
 		EMineralType_SkillStone,
 		EMineralType_RuneStone,
-		EMineralType_Max
+		EMineralType_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		EMineralType_Null = EMineralType_None,
+		EMT_Mushroom = EMineralType_Mushroom,
+		EMT_Iron = EMineralType_Mushroom,
+		EMT_Gold = EMineralType_Crystal,
+		EMT_Diamond = EMineralType_Crystal
 	}
 
 	public enum EMonsterType
@@ -484,7 +517,11 @@ public abstract partial class GameClient
 		EPetSlot_1,
 		EPetSlot_2,
 		EPetSlot_3,
-		EPetSlot_Max
+		EPetSlot_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		EPetSlot_0 = EPetSlot_1
 	}
 
 	public enum EPetType
@@ -507,7 +544,26 @@ public abstract partial class GameClient
 		EPlayerProfession_3,
 		EPlayerProfession_4,
 		EPlayerProfession_5,
-		EPlayerProfession_Max
+		EPlayerProfession_Max,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		JiaXu,
+		LvBu,
+		MAIN_WAR,
+		MAIN_MAGIC,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		Player_Boy01 = EPlayerProfession_1,
+		Player_Girl01 = EPlayerProfession_2,
+		Player_Boy02 = EPlayerProfession_3,
+		Player_Girl02 = EPlayerProfession_4,
+		EPP_Role2 = EPlayerProfession_2,
+		LuoHan = EPlayerProfession_1,
+		KongQue = EPlayerProfession_2,
+		XiaoQiao = EPlayerProfession_3,
+		DiaoChan = EPlayerProfession_4
 	}
 
 	public enum EPropOpType
@@ -687,7 +743,70 @@ public abstract partial class GameClient
 		ERewardType_InspectSeniorCoin,
 		ERewardType_BackflowCredit,
 		ERewardType_PetSoul,
-		ERewardType_Max
+		ERewardType_Max,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		RET_title,
+		ROBOT_EQUIP,
+		RW_TYPE_MEDAL,
+		ERT_ROGUE_POINT,
+		REWARD_TYPE_LOTTERY_ITEM,
+		ERewardType_Fashion_Forge,
+		ERewardType_Fashion_Resonance,
+		ERewardType_Wing_Forge,
+		ERewardType_Wing_Resonance,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		REWARD_TYPE_NONE = ERewardType_Invalid,
+		ERT_INVALID = ERewardType_Invalid,
+		Diamond = ERewardType_Money,
+		RET_Money = ERewardType_Money,
+		REWARD_TYPE_GOLD = ERewardType_Money,
+		REWARD_STAR = ERewardType_Money,
+		GOLDMONEY = ERewardType_Coin,
+		REWARD_GOLD = ERewardType_Coin,
+		ERT_SOUL = ERewardType_Soul,
+		Pvp_Credit = ERewardType_Credit,
+		ERT_PVP_HONOR = ERewardType_Credit,
+		ERT_Item = ERewardType_Item,
+		ERT_ITEM = ERewardType_Item,
+		ERW_user_item = ERewardType_Item,
+		REWARD_TYPE_ITEM = ERewardType_Item,
+		REWARD_ITEM = ERewardType_Item,
+		ERT_GOODS = ERewardType_Item,
+		ERT_ACTOR = ERewardType_Item,
+		ERT_PlayerExp = ERewardType_PlayerExp,
+		REWARD_TYPE_PLAYER_POINT = ERewardType_PlayPoint,
+		ERT_Card = ERewardType_Card,
+		ERT_CARD = ERewardType_Card,
+		ERW_card = ERewardType_Card,
+		REWARD_TYPE_CARD = ERewardType_Card,
+		REWARD_TYPE__CARD = ERewardType_Card,
+		RW_TYPE_CARD = ERewardType_Card,
+		ERT_ExpeditionCoin = ERewardType_RiskCoin,
+		RET_PVP_COIN = ERewardType_PvpCoin,
+		ERT_ActivityPoint = ERewardType_ActPoint,
+		CardDebris = ERewardType_CardToFrag,
+		ERT_CARDITEM_DEBRIS = ERewardType_CardToFrag,
+		ERT_FRAGMENT = ERewardType_CardToFrag,
+		RET_wing = ERewardType_Wing,
+		ERewardType_Wings = ERewardType_Wing,
+		RET_fashion = ERewardType_Fashion,
+		ERT_appeareace_ticket_ = ERewardType_AppearanceCoin,
+		REWARD_TYPE_ITEM_GOLD_KEY = ERewardType_GoldKey,
+		REWARD_TYPE_ITEM_TSILVER_KEY = ERewardType_SilverKey,
+		ERT_FAMILY_RESOURCE = ERewardType_FamilyCoin,
+		ERT_FamilyContrib = ERewardType_FamilyContr,
+		ERT_DUNGEON_LOTTERY_COIN = ERewardType_DungeonCoin,
+		ERT_PET = ERewardType_Pet,
+		REWARD_TYPE_PET = ERewardType_Pet,
+		REWARD_TYPE__PET = ERewardType_Pet,
+		ROBOT_PET = ERewardType_Pet,
+		ERT_FamilyPrayGoldMoney = ERewardType_FamilyPrayCoin,
+		ERT_BackFlowCredit = ERewardType_BackflowCredit,
+		ERT_PetSoul = ERewardType_PetSoul
 	}
 
 	public enum ERunePropType
@@ -705,7 +824,20 @@ public abstract partial class GameClient
 		ERuneQuality_Blue,
 		ERuneQuality_Purple,
 		ERuneQuality_Gold,
-		ERuneQuality_Max
+		ERuneQuality_Max,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		RQ_RED,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ERQ_BEGIN = ERuneQuality_White,
+		RQ_PURPLE = ERuneQuality_Purple,
+		ERQ_Epic = ERuneQuality_Purple,
+		RQ_MAX = ERuneQuality_Max,
+		MaxCount = ERuneQuality_Max,
+		ERQ_BUTT = ERuneQuality_Max
 	}
 
 	public enum ERuneSlot
@@ -716,7 +848,26 @@ public abstract partial class GameClient
 		ERuneSlot_4,
 		ERuneSlot_5,
 		ERuneSlot_6,
-		ERuneSlot_Max
+		ERuneSlot_Max,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		RUNE_NULL,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ERS_Core = ERuneSlot_1,
+		Pos1 = ERuneSlot_1,
+		RUNE_1 = ERuneSlot_1,
+		RUNE_2 = ERuneSlot_2,
+		RUNE_3 = ERuneSlot_3,
+		RUNE_4 = ERuneSlot_4,
+		RUNE_5 = ERuneSlot_5,
+		RUNE_6 = ERuneSlot_6,
+		ERS_Num = ERuneSlot_Max,
+		ERS_SIZE = ERuneSlot_Max,
+		MaxCount = ERuneSlot_Max,
+		RS_LENGTH = ERuneSlot_Max
 	}
 
 	public enum ESceneType
@@ -749,7 +900,74 @@ public abstract partial class GameClient
 		ESceneType_MatchPvp,
 		ESceneType_ApplyPvp,
 		ESceneType_NodePVP,
-		ESceneType_Max
+		ESceneType_Max,
+		/// <summary>
+		/// Scene types that 003_Msdk names and no member above stands for: numbered in the free range
+		/// after ESceneType_Dungeon, so they stay below ESceneType_PVE and the PVP types that 003
+		/// compares ranges against (a scene below ESceneType_PVP reads the PVE target).
+		/// </summary>
+		ESceneTye_NONE = ESceneType_Dungeon + 1,
+		ESCENE_ARENANPC,
+		ESCENE_ARENA_ELITENPC,
+		ESCENA_BARBARIAN,
+		ESCENE_EUDEMONKING,
+		ESCENE_BOSSCOME,
+		ESCENE_ACTIBATTLE,
+		ESCENA_RUNE,
+		ESCENA_RUNE_ELITE,
+		ESC_TD,
+		SCENE_PRACTICE,
+		SCENE_TYPE_CON_LADDER,
+		SCENE_TYPE_CON_WORLD_LADDER,
+		SCENE_TYPE_CON_EVENT,
+		ST_D5v5,
+		ST_COIN,
+		ST_TIMELIMITED,
+		ST_TREASUREHUNTACT,
+		ST_MARKETACT,
+		ST_PETROLEUM_RAID,
+		Main,
+		Battle,
+		BACK_LOBBY,
+		SCENE_TYPE_ACTIVITY,
+		SCENE_TYPE_PLAYER_SYSTEM,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ESCENE_NORMALFIELD = ESceneType_Normal,
+		SCENE_2D = ESceneType_Normal,
+		ElitMap = ESceneType_Hard,
+		ESCENE_NEWBIE = ESceneType_Show,
+		ESCENA_ACTIVITY = ESceneType_Activity,
+		Mystery = ESceneType_Activity,
+		secret_area = ESceneType_SkillActivity,
+		ST_ACTIVITYSTORY = ESceneType_SkillActivity,
+		ESCENE_ACTIVITY = ESceneType_GeneralStory,
+		SCENE_HOT = ESceneType_GeneralStory,
+		SCENE_TYPE_CON_HEROFIELD = ESceneType_GeneralStory,
+		SCENE_EXPLOIT = ESceneType_HardGeneralStory,
+		ESCENE_ROBBER = ESceneType_FamilyRobber,
+		ESceneType_Rob = ESceneType_FamilyRobber,
+		FamilyRobberScene = ESceneType_FamilyRobber,
+		SCENE_TYPE_PVE = ESceneType_PVE,
+		ESCENE_ARENA = ESceneType_Challege,
+		SCENE_TYPE_CON_ARENA = ESceneType_Challege,
+		ST_OUTSIDE_LORD_DUEL = ESceneType_Challege,
+		ESCENE_MINE = ESceneType_Mine,
+		ESCENE_CONQUER = ESceneType_Conquer,
+		ESCENE_ARENASOUTH = ESceneType_South,
+		ESCENE_PVP = ESceneType_PVP,
+		ESC_PVPSTART = ESceneType_PVP,
+		ESCENE_TEAMPVP = ESceneType_PVP,
+		ESCENE_BLACK = ESceneType_PVP,
+		SCENE_PVP = ESceneType_PVP,
+		ESCENE_MULTPVP = ESceneType_MatchPvp,
+		ST_Max = ESceneType_Max,
+		ESC_NULL = ESceneTye_NONE,
+		SCENE_NULLTYPE = ESceneTye_NONE,
+		SCENE_TYPE_CON_LEGION_WAR = ESCENE_ACTIBATTLE,
+		SCENE_TYPE_CON_YTASK = ESC_TD,
+		SCENE_TYPE_CON_PRACTISE = SCENE_PRACTICE
 	}
 
 	public enum ESellType
@@ -780,7 +998,12 @@ public abstract partial class GameClient
 	{
 		ESexType_None,
 		ESexType_Male,
-		ESexType_Female
+		ESexType_Female,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		Man = ESexType_Male,
+		Woman = ESexType_Female
 	}
 
 	public enum EShopItemMarkType
@@ -812,7 +1035,36 @@ public abstract partial class GameClient
 		EShopType_Pvp,
 		EShopType_Family,
 		EShopType_TreasureSys,
-		EShopType_Backflow
+		EShopType_Backflow,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		SHOP_TYPE_INVALID,
+		EST_Main,
+		EST_Fashion,
+		EST_BaZi_Discount,
+		ST_ENCHASE_SECRETLY_SHOP,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		EST_NormalShop = EShopType_Common,
+		ES_Shop_Normal = EShopType_Common,
+		EST_SpecialShop = EShopType_Mystic,
+		MysteryVip = EShopType_Mystic,
+		SHOP_TYPE_MYSTERY = EShopType_Mystic,
+		EST_WanderingMerchant = EShopType_Money,
+		MysteryUnion = EShopType_Money,
+		SHOP_TYPE_HONOR = EShopType_Money,
+		EST_HonorShop = EShopType_Challege,
+		EST_WarmeritsShop = EShopType_Expedition,
+		ES_Shop_Copy = EShopType_Expedition,
+		EST_MeritsShop = EShopType_Pvp,
+		ES_Shop_PVP = EShopType_Pvp,
+		EST_FamilyShop = EShopType_Family,
+		ES_Shop_Family_Contribut = EShopType_Family,
+		EST_Explore_ShopSecret = EShopType_TreasureSys,
+		SHOP_SOURCECAVE = EShopType_Backflow,
+		EST_None = SHOP_TYPE_INVALID
 	}
 
 	public enum ESkillActType
@@ -824,7 +1076,15 @@ public abstract partial class GameClient
 		ESkillActType_Physical,
 		ESkillActType_Magic,
 		ESkillActType_Female,
-		ESkillActType_Man
+		ESkillActType_Man,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		Undefine = ESkillActType_None,
+		LvBu = ESkillActType_Physical,
+		KongChengJi = ESkillActType_Magic,
+		NvMeng = ESkillActType_Female,
+		JiaXu = ESkillActType_Man
 	}
 
 	public enum ESkillParamType
@@ -843,7 +1103,12 @@ public abstract partial class GameClient
 		ESkillResult_MISSING,
 		ESkillResult_CRITICAL,
 		ESkillResult_IMMUNE,
-		ESkillResult_BLOCK
+		ESkillResult_BLOCK,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ESKILL_RESULT_CRITICAL = ESkillResult_CRITICAL,
+		ESR_DAMAGE_CRIT = ESkillResult_CRITICAL
 	}
 
 	public enum ESkillSlot
@@ -852,7 +1117,17 @@ public abstract partial class GameClient
 		ESkillSlot_2,
 		ESkillSlot_3,
 		ESkillSlot_4,
-		ESkillSlot_Max
+		ESkillSlot_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		PassiveSlot = ESkillSlot_3,
+		ESS_NORMALATTACK2 = ESkillSlot_3,
+		ESS_PASSIVESKILL = ESkillSlot_3,
+		AngerSlot = ESkillSlot_4,
+		ESS_NORMALATTACK3 = ESkillSlot_4,
+		SummonSlot = ESkillSlot_Max,
+		SkillSlots = ESkillSlot_Max
 	}
 
 	public enum ETargetType
@@ -893,7 +1168,27 @@ public abstract partial class GameClient
 		ETimeLimitDiscountType_RefreshShop_Pvp,
 		ETimeLimitDiscountType_RefreshShop_Family,
 		ETimeLimitDiscountType_RefreshShop_TreasureSys,
-		ETimeLimitDiscountType_Max
+		ETimeLimitDiscountType_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ETimesLimitDiscountMoneytoCoin = ETimeLimitDiscountType_BuyCoin,
+		ETimeLimitDiscountPower = ETimeLimitDiscountType_BuyPlayPoint,
+		PhyPwrPurchase = ETimeLimitDiscountType_BuyPlayPoint,
+		BattleEndConsumeElectricDiscount = ETimeLimitDiscountType_CostPlayerPoint,
+		TLDT_TREASURE_HUNTER_SILVER_DISCOUNT = ETimeLimitDiscountType_OpenChestL,
+		TLDT_TREASURE_HUNTER_GOLD_DISCOUNT = ETimeLimitDiscountType_OpenChestH,
+		Time_Limit_Discount_Skill = ETimeLimitDiscountType_SkillLevelUp,
+		RUNE_UP_DISCOUNT = ETimeLimitDiscountType_RuneStrengthen,
+		ReSetFieldTimesDiscount = ETimeLimitDiscountType_HardFieldBuyTime,
+		ActiveShopSaleNormalShop = ETimeLimitDiscountType_RefreshShop_Common,
+		ActiveShopSaleSpecialShop = ETimeLimitDiscountType_RefreshShop_Mystic,
+		ActiveShopSaleWanderingMerchant = ETimeLimitDiscountType_RefreshShop_Money,
+		ActiveShopSaleHonorShop = ETimeLimitDiscountType_RefreshShop_Challege,
+		ActiveShopSaleWarmeritsShop = ETimeLimitDiscountType_RefreshShop_Expedition,
+		ActiveShopSaleMeritsShop = ETimeLimitDiscountType_RefreshShop_Pvp,
+		ActiveShopSaleFamilyShop = ETimeLimitDiscountType_RefreshShop_Family,
+		ActiveShopSaleExploreSecretShop = ETimeLimitDiscountType_RefreshShop_TreasureSys
 	}
 
 	public enum ETravelChinaItemsType
@@ -901,14 +1196,26 @@ public abstract partial class GameClient
 		ETravelChinaType_None,
 		ETravelChinaType_IncreaseItem,
 		ETravelChinaType_ReduceItem,
-		ETravelChinaType_Max
+		ETravelChinaType_Max,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		ETCIT_Normal = ETravelChinaType_None,
+		ETCIT_Lucky = ETravelChinaType_IncreaseItem,
+		TCIT_REWARD = ETravelChinaType_IncreaseItem,
+		ETCIT_Trap = ETravelChinaType_ReduceItem
 	}
 
 	public enum ETreasureChestKeyType
 	{
 		ETreasureChestKeyType_None,
 		ETreasureChestKeyType_GoldKey,
-		ETreasureChestKeyType_SilverKey
+		ETreasureChestKeyType_SilverKey,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		KEY_TYPE_GOLD = ETreasureChestKeyType_GoldKey,
+		KEY_TYPE_SILVER = ETreasureChestKeyType_SilverKey
 	}
 
 	public enum EVipFuncType
@@ -939,7 +1246,13 @@ public abstract partial class GameClient
 		EVipFuncType_ChallegeFailReputation,
 		EVipFuncType_FamilyDonateExtremeTime,
 		EVipFuncType_TravelChina,
-		EVipFuncType_MatchPvpExReward
+		EVipFuncType_MatchPvpExReward,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		DONATE_MONEY = EVipFuncType_FamilyDonateCoinTime,
+		VFT_DONATE_COUNT = EVipFuncType_FamilyDonateCoinTime,
+		DONATE_DIAMOND = EVipFuncType_FamilyDonateDiamondTime
 	}
 
 	public enum EVipLevel
@@ -975,7 +1288,32 @@ public abstract partial class GameClient
 		EWarSoulAttriType_StrengthenBreak,
 		EWarSoulAttriType_StrengthenResonance,
 		EWarSoulAttriType_StarUpResonance,
-		EWarSoulAttriType_Max
+		EWarSoulAttriType_Max,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		ALLATTRI_RESONANCE,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		UP_STAR = EWarSoulAttriType_StarUp,
+		Star = EWarSoulAttriType_StarUp,
+		SAT_TYPE_STAR = EWarSoulAttriType_StarUp,
+		STRENGTHEN = EWarSoulAttriType_Strengthen,
+		Strengthen = EWarSoulAttriType_Strengthen,
+		SAT_TYPE_POWER = EWarSoulAttriType_Strengthen,
+		WSDAT_SOUL_STRENGTHEN = EWarSoulAttriType_Strengthen,
+		AWAKEN = EWarSoulAttriType_Awaken,
+		Awaken = EWarSoulAttriType_Awaken,
+		SAT_AWAKEN = EWarSoulAttriType_Awaken,
+		WSDAT_SOUL_AWAKEN = EWarSoulAttriType_Awaken,
+		UP_STAR_BREAK = EWarSoulAttriType_StarUpBreak,
+		SAT_BREAK_STAR = EWarSoulAttriType_StarUpBreak,
+		STRENGTHEN_BREAK = EWarSoulAttriType_StrengthenBreak,
+		SAT_BREAK_POWER = EWarSoulAttriType_StrengthenBreak,
+		STRENGTHEN_RESONANCE = EWarSoulAttriType_StrengthenResonance,
+		WSDAT_SUB_STRENGTHEN = EWarSoulAttriType_StrengthenResonance,
+		UPSTAR_RESONANCE = EWarSoulAttriType_StarUpResonance
 	}
 
 	public enum EWeaponMsgResult
@@ -1045,7 +1383,21 @@ public abstract partial class GameClient
 		E_ActivateCodeError_Used,
 		E_ActivateCodeError_SysError,
 		E_ActivateCodeError_BagFull,
-		E_ActivateCodeError_Gifted
+		E_ActivateCodeError_Gifted,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		E_ACEET_NONE,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		E_ACEET_NO_ERROR = E_ActivateCodeError_None,
+		E_ACEET_INVALID = E_ActivateCodeError_WrongCode,
+		E_ACEET_EXPIRED = E_ActivateCodeError_Expire,
+		E_ACEET_USED = E_ActivateCodeError_Used,
+		E_ACEET_SYSTEM = E_ActivateCodeError_SysError,
+		E_ACEET_BAG_FULL = E_ActivateCodeError_BagFull,
+		E_ACEET_REWARD_USED = E_ActivateCodeError_Gifted
 	}
 
 	public enum E_ActivityStat
@@ -1064,7 +1416,36 @@ public abstract partial class GameClient
 		CanFuse,
 		NoEquip,
 		NoNeedEquip,
-		MaxState
+		MaxState,
+		/// <summary>
+		/// Values 003_Msdk names that no member above stands for, numbered after the last one.
+		/// </summary>
+		CHECK_PATH,
+		CONDITION_FAIL,
+		ALREADY_LEVEL_FAIL,
+		CAN_NOT_EQUIP,
+		EQUIPED_CAN_FUSE,
+		EQUIPMENT_EQUIPED_FOR_OTHER_CARD,
+		EQUIPMENT_EQUIPED_STATE_COANGE_CARD,
+		EQUIPMENT_MAX_LEVEL,
+		EQUIPMENT_NO_SELECT,
+		EQUIPMENT_UNEQUIPED_PROTECT,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		INVALID = StateError,
+		NONE = StateError,
+		AddItem = StateError,
+		CAN_EQUIP = CanEquip,
+		ES_CANEQUIP = CanEquip,
+		EQUIPMENT_CANEQUIP = CanEquip,
+		EQUIPED = Equiped,
+		ALREADY_EQUIPED = Equiped,
+		Wear = Equiped,
+		EQUIPMENT_CANHOLD = Equiped,
+		CAN_FUSE = CanFuse,
+		EQUIPMENT_CANGET = CanFuse,
+		NO_ITEM = NoEquip
 	}
 
 	/// <summary>
@@ -1085,7 +1466,12 @@ public abstract partial class GameClient
 		NameActiveType_NoActive,
 		NameActiveType_Active,
 		NameActiveType_Equip,
-		NameActiveType_EquipHide
+		NameActiveType_EquipHide,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		NameType_deactive = NameActiveType_NoActive,
+		NameType_active = NameActiveType_Active
 	}
 
 	public enum NameType
@@ -1315,7 +1701,12 @@ public abstract partial class GameClient
 		/// Each member's value equals the quantity it names.
 		/// </summary>
 		buy_1 = 1,
-		buy_10 = 10
+		buy_10 = 10,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		SBT_Once = buy_1,
+		SBT_Ten = buy_10
 	}
 
 	public enum SnatchFuncType
@@ -1325,7 +1716,16 @@ public abstract partial class GameClient
 		extra_award_20s,
 		extra_award_50s,
 		extra_award_100s,
-		extra_award_200s
+		extra_award_200s,
+		/// <summary>
+		/// The names 003_Msdk reads these values under, each the member that means the same.
+		/// </summary>
+		SFT_NORMAL = fun_roulette,
+		SFT_1 = extra_award_5s,
+		SFT_2 = extra_award_20s,
+		SFT_3 = extra_award_50s,
+		SFT_4 = extra_award_100s,
+		SFT_5 = extra_award_200s
 	}
 
 	public struct fieldInfo
