@@ -427,7 +427,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         {
             // This is wall-clock milliseconds since game_client_.date_1970_. It is passed to
             // begin/endStopGame so the game client can measure how long the battle was stopped.
-            long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+            long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
             if (pause)
             {
                 // Both the server-side acceleration and Time.timeScale are set to 0. Resuming goes
@@ -695,7 +695,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
     private void TLogBattleClientTime(bool isStart)
     {
         int log_type_ = isStart ? 1 : 2;
-        long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+        long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
         EldaRaCore.HandleGMCmd("clientDatetime " + log_type_ + " " + pauseTime);
     }
 
@@ -2083,7 +2083,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         // Otherwise time would stay at scale 0 through the result screen.
         if (m_pausing)
         {
-            long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+            long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
             game_client_.endStopGame(pauseTime);
 
             SetFightSpeed(false, false);

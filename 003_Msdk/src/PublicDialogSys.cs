@@ -4,6 +4,7 @@ using ProtoBuf;
 using UnityEngine;
 using Family;
 using Family.FamilySysChamber;
+using static GameClient;
 
 /// <summary>
 /// Shared dialog service. Each dialog object is created on first use and then reused. Only the text

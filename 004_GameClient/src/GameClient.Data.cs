@@ -141,20 +141,6 @@ public abstract partial class GameClient
 		public int reward_round_;
 	}
 
-	public class CTravelChinaItems
-	{
-		public int type_;
-		public int index_;
-		public string desc_;
-		public int sign_;
-		public List<PlayerReward> player_rewards_ = new List<PlayerReward>();
-
-		public List<PlayerReward> getPlayerReward()
-		{
-			return player_rewards_;
-		}
-	}
-
 	public class DamageShowData
 	{
 		public int stage_id_;
@@ -564,13 +550,6 @@ public abstract partial class GameClient
 	{
 	}
 
-	public class SCostItem
-	{
-		public byte cost_type_;
-		public int cost_item_id_;
-		public int cost_item_num_;
-	}
-
 	public class SDropRankItem
 	{
 		public int item_sid_;
@@ -583,13 +562,6 @@ public abstract partial class GameClient
 	{
 		public int m_count;
 		public int m_type;
-	}
-
-	public class SForceLimitData
-	{
-		public int force_type_;
-		public int limit_num_;
-		public string des_;
 	}
 
 	public class ShareAGiftData
@@ -662,11 +634,6 @@ public abstract partial class GameClient
 		public float cost_num;
 	}
 
-	public class SPetExpData
-	{
-		public float next_exp_;
-	}
-
 	public class SPlatformComentInfo
 	{
 		public bool is_show;
@@ -675,22 +642,6 @@ public abstract partial class GameClient
 		public string text_content;
 		public string refuse_button;
 		public string accept_button;
-	}
-
-	public class SPlayerArena
-	{
-		public double black_time_;
-		public int arena_score_;
-		public long remain_reborn_time;
-		public int camp_flag_;
-		public int win_count_;
-		public int fail_count_;
-		public int draw_count_;
-		public int serial_win_count_;
-		public int get_fb_flag_;
-		public int finish_flag_;
-		public long clear_time_;
-		public byte max_serial_win_count_;
 	}
 
 	public class SPlayerLoginData
@@ -815,18 +766,6 @@ public abstract partial class GameClient
 		public int server_score_;
 		public Dictionary<int, int> god_act_scores_;
 		public List<PlayerGodCardActTopItem> top_list_;
-	}
-
-	public class SWarSoulActive
-	{
-		public int leader_level_;
-		public int card_quality_;
-		public int card_quality_num_;
-		public int scene_star_all_num_;
-		public int card_num_;
-		public int the_sence_;
-		public int id_;
-		public string icon_;
 	}
 
 	public class UnitSkill

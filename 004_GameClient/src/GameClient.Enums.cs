@@ -417,7 +417,15 @@ public abstract partial class GameClient
 		ST_OPENED_FIRST,
 		ST_OPENED_CAN_NOT_CHALLENGE,
 		ST_NO_OPEN_CAN_NOT_CHALLENGE,
-		EFS_OPENED
+		EFS_OPENED,
+		FIELD_OPEN_STATE_NONE,
+		FIELD_OPEN_STATE_ACTIVE,
+		FIELD_OPEN_STATE_COMPLETE,
+		FIELD_OPEN_STATE_UNKNOW,
+		/// <summary>
+		/// The state whose letter the chapter panel (EFS_OPENED) and the letter script both show.
+		/// </summary>
+		FIELD_OPEN_STATE_OPENED = EFS_OPENED
 	}
 
 	public enum EForceType

@@ -46,6 +46,22 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class CTravelChinaItems
+	{
+		public int type_;
+		public int index_;
+		public string desc_;
+		public int sign_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] player_rewards_;
+
+		public List<PlayerReward> getPlayerReward()
+		{
+			return readRecords<PlayerReward>(player_rewards_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class Dungeon_Boss
 	{
 		public int field_id_;
@@ -411,6 +427,28 @@ public abstract partial class GameClient
 		public List<PlayerReward> getChestReward()
 		{
 			return readRecords<PlayerReward>(chest_rewards_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SActivtyData
+	{
+		public int scene_data_id_;
+		public int act_type_;
+		public int open_flag_;
+		public string timeDesc_;
+		public string adviceDesc_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+		public int[] show_icon_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public int[] reward_hint_;
+
+		/// <summary>
+		/// Seconds until the activity of this scene closes, as the core counts them for the client.
+		/// </summary>
+		public int getRemainTime(int local_client_id)
+		{
+			return ClientImport.getActivityRemainTime(local_client_id, scene_data_id_);
 		}
 	}
 
@@ -836,6 +874,14 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SCostItem
+	{
+		public byte cost_type_;
+		public int cost_item_id_;
+		public int cost_item_num_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SDailyDiscountDayItem
 	{
 		public string c_title_;
@@ -1030,10 +1076,36 @@ public abstract partial class GameClient
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Family_Build_Def.Max)]
 		public int[] build_lev_;
 
+		/// <summary>
+		/// The family's buildings, as build_lev_ holds their levels: the main hall and the seven
+		/// buildings FamilyBuildMgrSys maps its function types to. Max (8) is no building, the
+		/// value GetBuildDefIndex falls back to, and the length of build_lev_.
+		/// </summary>
 		public enum Family_Build_Def
 		{
 			enum_family_build_main,
-			Max
+			XueQiu,
+			ShouHuDian,
+			YaoDing,
+			QiangWeiWu,
+			LuoShuZhen,
+			Ornaggun,
+			CaoMaJiao,
+			Max,
+			/// <summary>
+			/// The names other screens read these buildings under: the chamber is the main hall, the
+			/// slots' temple and tree QiangWeiWu (FamilyFuncType.Slots), the fete's pray YaoDing
+			/// (FamilyFuncType.FeteSys), the shop Ornaggun (FamilyFuncType.Shop).
+			/// </summary>
+			Chamber = enum_family_build_main,
+			fbf_chamber = enum_family_build_main,
+			FBD_BUILD_CENTER = enum_family_build_main,
+			_Family_Build_Main = enum_family_build_main,
+			Build_CDragonTemple = QiangWeiWu,
+			Temple = QiangWeiWu,
+			FAMILY_TREE_ID = QiangWeiWu,
+			Family_Build_FetePray = YaoDing,
+			_Family_Build_Shop = Ornaggun
 		}
 
 		public int GetBuildLev(Family_Build_Def build)
@@ -1351,6 +1423,14 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SForceLimitData
+	{
+		public int force_type_;
+		public int limit_num_;
+		public string des_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SFortuneGift_Reward
 	{
 		public int guid_;
@@ -1635,6 +1715,7 @@ public abstract partial class GameClient
 		public int fragment_id_;
 		public int rune_star_exp_;
 		public int sell_type_;
+		public byte item_effect2_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -1666,6 +1747,7 @@ public abstract partial class GameClient
 		public string system_name_;
 		public string dialog_str_;
 		public string icon_name_;
+		public string btn_name_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -1814,6 +1896,18 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SPetAwakenData
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] cost_items_;
+
+		public List<SCostItem> getCostItems()
+		{
+			return readRecords<SCostItem>(cost_items_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SPetData
 	{
 		public string petName_;
@@ -1833,6 +1927,43 @@ public abstract partial class GameClient
 		public int pet_type_;
 		public int dec_monster_soul_num_;
 		public string petTalk_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SPetExpData
+	{
+		public float next_exp_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SPetStarData
+	{
+		public int level_limit_;
+		public int next_need_frag_num_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] cost_items_;
+
+		public List<SCostItem> getCostItems()
+		{
+			return readRecords<SCostItem>(cost_items_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SPlayerArena
+	{
+		public double black_time_;
+		public int arena_score_;
+		public long remain_reborn_time;
+		public int camp_flag_;
+		public int win_count_;
+		public int fail_count_;
+		public int draw_count_;
+		public int serial_win_count_;
+		public int get_fb_flag_;
+		public int finish_flag_;
+		public long clear_time_;
+		public byte max_serial_win_count_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -1952,6 +2083,21 @@ public abstract partial class GameClient
 		public string icon_;
 		public int money_first_;
 		public int money_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SRechargeHaveGiftData
+	{
+		public int guid_;
+		public string desc;
+		public string jump;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] rewards_;
+
+		public List<PlayerReward> getRewards()
+		{
+			return readRecords<PlayerReward>(rewards_);
+		}
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -2300,6 +2446,18 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class STravelChinaDataInfo
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] player_rewards_;
+
+		public List<PlayerReward> getPlayerReward()
+		{
+			return readRecords<PlayerReward>(player_rewards_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class STreasureChest
 	{
 		public int currnt_times_;
@@ -2417,6 +2575,117 @@ public abstract partial class GameClient
 	{
 		public float vip_func_num;
 		public string func_desc_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulActive
+	{
+		public int leader_level_;
+		public int card_quality_;
+		public int card_quality_num_;
+		public int scene_star_all_num_;
+		public int card_num_;
+		public int the_sence_;
+		public int id_;
+		public string icon_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulAwaken
+	{
+		public int rank_level_;
+		public int display_level_;
+		public int leader_level_limit_;
+		public int cost_num_;
+		public int awaken_stone_id_;
+		public int awaken_stone_num_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] strengthen_attri_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] star_attri_;
+
+		public List<SAttriPair> getStrengthenAttri()
+		{
+			return readRecords<SAttriPair>(strengthen_attri_);
+		}
+
+		public List<SAttriPair> getStarAttri()
+		{
+			return readRecords<SAttriPair>(star_attri_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulStar
+	{
+		public int star_level_;
+		public int rank_;
+		public int star_;
+		public int break_mark_;
+		public int leader_level_limit_;
+		public float star_up_ods_;
+		public int cost_value_;
+		public int star_stone_id_;
+		public int star_stone_num_;
+		public int no_drop_level_money_num_;
+		public int star_break_stone_id_;
+		public int star_break_stone_num_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] star_attri_;
+
+		public List<SAttriPair> getStarAttri()
+		{
+			return readRecords<SAttriPair>(star_attri_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulStarResonance
+	{
+		public int display_level_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] star_attri_;
+
+		public List<SAttriPair> getStarAttri()
+		{
+			return readRecords<SAttriPair>(star_attri_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulStrengthen
+	{
+		public int strengthen_level_;
+		public int display_level_;
+		public int break_mark_;
+		public int leader_level_limit_;
+		public float strengthen_ods_;
+		public int cost_value_;
+		public int cost_item_id_;
+		public int cost_item_count_;
+		public int break_stone_id_;
+		public int break_stone_num_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] strengthen_attri_;
+
+		public List<SAttriPair> getStrengthenAttri()
+		{
+			return readRecords<SAttriPair>(strengthen_attri_);
+		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SWarSoulStrengthenResonance
+	{
+		public int strengthen_level_;
+		public int display_level_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public IntPtr[] strengthen_attri_;
+
+		public List<SAttriPair> getStrengthenAttri()
+		{
+			return readRecords<SAttriPair>(strengthen_attri_);
+		}
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]

@@ -1058,4 +1058,403 @@ public abstract partial class GameClient
     {
         return ClientImport.getMineAwardSpeed(p_id);
     }
+
+    //=========================================
+    // The core's records and counts that 003_Msdk asks GameClient for by these names
+    //=========================================
+    public static string getClientVersion()
+    {
+        IntPtr p = ClientImport.getVersionBuildStr();
+        return p == IntPtr.Zero ? string.Empty : Marshal.PtrToStringAnsi(p);
+    }
+
+    /// <summary>
+    /// 0 when the core's word filter leaves the text as it is; 3, "holds a blocked word", when it
+    /// changes it, and content is then the filtered text.
+    /// </summary>
+    public int stringFilter(ref string content)
+    {
+        return FilterWords(ref content) ? 0 : 3;
+    }
+
+    public SActivtyData getActivtyData(int scene_data_id)
+    {
+        IntPtr p = ClientImport.getSActiviryData(scene_data_id);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SActivtyData)Marshal.PtrToStructure(p, typeof(SActivtyData));
+    }
+
+    public SForceLimitData getSForceLimitData(int scene_id, int node_id)
+    {
+        IntPtr p = ClientImport.getSForceLimitData(scene_id, node_id);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SForceLimitData)Marshal.PtrToStructure(p, typeof(SForceLimitData));
+    }
+
+    public Locate_PlayerInfo_Pack getPveTargetData()
+    {
+        IntPtr p = ClientImport.getPveTargetData(local_client_id_);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(p, typeof(Locate_PlayerInfo_Pack));
+    }
+
+    public Locate_PlayerInfo_Pack getPvpTargetData()
+    {
+        IntPtr p = ClientImport.getPvpTargetData(local_client_id_);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(p, typeof(Locate_PlayerInfo_Pack));
+    }
+
+    public SPlayerArena getHuLaoPvpInfo()
+    {
+        IntPtr p = ClientImport.getHuLaoPvpInfo(local_client_id_);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SPlayerArena)Marshal.PtrToStructure(p, typeof(SPlayerArena));
+    }
+
+    public void getCardPropsStarGrowth(int card_sid, int star, ref float command, ref float strengh, ref float intellect)
+    {
+        ClientImport.getCardPropsStarGrowth(local_client_id_, card_sid, star, ref command, ref strengh, ref intellect);
+    }
+
+    public bool isMaxLevelSkill(int card_sid, int skill_slot)
+    {
+        return ClientImport.isMaxLevelSkill(local_client_id_, card_sid, skill_slot) != 0;
+    }
+
+    public int getFamilyMaxMemberNum(int family_lev)
+    {
+        return ClientImport.getFamilyMaxMemberNum(local_client_id_, family_lev);
+    }
+
+    public int getFamilyRankMemberNum(int family_lev, int rank)
+    {
+        return ClientImport.getFamilyRankMemberNum(local_client_id_, family_lev, rank);
+    }
+
+    public static int getIDIPZeroProfitEndTime(int local_client_id)
+    {
+        return ClientImport.getIDIPZeroProfitEndTime(local_client_id);
+    }
+
+    public static int getIDIPZeroProfitFlag(int local_client_id)
+    {
+        return ClientImport.getIDIPZeroProfitFlag(local_client_id);
+    }
+
+    public static SFirstChargeActivityAward getFirstChargeActivityAwardItemData(int guid)
+    {
+        IntPtr p = ClientImport.getFirstChargeRewardActivityItemItem(guid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SFirstChargeActivityAward)Marshal.PtrToStructure(p, typeof(SFirstChargeActivityAward));
+    }
+
+    public static SLittleRechargeItem getLittleRechargeItemData(int guid)
+    {
+        IntPtr p = ClientImport.getLittleRechargeItem(guid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SLittleRechargeItem)Marshal.PtrToStructure(p, typeof(SLittleRechargeItem));
+    }
+
+    public static SRechargeHaveGiftData getRechargeHaveGiftItmeData(int guid)
+    {
+        IntPtr p = ClientImport.getRechargeHaveGiftItemItem(guid);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SRechargeHaveGiftData)Marshal.PtrToStructure(p, typeof(SRechargeHaveGiftData));
+    }
+
+    //=========================================
+    // 远征星级奖励
+    //=========================================
+    public static int getExpeditionMaxTotalStar(int local_client_id)
+    {
+        return ClientImport.getExpeditionMaxTotalStar(local_client_id);
+    }
+
+    public static void getExpeditionRewardedStar(int local_client_id, int[] stars)
+    {
+        ClientImport.getExpeditionRewardedStar(local_client_id, stars);
+    }
+
+    /// <summary>
+    /// rewards becomes the rewards of the star box (at most 4); the return is the core's.
+    /// </summary>
+    public static int showExpeditionStarRewardByGuid(int guid, ref int cost_star, ref List<PlayerReward> rewards)
+    {
+        IntPtr[] ptrs = new IntPtr[4];
+        int ret = ClientImport.showExpeditionStarRewardByGuid(guid, ref cost_star, ptrs);
+        rewards = readRecords<PlayerReward>(ptrs);
+        return ret;
+    }
+
+    //=========================================
+    // 幸运日
+    //=========================================
+    public static int getSerialLuckActInfo(int local_client_id, int act_type, ref byte is_open, ref byte get_flag, ref byte cur_step, int[] drop_order, int[] show_list)
+    {
+        return ClientImport.getSerialLuckActInfo(local_client_id, act_type, ref is_open, ref get_flag, ref cur_step, drop_order, show_list);
+    }
+
+    public static PlayerReward getLuckRewardInfo(int local_client_id, int act_type, int drop_id)
+    {
+        IntPtr p = ClientImport.getLuckRewardInfo(local_client_id, act_type, drop_id);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (PlayerReward)Marshal.PtrToStructure(p, typeof(PlayerReward));
+    }
+
+    //=========================================
+    // 游历中国
+    //=========================================
+    public static STravelChinaDataInfo getTravelChinaDataInfo()
+    {
+        IntPtr[] info = new IntPtr[1];
+        ClientImport.getTravelChinaDataInfo(info);
+        if (info[0] == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (STravelChinaDataInfo)Marshal.PtrToStructure(info[0], typeof(STravelChinaDataInfo));
+    }
+
+    public static List<CTravelChinaItems> getTravelChinaItems(int round)
+    {
+        IntPtr[] items = new IntPtr[100];
+        int count = ClientImport.getTravelChinaItemsInfo(round, items);
+        List<CTravelChinaItems> list = new List<CTravelChinaItems>();
+        for (int i = 0; i < count && i < items.Length && items[i] != IntPtr.Zero; i++)
+        {
+            list.Add((CTravelChinaItems)Marshal.PtrToStructure(items[i], typeof(CTravelChinaItems)));
+        }
+        return list;
+    }
+
+    //=========================================
+    // 宠物
+    //=========================================
+    public static List<int> getAllPetFragIds(int local_client_id)
+    {
+        int[] frag_ids = new int[100];
+        int count = ClientImport.getAllPetFragIds(local_client_id, frag_ids);
+        List<int> list = new List<int>();
+        for (int i = 0; i < count && i < frag_ids.Length; i++)
+        {
+            list.Add(frag_ids[i]);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// The three pet slots of the card; an empty slot is 0.
+    /// </summary>
+    public static int[] getCardCombinePets(int local_client_id, int card_pid)
+    {
+        int[] combine_pets = new int[3];
+        ClientImport.getCardCombinePets(local_client_id, card_pid, combine_pets);
+        return combine_pets;
+    }
+
+    public static int getPetCombineCardId(int local_client_id, int pet_pid, ref int card_sid)
+    {
+        return ClientImport.getPetCombineCardId(local_client_id, pet_pid, ref card_sid);
+    }
+
+    public static int getPetZhanLi(int local_client_id, int pet_pid)
+    {
+        return ClientImport.getPetZhanLi(local_client_id, pet_pid);
+    }
+
+    public static void getPetMaxInfo(int local_client_id, int pet_sid, ref int pet_level_max, ref int pet_star_max, ref int pet_awaken_rank_max)
+    {
+        ClientImport.getPetMaxInfo(local_client_id, pet_sid, ref pet_level_max, ref pet_star_max, ref pet_awaken_rank_max);
+    }
+
+    public static List<SFateData> getPetFateDatas(int local_client_id, int pet_sid)
+    {
+        IntPtr[] fate_datas = new IntPtr[100];
+        ClientImport.getPetFateDatas(local_client_id, pet_sid, fate_datas);
+        return readRecords<SFateData>(fate_datas);
+    }
+
+    public static List<int> getGamePetMainPropIndexes(int local_client_id, int pet_pid)
+    {
+        int[] prop_indexes = new int[4];
+        int count = ClientImport.getGamePetMainPropIndexes(local_client_id, pet_pid, prop_indexes);
+        List<int> list = new List<int>();
+        for (int i = 0; i < count && i < prop_indexes.Length; i++)
+        {
+            list.Add(prop_indexes[i]);
+        }
+        return list;
+    }
+
+    public static int getGamePetAllPropsByParam(int local_client_id, int pet_pid, int pet_level, int pet_star, int pet_awaken_rank, out List<DisplayPropInfo> props)
+    {
+        int[] prop_indexes = new int[100];
+        double[] prop_values = new double[100];
+        int count = ClientImport.getGamePetAllPropsByParam(local_client_id, pet_pid, pet_level, pet_star, pet_awaken_rank, prop_indexes, prop_values);
+        props = new List<DisplayPropInfo>();
+        for (int i = 0; i < count && i < prop_indexes.Length; i++)
+        {
+            DisplayPropInfo info = new DisplayPropInfo();
+            info.prop_index_ = prop_indexes[i];
+            info.prop_value_ = prop_values[i];
+            props.Add(info);
+        }
+        return count;
+    }
+
+    public static int getGamePetSimplePropByParam(int local_client_id, int pet_pid, int pet_level, int pet_star, int pet_awaken_rank, int prop_index, ref double prop_value)
+    {
+        return ClientImport.getGamePetSimplePropByParam(local_client_id, pet_pid, pet_level, pet_star, pet_awaken_rank, prop_index, ref prop_value);
+    }
+
+    public static SPetExpData getPetExpData(int pet_level)
+    {
+        IntPtr p = ClientImport.getSPetExpData(pet_level);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SPetExpData)Marshal.PtrToStructure(p, typeof(SPetExpData));
+    }
+
+    public static SPetStarData getSPetStarData(int pet_sid, int pet_star)
+    {
+        IntPtr p = ClientImport.getSPetStarData(pet_sid, pet_star);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SPetStarData)Marshal.PtrToStructure(p, typeof(SPetStarData));
+    }
+
+    public static SPetAwakenData getSPetAwakenData(int pet_sid, int pet_awaken_rank)
+    {
+        IntPtr p = ClientImport.getSPetAwakenData(pet_sid, pet_awaken_rank);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SPetAwakenData)Marshal.PtrToStructure(p, typeof(SPetAwakenData));
+    }
+
+    //=========================================
+    // 战魂
+    //=========================================
+    public int getWarSoulAbility(int id)
+    {
+        return ClientImport.getSWarSoulAbility(local_client_id_, id);
+    }
+
+    /// <summary>
+    /// attris becomes the summed attributes of every owned war soul, one pair an attribute.
+    /// </summary>
+    public void getAllWarSoulAttri(ref List<SAttriPair> attris)
+    {
+        int[] index = new int[20];
+        int[] value = new int[20];
+        int count = ClientImport.getSAllWarSoulAttri(local_client_id_, index, value);
+        attris = new List<SAttriPair>();
+        for (int i = 0; i < count && i < index.Length; i++)
+        {
+            SAttriPair pair = new SAttriPair();
+            pair.attri_index_ = index[i];
+            pair.attri_value_ = value[i];
+            attris.Add(pair);
+        }
+    }
+
+    public void getWarSoulActiveAll(out List<SWarSoulActive> actives)
+    {
+        IntPtr[] items = new IntPtr[10];
+        ClientImport.getSWarSoulActiveAll(items);
+        actives = readRecords<SWarSoulActive>(items);
+    }
+
+    public SWarSoulActive getWarSoulActive(int id)
+    {
+        IntPtr p = ClientImport.getSWarSoulActive(id);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulActive)Marshal.PtrToStructure(p, typeof(SWarSoulActive));
+    }
+
+    public SWarSoulStrengthen getWarSoulStrengthen(int id, int level)
+    {
+        IntPtr p = ClientImport.getSWarSoulStrengthen(id, level);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulStrengthen)Marshal.PtrToStructure(p, typeof(SWarSoulStrengthen));
+    }
+
+    public SWarSoulStar getWarSoulStar(int id, int star_level)
+    {
+        IntPtr p = ClientImport.getSWarSoulStar(id, star_level);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulStar)Marshal.PtrToStructure(p, typeof(SWarSoulStar));
+    }
+
+    public SWarSoulAwaken getWarSoulAwaken(int id, int rank)
+    {
+        IntPtr p = ClientImport.getSWarSoulAwaken(id, rank);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulAwaken)Marshal.PtrToStructure(p, typeof(SWarSoulAwaken));
+    }
+
+    public SWarSoulStrengthenResonance getWarSoulStrengthenResonance(int id)
+    {
+        IntPtr p = ClientImport.getSWarSoulStrengthenResonance(id);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulStrengthenResonance)Marshal.PtrToStructure(p, typeof(SWarSoulStrengthenResonance));
+    }
+
+    public SWarSoulStarResonance getWarSoulStarResonanceOnIndex(int index)
+    {
+        IntPtr p = ClientImport.getSWarSoulStarResonanceOnIndex(index);
+        if (p == IntPtr.Zero)
+        {
+            return null;
+        }
+        return (SWarSoulStarResonance)Marshal.PtrToStructure(p, typeof(SWarSoulStarResonance));
+    }
 }

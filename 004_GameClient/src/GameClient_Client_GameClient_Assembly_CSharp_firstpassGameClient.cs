@@ -1188,7 +1188,8 @@ public abstract partial class GameClient
 		ActiveShopSaleWarmeritsShop = ETimeLimitDiscountType_RefreshShop_Expedition,
 		ActiveShopSaleMeritsShop = ETimeLimitDiscountType_RefreshShop_Pvp,
 		ActiveShopSaleFamilyShop = ETimeLimitDiscountType_RefreshShop_Family,
-		ActiveShopSaleExploreSecretShop = ETimeLimitDiscountType_RefreshShop_TreasureSys
+		ActiveShopSaleExploreSecretShop = ETimeLimitDiscountType_RefreshShop_TreasureSys,
+		FreeColor = ETimeLimitDiscountType_DyeingFashionL
 	}
 
 	public enum ETravelChinaItemsType

@@ -1,9 +1,10 @@
 /* Stand-in for ClientDll, the game's own native core (the library ClientImport*.cs bind to). It is
  * not the game: every function ClientImport declares is here with a matching C signature and returns
  * what lets its callers run: 0, NULL or false; createGameClient returns the id it is given;
- * doLoadConfig returns -1, "all configs loaded"; encode and decode leave the bytes as they are. A
- * set_* or set* registration function keeps the callback pointer it is handed, in a variable named
- * after it, so that a later step can call it. Nothing of the game is computed. */
+ * doLoadConfig returns -1, "all configs loaded"; encode and decode leave the bytes as they are, and
+ * filterSensitiveWords the text. A set_* or set* registration function keeps the callback pointer it
+ * is handed, in a variable named after it, so that a later step can call it. Nothing of the game is
+ * computed. */
 
 struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
 
@@ -292,7 +293,15 @@ void *getSForceLimitData(int a0, int a1) { return 0; }
 int getVipShopItemGroupCount(void) { return 0; }
 int getVipShopItemGroupInfo(int a0, int *a1, float *a2, float *a3, int *a4) { return 0; }
 int getVipShopItemInfo(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
-void *filterSensitiveWords(const char *a) { return 0; }
+/* The word filter filters nothing: it hands back a copy of the text it is given. */
+static char filtered_words[1024];
+void *filterSensitiveWords(const char *a)
+{
+    int i = 0;
+    for (; a && a[i] && i < (int)sizeof(filtered_words) - 1; i++) filtered_words[i] = a[i];
+    filtered_words[i] = 0;
+    return filtered_words;
+}
 void *getSlotReward(int a0, int a1) { return 0; }
 int getSlotNum(int a0, int *a1, int *a2) { return 0; }
 int getSlotMaxNum(int a0, int a1, int *a2, int *a3) { return 0; }

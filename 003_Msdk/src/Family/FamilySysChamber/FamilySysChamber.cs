@@ -1947,7 +1947,7 @@ namespace Family.FamilySysChamber
                 endDateTime = beginDateTime.AddSeconds(m_paryCell.during_);
             }
 
-            bool openState = game_client_.server_time >= beginDateTime && game_client_.server_time <= endDateTime;
+            bool openState = GameClient.server_time >= beginDateTime && GameClient.server_time <= endDateTime;
             return openState;
         }
 
