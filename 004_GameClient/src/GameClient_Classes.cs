@@ -1147,6 +1147,25 @@ public abstract partial class GameClient
         return ClientImport.getFamilyRankMemberNum(local_client_id_, family_lev, rank);
     }
 
+    /// <summary>
+    /// The card experience items, lower to super, as the constants at the top of GameClient name
+    /// them.
+    /// </summary>
+    public ushort[] getCardExpItems()
+    {
+        return new ushort[] { LOWER_EXP_DAN, MID_EXP_DAN, ADVANCED_EXP_DAN, SUPER_EXP_DAN };
+    }
+
+    public static ushort[] getPetExpItems()
+    {
+        return new ushort[] { LOWER_PET_EXP_DAN, MID_PET_EXP_DAN, ADVANCED_PET_EXP_DAN, SUPER_PET_EXP_DAN };
+    }
+
+    public int getMopUpVoucherId()
+    {
+        return MOP_UP_VOUCHER;
+    }
+
     public static int getIDIPZeroProfitEndTime(int local_client_id)
     {
         return ClientImport.getIDIPZeroProfitEndTime(local_client_id);
