@@ -117,7 +117,7 @@ public class AssetIndexMgr : Singleton<AssetIndexMgr> {
 				
 		using (var memStream = new MemoryStream(datas))
         {
-			ProtoSerializer protoSerializer = new ProtoSerializer();
+			BundleData.ProtoSerializer protoSerializer = new BundleData.ProtoSerializer();
 
             BundleData.BundleDatatable datatable = protoSerializer.Deserialize(memStream, null, typeof( BundleData.BundleDatatable))as BundleData.BundleDatatable;
             for (int i = 0; i < datatable.assets.Count; i++)

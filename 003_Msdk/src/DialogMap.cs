@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UScript.Executor;
 
 public class DialogMap : SerializableDictionary<string, Dialog>, LocalDataMapBase, ISerializationCallbackReceiver
 {

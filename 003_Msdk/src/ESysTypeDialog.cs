@@ -13,5 +13,9 @@ public enum ESysTypeDialog
     TeamPveEnterDialog=13,
     WelfareEnterDialog=14,
     FamilyDonate = 15,
-    None
+    None,
+
+    // The names PublicDialogSys writes for them.
+    BuyCoin = MoneyToCoin, BuyPower = PowerPoint, TeamMatchPvE = TeamPveEnterDialog, Famliy = Family,
+    GuildWareHouse = FamilyDonate, WelfareReward = WelfareEnterDialog,
 }

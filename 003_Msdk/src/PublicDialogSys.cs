@@ -1095,7 +1095,7 @@ public class PublicDialogSys : IEventHandler
         }
     }
 
-    public void ShowRewardRuneDialog(RuneInst runeInst)
+    public void ShowRewardRuneDialog(GameClient.RuneInst runeInst)
     {
         if (m_rewardRuneDialog == null)
         {

@@ -58,6 +58,14 @@ public abstract partial class GameClient
 	}
 
 	/// <summary>
+	/// A card's growth of command, strength and intellect at that star.
+	/// </summary>
+	public int getCardPropsStarGrowth(int card_sid, int star, ref float command, ref float strengh, ref float intellect)
+	{
+		return ClientImport.getCardPropsStarGrowth(local_client_id_, card_sid, star, ref command, ref strengh, ref intellect);
+	}
+
+	/// <summary>
 	/// A colour plan: its name, what it costs, and its colour for each profession.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]

@@ -24,6 +24,8 @@ namespace BundleData
 		[global::ProtoBuf.ProtoEnum(Name = @"COMMON", Value = 8)] COMMON = 8,
 		// The names ProtoSerializer writes and reads, on the same stored values 1-8.
 		World = SCENE, NGUI = EFFECT, UGUI = MODEL, Fx = UI, Prefab = SOUND, Texture = BYTES, Animator = MATERIAL, Atlas = COMMON,
+		// The names the asset index writes for its byte-code and material bundles.
+		CODE = BYTES, MATERIALS = MATERIAL,
 	}
 
 	/// <summary>
