@@ -23,6 +23,14 @@ public class CameraAdapter : MonoBehaviour
         s_adapters.Remove(this);
     }
 
+    /// <summary>
+    /// Gives the camera the fast bloom, one of the effects its adapter shows while the setting is on.
+    /// </summary>
+    public static void AddFastBloom(GameObject camera)
+    {
+        TGCommonFunc.AddSingleComponent<CameraAdapter>(camera);
+    }
+
     public static void ChangeCameraEffectEvent()
     {
         foreach (CameraAdapter adapter in s_adapters)

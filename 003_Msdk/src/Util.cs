@@ -1,23 +1,23 @@
 /// <summary>
-/// Text helpers for reading a GPU's name (Performance).
+/// Text helpers for reading device names (Performance reads GPU models such as "powervr sgx 544mp").
 /// </summary>
 public static class Util
 {
     /// <summary>
-    /// The first number at or after startPos, skipping what is not a digit, and startPos moved past
-    /// it; 0 when there is none. "powervr sgx 544mp" from after "vr" gives 544.
+    /// The first number in str at or after pos; pos moves past it. Characters before the number are
+    /// skipped; no number gives 0 with pos at the end.
     /// </summary>
-    public static int transferString2IntFrom(string text, ref int startPos)
+    public static int transferString2IntFrom(string str, ref int pos)
     {
-        while (startPos < text.Length && !char.IsDigit(text[startPos]))
+        while (pos < str.Length && !char.IsDigit(str[pos]))
         {
-            startPos++;
+            pos++;
         }
         int value = 0;
-        while (startPos < text.Length && char.IsDigit(text[startPos]))
+        while (pos < str.Length && char.IsDigit(str[pos]))
         {
-            value = value * 10 + (text[startPos] - '0');
-            startPos++;
+            value = value * 10 + (str[pos] - '0');
+            pos++;
         }
         return value;
     }
