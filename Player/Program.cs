@@ -23,7 +23,10 @@ static class Program
     {
         Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         SignInSdk.Register(Environment.GetEnvironmentVariable("SIGNIN_ACCOUNT"));
-        new GameObject("GameStart").AddComponent<GameStart>();
+        // The start object, as the start scene holds it: an object with the game's start script.
+        Type start = typeof(GameClient).Assembly.GetType("GameStart");
+        if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");
+        else new GameObject("GameStart").AddComponent(start);
         EngineLoop.RunFrames(Frames);
         Console.WriteLine("ready: show, click, type, login, call, run, quit");
         string line;

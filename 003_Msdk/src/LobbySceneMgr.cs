@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using static GameClient;
 using ProtoBuf;
 using Family.FamilySysChamber;
-using TGEnum;
+using static TGEnum;
 using PVPNew;
 
 
@@ -230,7 +230,7 @@ public class LobbySceneMgr : IEventHandler
         // Server hours 18 through 23 and 0 through 6 load the night variant, so 06:59 still counts
         // as night and 07:00 is the first day hour. Only LOBBY and FAMILY are remapped; a night
         // index passed in stays as it is.
-        if (GameClient.game_client_.server_time.Hour >= 18 || GameClient.game_client_.server_time.Hour <= 6)
+        if (GameClient.server_time.Hour >= 18 || GameClient.server_time.Hour <= 6)
         {
             if (idx == LevelIdx.LOBBY)
             {

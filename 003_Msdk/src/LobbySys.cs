@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using TGEnum;
+using static GameClient;
+using static TGEnum;
 using UnityEngine;
 
 /// <summary>
@@ -885,7 +886,7 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
 
     private void CheckZeroBtn()
     {
-        int idipZeroProfitFlag = getIDIPZeroProfitFlag(game_client_.local_client_id_);
+        int idipZeroProfitFlag = ClientImport.getIDIPZeroProfitFlag(game_client_.local_client_id_);
         this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.ZeroBtn, idipZeroProfitFlag == 1);
     }
 
@@ -901,17 +902,17 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
         }
         this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.TeamPvE, PubMethod.CheckSysOpen(ELimitSystemType.MATCH_PVE, true));
         SFamilyPlayer_Pack family_player_ = game_client_.family_player_;
-        if (family_player_ != null && this.game_client_.family_player_.family_id_ != 0L)
+        if (family_player_ != null && game_client_.family_player_.family_id_ != 0L)
         {
-            int familyActiveOpen = this.game_client_.GetFamilyActiveOpen(2);
-            int familyActiveOpen2 = this.game_client_.GetFamilyActiveOpen(1);
-            int familyActiveOpen3 = this.game_client_.GetFamilyActiveOpen(0);
+            int familyActiveOpen = game_client_.GetFamilyActiveOpen(2);
+            int familyActiveOpen2 = game_client_.GetFamilyActiveOpen(1);
+            int familyActiveOpen3 = game_client_.GetFamilyActiveOpen(0);
             this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.FamilyGodBless, familyActiveOpen2 == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
         }
 
         // The VIP privilege button hides once level or VIP reaches its global limit, and also
         // during iOS review.
-        if (this.game_client_.player_ != null && (this.game_client_.player_.player_level_ >= (int)ClientImport.getGlobalVar("GV_VipPrivileteBtnLvLimit") || this.game_client_.player_.player_vip_level_ >= (int)ClientImport.getGlobalVar("GV_VipPrivileteBtnVipLimit")))
+        if (game_client_.player_ != null && (game_client_.player_.player_level_ >= (int)ClientImport.getGlobalVar("GV_VipPrivileteBtnLvLimit") || game_client_.player_.player_vip_level_ >= (int)ClientImport.getGlobalVar("GV_VipPrivileteBtnVipLimit")))
         {
             this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.BtnVipPrivelege, false);
         }
@@ -933,7 +934,7 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
     /// </summary>
     private void CheckFirstChargeShow()
     {
-        bool show = this.game_client_.player_.first_charge_state_ != 3 && this.game_client_.player_.first_charge_state_ != 0;
+        bool show = game_client_.player_.first_charge_state_ != 3 && game_client_.player_.first_charge_state_ != 0;
         this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.FirstCharge, show);
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 /// <summary>
 /// 迷你游戏结算UI
 /// </summary>

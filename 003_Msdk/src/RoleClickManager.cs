@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 
 /// <summary>
 /// Lazy singleton opening the lobby player list and the per-player action menu.

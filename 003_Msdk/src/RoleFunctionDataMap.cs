@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TGEnum;
+using static TGEnum;
 
 [Serializable]
 public class RoleFunctionData : LocalDataBase

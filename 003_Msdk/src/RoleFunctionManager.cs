@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 
 /// <summary>
 /// Singleton that carries out the action chosen in a player's menu, received as RoleFunctionEvent.

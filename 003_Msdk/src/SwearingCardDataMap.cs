@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static GameClient;
-using TGEnum;
+using static TGEnum;
 
 [Serializable]
 public class SwearingCardData : LocalDataBase

@@ -48,7 +48,12 @@ public class TGEnum
 		/// <summary>
 		/// Max acts as a count sentinel, not a real scene.
 		/// </summary>
-		Max
+		Max,
+
+		// Other names the callers write: the local player in the lobby or the family hall, a player
+		// clicked in the lobby or from the chat, a friend, and the count.
+		localLobby = LobbyPlayer, localFamily = FamilyPlayer, LocalHero = LobbyPlayer, NotOwesPlayerHero = Chat,
+		PS_FRIEND = Friend, TypeNum = Max,
 	}
 
 	public enum PlayerStateEnum

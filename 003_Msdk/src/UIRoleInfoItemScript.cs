@@ -1,5 +1,5 @@
 using UnityEngine;
-using TGEnum;
+using static TGEnum;
 
 /// <summary>
 /// One row in the lobby player list; UIRoleListScript owns it and destroys it on each refresh.

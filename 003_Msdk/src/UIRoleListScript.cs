@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 using System.Collections;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using TGEnum;
+using static TGEnum;
 using UnityEngine;
 
 /// <summary>

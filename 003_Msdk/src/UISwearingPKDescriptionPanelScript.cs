@@ -1,5 +1,5 @@
 using System;
-using TGEnum;
+using static TGEnum;
 using UnityEngine;
 /// <summary>
 /// Help panel that starts hidden and closes itself on any click routed to it.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 using UnityEngine;
 
 /// <summary>
