@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static GameClient;
 
 /// <summary>
 /// Screen controller for the class weapon: it loads its prefabs asynchronously, builds the forge

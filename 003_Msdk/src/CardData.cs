@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using static GameClient;
 
 /// <summary>
 /// Snapshot of one card's rank row, the six equipment slots and the six rune slots. It is read when

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 public class CardEquipInfoHero
 {
     //装备信息

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
+using static GameClient;
 
 /// <summary>
 /// 装备强化（选材料界面）

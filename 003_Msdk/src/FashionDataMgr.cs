@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static GameClient;
 
 public class FashionDataMgr
 {

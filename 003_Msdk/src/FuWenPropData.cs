@@ -1,3 +1,4 @@
+using static GameClient;
 /// <summary>
 /// Display-ready strings for one property row; normal mode shows value and arrow, otherwise a
 /// strength progress bar.

@@ -4,6 +4,7 @@ using System.Linq;
 using System.IO;
 using UnityEngine;
 using System.Diagnostics;
+using static GameClient;
 
 public class GameDebugger : IGameDebuggerEvent
 {

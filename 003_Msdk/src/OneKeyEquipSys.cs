@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// 一键装备消耗描述公示

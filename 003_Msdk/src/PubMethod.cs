@@ -1397,7 +1397,7 @@ public class PubMethod
     /// isCardDebris overrides both with the debris sprite. Levels without that sprite give an empty
     /// name.
     /// </summary>
-    public static string GetQualityBGName(byte quality, byte type, bool isCardDebris)
+    public static string GetQualityBGName(byte quality, byte type = 0, bool isCardDebris = false)
     {
         string spriteName = string.Empty;
         if (m_qualityToSpriteNameDic.ContainsKey(quality))
@@ -1442,7 +1442,7 @@ public class PubMethod
     /// <summary>
     /// Suffix order is fixed: "_Clip" before "_Gray". Atlas assets must follow that naming.
     /// </summary>
-    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris, bool isGray = false)
+    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool isGray = false)
     {
         if(isCardDebris)
         {
@@ -1677,7 +1677,7 @@ public class PubMethod
     /// Instantiates a prefab under parent, keeping the prefab's local transform values. Registered
     /// paths reuse a cached prefab reference until their group is flushed.
     /// </summary>
-    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent)
+    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent = null)
     {
         var _resMgr = EldaRaCore.GetIntance().GetResourceMgr();
         GameObject prefab = null;
@@ -1809,6 +1809,11 @@ public class PubMethod
     /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
     /// non-null.
     /// </summary>
+    public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
+    {
+        return GetInstanceGobyPrefab(prefab as GameObject, parent);
+    }
+
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// A container for one chapter. It builds one node per field in the chapter and applies each node's

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// A chapter's story letter. If the chapter's last letter field is open, it can launch that field.

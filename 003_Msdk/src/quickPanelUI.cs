@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Engine.Utility;
 using Engine;
+using static GameClient;
 
 /// <summary>
 /// 快速添加天赋经验的界面

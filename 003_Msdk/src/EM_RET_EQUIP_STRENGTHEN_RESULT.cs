@@ -1,0 +1,31 @@
+/// <summary>
+/// The core's answer to an equipment strengthen, break, awaken or remark request: success is 0,
+/// the failures follow in the order the screens test them (the server's numbering is not in the tree).
+/// </summary>
+public enum EM_RET_EQUIP_STRENGTHEN_RESULT
+{
+    ERES_SUCCEED,
+    ERES_NEED_ITEM,
+    ERES_INVALID_ITEM,
+    ERES_ALREADY_MAX_STRENGTHEN_BALANCE,
+    ERES_ALREADY_MAX_CONSOLIDATLE_BALANCE,
+    ERES_CARD_COMPARE_NEED_NOT_EQUIT_STATE,
+    ERES_CARD_FRAGMENT_CANT_STRENGTHEN,
+    ERES_NEUILITY_NOT_FIND_STRENGTHBALANCE_CONFIG,
+    ERES_TYPE_ERROR,
+    ERES_LEADER_LEVEL_FORBIDDEN,
+    ERES_NEED_STRENGTH_BREAK,
+    ERES_CANT_STRENGTH_BREAK,
+    ERES_NO_EXP_ITEM,
+    ERES_NO_COST_COIN,
+    ERES_NO_STRENGTH_STONE,
+    ERES_NO_MONEY,
+    ERES_NO_EXP_MAT,
+    ERES_CAN_NOT_FEED_ITEM,
+    ERES_CAN_NOT_ADD_REMARK,
+    ERES_REMARK_NOT_FIND,
+    ERES_NO_ADD_REMARK,
+    ERES_NO_HAS_AWAKEN,
+    ERES_WAIT_WAIT_STAR_ANIMATION,
+    ERES_NO_COST_COIN1,
+}
