@@ -1,7 +1,5 @@
 using System;
-using ClientHelper;
 using UnityEngine;
-using AssetBundles;
 
 public class FieldOperaMgr 
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientHelper;
 
 /// <summary>
 /// Keeps per-card loaded assets and pre-built hidden card objects alive between field battles,

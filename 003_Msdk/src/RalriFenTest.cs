@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientHelper;
 using UnityEngine.UI;
 
 public class FieldSysPara : ChangeSysPara
