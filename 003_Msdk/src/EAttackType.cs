@@ -1,10 +1,9 @@
 /// <summary>
-/// A card's attack type (its card data's attack_type_), as the career icons name them:
-/// career1 magic, career2 range, career3 melee.
+/// A card's attack type (card_data_.attack_type_), which picks its career icon; 0 is none.
 /// </summary>
 public enum EAttackType : byte
 {
-    EAT_Magic = 1,
-    EAT_Range = 2,
-    EAT_Melee = 3,
+    EAT_Melee = 1,
+    EAT_Range,
+    EAT_Magic,
 }

@@ -7,13 +7,6 @@ using System.Runtime.InteropServices;
 /// </summary>
 public abstract partial class GameClient
 {
-	/// <summary>
-	/// The version the native core was built as; LoginSys shows it beside the build id.
-	/// </summary>
-	public static string getClientVersion()
-	{
-		return Marshal.PtrToStringAnsi(ClientImport.getVersionBuildStr());
-	}
 
 	/// <summary>
 	/// Seconds until the shop of that type refreshes.
@@ -23,18 +16,6 @@ public abstract partial class GameClient
 		return ClientImport.getShopTimeCd(local_client_id_, shop_type);
 	}
 
-	/// <summary>
-	/// The player met in PvP, or null when the core holds none.
-	/// </summary>
-	public Locate_PlayerInfo_Pack getPvpTargetData()
-	{
-		IntPtr data_ptr = ClientImport.getPvpTargetData(local_client_id_);
-		if (data_ptr == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(data_ptr, typeof(Locate_PlayerInfo_Pack));
-	}
 
 	/// <summary>
 	/// The colour plan of one part (EColorStyleType) of a fashion, or null when the core has none.
@@ -49,13 +30,7 @@ public abstract partial class GameClient
 		return (SColorStyleData)Marshal.PtrToStructure(data_ptr, typeof(SColorStyleData));
 	}
 
-	/// <summary>
-	/// 0 when the text holds no blocked word, else 1; the text comes back filtered.
-	/// </summary>
-	public int stringFilter(ref string content)
-	{
-		return FilterWords(ref content) ? 0 : 1;
-	}
+
 
 	/// <summary>
 	/// A colour plan: its name, what it costs, and its colour for each profession.
