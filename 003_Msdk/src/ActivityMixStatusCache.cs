@@ -7,7 +7,11 @@ public enum ActivityMixRewardState
 {
     NotComplete,
     Complete,
-    Received
+    Received,
+
+    // The names the event screens use for the same three states.
+    INIT = NotComplete, UnComplete = NotComplete, unComplete = NotComplete, Running = NotComplete, None = NotComplete,
+    ALREADY_GET = Received, ClickReward = Received, ReceiveReward = Received, hasGet = Received, Completed = Received, Rewarded = Received,
 }
 
 /// <summary>

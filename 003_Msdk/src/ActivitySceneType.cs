@@ -5,5 +5,6 @@ public enum ActivitySceneType : byte
 {
     ItemActivityScene,
     RuneActivityScene,
+    FreeExplore,                    // the expedition's free exploration (DoubleRevenueSys's jump)
     MaxType = 255
 }

@@ -152,7 +152,7 @@ public class AddChallengCountManager : IEventHandler, AddCountCall
 
 	public bool Opened(GameClient.ActivityType type)
 	{
-		openState = GameClient.game_client_.GetAddTimesActivityState()?AddChallengCountSysState.Open:AddChallengCountSysState.Close;
+		openState = GameClient.game_client_.GetAddTimesActivityState()?AddChallengCountSysState.Open:AddChallengCountSysState.Closed;
 		if(openState == AddChallengCountSysState.Open)
 		{
 			return true;

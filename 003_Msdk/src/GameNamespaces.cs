@@ -37,5 +37,8 @@ namespace GamePlayer { }
 namespace GF { }
 namespace TCommonEvent { }
 namespace GCGame { }
+namespace GCGame.Table { }
+namespace Scripts.UI { }
+namespace Logic { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }

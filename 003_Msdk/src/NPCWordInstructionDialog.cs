@@ -67,7 +67,7 @@ public class NPCWordInstructionDialog
     /// 启动NPC说明
     /// </summary>
     /// <param name="npcName">弹出说明的NPC名称</param>
-    public void ShowExplain(string npcName, Action closeCall)
+    public void ShowExplain(string npcName, Action closeCall = null)
     {
         m_closeExplainCall = closeCall;
         // A special handler takes precedence over table text for the same NPC name. An NPC with

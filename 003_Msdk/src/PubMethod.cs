@@ -1809,6 +1809,11 @@ public class PubMethod
     /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
     /// non-null.
     /// </summary>
+    public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
+    {
+        return GetInstanceGobyPrefab(prefab as GameObject, parent);
+    }
+
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;
@@ -2252,7 +2257,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)

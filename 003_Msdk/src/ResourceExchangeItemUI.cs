@@ -95,10 +95,10 @@ public class ResourceExchangeItemUI
             return;
         this.profile = profile;
 
-        List<ItemNormalData> condList = PubMethod.GetItemNormalDataList(profile.cost_items,showTag:false);
-        RewardTypeId rId = (RewardTypeId)profile.reward_items[0].reward_type_;
+        List<ItemNormalData> condList = PubMethod.GetItemNormalDataList(profile.cost_items);
+        ERewardType rId = (ERewardType)profile.reward_items[0].reward_type_;
         Int32 rewardId = profile.reward_items[0].reward_id_;
-        List<ItemNormalData> rewardsList = PubMethod.GetItemNormalDataList(profile.reward_items,showTag:false);
+        List<ItemNormalData> rewardsList = PubMethod.GetItemNormalDataList(profile.reward_items);
         System.Text.StringBuilder condText = new System.Text.StringBuilder(string.Empty);
         System.Text.StringBuilder rewardText = new System.Text.StringBuilder(string.Empty);
         if (profile.exchange_times_ >= (Int64)profile.max_times_)

@@ -368,38 +368,38 @@ public class SignSys : IEventHandler, ISignSysInterface
             // key, silver key.
             if (sSignInData.card_sid_ > 0)
             {
-                reward.reward_type_ = (int)ERewardTYpe.card;
+                reward.reward_type_ = (int)ERewardType.ERewardType_Card;
                 reward.reward_id_ = sSignInData.card_sid_;
                 reward.reward_count_ = 1 ;
             }
             else if (sSignInData.item_id_ > 0)
             {
-                reward.reward_type_ = (int)ERewardTYpe.item;
+                reward.reward_type_ = (int)ERewardType.ERewardType_Item;
                 reward.reward_id_ = sSignInData.item_id_;
                 reward.reward_count_ = sSignInData.item_num_;
             }
             else if (sSignInData.money_num_ > 0)
             {
-                reward.reward_type_ = (int)ERewardTYpe.money;
+                reward.reward_type_ = (int)ERewardType.ERewardType_Money;
                 reward.reward_id_ = -1;
                 reward.reward_count_ = sSignInData.money_num_;
             }
             else if (sSignInData.coin_ > 0)
             {
-                reward.reward_type_ = (int)ERewardTYpe.coin;
+                reward.reward_type_ = (int)ERewardType.ERewardType_Coin;
                 reward.reward_id_ = -1;
                 reward.reward_count_ = sSignInData.coin_;
             }
             else if (sSignInData.gold_key_ > 0)
             {
 
-                reward.reward_type_ = (int)ERewardTYpe.gold_key;
+                reward.reward_type_ = (int)ERewardType.ERewardType_GoldKey;
                 reward.reward_id_ = -1;
                 reward.reward_count_ = sSignInData.gold_key_;
             }
             else if (sSignInData.silver_key_ > 0)
             {
-                reward.reward_type_ = (int)ERewardTYpe.silver_key;
+                reward.reward_type_ = (int)ERewardType.ERewardType_SilverKey;
                 reward.reward_id_ = -1;
                 reward.reward_count_ = sSignInData.silver_key_;
             }

@@ -175,7 +175,7 @@ public class UIRegressPackPostScript
                     EldaRaCore.HandleGMCmd("buyPlayerPoint");
                 }
             }
-            else if (type == DialogEventType.LeftBtn || type == DialogEventType.CloseBox)
+            else if (type == DialogEventType.LeftBtn || type == DialogEventType.CloseBtn)
             {
                 PublicDialogSys.GetInstance().CloseSysTypeDialog(ESysTypeDialog.PowerPoint);
                 PublicDialogSys.GetInstance().HideTextDialog();

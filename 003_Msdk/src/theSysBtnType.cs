@@ -8,4 +8,9 @@ public enum theSysBtnType
     Select,
     GetReward,
     SureSelect,
+
+    // The names the screen's reward slots report: a tomorrow slot selects its reward, today's slot
+    // takes it.
+    Normal = Select,
+    HeroReward = GetReward,
 }

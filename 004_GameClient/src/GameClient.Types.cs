@@ -405,6 +405,8 @@ public abstract partial class GameClient
 		public int show_progress_;
 		public int complete_value_;
 		public int vip_level_limit_;
+		public string jump_sys_;
+		public string jump_talk_;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public IntPtr[] chest_rewards_;
 
