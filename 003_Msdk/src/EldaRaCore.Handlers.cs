@@ -483,11 +483,37 @@ public partial class EldaRaCore
     public override void handleRankedArenaSignature(string signature_val) => Pump("handleRankedArenaSignature", signature_val);
     public override void handleRankedArenaChallengeList(List<SChallegeInfo> ch_list, Dictionary<Int64, Dictionary<int, ChallegeCardInfo>> cd_dictionary) => Pump("handleRankedArenaChallengeList", ch_list, cd_dictionary);
     public override void handleNetConnectFail() => Pump("handleNetConnectFail");
-    public override void handleCompetitiveActivityInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleCompetitiveActivityInfo", activity_type, state_, end_time, items);
-    public override void handleGetActivityReward(int activity_type, int index, int opr) => Pump("handleGetActivityReward", activity_type, index, opr);
-    public override void handleSendItemState(int activity_type, SActivityReward item) => Pump("handleSendItemState", activity_type, item);
-    public override void handleShareAGiftAllInfo(ShareAGiftData atd, int cur_gift_status) => Pump("handleShareAGiftAllInfo", atd, cur_gift_status);
-    public override void handleShareAGiftStatus(int cur_gift_status) => Pump("handleShareAGiftStatus", cur_gift_status);
+    public override void handleCompetitiveActivityInfo(int activity_type, int state_, long end_time, List<SActivityReward> items)
+    {
+        Pump("handleCompetitiveActivityInfo", activity_type, state_, end_time, items);
+        // The event screens read their own activity's info under their own names.
+        if (activity_type == (int)ActivityType.BattleTrials) Pump("HandleBattleTrialsStatusCmd", state_, end_time, items);
+        else if (activity_type == (int)ActivityType.WingPower) Pump("HandleSportsGiftStatusCmd", state_, end_time, items);
+        else if (activity_type == (int)ActivityType.PlayPoint) Pump("handlePlayPointInfo", activity_type, state_, end_time, items);
+    }
+    public override void handleGetActivityReward(int activity_type, int index, int opr)
+    {
+        Pump("handleGetActivityReward", activity_type, index, opr);
+        if (activity_type == (int)ActivityType.BattleTrials) Pump("HandleBattleTrialsRewardCmd", index, opr);
+        else if (activity_type == (int)ActivityType.WingPower) Pump("HandleSportsGiftRewardCmd", index, opr);
+    }
+    public override void handleSendItemState(int activity_type, SActivityReward item)
+    {
+        Pump("handleSendItemState", activity_type, item);
+        if (activity_type == (int)ActivityType.PlayPoint) Pump("handlePlayPointItemRefresh", item);
+    }
+    public override void handleShareAGiftAllInfo(ShareAGiftData atd, int cur_gift_status)
+    {
+        Pump("handleShareAGiftAllInfo", atd, cur_gift_status);
+        // ShareGiftMgr reads the activity's fields one by one.
+        ActData act = atd.cur_act_info;
+        Pump("HandleShareGiftStatusCmd", act.act_id, act.open_flag, act.begin_time, act.end_time, act.remain_time, atd.reward_info, cur_gift_status);
+    }
+    public override void handleShareAGiftStatus(int cur_gift_status)
+    {
+        Pump("handleShareAGiftStatus", cur_gift_status);
+        Pump("HandleShareGiftRewardCmd", cur_gift_status);
+    }
     public override void handleSpurtInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleSpurtInfo", activity_type, state_, end_time, items);
     public override void handleSpurtRewardRet(int index, int opr_ret) => Pump("handleSpurtRewardRet", index, opr_ret);
     public override void freshItemsComplete(List<SActivityReward> items) => Pump("freshItemsComplete", items);
@@ -531,8 +557,8 @@ public partial class EldaRaCore
     public override void handleItemExchangeActivityInfo(Int64 countdown, List<SItemExchange> item_exchanges) => Pump("handleItemExchangeActivityInfo", countdown, item_exchanges);
     public override void handleItemExchangeActivityReward(int index, int opr) => Pump("handleItemExchangeActivityReward", index, opr);
     public override void handleTimeLimitGodCardInfo(STimeLimitGodCardInfo info) => Pump("handleTimeLimitGodCardInfo", info);
-    public override void handleHoildayCarnivalInfo(HoildayActInfo act_info) => Pump("handleHoildayCarnivalInfo", act_info);
-    public override void handleHoildayDetailInfo(HoildayDeTialInfo detail_info) => Pump("handleHoildayDetailInfo", detail_info);
+    public override void handleHoildayCarnivalInfo(HoildayActInfo act_info) => Pump("hoildayCarnivalActInfo", act_info);
+    public override void handleHoildayDetailInfo(HoildayDeTialInfo detail_info) => Pump("hoildayCarnivalActCurIndex", detail_info);
     public override void HandleHoildayCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleHoildayCarnivalItemStatusCmd", guid, status, value, cur_total_weight);
     public override void HandleHoildayCarnivalGlobaleStatusCmd(int system_status, int cur_total_weight, int award_flag, int period_day, int over_cd_time, int overed_times) => Pump("HandleHoildayCarnivalGlobaleStatusCmd", system_status, cur_total_weight, award_flag, period_day, over_cd_time, overed_times);
     public override void HandleHoildayCarnGlobalRewardStatusCmd(int system_status) => Pump("HandleHoildayCarnGlobalRewardStatusCmd", system_status);

@@ -200,6 +200,12 @@ public class WelfareSysManager : IEventHandler
                     PublicDialogSys.GetInstance().ShowFlashDialog("数据已更新！");
                 }
             }
+			else if (serverData.m_cmd == "handleActivitySortIndex")
+			{
+				// The server's list of running activities: what the page buttons and corner marks read.
+				activitySortMap = (Dictionary<int, ActivityInfo>)serverData.m_paraList[0];
+				ServerSetButtonIsShow(activitySortMap);
+			}
 			else if (serverData.m_cmd == "ShareGiftRed")
 			{
 				// The result is discarded; the call is made only for the side effects of querying
