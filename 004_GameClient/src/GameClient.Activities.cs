@@ -30,33 +30,6 @@ public abstract partial class GameClient
 	}
 
 	/// <summary>
-	/// A lucky-day activity's state: rewards taken today, rewards allowed today, cards turned so
-	/// far, and the drop ids in slot order. 0 when the core holds no data for the activity yet.
-	/// </summary>
-	public static int getSerialLuckActInfo(int local_client_id, int act_type, ref byte reward_count, ref byte can_reward_count, ref byte cur_step, int[] drop_list, int[] drop_order)
-	{
-		return ClientImport.getSerialLuckActInfo(local_client_id, act_type, ref reward_count, ref can_reward_count, ref cur_step, drop_list, drop_order);
-	}
-
-	/// <summary>
-	/// The reward that a lucky-day drop id gives, or null when the core has none.
-	/// </summary>
-	public static PlayerReward getLuckRewardInfo(int local_client_id, int act_type, int drop_id)
-	{
-		IntPtr p = ClientImport.getLuckRewardInfo(local_client_id, act_type, drop_id);
-		if (p == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (PlayerReward)Marshal.PtrToStructure(p, typeof(PlayerReward));
-	}
-
-	public static int getIDIPZeroProfitEndTime(int client_id)
-	{
-		return ClientImport.getIDIPZeroProfitEndTime(client_id);
-	}
-
-	/// <summary>
 	/// The pray-lots reward for a number of hits, or null when the core has none.
 	/// </summary>
 	public PlayerReward getPrayLotsHitReward(int hit_cnt)
