@@ -213,7 +213,7 @@ public class CardDestinyData : LocalDataBase
         return destinyLevel > 0 ? string.Format(COLOR_YELLOW, destinyName) : string.Format(COLOR_GRAY, destinyName);
     }
 
-    public string GetRealDesc(int destinyLevel)
+    public string GetRealDesc(int destinyLevel = 0)
     {
         string strDesc = string.Empty;
         // For types 0 and 1, {0} is filled with the card names. For type 3, {0} is the main card

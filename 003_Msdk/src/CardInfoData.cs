@@ -27,7 +27,7 @@ public class CardEquipmentData
     }
 
     //--------------------------------------------
-    public CardEquipmentData(string plus, string equipInfo, bool greyAtlas, bool showBox, bool equiped)
+    public CardEquipmentData(string plus, string equipInfo, bool greyAtlas = true, bool showBox = false, bool equiped = false)
         :this()
     {
         m_plus = plus;

@@ -195,7 +195,7 @@ public class CardInfoSysMainUI: IInteractedSysUiCallback
 
     }
 
-    void IInteractedSysUiCallback.Enable(bool enable)
+    public void Enable(bool enable)
     {
         if (m_mainUIGo != null)
         {

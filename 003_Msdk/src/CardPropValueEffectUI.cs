@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void OnPropEndHandler();
-
 /// <summary>
 /// 卡牌属性值动态变化展示UILabel
 /// </summary>

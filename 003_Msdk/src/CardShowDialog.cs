@@ -78,7 +78,7 @@ public class CardShowDialog
         m_animationPlayer.SetAvatarPos(Vector3.zero, Vector3.zero, m_cameraGO);
     }
 
-    public void Show(GameCard cardData, Action hideCall, int debrisCount, bool showInitStar)
+    public void Show(GameCard cardData, Action hideCall = null, int debrisCount = 0, bool showInitStar = true)
     {
         if (cardData == null)
         {

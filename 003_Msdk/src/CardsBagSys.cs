@@ -294,9 +294,9 @@ public class CardsBagSys : SubSysBase, ICardsBagInterface
         {
             m_moveToSpecialId = step.SpecialId;
 
-            if (key_value_.game_key_value_.isLeaderCard(m_moveToSpecialId))
+            if (GameClient.game_client_.isLeaderCard(m_moveToSpecialId))
             {
-                m_moveToSpecialId = key_value_.game_key_value_.getPlayerCardSid();
+                m_moveToSpecialId = GameClient.game_client_.getPlayerCardSid();
             }
             m_guideStep = step;
             if (m_btnAttackTypeDic == null) return;

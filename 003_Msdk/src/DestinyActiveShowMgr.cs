@@ -151,7 +151,7 @@ public class DestinyActiveShowMgr : IEventHandler, IDestinyActiveShowCallback
         }else if (evt.EvtType == EventMainType.GuideEvent)
         {
             GuideEventData guideEventData = evt.Para as GuideEventData;
-            if (guideEventData.Type == EGuideState.BeginGuide)
+            if (guideEventData.Type == EGuideState.StartGuide)
             {
                 GuideEventIng = true;
             }

@@ -736,7 +736,7 @@ public class DailyRewardDialog : IEventHandler
         // variable.
         for (int day = 1; day <= TotalDay; day++)
         {
-            rlt = GameClient.game_client_.getActivityReward(day, 0, out rewards, out iRecived);
+            rlt = GameClient.game_client_.getActivityReward(day, 0, out rewards, ref iRecived);
             if (rlt == 1)
             {
                 tmpdata = new DailyRewardItemData();
@@ -817,7 +817,7 @@ public class DailyRewardDialog : IEventHandler
         List<GameClient.PlayerReward> rewards;
         for (int day = 1; day <= TotalDay; day++)
         {
-            temp = GameClient.game_client_.getActivityReward(day, 0, out rewards, out iShowFlag);
+            temp = GameClient.game_client_.getActivityReward(day, 0, out rewards, ref iShowFlag);
             //状态为可领取
             if (temp == ((int)eFetchFlag.Reward_can_fetch_flag))
             {

@@ -7,5 +7,10 @@ public enum EFuWenSortType : byte
     GetTime,
     QualityHightToLow,
     QualityLowToHight,
-    MaxType = 255
+    MaxType = 255,
+    // The names the filter panel and the data manager read these values under.
+    Default = Normal,
+    NewGet = GetTime,
+    QuilityUp = QualityHightToLow,
+    QuilityDown = QualityLowToHight,
 }

@@ -7,4 +7,5 @@ public enum EFuwenFuncType
     Decompose,
     Strengthen,
     Recast,
+    Synthsis = Synthesis, // the workshop panel's name for it
 }

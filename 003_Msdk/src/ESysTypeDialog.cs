@@ -18,4 +18,6 @@ public enum ESysTypeDialog
     // The names PublicDialogSys writes for them.
     BuyCoin = MoneyToCoin, BuyPower = PowerPoint, TeamMatchPvE = TeamPveEnterDialog, Famliy = Family,
     GuildWareHouse = FamilyDonate, WelfareReward = WelfareEnterDialog,
+    // Another player's line-up as the hero tips read it: army 0, the one LookLineupDialog shows.
+    OtherPlayerInfo = 0,
 }

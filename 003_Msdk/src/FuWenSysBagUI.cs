@@ -274,7 +274,7 @@ public class FuWenSysBagUI
     /// fuwenID and idx are the rune that is selected once the fill finishes. runeItem picks which
     /// empty-state panel shows when itemList is empty.
     /// </summary>
-    public void SetBagData(bool excuteGuide,List<FuWenSysItemData> itemList,ERuneSlot slot,int fuwenID,int idx, bool runeItem = true)
+    public void SetBagData(bool excuteGuide,List<FuWenSysItemData> itemList,ERuneSlot slot,int fuwenID = 0,int idx = 0, bool runeItem = true)
     {
         m_slot = slot;
         m_fuwenID = fuwenID;

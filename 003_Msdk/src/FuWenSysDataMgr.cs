@@ -78,7 +78,7 @@ public class FuWenSysDataMgr
             for (int i = 0; i < m_equipItemsToCardIDDic[cardID].Count; i++)
             {
                 if (m_equipItemsToCardIDDic[cardID][i] != null
-                    && m_equipItemsToCardIDDic[cardID][i].m_slot == slot)
+                    && (byte)m_equipItemsToCardIDDic[cardID][i].m_slot == slot)
                 {
                     courentEquipIndex = m_equipItemsToCardIDDic[cardID][i].m_fuWenID;
                     m_equipItemsToCardIDDic[cardID][i] = null;
@@ -1077,7 +1077,31 @@ public class FuWenSysDataMgr
     }
     #endregion
 
+    #region 符文重铸
+    /// <summary>
+    /// The recast cost of a rune: the cost item goes to costItemID, the count the player holds of
+    /// it to m_ItemNum and the rune to m_RecastRuneID; returns the count a recast takes (0 for no
+    /// rune).
+    /// </summary>
+    public int SetRecastCostValue(FuWenSysItemData item, ref int costItemID)
+    {
+        int costItemNum = 0;
+        m_ItemNum = 0;
+        if (item == null)
+        {
+            return costItemNum;
+        }
+        GameClient.game_client_.getRuneRecastCostItem(item.m_color, ref costItemID, ref costItemNum);
+        m_ItemNum = GameClient.game_client_.item_bag_.getItemCount((ushort)costItemID);
+        m_RecastRuneID = item.m_fuWenID;
+        return costItemNum;
+    }
+    #endregion
+
     #region variables
+
+    public int m_ItemNum;
+    public int m_RecastRuneID;
 
     public const UInt16 PROTECTITEMID = 30244;
     public const UInt16 FORTUNEITEMID = 30241;

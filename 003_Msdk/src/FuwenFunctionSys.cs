@@ -1011,7 +1011,7 @@ public class FuwenFunctionSys : IFuwenFunctionSys
             }
             PlayerReward reward = new PlayerReward();
             reward.reward_count_ = m_nums[i];
-            reward.reward_type_ = (int)EOwnerType.OwnerType_Item;
+            reward.reward_type_ = (int)GameClient.ERewardType.ERewardType_Item;
             reward.reward_id_ = m_ids[i];
             serverReward.Add(reward);
         }

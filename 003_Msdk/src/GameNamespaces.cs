@@ -39,3 +39,5 @@ namespace TCommonEvent { }
 namespace GCGame { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
+namespace Ultimate { }
+namespace fogs.proto.msg { }

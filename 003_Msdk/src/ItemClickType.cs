@@ -12,5 +12,6 @@ public enum ItemClickType : byte
 	OnClickSuccessItemCall,
 	OnItemIDIndexCall,
 	OnRuneMultiSynthCall,
-	MaxType = 255
+	MaxType = 255,
+	OnClickCall = OnRuneIDCall, // the rune item's name for the click that hands on the rune id
 }

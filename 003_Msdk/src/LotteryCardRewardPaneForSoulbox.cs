@@ -300,7 +300,7 @@ public class LotteryCardRewardPaneForSoulbox
                     boxData.IsNeedSpecialShow = true;
                     boxData.GlowQualityColor = PubMethod.GetQualityColor(12);
 
-                    boxData.ItemNormalData.BgSprite = PubMethod.GetDebrisBg((uint)SItemType.SIT_CARD_DEBRIS);
+                    boxData.ItemNormalData.BgSprite = PubMethod.GetDebrisBg((byte)GameClient.EItemType.card_fraction);
                 }
 
                 // Every card result opens the reveal dialog, even when the card lookup returned

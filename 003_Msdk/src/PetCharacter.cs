@@ -179,7 +179,7 @@ public class PetCharacter
         }
     }
 
-    public void Acting(Action actingEnd)
+    public void Acting(Action actingEnd = null)
     {
         // Ignored while already showing, so a second call cannot stack coroutines.
         if (m_petGo != null && petState != EPetState.Show)

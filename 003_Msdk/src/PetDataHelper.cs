@@ -290,7 +290,7 @@ public static class PetDataHelper
     /// Builds one entry per card and destiny index pair, using the table row whose level matches
     /// the card's current level, or 1 when the level is unset.
     /// </summary>
-    public static List<PetDestinyItemData> GetPetDestinyItemData(int petSid, int protectCardId, int realLevel = -1)
+    public static List<PetDestinyItemData> GetPetDestinyItemData(int petSid, int protectCardId = 0, int realLevel = -1)
     {
         int showLevel = 0;
         List<PetDestinyItemData> retList = new List<PetDestinyItemData>();

@@ -183,7 +183,7 @@ public class PetFactory
 	/// Angles are in radians on the XZ plane; y stays at pos.y. E.g. dis 2, angle 0 gives pos +
 	/// (2,0,0).
 	/// </summary>
-	public static Vector3 GeneratePosAround(Vector3 pos,float minDis,float maxDis,float radStart,float radEnd)
+	public static Vector3 GeneratePosAround(Vector3 pos,float minDis,float maxDis,float radStart = 0f,float radEnd = 2f * Mathf.PI)
 	{
 		Vector3 output = pos;
 		float dis = UnityEngine.Random.Range(minDis,maxDis);

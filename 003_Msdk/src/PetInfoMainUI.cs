@@ -203,7 +203,7 @@ public class PetInfoMainUI : UIBase
     /// <summary>
     /// 慎用 返回值
     /// </summary>
-    public float ShowFXU(PetChildSysType type, object para)
+    public float ShowFXU(PetChildSysType type, object para = null)
     {
         float waittime = 0;
 

@@ -125,7 +125,7 @@ public class PetShowDialogMgr : IPetShowDialogCallback
     /// <summary>
     /// Shows a pet by static id with awakening rank 1 and star level 1.
     /// </summary>
-    public void ShowBySid(int sid, bool preview, Action closeCall)
+    public void ShowBySid(int sid, bool preview = false, Action closeCall = null)
     {
         GameClient.SPetData sPetData = GameClient.getPetData(sid);
         if (sPetData != null)
@@ -137,7 +137,7 @@ public class PetShowDialogMgr : IPetShowDialogCallback
     /// <summary>
     /// Does nothing when the pet or either of its data parts is missing.
     /// </summary>
-    public void Show(int pid, bool preview,Action closeCall)
+    public void Show(int pid, bool preview,Action closeCall = null)
     {
         GamePet gamePet = PetDataHelper.GetGamePetByPid(pid);
         if (gamePet != null)

@@ -234,7 +234,7 @@ public class PetSys : SubSysBase,
                 if (dialog != null)
                 {
                     List<PlayerReward> rewards = null;
-                    game_client_.getDecomposeRewards(data.pid, ref rewards);
+                    game_client_.getDecomposeRewards(data.pid, out rewards);
                     dialog.Show(string.Format(PetPredefine.decompositionLine1, data.nameWithQualityAndRank), rewards);
                 }
             }
@@ -497,7 +497,7 @@ public class PetSys : SubSysBase,
             {
                 List<PlayerReward> rewards = new List<PlayerReward>()
                 {
-                    new PlayerReward{reward_type_ = (int)RewardType.PET,reward_id_ = data.sid,reward_count_ = pet_pids.Count},
+                    new PlayerReward{reward_type_ = (int)ERewardType.ERewardType_Pet,reward_id_ = data.sid,reward_count_ = pet_pids.Count},
                 };
                 RewardBoxDialogUIMgr.GetInstance().ShowDialog(rewards);
                 // Recomputes the fragment entry so its count and canSynthesis reflect the

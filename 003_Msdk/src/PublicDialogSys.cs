@@ -572,7 +572,7 @@ public class PublicDialogSys : IEventHandler
     /// <param name="dialogEventCall">对话框关闭的回调函数</param>
     /// <param name="enterSubSys">道具途径对话框的跳转子系统</param>
     ///  <param name="needCount">道具不足时需要的数量</param>
-    public void ShowGetPathDialog(ushort sId, Action<DialogEventType, object> dialogEventCall, ESubSys enterSubSys, int needCount = 0, bool customOnPathClick = false)
+    public void ShowGetPathDialog(ushort sId, Action<DialogEventType, object> dialogEventCall, ESubSys enterSubSys = ESubSys.ESS_MAX, int needCount = 0, bool customOnPathClick = false)
     {
 
         if (m_itemGetPathDialog == null)

@@ -7,4 +7,7 @@ public enum RewardType
     Item,
     Card,
     MaxValue,
+    // The names the soul box reads a draw's result kind under.
+    PT_ITEM = Item,
+    PT_CARD = Card,
 }

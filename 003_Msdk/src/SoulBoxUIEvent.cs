@@ -7,4 +7,7 @@ public enum SoulBoxUIEvent
     LotteryOne,
     LotteryFive,
     ShowReward,
+    // The reward panel's names for the two draws (the soul box's many-draw is its five).
+    SoulBoxUIEvent_LotteryOne = LotteryOne,
+    SoulBoxUIEvent_LotteryTen = LotteryFive,
 }

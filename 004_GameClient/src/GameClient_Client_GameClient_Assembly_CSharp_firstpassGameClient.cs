@@ -833,7 +833,10 @@ public abstract partial class GameClient
 		/// The names 003_Msdk reads these values under, each the member that means the same.
 		/// </summary>
 		ERQ_BEGIN = ERuneQuality_White,
+		RQ_WRITE = ERuneQuality_White,
+		RQ_BLUE = ERuneQuality_Blue,
 		RQ_PURPLE = ERuneQuality_Purple,
+		RQ_GOLD = ERuneQuality_Gold,
 		ERQ_Epic = ERuneQuality_Purple,
 		RQ_MAX = ERuneQuality_Max,
 		MaxCount = ERuneQuality_Max,

@@ -137,8 +137,14 @@ public class UIScrollView : MonoBehaviour
             foreach (Transform t in transform) if (t.gameObject.activeSelf) items.Add(t);
         }
         if (index < 0 || index >= items.Count) return;
-        Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, items[index]);
-        if (b.size == Vector3.zero) b.center = transform.InverseTransformPoint(items[index].position);
+        ShowSpecialOne(items[index].gameObject);
+    }
+
+    // The same for an item given as itself (any object under the scroll view).
+    public void ShowSpecialOne(GameObject item)
+    {
+        Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, item.transform);
+        if (b.size == Vector3.zero) b.center = transform.InverseTransformPoint(item.transform.position);
         Vector4 clip = ClipRect();
         MoveRelative(new Vector3(canMoveHorizontally ? clip.x - b.min.x : 0f, canMoveVertically ? clip.w - b.max.y : 0f, 0f));
         RestrictWithinBounds(true);

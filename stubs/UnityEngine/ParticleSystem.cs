@@ -32,7 +32,12 @@ namespace UnityEngine
             m_playing = m_paused = false;
             if (withChildren) foreach (ParticleSystem child in Children()) child.Stop(false);
         }
-        public void Pause() { m_paused = m_playing; }
+        public void Pause() { Pause(true); }
+        public void Pause(bool withChildren)
+        {
+            m_paused = m_playing;
+            if (withChildren) foreach (ParticleSystem child in Children()) child.Pause(false);
+        }
         public void Clear() { }
 
         ParticleSystem[] Children()
