@@ -37,6 +37,9 @@ namespace GamePlayer { }
 namespace GF { }
 namespace TCommonEvent { }
 namespace GCGame { }
+namespace GCGame.Table { }
+namespace Scripts.UI { }
+namespace Logic { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
 namespace Ultimate { }

@@ -1809,6 +1809,11 @@ public class PubMethod
     /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
     /// non-null.
     /// </summary>
+    public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
+    {
+        return GetInstanceGobyPrefab(prefab as GameObject, parent);
+    }
+
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;

@@ -1,6 +1,7 @@
 /// <summary>
-/// The daily sign-in reward states the core reports: getActivityReward returns 1 for a day that has
-/// a reward to take, and its gift flag is 1 once that reward was taken (DailyRewardItemData).
+/// What GameClient.getActivityReward answers for a login-days reward: it returns 1 for a day that
+/// has a reward to take, and sets its gift flag to 1 for a day already taken (DailyRewardItemData's
+/// recivd, "1 已领取").
 /// </summary>
 public enum eFetchFlag
 {
