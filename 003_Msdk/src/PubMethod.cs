@@ -1829,14 +1829,6 @@ public class PubMethod
     }
 
     /// <summary>
-    /// The same for a prefab as a bundle hands it out (the screens' prefab dictionaries).
-    /// </summary>
-    public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
-    {
-        return GetInstanceGobyPrefab(prefab as GameObject, parent);
-    }
-
-    /// <summary>
     /// For an item instance id in the bag, returns its static sid. Otherwise it treats the id
     /// itself as a sid, truncated to ushort.
     /// </summary>
