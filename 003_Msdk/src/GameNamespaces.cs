@@ -42,3 +42,5 @@ namespace Scripts.UI { }
 namespace Logic { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
+namespace Ultimate { }
+namespace fogs.proto.msg { }

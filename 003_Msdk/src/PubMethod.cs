@@ -1442,13 +1442,13 @@ public class PubMethod
     /// <summary>
     /// Suffix order is fixed: "_Clip" before "_Gray". Atlas assets must follow that naming.
     /// </summary>
-    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool isGray = false)
+    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool grey = false)
     {
         if(isCardDebris)
         {
             atlasName = GetClipAtlasName(atlasName);
         }
-        if(isGray)
+        if(grey)
         {
             atlasName = GetGrayAtlasName(atlasName);
         }
