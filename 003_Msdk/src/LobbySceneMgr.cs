@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using static GameClient;
 using ProtoBuf;
 using Family.FamilySysChamber;
-using TGEnum;
+using static TGEnum;
 using PVPNew;
 
 
