@@ -2257,7 +2257,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)
