@@ -1,3 +1,4 @@
+using AwardType_Item = GameClient.ERewardType;
 using Network;
 using System;
 using System.Collections.Generic;

@@ -687,7 +687,7 @@ public class ArtifactSysUI
 	}
 	
 	
-	public void ShowQuickPanel(System.Action<bool, bool, bool> callBack, bool isShowFux)
+	public void ShowQuickPanel(System.Action<bool, bool, bool> callBack, bool isShowFux = false)
 	{
 		// The quick panel is built once with the first callback; later callbacks passed in are
 		// ignored.

@@ -14,6 +14,16 @@ public class BagLeftPanelData
     public string SalePrice;
     public List<BagPropData> m_propData;
     public string UseLevel;
+
+    /// <summary>
+    /// The left panel's second button, as BagSystem's m_typeToBtnNameDic names it.
+    /// </summary>
+    public enum LeftBtnType : byte
+    {
+        Compositor,
+        Use,
+        Tips,
+    }
 }
 
 public class BagLeftPanel

@@ -5,10 +5,10 @@ using static GameClient;
 using ProtoBuf;
 using MobileProto;
 using ClientGlobal;
-using Process;
 using UnityEngine;
 using UI_Common;
 using System.Linq;
+using PlayerRewardType = GameClient.ERewardType;
 
 public class BagSystem : SubSysBase
 {
@@ -950,7 +950,7 @@ public class BagSystem : SubSysBase
                     iData.ItemCount = 1;
                     iData.ItemIcon = wd.icon_;
                     iData.ItemName = wd.name_;
-                    iData.QualityBgName = PubMethod.GetQualityBGName((byte) (ItemQualityLevel.ItemQuality_Mythical), 0, false);
+                    iData.QualityBgName = PubMethod.GetQualityBGName((byte) (EQualityLevel.EQualityLevel_Red), 0, false);
                     RewardItemTapDialog.GetInstance().SetRewardItems(new List<ItemNormalData>()
                     {
                         iData,

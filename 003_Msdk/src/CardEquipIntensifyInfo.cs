@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static GameClient;
 
 /// <summary>
 /// 武将装备强化属性、突破

@@ -220,6 +220,20 @@ public class CharacterAnimPlayer
     }
 
     /// <summary>
+    /// Puts the loaded model and all its children on the layer; before loading there is none.
+    /// </summary>
+    public void SetLayer(int layer)
+    {
+        if (m_avatar != null)
+        {
+            foreach (Transform t in m_avatar.GetComponentsInChildren<Transform>(true))
+            {
+                t.gameObject.layer = layer;
+            }
+        }
+    }
+
+    /// <summary>
     /// Rotation starts only when the touch begins over the NGUI object named m_rotateColliderName,
     /// so drags elsewhere do not spin the model.
     /// </summary>

@@ -63,7 +63,7 @@ public class CommonTipsManager
         d.m_position = pos;
         d.m_positionOffset = offsetPos;
 
-        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemColumnType.JEWELBOX);
+        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemType.GIFT_BOX);
         d.m_DropId = PubMethod.GetDropIdBySID(data.ItemId);
         if (d.m_bJewelBox)
         {

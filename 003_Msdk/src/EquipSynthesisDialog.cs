@@ -374,7 +374,7 @@ public class EquipSynthesisDialog
     {
         // Close is handled before the busy check so the dialog can still be closed during one-key
         // synthesis.
-        if (eventType == EquipSynthesisDialogUI.EquipSyhthesisDialogEvent.CloseBtn)
+        if (eventType == EquipSynthesisDialogUI.EquipSyhthesisDialogEvent.Close)
         {
             OnCloseEvt(para);
         }
@@ -906,13 +906,13 @@ public class EquipSynthesisDialog
                 {
                     needItemCount = m_needItemCount;//当前获取途径到矿点是需要掉宝的，记录到场上显示
                 }
-                PrepareSysPara para = new PrepareSysPara(true, sceneData, dicField[pathBoxData.NodeId], m_pathItemSId, needItemCount);
+                PrepareSysPara prepareSysPara = new PrepareSysPara(true, sceneData, dicField[pathBoxData.NodeId], m_pathItemSId, needItemCount);
                 PrepareSysPara sId = new PrepareSysPara(false);
                 sId.m_specialExitSysPara = new PrepareSysPara(false);
-                para.m_specialExitSysPara = sId;
+                prepareSysPara.m_specialExitSysPara = sId;
                 GameEvent gevent = new GameEvent();
                 gevent.EvtType = EventMainType.ChangeSys;
-                gevent.Para = para;
+                gevent.Para = prepareSysPara;
                 EldaRaCore.GetIntance().GetEventMgr().SendEvent(gevent);
             }
         }

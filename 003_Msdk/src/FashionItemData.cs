@@ -91,7 +91,7 @@ public class FashionItemData
                 ItemId = data.guid_;
                 Name = data.name_;
                 SellMoney = data.sell_of_ticket_;
-                SellMoneyIcon = PlayerFashionPredefine.MoneySpriteDic[GameClient.EMoneyType.BindDiamond];
+                SellMoneyIcon = PlayerFashionPredefine.MoneySpriteDic[(int)GameClient.EMoneyType.BindDiamond];
                 // Icon and atlas depend on the current player's profession, so the same item shows
                 // a different picture for different professions.
                 var profession = EldaRaCore.GetIntance().player_.player_pro_id_;
@@ -117,7 +117,7 @@ public class FashionItemData
                 ItemId = data.guid_;
                 Name = data.name_;
                 SellMoney = data.sell_of_ticket_;
-                SellMoneyIcon = PlayerFashionPredefine.MoneySpriteDic[GameClient.EMoneyType.BindDiamond];
+                SellMoneyIcon = PlayerFashionPredefine.MoneySpriteDic[(int)GameClient.EMoneyType.BindDiamond];
                 var profession = EldaRaCore.GetIntance().player_.player_pro_id_;
                 Icon = data.getWingsIcon((int)profession);
                 Atlas = data.getWingsAtlas((int)profession);

@@ -39,3 +39,14 @@ namespace TCommonEvent { }
 namespace GCGame { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
+namespace game.proto { }
+namespace MobileProto { }
+namespace ClientGlobal { }
+namespace UI_Common { }
+namespace UIWidgets { }
+namespace UICommon { }
+namespace Ern { }
+namespace TableConfig { }
+namespace GameCmd { }
+namespace ManagerData { }
+namespace ScrollRectExpand { }

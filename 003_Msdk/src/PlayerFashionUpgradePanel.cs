@@ -141,7 +141,7 @@ public class PlayerFashionUpgradePanel
 
                 // Strength is excluded from the icon update, so its panel shows only money against
                 // the item count.
-                if (type != FashionUpgradeType.Strength)
+                if (type != FashionUpgradeType.Strengthen)
                 {
                     m_costPanels[i].SetItemIcon(itemId);
                 }
@@ -167,7 +167,7 @@ public class PlayerFashionUpgradePanel
             toggle.value = true;
         }
 
-        if (type == FashionUpgradeType.Strength)
+        if (type == FashionUpgradeType.Strengthen)
         {
             m_basePropertyList.Show(true);
             m_basePropertyList.ShowLock(false);

@@ -59,7 +59,7 @@ public class PlayerSys : SubSysBase, IPlayerSysCallback
 
     void IPlayerSysCallback.OnClickAddCoin()
     {
-        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)MoneyType.COIN, null);
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin, null);
         GuideSys.GetInstance().ExcuteNextGuide();
     }
 

@@ -1397,7 +1397,7 @@ public class PubMethod
     /// isCardDebris overrides both with the debris sprite. Levels without that sprite give an empty
     /// name.
     /// </summary>
-    public static string GetQualityBGName(byte quality, byte type, bool isCardDebris)
+    public static string GetQualityBGName(byte quality, byte type = 0, bool isCardDebris = false)
     {
         string spriteName = string.Empty;
         if (m_qualityToSpriteNameDic.ContainsKey(quality))
@@ -1442,7 +1442,7 @@ public class PubMethod
     /// <summary>
     /// Suffix order is fixed: "_Clip" before "_Gray". Atlas assets must follow that naming.
     /// </summary>
-    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris, bool isGray = false)
+    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool isGray = false)
     {
         if(isCardDebris)
         {
@@ -1677,7 +1677,7 @@ public class PubMethod
     /// Instantiates a prefab under parent, keeping the prefab's local transform values. Registered
     /// paths reuse a cached prefab reference until their group is flushed.
     /// </summary>
-    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent)
+    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent = null)
     {
         var _resMgr = EldaRaCore.GetIntance().GetResourceMgr();
         GameObject prefab = null;
@@ -2252,7 +2252,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)

@@ -66,7 +66,7 @@ public class RewardItemTapDialog  {
             data.ItemCount = count;
             data.ItemIcon = "diamond";
             data.ItemName = "钻石";
-            data.QualityBgName = PubMethod.GetQualityBGName((ushort)GameClient.ItemData.quality_type.TOOL_Q_orange, 0, false);
+            data.QualityBgName = PubMethod.GetQualityBGName((byte)GameClient.ItemData.quality_type.TOOL_Q_orange, 0, false);
             data.BgSprite = PubMethod.GetDebrisBg(1);//获得碎片
         
         }

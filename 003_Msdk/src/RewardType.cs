@@ -7,4 +7,11 @@ public enum RewardType
     Item,
     Card,
     MaxValue,
+    /// <summary>
+    /// The names CommonTipsManager gives a tip's kind: equipment shows as an item, a pet as a card
+    /// (no count owned, no sale price).
+    /// </summary>
+    REWARD_ITEM = Item,
+    REWARD_EQUIP = Item,
+    REWARD_PET = Card,
 }

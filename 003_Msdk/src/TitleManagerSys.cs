@@ -61,7 +61,7 @@ public class TitleManagerSys : IEventHandler
         {
             dataList = new List<SSmartNameData>();
         }
-        game_client_.getSmartNameList(ref dataList);
+        game_client_.getSmartNameList(out dataList);
         // Active type is read for the previous TitleID before the panel opens; it is 0 on first
         // use.
         TitleType = game_client_.getSmartNameActiveType(TitleID);

@@ -317,7 +317,7 @@ public abstract partial class GameClient
 
 		public enum quality_type
 		{
-			TOOL_Q_orange
+			TOOL_Q_orange = 12
 		}
 	}
 
@@ -432,58 +432,6 @@ public abstract partial class GameClient
 
 	public class SActorActionCmd
 	{
-	}
-
-	public class SAppearaceEffects
-	{
-		public int specific_type_;
-		public string desc_;
-		public int effect_quality;
-		public byte specific_category_;
-		public byte specific_category_1_;
-		public int specific_value_;
-	}
-
-	public class SAppearaceFuseFix
-	{
-		public int item_id_;
-		public int appearace_type_;
-	}
-
-	public class SAppearaceFuseOdds
-	{
-		public int appearace_type_;
-		public int appearace_id_;
-	}
-
-	public class SAppearaceFuseStone
-	{
-		public int fused_id_;
-		public int id_;
-		public int num_;
-	}
-
-	public class SAppearanceEffectData
-	{
-		public int effect_id_;
-		public string card_ids_;
-		public int add_param_x_;
-		public string attri_param_s_;
-		public int add_value_type_;
-	}
-
-	public class SAppearanceItems
-	{
-	}
-
-	public class SAppearanceShop
-	{
-		public int Item_id_;
-		public int guid_;
-		public int cost_money_type_;
-		public int cost_money_num_;
-		public int cost_ticket_type_;
-		public int cost_ticket_num_;
 	}
 
 	public class SBackflowAwardInfo

@@ -221,7 +221,8 @@ public abstract partial class GameClient
 		MALL_INTEGRAL_BUY_TYPE,
 		Money,
 		UseMoney,
-		UseGold
+		UseGold,
+		Ticket
 	}
 
 	public enum ECardArrtibuteType
@@ -358,7 +359,9 @@ public abstract partial class GameClient
 		BackFlowCredit,
 		PetSoul,
 		COST_TYPE_MONEY,
-		ECONSUME_TYPE_SILVER
+		ECONSUME_TYPE_SILVER,
+		Money = MONEY,
+		cost_silver = ECONSUME_TYPE_SILVER
 	}
 
 	public enum EDisplayGetType
@@ -509,9 +512,13 @@ public abstract partial class GameClient
 		EITEM_MAX
 	}
 
+	/// <summary>
+	/// Currencies by the keys of PlayerFashionPredefine.MoneySpriteDic (1 diamond, 2 the fashion
+	/// ticket that a fashion sells for, sell_of_ticket_).
+	/// </summary>
 	public enum EMoneyType
 	{
-		BindDiamond
+		BindDiamond = 2
 	}
 
 	public enum ENetClientCloseReason

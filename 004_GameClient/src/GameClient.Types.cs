@@ -1712,7 +1712,7 @@ public abstract partial class GameClient
 		public int cost_value_;
 		public byte quality_level_;
 		public int sell_coin_;
-		public int fragment_id_;
+		public ushort fragment_id_;
 		public int rune_star_exp_;
 		public int sell_type_;
 		public byte item_effect2_;

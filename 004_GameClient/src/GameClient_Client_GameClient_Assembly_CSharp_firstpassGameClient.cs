@@ -806,7 +806,12 @@ public abstract partial class GameClient
 		ROBOT_PET = ERewardType_Pet,
 		ERT_FamilyPrayGoldMoney = ERewardType_FamilyPrayCoin,
 		ERT_BackFlowCredit = ERewardType_BackflowCredit,
-		ERT_PetSoul = ERewardType_PetSoul
+		ERT_PetSoul = ERewardType_PetSoul,
+		REWARD_TYPE_EQUIP_RUNE = ERewardType_Rune,
+		REWARD_TYPE_WINGS = ERewardType_Wing,
+		ITEM_REWARD_TEMPLATE_GOLD = ERewardType_Money,
+		ITEM_REWARD_TEMPLATE_COIN = ERewardType_Coin,
+		ITEM_REWARD_TEMPLATE_ITEM = ERewardType_Item
 	}
 
 	public enum ERunePropType
@@ -1314,7 +1319,9 @@ public abstract partial class GameClient
 		SAT_BREAK_POWER = EWarSoulAttriType_StrengthenBreak,
 		STRENGTHEN_RESONANCE = EWarSoulAttriType_StrengthenResonance,
 		WSDAT_SUB_STRENGTHEN = EWarSoulAttriType_StrengthenResonance,
-		UPSTAR_RESONANCE = EWarSoulAttriType_StarUpResonance
+		UPSTAR_RESONANCE = EWarSoulAttriType_StarUpResonance,
+		WSDAT_SOUL_STAR = EWarSoulAttriType_StarUp,
+		WSDAT_SUB_TOTAL = ALLATTRI_RESONANCE
 	}
 
 	public enum EWeaponMsgResult
