@@ -44,3 +44,14 @@ namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
 namespace Ultimate { }
 namespace fogs.proto.msg { }
+namespace game.proto { }
+namespace MobileProto { }
+namespace ClientGlobal { }
+namespace UI_Common { }
+namespace UIWidgets { }
+namespace UICommon { }
+namespace Ern { }
+namespace TableConfig { }
+namespace GameCmd { }
+namespace ManagerData { }
+namespace ScrollRectExpand { }

@@ -10,4 +10,11 @@ public enum RewardType
     // The names the soul box reads a draw's result kind under.
     PT_ITEM = Item,
     PT_CARD = Card,
+    /// <summary>
+    /// The names CommonTipsManager gives a tip's kind: equipment shows as an item, a pet as a card
+    /// (no count owned, no sale price).
+    /// </summary>
+    REWARD_ITEM = Item,
+    REWARD_EQUIP = Item,
+    REWARD_PET = Card,
 }
