@@ -21,7 +21,7 @@ public enum BarbarianbreakoutBtnType
 /// <summary>
 /// 南蛮入侵
 /// </summary>
-public class BarbarianbreakoutSys : SubSysBase , IBarbarianbreakout
+public partial class BarbarianbreakoutSys : SubSysBase , IBarbarianbreakout
 {
     BarbarianbreakoutSysUI sysUI = null;
 

@@ -139,7 +139,7 @@ public class FamilyDonateItem
 
                 // DiamondCost is checked against coin_, while every other type is checked against
                 // money_, matching how the item data sets m_noMoney.
-                bool canDonate = m_data.m_type == FamilyDonateItemType.DiamondCost ? coin >= m_data.m_cost_count : money >= m_data.m_cost_count;
+                bool canDonate = m_data.m_type == FamilyDonateItemType.CoinCost ? coin >= m_data.m_cost_count : money >= m_data.m_cost_count;
                 
                 // The dialog opens only when at least one reward is positive and the player can
                 // pay; its close callback asks for the chest info again.
@@ -201,7 +201,7 @@ public class FamilyDonateItemData
             m_time = FamilyWareHouseSysPredefine.DonateCountMax - 1;
         }
         byte errorType = 0;
-        if (type == FamilyDonateItemType.DiamondCost)
+        if (type == FamilyDonateItemType.CoinCost)
         {
             if (cell != null)
             {

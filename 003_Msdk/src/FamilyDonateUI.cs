@@ -518,7 +518,7 @@ public class FamilyDonateUI
 	{
 		string str = "Sys_Donate";
 
-		NPCWordInstructionDialog.GetInstance().ShowExplain(str);
+		NPCWordInstructionDialog.GetInstance().ShowExplain(str, null);
 	}
 
 	/// <summary>
@@ -679,7 +679,7 @@ public class FamilyDonateUI
 			chestData = m_chestDatas[index];
 			for (int i = 0; i < chestData.rewards.Count; i++)
 			{
-				ItemNormalData normalData = PubMethod.GetItemNormalData(chestData.rewards[i]);
+				ItemNormalData normalData = PubMethod.GetItemNormalData(chestData.rewards[i], false);
 				items.Add(normalData);
 			}
 		}

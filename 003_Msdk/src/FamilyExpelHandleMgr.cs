@@ -76,7 +76,7 @@ public class FamilyExpelHandleMgr : IEventHandler
 
                 if (GameClient.game_client_.GetFamilyActiveOpen(0) == 1)
                 {
-                    FamilyFeteSysPara para = new FamilyFeteSysPara(open: true, isFromIcon: false);
+                    FamilyFeteSysPara para = new FamilyFeteSysPara(true, ESubSys.FamilyFeteSys);
                     GameEvent toOtherSysEvent = new GameEvent();
                     toOtherSysEvent.EvtType = EventMainType.ChangeSys;
                     toOtherSysEvent.Para = para;
@@ -205,7 +205,7 @@ public class FamilyExpelHandleMgr : IEventHandler
 
         GameEvent psychicEvent = new GameEvent();
         psychicEvent.EvtType = EventMainType.ChangeSys;
-        psychicEvent.Para = new ChangeSysPara(EnterFunc:false, targetSys:ESubSys.three_day);
+        psychicEvent.Para = new ChangeSysPara(false, ESubSys.three_day);
 
         EldaRaCore.GetIntance().GetEventMgr().SendEvent(psychicEvent);
 

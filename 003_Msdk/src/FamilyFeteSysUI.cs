@@ -227,6 +227,6 @@ public class FamilyFeteSysUI
     {
         string npcId = "Npc_GuanFeng";
 
-        NPCWordInstructionDialog.GetInstance().ShowExplain(npcId);
+        NPCWordInstructionDialog.GetInstance().ShowExplain(npcId, null);
     }
 }

@@ -20,5 +20,9 @@ public enum FamilyFuncType
     WenDou,
     Donate,
     South,
-    Max
+    Max,
+
+    // Names FamilySysInfoConfig maps to systems this game does not have: values of their own.
+    Martial, Laboratory, WarChange, Indulge, Chamberlain, DungeonExchange, DungeonAdmin, Tactics,
+    GuildExp, Rank, Battlefield, AllyOrdain, LeagueOrdain,
 }

@@ -25,9 +25,9 @@ public class FamilyGodBlessSys : IEventHandler
         { (int)PactType.Exit , "familyLeaveActive 1"},
         { (int)PactType.GetInfo , "familyBlessPlayerInfo"},
         { (int)PactType.ActiveType , "familyGodBlessReq "},
-        { (int)PactType.OpenScene , "requestGodBless"},
+        { (int)PactType.FightEnter , "requestGodBless"},
         { (int)PactType.GetReward , "familyBlessChest "},
-        { (int)PactType.EnterMap , "requestScene FamilyBlessScene"},
+        { (int)PactType.RequestScene , "requestScene FamilyBlessScene"},
     };
 
     private Dictionary<string, ServerMsgHandlerDelegate> m_msgHandlerDic;

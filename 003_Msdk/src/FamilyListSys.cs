@@ -265,7 +265,7 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
     
     public void OnCancelFindFamily()
     {
-        m_ui.ResetSearchInput();
+        m_ui.ResetSearchInput(string.Empty);
         m_ui.HideCancelInputBtn();
 
         SetFamilyList();
@@ -525,10 +525,10 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
     {
         // CheckOpen returns null when the system is open. If it is closed, nothing is loaded; a
         // server-side closure message is flashed when one exists.
-        bool isOpen = (NewSysOpenDialog.GetInstance().CheckOpen((int)ELimitSystemType.SYS_HOLYTOMB) == null);
+        bool isOpen = (NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.SYS_HOLYTOMB) == null);
         if (!isOpen)
         {             
-            string strInfo = PubMethod.IsServerCloseSys((int)ELimitSystemType.SYS_HOLYTOMB); 
+            string strInfo = PubMethod.IsServerCloseSys(ELimitSystemType.SYS_HOLYTOMB); 
             if (strInfo != string.Empty )
             {
                 PublicDialogSys.GetInstance().ShowFlashDialog(strInfo); 
@@ -698,7 +698,7 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
             helper.IncreasingSort = m_increaseSort;
             switch (m_curSortType)
             {
-                case FamilyList.SortType.Guide:
+                case FamilyList.SortType.ID:
                     helper.SortType = FamilySortType.Long;
                     helper.SortLong = data.m_guide;
                     break;

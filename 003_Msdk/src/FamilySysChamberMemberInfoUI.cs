@@ -176,7 +176,7 @@ public class FamilySysChamberMemberInfoUI
         m_memberList.SetMemberList(onLineMemberList);
     }
 
-    public void SetAppliesList(bool active, List<FamilyMemberData> dataList)
+    public void SetAppliesList(bool active, List<FamilyMemberData> dataList = null)
     {
         m_appliesList.SetData(active, dataList);
     }

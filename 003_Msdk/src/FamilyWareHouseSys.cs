@@ -414,7 +414,7 @@ public class FamilyWareHouseSys : IEventHandler, IFamilyWareHouseSys
                         continue;
                     }
                     int Log_Template = one_log.template_;
-                    FamilySysHistroyLogData one_log_data = FamilySysHistroyLogConfig.GetHistroyData(Log_Template);
+                    FamilySysHistroyData one_log_data = FamilySysHistroyLogConfig.GetHistroyData(Log_Template);
                     string str_content = one_log_data.m_content;
 
                     string color_16 = string.Empty;

@@ -22,7 +22,7 @@ public class FormationSysPara : ChangeSysPara
     public ChangeSysPara m_specialExitSysPara;
 
     public FormationSysPara(bool forward, FieldEnterType enterType, string cmdStr, int formationID,
-        int getItemId, int getItemCount, int waitingTime = -1, List<int> cardIds = null, GameClient.EArmyForm team2 = GameClient.EArmyForm.eArmyForm_Null, GameClient.EArmyForm team3 = GameClient.EArmyForm.eArmyForm_Null) : base(forward, ESubSys.Formation)
+        int getItemId = -1, int getItemCount = 1, int waitingTime = -1, List<int> cardIds = null, GameClient.EArmyForm team2 = GameClient.EArmyForm.eArmyForm_Null, GameClient.EArmyForm team3 = GameClient.EArmyForm.eArmyForm_Null) : base(forward, ESubSys.Formation)
     {
         m_enterType = enterType;
         m_cmdStr = cmdStr;

@@ -212,7 +212,7 @@ public class LobbySceneMgr : IEventHandler
         if (m_curIdx == LevelIdx.FAMILY
             || m_curIdx == LevelIdx.FAMILY_NIGHT)
         {
-            Family.FamilyRobberSys.getinstance().ExitSys();
+            FamilyRobberSys.getinstance().ExitSys();
             FamilyGodBlessSys.GetInstance().ExitSys();
             FamilyRobberSys.getinstance().m_isOnlyEnter = true;
         }
@@ -230,7 +230,7 @@ public class LobbySceneMgr : IEventHandler
         // Server hours 18 through 23 and 0 through 6 load the night variant, so 06:59 still counts
         // as night and 07:00 is the first day hour. Only LOBBY and FAMILY are remapped; a night
         // index passed in stays as it is.
-        if (GameClient.game_client_.server_time.Hour >= 18 || GameClient.game_client_.server_time.Hour <= 6)
+        if (GameClient.server_time.Hour >= 18 || GameClient.server_time.Hour <= 6)
         {
             if (idx == LevelIdx.LOBBY)
             {
@@ -702,10 +702,10 @@ public class LobbySceneMgr : IEventHandler
             return;
         }
 
-        int curDonateCount;
-        int donateMaxCount;
-        int currencyNum;
-        FamilySysChamber.GetDonateInfo(active, EVipFuncType.DONATE_MONEY, EBuyCurrencyType.BCT_LEVY, out curDonateCount, out donateMaxCount, out currencyNum);
+        int curDonateCount = 0;
+        int donateMaxCount = 0;
+        int currencyNum = 0;
+        FamilySysChamber.GetDonateInfo(active, EVipFuncType.DONATE_MONEY, EBuyCurrencyType.BCT_LEVY, ref curDonateCount, ref donateMaxCount, ref currencyNum);
         bool bShowTip = false;
         // The donation tip shows if either the coin donation or the diamond donation still has
         // uses left and the player can pay for it.
@@ -715,7 +715,7 @@ public class LobbySceneMgr : IEventHandler
         }
         if (!bShowTip)
         {
-            FamilySysChamber.GetDonateInfo(active, EVipFuncType.DONATE_DIAMOND, EBuyCurrencyType.BCT_HETI, out curDonateCount, out donateMaxCount, out currencyNum);
+            FamilySysChamber.GetDonateInfo(active, EVipFuncType.DONATE_DIAMOND, EBuyCurrencyType.BCT_HETI, ref curDonateCount, ref donateMaxCount, ref currencyNum);
             if (curDonateCount < donateMaxCount && game_client_.player_.money_ >= currencyNum)
             {
                 bShowTip = true;

@@ -242,7 +242,7 @@ public class RobberHeroChoose : FormationSysBase
                 };
             }
 
-            PublicDialogSys.GetInstance().ShowTextDialog("主公，上阵人数未满，是否继续？", aod, btnTxtLeft: "确定");
+            PublicDialogSys.GetInstance().ShowTextDialog("主公，上阵人数未满，是否继续？", aod, _btnName: "确定");
         }
         else
         {

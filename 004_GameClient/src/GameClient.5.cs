@@ -775,7 +775,7 @@ public abstract partial class GameClient
         return ClientImport.getSouthAttackSize();
     }
 
-    public static int getSouthAttackReward(int field_id, out List<PlayerReward> rewards)
+    public static int getSouthAttackReward(int field_id, ref List<PlayerReward> rewards)
     {
         int experience_result,reputation_result;
         experience_result = reputation_result = 0;

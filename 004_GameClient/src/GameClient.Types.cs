@@ -1027,21 +1027,41 @@ public abstract partial class GameClient
 	{
 		public int last_save_;
 
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Family_Build_Def.Max)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public int[] build_lev_;
 
+		/// <summary>
+		/// The family's buildings, indexes of build_lev_ and of FamilyTableCell's cost and open
+		/// arrays: the main hall, then the seven that WorkShopItemData maps its function types to,
+		/// in its order. 003 names the hall and three of them otherwise: the prayer hall (FeteSys)
+		/// is YaoDing, the slots' temple QiangWeiWu, the shop Ornaggun. build_lev_ is 10 long, as
+		/// the cell's arrays that the same index reads; FamilyBulidMgrData falls back to index 8.
+		/// </summary>
 		public enum Family_Build_Def
 		{
 			enum_family_build_main,
-			Max
+			XueQiu,
+			ShouHuDian,
+			YaoDing,
+			QiangWeiWu,
+			LuoShuZhen,
+			Ornaggun,
+			CaoMaJiao,
+			Max,
+
+			Chamber = enum_family_build_main, fbf_chamber = enum_family_build_main,
+			FBD_BUILD_CENTER = enum_family_build_main, _Family_Build_Main = enum_family_build_main,
+			Family_Build_FetePray = YaoDing,
+			Temple = QiangWeiWu, Build_CDragonTemple = QiangWeiWu, FAMILY_TREE_ID = QiangWeiWu,
+			_Family_Build_Shop = Ornaggun,
 		}
 
 		public int GetBuildLev(Family_Build_Def build)
 		{
 			return build_lev_[(int)build];
 		}
-		public double coin_;
-		public double stone_;
+		public int coin_;
+		public int stone_;
 		public int family_limit_type;
 		public int family_limit_value;
 		public int family_auto_join;

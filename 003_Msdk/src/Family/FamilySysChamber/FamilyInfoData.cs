@@ -159,9 +159,9 @@ namespace Family.FamilySysChamber
             m_totalNum = GameClient.game_client_.getFamilyMaxMemberNum(info.lev_);
             // The per-rank maximums depend only on the guild level. The current counts are passed
             // in by the caller.
-            m_alterLeaderTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.Leader);
-            m_elderTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.Director);
-            m_eliteTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.Manager);
+            m_alterLeaderTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.RankAssist);
+            m_elderTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.RankElder);
+            m_eliteTotal = GameClient.game_client_.getFamilyRankMemberNum(info.lev_, (int)MemberLevel.RankElite);
             m_alterLeaderNum = assistNum;
             m_elderNum = elderNum;
             m_eliteNum = eliteNum;

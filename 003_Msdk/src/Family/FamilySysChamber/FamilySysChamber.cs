@@ -118,7 +118,7 @@ namespace Family.FamilySysChamber
         /// </summary>
         void IFamilySysChamber.OnOutOfFamily()
         {
-            bool isChamber = game_client_.family_player_.rank_ == (int)MemberLevel.RankChamber;
+            bool isChamber = game_client_.family_player_.rank_ == (int)MemberLevel.RankLeader;
             FamilySysLogDataMap logData = TGLocalDataManager.GetLocalDataMap<FamilySysLogDataMap>();
             if (isChamber)
             {
@@ -411,7 +411,7 @@ namespace Family.FamilySysChamber
                 tmpData.IncreasingSort = m_increaseSort;
                 tmpData.Reverse = false;
 
-                if (m_familySortType == FamilySysChamberFamilyInfo.FamilyInfoSortType.Name)
+                if (m_familySortType == FamilySysChamberFamilyInfo.FamilyInfoSortType.MemberName)
                 {
                     tmpData.SortType = FamilySortType.String;
                     tmpData.SortStr = memberData.m_memberName;
@@ -1229,7 +1229,7 @@ namespace Family.FamilySysChamber
         private void FamilyRetire(long playerID, List<object> lists = null)
         {
             FamilyHandleType type = FamilyHandleType.RetireRank;
-            if (game_client_.family_player_.rank_ == (int)MemberLevel.RankChamber)
+            if (game_client_.family_player_.rank_ == (int)MemberLevel.RankLeader)
             {
                 m_ui.SetBtnsUIActive(false);
                 FamilySysLogDataMap logDataMap = TGLocalDataManager.GetLocalDataMap<FamilySysLogDataMap>();
@@ -1324,7 +1324,7 @@ namespace Family.FamilySysChamber
                         {
                             // Appointing to the leader rank sends a leader change rather than a
                             // rank appoint.
-                            if (rank == (int)MemberLevel.RankChamber)
+                            if (rank == (int)MemberLevel.RankLeader)
                             {
                                 string cmdStr = string.Format("familyLeaderChange {0}", playerID.ToString());
                                 EldaRaCore.HandleGMCmd(cmdStr);
@@ -1409,7 +1409,7 @@ namespace Family.FamilySysChamber
                     tmpData.IncreasingSort = m_increaseSort;
                     tmpData.Reverse = false;
 
-                    if (m_familySortType == FamilySysChamberFamilyInfo.FamilyInfoSortType.Name)
+                    if (m_familySortType == FamilySysChamberFamilyInfo.FamilyInfoSortType.MemberName)
                     {
                         tmpData.SortType = FamilySortType.String;
                         tmpData.SortStr = memberData.m_memberName;
@@ -1947,7 +1947,7 @@ namespace Family.FamilySysChamber
                 endDateTime = beginDateTime.AddSeconds(m_paryCell.during_);
             }
 
-            bool openState = game_client_.server_time >= beginDateTime && game_client_.server_time <= endDateTime;
+            bool openState = server_time >= beginDateTime && server_time <= endDateTime;
             return openState;
         }
 

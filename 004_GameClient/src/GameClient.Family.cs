@@ -1,0 +1,75 @@
+using System;
+
+/// <summary>
+/// The family (guild) screens' calls on the client, over the native core's calls of the same
+/// names (see ClientImport), and the codes they compare the core's and the server's answers with.
+/// </summary>
+public abstract partial class GameClient
+{
+	/// <summary>
+	/// How many members a family of that level holds.
+	/// </summary>
+	public int getFamilyMaxMemberNum(int family_lev)
+	{
+		return ClientImport.getFamilyMaxMemberNum(local_client_id_, family_lev);
+	}
+
+	/// <summary>
+	/// How many members of that rank (MemberLevel) a family of that level may have.
+	/// </summary>
+	public int getFamilyRankMemberNum(int family_lev, int rank)
+	{
+		return ClientImport.getFamilyRankMemberNum(local_client_id_, family_lev, rank);
+	}
+
+	/// <summary>
+	/// The server's answers to the family requests (create, join, accept, appoint, rename ...).
+	/// 0 is success. FamilyListSys shows the same failures by number: 2 a name already taken, 4 a
+	/// player in another family, 105 too little currency. The others no file numbers; they follow
+	/// those.
+	/// </summary>
+	public enum IdampClubErrorCode
+	{
+		IDAMP_CLUB_ERR_SUCCED = 0,
+		ERROR_FAMILY_NAME_ALREADY_EXIST = 2,
+		IDAMP_CLUB_ERR_OTHER_FAMILY = 4,
+		IDAMP_CLUB_ERR_RES_COST_FAIL = 105,
+		IDAMP_CLUB_ERR_NOT_CHAMBER,
+		ERROR_FAMILY_PLAYER_RANK_FULL,
+		IDAMP_CLUB_ERR_CHANGE_RANK_NEED_AUTHORITY,
+		ERROR_UTF8_STRING_TOO_LONG,
+	}
+
+	/// <summary>
+	/// What a price is asked for (getPlayerBuyCurrencyCost's buy_currency_type): the family
+	/// donations, coin (BCT_LEVY, which the salary red dot names BCT_FAMILY_CONTRIBUTION) and
+	/// diamond (BCT_HETI). 0 is buying coin (BuyCoinDialogSys).
+	/// </summary>
+	public enum EBuyCurrencyType
+	{
+		BCT_LEVY = 1,
+		BCT_HETI = 2,
+
+		BCT_FAMILY_CONTRIBUTION = BCT_LEVY,
+	}
+
+	/// <summary>
+	/// The family activities that GetFamilyActiveOpen asks about: 0 the prayer (FamilyFeteSys), 1
+	/// the god blessing ("familyEnterActive 1"), 2 the robbers ("familyEnterActive 2").
+	/// </summary>
+	public enum FamilyActivityType : byte
+	{
+		BLESS = 1,
+	}
+
+	/// <summary>
+	/// The answer to opening a chest of the god-blessing event ("familyBlessChest"); 0 is opened.
+	/// </summary>
+	public enum EOperateBlessChestRet
+	{
+		FAMILY_ACTIVE_CHEST_OK = 0,
+		FAMILY_ACTIVE_CHEST_GETED,
+		FAMILY_ACTIVE_CHEST_OPEN_ALL_BEYOND,
+		FAMILY_ACTIVE_CHEST_ACTIVE_NONEXIST,
+	}
+}
