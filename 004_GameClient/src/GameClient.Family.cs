@@ -1,27 +1,8 @@
-using System;
-
 /// <summary>
-/// The family (guild) screens' calls on the client, over the native core's calls of the same
-/// names (see ClientImport), and the codes they compare the core's and the server's answers with.
+/// The codes that the family (guild) screens compare the core's and the server's answers with.
 /// </summary>
 public abstract partial class GameClient
 {
-	/// <summary>
-	/// How many members a family of that level holds.
-	/// </summary>
-	public int getFamilyMaxMemberNum(int family_lev)
-	{
-		return ClientImport.getFamilyMaxMemberNum(local_client_id_, family_lev);
-	}
-
-	/// <summary>
-	/// How many members of that rank (MemberLevel) a family of that level may have.
-	/// </summary>
-	public int getFamilyRankMemberNum(int family_lev, int rank)
-	{
-		return ClientImport.getFamilyRankMemberNum(local_client_id_, family_lev, rank);
-	}
-
 	/// <summary>
 	/// The server's answers to the family requests (create, join, accept, appoint, rename ...).
 	/// 0 is success. FamilyListSys shows the same failures by number: 2 a name already taken, 4 a
