@@ -1075,13 +1075,14 @@ public abstract partial class GameClient
 	{
 		public int last_save_;
 
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Family_Build_Def.Max)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public int[] build_lev_;
 
 		/// <summary>
 		/// The family's buildings, as build_lev_ holds their levels: the main hall and the seven
 		/// buildings FamilyBuildMgrSys maps its function types to. Max (8) is no building, the
-		/// value GetBuildDefIndex falls back to, and the length of build_lev_.
+		/// value GetBuildDefIndex falls back to; build_lev_ is 10 long, as FamilyTableCell's arrays
+		/// that the same index reads, so that value reads level 0.
 		/// </summary>
 		public enum Family_Build_Def
 		{
@@ -1114,8 +1115,8 @@ public abstract partial class GameClient
 		{
 			return build_lev_[(int)build];
 		}
-		public double coin_;
-		public double stone_;
+		public int coin_;
+		public int stone_;
 		public int family_limit_type;
 		public int family_limit_value;
 		public int family_auto_join;
