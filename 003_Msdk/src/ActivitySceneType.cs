@@ -5,5 +5,8 @@ public enum ActivitySceneType : byte
 {
     ItemActivityScene,
     RuneActivityScene,
+    // FieldSys's names for the scene it goes back to; entered backward, the screen keeps its type.
+    BOSS = ItemActivityScene,
+    ACTIVITY = ItemActivityScene,
     MaxType = 255
 }

@@ -41,7 +41,7 @@ public class AssetBundlePoolMgr
 		m_AssetBundlePool.GetAssetBundleByPath(path, _callback, null, _param);
 	}
 	
-	public void GetAssetBundlesByPathList(string [] pathList,  AssetBundlePool.AssetBundlePoolCallbackS  _callback,  AssetBundlePool.FailureHandler _FailureHandler, params object [] _param)
+	public void GetAssetBundlesByPathList(string [] pathList,  AssetBundlePool.AssetBundlePoolCallbackS  _callback,  AssetBundlePool.FailureHandler _FailureHandler = null, params object [] _param)
 	{
 		m_AssetBundlePool.GetAssetBundlesByPath1(pathList,_callback, _FailureHandler, _param);
 	}

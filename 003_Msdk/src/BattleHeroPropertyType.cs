@@ -24,8 +24,19 @@ public enum BattleHeroPropertyType
     [BattleHeroProperty(0, int.MaxValue)]
     level_,
 
+    [BattleHeroProperty(0, int.MaxValue)]
+    speed_,
+
     /// <summary>
-    /// COUNT equals the number of properties (6) and can size arrays.
+    /// The shield's cap: BattleHeroProperty's table stops before it, FieldSys reads it with the
+    /// others up to MAXCOUNT.
     /// </summary>
-    COUNT
+    [BattleHeroProperty(0, int.MaxValue)]
+    shield_max,
+
+    /// <summary>
+    /// COUNT equals the number of properties (8) and can size arrays; MAXCOUNT is FieldSys's name for it.
+    /// </summary>
+    COUNT,
+    MAXCOUNT = COUNT
 }

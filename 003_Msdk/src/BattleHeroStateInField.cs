@@ -37,7 +37,7 @@ public class BattleHeroStateInField : BattleHeroStateBase
         {
             // Reports the unit as created and releases the entry token before switching to idle.
             EldaRaCore.GetIntance().createUnitOK(m_heroEntity.m_heroID);
-            EldaRaCore.HandleGMCmd("releaseTokenFiled " + (int)FingureStateType.InField);
+            EldaRaCore.HandleGMCmd("releaseTokenFiled " + (int)EBattleHeroStateType.InField);
             AnimationIDMap animMap=TGLocalDataManager.GetLocalDataMap<AnimationIDMap>();
             BattleHeroStatePara idlePara = new BattleHeroStateIdlePara(animMap.m_animationIDMap["Idle"]);
             m_stateAgency.ChangeToState(idlePara);

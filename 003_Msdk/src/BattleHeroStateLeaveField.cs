@@ -34,7 +34,7 @@ public class BattleHeroStateLeaveField : BattleHeroStateBase
         if (time - m_enterTime > m_leaveFieldUseTime)
         {
             AnimationIDMap animMap=TGLocalDataManager.GetLocalDataMap<AnimationIDMap>();
-            EldaRaCore.HandleGMCmd("releaseTokenFiled " + (int)FingureStateType.LeaveField);
+            EldaRaCore.HandleGMCmd("releaseTokenFiled " + (int)EBattleHeroStateType.LeaveField);
             // Ends in the dead state with immediate removal, using the idle clip so no death
             // animation plays.
             BattleHeroStatePara deadPara = new BattleHeroStateDeadPara(animMap.m_animationIDMap["Idle"],true);

@@ -328,7 +328,7 @@ public class BattleMainPanel
     /// <summary>
     /// Disabling also hides the per-hero UI, which lives outside this panel.
     /// </summary>
-    void IInteractedSysUiCallback.Enable(bool enable)
+    public void Enable(bool enable)
     {
         m_battlePanel.SetActive(enable);
         if (!enable && m_heros != null)

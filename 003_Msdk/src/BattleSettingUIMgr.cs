@@ -52,7 +52,7 @@ public class BattleSettingUIMgr : IInteractedSysUiCallback
 		TGCommonFunc.AddBtnMsg(continueBtn, new UIMsgDelegate(this.OnContinueBtnHandler), UIButtonMsg.Trigger.OnClick, AudioType.BTN_CLICK);
 		this.m_settingPanel.SetActive(false);
 	}
-	void IInteractedSysUiCallback.Enable(bool enable)
+	public void Enable(bool enable)
 	{
 		// The guard allows calls after Uninitiate, which nulls the panel.
 		if (this.m_settingPanel != null)

@@ -46,7 +46,7 @@ public class BossIntroduceDialogMgr
     /// </summary>
     public void RefreshData(int sceneId)
     {
-        BossIntroduceDataMap map = ResourceManager.GetLocalDataMap<BossIntroduceDataMap>();
+        BossIntroduceDataMap map = TGLocalDataManager.GetLocalDataMap<BossIntroduceDataMap>();
 
         if (map != null)
         {
@@ -71,7 +71,7 @@ public class BossIntroduceDialogMgr
                     //获取最大波次
                     int maxBossId = 0;
                     int maxSceney = 0;
-                    bool getFieldBossMaxId = game_client_.getFieldBossMaxId(fieldData.field_id_, ref maxBossId, ref maxSceney);
+                    bool getFieldBossMaxId = game_client_.getFieldBossId(fieldData.field_id_, ref maxBossId, ref maxSceney);
                     if (getFieldBossMaxId)
                     {
                         // Goes through waves from 1 up to the maximum, reading up to 5 skill slots

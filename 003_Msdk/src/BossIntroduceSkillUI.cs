@@ -12,7 +12,7 @@ public class BossIntroduceSkillUI
 	
 	public BossIntroduceSkillUI(GameObject parent)
     {
-        gameObject = PubMethod.GetInstanceGobyPrefab(BossIntroduceDialogMgr.GetInstance().prefabGoDict["BossIntroduceDialog/BossIntroduceSkill"], parent);
+        gameObject = PubMethod.GetInstanceGobyPrefab(BossIntroduceDialogMgr.GetInstance().prefabGoDict["BossIntroduceDialog/BossIntroduceSkill"] as GameObject, parent);
 
         Texture_SkillIcon = TGCommonFunc.GetComponentByName<UITexture>(gameObject, "Texture_SkillIcon");
     }

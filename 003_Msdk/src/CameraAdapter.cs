@@ -31,6 +31,31 @@ public class CameraAdapter : MonoBehaviour
         TGCommonFunc.AddSingleComponent<CameraAdapter>(camera);
     }
 
+    /// <summary>
+    /// Keeps the camera's picture as it is now: its aspect stays the one the screen gives it now,
+    /// whatever size the screen takes later.
+    /// </summary>
+    public void RefreshCameraRect()
+    {
+        Camera camera = GetComponent<Camera>();
+        if (camera != null)
+        {
+            camera.aspect = camera.aspect;
+        }
+    }
+
+    /// <summary>
+    /// The camera follows the screen's aspect again (a camera copied from a kept one).
+    /// </summary>
+    public void ResetRefreshCameraRect()
+    {
+        Camera camera = GetComponent<Camera>();
+        if (camera != null)
+        {
+            camera.ResetAspect();
+        }
+    }
+
     public static void ChangeCameraEffectEvent()
     {
         foreach (CameraAdapter adapter in s_adapters)

@@ -29,7 +29,7 @@ public class CommonTipsManager
 
     //----------------------获得tips方式一------------------
     //显示tips的时候需要调用该接口   data: icon, name, quality      ,一般点击按钮的时候需要调用该接口
-    public void showTips(GameObject parent, ItemNormalData data, Vector3 pos, Vector3 offsetPos, bool useSetPos = true, string getRewardRule = "", int itemCount = 0)
+    public void showTips(GameObject parent, ItemNormalData data, Vector3 pos, Vector3 offsetPos = default(Vector3), bool useSetPos = true, string getRewardRule = "", int itemCount = 0)
     {
         SignRewardTipsData d = new SignRewardTipsData();
 

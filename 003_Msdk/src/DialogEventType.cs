@@ -8,4 +8,5 @@ public enum DialogEventType
     LeftBtn,
     RightBtn,
     ToggleBtn,
+    CloseDialog = CloseBtn, // the name CommonSys and MopupResultDialog read the close under
 }

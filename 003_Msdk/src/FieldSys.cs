@@ -427,7 +427,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         {
             // This is wall-clock milliseconds since game_client_.date_1970_. It is passed to
             // begin/endStopGame so the game client can measure how long the battle was stopped.
-            long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+            long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
             if (pause)
             {
                 // Both the server-side acceleration and Time.timeScale are set to 0. Resuming goes
@@ -695,7 +695,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
     private void TLogBattleClientTime(bool isStart)
     {
         int log_type_ = isStart ? 1 : 2;
-        long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+        long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
         EldaRaCore.HandleGMCmd("clientDatetime " + log_type_ + " " + pauseTime);
     }
 
@@ -1644,9 +1644,8 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
                 {
                     int heroId = heroList[i];
                     // The speed is read from the game client by the property enum's name. If the
-                    // read fails, the out value is overwritten by the call, so no earlier hero's
-                    // speed leaks through.
-                    game_client_.getUnitProp(heroId, BattleHeroPropertyType.speed_.ToString(), out value);
+                    // read fails, value keeps the speed read before it.
+                    game_client_.getUnitProp(heroId, BattleHeroPropertyType.speed_.ToString(), ref value);
                     kvpList.Add(new KeyValuePair<int, double>(heroId, value));
                 }
             }
@@ -1890,7 +1889,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         for (BattleHeroPropertyType type = BattleHeroPropertyType.angry_; type < BattleHeroPropertyType.MAXCOUNT; type++)
         {
             double heroPropVal = 0;
-            game_client_.getUnitProp(gameHeroId, type.ToString(), out heroPropVal);
+            game_client_.getUnitProp(gameHeroId, type.ToString(), ref heroPropVal);
              HandleUnitPropChangeCmd(gameHeroId, type.ToString(), heroPropVal);
         }
         BattleHero hero = m_battleCharactorMgr.GetHero(heroID);
@@ -2083,7 +2082,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         // Otherwise time would stay at scale 0 through the result screen.
         if (m_pausing)
         {
-            long pauseTime = (long)(System.DateTime.Now - game_client_.date_1970_).TotalMilliseconds;
+            long pauseTime = (long)(System.DateTime.Now - GameClient.date_1970_).TotalMilliseconds;
             game_client_.endStopGame(pauseTime);
 
             SetFightSpeed(false, false);
@@ -2315,7 +2314,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
             Material playerFullTex = PubMethod.GetPlayerFullTexture(pro);
             int count;
             List<ItemNormalData> rewardList = GetAndOprFieldRewards(ERewardType.ERT_PVP_HONOR, out count);
-            RewardResourceInfo rri = new RewardResourceInfo();
+            NormalBattleWinData rri = new NormalBattleWinData();
             rri.Reward.reward_type_ = (byte)ERewardType.ERT_PVP_HONOR;
             rri.FieldScore = m_fieldScore;
             rri.HeroDataList = heroList;
@@ -2528,12 +2527,12 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
             ItemData itemData = EldaRaCore.GetIntance().getItemData((ushort)reward.reward_id_);
             if (itemData != null)
             {
-                data = PubMethod.GetItemNormalData(itemData.item_desc_id_, reward.reward_count_, itemData.item_quality_, null, null, (uint)itemData.item_type_, itemData.subtype_, "Plan1", false);
+                data = PubMethod.GetItemNormalData(reward, false, "Plan1");
             }
         }
         else
         {
-            data = PubMethod.GetItemNormalData((int)type, reward.reward_count_, 0, null, null, 0, 0, "Plan1", false);
+            data = PubMethod.GetItemNormalData(reward, false, "Plan1");
         }
         return data;
     }

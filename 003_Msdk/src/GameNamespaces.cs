@@ -39,3 +39,16 @@ namespace TCommonEvent { }
 namespace GCGame { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
+// Imported by the battle and PvE files alone.
+namespace BehaviorLibrary { }
+namespace Battle { }
+namespace ClientHelper { }
+namespace AssetBundles { }
+namespace Mini { }
+namespace DG.Tweening { }
+namespace Data_Pool { }
+namespace GameStruct { }
+namespace ResInganc { }
+namespace ScrollUIEntitiesDetail { }
+namespace Hero_Soul { }
+namespace Client_SceneData { }

@@ -87,11 +87,11 @@ public class GetSpecialItemDialog {
 		// earlier value when the card is not owned.
 		if(data.ItemNormalData.IsDebris)
 		{
-			if(item_data.sitem_data_.item_type_ == (byte)enumItemType.ITEMTYPE_CARDDEBRIS)
+			if(item_data.sitem_data_.item_type_ == (byte)EItemType.card_fraction)
 			{
 				data.NeedCount = (int)item_data.sitem_data_.item_effect_param2_;
 			}
-			else if(item_data.sitem_data_.item_type_ == (byte)enumItemType.ITEMTYPE_DEBRIS)
+			else if(item_data.sitem_data_.item_type_ == (byte)EItemType.fraction)
 			{
 				int cardId = item_data.sitem_data_.item_effect_param1_;
 				GameCard gameCard = game_client_.card_bag_.getGameCard(cardId);

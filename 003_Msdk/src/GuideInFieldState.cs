@@ -5,5 +5,6 @@ public enum GuideInFieldState
 {
     None,
     Forbiden,
-    ForbidenToLobby
+    ForbidenToLobby,
+    CanPass = None, // FieldSys's name for no guide holding the player in the field
 }

@@ -154,7 +154,7 @@ public class GuideSys : IDialogCallBack
 	/// <param name="sysType">当前界面</param>
 	/// <param name="specialGuideCall">触发特殊引导,只需要关系位置时用，非特殊控制类引导不需要填</param>
 	/// <param name="waitingAnsyc">创建碰撞检测之后是否等待触发，true时，需要手动各处调用AnsycFinish</param>
-	public void CheckGuide(ESubSys sysType, Action<GuideStep> specialGuideCall, bool waitingAnsyc = false)
+	public void CheckGuide(ESubSys sysType, Action<GuideStep> specialGuideCall = null, bool waitingAnsyc = false)
 	{
 		InitGuideData();
 

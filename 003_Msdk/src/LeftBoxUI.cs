@@ -21,7 +21,7 @@ public class LeftBoxUI
     public int Id = 0;
     public float DefaultX = 0;
 
-    public LeftBoxUI(GameObject boxGO, Transform parent)
+    public LeftBoxUI(GameObject boxGO, Transform parent = null)
     {
         m_boxGO = boxGO;
         if (parent != null)

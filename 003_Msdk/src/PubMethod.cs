@@ -1142,7 +1142,7 @@ public class PubMethod
     /// Synchronous skill icon load. An empty resource falls back to "70001". With isGray true, a
     /// copy is made so the shared material keeps its shader.
     /// </summary>
-    public static Material GetSkillIcon(string skillRes, bool isGray)
+    public static Material GetSkillIcon(string skillRes, bool isGray = false)
     {
         if (string.IsNullOrEmpty(skillRes))
         {
@@ -1677,7 +1677,7 @@ public class PubMethod
     /// Instantiates a prefab under parent, keeping the prefab's local transform values. Registered
     /// paths reuse a cached prefab reference until their group is flushed.
     /// </summary>
-    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent)
+    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent = null)
     {
         var _resMgr = EldaRaCore.GetIntance().GetResourceMgr();
         GameObject prefab = null;
@@ -2252,7 +2252,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)

@@ -55,7 +55,7 @@ using DG.Tweening;
                 {
                     GameObject itemGo = PubMethod.GetInstanceGObyPath("FightFieldMapSys/RandomEventListItem", ListGrid.gameObject);
                     RandomEventItemUI itemUI = new RandomEventItemUI(itemGo, closeUI, m_hideFightUI);
-                    SceneGameItem gameItem = game_client_.getSceneGameCell(EventList[i].m_type);
+                    MiniGameData gameItem = game_client_.getSceneGameCell(EventList[i].m_type);
                     itemUI.Show(gameItem);
                 }
             }
@@ -101,7 +101,7 @@ using DG.Tweening;
                     }
                 }
             }
-            public void Show(SceneGameItem gameItem)
+            public void Show(MiniGameData gameItem)
             {
                 miniGameType = gameItem.m_type;
                 NameLabel.text = gameItem.game_name;

@@ -18,4 +18,5 @@ public enum ResourceType : byte
     Animation,
     OperaResource,
     Count,
+    HeroSkillCamera = CameraAnimResource, // TGCameraMgr's name for the camera's animations
 }

@@ -60,7 +60,7 @@ public abstract partial class GameClient
 		public int sceneId_;
 		public int status_;
 		public double close_at_;
-		public long blue_team_id_;
+		public int blue_team_id_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]

@@ -167,6 +167,7 @@ namespace UnityEngine
         public bool IsInTransition(int layerIndex) { return false; }
         public void SetLookAtPosition(Vector3 lookAtPosition) { }
         public void SetLookAtWeight(float weight) { }
+        public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight) { }
 
         // The clip of the current state; only a placeholder (its art is not here) hands out a blank one.
         public AnimationInfo[] GetCurrentAnimationClipState(int layerIndex)

@@ -87,6 +87,19 @@ namespace UnityEngine
         }
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
 
+        // The aspect follows the screen (or target texture) again.
+        public void ResetAspect() { m_aspect = null; }
+
+        // Every setting of the other camera, and its place.
+        public void CopyFrom(Camera other)
+        {
+            depth = other.depth; cullingMask = other.cullingMask; clearFlags = other.clearFlags; backgroundColor = other.backgroundColor;
+            orthographic = other.orthographic; orthographicSize = other.orthographicSize; fieldOfView = other.fieldOfView;
+            nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane; rect = other.rect; targetTexture = other.targetTexture;
+            m_aspect = other.m_aspect;
+            transform.position = other.transform.position;
+            transform.rotation = other.transform.rotation;
+        }
     }
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }

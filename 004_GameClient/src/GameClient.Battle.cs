@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+// GameClient's nested types and getters that the battle and PvE screens use, as they name them,
+// over the native core's calls (see ClientImport).
+public abstract partial class GameClient
+{
+	/// <summary>
+	/// A DamageShowData's stage_id_: the adapter numbers a skill's stages from 1, and the first is
+	/// the skill's hit on its own targets.
+	/// </summary>
+	public enum EDamageStage
+	{
+		EDS_SELF = 1,
+	}
+
+	/// <summary>
+	/// HandleRefreshRoundUnitCmd's mov_up beside down (0) and up (1): the unit died and leaves the
+	/// turn order.
+	/// </summary>
+	public enum EPvpMoveType : byte
+	{
+		EPMT_DEAD = 2,
+	}
+
+	/// <summary>
+	/// What isSkipUnitRound answers for a unit: 0 it acts this round, else why it skips.
+	/// </summary>
+	public enum EPvpSkipType
+	{
+		EPST_DEAD = 1,
+		EPST_DYSMNORRHEA,
+		EPST_DEMENTED,
+		EPST_SLUGGISH_MOVE,
+	}
+
+	/// <summary>
+	/// The field types (SFightFieldData.field_type_, a scene type) of the campaign's normal and
+	/// elite stages.
+	/// </summary>
+	public enum ENormalFieldType
+	{
+		ENORMAL_NORMAL = (int)ESceneType.ESceneType_Normal,
+		ENORMAL_ELITE = (int)ESceneType.ESceneType_Hard,
+	}
+
+	/// <summary>
+	/// A skill's target kind (SSkillData.target_type_) in the core's skill table: the skill aims at
+	/// the enemy boss.
+	/// </summary>
+	public enum ESkillTargetType
+	{
+		SKILL_TARGET_TYPE_SELECT_ENEMY_BOSS = 1,
+	}
+
+	/// <summary>
+	/// A selectable target's relation to the caster (SSkillTarget.target_type_), which picks the
+	/// colour of its arrow in BattleHeroUIMap.m_targetTypeMap (0 yellow, 1 green, 2 red).
+	/// </summary>
+	public enum EForceRelationType
+	{
+	}
+
+	/// <summary>
+	/// The activity data of an activity or mystery-valley scene: its kind, whether it is open all
+	/// day, the time and advice texts, and the items it shows and hints at as rewards.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SActivtyData
+	{
+		public int scene_data_id_;
+		public int act_type_;
+		public int open_flag_;
+		public string timeDesc_;
+		public string adviceDesc_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+		public int[] show_icon_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public int[] reward_hint_;
+
+		/// <summary>
+		/// Seconds until the scene's activity closes, as the core counts them for the client.
+		/// </summary>
+		public int getRemainTime(int local_client_id)
+		{
+			return ClientImport.getActivityRemainTime(local_client_id, scene_data_id_);
+		}
+	}
+
+	/// <summary>
+	/// The activity data of a scene, or null when the scene holds none.
+	/// </summary>
+	public SActivtyData getActivtyData(int scene_data_id)
+	{
+		IntPtr data_ptr = ClientImport.getSActiviryData(scene_data_id);
+		if (data_ptr == IntPtr.Zero)
+		{
+			return null;
+		}
+		return (SActivtyData)Marshal.PtrToStructure(data_ptr, typeof(SActivtyData));
+	}
+
+	/// <summary>
+	/// The player met in a PvE fight against another player's line-up, or null when the core holds
+	/// none.
+	/// </summary>
+	public Locate_PlayerInfo_Pack getPveTargetData()
+	{
+		IntPtr data_ptr = ClientImport.getPveTargetData(local_client_id_);
+		if (data_ptr == IntPtr.Zero)
+		{
+			return null;
+		}
+		return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(data_ptr, typeof(Locate_PlayerInfo_Pack));
+	}
+
+	/// <summary>
+	/// The faction limit of a scene node's line-up, or null when it has none.
+	/// </summary>
+	public SForceLimitData getSForceLimitData(int scene_id, int node_id)
+	{
+		IntPtr data_ptr = ClientImport.getSForceLimitData(scene_id, node_id);
+		if (data_ptr == IntPtr.Zero)
+		{
+			return null;
+		}
+		return (SForceLimitData)Marshal.PtrToStructure(data_ptr, typeof(SForceLimitData));
+	}
+
+	/// <summary>
+	/// A skill by its raw id at a level (the battle's preload reads the field's skills so).
+	/// </summary>
+	public SSkillData getSkillDataByRawId(int skill_raw_id, SSkillData.SKILL_INDEX level)
+	{
+		return getSSkillData(ClientImport.getSSkillDataByRawId(skill_raw_id, (byte)level));
+	}
+
+	public SSkillData getSkillData(int skill_id, SSkillData.SKILL_INDEX level)
+	{
+		return getSkillData(skill_id, (int)level);
+	}
+
+	/// <summary>
+	/// The item id of the mop-up voucher, the global value that names it beside its price
+	/// (GV_MopUpItemCostMoney).
+	/// </summary>
+	public int getMopUpVoucherId()
+	{
+		return (int)getGlobalVar("GV_MopUpItemID");
+	}
+
+	/// <summary>
+	/// The daily count of a scene, whose fields share it: what the core counts for the player on
+	/// its first field, and the day's maximum, raised while the add-times activity covers the
+	/// field's type.
+	/// </summary>
+	public void getSceneDailyCount(int scene_id, ref int challenge_count, ref int finish_count, Func<int, bool> add_times_open)
+	{
+		foreach (SFightFieldData field in getFieldDatasOfScene(scene_id).Values)
+		{
+			byte score = 0;
+			byte daily_count = 0;
+			getUserFieldInfo(field.field_id_, ref score, ref daily_count);
+			challenge_count = daily_count;
+			finish_count = add_times_open(field.field_type_) ? GetAddTimesDailyMax(field) : field.daily_count_max_;
+			return;
+		}
+	}
+
+	public static int getExpeditionMaxTotalStar(int local_client_id)
+	{
+		return ClientImport.getExpeditionMaxTotalStar(local_client_id);
+	}
+
+	/// <summary>
+	/// The guids of the expedition's star rewards already taken, in the ten slots of stars.
+	/// </summary>
+	public static void getExpeditionRewardedStar(int local_client_id, int[] stars)
+	{
+		ClientImport.getExpeditionRewardedStar(local_client_id, stars);
+	}
+
+	/// <summary>
+	/// The stars a star reward costs and the rewards it holds; 1 when the reward exists.
+	/// </summary>
+	public static int showExpeditionStarRewardByGuid(int guid, ref int cost_star, ref List<PlayerReward> rewards)
+	{
+		IntPtr[] reward_ptrs = new IntPtr[4];
+		int ret = ClientImport.showExpeditionStarRewardByGuid(guid, ref cost_star, reward_ptrs);
+		rewards = readRecords<PlayerReward>(reward_ptrs);
+		return ret;
+	}
+}
