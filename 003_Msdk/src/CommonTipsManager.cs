@@ -82,6 +82,11 @@ public class CommonTipsManager
     {
         showTips(parent, data, clickGo.transform.position, Vector3.zero, true, "", haveCount);
     }
+
+    public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, CommonTipsDesc.eShowMode showMode)
+    {
+        showTips(parent, data, clickGo);
+    }
     //--------------------获得tips方式二-------------------------
     public void showTips(GameObject parent, SignRewardTipsData data, bool useSetPos)
     {

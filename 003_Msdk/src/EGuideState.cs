@@ -7,4 +7,5 @@ public enum EGuideState
     FinishGuide,
     UIGuide,
     UIDialogGuide,
+    _None = -1, // no guide step: the campaign map's name for it; GuideSys sends no event with it
 }

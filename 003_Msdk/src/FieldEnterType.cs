@@ -24,5 +24,17 @@ public enum FieldEnterType : byte
     FamilyGodBless,//家族祭神(祭神)
     PK,//PK系统
     BarbarianbreakoutTeam, //蛮族组队入侵
+    // Entries the battle screens name that no member above stands for: values of their own.
+    CampBattle,
+    ActivityCrystalField,
+    // The other names the battle screens write for the members above.
+    Normal = Scene,
+    EXPEDITION = Expedition,
+    MINING = Mine,
+    BARBARIAN_BREAKOUT = BarbarianbreakoutTeam,
+    PLAYER_Dual = PK,
+    FET_CALLBACK_ON_EXIT_FIELD = HeroField,
+    FinalBoss = ActivityScene,
+    BEGIN_TEAMMATCH_BATTLE = TeamPvE,
     MaxValue = 255
 }

@@ -1,6 +1,6 @@
 using static GameClient;
 using System.Collections.Generic;
-using TGEnum;
+using static TGEnum;
 using UnityEngine;
 using System;
 

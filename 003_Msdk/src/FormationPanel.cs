@@ -35,7 +35,7 @@ public class FormationPanel
             // Entries must be FormationHeroInSlotData or the cast throws. The slot id goes through
             // m_formationSlotDict to a list index, so an id missing from that dictionary throws.
             var data = (FormationHeroInSlotData)dataList[i];
-            m_battleCardList[FormationSysBase.m_formationSlotDict[(int)data.slot.slotId]].SetData(dataList[i]);
+            m_battleCardList[(int)FormationSysBase.m_formationSlotDict[(int)data.slot.slotId]].SetData(dataList[i]);
         }
         m_fightNum.text = fightNum.ToString();
     }

@@ -52,3 +52,4 @@ namespace ResInganc { }
 namespace ScrollUIEntitiesDetail { }
 namespace Hero_Soul { }
 namespace Client_SceneData { }
+namespace Common.LocalData { }

@@ -421,7 +421,7 @@ public class HeroLegendSceneMgr
         modelData.ProfId = profId;
         modelData.WingId = PubMethod.GetLocalPlayerWingId();
         modelData.UseDefautController = false;
-        modelData.artifactLv = Tools.GetMyArtifactLv();
+        modelData.artifactLv = ArtifactSys.GetMyArtifactLv();
         return modelData;
     }
 }

@@ -176,6 +176,40 @@ public partial class MopupResultDialog
     }
 
     /// <summary>
+    /// The timer's step: the next batch of the mop-up becomes one more result box (its number,
+    /// exp, coins and items) and the following one is due after GetShowNextTime; after the last
+    /// batch the finished box closes the list and MopUpEnd runs. Nothing happens once Hide has
+    /// cleared the reward.
+    /// </summary>
+    private void RefreshShow()
+        {
+                if (m_mopupReward == null)
+                {
+                        return;
+                }
+                MopupResultDialogUI.MopupResultData resultData = new MopupResultDialogUI.MopupResultData();
+                if (m_curIndex < m_mopupReward.other_reward_.Count)
+                {
+                        GameClient.FieldReward fieldReward = m_mopupReward.other_reward_[m_curIndex];
+                        m_curIndex++;
+                        resultData.Title = m_curIndex.ToString();
+                        resultData.ExpCount = fieldReward.player_inc_exp_.ToString();
+                        resultData.CoinCount = (fieldReward.new_coin_ - fieldReward.old_coin_).ToString();
+                        resultData.rewardDataList = PubMethod.GetItemNormalDataList(fieldReward.other_reward_, false, "Plan1");
+                        m_dialogDataList.Add(resultData);
+                        m_dialogUI.Show(m_dialogDataList, visDouble, isShowPrivilege);
+                        m_timerId = TimerHelper.SetTimer(RefreshShow, GetShowNextTime(fieldReward));
+                }
+                else
+                {
+                        resultData.IsFinish = true;
+                        m_dialogDataList.Add(resultData);
+                        m_dialogUI.Show(m_dialogDataList, visDouble, isShowPrivilege);
+                        MopUpEnd();
+                }
+        }
+
+    /// <summary>
     /// Runs once all batches are revealed. It enables closing, stops the timer, and then checks for
     /// the wanted character and a level-up, in that order.
     /// </summary>

@@ -118,7 +118,7 @@ public class MysteryValleySys : SubSysBase, IMysteryValleySys
                 PrepareSysPara prepareSysPara = new PrepareSysPara(
                     true, m_allSceneData[m_curSceneID], fieldData, -1, 1, FieldEnterType.MysteryValley);
 
-                GameEvent evt = new GameEvent((int)EventMainType.ChangeSys, (int)ESubSys.PREPARE, prepareSysPara);
+                GameEvent evt = new GameEvent { EvtType = EventMainType.ChangeSys, Para = prepareSysPara };
                 EldaRaCore.GetIntance().GetEventMgr().SendEvent(evt);
             }
             else
@@ -257,7 +257,7 @@ public class MysteryValleySys : SubSysBase, IMysteryValleySys
         GameObject parent = EldaRaCore.GetIntance().GetUICameraGO();
 
         m_camera = PubMethod.GetInstanceGObyPath("SharePrefab/NormalRenderCamera");
-        m_subSysUI = new MysteryValleySysUI(parent, this);
+        m_subSysUI = new MysteryValleySysUI(parent, null, this);
 
         // Rebuilds the dictionary with open scenes first and closed ones after. This relies on
         // Dictionary keeping insertion order when entries are only added after Clear, and the

@@ -592,7 +592,7 @@ public class PrepareSys : SubSysBase, IPrepareSysInterface
 
         // Entry types on the forbidden list turn off sweeping here, after all the other flags are
         // set.
-        m_prepareSysUI.PrepareInfo(data, EldaRaCore.GetIntance().GetDataMgr().CheckSetDouble(fieldData.field_type_, fieldData.scene_data_id_));
+        m_prepareSysUI.PrepareInfo(data, EldaRaCore.GetIntance().GetDataMgr().CheckSetDouble((byte)fieldData.field_type_, fieldData.scene_data_id_));
     }
 
     #region 商店词条相关
@@ -647,7 +647,7 @@ public class PrepareSys : SubSysBase, IPrepareSysInterface
             GameClient.SFightFieldData fieldData = m_para.m_fieldData;
             // Passing CleanOut as a callback lets the result dialog start another sweep; the last
             // flag is true only for PVE scenes.
-            MopupResultDialog.GetInstance().Show(fieldRewardList, EldaRaCore.GetIntance().GetDataMgr().CheckSetDouble(fieldData.field_type_, fieldData.scene_data_id_), true, m_para.m_getItemId, m_para.m_getItemCount, MopUpDialogClose, ((IPrepareSysInterface)this).CleanOut, m_sceneData.scene_type_ == (int)GameClient.ESceneType.SCENE_TYPE_PVE);
+            MopupResultDialog.GetInstance().Show(fieldRewardList, EldaRaCore.GetIntance().GetDataMgr().CheckSetDouble((byte)fieldData.field_type_, fieldData.scene_data_id_), true, m_para.m_getItemId, m_para.m_getItemCount, MopUpDialogClose, ((IPrepareSysInterface)this).CleanOut, m_sceneData.scene_type_ == (int)GameClient.ESceneType.SCENE_TYPE_PVE);
         }
 
         RefreshUI();

@@ -1,9 +1,3 @@
-public enum FieldEnterType
-{
-    Scene,
-    ActionBord
-}
-
 /// <summary>
 /// Parameters for switching to the battle preparation system.
 /// </summary>

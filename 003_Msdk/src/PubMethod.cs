@@ -3502,7 +3502,7 @@ public class PubMethod
     /// <summary>
     /// Special-rule text takes priority over the level-lock text.
     /// </summary>
-    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial)
+    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial = true)
     {
         string warningString = string.Empty;
 

@@ -267,7 +267,7 @@ public class TGDataMgr
     /// rewards are doubled. Some branches also turn on through RegressPackSysManager's
     /// JudgeOpenDouble regardless of sysType.
     /// </summary>
-    public bool CheckSetDouble(byte sceneType, int dataId)
+    public bool CheckSetDouble(byte sceneType, int dataId = -1)
     {
         int type1 = DoubleRevenueSys.GetInstance().sysType;
         bool bSet = false;

@@ -88,7 +88,11 @@ public class TGEnum
 		Normal = 1,
 		Elite,
 		BOSS,
-		BigElite
+		BigElite,
+		/// <summary>
+		/// A node that only marks a reward on the path: drawn as a passed normal node, not clicked.
+		/// </summary>
+		REWARD
 	}
 
 	public enum FightFieldMapType

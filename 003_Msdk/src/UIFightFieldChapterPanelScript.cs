@@ -618,7 +618,7 @@ public class UIFightFieldChapterPanelScript
 						List<FightFieldData> childData = TGLocalDataManager.getInstance().GetDataMap<FightFieldDataMap>().getFieldsByChapterId(data.id);
 						for (int i = childData.Count - 1; i >= 0; i--)
 						{
-							if (childData[i].type != TGEnum.FightFieldMapType.Elite && childData[i].id < id)
+							if (childData[i].type != TGEnum.FightFieldType.Elite && childData[i].id < id)
 							{
 								GameClient.game_client_.getUserFieldData(childData[i].id, ref star, ref boxState, ref type_, ref openState);
 								bLastRefresh = star > 0;
@@ -633,7 +633,7 @@ public class UIFightFieldChapterPanelScript
 						List<FightFieldData> childData = TGLocalDataManager.getInstance().GetDataMap<FightFieldDataMap>().getFieldsByChapterId(data.id-1);
 						for (int i = childData.Count - 1; i >= 0; i--)
 						{
-							if (childData[i].type != TGEnum.FightFieldMapType.Elite)
+							if (childData[i].type != TGEnum.FightFieldType.Elite)
 							{
 								GameClient.game_client_.getUserFieldData(childData[i].id, ref star, ref boxState, ref type_, ref openState);
 								bLastRefresh = star > 0;

@@ -1,3 +1,4 @@
+using static GameClient;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using static GameClient;
 using UnityEngine;
 
 /// <summary>

@@ -31,7 +31,7 @@ public abstract partial class GameClient
      /*
      * 获取出征场景信息
      */
-    public bool getExpeditionInfo(int node_id, out SExpeditionInfo sexpedition_info, out List<SCardDisplayInfo> card_display_infos)
+    public bool getExpeditionInfo(int node_id, ref SExpeditionInfo sexpedition_info, ref List<SCardDisplayInfo> card_display_infos)
     {
         int count = 0;
         // Native reports count, but the array holds only 8 pointers. Null entries are skipped, not
@@ -61,7 +61,7 @@ public abstract partial class GameClient
     /*
     * 获取出征场景技能选择信息
     */
-    public bool getExpeditionSelectInfo(int nIndex, out SExpeditionInfo sexpedition_info)
+    public bool getExpeditionSelectInfo(int nIndex, ref SExpeditionInfo sexpedition_info)
     {
         sexpedition_info = default(SExpeditionInfo);
         IntPtr ptrResult = ClientImport.getExpeditionSelectInfo(local_client_id_, nIndex);
@@ -101,7 +101,7 @@ public abstract partial class GameClient
     /*
      * 获取出征技能列表
      */
-    public bool getExpeditionSkillTable(int nIndex, out SExpeditionSkill info)
+    public bool getExpeditionSkillTable(int nIndex, ref SExpeditionSkill info)
     {
         info = default(SExpeditionSkill);
         IntPtr ptrResult = ClientImport.getExpeditionSkillTable(local_client_id_, nIndex);
@@ -116,7 +116,7 @@ public abstract partial class GameClient
     /*
     * 获取出征场景异宝列表
     */
-    public bool getExpeditionDropTable(int nIndex, out SExpeditionDrop info)
+    public bool getExpeditionDropTable(int nIndex, ref SExpeditionDrop info)
     {
         info = default(SExpeditionDrop);
         IntPtr ptrResult = ClientImport.getExpeditionDropTable(local_client_id_, nIndex);
@@ -131,7 +131,7 @@ public abstract partial class GameClient
     /*
      * 出征必做宝箱配置
      */
-    public bool getExpeditionBoxTable(int nIndex, int nLv, out SExpeditionBox info)
+    public bool getExpeditionBoxTable(int nIndex, int nLv, ref SExpeditionBox info)
     {
         info = default(SExpeditionBox);
         IntPtr ptrResult = ClientImport.getExpeditionBoxTable(local_client_id_, nIndex, nLv);
@@ -414,7 +414,7 @@ public abstract partial class GameClient
      * 获取玩家完成某个出征关卡时的奖励
      * 返回 奖励列表，以及判断是否获得活动碎片礼包
      */
-    public void getExpeditionReward (int node_id, out List<PlayerReward> rewards, out bool gift_flag)
+    public void getExpeditionReward (int node_id, ref List<PlayerReward> rewards, ref bool gift_flag)
     {
         // The size native returns is trusted as is. Entries are not checked for null and it is not
         // clamped to the 8 slots.
@@ -570,7 +570,7 @@ public abstract partial class GameClient
 
     //@return 玩家获得的所有列表
 
-    public int getGeneralReward(int field_id, out List<PlayerReward> rewards)
+    public int getGeneralReward(int field_id, ref List<PlayerReward> rewards)
     {
         IntPtr[] reward_list = new IntPtr[10];
         rewards = new List<PlayerReward>();
@@ -654,7 +654,7 @@ public abstract partial class GameClient
 	 */
 	
 	
-	public int getDisplayRewards ( int field_id , out List<PlayerReward> rewards )
+	public int getDisplayRewards ( int field_id , ref List<PlayerReward> rewards )
     {
         IntPtr [] reward_list = new IntPtr[10]; 
         rewards = new List<PlayerReward>();

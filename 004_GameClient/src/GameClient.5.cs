@@ -190,7 +190,7 @@ public abstract partial class GameClient
         return ClientImport.getSlotMaxNum(local_client_id_, level, ref play_num, ref reset_num);
     }
 
-    public int getRoundDropRewardByType(byte type, ref byte ex_para, out List<PlayerReward> reward_list)
+    public int getRoundDropRewardByType(byte type, ref byte ex_para, ref List<PlayerReward> reward_list)
     {
         IntPtr[] p = new IntPtr[5];
         int ret = ClientImport.getRoundDropRewardByType(local_client_id_, type, ref ex_para, p);

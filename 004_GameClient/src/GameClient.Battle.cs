@@ -145,9 +145,9 @@ public abstract partial class GameClient
 	/// The item id of the mop-up voucher, the global value that names it beside its price
 	/// (GV_MopUpItemCostMoney).
 	/// </summary>
-	public int getMopUpVoucherId()
+	public ushort getMopUpVoucherId()
 	{
-		return (int)getGlobalVar("GV_MopUpItemID");
+		return (ushort)getGlobalVar("GV_MopUpItemID");
 	}
 
 	/// <summary>

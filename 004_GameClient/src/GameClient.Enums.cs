@@ -410,6 +410,11 @@ public abstract partial class GameClient
 		RING
 	}
 
+	/// <summary>
+	/// A field's open state as getUserFieldData answers it. The campaign's nodes and letters read
+	/// it under the FIELD_OPEN_STATE_ and EFS_ names: newly open (active), open, passed for good
+	/// (complete), not open; -1 is a state the core does not know.
+	/// </summary>
 	public enum EFieldOpenState
 	{
 		ST_NO_OPEN_OPEN,
@@ -417,7 +422,12 @@ public abstract partial class GameClient
 		ST_OPENED_FIRST,
 		ST_OPENED_CAN_NOT_CHALLENGE,
 		ST_NO_OPEN_CAN_NOT_CHALLENGE,
-		EFS_OPENED
+		EFS_OPENED = ST_OPENED,
+		FIELD_OPEN_STATE_ACTIVE = ST_NO_OPEN_OPEN,
+		FIELD_OPEN_STATE_OPENED = ST_OPENED,
+		FIELD_OPEN_STATE_COMPLETE = ST_OPENED_CAN_NOT_CHALLENGE,
+		FIELD_OPEN_STATE_NONE = ST_NO_OPEN_CAN_NOT_CHALLENGE,
+		FIELD_OPEN_STATE_UNKNOW = -1,
 	}
 
 	public enum EForceType

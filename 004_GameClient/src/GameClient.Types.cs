@@ -1485,7 +1485,7 @@ public abstract partial class GameClient
 		public int finish_count_;
 		public int scene_id_;
 		public int field_id_;
-		public int s_desc_;
+		public string s_desc_;
 		public int chest_open_times_;
 		public int chest_open_max_;
 	}
