@@ -55,3 +55,17 @@ namespace TableConfig { }
 namespace GameCmd { }
 namespace ManagerData { }
 namespace ScrollRectExpand { }
+// Imported by the battle and PvE files alone.
+namespace BehaviorLibrary { }
+namespace Battle { }
+namespace ClientHelper { }
+namespace AssetBundles { }
+namespace Mini { }
+namespace DG.Tweening { }
+namespace Data_Pool { }
+namespace GameStruct { }
+namespace ResInganc { }
+namespace ScrollUIEntitiesDetail { }
+namespace Hero_Soul { }
+namespace Client_SceneData { }
+namespace Common.LocalData { }

@@ -1142,7 +1142,7 @@ public class PubMethod
     /// Synchronous skill icon load. An empty resource falls back to "70001". With isGray true, a
     /// copy is made so the shared material keeps its shader.
     /// </summary>
-    public static Material GetSkillIcon(string skillRes, bool isGray)
+    public static Material GetSkillIcon(string skillRes, bool isGray = false)
     {
         if (string.IsNullOrEmpty(skillRes))
         {
@@ -3507,7 +3507,7 @@ public class PubMethod
     /// <summary>
     /// Special-rule text takes priority over the level-lock text.
     /// </summary>
-    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial)
+    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial = true)
     {
         string warningString = string.Empty;
 

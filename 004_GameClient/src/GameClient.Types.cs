@@ -76,7 +76,7 @@ public abstract partial class GameClient
 		public int sceneId_;
 		public int status_;
 		public double close_at_;
-		public long blue_team_id_;
+		public int blue_team_id_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -1568,7 +1568,7 @@ public abstract partial class GameClient
 		public int finish_count_;
 		public int scene_id_;
 		public int field_id_;
-		public int s_desc_;
+		public string s_desc_;
 		public int chest_open_times_;
 		public int chest_open_max_;
 	}
