@@ -125,7 +125,7 @@ public class FlyingEffectInfo : EffectInfoBase
 		}
 	}
 
-	public FlyingEffectInfo(double startTime, double endTime, EffectAttachPoint source, Vector3 sourceRelative, Vector3 targetRelative, string resourceName, FlyingEffectType type, bool forward, double startStayTime, double endStayTime)
+	public FlyingEffectInfo(double startTime, double endTime, EffectAttachPoint source, Vector3 sourceRelative, Vector3 targetRelative, string resourceName, FlyingEffectType type, bool forward = false, double startStayTime = 0, double endStayTime = 0)
 		: base(TGSkillEffectType.Flying, startTime, endTime)
 	{
 		m_source = source;

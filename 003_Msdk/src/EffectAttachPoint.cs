@@ -30,5 +30,7 @@ public enum EffectAttachPoint
     /// <summary>
     /// COUNT can size arrays indexed by this enum.
     /// </summary>
-    COUNT
+    COUNT,
+    FX_Hit_Nomal = FX_Hit,
+    POSITION_BEATEN_NOMAL = POSITION_BEATEN,
 }

@@ -20,5 +20,7 @@ public enum FamilyFuncType
     WenDou,
     Donate,
     South,
-    Max
+    Max,
+    Martial, Laboratory, WarChange, Indulge, Chamberlain, DungeonExchange, DungeonAdmin, Tactics, GuildExp, Rank,
+    Battlefield, AllyOrdain, LeagueOrdain,
 }

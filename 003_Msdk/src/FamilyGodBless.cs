@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
-using Stage;
 using Network;
 using System.Collections.Generic;
 
-using GOEffectlList = System.Collections.Generic.List<TA2.EffectGameObject>;
 using GOList = System.Collections.Generic.List<UnityEngine.GameObject>;
-using GOEffectlDict = System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<TA2.EffectGameObject>>;
 using GODict = System.Collections.Generic.Dictionary<int, UnityEngine.GameObject>;
 
 /// <summary>

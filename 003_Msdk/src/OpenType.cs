@@ -5,4 +5,5 @@ public enum OpenType
 { 
     Level = 0,
     FieldNode,
+    HeroLevel = Level,
 }
