@@ -25,6 +25,7 @@ public class ArenaRankCheckUI
         ResetChallegeTime = 0,
         NoSixCard,
         BuyChallegeCount,
+        RefreshChallegeCount = ResetChallegeTime,   // ArenaRankSys's name: paying off the cooldown
         /// <summary>
         /// Has no panel, so passing it hides every content panel.
         /// </summary>

@@ -473,7 +473,7 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 		
 		bool show = false;
 		List<SChallegeMaxSortReward> allReward = new List<SChallegeMaxSortReward>();
-		GameClient.game_client_.getChallegeMaxSortRewardAll(ref allReward);
+		GameClient.game_client_.getChallegeMaxSortRewardAll(out allReward);
 		
 		List<int> alreadyRewardList;
 		if (player.rank_rewards_ != null) alreadyRewardList = new List<int>(player.rank_rewards_);
@@ -756,7 +756,7 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 		if (player == null) return;
 		
 		List<SChallegeMaxSortReward> list = new List<SChallegeMaxSortReward>();
-		GameClient.game_client_.getChallegeMaxSortRewardAll(ref list);
+		GameClient.game_client_.getChallegeMaxSortRewardAll(out list);
 		
 		// Sorts by descending rank_ threshold, so the easiest tiers (largest rank number) come
 		// first in the reward list.
@@ -1060,7 +1060,7 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 		
 		List<ArenaRankRewardItemData> itemDataList = new List<ArenaRankRewardItemData>();
 		List<SChallegeEverydayReward> list = new List<SChallegeEverydayReward>();
-		GameClient.game_client_.getChallegeEverydayRewardAll(ref list);
+		GameClient.game_client_.getChallegeEverydayRewardAll(out list);
 		List<int> alreadyRewardList;
 		if (player.dailiy_grade_rewards_ != null) alreadyRewardList = new List<int>(player.dailiy_grade_rewards_);
 		else alreadyRewardList = new List<int>();
@@ -1098,7 +1098,7 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 		bool haveReward = false;
 		SChallegePlayer player = GetChallegePlayer();
 		List<SChallegeEverydayReward> list = new List<SChallegeEverydayReward>();
-		GameClient.game_client_.getChallegeEverydayRewardAll(ref list);
+		GameClient.game_client_.getChallegeEverydayRewardAll(out list);
 		List<int> alreadyRewardList;
 		if (player != null && player.dailiy_grade_rewards_ != null) alreadyRewardList = new List<int>(player.dailiy_grade_rewards_);
 		else alreadyRewardList = new List<int>();

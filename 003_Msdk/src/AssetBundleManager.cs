@@ -11,6 +11,15 @@ public class AssetBundleManager : MonoBehaviour
 
     public delegate void BundleLoadCallback(AssetBundle bundle);
     public delegate void BundleLoadedCallback(UnityEngine.Object bundle, params object[] _params);
+
+    /// <summary>
+    /// The figure's model that a role is built on, by profession (the slot machine shows
+    /// profession 3's).
+    /// </summary>
+    public static string getRoleBuildAssetName(int profession)
+    {
+        return PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)profession);
+    }
     /// <summary>
     /// This is compared against IENUMERATORMAX to decide whether to create a new worker or reuse an
     /// idle one from m_ienumList.

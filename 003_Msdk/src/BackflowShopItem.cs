@@ -96,9 +96,9 @@ public class BackflowShopItem
         m_itemInfo = itemInfo;
         int costType = (int)ECostType.COST_CREDIT;
         int costValue = 0;
-        // costType and costValue are overwritten by the out call; the initial credit type only
+        // costType and costValue are overwritten by the call; the initial credit type only
         // names the intent.
-        EldaRaCore.GetIntance().getShopItemPrice((byte)eCreditStoreType.STORE_TYPE_BACKFLOW, shopItemInfo.item_id_, out costType, out costValue);
+        EldaRaCore.GetIntance().getShopItemPrice((byte)GameClient.EShopType.EShopType_Backflow, shopItemInfo.item_id_, ref costType, ref costValue);
         long HadMoney = PubMethod.GetHadMoneyByType((ECostType)costType);
         // Price is per unit times count, e.g. 30 credits times 5 items gives 150; held money below
         // that turns the label red.

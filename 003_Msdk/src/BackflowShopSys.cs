@@ -67,7 +67,7 @@ public class BackflowShopSys : IEventHandler
             FromServerData tmpData = evt.Para as FromServerData;
             // Refresh replies for other store types are ignored; the first parameter must be the
             // backflow store type.
-            if (tmpData.m_cmd == "HandleShopItemsRefreshedCmd" && (byte)tmpData.m_paraList[0] == (byte)eCreditStoreType.STORE_TYPE_BACKFLOW)
+            if (tmpData.m_cmd == "HandleShopItemsRefreshedCmd" && (byte)tmpData.m_paraList[0] == (byte)GameClient.EShopType.EShopType_Backflow)
             {
                 AckRefresh();
             }
@@ -111,7 +111,7 @@ public class BackflowShopSys : IEventHandler
     /// </summary>
     public void ReqBuy(int guid, int itemID)
     {
-        EldaRaCore.HandleGMCmd("buy_shop_item " + (byte)eCreditStoreType.STORE_TYPE_BACKFLOW + " " + guid + " " + itemID);
+        EldaRaCore.HandleGMCmd("buy_shop_item " + (byte)GameClient.EShopType.EShopType_Backflow + " " + guid + " " + itemID);
         m_isBought = true;
         m_isRefresh = false;
     }
@@ -121,7 +121,7 @@ public class BackflowShopSys : IEventHandler
     /// </summary>
     public void ReqRefresh()
     {
-        EldaRaCore.HandleGMCmd("refresh_shop " + (byte)eCreditStoreType.STORE_TYPE_BACKFLOW);
+        EldaRaCore.HandleGMCmd("refresh_shop " + (byte)GameClient.EShopType.EShopType_Backflow);
         m_isRefresh = true;
         m_isBought = false;
     }

@@ -77,10 +77,10 @@ public class ChallegeRecordInfoUI
 		this.m_playerName = TGCommonFunc.GetComponentByName<UILabel>(this.m_recordInfoGo, "Label_PlayerName");
 		this.m_challegeTime = TGCommonFunc.GetComponentByName<UILabel>(this.m_recordInfoGo, "Label_ChallegeTime");
 		this.m_labelResult = TGCommonFunc.GetComponentByName<UILabel>(this.m_recordInfoGo, "Label_Result");
-		GameObject gameObject = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Button_Revenge");
-		this.m_revengeLabel = TGCommonFunc.GetComponentByName<UILabel>(gameObject, "Label_Revenge");
-		this.m_revengeSprite = TGCommonFunc.GetComponentByName<UISprite>(gameObject, "Sprite_Revenge");
-		TGCommonFunc.AddBtnMsg(gameObject, new UIMsgDelegate(this.OnRevengeBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject revengeGo = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Button_Revenge");
+		this.m_revengeLabel = TGCommonFunc.GetComponentByName<UILabel>(revengeGo, "Label_Revenge");
+		this.m_revengeSprite = TGCommonFunc.GetComponentByName<UISprite>(revengeGo, "Sprite_Revenge");
+		TGCommonFunc.AddBtnMsg(revengeGo, new UIMsgDelegate(this.OnRevengeBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		GameObject btn = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Button_Replay");
 		TGCommonFunc.AddBtnMsg(btn, new UIMsgDelegate(this.OnReplayBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		GameObject btn2 = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Sprite_Background");

@@ -134,7 +134,7 @@ public class ChargeRewardManager : IEventHandler
     {
         foreach (var item in _itemDataList)
         {
-            if (item.state_ == (int)EChargeState_.Getting)
+            if (item.state_ == (int)EChargeState.Complete)
             {
                 return true;
             }
@@ -276,7 +276,7 @@ public class ChargeRewardManager : IEventHandler
         }
 
         // A Got state leads only to a hint; the stored state is not changed.
-        if (state == (int)EChargeState_.Got)
+        if (state == (int)EChargeState.Award)
         {
             PublicDialogSys.GetInstance().ShowFlashDialog("已经领取，不能重复领取");
             return;
@@ -284,7 +284,7 @@ public class ChargeRewardManager : IEventHandler
 
         // On ToGet the reward box lists only entries with a positive count; if every count is
         // zero, no dialog appears.
-        if (state == (int)EChargeState_.ToGet)
+        if (state == (int)EChargeState.CompleteNo)
         {
             SRechargeHaveGiftData itmeData = GameClient.getRechargeHaveGiftItmeData(itemID);
             if (itmeData != null)

@@ -405,11 +405,11 @@ public class ChargeRewardPanel
 
         if (lState != rState)
         {
-            if (lState == (int)EChargeState_.Getting)
+            if (lState == (int)EChargeState.Complete)
             {
                 lState = -1;
             }
-            if (rState == (int)EChargeState_.Getting)
+            if (rState == (int)EChargeState.Complete)
             {
                 rState = -1;
             }

@@ -385,7 +385,7 @@ public class CommonBuildingsMgr : IEventHandler,IInputEventListener,IMouseInputC
         }
     }
 
-    public void addMyPlayer(TGEnum.PlayerSceneEnum type,LobbyPlayerInfo playerInfo)
+    public void addMyPlayer(TGEnum.PlayerSceneEnum type,LobbyPlayerInfo playerInfo = null)
     {
         // The server is told about the scene before the null check, so the request goes out even
         // when playerInfo is null. Here type is formatted by its enum name rather than its number,

@@ -335,7 +335,7 @@ public class CommonSys : SubSysBase
 
         string content = string.Format("{0}|{1}|{2}/{3}", cost,
             GameClient.game_client_.getGlobalVar("GV_BuyPlayPointIncrease"), time
-            , GameClient.game_client_.getVipFuncNum(curVipNum, (int)VipFuncType.VIP_BUY_PLAYPOINT));
+            , GameClient.game_client_.getVipFuncNum(curVipNum, (int)GameClient.EVipFuncType.EVipFuncType_BuyPointTime));
 
         return content;
     }
@@ -371,7 +371,7 @@ public class CommonSys : SubSysBase
                     }
 
                     int curTimes = EldaRaCore.GetIntance().getPlayerBuyCurrencyTime((int)emBuyCurrencyType.BUY_CURRENCY_TYPE_PLAYER_POINT);
-                    int allTimes = EldaRaCore.GetIntance().getVipFuncNum(EldaRaCore.GetIntance().player_.player_vip_level_, (int)VipFuncType.VIP_BUY_PLAYPOINT);
+                    int allTimes = EldaRaCore.GetIntance().getVipFuncNum(EldaRaCore.GetIntance().player_.player_vip_level_, (int)GameClient.EVipFuncType.EVipFuncType_BuyPointTime);
                     long diamond = (long)EldaRaCore.GetIntance().player_.money_;
                     byte tempValue = (byte)emBuyCurrencyType.BUY_CURRENCY_TYPE_DIAMOND;
                     long cost = EldaRaCore.GetIntance().getPlayerBuyCurrencyCost((int)emBuyCurrencyType.BUY_CURRENCY_TYPE_PLAYER_POINT, 0, 0, ref tempValue);

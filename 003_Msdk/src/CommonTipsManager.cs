@@ -87,6 +87,20 @@ public class CommonTipsManager
     {
         showTips(parent, data, clickGo);
     }
+
+    /// <summary>
+    /// The screens a tip is opened from (the recharge screen's VIP items name NormalSysUI); a tip
+    /// shows alike from each.
+    /// </summary>
+    public enum TipGroupType
+    {
+        NormalSysUI,
+    }
+
+    public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, TipGroupType group)
+    {
+        showTips(parent, data, clickGo);
+    }
     //--------------------获得tips方式二-------------------------
     public void showTips(GameObject parent, SignRewardTipsData data, bool useSetPos)
     {

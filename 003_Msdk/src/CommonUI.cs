@@ -15,6 +15,7 @@ public class CommonUI
         AddPlayerPoint = 2,         //增加玩家点数
         PowerBarPress = 3,         //按下玩家点数条
         PowerBarRelease = 4,       //放开玩家点数条
+        HeadIcon1 = 5,             // the guide's stamina step: opens the stamina dialog
     }
 
     private const string m_godLabelName = "Label_GoldCount";

@@ -261,7 +261,17 @@ public class DailyTaskSysUI
         AchievementClick,
         GetRewardClick,
         GoFinishTaskClick,
-        GetAll
+        GetAll,
+        BackToLobby = Back,     // DailyTaskSys's name for the back button
+    }
+    /// <summary>
+    /// The tabs' quest kinds, as the core numbers a quest's quest_type_ (GameClient.EQuestType).
+    /// </summary>
+    public enum EDailyBoxType
+    {
+        Trunk = GameClient.EQuestType.EQuestType_Trunk,
+        Honor = GameClient.EQuestType.EQuestType_Achievement,
+        Branch = GameClient.EQuestType.EQuestType_Branch,
     }
     public enum EDailyBoxState
     {

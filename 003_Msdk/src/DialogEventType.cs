@@ -9,4 +9,5 @@ public enum DialogEventType
     RightBtn,
     ToggleBtn,
     CloseDialog = CloseBtn, // the name CommonSys and MopupResultDialog read the close under
+    DET_OK = CloseBtn,      // LotteryBoxSys's name for its reward panel's close
 }

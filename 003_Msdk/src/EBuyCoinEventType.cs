@@ -7,5 +7,6 @@ public enum EBuyCoinEventType
     BuyCoin,
     BuyCoinMul,
     Close,
-    SkipAnimation
+    SkipAnimation,
+    GoToPay = ViewBuyCoinVipInfo,   // BuyCoinDialogSys's name: the VIP info button leads to the recharge
 }

@@ -12,4 +12,6 @@ public enum ETipWindownType
     JingPoLack, //精魄不足
     SkillPointLack, //技能点不足
     VipLackOpen,
+    NullType = None,   // ResourcesLackSys's name for showing nothing
+    NeedPrivilege = VipLack,   // the daily discount's name: the VIP (privilege) level is too low
 }

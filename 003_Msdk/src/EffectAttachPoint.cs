@@ -34,4 +34,6 @@ public enum EffectAttachPoint
     // FingureMap's names for the points of a normal figure, which it sends to the boss's.
     FX_Hit_Nomal = FX_Hit,
     POSITION_BEATEN_NOMAL = POSITION_BEATEN,
+    // The role creation's name for the count of points.
+    FX_POINT_TOTAL = COUNT,
 }

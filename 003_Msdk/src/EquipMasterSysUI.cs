@@ -47,7 +47,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 	public EquipMasterSysUI(Action<MiniGameEventType, object> uiEventCall)
 	{
 		m_uiEventCall = uiEventCall;
-		Transform uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
+		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
 		m_sysGO = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/EquipMasterGame"] as GameObject, uicameraTrans);
 
 		Btn_Back = TGCommonFunc.GetGameObjectByName(m_sysGO, "Button_Back");
@@ -97,7 +97,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 		}
 
 		m_uiEventCall = uiEventCall;
-		Transform uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
+		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
 		m_sysGO = (obj as GameObject);
 		PubMethod.GetInstanceGobyPrefab(m_sysGO, uicameraTrans);
 

@@ -544,7 +544,7 @@ public class FAQSysUI : MiniGamesSysUIBase
         // fixed value 0 and the random event is cleared.
         if (QuestionCount == 5)
         {
-            EldaRaCore.HandleGMCmd("sceneEventGame " + (int)(GameType.Puzzlemaster) + " 1 " + 0);//0表示运气不好,1表示运气好
+            EldaRaCore.HandleGMCmd("sceneEventGame " + (int)(GameClient.ESceneObjGameType.SOGameType_Quiz) + " 1 " + 0);//0表示运气不好,1表示运气好
             UIFightFieldChapterPanelScript.isStartRandomEvent = false;
         }
     }

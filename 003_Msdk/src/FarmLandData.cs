@@ -16,7 +16,7 @@ public class FarmLandData
     private readonly bool m_canSteal;                               //是否可以偷
     private readonly bool m_canFertilize;                           //是否可以施肥
 
-    public FarmLandData(GameClient.FarmDataInfo farmData, int id, bool isFriend)
+    public FarmLandData(GameClient.FarmDataInfo farmData, int id, bool isFriend = false)
     {
         this.Info = farmData;
         m_canSteal = false;

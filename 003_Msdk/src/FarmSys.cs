@@ -989,7 +989,7 @@ public class FarmSys : SubSysBase, IFarmSysCallback
                 // The stolen amount is the seed product times the steal percentage, with a floor
                 // of one. For example, Product 5 and m_nStealPer 10 give 50 / 100 = 0 in integer
                 // division, which is raised to 1.
-                int product = Mathf.Max(1, seedData.Product * plantData.m_nStealPer / 100);                
+                int product = Mathf.Max(1, (int)(seedData.Product * plantData.m_nStealPer / 100));                
                 string cont = string.Format(FarmSysPredefine.StealRecords, datas[i].player_name, product.ToString(), seedData.Item.ItemName);
                 string record = time + " " + cont;
                 m_stealRecords.Add(record);

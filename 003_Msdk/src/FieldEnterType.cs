@@ -36,5 +36,12 @@ public enum FieldEnterType : byte
     FET_CALLBACK_ON_EXIT_FIELD = HeroField,
     FinalBoss = ActivityScene,
     BEGIN_TEAMMATCH_BATTLE = TeamPvE,
+    SEED = BarbarianbreakoutTeam,           // the barbarian invasion's own fight
+    FIELD_HONOR_DUEL = FamilyGodBless,      // the family god blessing's fight
+    ENTER_FIELD_NONE = Scene,               // a node reached from an item's get-path dialog
+    EFET_MineFight = Mine,                  // the mine's attack on another player
+    EFET_Other = Mine_Defend,               // the line-up that holds a mine
+    EntetType_ArenaChallege = JJC,          // the arena's challenge
+    EntetType_ArenaDefence = JJC_Defend,    // the arena's defence line-up
     MaxValue = 255
 }

@@ -396,7 +396,7 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		EldaRaCore.GetIntance().GetAssetBundlePoolMgr().ClearAssetBundleByPath(FormationSysPredefine.m_formationSys);
 		EldaRaCore.GetIntance().GetAssetBundlePoolMgr().ClearAssetBundleByPath("PVPHeroChooseSys/PVPHeroChooseSys_New");
 	}
-	protected void SelectBtn(string name, bool resetPosition, int moveToSpecialId = -1, Action<int> reposFinishCall = null)
+	protected void SelectBtn(string name, bool resetPosition = true, int moveToSpecialId = -1, Action<int> reposFinishCall = null)
 	{
 		// Slots are drawn before the hero list, so SetSlotOpenInfo records the shown animations
 		// before the list is rebuilt.

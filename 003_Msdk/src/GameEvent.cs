@@ -7,4 +7,14 @@ public class GameEvent
     public EventMainType EvtType { get; set; }
 
     public object Para { get; set; }
+
+    public GameEvent()
+    {
+    }
+
+    public GameEvent(EventMainType evtType, object para)
+    {
+        EvtType = evtType;
+        Para = para;
+    }
 }

@@ -69,3 +69,27 @@ namespace ScrollUIEntitiesDetail { }
 namespace Hero_Soul { }
 namespace Client_SceneData { }
 namespace Common.LocalData { }
+// Imported by the lobby's panels and the screens the common methods reach (PvP, shops, mini-games).
+namespace Mono.Xml { }
+namespace Google3 { }
+namespace ClientData { }
+namespace Package { }
+namespace GameDefine { }
+namespace UI.Task { }
+namespace Systems.Battle { }
+namespace ClientServiceShare { }
+namespace Cross { }
+namespace GameData { }
+namespace ClientServiceSystem { }
+namespace PDP { }
+namespace table { }
+namespace GamePlayer.Account { }
+namespace ClientServiceGM.Proto { }
+namespace AccountModel { }
+namespace Shop { }
+namespace Telnefen.Code.Logic { }
+namespace U3D_Render.Common { }
+namespace Config { }
+namespace Phantom { }
+namespace Module_ResourceMgr { }
+namespace SPELL { }

@@ -42,7 +42,7 @@ public interface IFarmSysCallback
 	/// <summary>
 	/// Friend index together with the scene type it was picked from.
 	/// </summary>
-	void OnClickFriend(int index, FarmSceneType type);
+	void OnClickFriend(int index, FarmSceneType type = FarmSceneType.Land);
 
 	void OnWishAllFriend();
 

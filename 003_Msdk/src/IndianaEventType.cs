@@ -6,5 +6,6 @@ public enum IndianaEventType
 	Close,
 	One,
 	Ten,
-	Help
+	Help,
+	Back = Close,	// IndianaSys's name for the close button
 }

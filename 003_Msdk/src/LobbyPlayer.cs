@@ -664,7 +664,7 @@ public class LocalLobbyPlayer : LobbyPlayerBase
             return;
         }
 
-        if (btnData.m_btnType == BTN_TYPE.DIR)
+        if (btnData.m_btnType == BtnType.DirType)
         {
             // AbsDir.MAX marks "no direction", just as a zero vector does for touch input.
             if (btnData.m_dir == AbsDir.MAX)

@@ -749,8 +749,8 @@ public class LotteryBoxSys : SubSysBase, ILotteryBoxCallBack
                 m_showRewardUI = new ShowRewardCardPanel();
             }
 
-            // Preview pages come right after FirstRechargeReward in chest order, so the box index
-            // is added as an offset.
+            // Preview pages start at FirstRechargeReward in chest order, so the box index is added
+            // as an offset.
             m_showRewardUI.showUI((ShowRewardPanelType)((int)ShowRewardPanelType.FirstRechargeReward + m_boxId2Index[id]), false);
         }
     }

@@ -8,4 +8,5 @@ public enum PlayerFormationEventType
     RightBtn,
     ShareBtn,
     CloseBtn,
+    Center = CenterBtn,     // ArenaRankSys's name for the centre button
 }

@@ -2002,7 +2002,7 @@ public class PubMethod
     /// icon_name_ is "normal|lobby". The lobby variant is used only when it exists, e.g. "a|b"
     /// -&gt; "b" in the lobby and "a" elsewhere.
     /// </summary>
-    public static string GetSysIcon(SLimitSystemData sLimitSystemData, bool isLobby)
+    public static string GetSysIcon(SLimitSystemData sLimitSystemData, bool isLobby = true)
     {
         string spriteName = string.Empty;
         if (sLimitSystemData != null && sLimitSystemData.icon_name_ != null)
@@ -2500,7 +2500,7 @@ public class PubMethod
     /// Items go through the sid overload, so rewardCount is ignored for them and the bag count is
     /// used instead.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(int sId, ECostType costType, int rewardCount, bool isGray = false)
+    public static ItemNormalData GetItemNormalData(int sId, ECostType costType, int rewardCount = 0, bool isGray = false)
     {
         ItemNormalData _itemData = new ItemNormalData();
 

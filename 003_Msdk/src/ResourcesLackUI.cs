@@ -191,10 +191,10 @@ public class ResourcesLackUI
                         ToResSystem(ELimitSystemType.ELMT_DIAMOND_SHOP);
                         break;
                     case ETipWindownType.GoldMoneyLack:
-                        PublicDialogSys.GetInstance().ShowSysTypeDialog(ESubSys.BoJin);
+                        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESubSys.BoJin);
                         break;
                     case ETipWindownType.PointLack:
-                        PublicDialogSys.GetInstance().ShowSysTypeDialog(ESubSys.GuildBattle);
+                        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESubSys.GuildBattle);
                         break;
                     case ETipWindownType.VipLack:
                         ToResSystem(ELimitSystemType.ELMT_DIAMOND_SHOP);

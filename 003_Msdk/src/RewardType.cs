@@ -7,6 +7,8 @@ public enum RewardType
     Item,
     Card,
     MaxValue,
+    // The schedule's tips for a reward that is neither an item nor a card.
+    Other,
     // The names the soul box reads a draw's result kind under.
     PT_ITEM = Item,
     PT_CARD = Card,

@@ -822,7 +822,7 @@ public class ScheduleDialog : SubSysBase
             {
                 data.ItemNormalData.UseAtlas = PubMethod.GetAtlasByAtlasName(card.card_data_.atlasName_);
                 data.ItemNormalData.ItemIcon = card.card_data_.cardIcon_;
-                data.ItemNormalData.QualityBgName = PubMethod.GetQualityBGName((byte)ECardQualityLevelDef.ECardQualityLevel_White);
+                data.ItemNormalData.QualityBgName = PubMethod.GetQualityBGName((byte)GameClient.EQualityLevel.EQualityLevel_White);
                 data.ItemNormalData.ItemName = card.cardName_;
                 data.ItemNormalData.QualityColor = PubMethod.GetQualityColor(card.game_card_.card_official_rank_);
                 data.m_haveCount = "(拥有" + GameClient.game_client_.item_bag_.getItemCount((UInt16)reward_id_).ToString() + "件)";
@@ -924,7 +924,7 @@ public class ScheduleDialog : SubSysBase
                     // key below uses id minus 1000, so an id of 1002 reads GV_ActPointValue2.
                     int.TryParse(giftNode.Substring(giftNode.Length - 4), out id);
                     int type = 0;
-                    GameClient.game_client_.getActivityReward(id, 1, ref itemList, ref type);
+                    GameClient.game_client_.getActivityReward(id, 1, out itemList, ref type);
                     ScheduleDialogUI.TaskRewardsPanelData actPointData = new ScheduleDialogUI.TaskRewardsPanelData();
                     // This is the number of points still missing for that chest.
                     actPointData.actPoint = (int)GameClient.game_client_.getGlobalVar("GV_ActPointValue" + (id-1000)) - GameClient.game_client_.player_.act_point_;

@@ -14,4 +14,5 @@ public enum ScheduleDialogEventType
     GiftClick,
     GetAll,//领取所有的任务
     ReGetRewardClick,//重复领取奖励
+    Close = Back,      // ScheduleDialog's name for the back button
 }

@@ -45,7 +45,7 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 	public ShipLendArrowSysUI(Action<MiniGameEventType, object> callBack)
 	{
 		this.callBack = callBack;
-		Transform uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
+		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
 		gameObject = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/ShipLendArrowGame"] as GameObject, uicameraTrans);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
@@ -95,7 +95,7 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 			return;
 		}
 		this.callBack = callBack;
-		Transform uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
+		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
 		gameObject = (obj as GameObject);
 		PubMethod.GetInstanceGobyPrefab(gameObject, uicameraTrans);
 

@@ -889,7 +889,7 @@ public sealed class ShopSys : SubSysBase, IShopInterface
                         {
                             for (int k = 0; k < strengthLv.getCosts().Count; k++)
                             {
-                                if (strengthLv.getCosts()[k].type_ == (int)EShopCostType.EGT_STUFF)
+                                if (strengthLv.getCosts()[k].type_ == (int)ECostType.Item)
                                 {
                                     int id = strengthLv.getCosts()[k].id_;
                                     if (!needList.Contains(id))
@@ -934,7 +934,7 @@ public sealed class ShopSys : SubSysBase, IShopInterface
                     {
                         for(int k =0; k<breakConf.getCosts().Count; k++)
                         {
-                            if(breakConf.getCosts()[k].type_ == (int)EShopCostType.EGT_STUFF)
+                            if(breakConf.getCosts()[k].type_ == (int)ECostType.Item)
                             {
                                 int id = breakConf.getCosts()[k].id_;
                                 if (!needList.Contains(id))
@@ -951,7 +951,7 @@ public sealed class ShopSys : SubSysBase, IShopInterface
                     {
                         for (int k = 0; k < awakenLv.getCosts().Count; k++)
                         {
-                            if (awakenLv.getCosts()[k].type_ == (int)EShopCostType.EGT_STUFF)
+                            if (awakenLv.getCosts()[k].type_ == (int)ECostType.Item)
                             {
                                 int id = awakenLv.getCosts()[k].id_;
                                 if (!needList.Contains(id))

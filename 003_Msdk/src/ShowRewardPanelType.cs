@@ -9,4 +9,5 @@ public enum ShowRewardPanelType
     LotteryBoxBottom = 4,
     LotterySoul = 5,
     TimeGod = 6,
+    FirstRechargeReward = LotteryBoxTop,   // the first chest's page; LotteryBoxSys adds the chest's index
 }

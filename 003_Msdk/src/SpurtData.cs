@@ -53,7 +53,7 @@ public class SpurtItemDataMap
         get
         {
             List<SpurtItemData> itemDataList = new List<SpurtItemData>();
-            List<int> idList = PubMethod.game_client_.getSpurtGiftDataIds();
+            List<int> idList = GameClient.game_client_.getSpurtGiftDataIds();
             for (int ii = 0; ii < idList.Count; ii++)
             {
                 // Looks up by loop index, not by the value in idList, so this works only when the
@@ -71,7 +71,7 @@ public class SpurtItemDataMap
 
     public static SpurtItemData getDataById(int _id)
     {
-        SSpurtActivityItem data = PubMethod.game_client_.getSpurtGiftData(_id);
+        SSpurtActivityItem data = GameClient.getSpurtGiftData(_id);
         if (data != null)
         {
             return new SpurtItemData(data);

@@ -170,11 +170,11 @@ public class SpurtRewardPanel
         int rightSortNum = (int)SpurtRewardManager.Instance().GetActivityStatus(r);
         if (leftSortNum != rightSortNum)
         {
-            if (leftSortNum == (int)SpurtRewardShowStatus.CanTake)
+            if (leftSortNum == (int)ESpurtState.Complete)
             {
                 leftSortNum = -1;
             }
-            if (rightSortNum == (int)SpurtRewardShowStatus.CanTake)
+            if (rightSortNum == (int)ESpurtState.Complete)
             {
                 rightSortNum = -1;
             }

@@ -171,7 +171,7 @@ public class WishTreeUI
 
         m_isGetReward = info.home_wish_stat;
 
-        long curTimeStamp = GameClient.getDateSec();
+        long curTimeStamp = (long)GameClient.getDateSec();
         if (isMyScene)
         {
             //state 0：空 1：己收获 2：他人收获

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
 // GameClient's nested records and holders that the managed code builds and fills itself, and
 // records that only 003_Msdk's code reads.
@@ -634,6 +635,7 @@ public abstract partial class GameClient
 		public int drop_type2_;
 	}
 
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SPvpRecord
 	{
 		public byte record_type_;
@@ -641,6 +643,7 @@ public abstract partial class GameClient
 		public string record_str_;
 	}
 
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SPvpRollRecord
 	{
 		public byte record_type_;

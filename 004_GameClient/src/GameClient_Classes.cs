@@ -1161,7 +1161,7 @@ public abstract partial class GameClient
         return new ushort[] { LOWER_PET_EXP_DAN, MID_PET_EXP_DAN, ADVANCED_PET_EXP_DAN, SUPER_PET_EXP_DAN };
     }
 
-    public int getMopUpVoucherId()
+    public ushort getMopUpVoucherId()
     {
         return MOP_UP_VOUCHER;
     }

@@ -14,6 +14,7 @@ namespace UnityEngine
         public float playbackSpeed { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
+        public float startDelay { get; set; }
         public bool isPlaying { get { return m_playing && !m_paused && (loop || Time.time - m_startedAt < duration); } }
         public bool isPaused { get { return m_paused; } }
         public float time { get { return m_playing ? (Time.time - m_startedAt) * playbackSpeed : 0f; } set { m_startedAt = Time.time - value; } }

@@ -26,6 +26,17 @@ namespace UnityEngine
         }
     }
 
+    // Kept, not simulated: nothing moves a body (no gravity or forces are applied).
+    public class CapsuleCollider : Collider
+    {
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+    }
+
     public class Collider2D : Component
     {
         public bool enabled { get; set; } = true;

@@ -645,7 +645,7 @@ public abstract partial class GameClient
                 int skillId = 1;
                 if (playerBase != null)
                 {
-                    if (playerBase.CurrentSkillID != skillId)
+                    if ((int)playerBase.CurrentSkillID != skillId)
                     {
                         playerBase.SetPlayerSkill(skillId);
                     }
@@ -713,7 +713,7 @@ public abstract partial class GameClient
             {
                 skillID = 5;
             }
-            if (playerBase.CurrentSkillID != skillID)
+            if ((int)playerBase.CurrentSkillID != skillID)
             {
                 playerBase.SetPlayerSkill(skillID);
             }

@@ -78,7 +78,7 @@ namespace PVPNew
 		/// Null or empty lines are ignored. With immediately set, one line is shown at once on top
 		/// of the timer's normal pace.
 		/// </summary>
-		public void AddData(string info, bool immediately)
+		public void AddData(string info, bool immediately = false)
 		{
 			if (!string.IsNullOrEmpty(info))
 			{
@@ -90,7 +90,7 @@ namespace PVPNew
 			}
 		}
 
-		public void AddData(List<string> infos, bool immediately)
+		public void AddData(List<string> infos, bool immediately = false)
 		{
 			if (infos != null)
 			{

@@ -1066,7 +1066,7 @@ namespace PVPNew
             }
             string prefabName = vsData.resName;
             EldaRaCore.GetIntance().GetCharacterFactory().CreateCharacter(AssetType.AT_Player, prefabName, vsData.fashion
-                , vsData.wingId, vsData.proId, vsData.showFashion, vsData.artifactLv, true, true, (_obj) =>
+                , vsData.wingId, (int)vsData.proId, vsData.showFashion, vsData.artifactLv, true, true, (_obj) =>
                 {
                     GameObject go = _obj as GameObject;
                     if (null != go)

@@ -8,6 +8,7 @@ public enum EPVPSysType : byte
     FeastTheArmy,//犒赏三军
     TopGenerals, //天下无双
     None,
+    Camp = HuLao,   // the PvP screen's name for the camp battle
 }
 
 
