@@ -2,7 +2,6 @@ using ClientServerCommon;
 using static GameClient;
 using Protocol;
 using ProtoTable;
-using ScrollRectExpand;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -217,7 +216,7 @@ public class ItemGetPathDialog
     void ShowHeroInfo(ushort fragID)
     {
         GameClient.ItemData item = EldaRaCore.GetIntance().getItemData(fragID);
-        if (item != null && item.sitem_data_.item_type_ == (byte)EBagItemType.IT_CARD)
+        if (item != null && item.sitem_data_.item_type_ == (byte)EItemType.CARD)
         {
             // For a card-type item, item_effect_param1_ holds the id of the card it belongs to.
             GameCard card = EldaRaCore.GetIntance().card_bag_.getGameCard(item.sitem_data_.item_effect_param1_);

@@ -30,5 +30,8 @@ public enum EffectAttachPoint
     /// <summary>
     /// COUNT can size arrays indexed by this enum.
     /// </summary>
-    COUNT
+    COUNT,
+    // FingureMap's names for the points of a normal figure, which it sends to the boss's.
+    FX_Hit_Nomal = FX_Hit,
+    POSITION_BEATEN_NOMAL = POSITION_BEATEN,
 }

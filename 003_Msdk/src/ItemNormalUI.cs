@@ -194,7 +194,7 @@ public class ItemNormalUI
                             m_itemParticleGo.SetActive(true);
                         }
 
-                        if (itemdatadata.sitem_data_.item_type_ == (byte)xc.ItemTable.eType.CARD_DEBRIS)
+                        if (itemdatadata.sitem_data_.item_type_ == (byte)GameClient.EItemType.card_fraction)
                         {
                             m_fragParticleGo.SetActive(true);
                             m_isCardFragment = true;
@@ -368,7 +368,7 @@ public class ItemNormalUI
                             m_itemParticleGo.SetActive(true);
                         }
 
-                        if (itemdatadata.sitem_data_.item_type_ == (byte)xc.ItemTable.eType.CARD_DEBRIS)
+                        if (itemdatadata.sitem_data_.item_type_ == (byte)GameClient.EItemType.card_fraction)
                         {
                             m_fragParticleGo.SetActive(true);
                             m_isCardFragment = true;

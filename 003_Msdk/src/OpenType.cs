@@ -5,4 +5,7 @@ public enum OpenType
 { 
     Level = 0,
     FieldNode,
+
+    // The auto guide's name for the player's level.
+    HeroLevel = Level,
 }
