@@ -107,6 +107,7 @@ public enum ESubSys : byte
     ESubSys_BindFriend = BindFriend,
     EMail = Email,
     EWelfare = Welfare,
+    RecruitSys = LotteryCardSys, // the recruit limit-system's screen (PubMethod opens it, its red dot is LotteryCardSys's)
 
     // Names of systems this game does not have: values of their own, which no sub-system answers.
     ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENAENTET, ARENANPC, ARENASOUTH, AttriAlloc, AudtionSys,
@@ -120,7 +121,7 @@ public enum ESubSys : byte
     FIGHT_TEAM_EDIT, FirstChargeSys, FLOWLIGHT_EXCHANGE, FLOWLIGHT_SHOP, FORGE, FullScreen_Merge, GiftBagSys,
     GIRT_CLICK_PRIZE, GOLDMINE, GuildBattle, Hall, HERO_INFO, HERO_STRENGTHEN, HookMapFBSys, HORGON_LIGHT,
     ITEM_LIST, KingDomLobbySys, LimitBuySys, LimitShop, Loading, MainCity, MainCityUISys, MallSys, MarketSys,
-    MultiActivitySys, OFF_LINE_ARENA, OnLinePlayerInfo, RecruitSys, ReturnRedeemSys, RiskHall,
+    MultiActivitySys, OFF_LINE_ARENA, OnLinePlayerInfo, ReturnRedeemSys, RiskHall,
     RouletteSys, RUNE_TEST, SceneSys, SignSys, SOUTH, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
     SuitGainSys, TEACH, TeamLeaderSys, TeamPlayerSys, TELEPORTATION, three_day, TitleSys, TOWER, WeekMemberSys,
     WEN_DOU, WORLDMAP,
