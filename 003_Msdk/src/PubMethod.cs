@@ -2887,10 +2887,10 @@ public class PubMethod
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 0);
                 break;
             case ELimitSystemType.ELST_PLAYER_FASHION:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 1);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Clothes);
                 break;
             case ELimitSystemType.ELST_PLAYER_WINGS:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 2);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Wing);
                 break;
             case ELimitSystemType.ELST_PLAYER_TITLE:
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 3);

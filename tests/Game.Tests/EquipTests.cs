@@ -1,0 +1,76 @@
+using System.Runtime.InteropServices;
+using Xunit;
+
+// E1 and E6 as far as the build holds them: the core's answers to the bag and fashion requests,
+// through GameClientAdapter, into the bags that BagSystem and PlayerFashionSys read.
+[Collection("GameClient")]
+public class EquipTests
+{
+    static T Callback<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+
+    static GameClient StartWithFashions(params int[] ids)
+    {
+        var client = TestClient.Start();
+        client.player_ = new GameClient.SUserPlayer();
+        foreach (int id in ids)
+        {
+            client.Fashion_bag_.addPlayerFashion(new PlayerFashion { id_ = id, guid_ = 500 + id, state_ = 1 });
+        }
+        return client;
+    }
+
+    [Fact]
+    public void EquippingAFashionPutsItInItsSlotShowsItFromSlotOneAndTellsTheClient()
+    {
+        var client = StartWithFashions(11);
+
+        Callback<ClientImport.ThandleEquipFashion>("set_handleEquipFashion")(client.local_client_id_, 1, 0, 11, 0, 0);
+
+        var equipped = client.Fashion_bag_.getEquipFashionByIndex(1);
+        Assert.Equal(11, equipped.id_);
+        Assert.Equal(2, equipped.state_);
+        Assert.Equal(11, client.player_.player_fashion_id_);
+        // PlayerSys hands these on to PlayerFashionSys, which reads the slot and the new id
+        Assert.Equal(new object[] { (byte)1, 0, 11, 0, 0 }, Assert.Single(TestClient.CallsOf(client, "HandleEquipFashionCmd")));
+    }
+
+    [Fact]
+    public void DraggingAFashionSwapsWithAFullSlotMovesToAnEmptyOneAndFailsWithoutChange()
+    {
+        var client = StartWithFashions(11, 12);
+        var equip = Callback<ClientImport.ThandleEquipFashion>("set_handleEquipFashion");
+        var drag = Callback<ClientImport.ThandleDragEquipApperance>("set_handleDragEquipApperance");
+        equip(client.local_client_id_, 1, 0, 11, 0, 0);
+        equip(client.local_client_id_, 2, 0, 12, 0, 0);
+
+        drag(client.local_client_id_, 0, 1, 1, 2);
+        Assert.Equal(12, client.Fashion_bag_.getEquipFashionByIndex(1).id_);
+        Assert.Equal(11, client.Fashion_bag_.getEquipFashionByIndex(2).id_);
+        Assert.Equal(12, client.player_.player_fashion_id_);
+
+        drag(client.local_client_id_, 0, 1, 2, 5);
+        Assert.Null(client.Fashion_bag_.getEquipFashionByIndex(2));
+        Assert.Equal(5, client.Fashion_bag_.getEquipFashionByIndex(5).equip_index_);
+
+        drag(client.local_client_id_, 0, 0, 1, 5);
+        Assert.Equal(12, client.Fashion_bag_.getEquipFashionByIndex(1).id_);
+        Assert.Equal(2, TestClient.CallsOf(client, "HandleDragEquipApperanceCmd").Count);
+    }
+
+    [Fact]
+    public void AnItemUsedUpLeavesTheBagAndOneLeftStays()
+    {
+        var client = TestClient.Start();
+        client.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Callback<ClientImport.ThandleAddItem>("set_handleAddItem")(client.local_client_id_, 7, 301, 5);
+        var change = Callback<ClientImport.ThandleChangeItem>("set_handleChangeItem");
+
+        change(client.local_client_id_, 7, 1);
+        Assert.Equal(1, client.item_bag_.getItemCount(301));
+
+        change(client.local_client_id_, 7, 0);
+        Assert.Null(client.item_bag_.firstGameItem(301));
+        Assert.Null(client.item_bag_.getGameItem(7));
+        Assert.Equal(2, TestClient.CallsOf(client, "HandleChangeItemCmd").Count);
+    }
+}
