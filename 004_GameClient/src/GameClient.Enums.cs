@@ -172,9 +172,13 @@ public abstract partial class GameClient
 		EBIT_Gold_Quest
 	}
 
+	/// <summary>
+	/// A fashion's or wings' state_ that leaves it out of the bag list: 2, worn, as
+	/// FashionDataMgr's first build of the list leaves it out.
+	/// </summary>
 	public enum EBagItemState
 	{
-		EIS_delete
+		EIS_delete = 2
 	}
 
 	public enum EBillBoardType

@@ -58,6 +58,20 @@ public class EquipTests
     }
 
     [Fact]
+    public void WingsEquippedFromTheCoreAreWornSoDeletingThemFreesTheirSlot()
+    {
+        var client = StartWithFashions();
+        client.wings_bag_.addPlayerWings(new PlayerWings { inst_id_ = 21, guid_ = 600, state_ = 1 });
+
+        Callback<ClientImport.ThandleEquipWings>("set_handleEquipWings")(client.local_client_id_, 1, 0, 21);
+        Assert.Equal(2, client.wings_bag_.getPlayerWings(21).state_);
+        Assert.Equal(21, client.player_.player_wings_id_);
+
+        Callback<ClientImport.ThandleDelWings>("set_handleDelWings")(client.local_client_id_, 21);
+        Assert.False(client.wings_bag_.equip_wings_.ContainsKey(1));
+    }
+
+    [Fact]
     public void AnItemUsedUpLeavesTheBagAndOneLeftStays()
     {
         var client = TestClient.Start();
