@@ -2,7 +2,6 @@ using ClientServerCommon;
 using static GameClient;
 using Protocol;
 using ProtoTable;
-using ScrollRectExpand;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
