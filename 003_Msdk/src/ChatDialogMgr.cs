@@ -387,7 +387,7 @@ public class ChatDialogMgr : IEventHandler, IChatDialogCallback
                                 string linkContent = string.Empty;
                                 if (linkBlock.linkType_ == (byte)ELinkType.Card)
                                 {
-                                    Card _c = GameClient.game_client_.getCardData(int.Parse(linkBlock.str_content_));
+                                    SCardData _c = GameClient.game_client_.getCardData(int.Parse(linkBlock.str_content_));
                                     linkContent = _c.cardName_;
                                 }
                                 else if (linkBlock.linkType_ == (byte)ELinkType.Rune)

@@ -7,7 +7,7 @@ using UnityEngine.Events;
 /// </summary>
 public class ChatInfoSimpleUI
 {
-    private IChatDialogCallback callback = null;
+    protected IChatDialogCallback callback = null;
 
     public ChatInfoSimpleData data = null;
     public GameObject gameObject = null;

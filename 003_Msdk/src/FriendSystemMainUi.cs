@@ -541,7 +541,7 @@ public class FriendSystemMainUi
         {
             for (int i = 0; i < GameClient.game_client_.friend_sys_.friend_requests_.Count; i ++)
             {
-                newFriendSystem.ShowConfirmAddFriendUi(GameClient.game_client_.friend_sys_.friend_requests_[i].friend_db_id_);
+                newFriendSystem.ShowConfirmAddFriendUi(GameClient.game_client_.friend_sys_.friend_requests_[i].friend_db_id_, false);
             }
             ClearMessageList();
         } 

@@ -54,6 +54,8 @@ public class TGEnum
 		// clicked in the lobby or from the chat, a friend, and the count.
 		localLobby = LobbyPlayer, localFamily = FamilyPlayer, LocalHero = LobbyPlayer, NotOwesPlayerHero = Chat,
 		PS_FRIEND = Friend, TypeNum = Max,
+		// A recent contact of the friend screen who is not a friend: a player met through chat.
+		PS_LastFriend = Chat,
 	}
 
 	public enum PlayerStateEnum
@@ -75,7 +77,10 @@ public class TGEnum
 		JoinFamily,
 		DeleteFriend,
 		LookLineup,
-		InvitePK
+		InvitePK,
+
+		// The name RoleFunctionManager writes.
+		None = NONE
 	}
 
 	public enum OpreatePlayerEnum

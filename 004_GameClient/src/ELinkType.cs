@@ -5,5 +5,9 @@ public enum ELinkType : byte
 {
     ELinkType_Item,
     ELinkType_Card,
-    ELinkType_Rune
+    ELinkType_Rune,
+
+    // The names ChatDialogMgr uses.
+    Card = ELinkType_Card,
+    Rune = ELinkType_Rune
 }

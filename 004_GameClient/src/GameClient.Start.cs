@@ -8,32 +8,11 @@ using System.Runtime.InteropServices;
 public abstract partial class GameClient
 {
 	/// <summary>
-	/// The version the native core was built as; LoginSys shows it beside the build id.
-	/// </summary>
-	public static string getClientVersion()
-	{
-		return Marshal.PtrToStringAnsi(ClientImport.getVersionBuildStr());
-	}
-
-	/// <summary>
 	/// Seconds until the shop of that type refreshes.
 	/// </summary>
 	public int getShopTimeCd(byte shop_type)
 	{
 		return ClientImport.getShopTimeCd(local_client_id_, shop_type);
-	}
-
-	/// <summary>
-	/// The player met in PvP, or null when the core holds none.
-	/// </summary>
-	public Locate_PlayerInfo_Pack getPvpTargetData()
-	{
-		IntPtr data_ptr = ClientImport.getPvpTargetData(local_client_id_);
-		if (data_ptr == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(data_ptr, typeof(Locate_PlayerInfo_Pack));
 	}
 
 	/// <summary>
@@ -47,22 +26,6 @@ public abstract partial class GameClient
 			return null;
 		}
 		return (SColorStyleData)Marshal.PtrToStructure(data_ptr, typeof(SColorStyleData));
-	}
-
-	/// <summary>
-	/// 0 when the text holds no blocked word, else 1; the text comes back filtered.
-	/// </summary>
-	public int stringFilter(ref string content)
-	{
-		return FilterWords(ref content) ? 0 : 1;
-	}
-
-	/// <summary>
-	/// A card's growth of command, strength and intellect at that star.
-	/// </summary>
-	public int getCardPropsStarGrowth(int card_sid, int star, ref float command, ref float strengh, ref float intellect)
-	{
-		return ClientImport.getCardPropsStarGrowth(local_client_id_, card_sid, star, ref command, ref strengh, ref intellect);
 	}
 
 	/// <summary>

@@ -16,4 +16,14 @@ public class GameMail
     public byte state_ = 0;
     public DateTime time_;
     public List<GameClient.PlayerReward> accessory_;
+
+    /// <summary>
+    /// The values of state_ that the mail screen reads; its list sorts by state ascending
+    /// ("null->undo->readed"), unread mail before read.
+    /// </summary>
+    public static class MAIL_STATE
+    {
+        public const byte MAIL_STATE_UNREAD = 1;
+        public const byte MAIL_STATE_READED = 2;
+    }
 }
