@@ -84,6 +84,9 @@ public enum ESubSys : byte
     ESubSys_ActivityScene = ActivityScene,
     ESubSys_FamilyFete = FamilyFeteSys,
     NewFriend = Friend, NewFriendSys = Friend, NewFriendSystem = Friend, FRIEND = Friend, FriendSys = Friend,
+    // The private chat with a player that the menu and the team screen open: the friend screen, which
+    // reads the player from the para and opens the talk with them.
+    ChatPopUI = Friend, ChatEquipList = Friend,
     PlayerSys = PlayerSystem,
     MysteryValleySys = MysteryValley,
     FarmSys = Farm, FARM = Farm,
@@ -110,8 +113,8 @@ public enum ESubSys : byte
 
     // Names of systems this game does not have: values of their own, which no sub-system answers.
     ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENAENTET, ARENANPC, ARENASOUTH, AttriAlloc, AudtionSys,
-    BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE, ChatEquipList,
-    ChatPopUI, ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
+    BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE,
+    ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
     ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
     ESS_RECHARGE, ESubChargeView, ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,

@@ -277,8 +277,8 @@ public partial class EldaRaCore
     public override void HandleFriendSysResetDailyCmd() => Pump("HandleFriendSysResetDailyCmd");
     public override void HandleSendFriendPowerCmd(int oper) => Pump("HandleSendFriendPowerCmd", oper);
     public override void HandleSendAllFriendsPowerCmd(int state) => Pump("HandleSendAllFriendsPowerCmd", state);
-    public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", state, type);
-    public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", p_id, num, state, type);
+    public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", type, state);
+    public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", type, p_id, num, state);
     public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards) => Pump("handleSearchMinersRspCmd", kind, infos, cards);
     public override void handleUpdateMiningRspCmd(int ret, SMineMiner_Pack miner) => Pump("handleUpdateMiningRspCmd", ret, miner);
     public override void handleMineBeginMiningRspCmd(byte result, int mineral_type, long begin_time) => Pump("HandlePlayerBeginMiningCmd", result, mineral_type, begin_time);

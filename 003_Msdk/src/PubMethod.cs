@@ -2870,6 +2870,9 @@ public class PubMethod
             case ELimitSystemType.ELST_FRIEND_SYS:
                 para = new ChangeSysPara(ESubSys.NewFriendSys);
                 break;
+            case ELimitSystemType.MAIL:
+                para = new ChangeSysPara(ESubSys.Email);
+                break;
             case ELimitSystemType.ELST_FIELDMAP:
                 para = new SceneSysPara(true);
                 break;
