@@ -40,5 +40,6 @@ namespace GCGame { }
 namespace GCGame.Table { }
 namespace Scripts.UI { }
 namespace Logic { }
+namespace PDP { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
