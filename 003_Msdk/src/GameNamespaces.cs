@@ -40,6 +40,7 @@ namespace GCGame { }
 namespace GCGame.Table { }
 namespace Scripts.UI { }
 namespace Logic { }
+namespace PDP { }
 namespace Carriage.UIBasicInterface.View { }
 namespace TsiU3DLib { }
 namespace Ultimate { }
