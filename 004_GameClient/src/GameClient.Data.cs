@@ -595,14 +595,6 @@ public abstract partial class GameClient
 		public int end_round_;
 	}
 
-	public class SLotteryResultItem
-	{
-		public byte type_;
-		public int card_id_;
-		public int item_id_;
-		public int num_;
-	}
-
 	public class SnatchAwardInfo
 	{
 		public int activity_id;

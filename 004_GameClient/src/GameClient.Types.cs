@@ -1770,6 +1770,15 @@ public abstract partial class GameClient
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SLotteryResultItem
+	{
+		public byte type_;
+		public int card_id_;
+		public int item_id_;
+		public int num_;
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SMineMiner_Pack
 	{
 		public long p_id_;

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+// Heroes, pets and runes (H1-H10, P1-P4, R1-R4) as far as the build holds them: the core's answers
+// to their requests, through GameClientAdapter, into the bags their screens read, and on to the
+// screens as the FromServer events EldaRaCore pumps.
+[Collection("GameClient")]
+public class HeroesTests : IDisposable
+{
+    class Listener : IEventHandler
+    {
+        public readonly List<FromServerData> Heard = new List<FromServerData>();
+        public bool HandleMessage(GameEvent evt) { Heard.Add((FromServerData)evt.Para); return true; }
+        public bool IsHasHandler(GameEvent evt) { return true; }
+        public object[] Args(string cmd) { return Heard.Find(d => d.m_cmd == cmd)?.m_paraList.ToArray(); }
+    }
+
+    readonly EldaRaCore m_core;
+    readonly Listener m_listener = new Listener();
+    readonly List<IntPtr> m_native = new List<IntPtr>();
+
+    public HeroesTests()
+    {
+        EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
+        m_core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
+        m_core.initGameClient();
+        m_core.GetEventMgr().RegisterHandler(m_listener, EventMainType.FromServer);
+    }
+
+    public void Dispose()
+    {
+        m_native.ForEach(Marshal.FreeHGlobal);
+    }
+
+    static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+
+    // A record as the core hands it: a pointer to its native copy.
+    IntPtr Native(object record)
+    {
+        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(record, p, false);
+        m_native.Add(p);
+        return p;
+    }
+
+    // A hero in the bag, as the core's card table and HandleAddCardCmd put it there (the core
+    // stand-in holds no card table).
+    void AddCard(int sid)
+    {
+        m_core.card_bag_.addGameCard(new GameCard
+        {
+            card_data_ = new GameClient.SCardData { card_sid_ = sid },
+            game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1, card_star_level_ = 1 },
+        });
+    }
+
+    [Fact]
+    public void AHeroStarredAndRankedUpShowsItInTheBagAndTellsTheDetailScreen()
+    {
+        AddCard(1001);
+
+        Core<ClientImport.ThandleCardStar>("set_handleCardStar")(m_core.local_client_id_, 1001, 3);
+        Core<ClientImport.ThandleCardOfficialRankUp>("set_handleCardOfficialRankUp")(m_core.local_client_id_, 1001, 1, 2);
+
+        GameCard card = m_core.card_bag_.getGameCard(1001);
+        Assert.Equal(3, card.game_card_.card_star_level_);
+        Assert.Equal(2, card.game_card_.card_official_rank_);
+        Assert.Equal(new object[] { 1001, (byte)3 }, m_listener.Args("HandleCardStarCmd"));
+        Assert.Equal(new object[] { 1001, 1, 2 }, m_listener.Args("HandleCardOfficialRankUpCmd"));
+    }
+
+    [Fact]
+    public void ExpItemsFedToAHeroRaiseItsExpAndLevelAndAnUnknownHeroIsNotAnnounced()
+    {
+        AddCard(1002);
+
+        Core<ClientImport.ThandleCardExpChange>("set_handleCardExpChange")(m_core.local_client_id_, 1002, 80f);
+        Core<ClientImport.ThandleCardLevelUp>("set_handleCardLevelUp")(m_core.local_client_id_, 1002, 5);
+        Core<ClientImport.ThandleCardLevelUp>("set_handleCardLevelUp")(m_core.local_client_id_, 4040, 9);
+
+        GameCard card = m_core.card_bag_.getGameCard(1002);
+        Assert.Equal(80f, card.game_card_.card_exp_);
+        Assert.Equal(5, card.game_card_.card_level_);
+        Assert.Single(m_listener.Heard, d => d.m_cmd == "HandleCardLevelUpCmd");
+        // the upgrade dialog lists the four experience items, lower to super
+        Assert.Equal(new ushort[] { 30013, 30014, 30015, 30016 }, m_core.getCardExpItems());
+    }
+
+    [Fact]
+    public void APetTheCoreAddsLevelsAndStarsUpInThePetBagAndLeavesIt()
+    {
+        var pet = new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" };
+        Core<ClientImport.ThandleAddPet>("set_handleAddPet")(m_core.local_client_id_, pet);
+        Core<ClientImport.ThandlePetLevelUp>("set_handlePetLevelUp")(m_core.local_client_id_, 70, 4);
+        Core<ClientImport.ThandlePetStarUp>("set_handlePetStarUp")(m_core.local_client_id_, 70, 2);
+
+        GamePet bagPet = m_core.pet_bag_.getGamePet(70);
+        Assert.Equal(4, bagPet.game_pet_.pet_level_);
+        Assert.Equal(2, bagPet.game_pet_.pet_star_level_);
+        Assert.Equal(new object[] { 70, 4 }, m_listener.Args("HandlePetLevelUpCmd"));
+
+        Core<ClientImport.ThandleDelPet>("set_handleDelPet")(m_core.local_client_id_, 70);
+        Assert.Null(m_core.pet_bag_.getGamePet(70));
+        Assert.Equal(new object[] { 70 }, m_listener.Args("HandleDelPetCmd"));
+    }
+
+    [Fact]
+    public void APetBoundToAHeroAndLetGoReachesTheHeroScreenWithItsSlot()
+    {
+        Core<ClientImport.ThandlePetCombineCard>("set_handlePetCombineCard")(m_core.local_client_id_, 1003, 71, 0);
+        Core<ClientImport.ThandlePetUncombineCard>("set_handlePetUncombineCard")(m_core.local_client_id_, 1003, 0);
+
+        Assert.Equal(new object[] { 1003, 71, (byte)0 }, m_listener.Args("HandlePetCombineCardCmd"));
+        Assert.Equal(new object[] { 1003, (byte)0 }, m_listener.Args("HandlePetUncombineCardCmd"));
+    }
+
+    [Fact]
+    public void ARuneAddedStrengthenedAndDestroyedFollowsInTheRuneBag()
+    {
+        Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(m_core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Core<ClientImport.ThandleRuneStrengthen>("set_handleRuneStrengthen")(m_core.local_client_id_, 30001, 4, 3, 3);
+
+        GameClient.RuneInst rune = m_core.rune_bag_.GetRuneInst(30001);
+        Assert.Equal(4, rune.level_);
+        Assert.Equal(3, rune.color_);
+        Assert.Equal(new object[] { 30001, (byte)4, (byte)3, 3 }, m_listener.Args("HandleRuneInstStrengthenCmd"));
+
+        Core<ClientImport.ThandleDelRuneInst>("set_handleDelRuneInst")(m_core.local_client_id_, 30001);
+        Assert.Null(m_core.rune_bag_.GetRuneInst(30001));
+    }
+
+    [Fact]
+    public void AGeneralsUpdateReplacesTheKnownOneAndAddsANewOne()
+    {
+        var update = Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo");
+        update(m_core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1990, m_ucStage = 1, m_ucLevel = 2 }));
+        update(m_core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1990, m_ucStage = 2, m_ucLevel = 5 }));
+        update(m_core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1 }));
+
+        Assert.Equal(2, m_core.general_sys_.m_sGenerals.Count);
+        Assert.Equal(5, m_core.general_sys_.GetGenInfo(1990).m_ucLevel);
+        Assert.Equal(3, m_listener.Heard.FindAll(d => d.m_cmd == "HandleGeneralUpdateInfoCmd").Count);
+    }
+
+    [Fact]
+    public void ACardDrawReachesTheRecruitScreenWithWhatWasDrawn()
+    {
+        var items = new IntPtr[10];
+        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
+        items[1] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
+
+        Core<ClientImport.ThandleLotteryResult>("set_handleLotteryResult")(m_core.local_client_id_, 2, items, 8, 1);
+
+        object[] args = m_listener.Args("HandleLotteryResultCmd");
+        var drawn = (List<GameClient.SLotteryResultItem>)args[0];
+        Assert.Equal(new[] { 1004, 0 }, drawn.ConvertAll(i => i.card_id_));
+        Assert.Equal(30013, drawn[1].item_id_);
+        Assert.Equal(new object[] { 8, (byte)1 }, new[] { args[1], args[2] });
+    }
+}
