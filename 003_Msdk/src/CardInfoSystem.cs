@@ -729,7 +729,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(this, EventMainType.CommonAlertWinEvent);
         m_msgHandlerDic = new Dictionary<string, ServerMsgHandlerDelegate>()
         {
-            {"HandleEquipItemCmd", (serverData) => { HandleCardDressUpItem((int)serverData.m_paraList[0], (GameClient.EEquipIndex)(int)serverData.m_paraList[1], (int)serverData.m_paraList[2]); } },
+            {"HandleEquipItemCmd", (serverData) => { HandleCardDressUpItem((int)serverData.m_paraList[1], (GameClient.EEquipIndex)(byte)serverData.m_paraList[2], (int)serverData.m_paraList[0]); } },
             {"HandleCardLevelUpCmd", (serverData) => { HandleCardLevelUpCmd((int)serverData.m_paraList[0], (byte)serverData.m_paraList[1]); } },
             {"HandleCardStarCmd", (serverData) => { HandleCardStarCmd((int)serverData.m_paraList[0], (byte)serverData.m_paraList[1]); } },
             {"HandleCardOfficialRankUpCmd", (serverData) => { HandleCardOfficialRankUpCmd((int)serverData.m_paraList[0], (int)serverData.m_paraList[1], (int)serverData.m_paraList[2]); } },
