@@ -189,7 +189,7 @@ public partial class EldaRaCore
     public override void HandleSellItem(int item_sid) => Pump("HandleSellItem", item_sid);
     public override void HandleBuyItem(int item_sid, int code) => Pump("HandleBuyItem", item_sid, code);
     public override void HandleSellArtwareItem() => Pump("HandleSellArtwareItem");
-    public override void HandleSynthEquip(int num, int item_sid, int synth_type) => Pump("HandleSynthEquip", num, item_sid, synth_type);
+    public override void HandleSynthEquip(int num, int item_sid, int synth_type) => Pump("HandleSynthEquip", item_sid, synth_type, num);
     public override void HandleMultilevelSynthEquip(int item_sid) => Pump("handleMultilevelSynthEquip", item_sid);
     public override void HandleRandomName(string random_name) => Pump("HandleRandomName", random_name);
     public override void HandleAddQuestCmd(SQuestData quest_data) => Pump("HandleAddQuestCmd", quest_data);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using UnityEngine;
 using Xunit;
 
 // E1 and E6 as far as the build holds them: the core's answers to the bag and fashion requests,
@@ -69,6 +71,31 @@ public class EquipTests
 
         Callback<ClientImport.ThandleDelWings>("set_handleDelWings")(client.local_client_id_, 21);
         Assert.False(client.wings_bag_.equip_wings_.ContainsKey(1));
+    }
+
+    class Listener : IEventHandler
+    {
+        public readonly List<FromServerData> Heard = new List<FromServerData>();
+        public bool HandleMessage(GameEvent evt) { Heard.Add((FromServerData)evt.Para); return true; }
+        public bool IsHasHandler(GameEvent evt) { return true; }
+    }
+
+    [Fact]
+    public void ASynthesisAnswerReachesTheScreensAsItemKindAndCount()
+    {
+        EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
+        var core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
+        core.initGameClient();
+        var listener = new Listener();
+        core.GetEventMgr().RegisterHandler(listener, EventMainType.FromServer);
+
+        // the core answers (count, item, kind); BagSystem, PlayerSys and CardInfoSystem read the item first
+        Callback<ClientImport.ThandleSynthEquip>("set_handleSynthEquip")(core.local_client_id_, 3, 301, 1);
+
+        Assert.Equal("HandleSynthEquip", listener.Heard[0].m_cmd);
+        Assert.Equal(new object[] { 301, 1, 3 }, listener.Heard[0].m_paraList);
     }
 
     [Fact]
