@@ -1210,14 +1210,14 @@ public class ConquerSysUI
                         if (PlayerList[i].name.Equals(dataList[i].name) == false)
                         {
 							UnityEngine.Object.Destroy(PlayerList[i]);
-							GameObject Role = m_characterFactory.CreateCharacter(newRes, dataList[i].fashion, dataList[i].wingId, dataList[i].proId, dataList[i].showFashion, dataList[i].artifactLv, true, true);
+							GameObject Role = m_characterFactory.CreateCharacter(newRes, dataList[i].fashion, dataList[i].wingId, (int)dataList[i].proId, dataList[i].showFashion, dataList[i].artifactLv, true, true);
 							Role.name = dataList[i].name;
 							PlayerList[i] = Role;
                         }
                     }
                     else
                     {
-						GameObject Role = m_characterFactory.CreateCharacter(newRes, dataList[i].fashion, dataList[i].wingId, dataList[i].proId, dataList[i].showFashion, dataList[i].artifactLv, true, true);
+						GameObject Role = m_characterFactory.CreateCharacter(newRes, dataList[i].fashion, dataList[i].wingId, (int)dataList[i].proId, dataList[i].showFashion, dataList[i].artifactLv, true, true);
 						Role.name = dataList[i].name;
 						PlayerList.Add(Role);
                     }
@@ -1634,7 +1634,7 @@ public class ConquerSysUI
 
 			// Sharing to the guild channel requires the player to be in a guild. The long record
 			// id is cast to int for the message.
-			ConquerSystem.sendConquerShareVideo((int)m_record_id,(int)ChatType.CHAT_TYPE_UNION);
+			ConquerSystem.sendConquerShareVideo((int)m_record_id,(int)EChatType.EChatType_Family);
 		}
     }
     /// <summary>
@@ -1645,7 +1645,7 @@ public class ConquerSysUI
     {
 		if (m_record_id > 0 )
 		{
-			ConquerSystem.sendConquerShareVideo((int)m_record_id,(int)ChatType.CHAT_TYPE_ALL);
+			ConquerSystem.sendConquerShareVideo((int)m_record_id,(int)EChatType.EChatType_World);
 		}
     }
 }

@@ -15,6 +15,7 @@ public static class FaceMap
         Scared = 5,
         Skill = 6,
         Max = 7,
+        NORMAL = Default,   // the PK player's name for the plain face
     }
 
     /// <summary>

@@ -15,7 +15,8 @@ public class TGEnum
 		Shout,
 		Sophism,
 		Calm,
-		Angry
+		Angry,
+		NormalCard = Reason,	// the PK player's name for the plain card (its second button sprite)
 	}
 
 	public enum SwearingPKResult

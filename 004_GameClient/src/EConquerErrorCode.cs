@@ -26,5 +26,7 @@ public enum EConquerErrorCode
     EConquerErrorCode_RoundRewardSended,
     EConquerErrorCode_NoFightHistory,
     EConquerErrorCode_ConquerClosed,
-    EConquerErrorCode_BagFull
+    EConquerErrorCode_BagFull,
+    ECER_OK = EConquerErrorCode_OK,
+    ECER_NOT_ENOUGH = EConquerErrorCode_NotEnoughExchangeItems,    // the tickets an action costs
 }

@@ -8,5 +8,7 @@ public enum EConquerRound : byte
     EConquerElimRound_1,
     EConquerPeakRound_4 = 11,
     EConquerPeakRound_2,
-    EConquerPeakRound_Final
+    EConquerPeakRound_Final,
+    ROUND_4 = EConquerPeakRound_4,
+    ROUND_2 = EConquerPeakRound_2,
 }

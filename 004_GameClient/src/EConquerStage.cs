@@ -8,5 +8,21 @@ public enum EConquerStage : byte
     EConquerStage_Idle,
     EConquerStage_Join,
     EConquerStage_Elimination,
-    EConquerStage_Peak
+    EConquerStage_Peak,
+    // The conquest screens' other names for the stages: the join is where line-ups are set
+    // (Champion, Embattling), the elimination the knock-out rounds, the peak the final eight.
+    EConquerStage_NONE = EConquerStage_Init,
+    EConquerStage_CLOSE = EConquerStage_End,
+    EConquerStage_IDLE = EConquerStage_Idle,
+    Apply = EConquerStage_Idle,
+    EConquerStage_JOIN = EConquerStage_Join,
+    Champion = EConquerStage_Join,
+    EConquerStage_Embattling = EConquerStage_Join,
+    EConquerStage_ELIMINATION = EConquerStage_Elimination,
+    STAGE_ELIM = EConquerStage_Elimination,
+    Elimination = EConquerStage_Elimination,
+    Knockout = EConquerStage_Elimination,
+    EConquerStage_PEAK = EConquerStage_Peak,
+    STAGE_PEAK = EConquerStage_Peak,
+    E_Knockout = EConquerStage_Peak,
 }

@@ -52,6 +52,7 @@ namespace PVPNew
         FeastTheArmy,
         TopGenerals,
         None = 255,
+        Camp = HuLao,   // the PvP screen's name for the camp battle
     }
 
     /// <summary>

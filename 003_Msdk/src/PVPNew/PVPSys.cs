@@ -8,7 +8,6 @@ public enum EPVPSysType : byte
     FeastTheArmy,//犒赏三军
     TopGenerals, //天下无双
     None,
-    Camp = HuLao,   // the PvP screen's name for the camp battle
 }
 
 
@@ -1685,7 +1684,7 @@ namespace PVPNew
                         // handler checks them again before sending the clear command.
                         m_blackCostType = (byte)GameClient.ECostType.ECONSUME_TYPE_SILVER;
                         m_blackCostValue = EldaRaCore.GetIntance().getPlayerBuyCurrencyCost((byte)ENUM_BUY_CURRENCY_TYPE.ENUM_BUY_CURRENCY_PERMANENCE,
-                            m_pvpInfo.remain_reborn_time,
+                            (int)m_pvpInfo.remain_reborn_time,
                             0,
                             ref m_blackCostType);
                         string iconName = string.Empty;
