@@ -23,6 +23,7 @@ static class Program
     {
         Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         SignInSdk.Register(Environment.GetEnvironmentVariable("SIGNIN_ACCOUNT"));
+        HWInfoDevice.Register();
         // The start object, as the start scene holds it: an object with the game's start script.
         Type start = typeof(GameClient).Assembly.GetType("GameStart");
         if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");

@@ -29,16 +29,25 @@ public class GameStart : MonoBehaviour
     void Update()
     {
         double time = Time.time;
+        EldaRaCore.GetIntance().GetResourceMgr().Update();
+        TimerHelper.Update(time);
+        // The client and the screens exist once the update check is over.
+        if (GameClient.game_client_ == null)
+        {
+            return;
+        }
         GameClient.gameClientUpdate();
         EldaRaCore.GetIntance().GetSubSysMgr().Update(time);
         GuideSys.GetInstance().UpdateGuideSys(time);
-        EldaRaCore.GetIntance().GetResourceMgr().Update();
-        TimerHelper.Update(time);
         ChatDialogMgr.GetInstance().Update(time);
     }
 
     void LateUpdate()
     {
+        if (GameClient.game_client_ == null)
+        {
+            return;
+        }
         EldaRaCore.GetIntance().GetSubSysMgr().LateUpdate(Time.time);
         Singleton<Coroutiner>.Instance.LateUpdate();
     }
