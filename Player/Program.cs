@@ -7,6 +7,7 @@
 //   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
+// After each command it prints the text commands the game sent the native core ("sent: ...").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +30,7 @@ static class Program
         if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");
         else new GameObject("GameStart").AddComponent(start);
         EngineLoop.RunFrames(Frames);
+        ShowSent();
         Console.WriteLine("ready: show, click, type, login, call, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -36,6 +38,7 @@ static class Program
             try
             {
                 Execute(Split(line));
+                ShowSent();
             }
             catch (Exception e)
             {
@@ -63,6 +66,16 @@ static class Program
             default: Console.WriteLine("? " + words[0]); return;
         }
         EngineLoop.RunFrames(Frames);
+    }
+
+    // The core stand-in keeps the text commands the game hands it (stubs/ClientDll).
+    [DllImport("ClientDll")]
+    static extern IntPtr takeTextInputs();
+
+    static void ShowSent()
+    {
+        foreach (string text in Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries))
+            Console.WriteLine("sent: " + text);
     }
 
     static void Report(bool done)

@@ -3,8 +3,9 @@
  * what lets its callers run: 0, NULL or false; createGameClient returns the id it is given;
  * doLoadConfig returns -1, "all configs loaded"; encode and decode leave the bytes as they are, and
  * filterSensitiveWords the text. A set_* or set* registration function keeps the callback pointer it
- * is handed, in a variable named after it, so that a later step can call it. Nothing of the game is
- * computed. */
+ * is handed, in a variable named after it, so that a later step can call it; handleTextInput keeps the
+ * text commands for the host (takeTextInputs). Nothing of the game is computed. */
+#include <string.h>
 
 struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
 
@@ -33,7 +34,30 @@ int handleGameMessage(int a0, unsigned char *a1, int a2) { return 0; }
 int loginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
 int tloginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
 int getRandName(int a0, unsigned char *a1) { return 0; }
-int handleTextInput(int a0, const char *a1) { return 0; }
+/* The text commands handed to handleTextInput are kept, one a line, until a host takes them with
+ * takeTextInputs (not part of ClientDll: the host's window on what the game sent). */
+static char text_inputs[65536];
+static size_t text_inputs_len;
+int handleTextInput(int a0, const char *a1)
+{
+    size_t n = strlen(a1);
+    if (text_inputs_len + n + 2 < sizeof text_inputs)
+    {
+        memcpy(text_inputs + text_inputs_len, a1, n);
+        text_inputs_len += n;
+        text_inputs[text_inputs_len++] = '\n';
+        text_inputs[text_inputs_len] = 0;
+    }
+    return 0;
+}
+const char *takeTextInputs(void)
+{
+    static char taken[sizeof text_inputs];
+    memcpy(taken, text_inputs, text_inputs_len + 1);
+    text_inputs_len = 0;
+    text_inputs[0] = 0;
+    return taken;
+}
 int isSkipUnitRound(int a0, int a1) { return 0; }
 int getProtocolID(const char *a) { return 0; }
 int encode(unsigned char *a0, int a1, int a2) { return 0; }
