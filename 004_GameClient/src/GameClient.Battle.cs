@@ -63,72 +63,6 @@ public abstract partial class GameClient
 	}
 
 	/// <summary>
-	/// The activity data of an activity or mystery-valley scene: its kind, whether it is open all
-	/// day, the time and advice texts, and the items it shows and hints at as rewards.
-	/// </summary>
-	[StructLayout(LayoutKind.Sequential, Pack = 4)]
-	public class SActivtyData
-	{
-		public int scene_data_id_;
-		public int act_type_;
-		public int open_flag_;
-		public string timeDesc_;
-		public string adviceDesc_;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
-		public int[] show_icon_;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
-		public int[] reward_hint_;
-
-		/// <summary>
-		/// Seconds until the scene's activity closes, as the core counts them for the client.
-		/// </summary>
-		public int getRemainTime(int local_client_id)
-		{
-			return ClientImport.getActivityRemainTime(local_client_id, scene_data_id_);
-		}
-	}
-
-	/// <summary>
-	/// The activity data of a scene, or null when the scene holds none.
-	/// </summary>
-	public SActivtyData getActivtyData(int scene_data_id)
-	{
-		IntPtr data_ptr = ClientImport.getSActiviryData(scene_data_id);
-		if (data_ptr == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (SActivtyData)Marshal.PtrToStructure(data_ptr, typeof(SActivtyData));
-	}
-
-	/// <summary>
-	/// The player met in a PvE fight against another player's line-up, or null when the core holds
-	/// none.
-	/// </summary>
-	public Locate_PlayerInfo_Pack getPveTargetData()
-	{
-		IntPtr data_ptr = ClientImport.getPveTargetData(local_client_id_);
-		if (data_ptr == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (Locate_PlayerInfo_Pack)Marshal.PtrToStructure(data_ptr, typeof(Locate_PlayerInfo_Pack));
-	}
-
-	/// <summary>
-	/// The faction limit of a scene node's line-up, or null when it has none.
-	/// </summary>
-	public SForceLimitData getSForceLimitData(int scene_id, int node_id)
-	{
-		IntPtr data_ptr = ClientImport.getSForceLimitData(scene_id, node_id);
-		if (data_ptr == IntPtr.Zero)
-		{
-			return null;
-		}
-		return (SForceLimitData)Marshal.PtrToStructure(data_ptr, typeof(SForceLimitData));
-	}
-
-	/// <summary>
 	/// A skill by its raw id at a level (the battle's preload reads the field's skills so).
 	/// </summary>
 	public SSkillData getSkillDataByRawId(int skill_raw_id, SSkillData.SKILL_INDEX level)
@@ -139,15 +73,6 @@ public abstract partial class GameClient
 	public SSkillData getSkillData(int skill_id, SSkillData.SKILL_INDEX level)
 	{
 		return getSkillData(skill_id, (int)level);
-	}
-
-	/// <summary>
-	/// The item id of the mop-up voucher, the global value that names it beside its price
-	/// (GV_MopUpItemCostMoney).
-	/// </summary>
-	public ushort getMopUpVoucherId()
-	{
-		return (ushort)getGlobalVar("GV_MopUpItemID");
 	}
 
 	/// <summary>
@@ -168,27 +93,4 @@ public abstract partial class GameClient
 		}
 	}
 
-	public static int getExpeditionMaxTotalStar(int local_client_id)
-	{
-		return ClientImport.getExpeditionMaxTotalStar(local_client_id);
-	}
-
-	/// <summary>
-	/// The guids of the expedition's star rewards already taken, in the ten slots of stars.
-	/// </summary>
-	public static void getExpeditionRewardedStar(int local_client_id, int[] stars)
-	{
-		ClientImport.getExpeditionRewardedStar(local_client_id, stars);
-	}
-
-	/// <summary>
-	/// The stars a star reward costs and the rewards it holds; 1 when the reward exists.
-	/// </summary>
-	public static int showExpeditionStarRewardByGuid(int guid, ref int cost_star, ref List<PlayerReward> rewards)
-	{
-		IntPtr[] reward_ptrs = new IntPtr[4];
-		int ret = ClientImport.showExpeditionStarRewardByGuid(guid, ref cost_star, reward_ptrs);
-		rewards = readRecords<PlayerReward>(reward_ptrs);
-		return ret;
-	}
 }
