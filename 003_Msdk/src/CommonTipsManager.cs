@@ -63,7 +63,7 @@ public class CommonTipsManager
         d.m_position = pos;
         d.m_positionOffset = offsetPos;
 
-        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemColumnType.JEWELBOX);
+        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemType.GIFT_BOX);
         d.m_DropId = PubMethod.GetDropIdBySID(data.ItemId);
         if (d.m_bJewelBox)
         {
@@ -81,6 +81,11 @@ public class CommonTipsManager
     public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, int haveCount = 0)
     {
         showTips(parent, data, clickGo.transform.position, Vector3.zero, true, "", haveCount);
+    }
+
+    public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, CommonTipsDesc.eShowMode showMode)
+    {
+        showTips(parent, data, clickGo);
     }
     //--------------------获得tips方式二-------------------------
     public void showTips(GameObject parent, SignRewardTipsData data, bool useSetPos)

@@ -89,7 +89,7 @@ public enum ESubSys : byte
     FarmSys = Farm, FARM = Farm,
     RiskSys = RiskActivity,
     FUWEN_SYS = Rune, RuneSys = Rune,
-    ARENA = Arena, ARENARANK_SYS = Arena,
+    ARENA = Arena, ARENARANK_SYS = Arena, ARENAENTET = Arena,
     TaskSysPara = DailyTask,
     CardSys = CARDSBAG, CARD = CARDSBAG,
     Bag = BAG, ESUBSYS_BAGSYS = BAG,
@@ -103,14 +103,14 @@ public enum ESubSys : byte
     Invalid = NONESYS, ESS_MAX = NONESYS, NoFunType = NONESYS,
     CHARGE = ChargeSys,
     CONQUER = Conquer,
-    BarbarianBreakout = Barbarianbreakout,
+    BarbarianBreakout = Barbarianbreakout, ARENASOUTH = Barbarianbreakout,
     ESubSys_BindFriend = BindFriend,
     EMail = Email,
     EWelfare = Welfare,
     RecruitSys = LotteryCardSys, // the recruit limit-system's screen (PubMethod opens it, its red dot is LotteryCardSys's)
 
     // Names of systems this game does not have: values of their own, which no sub-system answers.
-    ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENAENTET, ARENANPC, ARENASOUTH, AttriAlloc, AudtionSys,
+    ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENANPC, AttriAlloc, AudtionSys,
     BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE, ChatEquipList,
     ChatPopUI, ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,

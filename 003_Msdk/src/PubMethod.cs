@@ -1142,7 +1142,7 @@ public class PubMethod
     /// Synchronous skill icon load. An empty resource falls back to "70001". With isGray true, a
     /// copy is made so the shared material keeps its shader.
     /// </summary>
-    public static Material GetSkillIcon(string skillRes, bool isGray)
+    public static Material GetSkillIcon(string skillRes, bool isGray = false)
     {
         if (string.IsNullOrEmpty(skillRes))
         {
@@ -2892,10 +2892,10 @@ public class PubMethod
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 0);
                 break;
             case ELimitSystemType.ELST_PLAYER_FASHION:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 1);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Clothes);
                 break;
             case ELimitSystemType.ELST_PLAYER_WINGS:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 2);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Wing);
                 break;
             case ELimitSystemType.ELST_PLAYER_TITLE:
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 3);
@@ -3507,7 +3507,7 @@ public class PubMethod
     /// <summary>
     /// Special-rule text takes priority over the level-lock text.
     /// </summary>
-    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial)
+    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial = true)
     {
         string warningString = string.Empty;
 
