@@ -36,5 +36,6 @@ public enum FieldEnterType : byte
     FET_CALLBACK_ON_EXIT_FIELD = HeroField,
     FinalBoss = ActivityScene,
     BEGIN_TEAMMATCH_BATTLE = TeamPvE,
+    ENTER_FIELD_NONE = Scene, // the item path dialog's plain field, PrepareSysPara's default
     MaxValue = 255
 }
