@@ -66,6 +66,7 @@ namespace UnityEngine
         byte[] m_bytes = new byte[0];
 
         public TextAsset() { }
+        public TextAsset(string text) { m_bytes = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
         public string text { get { return WWW.Decode(m_bytes); } }

@@ -57,4 +57,37 @@ public class InfrastructureTests
         Assert.Equal(100, importer.GetProgressing());
         Assert.NotEqual(0, importer.ExpandPackage(patch + ".missing", game));
     }
+
+    [Fact]
+    public void LuaChunkRunsAndCallsBackIntoTheGame()
+    {
+        UnityEngine.EngineLoop.Reset();
+        var activity = new UnityEngine.GameObject("Activity").AddComponent<ActivityTest.Activity>();
+        activity.luaText = new UnityEngine.TextAsset(
+            "import('UnityEngine', 'UnityEngine')\n" +
+            "frames = 0\n" +
+            "function getRegisterCommandList() return 'login', 'shop' end\n" +
+            "function Update() frames = frames + 1 end\n" +
+            "function UluaFunc() Debug.Log('lua after ' .. frames .. ' frames') end");
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        System.Console.SetError(log);
+        try
+        {
+            UnityEngine.EngineLoop.RunFrames(2);
+            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, true);
+            UnityEngine.EngineLoop.RunFrames(1);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
+        }
+
+        Assert.Contains("Register Command:login", log.ToString());
+        Assert.Contains("Register Command:shop", log.ToString());
+        Assert.Contains("lua after 3 frames", log.ToString());
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
 }
