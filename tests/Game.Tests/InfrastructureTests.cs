@@ -90,4 +90,20 @@ public class InfrastructureTests
         Assert.Contains("lua after 3 frames", log.ToString());
         Assert.DoesNotContain("Exception", log.ToString());
     }
+
+    [Fact]
+    public void ServerHistoryJsonMapsToItsClassAndBack()
+    {
+        string json = "{\"LastGateList\":[{\"OpenId\":\"liu\",\"server_name_\":\"Jade\",\"server_id_\":3,\"port_\":8700}," +
+            "{\"OpenId\":\"guan\",\"server_id_\":4}]}";
+
+        HistoryServerListData data = HistoryServerListData.ParseJson(json);
+        GateWayInfo gate = Assert.Single(data.GetGateWayInfoList("liu"));
+        Assert.Equal("Jade", gate.server_name_);
+        Assert.Equal(8700, gate.port_);
+
+        HistoryServerListData again = HistoryServerListData.ParseJson(LitJson.JsonMapper.ToJson(data));
+        Assert.Equal(4, Assert.Single(again.GetGateWayInfoList("guan")).server_id_);
+        Assert.Empty(HistoryServerListData.ParseJson("{not json").LastGateList);
+    }
 }
