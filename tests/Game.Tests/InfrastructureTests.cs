@@ -106,4 +106,40 @@ public class InfrastructureTests
         Assert.Equal(4, Assert.Single(again.GetGateWayInfoList("guan")).server_id_);
         Assert.Empty(HistoryServerListData.ParseJson("{not json").LastGateList);
     }
+
+    static GameClient OfflineLogin(string account)
+    {
+        GameClient client = TestClient.Start();
+        client.account_name_ = account;
+        client.client_mode_ = GameClient.EClientMode.EClientMode_OfflineDirect;
+        System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.ThandlePlayerLogin>(
+            TestClient.CoreCallback("set_handlePlayerLogin"))(client.local_client_id_, 0);
+        return client;
+    }
+
+    [Fact]
+    public void AccountSaveWrittenAtLogoutIsReadAtTheNextLogin()
+    {
+        string dir = TempDir("save") + "/";
+        string writeDir = ServerConfigLoader.m_writeDir;
+        ServerConfigLoader.m_writeDir = dir;
+        GameClient next;
+        try
+        {
+            GameClient first = OfflineLogin("liu");
+            first.local_save_.createNode("music", "off");
+            first.local_save_.createNode("blank", "");
+            first.closeGameClient();
+
+            next = OfflineLogin("liu");
+        }
+        finally
+        {
+            ServerConfigLoader.m_writeDir = writeDir;
+        }
+
+        Assert.True(File.Exists(dir + "liu.xml"));
+        Assert.Equal("off", next.local_save_.getNode("music"));
+        Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
+    }
 }

@@ -71,7 +71,7 @@ public abstract partial class GameClient
         /// </summary>
         public int writeSave()
         {
-            if (save_path_.Length == 0 || !File.Exists(save_path_))
+            if (save_path_.Length == 0)
             {
                 return 0;
             }
