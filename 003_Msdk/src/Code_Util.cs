@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Google3;
 using ProtoBuf;
 
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Formatters.Binary;
-using ClientData;
 
 
 

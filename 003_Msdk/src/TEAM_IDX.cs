@@ -6,4 +6,6 @@ public enum TEAM_IDX
     OPPONENT_TEAM = 0,
     MY_TEAM = 1,
     NULL,
+    My_TEAM = MY_TEAM,
+    ENEMY_TEAM = OPPONENT_TEAM,
 }

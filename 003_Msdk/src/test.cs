@@ -27,8 +27,6 @@ using pro_ser = global::ProtoBuf.Serializer;
 using System.Xml.Serialization;
 #endregion
 
-using CMD = global::Proto.Enum.GoodsID;
-using DATACMD = global::Proto.Enum.DataCmd;
 
 
 public class test : MonoBehaviour {

@@ -5,6 +5,7 @@ using UnityEngine;
 public class UIButtonScale : MonoBehaviour
 {
     public Transform tweenTarget;
+    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
     public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
     public float duration = 0.2f;
 
@@ -24,5 +25,12 @@ public class UIButtonScale : MonoBehaviour
         if (!enabled) return;
         Start();
         TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(mScale, pressed) : mScale);
+    }
+
+    protected void OnHover(bool isOver)
+    {
+        if (!enabled) return;
+        Start();
+        TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(mScale, hover) : mScale);
     }
 }
