@@ -57,4 +57,89 @@ public class InfrastructureTests
         Assert.Equal(100, importer.GetProgressing());
         Assert.NotEqual(0, importer.ExpandPackage(patch + ".missing", game));
     }
+
+    [Fact]
+    public void LuaChunkRunsAndCallsBackIntoTheGame()
+    {
+        UnityEngine.EngineLoop.Reset();
+        var activity = new UnityEngine.GameObject("Activity").AddComponent<ActivityTest.Activity>();
+        activity.luaText = new UnityEngine.TextAsset(
+            "import('UnityEngine', 'UnityEngine')\n" +
+            "frames = 0\n" +
+            "function getRegisterCommandList() return 'login', 'shop' end\n" +
+            "function Update() frames = frames + 1 end\n" +
+            "function UluaFunc() Debug.Log('lua after ' .. frames .. ' frames') end");
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        System.Console.SetError(log);
+        try
+        {
+            UnityEngine.EngineLoop.RunFrames(2);
+            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, true);
+            UnityEngine.EngineLoop.RunFrames(1);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
+        }
+
+        Assert.Contains("Register Command:login", log.ToString());
+        Assert.Contains("Register Command:shop", log.ToString());
+        Assert.Contains("lua after 3 frames", log.ToString());
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    [Fact]
+    public void ServerHistoryJsonMapsToItsClassAndBack()
+    {
+        string json = "{\"LastGateList\":[{\"OpenId\":\"liu\",\"server_name_\":\"Jade\",\"server_id_\":3,\"port_\":8700}," +
+            "{\"OpenId\":\"guan\",\"server_id_\":4}]}";
+
+        HistoryServerListData data = HistoryServerListData.ParseJson(json);
+        GateWayInfo gate = Assert.Single(data.GetGateWayInfoList("liu"));
+        Assert.Equal("Jade", gate.server_name_);
+        Assert.Equal(8700, gate.port_);
+
+        HistoryServerListData again = HistoryServerListData.ParseJson(LitJson.JsonMapper.ToJson(data));
+        Assert.Equal(4, Assert.Single(again.GetGateWayInfoList("guan")).server_id_);
+        Assert.Empty(HistoryServerListData.ParseJson("{not json").LastGateList);
+    }
+
+    static GameClient OfflineLogin(string account)
+    {
+        GameClient client = TestClient.Start();
+        client.account_name_ = account;
+        client.client_mode_ = GameClient.EClientMode.EClientMode_OfflineDirect;
+        System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.ThandlePlayerLogin>(
+            TestClient.CoreCallback("set_handlePlayerLogin"))(client.local_client_id_, 0);
+        return client;
+    }
+
+    [Fact]
+    public void AccountSaveWrittenAtLogoutIsReadAtTheNextLogin()
+    {
+        string dir = TempDir("save") + "/";
+        string writeDir = ServerConfigLoader.m_writeDir;
+        ServerConfigLoader.m_writeDir = dir;
+        GameClient next;
+        try
+        {
+            GameClient first = OfflineLogin("liu");
+            first.local_save_.createNode("music", "off");
+            first.local_save_.createNode("blank", "");
+            first.closeGameClient();
+
+            next = OfflineLogin("liu");
+        }
+        finally
+        {
+            ServerConfigLoader.m_writeDir = writeDir;
+        }
+
+        Assert.True(File.Exists(dir + "liu.xml"));
+        Assert.Equal("off", next.local_save_.getNode("music"));
+        Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
+    }
 }
