@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Stage;
 using Network;
 using System.Collections.Generic;
 

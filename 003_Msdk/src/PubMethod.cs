@@ -1142,7 +1142,7 @@ public class PubMethod
     /// Synchronous skill icon load. An empty resource falls back to "70001". With isGray true, a
     /// copy is made so the shared material keeps its shader.
     /// </summary>
-    public static Material GetSkillIcon(string skillRes, bool isGray)
+    public static Material GetSkillIcon(string skillRes, bool isGray = false)
     {
         if (string.IsNullOrEmpty(skillRes))
         {
@@ -1442,13 +1442,13 @@ public class PubMethod
     /// <summary>
     /// Suffix order is fixed: "_Clip" before "_Gray". Atlas assets must follow that naming.
     /// </summary>
-    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool isGray = false)
+    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool grey = false)
     {
         if(isCardDebris)
         {
             atlasName = GetClipAtlasName(atlasName);
         }
-        if(isGray)
+        if(grey)
         {
             atlasName = GetGrayAtlasName(atlasName);
         }
@@ -2257,7 +2257,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)
@@ -2870,6 +2870,9 @@ public class PubMethod
             case ELimitSystemType.ELST_FRIEND_SYS:
                 para = new ChangeSysPara(ESubSys.NewFriendSys);
                 break;
+            case ELimitSystemType.MAIL:
+                para = new ChangeSysPara(ESubSys.Email);
+                break;
             case ELimitSystemType.ELST_FIELDMAP:
                 para = new SceneSysPara(true);
                 break;
@@ -2892,10 +2895,10 @@ public class PubMethod
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 0);
                 break;
             case ELimitSystemType.ELST_PLAYER_FASHION:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 1);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Clothes);
                 break;
             case ELimitSystemType.ELST_PLAYER_WINGS:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 2);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Wing);
                 break;
             case ELimitSystemType.ELST_PLAYER_TITLE:
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 3);
@@ -3507,7 +3510,7 @@ public class PubMethod
     /// <summary>
     /// Special-rule text takes priority over the level-lock text.
     /// </summary>
-    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial)
+    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial = true)
     {
         string warningString = string.Empty;
 

@@ -172,9 +172,13 @@ public abstract partial class GameClient
 		EBIT_Gold_Quest
 	}
 
+	/// <summary>
+	/// A fashion's or wings' state_ that leaves it out of the bag list: 2, worn, as
+	/// FashionDataMgr's first build of the list leaves it out.
+	/// </summary>
 	public enum EBagItemState
 	{
-		EIS_delete
+		EIS_delete = 2
 	}
 
 	public enum EBillBoardType
@@ -221,7 +225,8 @@ public abstract partial class GameClient
 		MALL_INTEGRAL_BUY_TYPE,
 		Money,
 		UseMoney,
-		UseGold
+		UseGold,
+		Ticket
 	}
 
 	public enum ECardArrtibuteType
@@ -358,7 +363,9 @@ public abstract partial class GameClient
 		BackFlowCredit,
 		PetSoul,
 		COST_TYPE_MONEY,
-		ECONSUME_TYPE_SILVER
+		ECONSUME_TYPE_SILVER,
+		Money = MONEY,
+		cost_silver = ECONSUME_TYPE_SILVER
 	}
 
 	public enum EDisplayGetType
@@ -410,6 +417,11 @@ public abstract partial class GameClient
 		RING
 	}
 
+	/// <summary>
+	/// A field's open state as getUserFieldData answers it. The campaign's nodes and letters read
+	/// it under the FIELD_OPEN_STATE_ and EFS_ names: newly open (active), open, passed for good
+	/// (complete), not open; -1 is a state the core does not know.
+	/// </summary>
 	public enum EFieldOpenState
 	{
 		ST_NO_OPEN_OPEN,
@@ -417,15 +429,12 @@ public abstract partial class GameClient
 		ST_OPENED_FIRST,
 		ST_OPENED_CAN_NOT_CHALLENGE,
 		ST_NO_OPEN_CAN_NOT_CHALLENGE,
-		EFS_OPENED,
-		FIELD_OPEN_STATE_NONE,
-		FIELD_OPEN_STATE_ACTIVE,
-		FIELD_OPEN_STATE_COMPLETE,
-		FIELD_OPEN_STATE_UNKNOW,
-		/// <summary>
-		/// The state whose letter the chapter panel (EFS_OPENED) and the letter script both show.
-		/// </summary>
-		FIELD_OPEN_STATE_OPENED = EFS_OPENED
+		EFS_OPENED = ST_OPENED,
+		FIELD_OPEN_STATE_ACTIVE = ST_NO_OPEN_OPEN,
+		FIELD_OPEN_STATE_OPENED = ST_OPENED,
+		FIELD_OPEN_STATE_COMPLETE = ST_OPENED_CAN_NOT_CHALLENGE,
+		FIELD_OPEN_STATE_NONE = ST_NO_OPEN_CAN_NOT_CHALLENGE,
+		FIELD_OPEN_STATE_UNKNOW = -1,
 	}
 
 	public enum EForceType
@@ -509,9 +518,13 @@ public abstract partial class GameClient
 		EITEM_MAX
 	}
 
+	/// <summary>
+	/// Currencies by the keys of PlayerFashionPredefine.MoneySpriteDic (1 diamond, 2 the fashion
+	/// ticket that a fashion sells for, sell_of_ticket_).
+	/// </summary>
 	public enum EMoneyType
 	{
-		BindDiamond
+		BindDiamond = 2
 	}
 
 	public enum ENetClientCloseReason
