@@ -33,7 +33,7 @@ public class RecommendFormationCardUI
         {
             if (m_data != null)
             {
-                PublicDialogSys.GetInstance().ShowGetPathDialog(m_data.fragment_id_, dialogEventCall: (DialogEventType eventType, object param) => { });
+                PublicDialogSys.GetInstance().ShowGetPathDialog(m_data.fragment_id_, (DialogEventType eventType, object param) => { });
             }
         });
     }
