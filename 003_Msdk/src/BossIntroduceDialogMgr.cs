@@ -46,7 +46,7 @@ public class BossIntroduceDialogMgr
     /// </summary>
     public void RefreshData(int sceneId)
     {
-        BossIntroduceDataMap map = ResourceManager.GetLocalDataMap<BossIntroduceDataMap>();
+        BossIntroduceDataMap map = TGLocalDataManager.GetLocalDataMap<BossIntroduceDataMap>();
 
         if (map != null)
         {

@@ -189,7 +189,7 @@ public partial class EldaRaCore
     public override void HandleSellItem(int item_sid) => Pump("HandleSellItem", item_sid);
     public override void HandleBuyItem(int item_sid, int code) => Pump("HandleBuyItem", item_sid, code);
     public override void HandleSellArtwareItem() => Pump("HandleSellArtwareItem");
-    public override void HandleSynthEquip(int num, int item_sid, int synth_type) => Pump("HandleSynthEquip", num, item_sid, synth_type);
+    public override void HandleSynthEquip(int num, int item_sid, int synth_type) => Pump("HandleSynthEquip", item_sid, synth_type, num);
     public override void HandleMultilevelSynthEquip(int item_sid) => Pump("handleMultilevelSynthEquip", item_sid);
     public override void HandleRandomName(string random_name) => Pump("HandleRandomName", random_name);
     public override void HandleAddQuestCmd(SQuestData quest_data) => Pump("HandleAddQuestCmd", quest_data);
@@ -277,8 +277,8 @@ public partial class EldaRaCore
     public override void HandleFriendSysResetDailyCmd() => Pump("HandleFriendSysResetDailyCmd");
     public override void HandleSendFriendPowerCmd(int oper) => Pump("HandleSendFriendPowerCmd", oper);
     public override void HandleSendAllFriendsPowerCmd(int state) => Pump("HandleSendAllFriendsPowerCmd", state);
-    public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", state, type);
-    public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", p_id, num, state, type);
+    public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", type, state);
+    public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", type, p_id, num, state);
     public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards) => Pump("handleSearchMinersRspCmd", kind, infos, cards);
     public override void handleUpdateMiningRspCmd(int ret, SMineMiner_Pack miner) => Pump("handleUpdateMiningRspCmd", ret, miner);
     public override void handleMineBeginMiningRspCmd(byte result, int mineral_type, long begin_time) => Pump("HandlePlayerBeginMiningCmd", result, mineral_type, begin_time);

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 /// </summary>
 public abstract partial class GameClient
 {
-
 	/// <summary>
 	/// Seconds until the shop of that type refreshes.
 	/// </summary>
@@ -15,7 +14,6 @@ public abstract partial class GameClient
 	{
 		return ClientImport.getShopTimeCd(local_client_id_, shop_type);
 	}
-
 
 	/// <summary>
 	/// The colour plan of one part (EColorStyleType) of a fashion, or null when the core has none.
@@ -29,8 +27,6 @@ public abstract partial class GameClient
 		}
 		return (SColorStyleData)Marshal.PtrToStructure(data_ptr, typeof(SColorStyleData));
 	}
-
-
 
 	/// <summary>
 	/// A colour plan: its name, what it costs, and its colour for each profession.
