@@ -39,8 +39,6 @@ public enum FieldEnterType : byte
     FIELD_HONOR_DUEL = FamilyGodBless, // the god blessing's challenge (FamilyGodBlessSysUI)
     SEED = BarbarianbreakoutTeam, // the barbarian invasion's line-up, with its plot cards and south teams
     ENTER_FIELD_NONE = Scene, // the item path dialog's plain field, PrepareSysPara's default
-    SEED = BarbarianbreakoutTeam,           // the barbarian invasion's own fight
-    FIELD_HONOR_DUEL = FamilyGodBless,      // the family god blessing's fight
     EFET_MineFight = Mine,                  // the mine's attack on another player
     EFET_Other = Mine_Defend,               // the line-up that holds a mine
     EntetType_ArenaChallege = JJC,          // the arena's challenge
