@@ -21,10 +21,8 @@ public class SwitchRulesTests
 
     public SwitchRulesTests()
     {
-        EngineLoop.Reset();
-        m_core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
+        m_core = Boot.Start();
         m_subSys = m_core.GetSubSysMgr();
-        m_subSys.CreateSubSystems(0);
         m_subSys.Register(new Screen(ESubSys.STAR, m_log));
         m_subSys.Register(new Screen(ESubSys.Carnival, m_log));
     }
@@ -38,14 +36,14 @@ public class SwitchRulesTests
     public void ASwitchWaitsForTheNextUpdateAndRunsOnceLeavingTheCurrentSystemFirst()
     {
         Ask(ESubSys.STAR);
-        Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
+        Assert.Equal(ESubSys.LOGIN, m_core.CurSubSys);
         m_subSys.Update(1);
         Ask(ESubSys.Carnival);
         m_subSys.Update(2);
         m_subSys.Update(3);
 
         Assert.Equal(ESubSys.Carnival, m_core.CurSubSys);
-        Assert.Equal(new[] { "enter 12 from 255", "update 12", "exit 12", "enter 14 from 12", "update 14", "update 14" }, m_log);
+        Assert.Equal(new[] { "enter 12 from 1", "update 12", "exit 12", "enter 14 from 12", "update 14", "update 14" }, m_log);
     }
 
     [Fact]
@@ -57,6 +55,6 @@ public class SwitchRulesTests
         m_subSys.Update(2);
 
         Assert.Equal(ESubSys.STAR, m_core.CurSubSys);
-        Assert.Equal(new[] { "enter 12 from 255", "update 12", "update 12" }, m_log);
+        Assert.Equal(new[] { "enter 12 from 1", "update 12", "update 12" }, m_log);
     }
 }

@@ -1,0 +1,119 @@
+// The program started as Player starts it, for the tests of every area: Boot.Start() empties the
+// engine stand-in and the game's singletons, registers the platform stand-ins (sign-in, device info),
+// sets whether this device has played the opening battle (PlayerPrefs' "FirstMovieBattle_", which
+// LoginSys sets; without it PreLoginSys waits for the offline core's prologue), adds the start
+// object (GameStart) and runs frames until the login screen stands (or, for a first run, until the
+// tables' loading waits for the core). ToLobby() signs in and delivers the core's login answers, as
+// the native core would through the callbacks it was handed, until the lobby stands. Frames:
+// RunUntil; screen: Find/Click; the core: Core<T>(setter) is the callback it keeps, Sent() the text
+// commands it was handed since the last call.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public static class Boot
+{
+    public static EldaRaCore Start(bool prologueSeen = true)
+    {
+        EngineLoop.Reset();
+        ResetSingletons();
+        GameClient.game_client_ = null;
+        typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
+        PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
+        SignInSdk.Register(null);
+        HWInfoDevice.Register();
+        new GameObject("GameStart").AddComponent<GameStart>();
+        RunUntil(() => EldaRaCore.GetIntance().CurSubSys == (prologueSeen ? ESubSys.LOGIN : ESubSys.PreLoginSys) && GameClient.game_client_ != null);
+        Sent();
+        return EldaRaCore.GetIntance();
+    }
+
+    // The login as a player makes it: the account signed in, the server entered, and the core's
+    // answers: connected, logged in, the player's record, the user data.
+    public static EldaRaCore ToLobby(string playerName = "Liu")
+    {
+        EldaRaCore core = Start();
+        SignInSdk.Login("tester");
+        RunUntil(() => Find("Btn_EnterGame") != null);
+        Click("Btn_EnterGame");
+        Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
+        Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
+        UserData(core, playerName);
+        RunUntil(() => core.CurSubSys == ESubSys.LOBBY);
+        Sent();
+        return core;
+    }
+
+    // The core's record of the player (an empty name: none created yet), then the user data.
+    public static void UserData(EldaRaCore core, string playerName)
+    {
+        IntPtr player = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SUserPlayer>());
+        Marshal.StructureToPtr(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = playerName }, player, false);
+        Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, playerName);
+        Core<ClientImport.ThandleUserData>("set_handleUserData")(core.local_client_id_, player, playerName);
+    }
+
+    // Frames until done holds (a little real time between them, for the files and the local
+    // addresses the update check reads); fails after max frames.
+    public static void RunUntil(Func<bool> done, int max = 3000)
+    {
+        for (int i = 0; i < max; i++)
+        {
+            EngineLoop.Step();
+            if (done()) return;
+            if (i % 10 == 9) Thread.Sleep(1);
+        }
+        Assert.Fail("not reached in " + max + " frames");
+    }
+
+    // The first active object of that name.
+    public static GameObject Find(string name)
+    {
+        return EngineLoop.Roots.Where(root => root.activeSelf).Select(root => Find(root.transform, name)).FirstOrDefault(go => go != null);
+    }
+
+    static GameObject Find(Transform parent, string name)
+    {
+        if (parent.name == name) return parent.gameObject;
+        foreach (Transform child in parent)
+        {
+            GameObject found = child.gameObject.activeSelf ? Find(child, name) : null;
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    public static void Click(string name, int frames = 5)
+    {
+        Assert.True(UICamera.Click(Find(name) ?? throw new ArgumentException("no active " + name)));
+        EngineLoop.RunFrames(frames);
+    }
+
+    public static T Core<T>(string setter)
+    {
+        return Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+    }
+
+    [DllImport("ClientDll")]
+    static extern IntPtr takeTextInputs();
+
+    public static List<string> Sent()
+    {
+        return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
+    }
+
+    // Every static field that holds its own class's instance (the singletons' GetInstance) is
+    // emptied, so each start makes them anew.
+    static void ResetSingletons()
+    {
+        foreach (Type type in typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
+                    field.SetValue(null, null);
+    }
+}
