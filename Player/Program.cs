@@ -29,7 +29,7 @@ static class Program
         Type start = typeof(GameClient).Assembly.GetType("GameStart");
         if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");
         else new GameObject("GameStart").AddComponent(start);
-        EngineLoop.RunFrames(Frames);
+        RunFrames(Frames);
         ShowSent();
         Console.WriteLine("ready: show, click, type, login, call, run, quit");
         string line;
@@ -58,14 +58,14 @@ static class Program
         switch (words[0])
         {
             case "show": foreach (GameObject root in EngineLoop.Roots) Show(root, ""); return;
-            case "run": EngineLoop.RunFrames(words.Count > 1 ? int.Parse(words[1]) : Frames); return;
+            case "run": RunFrames(words.Count > 1 ? int.Parse(words[1]) : Frames); return;
             case "click": Report(UICamera.Click(Find(words[1]))); break;
             case "type": Report(UIInput.Type(Find(words[1]), rest, false)); break;
             case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
             case "call": Call(words[1], words.Skip(2).ToList()); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
-        EngineLoop.RunFrames(Frames);
+        RunFrames(Frames);
     }
 
     // The core stand-in keeps the text commands the game hands it (stubs/ClientDll).
@@ -76,6 +76,19 @@ static class Program
     {
         foreach (string text in Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries))
             Console.WriteLine("sent: " + text);
+    }
+
+    // Frames at the pace Unity's player keeps, 30 a second, so that the files and the addresses the
+    // game reads in the background answer in the frames they would.
+    static void RunFrames(int frames)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 1; i <= frames; i++)
+        {
+            EngineLoop.Step();
+            int wait = (int)(i * 1000L / Frames - clock.ElapsedMilliseconds);
+            if (wait > 0) System.Threading.Thread.Sleep(wait);
+        }
     }
 
     static void Report(bool done)

@@ -37,4 +37,12 @@ public class LobbyTests
         EldaRaCore core = Boot.ToLobby();
         Assert.NotNull(Boot.Find("LobbySystem"));
     }
+
+    [Fact]
+    public void TheHeadInTheLobbyOpensTheSettings()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Sprite_HeadIcon");
+        Assert.Equal(ESubSys.SettingSys, core.CurSubSys);
+    }
 }
