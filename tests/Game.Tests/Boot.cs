@@ -107,13 +107,15 @@ public static class Boot
         return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
     }
 
-    // Every static field that holds its own class's instance (the singletons' GetInstance) is
-    // emptied, so each start makes them anew.
+    // The singletons start anew: a class with a static method that hands out its one instance
+    // (GetInstance, getInstance, Instance, ...) has its static fields emptied, so the next call makes
+    // it again with its flags as they start.
     static void ResetSingletons()
     {
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         foreach (Type type in typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
-                    field.SetValue(null, null);
+            if (type.GetMethods(statics).Any(m => m.ReturnType == type && m.GetParameters().Length == 0))
+                foreach (FieldInfo field in type.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
     }
 }

@@ -45,4 +45,41 @@ public class LobbyTests
         Boot.Click("Sprite_HeadIcon");
         Assert.Equal(ESubSys.SettingSys, core.CurSubSys);
     }
+
+    [Fact]
+    public void ALoginTheServerRefusesAsksForNoUserData()
+    {
+        EldaRaCore core = Boot.Start();
+        SignInSdk.Login("tester");
+        Boot.RunUntil(() => Boot.Find("Btn_EnterGame") != null);
+        Boot.Click("Btn_EnterGame");
+        Boot.Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
+        Boot.Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+
+        Assert.DoesNotContain("requestUserData", Boot.Sent());
+        Assert.Equal(ESubSys.LOGIN, core.CurSubSys);
+    }
+
+    // I3: a text command waits for the client's next update and reaches the core in its order.
+    [Fact]
+    public void TextCommandsReachTheCoreAtTheNextUpdateInTheirOrder()
+    {
+        Boot.Start();
+        EldaRaCore.HandleGMCmd("randomName");
+        EldaRaCore.HandleGMCmd("createPlayer Liu 1");
+        Assert.Empty(Boot.Sent());
+
+        EngineLoop.Step();
+        Assert.Equal(new[] { "randomName", "createPlayer Liu 1" }, Boot.Sent());
+    }
+
+    // B1: a lobby button that names its system switches to it.
+    [Fact]
+    public void TheLobbysMailButtonOpensTheMail()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Button_Mail");
+        Assert.Equal(ESubSys.Email, core.CurSubSys);
+    }
 }
