@@ -4,16 +4,16 @@
 public abstract partial class GameClient
 {
 	/// <summary>
-	/// The server's answers to the family requests (create, join, accept, appoint, rename ...).
-	/// 0 is success. FamilyListSys shows the same failures by number: 2 a name already taken, 4 a
-	/// player in another family, 105 too little currency. The others no file numbers; they follow
-	/// those.
+	/// The server's answers to the family requests (create, join, invite, accept, appoint, rename
+	/// ...). 0 is success. Other screens show the same failures by number: FamilyListSys 2 a name
+	/// already taken and 105 too little currency, FamilyRoleHandleMgr 6 a player who joined another
+	/// family. The others no file numbers; they follow those.
 	/// </summary>
 	public enum IdampClubErrorCode
 	{
 		IDAMP_CLUB_ERR_SUCCED = 0,
 		ERROR_FAMILY_NAME_ALREADY_EXIST = 2,
-		IDAMP_CLUB_ERR_OTHER_FAMILY = 4,
+		IDAMP_CLUB_ERR_OTHER_FAMILY = 6,
 		IDAMP_CLUB_ERR_RES_COST_FAIL = 105,
 		IDAMP_CLUB_ERR_NOT_CHAMBER,
 		ERROR_FAMILY_PLAYER_RANK_FULL,
