@@ -155,7 +155,6 @@ public abstract partial class GameClient
 		JEWELRY_BOX,
 		WEN_DOU,
 		FAMILY_ACTIVE,
-		SYS_HOLYTOMB,
 		ELST_FAMILY_SLOTS,
 		EM_ENABLE_UI_FAMILY_RS,
 		PET_EQUIP_PROTECT_SYSTEM,
@@ -195,6 +194,7 @@ public abstract partial class GameClient
 		ELST_FAMILY_CHAMBER = ELimitSystemType_Family,
 		eST_Family = ELimitSystemType_Family,
 		E_FAMILY = ELimitSystemType_Family,
+		SYS_HOLYTOMB = ELimitSystemType_Family, // the family list's own open check (FamilyListSys.Init), its only user
 		ST_FAMILY_FETE = ELimitSystemType_FamilyPray,
 		ELST_FAMILY_GOD_BLESSING = ELimitSystemType_FamilyBless,
 		ELIMITSYSTEM_GODBLESS = ELimitSystemType_FamilyBless,
