@@ -190,7 +190,6 @@ public abstract partial class GameClient
 		FAMILY = ELimitSystemType_Family,
 		_FAMILY_ = ELimitSystemType_Family,
 		ELST_FAMILY = ELimitSystemType_Family,
-		ELST_FAMILY_BASE = ELimitSystemType_Family,
 		ELST_FAMILY_CHAMBER = ELimitSystemType_Family,
 		eST_Family = ELimitSystemType_Family,
 		E_FAMILY = ELimitSystemType_Family,
@@ -372,6 +371,7 @@ public abstract partial class GameClient
 		ELST_CONQUEST = ELimitSystemType_Conquer,
 		ELST_CoferSys = ELimitSystemType_Conquer,
 		SOUTH_SYSTEM = ELimitSystemType_FamilySouth,
+		ELST_FAMILY_BASE = ELimitSystemType_FamilySouth, // PubMethod gates it by the south's open level and sends it to the south war
 		PLAYER_INFO = ELST_PLAYER_INFO,
 		LIMITSYS_PLAYER = ELIMITSYSTEM_CARD_INFO
 	}
