@@ -105,6 +105,7 @@ public enum ESubSys : byte
     TravelInChinaSys = TravelChina,
     Invalid = NONESYS, ESS_MAX = NONESYS, NoFunType = NONESYS,
     CHARGE = ChargeSys,
+    ESS_RECHARGE = ChargeSys, ESubChargeView = ChargeSys,
     CONQUER = Conquer,
     BarbarianBreakout = Barbarianbreakout, ARENASOUTH = Barbarianbreakout,
     // the family's south war: its NPC, its gift and the family base's limit (gated by the south's open level)
@@ -120,7 +121,7 @@ public enum ESubSys : byte
     ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
     ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
-    ESS_RECHARGE, ESubChargeView, ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,
+    ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,
     ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFishMachine, ESys_RedDiamond,
     EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FeastActivitySys,
     FIGHT_TEAM_EDIT, FirstChargeSys, FLOWLIGHT_EXCHANGE, FLOWLIGHT_SHOP, FORGE, FullScreen_Merge, GiftBagSys,
