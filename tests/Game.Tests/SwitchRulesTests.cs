@@ -23,6 +23,7 @@ public class SwitchRulesTests
     {
         EngineLoop.Reset();
         m_core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
+        m_core.CreateManagers();
         m_subSys = m_core.GetSubSysMgr();
         m_subSys.CreateSubSystems(0);
         m_subSys.Register(new Screen(ESubSys.STAR, m_log));
