@@ -29,7 +29,7 @@ public class CommonTipsManager
 
     //----------------------获得tips方式一------------------
     //显示tips的时候需要调用该接口   data: icon, name, quality      ,一般点击按钮的时候需要调用该接口
-    public void showTips(GameObject parent, ItemNormalData data, Vector3 pos, Vector3 offsetPos, bool useSetPos = true, string getRewardRule = "", int itemCount = 0)
+    public void showTips(GameObject parent, ItemNormalData data, Vector3 pos, Vector3 offsetPos = default(Vector3), bool useSetPos = true, string getRewardRule = "", int itemCount = 0)
     {
         SignRewardTipsData d = new SignRewardTipsData();
 
@@ -63,7 +63,7 @@ public class CommonTipsManager
         d.m_position = pos;
         d.m_positionOffset = offsetPos;
 
-        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemColumnType.JEWELBOX);
+        d.m_bJewelBox = (PubMethod.GetEItemTypeBySId(data.ItemId) == (int)EItemType.GIFT_BOX);
         d.m_DropId = PubMethod.GetDropIdBySID(data.ItemId);
         if (d.m_bJewelBox)
         {
@@ -81,6 +81,11 @@ public class CommonTipsManager
     public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, int haveCount = 0)
     {
         showTips(parent, data, clickGo.transform.position, Vector3.zero, true, "", haveCount);
+    }
+
+    public void showTips(GameObject parent, ItemNormalData data, GameObject clickGo, CommonTipsDesc.eShowMode showMode)
+    {
+        showTips(parent, data, clickGo);
     }
     //--------------------获得tips方式二-------------------------
     public void showTips(GameObject parent, SignRewardTipsData data, bool useSetPos)

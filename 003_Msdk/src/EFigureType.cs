@@ -1,6 +1,6 @@
 /// <summary>
-/// A model's figure kind (FingureMapData.FingureType): the boss figure has its own hit and beaten
-/// attach points (FingureMap.m_normalBoneToBossBoneMap); 0 is none.
+/// A figure's type in the figure table (FingureMapData.FingureType): the boss's is the one whose
+/// hit and beaten points FingureMap sends to the boss's own.
 /// </summary>
 public enum EFigureType
 {

@@ -21,6 +21,8 @@ public enum FamilyFuncType
     Donate,
     South,
     Max,
-    Martial, Laboratory, WarChange, Indulge, Chamberlain, DungeonExchange, DungeonAdmin, Tactics, GuildExp, Rank,
-    Battlefield, AllyOrdain, LeagueOrdain,
+
+    // Names FamilySysInfoConfig maps to systems this game does not have: values of their own.
+    Martial, Laboratory, WarChange, Indulge, Chamberlain, DungeonExchange, DungeonAdmin, Tactics,
+    GuildExp, Rank, Battlefield, AllyOrdain, LeagueOrdain,
 }

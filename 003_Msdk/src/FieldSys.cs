@@ -1644,9 +1644,8 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
                 {
                     int heroId = heroList[i];
                     // The speed is read from the game client by the property enum's name. If the
-                    // read fails, the out value is overwritten by the call, so no earlier hero's
-                    // speed leaks through.
-                    game_client_.getUnitProp(heroId, BattleHeroPropertyType.speed_.ToString(), out value);
+                    // read fails, value keeps the speed read before it.
+                    game_client_.getUnitProp(heroId, BattleHeroPropertyType.speed_.ToString(), ref value);
                     kvpList.Add(new KeyValuePair<int, double>(heroId, value));
                 }
             }
@@ -1890,7 +1889,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         for (BattleHeroPropertyType type = BattleHeroPropertyType.angry_; type < BattleHeroPropertyType.MAXCOUNT; type++)
         {
             double heroPropVal = 0;
-            game_client_.getUnitProp(gameHeroId, type.ToString(), out heroPropVal);
+            game_client_.getUnitProp(gameHeroId, type.ToString(), ref heroPropVal);
              HandleUnitPropChangeCmd(gameHeroId, type.ToString(), heroPropVal);
         }
         BattleHero hero = m_battleCharactorMgr.GetHero(heroID);
@@ -2315,7 +2314,7 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
             Material playerFullTex = PubMethod.GetPlayerFullTexture(pro);
             int count;
             List<ItemNormalData> rewardList = GetAndOprFieldRewards(ERewardType.ERT_PVP_HONOR, out count);
-            RewardResourceInfo rri = new RewardResourceInfo();
+            NormalBattleWinData rri = new NormalBattleWinData();
             rri.Reward.reward_type_ = (byte)ERewardType.ERT_PVP_HONOR;
             rri.FieldScore = m_fieldScore;
             rri.HeroDataList = heroList;
@@ -2528,12 +2527,12 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
             ItemData itemData = EldaRaCore.GetIntance().getItemData((ushort)reward.reward_id_);
             if (itemData != null)
             {
-                data = PubMethod.GetItemNormalData(itemData.item_desc_id_, reward.reward_count_, itemData.item_quality_, null, null, (uint)itemData.item_type_, itemData.subtype_, "Plan1", false);
+                data = PubMethod.GetItemNormalData(reward, false, "Plan1");
             }
         }
         else
         {
-            data = PubMethod.GetItemNormalData((int)type, reward.reward_count_, 0, null, null, 0, 0, "Plan1", false);
+            data = PubMethod.GetItemNormalData(reward, false, "Plan1");
         }
         return data;
     }

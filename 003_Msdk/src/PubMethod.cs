@@ -1142,7 +1142,7 @@ public class PubMethod
     /// Synchronous skill icon load. An empty resource falls back to "70001". With isGray true, a
     /// copy is made so the shared material keeps its shader.
     /// </summary>
-    public static Material GetSkillIcon(string skillRes, bool isGray)
+    public static Material GetSkillIcon(string skillRes, bool isGray = false)
     {
         if (string.IsNullOrEmpty(skillRes))
         {
@@ -1397,7 +1397,7 @@ public class PubMethod
     /// isCardDebris overrides both with the debris sprite. Levels without that sprite give an empty
     /// name.
     /// </summary>
-    public static string GetQualityBGName(byte quality, byte type, bool isCardDebris)
+    public static string GetQualityBGName(byte quality, byte type = 0, bool isCardDebris = false)
     {
         string spriteName = string.Empty;
         if (m_qualityToSpriteNameDic.ContainsKey(quality))
@@ -1442,13 +1442,13 @@ public class PubMethod
     /// <summary>
     /// Suffix order is fixed: "_Clip" before "_Gray". Atlas assets must follow that naming.
     /// </summary>
-    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris, bool isGray = false)
+    public static UIAtlas GetAtlasByAtlasName(string atlasName, bool isCardDebris = false, bool grey = false)
     {
         if(isCardDebris)
         {
             atlasName = GetClipAtlasName(atlasName);
         }
-        if(isGray)
+        if(grey)
         {
             atlasName = GetGrayAtlasName(atlasName);
         }
@@ -1677,7 +1677,7 @@ public class PubMethod
     /// Instantiates a prefab under parent, keeping the prefab's local transform values. Registered
     /// paths reuse a cached prefab reference until their group is flushed.
     /// </summary>
-    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent)
+    public static GameObject GetInstanceGObyPath(string prefabPath, GameObject parent = null)
     {
         var _resMgr = EldaRaCore.GetIntance().GetResourceMgr();
         GameObject prefab = null;
@@ -1809,6 +1809,11 @@ public class PubMethod
     /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
     /// non-null.
     /// </summary>
+    public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
+    {
+        return GetInstanceGobyPrefab(prefab as GameObject, parent);
+    }
+
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;
@@ -2252,7 +2257,7 @@ public class PubMethod
     /// Display data for one reward. It starts from quality-7 defaults, refines them per reward
     /// type, then optionally swaps the icon through a special-show plan.
     /// </summary>
-    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray, string plan = "")
+    public static ItemNormalData GetItemNormalData(PlayerReward data, bool isGray = false, string plan = "")
     {
         ItemNormalData _itemData = new ItemNormalData();
         if (null == data)
@@ -2865,6 +2870,9 @@ public class PubMethod
             case ELimitSystemType.ELST_FRIEND_SYS:
                 para = new ChangeSysPara(ESubSys.NewFriendSys);
                 break;
+            case ELimitSystemType.MAIL:
+                para = new ChangeSysPara(ESubSys.Email);
+                break;
             case ELimitSystemType.ELST_FIELDMAP:
                 para = new SceneSysPara(true);
                 break;
@@ -2887,10 +2895,10 @@ public class PubMethod
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 0);
                 break;
             case ELimitSystemType.ELST_PLAYER_FASHION:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 1);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Clothes);
                 break;
             case ELimitSystemType.ELST_PLAYER_WINGS:
-                para = new ChangeSysPara(true, ESubSys.PlayerSys, 2);
+                para = new ChangeSysPara(true, ESubSys.PlayerSys, (int)PlayerSubState.Wing);
                 break;
             case ELimitSystemType.ELST_PLAYER_TITLE:
                 para = new ChangeSysPara(true, ESubSys.PlayerSys, 3);
@@ -3502,7 +3510,7 @@ public class PubMethod
     /// <summary>
     /// Special-rule text takes priority over the level-lock text.
     /// </summary>
-    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial)
+    public static string GetUnOpenWarningString(ELimitSystemType limitType,bool checkSpecial = true)
     {
         string warningString = string.Empty;
 

@@ -76,7 +76,7 @@ public abstract partial class GameClient
 		public int sceneId_;
 		public int status_;
 		public double close_at_;
-		public long blue_team_id_;
+		public int blue_team_id_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
@@ -421,6 +421,8 @@ public abstract partial class GameClient
 		public int show_progress_;
 		public int complete_value_;
 		public int vip_level_limit_;
+		public string jump_sys_;
+		public string jump_talk_;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public IntPtr[] chest_rewards_;
 
@@ -1073,13 +1075,14 @@ public abstract partial class GameClient
 	{
 		public int last_save_;
 
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)Family_Build_Def.Max)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public int[] build_lev_;
 
 		/// <summary>
 		/// The family's buildings, as build_lev_ holds their levels: the main hall and the seven
 		/// buildings FamilyBuildMgrSys maps its function types to. Max (8) is no building, the
-		/// value GetBuildDefIndex falls back to, and the length of build_lev_.
+		/// value GetBuildDefIndex falls back to; build_lev_ is 10 long, as FamilyTableCell's arrays
+		/// that the same index reads, so that value reads level 0.
 		/// </summary>
 		public enum Family_Build_Def
 		{
@@ -1112,8 +1115,8 @@ public abstract partial class GameClient
 		{
 			return build_lev_[(int)build];
 		}
-		public double coin_;
-		public double stone_;
+		public int coin_;
+		public int stone_;
 		public int family_limit_type;
 		public int family_limit_value;
 		public int family_auto_join;
@@ -1565,7 +1568,7 @@ public abstract partial class GameClient
 		public int finish_count_;
 		public int scene_id_;
 		public int field_id_;
-		public int s_desc_;
+		public string s_desc_;
 		public int chest_open_times_;
 		public int chest_open_max_;
 	}
@@ -1712,7 +1715,7 @@ public abstract partial class GameClient
 		public int cost_value_;
 		public byte quality_level_;
 		public int sell_coin_;
-		public int fragment_id_;
+		public ushort fragment_id_;
 		public int rune_star_exp_;
 		public int sell_type_;
 		public byte item_effect2_;
@@ -1765,6 +1768,15 @@ public abstract partial class GameClient
 		{
 			return readRecords<PlayerReward>(rewards_);
 		}
+	}
+
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
+	public class SLotteryResultItem
+	{
+		public byte type_;
+		public int card_id_;
+		public int item_id_;
+		public int num_;
 	}
 
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
