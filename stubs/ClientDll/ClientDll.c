@@ -33,7 +33,9 @@ int handleGameMessage(int a0, unsigned char *a1, int a2) { return 0; }
 int loginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
 int tloginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
 int getRandName(int a0, unsigned char *a1) { return 0; }
-int handleTextInput(int a0, const char *a1) { return 0; }
+/* The last text command handed over, kept as the callbacks are, so that a host can see what reached the core. */
+char handleTextInput_last[4096];
+int handleTextInput(int a0, const char *a1) { int i = 0; for (; a1 && a1[i] && i < 4095; i++) handleTextInput_last[i] = a1[i]; handleTextInput_last[i] = 0; return 0; }
 int isSkipUnitRound(int a0, int a1) { return 0; }
 int getProtocolID(const char *a) { return 0; }
 int encode(unsigned char *a0, int a1, int a2) { return 0; }

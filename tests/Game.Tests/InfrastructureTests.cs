@@ -142,4 +142,42 @@ public class InfrastructureTests
         Assert.Equal("off", next.local_save_.getNode("music"));
         Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
     }
+
+    // The last text command that reached the core stand-in.
+    static string LastCommand()
+    {
+        var core = System.Runtime.InteropServices.NativeLibrary.Load("libClientDll.so", typeof(GameClient).Assembly, null);
+        return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "handleTextInput_last"));
+    }
+
+    [Fact]
+    public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
+    {
+        UnityEngine.EngineLoop.Reset();
+        string folder = UnityEngine.Application.persistentDataPath + "/";
+        // the list a previous session saved: none yet (the engine stand-in reads a missing file as empty text)
+        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files/>");
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.initGameClient();
+        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
+
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        Assert.Equal("sendActivityFileName ", LastCommand());
+
+        System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.TReceieveConfigFileFormServer>(
+            TestClient.CoreCallback("set_receieveConfigFileFormServer"))(core.local_client_id_, "act_sign.xml", 7, "<sign/>");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, "../outside.xml", 1, "<x/>");
+
+        Assert.Equal("<sign/>", File.ReadAllText(folder + "act_sign.xml").Trim());
+        Assert.False(File.Exists(folder + "../outside.xml"));
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        Assert.Equal("sendActivityFileName act_sign.xml,7", LastCommand());
+    }
 }
