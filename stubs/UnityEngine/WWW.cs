@@ -29,6 +29,8 @@ namespace UnityEngine
             }
             string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
             if (path.StartsWith("//")) path = path.Substring(1);
+            // An Android package URL into its assets reads the StreamingAssets folder, which they are.
+            if (url.StartsWith("jar:file://") && url.Contains("!/assets/")) path = Application.streamingAssetsPath + url.Substring(url.IndexOf("!/assets/") + 8);
             m_bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
         }
 

@@ -161,6 +161,8 @@ public class InfrastructureTests
         GameClient.startLoadConfig();
         var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
         core.initGameClient();
+        // a program started anew: the manager of an earlier test listens to an earlier core
+        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
 
         manager.requestAvtivityConfigVersion();
@@ -179,5 +181,32 @@ public class InfrastructureTests
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
         Assert.Equal("sendActivityFileName act_sign.xml,7", LastCommand());
+    }
+
+    [Fact]
+    public void BundleIndexReadAndAnAssetFoundInItsBundle()
+    {
+        var table = new BundleData.BundleDatatable();
+        var asset = new BundleData.AssetData { assetPath = "Assets/RResources/UI/LoginPanel.prefab", bundleName = "ui/login", bundleType = BundleData.BundleType.UI };
+        asset.baseDependencies.Add("common/font");
+        table.assets.Add(asset);
+        string index = UnityEngine.Application.streamingAssetsPath + "/Bundle/Android/Update/bundleinfo.bytes";
+        Directory.CreateDirectory(Path.GetDirectoryName(index));
+        using (var file = File.Create(index))
+        {
+            new BundleData.ProtoSerializer().Serialize(file, table);
+        }
+        try
+        {
+            var assets = new AssetIndexMgr();
+
+            Assert.Equal("ui/login", assets.GetBundleName("assets/rresources/ui/LOGINPANEL.prefab"));
+            Assert.Equal(new[] { "common/font" }, assets.GetBaseDependencies("Assets/RResources/UI/LoginPanel.prefab"));
+            Assert.Equal(string.Empty, assets.GetBundleName("Assets/None.prefab"));
+        }
+        finally
+        {
+            File.Delete(index);
+        }
     }
 }
