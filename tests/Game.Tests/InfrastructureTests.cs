@@ -147,8 +147,12 @@ public class InfrastructureTests
     static string LastCommand()
     {
         var core = System.Runtime.InteropServices.NativeLibrary.Load("libClientDll.so", typeof(GameClient).Assembly, null);
-        return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "handleTextInput_last"));
+        var take = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<TakeTextInputs>(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "takeTextInputs"));
+        string[] lines = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(take()).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+        return lines.Length == 0 ? null : lines[lines.Length - 1];
     }
+
+    delegate System.IntPtr TakeTextInputs();
 
     [Fact]
     public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
@@ -159,6 +163,7 @@ public class InfrastructureTests
         File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files/>");
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
+        GameClient.gameClientUpdate(); // the clients earlier tests closed go
         var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
         core.initGameClient();
         // a program started anew: the manager of an earlier test listens to an earlier core
