@@ -214,4 +214,37 @@ public class InfrastructureTests
             File.Delete(index);
         }
     }
+
+    [Fact]
+    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    {
+        UnityEngine.EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.CreateManagers();
+        // a program started anew: the loader loads its tables once
+        typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        // the hero voices table as an update left it in the version folder, which the loader reads first
+        Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
+        string table = StreamingAssetUrl.WriteVersionUrl + "HeroSoundMap.csv";
+        File.WriteAllText(table, "resName,sound,text\nHero_GuanYu,Sound/GuanYu_1,Blade\nHero_GuanYu,Sound/GuanYu_2,Horse\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
+        int loaded = 0;
+        try
+        {
+            TGLocalDataManager.getInstance().StartLoadConfig(core.GetResourceMgr(), () => loaded++);
+            UnityEngine.EngineLoop.RunFrames(150);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+
+        Assert.Equal(1, loaded);
+        Assert.Equal(0, TGLocalDataManager.ConfigLoadedCount);
+        HeroSoundDataMap voices = TGLocalDataManager.GetLocalDataMap<HeroSoundDataMap>();
+        Assert.Equal(new[] { "Sound/GuanYu_1", "Sound/GuanYu_2" }, voices.GetHeroSoundListByResName("Hero_GuanYu").Select(v => v.sound));
+        Assert.Null(voices.GetHeroSoundListByResName("Hero_LiuBei"));
+        Assert.NotNull(TGLocalDataManager.GetLocalDataMap<MillionaireDataMap>());
+        Assert.Null(TGLocalDataManager.GetLocalDataMap<FAQGameDataMap>());
+    }
 }
