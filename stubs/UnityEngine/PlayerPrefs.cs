@@ -43,6 +43,8 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
+        internal static void Forget() { s_values = null; }
+
         public static void Save()
         {
             File.WriteAllLines(FilePath, Values.Select(p =>

@@ -247,4 +247,21 @@ public class InfrastructureTests
         Assert.NotNull(TGLocalDataManager.GetLocalDataMap<MillionaireDataMap>());
         Assert.Null(TGLocalDataManager.GetLocalDataMap<FAQGameDataMap>());
     }
+
+    [Fact]
+    public void PlayerSettingSavedIsReadAfterARestart()
+    {
+        UnityEngine.EngineLoop.Reset();
+        var setting = new PreserveSetting();
+        setting.SetUserName("liu");
+        setting.SetFightSpeedIdx(2);
+
+        UnityEngine.EngineLoop.Reset(); // the player restarts: its preferences come back from their file
+        var restarted = new PreserveSetting();
+        Assert.Equal("liu", restarted.GetUserName());
+        restarted.ReadRecord();
+        Assert.Equal(2, restarted.GetFightSpeedIdx());
+        restarted.SetUserName("guan");
+        Assert.Equal(0, restarted.GetFightSpeedIdx());
+    }
 }
