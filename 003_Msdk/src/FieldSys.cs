@@ -3682,7 +3682,10 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
 
     void ShowRuneDialogMsg(FromServerData serverData)
     {
-        ShowRuneDialog((int)serverData.m_paraList[0]);
+        foreach (int runeId in (List<int>)serverData.m_paraList[0])
+        {
+            ShowRuneDialog(runeId);
+        }
     }
 
     void HandleShowPvpFightRewardScoreMsg(FromServerData serverData)

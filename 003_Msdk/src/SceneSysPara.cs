@@ -22,7 +22,7 @@ public class SceneSysPara : ChangeSysPara
     /// </summary>
     public bool forceNotOpenChapterPanel;
 
-    public SceneSysPara(bool forward) : base(forward, ESubSys.FIELD)
+    public SceneSysPara(bool forward) : base(forward, ESubSys.FightFieldMapSys)
     {
         // -1 means no scene, node or item chosen.
         m_sceneId = -1;
@@ -34,7 +34,7 @@ public class SceneSysPara : ChangeSysPara
         m_childSysType = 1;
     }
 
-	public SceneSysPara(bool forward, int secneId, int nodeId,int itemId) : base(forward, ESubSys.FIELD)
+	public SceneSysPara(bool forward, int secneId, int nodeId,int itemId) : base(forward, ESubSys.FightFieldMapSys)
 	{
         m_sceneId = secneId;
         m_nodeId = nodeId;
@@ -43,7 +43,7 @@ public class SceneSysPara : ChangeSysPara
         m_getItemId = itemId;
         m_childSysType = 1;
 	}
-    public SceneSysPara(bool forward, TGEnum.FightFieldMapType difficult) : base(forward, ESubSys.FIELD)
+    public SceneSysPara(bool forward, TGEnum.FightFieldMapType difficult) : base(forward, ESubSys.FightFieldMapSys)
     {
         m_sceneId = -1;
         m_nodeId = -1;

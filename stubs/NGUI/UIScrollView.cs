@@ -7,6 +7,7 @@
 // contentPivot puts it. Moves are immediate (NGUI springs them over frames).
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
