@@ -106,7 +106,7 @@ public enum ESubSys : byte
     Invalid = NONESYS, ESS_MAX = NONESYS, NoFunType = NONESYS,
     CHARGE = ChargeSys,
     ESS_RECHARGE = ChargeSys, ESubChargeView = ChargeSys,
-    CONQUER = Conquer,
+    CONQUER = Conquer, ConquestSys = Conquer, // the conquest limit-system's screen (its red dot is ConquerSys's)
     BarbarianBreakout = Barbarianbreakout, ARENASOUTH = Barbarianbreakout,
     ESubSys_BindFriend = BindFriend,
     EMail = Email,
@@ -116,7 +116,7 @@ public enum ESubSys : byte
     // Names of systems this game does not have: values of their own, which no sub-system answers.
     ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENANPC, AttriAlloc, AudtionSys,
     BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE,
-    ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
+    ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
     ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
     ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,

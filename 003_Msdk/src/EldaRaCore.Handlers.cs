@@ -349,7 +349,7 @@ public partial class EldaRaCore
     public override void handlePlayerLargeChargeAward(int item_id, int state, int size, List<PlayerReward> reward_list) => Pump("handlePlayerLargeChargeAward", item_id, state, size, reward_list);
     public override void handlePlayerDropDoubleState(int open, Int64 time, int item_id) => Pump("handlePlayerDropDoubleState", open, time, item_id);
     public override void handleRefreshArenaList(byte type, List<SArena> top_arena_list, List<SArena> near_arena_list) => Pump("handleRefreshArenaList", type, top_arena_list, near_arena_list);
-    public override void handleShowPvpPickList(byte ready_flag, List<SCardDisplayInfo> card_list) => Pump("handleShowPvpPickList", ready_flag, card_list);
+    public override void handleShowPvpPickList(byte ready_flag, List<SCardDisplayInfo> card_list) => Pump("handleShowPvpPickList", card_list, ready_flag);
     public override void handleReportPvpCampScore(Dictionary<int, int> camp_score) => Pump("handleReportPvpCampScore", camp_score);
     public override void handleGetPvpAiInfo(Dictionary<SCardDisplayInfo, int> card_list) => Pump("handleGetPvpAiInfo", card_list);
     public override void handleShowPvpAiInfo(SArenaAiInfo ai_info, byte is_fight) => Pump("handleShowPvpAiInfo", ai_info, is_fight);
@@ -627,7 +627,7 @@ public partial class EldaRaCore
     public override void handleConquerSyncInfo() => Pump("handleConquerSyncInfo");
     public override void handleConquerJoin(int ret) => Pump("handleConquerJoin", ret);
     public override void handleConquerGetFormation(int ret) => Pump("handleConquerGetFormation", ret);
-    public override void handleConquerGetConqueror(int ret, int stage, ConquerorInfo conqueror, ConquerFormation formation) => Pump("handleConquerGetConqueror", ret, stage, conqueror, formation);
+    public override void handleConquerGetConqueror(int ret, int stage, ConquerorInfo conqueror, ConquerFormation formation) => Pump("handleConquerGetConqueror", ret, (byte)stage, conqueror, formation);
     public override void handleConquerEmbattle(int ret) => Pump("handleConquerEmbattle", ret);
     public override void handleConquerBeginElim() => Pump("handleConquerBeginElim");
     public override void handleConquerEndElim() => Pump("handleConquerEndElim");
@@ -641,7 +641,7 @@ public partial class EldaRaCore
     public override void handleConquerLogInfo(int log_begin_index, List<SConquerLogInfo> loginfos) => Pump("handleConquerLogInfo", log_begin_index, loginfos);
     public override void handleConquerGetBetInfo(int bet_ret) => Pump("handleConquerGetBetInfo", bet_ret);
     public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_index, bet_type, bet_ret);
-    public override void handleConquerRankList(int err_code) => Pump("handleConquerRankList", err_code);
+    public override void handleConquerRankList(int err_code) => Pump("handleConquerSyncRankingList", err_code);
     public override void handleConquerShareVideo(int err_code) => Pump("handleConquerShareVideo", err_code);
     public override void handleConquerShopInfo(int err_code, List<SConquerShopInfo> shopItems) => Pump("handleConquerShopInfo", err_code, shopItems);
     public override void handleConquerShopBuy(int err_code, int item_sid) => Pump("handleConquerShopBuy", err_code, item_sid);

@@ -36,6 +36,8 @@ public enum FieldEnterType : byte
     FET_CALLBACK_ON_EXIT_FIELD = HeroField,
     FinalBoss = ActivityScene,
     BEGIN_TEAMMATCH_BATTLE = TeamPvE,
+    FIELD_HONOR_DUEL = FamilyGodBless, // the god blessing's challenge (FamilyGodBlessSysUI)
+    SEED = BarbarianbreakoutTeam, // the barbarian invasion's line-up, with its plot cards and south teams
     ENTER_FIELD_NONE = Scene, // the item path dialog's plain field, PrepareSysPara's default
     EFET_MineFight = Mine,                  // the mine's attack on another player
     EFET_Other = Mine_Defend,               // the line-up that holds a mine
