@@ -2991,6 +2991,12 @@ public class PubMethod
             case ELimitSystemType.ELST_SLOT_SYS:
                 para = new ChangeSysPara(ESubSys.SlotsSys);
                 break;
+            case ELimitSystemType.LUCKY_CAT:
+                para = new ChangeSysPara(ESubSys.LuckyCat);
+                break;
+            case ELimitSystemType.INDIANA:
+                para = new ChangeSysPara(ESubSys.Indiana);
+                break;
             case ELimitSystemType.ELST_BACKFLOW:
                 para = new ChangeSysPara(true, ESubSys.BACKFLOW_SYS);
                 break;

@@ -252,6 +252,7 @@ public abstract partial class GameClient
         backflow_datas_ = new Dictionary<byte, SBackflowData>();
         backflow_datas_by_value_ = new Dictionary<byte, Dictionary<byte, Dictionary<byte, SBackflowData>>>();
         backflow_credit_tips = new List<string>();
+        backflow_info = new SBackflowInfo();
 
         commerceActMgr.resetActMgr(this);
 
