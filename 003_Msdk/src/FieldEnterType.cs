@@ -36,7 +36,9 @@ public enum FieldEnterType : byte
     FET_CALLBACK_ON_EXIT_FIELD = HeroField,
     FinalBoss = ActivityScene,
     BEGIN_TEAMMATCH_BATTLE = TeamPvE,
-    ENTER_FIELD_NONE = Scene, // the item path dialog's plain field, PrepareSysPara's default
+    SEED = BarbarianbreakoutTeam,           // the barbarian invasion's own fight
+    FIELD_HONOR_DUEL = FamilyGodBless,      // the family god blessing's fight
+    ENTER_FIELD_NONE = Scene,               // the item path dialog's plain field, PrepareSysPara's default
     EFET_MineFight = Mine,                  // the mine's attack on another player
     EFET_Other = Mine_Defend,               // the line-up that holds a mine
     EntetType_ArenaChallege = JJC,          // the arena's challenge
