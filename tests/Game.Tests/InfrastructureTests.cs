@@ -264,4 +264,49 @@ public class InfrastructureTests
         restarted.SetUserName("guan");
         Assert.Equal(0, restarted.GetFightSpeedIdx());
     }
+
+    class SoundListener : IEventHandler
+    {
+        public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
+        public bool HandleMessage(GameEvent evt) { Paths.Add(((AudioEventData)evt.Para).m_audioPath); return false; }
+        public bool IsHasHandler(GameEvent evt) { return evt.EvtType == EventMainType.Sound; }
+    }
+
+    [Fact]
+    public void HeroVoiceFromAReloadedTablePlaysOneLineAtATime()
+    {
+        UnityEngine.EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.CreateManagers();
+        var sounds = new SoundListener();
+        core.GetEventMgr().RegisterHandler(sounds, EventMainType.Sound);
+        typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        // the hero voices table as the server's file update left it; the client reloads it
+        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
+        string table = StreamingAssetUrl.WriteServerUrl + "HeroSoundMap.csv";
+        File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
+        bool reloaded = false;
+        try
+        {
+            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "HeroSoundMap.csv" }, () => reloaded = true);
+            UnityEngine.EngineLoop.RunFrames(3);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+        Assert.True(reloaded);
+
+        TimerHelper.Update(UnityEngine.Time.time); // the game's timers tick on this run's clock, as the start ticks them
+        HeroSoundMgr.GetInstance().Yo("Hero_ZhaoYun");
+        UnityEngine.EngineLoop.RunFrames(3);
+        HeroSoundMgr.GetInstance().Yo("Hero_ZhaoYun");
+        UnityEngine.EngineLoop.RunFrames(3);
+
+        Assert.Equal(new[] { "Sound/ZhaoYun_1" }, sounds.Paths);
+        Assert.True(HeroSoundMgr.GetInstance().isPlaying);
+        TimerHelper.Update(UnityEngine.Time.time + 1);
+        Assert.False(HeroSoundMgr.GetInstance().isPlaying);
+    }
 }
