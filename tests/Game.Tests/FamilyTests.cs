@@ -7,39 +7,66 @@ using EVDEFEN.Data;
 using UnityEngine;
 using Xunit;
 
-// The family (G1, G2, G10) as far as the build holds it: the core's answers to the family
-// requests, through GameClientAdapter, into what the family screens read and on to them as the
-// FromServer events EldaRaCore pumps; the table the family screens show their messages from; the
-// column sort of the family list and the hall.
+// The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
+// button and the family NPCs call the entries used here), its buttons clicked, the core's answers
+// delivered through GameClientAdapter's callbacks, the screen read and the commands the core was
+// handed checked; then the rules they rest on.
 [Collection("GameClient")]
 public class FamilyTests : IDisposable
 {
-    class Listener : IEventHandler
-    {
-        public readonly List<FromServerData> Heard = new List<FromServerData>();
-        public bool HandleMessage(GameEvent evt) { Heard.Add((FromServerData)evt.Para); return true; }
-        public bool IsHasHandler(GameEvent evt) { return true; }
-        public List<object[]> All(string cmd) { return Heard.Where(d => d.m_cmd == cmd).Select(d => d.m_paraList.ToArray()).ToList(); }
-    }
-
-    readonly EldaRaCore m_core;
-    readonly Listener m_listener = new Listener();
+    EldaRaCore m_core;
     readonly List<IntPtr> m_native = new List<IntPtr>();
 
+    // The game as GameStart starts it: the core and its managers, the client, the sub-systems and
+    // the tables (read from the shipped sharedata), each frame ticked as GameStart.Update ticks it.
     public FamilyTests()
     {
         EngineLoop.Reset();
+        // The screens' singletons hold the objects and the event manager of the last run; the
+        // program runs once, so each test starts with none, as the program does.
+        foreach (Type type in new[] { typeof(FamilyListSys), typeof(Family.FamilySysChamber.FamilySysChamber), typeof(FamilyWareHouseSys), typeof(FamilySalaryUI),
+            typeof(FamilyBulidMgrSys), typeof(FamilyRoleHandleMgr), typeof(RoleClickManager), typeof(RoleFunctionManager), typeof(PublicDialogSys), typeof(ResourcesLackSys) })
+        {
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (field.FieldType == type || field.FieldType == typeof(FamilyListSysUI)) field.SetValue(null, null);
+            }
+        }
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
-        m_core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
+        m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
+        m_core.CreateManagers();
         m_core.initGameClient();
-        m_core.GetEventMgr().RegisterHandler(m_listener, EventMainType.FromServer);
+        GameClient.game_client_ = m_core; // the program's one client
+        m_core.player_ = new GameClient.SUserPlayer { player_level_ = 30 };
+        m_core.GetSubSysMgr().CreateSubSystems(0);
+        m_core.StartLoadConfig();
+        Frames(300);
+        Sent();
     }
 
     public void Dispose()
     {
         m_native.ForEach(Marshal.FreeHGlobal);
     }
+
+    void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineLoop.Step(1f / 30);
+            double time = Time.time;
+            m_core.GetResourceMgr().Update();
+            TimerHelper.Update(time);
+            GameClient.gameClientUpdate();
+            m_core.GetSubSysMgr().Update(time);
+        }
+    }
+
+    // The text commands the game handed the core since the last call (the core stand-in keeps them).
+    [DllImport("ClientDll")]
+    static extern IntPtr takeTextInputs();
+    static string[] Sent() => Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
     static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
 
@@ -52,71 +79,165 @@ public class FamilyTests : IDisposable
         return p;
     }
 
-    static GameClient.SFamily_FamilyInfo_Pack Pack(long id, string notice = "") =>
-        new GameClient.SFamily_FamilyInfo_Pack { family_id_ = id, family_name_ = "F" + id, leader_name_ = "Liu", notice_ = notice, lev_ = 2 };
+    static IEnumerable<GameObject> Active(GameObject go)
+    {
+        if (!go.activeSelf) yield break;
+        yield return go;
+        foreach (Transform child in go.transform)
+            foreach (GameObject found in Active(child.gameObject)) yield return found;
+    }
+
+    static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+    // An active object by its name or the end of its path, as Player's click finds it.
+    static GameObject Find(string nameOrPath) =>
+        EngineLoop.Roots.SelectMany(Active).First(go => go.name == nameOrPath || ("/" + PathOf(go)).EndsWith("/" + nameOrPath));
+
+    static List<string> Texts(string under = null) =>
+        (under == null ? EngineLoop.Roots.SelectMany(Active) : Active(Find(under))).Select(go => go.GetComponent<UILabel>()).Where(l => l != null && l.text != "").Select(l => l.text).ToList();
+
+    void Click(string nameOrPath)
+    {
+        Assert.True(UICamera.Click(Find(nameOrPath)));
+        Frames(30);
+    }
+
+    void InFamily(int rank)
+    {
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = rank, player_id_ = 100, name_ = "Liu" };
+        m_core.family_player_active_ = new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10], salary_ = 50 };
+        m_core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "hold<br>fast", lev_ = 2, member_num_ = 2 };
+        m_core.family_active_ = new GameClient.SFamily_Active { build_lev_ = new int[10] };
+    }
 
     static string[] Table(string file) =>
         File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/StreamingAssets/sharedata", file)).TrimEnd('\n').Split('\n');
 
     [Fact]
-    public void InvitationsWaitForTheHallInTheClientsQueueWhichKeepsTheNewestThree()
+    public void G1TheFamilyListBrowsesShowsTheFamiliesAndCreatesOne()
     {
-        var invite = Core<ClientImport.ThandleFamilyInviteJoinRequest>("set_handleFamilyInviteJoinRequest");
-        foreach (string name in new[] { "A", "B", "C", "D" })
-        {
-            invite(m_core.local_client_id_, Native(new GameClient.SFamilyPlayer_Pack { name_ = name, player_id_ = 3 }), Native(Pack(7)));
-        }
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack();
+        FamilyListSys.GetInstance().SetActive(true, 1); // the lobby's Family button without a family
+        Frames(30);
+        Assert.Equal(new[] { "familyMyApplies", "familyBrowseFamiliesRequest 0 0 0" }, Sent());
 
-        Assert.Equal(new[] { "B", "C", "D" }, m_core.family_invite_queue_.Select(i => i.inviter_.name_));
-        Assert.Equal("F7", m_core.family_invite_queue_.Peek().family_.family_name_);
-        Assert.Equal(4, m_listener.All("handleFamilyInviteJoinRequest").Count);
-    }
-
-    [Fact]
-    public void TheHallKeepsOnlyItsOwnFamilysInfoAndReadsItsBuildingsAndNotice()
-    {
-        Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(m_core.local_client_id_, 0, 1,
-            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1 }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
-        var info = Core<ClientImport.ThandleFamilyFamilyInfoRsp>("set_handleFamilyFamilyInfoRsp");
-        var levels = new int[10];
-        levels[(int)GameClient.SFamily_Active.Family_Build_Def.YaoDing] = 3;
-        info(m_core.local_client_id_, 0, Native(Pack(7, "hold<br>the<br>pass")), Native(new GameClient.SFamily_Active { build_lev_ = levels, coin_ = 50, stone_ = 9 }));
-        info(m_core.local_client_id_, 0, Native(Pack(8)), Native(new GameClient.SFamily_Active { build_lev_ = new int[10] }));
-
-        Assert.Equal(7, m_core.family_data_.family_id_);
-        Assert.Equal(3, m_core.family_active_.GetBuildLev(GameClient.SFamily_Active.Family_Build_Def.Family_Build_FetePray));
-        // the building screen's fallback for a function type without a building reads level 0
-        Assert.Equal(0, m_core.family_active_.GetBuildLev(GameClient.SFamily_Active.Family_Build_Def.Max));
-        Assert.Equal(50, m_core.family_active_.coin_);
-        // another family's info still reaches the screens (the family list shows it)
-        Assert.Equal(8L, ((GameClient.SFamily_FamilyInfo_Pack)m_listener.All("handleFamilyFamilyInfoRsp")[1][1]).family_id_);
-        var hall = new Family.FamilySysChamber.FamilyInfoData(m_core.family_data_, m_core.family_active_, 1, 0, 0);
-        Assert.Equal("hold the pass", hall.m_notice);
-        Assert.Equal("Liu", hall.m_leader);
-    }
-
-    [Fact]
-    public void ABrowseAnswerGivesTheListsRowsWithTheirJoinLevel()
-    {
         var families = new IntPtr[20];
         families[0] = Native(new GameClient.SFamily_FamilyBase { guid_ = 7, name_ = "Wei", leader_name_ = "Cao", lev_ = 3, num_ = 12 });
         families[1] = Native(new GameClient.SFamily_FamilyBase { guid_ = 8, name_ = "Shu", leader_name_ = "Liu", family_limit_type = 1, family_limit_value = 30 });
-        Core<ClientImport.ThandleBrowseFamiliesRsp>("set_handleBrowseFamiliesRsp")(m_core.local_client_id_, 0, 45, 2, families);
+        Core<ClientImport.ThandleBrowseFamiliesRsp>("set_handleBrowseFamiliesRsp")(m_core.local_client_id_, 0, 2, 2, families);
+        Frames(30);
+        Assert.Equal(new[] { "7", "Wei", "3级", "12/0", "Cao", "无限制", "8", "Shu" }, Texts("FamilyList").Take(8));
+        Assert.Equal(new[] { "familyFamilyInfoRequest 7" }, Sent());
 
-        object[] answer = m_listener.All("handleBrowseFamiliesRsp").Single();
-        Assert.Equal(45, answer[1]);
-        var rows = ((List<GameClient.SFamily_FamilyBase>)answer[2]).Select(f => new FamilyList.FamilyData(f, true, true, false)).ToList();
-        Assert.Equal(new long[] { 7, 8 }, rows.Select(r => r.m_guide));
-        Assert.Equal("Cao", rows[0].m_leaderName);
-        // no join limit reads -1, so every level may apply; a level limit reads its level
-        Assert.Equal(new[] { -1, 30 }, rows.Select(r => r.m_limit));
+        Click("Button_CreateFamily");
+        UIInput.Type(Find("FamilyName/Input_Info"), "Han", false);
+        UIInput.Type(Find("FamilyNotice/Input_Info"), "all welcome", false);
+        Click("Button_Create");
+        Assert.Contains("创建新的军团", Find("TextDialogOfFamily/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfFamily/Btn_Right");
+        Assert.Equal(new[] { "familyCreateRequest 1 Han all welcome" }, Sent());
+    }
+
+    [Fact]
+    public void G2TheHallListsItsMembersAndExpelsOneAfterAsking()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo); // the Family button in a family
+        Frames(30);
+        Assert.Contains("familyBrowseMembersRequest 7 -1", Sent());
+        Assert.Equal("hold fast", Find("FamilyInfo/Label_Notice").GetComponent<UILabel>().text);
+
+        var members = new IntPtr[200];
+        members[0] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1, player_id_ = 100, name_ = "Liu", lev_ = 30, online_ = 1 });
+        members[1] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 101, name_ = "Zhang", lev_ = 20, online_ = 1 });
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 0, 1, 2, members);
+        Frames(30);
+        Sent();
+        List<string> online = Texts("OnLineMemberScroll");
+        Assert.Equal(new[] { "Liu", "30级", "Leader", "Zhang", "20级", "Member" }, online);
+
+        GameObject zhang = Active(Find("OnLineMemberScroll")).First(go => go.GetComponent<UILabel>()?.text == "Zhang").transform.parent.gameObject;
+        Assert.True(UICamera.Click(zhang));
+        Frames(30);
+        Click("Button_KickOut");
+        Assert.Equal("Expel Zhang from the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
+    }
+
+    [Fact]
+    public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_UpLevel");
+        Assert.Equal(new[] { "Chamber", "Chamber", "Welfare", "Welfare", "WorkShop", "WorkShop" }, Texts("FamilyBuildMgrSys").Take(6));
+
+        Click("Button_LevelUp");
+        Assert.Contains("权限不足，无法升级", Texts());
+        // the leader may, but the core's level table (none in the stand-in) sets no cost to pay
+        m_core.family_player_.rank_ = 1;
+        Click("Button_LevelUp");
+        Assert.Contains("条件不足，无法升级", Texts());
+        Assert.DoesNotContain(Sent(), c => c.StartsWith("familyLevUp"));
+    }
+
+    [Fact]
+    public void G4TheWarehouseShowsTheChestsProgressAndDonates()
+    {
+        InFamily(5);
+        FamilyWareHouseSys.GetInstance().Enter(); // the hall's coin button and the warehouse NPC
+        Frames(30);
+        Assert.Equal(new[] { "familyActiveData", "familyDonateChestInfo" }, Sent());
+
+        Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
+            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 300 }),
+            Native(new GameClient.SFamilyPlayer_Active { last_save_ = 1, get_chest_reward = new int[10], donate_times_ = 1 }));
+        Core<ClientImport.ThandleDonateChestInfo>("set_handleDonateChestInfo")(m_core.local_client_id_, 0, 100, 30, 3,
+            new[] { 20, 50, 100, 0, 0, 0, 0, 0, 0, 0 }, 3, new[] { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0 }, 0, new IntPtr[20]);
+        Frames(30);
+        Assert.Equal("30/100", Find("BoxValue").GetComponent<UILabel>().text);
+        Assert.Equal("[e0edf3]4[-]/5", Find("Label_DonateCount").GetComponent<UILabel>().text);
+
+        Click("CoinDonate_Coin/Button_Donate");
+        Assert.Equal(new[] { "familyDonate 0" }, Sent());
+    }
+
+    [Fact]
+    public void G5TheSalaryIsClaimedOnce()
+    {
+        InFamily(5);
+        FamilySalaryUI.GetInstance().openUI(); // the salary NPC's dialog
+        Frames(30);
+        Click("GetCoin");
+        Assert.Equal(new[] { "familyObtainSalary" }, Sent());
+        Assert.False(Find("FamilySalary").transform.Find("GetCoin").gameObject.activeSelf);
+        Assert.True(Find("NoGetCoin").activeSelf);
+    }
+
+    [Fact]
+    public void G10AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
+    {
+        RoleClickManager.getInstance(); // the lobby's player menu, which hands invitations on
+        var invite = Core<ClientImport.ThandleFamilyInviteJoinRequest>("set_handleFamilyInviteJoinRequest");
+        foreach (string name in new[] { "A", "B", "C", "D" })
+        {
+            invite(m_core.local_client_id_, Native(new GameClient.SFamilyPlayer_Pack { name_ = name, player_id_ = 3 }),
+                Native(new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Wei" }));
+        }
+        Frames(30);
+        Assert.Equal(new[] { "B", "C", "D" }, m_core.family_invite_queue_.Select(i => i.inviter_.name_));
+        Assert.Equal("[ffe957]D[85d8ff]邀请你加入军团[5aff7d]【Wei】", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyInviteAccept 7 3" }, Sent());
     }
 
     [Fact]
     public void TheShippedMessageTableHoldsEveryMessageTheFamilyScreensShow()
     {
-        var log = ScriptableObject.CreateInstance<FamilySysLogDataMap>();
-        ((LocalDataMapBase)log).SetMapCsv(Table("FamilyLogData.csv"));
+        var log = TGLocalDataManager.GetLocalDataMap<FamilySysLogDataMap>();
         // (handle type, highest index) as the list, the hall and the member panel ask for them
         var asked = new Dictionary<FamilyHandleType, int>
         {
@@ -133,9 +254,8 @@ public class FamilyTests : IDisposable
         }
         // confirmations are two-button dialogs whose right button sends the request
         Assert.Equal(FamilyLogType.TextDialog, log.GetLogData(FamilyHandleType.ExitFamily, 0).m_type);
-        Assert.Contains("{0}", log.GetLogData(FamilyHandleType.KickOutFamily, 0).m_content);
         Assert.Null(log.GetLogData(FamilyHandleType.FindMemberInfo, 1));
-
+        Assert.Equal("Leader", TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData(1).m_rankName);
     }
 
     [Fact]
