@@ -25,7 +25,8 @@ public class FamilyTests : IDisposable
         // The screens' singletons hold the objects and the event manager of the last run; the
         // program runs once, so each test starts with none, as the program does.
         foreach (Type type in new[] { typeof(FamilyListSys), typeof(Family.FamilySysChamber.FamilySysChamber), typeof(FamilyWareHouseSys), typeof(FamilySalaryUI),
-            typeof(FamilyBulidMgrSys), typeof(FamilyRoleHandleMgr), typeof(RoleClickManager), typeof(RoleFunctionManager), typeof(PublicDialogSys), typeof(ResourcesLackSys) })
+            typeof(FamilyBulidMgrSys), typeof(FamilyRoleHandleMgr), typeof(RoleClickManager), typeof(RoleFunctionManager), typeof(PublicDialogSys), typeof(ResourcesLackSys),
+            typeof(FamilyExpelHandleMgr), typeof(FamilyGodBlessSys), typeof(FamilyRobberSys) })
         {
             foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
             {
@@ -214,6 +215,66 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyObtainSalary" }, Sent());
         Assert.False(Find("FamilySalary").transform.Find("GetCoin").gameObject.activeSelf);
         Assert.True(Find("NoGetCoin").activeSelf);
+    }
+
+    [Fact]
+    public void G6ThePrayerOpensOnlyWhileTheCoreSaysItIsOn()
+    {
+        InFamily(5);
+        FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        Frames(30);
+        // the core stand-in has no family activity on, so the prayer screen is not entered
+        Assert.Contains("军团祭祀未开启！", Texts());
+        Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
+        Assert.Equal(2, m_core.family_pray_.pray_num_);
+    }
+
+    [Fact]
+    public void G7TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
+    {
+        InFamily(5);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2); // the god's NPC dialog
+        Frames(5);
+        Assert.Contains("活动已结束", Texts());
+        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(m_core.local_client_id_, 1, 10, 0, 500, 0, new IntPtr[10]);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
+        Frames(5);
+        Assert.Contains("挑战战神冷却时间5秒", Texts());
+        Assert.Empty(Sent());
+        Frames(150);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
+        Frames(5);
+        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+
+        Core<ClientImport.ThandleFamilyChestReward>("set_handleFamilyChestReward")(m_core.local_client_id_, (int)GameClient.EOperateBlessChestRet.FAMILY_ACTIVE_CHEST_GETED, 0, new IntPtr[10]);
+        Frames(5);
+        Assert.Contains("宝箱已经打开过，将好运留给其他团员吧。", Texts());
+    }
+
+    [Fact]
+    public void G8RobbersWaitForTheActivityAndAFightOverTheLimitIsRefused()
+    {
+        InFamily(5);
+        FamilyRobberSys.getinstance().Enter(true); // the lobby on the family level
+        Frames(330);
+        Assert.Empty(Sent()); // it asks every 10 seconds whether the activity is on; the core says no
+
+        Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(m_core.local_client_id_, 72);
+        Frames(5);
+        Assert.Contains("挑战次数已达上限，无法再次攻击！", Texts());
+        Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
+    }
+
+    [Fact]
+    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasion()
+    {
+        InFamily(5);
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
+        Frames(1);
+        Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
     }
 
     [Fact]
