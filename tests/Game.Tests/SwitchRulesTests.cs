@@ -22,8 +22,11 @@ public class SwitchRulesTests
     public SwitchRulesTests()
     {
         EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
         m_core.CreateManagers();
+        m_core.initGameClient();
         m_subSys = m_core.GetSubSysMgr();
         m_subSys.CreateSubSystems(0);
         m_subSys.Register(new Screen(ESubSys.STAR, m_log));
