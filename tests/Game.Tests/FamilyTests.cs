@@ -296,6 +296,63 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
+    public void TheListRefusesApplyingOverTheLimitASearchThatIsNoNumberAndANameWithSpaces()
+    {
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack();
+        FamilyListSys.GetInstance().SetActive(true, 1);
+        Frames(30);
+        var families = new IntPtr[20];
+        families[0] = Native(new GameClient.SFamily_FamilyBase { guid_ = 7, name_ = "Wei", leader_name_ = "Cao" });
+        Core<ClientImport.ThandleBrowseFamiliesRsp>("set_handleBrowseFamiliesRsp")(m_core.local_client_id_, 0, 1, 1, families);
+        Frames(30);
+        Sent();
+
+        // the core allows as many applications as its GV_Family_APPLY_NUM, none in the stand-in
+        Click("Button_RandomApply");
+        Assert.Contains("No more applications allowed", Texts());
+        UIInput.Type(Find("FamilyListSys/Input_Info"), "abc", false);
+        Click("Button_Search");
+        Assert.Contains("输入序号有误！", Texts());
+        Assert.Empty(Sent());
+        UIInput.Type(Find("FamilyListSys/Input_Info"), "7", false);
+        Click("Button_Search");
+        Assert.Equal(new[] { "familySearchByIDRequest 7" }, Sent());
+
+        Click("Button_CreateFamily");
+        Click("Button_Create");
+        Assert.Contains("军团名称不能为空！", Texts());
+        UIInput.Type(Find("FamilyName/Input_Info"), "Han Wei", false);
+        Click("Button_Create");
+        Assert.Contains("A family name takes no spaces and needs the creation level", Texts());
+        Assert.DoesNotContain(Texts(), t => t.Contains("创建新的军团")); // no confirmation of the cost asked
+        Assert.Empty(Sent());
+    }
+
+    [Fact]
+    public void TheLeaderLeavesOnlyAloneAndAMemberLeavesAfterAsking()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.MemberInfo);
+        Frames(30);
+        var members = new IntPtr[200];
+        members[0] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1, player_id_ = 100, name_ = "Liu" });
+        members[1] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 101, name_ = "Zhang" });
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 0, 1, 2, members);
+        Frames(30);
+        Sent();
+
+        Click("Button_OutFamily");
+        Assert.Contains("The leader hands the lead over before leaving", Texts());
+        Assert.Empty(Sent());
+
+        m_core.family_player_.rank_ = 5;
+        Click("Button_OutFamily");
+        Assert.Equal("Leave the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyLeaveRequest" }, Sent());
+    }
+
+    [Fact]
     public void TheShippedMessageTableHoldsEveryMessageTheFamilyScreensShow()
     {
         var log = TGLocalDataManager.GetLocalDataMap<FamilySysLogDataMap>();
