@@ -515,14 +515,48 @@ public partial class EldaRaCore
         Pump("HandleShareGiftRewardCmd", cur_gift_status);
     }
     public override void handleSpurtInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleSpurtInfo", activity_type, state_, end_time, items);
-    public override void handleSpurtRewardRet(int index, int opr_ret) => Pump("handleSpurtRewardRet", index, opr_ret);
-    public override void freshItemsComplete(List<SActivityReward> items) => Pump("freshItemsComplete", items);
-    public override void handleSynSingleConsumeStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list) => Pump("handleSynSingleConsumeStat", activityId, activityType, actStat, endTime, list);
-    public override void handleSingleConsumeReward(int activityId, int activityType, int guid) => Pump("handleSingleConsumeReward", activityId, activityType, guid);
-    public override void handleSynSingleConsumeUnit(SActivityReward unitStat) => Pump("handleSynSingleConsumeUnit", unitStat);
-    public override void handleSynDailyVipStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list) => Pump("handleSynDailyVipStat", activityId, activityType, actStat, endTime, list);
-    public override void handleDailyVipReward(int activityId, int activityType, int guid) => Pump("handleDailyVipReward", activityId, activityType, guid);
-    public override void handleSynDailyVipUnit(SActivityReward unitStat) => Pump("handleSynDailyVipUnit", unitStat);
+    // The recharge sprint, the single consume and the daily VIP screens read their activity's
+    // answers under their own names.
+    public override void handleSpurtRewardRet(int index, int opr_ret)
+    {
+        Pump("handleSpurtRewardRet", index, opr_ret);
+        Pump("handleSpurtItemOperate", index, opr_ret);
+    }
+    public override void freshItemsComplete(List<SActivityReward> items)
+    {
+        Pump("freshItemsComplete", items);
+        Pump("handleSpurtItemRefresh", items);
+    }
+    public override void handleSynSingleConsumeStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list)
+    {
+        Pump("handleSynSingleConsumeStat", activityId, activityType, actStat, endTime, list);
+        Pump("handle_CE_CostReturnInfo", activityType, actStat, endTime, list);
+    }
+    public override void handleSingleConsumeReward(int activityId, int activityType, int guid)
+    {
+        Pump("handleSingleConsumeReward", activityId, activityType, guid);
+        Pump("handle_CE_CostReturnItemOperate", guid);
+    }
+    public override void handleSynSingleConsumeUnit(SActivityReward unitStat)
+    {
+        Pump("handleSynSingleConsumeUnit", unitStat);
+        Pump("handle_CE_CostReturnItemRefresh", unitStat);
+    }
+    public override void handleSynDailyVipStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list)
+    {
+        Pump("handleSynDailyVipStat", activityId, activityType, actStat, endTime, list);
+        Pump("handle_CE_VipDayInfo", activityType, actStat, endTime, list);
+    }
+    public override void handleDailyVipReward(int activityId, int activityType, int guid)
+    {
+        Pump("handleDailyVipReward", activityId, activityType, guid);
+        Pump("handle_CE_VipDayItemOperate", guid);
+    }
+    public override void handleSynDailyVipUnit(SActivityReward unitStat)
+    {
+        Pump("handleSynDailyVipUnit", unitStat);
+        Pump("handle_CE_VipDayItemRefresh", unitStat);
+    }
     public override void handleShopDiscountTimeInfo(string begin_time, string end_time, long leftTime) => Pump("handleShopDiscountTimeInfo", begin_time, end_time, leftTime);
     public override void handleTimeLimitDiscountReaminTimes(int reamin_times) => Pump("handleTimeLimitDiscountReaminTimes", reamin_times);
     public override void handleFortueCateSimpleInfo(bool bActivityOpen, int limitType, long beginTime, long endTime, long currentTime) => Pump("handleFortueCateSimpleInfo", bActivityOpen, limitType, beginTime, endTime, currentTime);
@@ -539,15 +573,33 @@ public partial class EldaRaCore
     public override void handleSnatchBoxRespone(int ret, List<PlayerReward> player_rewards) => Pump("handleSnatchBoxRespone", ret, player_rewards);
     public override void handleSnatchSimpleInfoRespone(int activity_id, int activity_state, int snatch_times, long activity_begin_time, long activity_end_time, long current_time, int lucky_value) => Pump("handleSnatchSimpleInfoRespone", activity_id, activity_state, snatch_times, activity_begin_time, activity_end_time, current_time, lucky_value);
     public override void handleSnatchAwardInfoRespone(SnatchAwardInfo saInfo) => Pump("handleSnatchAwardInfoRespone", saInfo);
-    public override void handleGetGroupPurchaseInfo(Int64 time, List<GroupPurchaseRecord> record) => Pump("handleGetGroupPurchaseInfo", time, record);
-    public override void handleBuyGroupPurchaseItem(int index, GroupPurchaseRecord record) => Pump("handleBuyGroupPurchaseItem", index, record);
-    public override void handleSendGroupPuchase(int state, int id) => Pump("handleSendGroupPuchase", state, id);
+    // The group-buy screen and the lobby's group-buy button read the answers under their own names.
+    public override void handleGetGroupPurchaseInfo(Int64 time, List<GroupPurchaseRecord> record)
+    {
+        Pump("handleGetGroupPurchaseInfo", time, record);
+        Pump("HandleGrouponStatusCmd", time, record);
+    }
+    public override void handleBuyGroupPurchaseItem(int index, GroupPurchaseRecord record)
+    {
+        Pump("handleBuyGroupPurchaseItem", index, record);
+        Pump("HandleGrouponRewardCmd", index, record);
+    }
+    public override void handleSendGroupPuchase(int state, int id)
+    {
+        Pump("handleSendGroupPuchase", state, id);
+        Pump("handleGrouponSimpleInfo", state, id);
+    }
     public override void handleDropRankActivityInfo(int state, int activity_id, long begin_time, long expire_time, long end_time, long remain_time, int gather_item_sid, int cur_item_num, List<SDropRankItem> items) => Pump("handleDropRankActivityInfo", state, activity_id, begin_time, expire_time, end_time, remain_time, gather_item_sid, cur_item_num, items);
     public override void handleGetDropRankActivityReward(int index, int opr) => Pump("handleGetDropRankActivityReward", index, opr);
     public override void handleDropRankItemData(SDropRankItem item) => Pump("handleDropRankItemData", item);
     public override void handleDropRankInfoChange(int cur_num) => Pump("handleDropRankInfoChange", cur_num);
     public override void handleSeniorChestData(int activity_id_, int can_buy_chest_count_, Int64 activity_end_time_, int total_counts) => Pump("handleSeniorChestData", activity_id_, can_buy_chest_count_, activity_end_time_, total_counts);
-    public override void handleSeniorChestRequest(int result, List<PlayerReward> reward_list) => Pump("handleSeniorChestRequest", result, reward_list);
+    // The premium chest's screen reads its answer under its own name.
+    public override void handleSeniorChestRequest(int result, List<PlayerReward> reward_list)
+    {
+        Pump("handleSeniorChestRequest", result, reward_list);
+        Pump("HandleChestRewardCmd", result, reward_list);
+    }
     public override void handleDoubleDropActivityData(int open_activity_id_, long activity_begin_time_, long activity_end_time_, int remain_time, int sys_type) => Pump("handleDoubleDropActivityData", open_activity_id_, activity_begin_time_, activity_end_time_, remain_time, sys_type);
     public override void handleWishingTreeInfo(Int64 p_id, HomeLandWishTreeInfo wish_tree_info) => Pump("handleWishingTreeInfo", p_id, wish_tree_info);
     public override void handleWishingTreeBrowseLogs(int ret, int count, List<HomeLandWishTreeLog> logs) => Pump("handleWishingTreeBrowseLogs", ret, count, logs);
@@ -596,9 +648,22 @@ public partial class EldaRaCore
     public override void HandlePetUncombineCardCmd(int card_sid, byte slot) => Pump("HandlePetUncombineCardCmd", card_sid, slot);
     public override void HandleActivePetCmd(List<int> pet_pids) => Pump("HandleActivePetCmd", pet_pids);
     public override void HandlePetRenameCmd(int pet_pid, string pet_name) => Pump("HandlePetRenameCmd", pet_pid, pet_name);
-    public override void handleRechargeActInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleRechargeActInfo", activity_type, state_, end_time, items);
-    public override void handleRechargeRewardRet(int index, int opr_ret) => Pump("handleRechargeRewardRet", index, opr_ret);
-    public override void freshRechargeActItems(List<SActivityReward> items) => Pump("freshRechargeActItems", items);
+    // The recharge gift screen reads the recharge activity's answers under its own names.
+    public override void handleRechargeActInfo(int activity_type, int state_, long end_time, List<SActivityReward> items)
+    {
+        Pump("handleRechargeActInfo", activity_type, state_, end_time, items);
+        Pump("handle_CE_ChargeInfo", activity_type, state_, end_time, items);
+    }
+    public override void handleRechargeRewardRet(int index, int opr_ret)
+    {
+        Pump("handleRechargeRewardRet", index, opr_ret);
+        Pump("handle_CE_ChargeItemOperate", index, opr_ret);
+    }
+    public override void freshRechargeActItems(List<SActivityReward> items)
+    {
+        Pump("freshRechargeActItems", items);
+        Pump("handle_CE_ChargeItemRefresh", items);
+    }
     public override void handleShopDiscountStat(byte shoptype) => Pump("handleShopDiscountStat", shoptype);
     public override void handlePlayerLotteryLimitUpdate() => Pump("handlePlayerLotteryLimitUpdate");
     public override void handleDropItemsActivityInfo(Int64 countdown, int item_id, int ItemCnt, List<SActivityDropItemsInfo> exchange_items) => Pump("handleDropItemsActivityInfo", countdown, item_id, ItemCnt, exchange_items);

@@ -94,8 +94,8 @@ public abstract partial class GameClient
 
 		/// <summary>
 		/// One activity: int32 id, int32 type, int32 state, int64 end time, a uint32 count and that many
-		/// units of three int32s (guid, progress, state). Gift activities go to their handler; others are
-		/// read and left.
+		/// units of three int32s (guid, progress, state). Gift, daily VIP and single consume activities go
+		/// to their handler; others are read and left.
 		/// </summary>
 		public void singleActivityOperate(StreamBuffer stream, GameClient game_client)
 		{
@@ -122,6 +122,16 @@ public abstract partial class GameClient
 			else if (activity_type == (int)ActivityType.consumegift)
 			{
 				game_client.handleSynConsumeGiftStat(activity_id, activity_type, act_stat, end_time, consume_units);
+			}
+			else if (activity_type == (int)ActivityType.VipDay || activity_type == (int)ActivityType.Consume)
+			{
+				// The daily VIP and single consume activities, whose rewards are claimed through the same
+				// commerce operation, read their units as activity rewards (id, progress, state).
+				List<SActivityReward> rewards = fortune_units.ConvertAll(unit => new SActivityReward { item_id_ = unit.guid_, cur_ = unit.progress_, state_ = unit.stat_ });
+				if (activity_type == (int)ActivityType.VipDay)
+					game_client.handleSynDailyVipStat(activity_id, activity_type, act_stat, end_time, rewards);
+				else
+					game_client.handleSynSingleConsumeStat(activity_id, activity_type, act_stat, end_time, rewards);
 			}
 		}
 	}
