@@ -108,12 +108,22 @@ public static class Boot
     }
 
     // Every static field that holds its own class's instance (the singletons' GetInstance) is
-    // emptied, so each start makes them anew.
+    // emptied, so each start makes them anew; a flag beside it (CollectionItemActivitySys' "made
+    // once") gets back the value it had at the first start.
+    static readonly Dictionary<FieldInfo, object> s_firstFlags = new Dictionary<FieldInfo, object>();
+
     static void ResetSingletons()
     {
         foreach (Type type in typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
+                {
                     field.SetValue(null, null);
+                    foreach (FieldInfo flag in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(bool) && !f.IsInitOnly && !f.IsLiteral))
+                    {
+                        if (!s_firstFlags.ContainsKey(flag)) s_firstFlags[flag] = flag.GetValue(null);
+                        flag.SetValue(null, s_firstFlags[flag]);
+                    }
+                }
     }
 }

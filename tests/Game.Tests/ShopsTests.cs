@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+// Shops, recharge and paid events (jobs S1-S13), through the program as Player starts it: the
+// lobby's buttons and the screens' own calls, the core's answers as its callbacks and its server
+// messages. No purchase is granted by a click: the core's answer is what changes the screen.
+[Collection("GameClient")]
+public class ShopsTests
+{
+    // The lobby once its level has loaded.
+    static EldaRaCore Lobby()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Sent();
+        return core;
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    // The last notice, faded or not.
+    static string Flash()
+    {
+        GameObject camera = EldaRaCore.GetIntance().GetUICameraGO();
+        return camera.GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
+    }
+
+    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
+    {
+        var bytes = new List<byte>();
+        bytes.AddRange(BitConverter.GetBytes(0));
+        bytes.AddRange(BitConverter.GetBytes((ushort)1));
+        bytes.AddRange(BitConverter.GetBytes((int)cmd));
+        foreach (object field in fields)
+        {
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is uint u ? BitConverter.GetBytes(u) : BitConverter.GetBytes((int)field));
+        }
+        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
+        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
+        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        Marshal.FreeHGlobal(data);
+        EngineLoop.RunFrames(5);
+    }
+
+    static long InAnHour()
+    {
+        return (long)GameClient.getDateSec() + 3600;
+    }
+
+    // The core's new stock of a shop: one item.
+    static void Stock(EldaRaCore core, byte shopType)
+    {
+        IntPtr item = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SShopRefreshedItem>());
+        Marshal.StructureToPtr(new GameClient.SShopRefreshedItem { guid_ = 5 }, item, false);
+        var items = new IntPtr[20];
+        items[0] = item;
+        Boot.Core<ClientImport.ThandleShopItemsRefreshed>("set_handleShopItemsRefreshed")(core.local_client_id_, shopType, 1, items, 0);
+    }
+
+    static void OpenShop(EldaRaCore core)
+    {
+        // as the lobby's shop button opens its shop
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SHOP));
+        EngineLoop.RunFrames(30);
+    }
+
+    [Fact]
+    public void S1_TheStockedShopOpensWithItsTabAndARefreshAsksTheCore()
+    {
+        EldaRaCore core = Lobby();
+        Stock(core, 0);
+        OpenShop(core);
+        Assert.Equal(ESubSys.Shop, core.CurSubSys);
+        Assert.Equal("杂货店", Text("Label_ShopName"));
+        Assert.Contains("enterShop", Boot.Sent());
+
+        Boot.Click("Btn_Refresh");
+        Boot.Click("Btn_Right");
+        Assert.Contains("refresh_shop 0", Boot.Sent());
+    }
+
+    [Fact]
+    public void S1_WithNoShopStockedTheShopSaysSoAndIsNotEntered()
+    {
+        EldaRaCore core = Lobby();
+        OpenShop(core);
+        Assert.Equal("没有任何商店可以查看", Flash());
+        Assert.DoesNotContain("enterShop", Boot.Sent());
+    }
+
+    [Fact]
+    public void S2_TheArtwareSaleIsConfirmedByTheCore()
+    {
+        EldaRaCore core = Lobby();
+        Stock(core, 0);
+        OpenShop(core);
+        Boot.Core<ClientImport.ThandleSellArtwareItem>("set_handleSellArtwareItem")(core.local_client_id_);
+        Assert.Equal("出售成功", Flash());
+    }
+
+    [Fact]
+    public void S3_TheVipButtonOpensTheRechargeAndOnlyTheCoresAnswerCreditsIt()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_vipPrivelege", 30);
+        Assert.Equal(ESubSys.ChargeSys, core.CurSubSys);
+        Assert.Equal(new[] { "vipExtraMoneyStatus", "vipExtraShopStatus" }, Boot.Sent().FindAll(c => c.StartsWith("vipExtra")));
+
+        // the recharge goes to the platform's payment, which answers nothing here
+        Boot.Click("Button_priority");
+        Assert.Empty(Boot.Sent());
+        Assert.Equal(0, core.player_.charge_total_money_);
+        Assert.Equal("0/0", Text("Label_exp"));
+
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 600, 600);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("600/0", Text("Label_exp"));
+    }
+
+    [Fact]
+    public void S3_AVipPackThePlayerCannotPayForIsNotAskedFor()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_vipPrivelege", 30);
+        Boot.Sent();
+        Boot.Click("Button_Buy");
+        Assert.Equal("钻石不足", Flash());
+        Assert.Empty(Boot.Sent());
+    }
+
+    [Fact]
+    public void S4_TheFirstTopUpPanelClaimsThroughTheCore()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_FirstCharge");
+        Assert.Contains("getFirstChargeData", Boot.Sent());
+        Assert.NotNull(Boot.Find("FirstChargePanel(Clone)"));
+
+        // the core: the reward is waiting
+        Boot.Core<ClientImport.ThandlePlayerFirstChargeAward>("set_handlePlayerFirstChargeAward")(core.local_client_id_, (int)EFirstChargeStatus.EFirstChargeStatus_Awarding, 0, new IntPtr[10]);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Button_Get");
+        Assert.Contains("getFirstChargeReward", Boot.Sent());
+
+        // no first top-up activity: the panel goes
+        Boot.Core<ClientImport.ThandlePlayerFirstChargeData>("set_handlePlayerFirstChargeData")(core.local_client_id_, (int)EFirstChargeStatus.EFirstChargeStatus_Closed, -1);
+        EngineLoop.RunFrames(2);
+        Assert.Null(Boot.Find("FirstChargePanel(Clone)"));
+    }
+
+    [Fact]
+    public void S5_TheMonthCardTabShowsTheCardAndClaimsItsDiamonds()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Core<ClientImport.ThandleMonthCardSysInfo>("set_handleMonthCardSysInfo")(core.local_client_id_, (int)ActivityMonthcardSysState.Open, 1);
+        Boot.Core<ClientImport.ThandleMonthCardInfo>("set_handleMonthCardInfo")(core.local_client_id_, 1, 1, 86400 * 20, 300, 30, 30, 100);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_LimitMonthcard);
+        EngineLoop.RunFrames(5);
+        Assert.Contains("setIsFirstIn 0", Boot.Sent());
+        Assert.Equal("剩余20天", Text("Label_Left_DurationTime"));
+        Assert.Equal("100", Text("Label_Left_DailyGet"));
+
+        Boot.Click("Btn_Left_Get");
+        Assert.Contains("getMonthCardRewards 1", Boot.Sent());
+    }
+
+    [Fact]
+    public void S6_TheRechargeGiftReadsTheCoresRechargeActivityAndClaimsAnItem()
+    {
+        EldaRaCore core = Lobby();
+        // the recharge activity: open for an hour, item 3 complete (1: claimable)
+        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY, (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, 1, InAnHour(), 1, 3, (int)EChargeState.Complete, 6, 6);
+        Assert.True(ChargeRewardManager.Instance().Opened());
+        Assert.True(ChargeRewardManager.Instance().HaveReward());
+
+        // claimed: the gift is to be reached again; a claim of one already taken is refused
+        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.CompleteNo);
+        Assert.Equal(EChargeState.CompleteNo, ChargeRewardManager.Instance().GetActivityStatus(3));
+        Assert.False(ChargeRewardManager.Instance().HaveReward());
+        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.Award);
+        Assert.Equal("已经领取，不能重复领取", Flash());
+    }
+
+    [Fact]
+    public void S6_TheRechargeSprintFollowsTheCoresItemUpdates()
+    {
+        EldaRaCore core = Lobby();
+        // the sprint: open for an hour, item 7 at 2 of 10
+        Message(core, EMsgCmdID.CMD_COMPETION_REPLY, (int)SpurtData.ACTIVITY_TYPE, 1, InAnHour(), 1u, 7, 1, 2, 10);
+        Message(core, EMsgCmdID.CMD_COMPETION_MERGE_REFRESH, 1u, 7, 1, 9, 10);
+        Assert.Equal(9, SpurtRewardManager.Instance().GetActivityData(7).cur_);
+        Message(core, EMsgCmdID.CMD_COMPETION_DRAW_REPLY, 7, 3);
+        Assert.Equal("已经领取，不能重复领取", Flash());
+    }
+
+    [Fact]
+    public void S6_TheDailyVipAndSingleConsumeActivitiesComeWithTheCommerceActivities()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Sent();
+        // one commerce activity each: id, type, open, end, one unit (guid 4, progress 2, state 1)
+        Message(core, EMsgCmdID.CMD_COMMERCE_ACT_TOP_STAT, 2u,
+            11, (int)GameClient.ActivityType.VipDay, 1, InAnHour(), 1u, 4, 2, 1,
+            12, (int)GameClient.ActivityType.Consume, 1, InAnHour(), 1u, 5, 7, (int)ECostReturnState.Complete);
+        Assert.Equal(2, VipDayManager.Instance().GetCurValue(4));
+        Assert.Equal(ECostReturnState.Complete, CostReturnManager.Instance().GetActivityStatus(5));
+
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.VipDay);
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(VipDayManager.Instance().objPanel);
+    }
+
+    [Fact]
+    public void S7_TheDailyDiscountTabCountsDownTheCoresOffer()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Core<ClientImport.THandleDailyDiscountTotalStatus>("set_handleDailyDiscountTotalStatus")(core.local_client_id_, 1, 3600, 1, 2, 0, 1, 0);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_DailyDiscount);
+        EngineLoop.RunFrames(40);
+        Assert.StartsWith("[CAEFFF]活动倒计时[-][5AFF7D]", Text("Label_Time"));
+        // seen: the red dot comes back with the core's next status, while purchases are left
+        Assert.False(DailyDiscountSysManager.getInstance().haveReward());
+        Boot.Core<ClientImport.THandleDailyDiscountTotalStatus>("set_handleDailyDiscountTotalStatus")(core.local_client_id_, 1, 3600, 1, 2, 0, 1, 0);
+        Assert.True(DailyDiscountSysManager.getInstance().haveReward());
+    }
+
+    [Fact]
+    public void S8_TheTimeLimitedDiscountShowsThePeriodTheCoreSends()
+    {
+        EldaRaCore core = Lobby();
+        long begin = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 86400L, 0);
+        Assert.True(TimeLimitDiscountMgr.Instance().Opened(GameClient.ActivityType.TIME_LIMIT_DISCOUNT));
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
+        EngineLoop.RunFrames(5);
+        Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Text("Label_TimeBeginEnd"));
+    }
+
+    [Fact]
+    public void S9_TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
+    {
+        EldaRaCore core = Lobby();
+        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
+        Boot.Click("Button_Groupon");
+        Assert.Contains("getGroupPurchaseInfo", Boot.Sent());
+
+        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_INFO, 3600L, 1, 10, 2, 80, 100, 25);
+        Assert.NotNull(Boot.Find("GrouponSys(Clone)"));
+
+        // bought without the diamonds: the shortage prompt, no reward
+        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_BUY_ITEM, -2, 10, 2, 80, 100, 25);
+        Assert.NotNull(Boot.Find("TipWindowDialog"));
+        Assert.Null(Boot.Find("RewardBoxDialog"));
+    }
+
+    [Fact]
+    public void S10_TheRedPacketRebateDrawsASavedDayThroughTheCore()
+    {
+        EldaRaCore core = Lobby();
+        // the claiming stage (2), day 3, two days saved: 100 not drawn, 50 drawn
+        object[] info = { 2, 1, 3, 3600L, 2, 100L, (byte)0, 50L, (byte)1 };
+        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
+        Boot.Click("Button_RedPacketRebate");
+        Assert.Contains("getRedPacketRebateInfo", Boot.Sent());
+        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
+
+        GameObject panel = Boot.Find("RedPacketRebateSysPanel(Clone)");
+        Assert.Equal("150", Text("Label_leiji_num"));
+        UICamera.Click(panel.GetGameObjectByName("1"));
+        EngineLoop.RunFrames(2);
+        Assert.Empty(Boot.Sent());
+        UICamera.Click(panel.GetGameObjectByName("0"));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "drawRedPacketRebateReward 0" }, Boot.Sent());
+        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_DRAW, 4, 0);
+        Assert.Equal("已经领取", Flash());
+    }
+
+    [Fact]
+    public void S11_TheLobbysTreasureHuntOpensAndShowsTheCoresTreasureCoins()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_LotteryBox", 30);
+        Assert.Equal(ESubSys.LotteryBoxSys, core.CurSubSys);
+        Assert.Contains("getTreasureSysInfo", Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleTreasureCoinChange>("set_handleTreasureCoinChange")(core.local_client_id_, 25);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("25", Text("Label_TCoinNum"));
+    }
+
+    [Fact]
+    public void S11_ThePremiumChestsRewardComesWithTheCoresAnswer()
+    {
+        EldaRaCore core = Lobby();
+        IntPtr reward = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.PlayerReward>());
+        Marshal.StructureToPtr(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 50 }, reward, false);
+        var rewards = new IntPtr[10];
+        rewards[0] = reward;
+        Boot.Core<ClientImport.ThandleSeniorChestRequest>("set_handleSeniorChestRequest")(core.local_client_id_, 0, 1, rewards);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("50", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
+    [Fact]
+    public void S12_WithNoPurchasesLeftTheCoinDialogOffersNoneAndBuysNothing()
+    {
+        EldaRaCore core = Lobby();
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("[85d8ff]（今日可用[-]0/0[85d8ff]）[-]", Text("Label_AddCoinInfo"));
+        Assert.StartsWith("今日拜财神次数已经用完", Boot.Find("BuyCoinNoTimes").GetComponentByName<UILabel>("Label").text);
+
+        Boot.Click("Btn_Left");
+        Assert.Null(Boot.Find("BuyCoinDialog"));
+        Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("buyCoin"));
+    }
+
+    [Fact]
+    public void S13_TheBackflowShopAsksForItsStateAndShowsTheCoresCredit()
+    {
+        EldaRaCore core = Lobby();
+        // as the regress pack, friend and summon screens open it
+        BackflowShopSys.GetIns().OpenUI();
+        EngineLoop.RunFrames(5);
+        Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
+        Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
+        Assert.Equal("120", Text("lb_flowScore"));
+    }
+}
