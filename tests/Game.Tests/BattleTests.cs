@@ -2,114 +2,67 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// F1-F16: the battle and the PvE screens through the program's own joins. The program starts from
-// its start object; the core's callbacks come as EldaRaCore's overrides (or, for the player, the
-// callback the core stand-in keeps); the tables the battle reads come as the server's hot update
-// hands them over (ReloadAllClientFile); the battle level's anchors, whose art is not in the
-// repository, are placed when the level loads.
+// F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
+// Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
+// the tables the battle reads come as the server's hot update hands them over
+// (ReloadAllClientFile); the battle level's anchors, whose art is not in the repository, are placed
+// when the level loads.
 [Collection("GameClient")]
-public class BattleTests : IClassFixture<BattleTests.Program>
+public class BattleTests : IDisposable
 {
     const int FieldId = 101;
 
-    // The program, started once for the class as the player starts it once: the screens cache their
-    // UI between battles.
-    public class Program : IDisposable
-    {
-        public readonly EldaRaCore m_core;
-        public readonly List<string> m_sent = new List<string>();
-
-        public Program()
-        {
-            // The first client a process starts is the game's client (GameClient.game_client_);
-            // this program is the first of its own.
-            GameClient.game_client_ = null;
-            EngineLoop.Reset();
-            GameStart start = new GameObject("GameStart").AddComponent<GameStart>();
-            EngineLoop.RunFrames(5);
-            start.SendMessage("OnUpdateChecked");
-            EngineLoop.RunFrames(30);
-            m_core = EldaRaCore.GetIntance();
-            LoadTables(("AnimationID", "name,id\nIdle,1\nGeneric_RunIn,2\nGeneric_Back,3\nGeneric_Dead,4\nGeneric_InField,5\nGeneric_LeaveField,6\nGeneric_Rush,7"),
-                       ("LuaModel", "id,op,model\n" + FieldId + ",Opera_Field"),
-                       ("TGCameraParaMap", "id,x,y,z,rx,ry,rz,fov\n0,-2.5,1.5,2.5,20,130,0,30"),
-                       ("Language", "key,text"), ("FingureMap", "name"), ("TGFormationMap", "id"), ("SkillEditor", "id"), ("FX_SkillEditor", "id"),
-                       ("FX_AnimEditor", "id"), ("StateEditor", "id"), ("OpreaInfo", "id"), ("PrefabMaxCount", "id"), ("ResoucesStore", "path,type"));
-            InitPlayer(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Tester", player_level_ = 10 });
-            SceneManager.sceneLoaded += PlaceAnchors;
-        }
-
-        public void Dispose()
-        {
-            SceneManager.sceneLoaded -= PlaceAnchors;
-            GameClient.game_client_ = null;
-        }
-
-        static void PlaceAnchors(Scene scene, LoadSceneMode mode)
-        {
-            if (mode != LoadSceneMode.Additive) return;
-            foreach (string anchor in new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" })
-            {
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
-                go.name = anchor;
-            }
-        }
-
-        void LoadTables(params (string Name, string Csv)[] tables)
-        {
-            foreach (var table in tables)
-            {
-                string path = StreamingAssetUrl.GetPersistentServerPath(table.Name + ".csv");
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllText(path, table.Csv);
-            }
-            bool loaded = false;
-            TGLocalDataManager.getInstance().ReloadAllClientFile(tables.Select(t => t.Name + ".csv").ToList(), () => loaded = true);
-            Frames(10);
-            Assert.True(loaded);
-        }
-
-        static void InitPlayer(GameClient.SUserPlayer player)
-        {
-            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(GameClient.SUserPlayer)));
-            Marshal.StructureToPtr(player, ptr, false);
-            Marshal.GetDelegateForFunctionPointer<ClientImport.ThandlePlayerInit>(TestClient.CoreCallback("set_handlePlayerInit"))(EldaRaCore.GetIntance().local_client_id_, ptr, player.playerName_);
-        }
-
-        // Frames of the engine; the commands the client queued for the core on each are kept.
-        public void Frames(int count)
-        {
-            FieldInfo queue = typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("wait_commands_", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            for (int i = 0; i < count; i++)
-            {
-                var waiting = (Dictionary<int, List<string>>)queue.GetValue(null);
-                if (waiting != null) foreach (List<string> commands in waiting.Values) m_sent.AddRange(commands);
-                EngineLoop.Step(1f / 30);
-            }
-        }
-    }
-
-    readonly Program m_program;
     readonly EldaRaCore m_core;
-    readonly List<string> m_sent;
+    readonly List<string> m_sent = new List<string>();
 
-    public BattleTests(Program program)
+    public BattleTests()
     {
-        m_program = program;
-        m_core = program.m_core;
-        m_sent = program.m_sent;
-        m_sent.Clear();
+        m_core = Boot.ToLobby();
+        LoadTables(("AnimationID", "name,id\nIdle,1\nGeneric_RunIn,2\nGeneric_Back,3\nGeneric_Dead,4\nGeneric_InField,5\nGeneric_LeaveField,6\nGeneric_Rush,7"),
+                   ("LuaModel", "id,op,model\n" + FieldId + ",Opera_Field"),
+                   ("TGCameraParaMap", "id,x,y,z,rx,ry,rz,fov\n0,-2.5,1.5,2.5,20,130,0,30"),
+                   ("Language", "key,text"), ("FingureMap", "name"), ("TGFormationMap", "id"), ("SkillEditor", "id"), ("FX_SkillEditor", "id"),
+                   ("FX_AnimEditor", "id"), ("StateEditor", "id"), ("OpreaInfo", "id"), ("PrefabMaxCount", "id"), ("ResoucesStore", "path,type"));
+        SceneManager.sceneLoaded += PlaceAnchors;
     }
 
+    public void Dispose()
+    {
+        SceneManager.sceneLoaded -= PlaceAnchors;
+    }
+
+    static void PlaceAnchors(Scene scene, LoadSceneMode mode)
+    {
+        if (mode != LoadSceneMode.Additive) return;
+        foreach (string anchor in new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" })
+        {
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
+            go.name = anchor;
+        }
+    }
+
+    void LoadTables(params (string Name, string Csv)[] tables)
+    {
+        foreach (var table in tables)
+        {
+            string path = StreamingAssetUrl.GetPersistentServerPath(table.Name + ".csv");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, table.Csv);
+        }
+        bool loaded = false;
+        TGLocalDataManager.getInstance().ReloadAllClientFile(tables.Select(t => t.Name + ".csv").ToList(), () => loaded = true);
+        Boot.RunUntil(() => loaded);
+    }
+
+    // Frames of the engine; the commands the core was handed on them are kept.
     void Frames(int count)
     {
-        m_program.Frames(count);
+        EngineLoop.RunFrames(count);
+        m_sent.AddRange(Boot.Sent());
     }
 
     // A battle of the field on the player's first settings: speed 1.2, no auto-fight.
