@@ -34,7 +34,8 @@ public static class Boot
     }
 
     // The login as a player makes it: the account signed in, the server entered, and the core's
-    // answers: connected, logged in, the player's record, the user data.
+    // answers: connected, logged in, the player's record, the user data. A player with a name goes
+    // to the lobby, one without to the role creation.
     public static EldaRaCore ToLobby(string playerName = "Liu")
     {
         EldaRaCore core = Start();
@@ -44,7 +45,7 @@ public static class Boot
         Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
         Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
         UserData(core, playerName);
-        RunUntil(() => core.CurSubSys == ESubSys.LOBBY);
+        RunUntil(() => core.CurSubSys == (playerName == "" ? ESubSys.CREATE_ROLE : ESubSys.LOBBY));
         Sent();
         return core;
     }

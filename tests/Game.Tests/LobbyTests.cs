@@ -82,4 +82,18 @@ public class LobbyTests
         Boot.Click("Button_Mail");
         Assert.Equal(ESubSys.Email, core.CurSubSys);
     }
+
+    // L3: a player without a name creates the role: the name typed is sent with the profession.
+    [Fact]
+    public void APlayerWithoutANameCreatesTheRoleWithTheNameTyped()
+    {
+        EldaRaCore core = Boot.ToLobby("");
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "Zhao", false));
+        Boot.Click("Button_Submit");
+        Assert.Equal(new[] { "createPlayer Zhao " + (int)GameClient.EPlayerProfession.EPP_Role2 }, Boot.Sent());
+
+        UIInput.Type(Boot.Find("Input_Name"), "", false);
+        Boot.Click("Button_Submit");
+        Assert.Empty(Boot.Sent());
+    }
 }
