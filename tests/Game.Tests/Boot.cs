@@ -5,7 +5,7 @@
 // object (GameStart) and runs frames until the login screen stands (or, for a first run, until the
 // tables' loading waits for the core). ToLobby() signs in and delivers the core's login answers, as
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
-// RunUntil; screen: Find/Click; the core: Core<T>(setter) is the callback it keeps, Sent() the text
+// RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call.
 using System;
 using System.Collections.Generic;
@@ -89,6 +89,13 @@ public static class Boot
         return null;
     }
 
+    // True when an active label shows that text.
+    public static bool Shows(string text)
+    {
+        return EngineLoop.Roots.Where(root => root.activeSelf).SelectMany(root => root.GetComponentsInChildren<UILabel>())
+            .Any(label => label.gameObject.activeInHierarchy && label.text == text);
+    }
+
     public static void Click(string name, int frames = 5)
     {
         Assert.True(UICamera.Click(Find(name) ?? throw new ArgumentException("no active " + name)));
@@ -109,14 +116,17 @@ public static class Boot
     }
 
     // The singletons start anew: a class with a static method that hands out its one instance
-    // (GetInstance, getInstance, Instance, ...) has its static fields emptied, so the next call makes
-    // it again with its flags as they start.
+    // (GetInstance, getInstance, Instance, ...) loses that instance, so the next call makes it
+    // again, and gets back its other statics (flags, names) as they stood at the first start.
+    static Dictionary<FieldInfo, object> s_firstStatics;
+
     static void ResetSingletons()
     {
         const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        foreach (Type type in typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            if (type.GetMethods(statics).Any(m => m.ReturnType == type && m.GetParameters().Length == 0))
-                foreach (FieldInfo field in type.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        var fields = typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .Where(t => t.GetMethods(statics).Any(m => m.ReturnType == t && m.GetParameters().Length == 0))
+            .SelectMany(t => t.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly)).ToList();
+        s_firstStatics ??= fields.ToDictionary(f => f, f => f.FieldType == f.DeclaringType ? null : f.GetValue(null));
+        foreach (FieldInfo field in fields) field.SetValue(null, s_firstStatics[field]);
     }
 }

@@ -96,4 +96,26 @@ public class LobbyTests
         Boot.Click("Button_Submit");
         Assert.Empty(Boot.Sent());
     }
+
+    // B7: the top bar shows the currencies as the core reports them.
+    [Fact]
+    public void TheTopBarShowsTheCoinsAndDiamondsTheCoreReports()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, 1200);
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 35, 0);
+        Assert.Equal("1200", Boot.Find("Label_GoldCount").GetComponent<UILabel>().text);
+        Assert.Equal("35", Boot.Find("Label_DiamondCount").GetComponent<UILabel>().text);
+    }
+
+    // B7: stamina is not bought while the player holds the most the global value allows.
+    [Fact]
+    public void StaminaIsNotBoughtAtItsCap()
+    {
+        Boot.ToLobby();
+        Boot.Click("Btn_AddPower");
+        Boot.Click("Btn_Right");
+        Assert.DoesNotContain("buyPlayerPoint", Boot.Sent());
+        Assert.True(Boot.Shows("当前体力已达上限，无法购买！"));
+    }
 }
