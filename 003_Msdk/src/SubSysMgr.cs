@@ -9,8 +9,10 @@ using System.Collections.Generic;
 /// frame wins. A switch sets the para's m_lastSys, leaves the current system (ExitSys), enters the
 /// target (EnterSys), drops the UIs that entering it destroys, then tells the listeners
 /// (ChangeSysReal and the CommonEvent SysChange). A target that no sub-system answers to is refused
-/// with an error and the current one stays. CommonSys is entered once and updated beside the
-/// current system.
+/// with an error and the current one stays. A forward switch remembers the system it leaves; a
+/// backward request with no target (ESubSys.Invalid, PubMethod.NormalBackToLastSysCall) returns to
+/// the last one remembered, with the para it was entered with, and a backward switch to the last one
+/// remembered forgets it. CommonSys is entered once and updated beside the current system.
 /// </summary>
 public class SubSysMgr : IEventHandler
 {
@@ -18,6 +20,8 @@ public class SubSysMgr : IEventHandler
     SubSysBase m_curSys;
     SubSysBase m_commonSys;
     ChangeSysPara m_pendingPara;
+    ChangeSysPara m_curPara;
+    readonly Stack<ChangeSysPara> m_history = new Stack<ChangeSysPara>();
 
     public ESubSys CurSubSys { get; private set; } = ESubSys.NONESYS;
 
@@ -120,12 +124,31 @@ public class SubSysMgr : IEventHandler
 
     void ChangeSys(double time, ChangeSysPara para)
     {
+        if (!para.m_bForward && para.m_targetSys == ESubSys.Invalid)
+        {
+            if (m_history.Count == 0)
+            {
+                EldaRaCore.LogError("ChangeSys: no system to go back to");
+                return;
+            }
+            para = m_history.Pop();
+            para.m_bForward = false;
+        }
         SubSysBase target;
         if (!m_subSysDic.TryGetValue(para.m_targetSys, out target))
         {
             EldaRaCore.LogError("ChangeSys: no sub-system for " + para.m_targetSys);
             return;
         }
+        if (para.m_bForward && m_curPara != null)
+        {
+            m_history.Push(m_curPara);
+        }
+        else if (!para.m_bForward && m_history.Count > 0 && m_history.Peek().m_targetSys == para.m_targetSys)
+        {
+            m_history.Pop();
+        }
+        m_curPara = para;
         ESubSys endSys = CurSubSys;
         para.m_lastSys = endSys;
         if (m_curSys != null)

@@ -118,4 +118,54 @@ public class LobbyTests
         Assert.DoesNotContain("buyPlayerPoint", Boot.Sent());
         Assert.True(Boot.Shows("当前体力已达上限，无法购买！"));
     }
+
+    // L5: the real-name button stands while the core marks the reward open, and claims it.
+    [Fact]
+    public void TheRealNameRewardIsClaimedFromItsLobbyButton()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Assert.Null(Boot.Find("Button_Autonym"));
+        Boot.Core<ClientImport.ThandleResetRealNameFlag>("set_handleResetRealNameFlag")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Button_Autonym");
+        Assert.True(Boot.Shows("领 取"));
+        Boot.Click("Btn_Open");
+        Assert.Contains("getRealNameReward", Boot.Sent());
+    }
+
+    // B5: the lobby's upgrade button opens the secretary's advice.
+    [Fact]
+    public void TheUpgradeButtonOpensTheSecretary()
+    {
+        Boot.ToLobby();
+        Boot.Click("Button_Upgrade");
+        Assert.NotNull(Boot.Find("SecretaryDialog"));
+    }
+
+    // B9: a gift code typed in the settings' exchange goes to the core.
+    [Fact]
+    public void AGiftCodeIsSentForExchange()
+    {
+        Boot.ToLobby();
+        Boot.Click("Sprite_HeadIcon");
+        Boot.Click("Btn_DuiHuan");
+        Assert.True(UIInput.Type(Boot.Find("ExchangeInfo").GetComponentInChildren<UIInput>().gameObject, "CODE42", false));
+        Boot.Click("btn_submit");
+        Assert.Contains("activatecode_exchange CODE42", Boot.Sent());
+    }
+
+    // B10, B11: the quests and the schedule open on their ChangeSys and go back to the lobby.
+    [Theory]
+    [InlineData(ESubSys.DailyTask, "DailyTaskSys")]
+    [InlineData(ESubSys.Schedule, "ScheduleDialog")]
+    public void TheQuestScreensOpenAndGoBackToTheLobby(ESubSys screen, string root)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(screen) });
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find(root));
+
+        Boot.Click("Button_Back");
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -56,5 +57,19 @@ public class SwitchRulesTests
 
         Assert.Equal(ESubSys.STAR, m_core.CurSubSys);
         Assert.Equal(new[] { "enter 12 from 1", "update 12", "update 12" }, m_log);
+    }
+
+    [Fact]
+    public void ABackRequestReturnsToTheSystemTheCurrentOneWasEnteredFrom()
+    {
+        Ask(ESubSys.STAR);
+        m_subSys.Update(1);
+        Ask(ESubSys.Carnival);
+        m_subSys.Update(2);
+        PubMethod.NormalBackToLastSysCall();
+        m_subSys.Update(3);
+
+        Assert.Equal(ESubSys.STAR, m_core.CurSubSys);
+        Assert.Equal("enter 12 from 14", m_log.Last(line => line.StartsWith("enter")));
     }
 }
