@@ -82,4 +82,90 @@ public class LobbyTests
         Boot.Click("Button_Mail");
         Assert.Equal(ESubSys.Email, core.CurSubSys);
     }
+
+    // L3: a player without a name creates the role: the name typed is sent with the profession.
+    [Fact]
+    public void APlayerWithoutANameCreatesTheRoleWithTheNameTyped()
+    {
+        EldaRaCore core = Boot.ToLobby("");
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "Zhao", false));
+        Boot.Click("Button_Submit");
+        Assert.Equal(new[] { "createPlayer Zhao " + (int)GameClient.EPlayerProfession.EPP_Role2 }, Boot.Sent());
+
+        UIInput.Type(Boot.Find("Input_Name"), "", false);
+        Boot.Click("Button_Submit");
+        Assert.Empty(Boot.Sent());
+    }
+
+    // B7: the top bar shows the currencies as the core reports them.
+    [Fact]
+    public void TheTopBarShowsTheCoinsAndDiamondsTheCoreReports()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, 1200);
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 35, 0);
+        Assert.Equal("1200", Boot.Find("Label_GoldCount").GetComponent<UILabel>().text);
+        Assert.Equal("35", Boot.Find("Label_DiamondCount").GetComponent<UILabel>().text);
+    }
+
+    // B7: stamina is not bought while the player holds the most the global value allows.
+    [Fact]
+    public void StaminaIsNotBoughtAtItsCap()
+    {
+        Boot.ToLobby();
+        Boot.Click("Btn_AddPower");
+        Boot.Click("Btn_Right");
+        Assert.DoesNotContain("buyPlayerPoint", Boot.Sent());
+        Assert.True(Boot.Shows("当前体力已达上限，无法购买！"));
+    }
+
+    // L5: the real-name button stands while the core marks the reward open, and claims it.
+    [Fact]
+    public void TheRealNameRewardIsClaimedFromItsLobbyButton()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Assert.Null(Boot.Find("Button_Autonym"));
+        Boot.Core<ClientImport.ThandleResetRealNameFlag>("set_handleResetRealNameFlag")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Button_Autonym");
+        Assert.True(Boot.Shows("领 取"));
+        Boot.Click("Btn_Open");
+        Assert.Contains("getRealNameReward", Boot.Sent());
+    }
+
+    // B5: the lobby's upgrade button opens the secretary's advice.
+    [Fact]
+    public void TheUpgradeButtonOpensTheSecretary()
+    {
+        Boot.ToLobby();
+        Boot.Click("Button_Upgrade");
+        Assert.NotNull(Boot.Find("SecretaryDialog"));
+    }
+
+    // B9: a gift code typed in the settings' exchange goes to the core.
+    [Fact]
+    public void AGiftCodeIsSentForExchange()
+    {
+        Boot.ToLobby();
+        Boot.Click("Sprite_HeadIcon");
+        Boot.Click("Btn_DuiHuan");
+        Assert.True(UIInput.Type(Boot.Find("ExchangeInfo").GetComponentInChildren<UIInput>().gameObject, "CODE42", false));
+        Boot.Click("btn_submit");
+        Assert.Contains("activatecode_exchange CODE42", Boot.Sent());
+    }
+
+    // B10, B11: the quests and the schedule open on their ChangeSys and go back to the lobby.
+    [Theory]
+    [InlineData(ESubSys.DailyTask, "DailyTaskSys")]
+    [InlineData(ESubSys.Schedule, "ScheduleDialog")]
+    public void TheQuestScreensOpenAndGoBackToTheLobby(ESubSys screen, string root)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(screen) });
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find(root));
+
+        Boot.Click("Button_Back");
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
 }
