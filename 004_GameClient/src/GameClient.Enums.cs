@@ -181,40 +181,50 @@ public abstract partial class GameClient
 		EIS_delete = 2
 	}
 
+	/// <summary>
+	/// The leaderboards. The screen shows 0 when it is opened with no board named, so 0 is its first
+	/// tab, the arena's; 9 and 11 are the boards whose rows are guilds (the guilds' power, the southern
+	/// guilds); the others follow the order in which the screen fills the player's own row and the
+	/// core's rank changes list them.
+	/// </summary>
 	public enum EBillBoardType
 	{
-		EBillBoardType_DropRank,
-		EBillBoardType_Family,
-		EBillBoardType_Fashion,
-		EBillBoardType_Rune,
-		EBillBoardType_SouthFamily,
-		EBillBoardType_SouthMember,
-		EBillBoardType_Wing,
-		EBBT_COMBA_ATTR,
-		EBBT_CHARACTER,
-		EBBT_ACTIVITY_STAR,
-		EBBT_TEAM_ZHANLI,
-		EBBT_FASHION,
-		EBBT_WING,
-		EBBT_FUWEN,
-		EBBT_FAMILY_FIGHT,
-		EBBT_SOUTH_MEMBER,
-		EBBT_SOUTH_FAMILY,
-		EBBT_PVE_CHALLEGE,
-		BT_SOUTH,
 		BILLBOARD_TYPE_CHALLENGE,
 		BILLBOARD_TYPE_ABILITY,
 		BILLBOARD_TYPE_STAR,
-		BILLBOARD_TYPE_FIGHT,
-		BILLBOARD_TYPE_RUNES,
-		BILLBOARD_TYPE_WINGS,
-		BILLBOARD_TYPE_FASHION,
-		BILLBOARD_TYPE_FAMILY,
-		BILLBOARD_TYPE_SOUTH_FAMILY,
-		BILLBOARD_TYPE_SOUTH_MENBER,
 		BILLBOARD_TYPE_PVP,
+		BILLBOARD_TYPE_FIGHT,
+		EBillBoardType_DropRank,
+		BILLBOARD_TYPE_FASHION,
+		BILLBOARD_TYPE_WINGS,
+		BILLBOARD_TYPE_RUNES,
+		BILLBOARD_TYPE_FAMILY,
+		BILLBOARD_TYPE_SOUTH_MENBER,
+		BILLBOARD_TYPE_SOUTH_FAMILY,
 		BILLBOARD_TYPE_COUNT,
-		EBT_WealthLevel
+		// The names the core's rank changes and the screen's tabs write for the boards above: the
+		// arena's (its fight power, which the arena's list button opens), the heroes' total power, the
+		// stars, the six-hero team, the PvP wins; the barbarian invasion's rank button opens the
+		// southern members.
+		EBBT_COMBA_ATTR = BILLBOARD_TYPE_CHALLENGE,
+		EBT_WealthLevel = BILLBOARD_TYPE_CHALLENGE,
+		EBBT_CHARACTER = BILLBOARD_TYPE_ABILITY,
+		EBBT_ACTIVITY_STAR = BILLBOARD_TYPE_STAR,
+		EBBT_PVE_CHALLEGE = BILLBOARD_TYPE_PVP,
+		EBBT_TEAM_ZHANLI = BILLBOARD_TYPE_FIGHT,
+		EBillBoardType_Fashion = BILLBOARD_TYPE_FASHION,
+		EBBT_FASHION = BILLBOARD_TYPE_FASHION,
+		EBillBoardType_Wing = BILLBOARD_TYPE_WINGS,
+		EBBT_WING = BILLBOARD_TYPE_WINGS,
+		EBillBoardType_Rune = BILLBOARD_TYPE_RUNES,
+		EBBT_FUWEN = BILLBOARD_TYPE_RUNES,
+		EBillBoardType_Family = BILLBOARD_TYPE_FAMILY,
+		EBBT_FAMILY_FIGHT = BILLBOARD_TYPE_FAMILY,
+		EBillBoardType_SouthMember = BILLBOARD_TYPE_SOUTH_MENBER,
+		EBBT_SOUTH_MEMBER = BILLBOARD_TYPE_SOUTH_MENBER,
+		BT_SOUTH = BILLBOARD_TYPE_SOUTH_MENBER,
+		EBillBoardType_SouthFamily = BILLBOARD_TYPE_SOUTH_FAMILY,
+		EBBT_SOUTH_FAMILY = BILLBOARD_TYPE_SOUTH_FAMILY,
 	}
 
 	public enum EBuyType
