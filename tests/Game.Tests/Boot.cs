@@ -5,7 +5,7 @@
 // object (GameStart) and runs frames until the login screen stands (or, for a first run, until the
 // tables' loading waits for the core). ToLobby() signs in and delivers the core's login answers, as
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
-// RunUntil; screen: Find/Click; the core: Core<T>(setter) is the callback it keeps, Sent() the text
+// RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call.
 using System;
 using System.Collections.Generic;
@@ -34,7 +34,8 @@ public static class Boot
     }
 
     // The login as a player makes it: the account signed in, the server entered, and the core's
-    // answers: connected, logged in, the player's record, the user data.
+    // answers: connected, logged in, the player's record, the user data. A player with a name goes
+    // to the lobby, one without to the role creation.
     public static EldaRaCore ToLobby(string playerName = "Liu")
     {
         EldaRaCore core = Start();
@@ -44,7 +45,7 @@ public static class Boot
         Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
         Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
         UserData(core, playerName);
-        RunUntil(() => core.CurSubSys == ESubSys.LOBBY);
+        RunUntil(() => core.CurSubSys == (playerName == "" ? ESubSys.CREATE_ROLE : ESubSys.LOBBY));
         Sent();
         return core;
     }
@@ -88,6 +89,13 @@ public static class Boot
         return null;
     }
 
+    // True when an active label shows that text.
+    public static bool Shows(string text)
+    {
+        return EngineLoop.Roots.Where(root => root.activeSelf).SelectMany(root => root.GetComponentsInChildren<UILabel>())
+            .Any(label => label.gameObject.activeInHierarchy && label.text == text);
+    }
+
     public static void Click(string name, int frames = 5)
     {
         Assert.True(UICamera.Click(Find(name) ?? throw new ArgumentException("no active " + name)));
@@ -107,13 +115,18 @@ public static class Boot
         return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
     }
 
-    // Every static field that holds its own class's instance (the singletons' GetInstance) is
-    // emptied, so each start makes them anew.
+    // The singletons start anew: a class with a static method that hands out its one instance
+    // (GetInstance, getInstance, Instance, ...) loses that instance, so the next call makes it
+    // again, and gets back its other statics (flags, names) as they stood at the first start.
+    static Dictionary<FieldInfo, object> s_firstStatics;
+
     static void ResetSingletons()
     {
-        foreach (Type type in typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
-                    field.SetValue(null, null);
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        var fields = typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .Where(t => t.GetMethods(statics).Any(m => m.ReturnType == t && m.GetParameters().Length == 0))
+            .SelectMany(t => t.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly)).ToList();
+        s_firstStatics ??= fields.ToDictionary(f => f, f => f.FieldType == f.DeclaringType ? null : f.GetValue(null));
+        foreach (FieldInfo field in fields) field.SetValue(null, s_firstStatics[field]);
     }
 }

@@ -37,4 +37,85 @@ public class LobbyTests
         EldaRaCore core = Boot.ToLobby();
         Assert.NotNull(Boot.Find("LobbySystem"));
     }
+
+    [Fact]
+    public void TheHeadInTheLobbyOpensTheSettings()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Sprite_HeadIcon");
+        Assert.Equal(ESubSys.SettingSys, core.CurSubSys);
+    }
+
+    [Fact]
+    public void ALoginTheServerRefusesAsksForNoUserData()
+    {
+        EldaRaCore core = Boot.Start();
+        SignInSdk.Login("tester");
+        Boot.RunUntil(() => Boot.Find("Btn_EnterGame") != null);
+        Boot.Click("Btn_EnterGame");
+        Boot.Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
+        Boot.Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+
+        Assert.DoesNotContain("requestUserData", Boot.Sent());
+        Assert.Equal(ESubSys.LOGIN, core.CurSubSys);
+    }
+
+    // I3: a text command waits for the client's next update and reaches the core in its order.
+    [Fact]
+    public void TextCommandsReachTheCoreAtTheNextUpdateInTheirOrder()
+    {
+        Boot.Start();
+        EldaRaCore.HandleGMCmd("randomName");
+        EldaRaCore.HandleGMCmd("createPlayer Liu 1");
+        Assert.Empty(Boot.Sent());
+
+        EngineLoop.Step();
+        Assert.Equal(new[] { "randomName", "createPlayer Liu 1" }, Boot.Sent());
+    }
+
+    // B1: a lobby button that names its system switches to it.
+    [Fact]
+    public void TheLobbysMailButtonOpensTheMail()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Button_Mail");
+        Assert.Equal(ESubSys.Email, core.CurSubSys);
+    }
+
+    // L3: a player without a name creates the role: the name typed is sent with the profession.
+    [Fact]
+    public void APlayerWithoutANameCreatesTheRoleWithTheNameTyped()
+    {
+        EldaRaCore core = Boot.ToLobby("");
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "Zhao", false));
+        Boot.Click("Button_Submit");
+        Assert.Equal(new[] { "createPlayer Zhao " + (int)GameClient.EPlayerProfession.EPP_Role2 }, Boot.Sent());
+
+        UIInput.Type(Boot.Find("Input_Name"), "", false);
+        Boot.Click("Button_Submit");
+        Assert.Empty(Boot.Sent());
+    }
+
+    // B7: the top bar shows the currencies as the core reports them.
+    [Fact]
+    public void TheTopBarShowsTheCoinsAndDiamondsTheCoreReports()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, 1200);
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 35, 0);
+        Assert.Equal("1200", Boot.Find("Label_GoldCount").GetComponent<UILabel>().text);
+        Assert.Equal("35", Boot.Find("Label_DiamondCount").GetComponent<UILabel>().text);
+    }
+
+    // B7: stamina is not bought while the player holds the most the global value allows.
+    [Fact]
+    public void StaminaIsNotBoughtAtItsCap()
+    {
+        Boot.ToLobby();
+        Boot.Click("Btn_AddPower");
+        Boot.Click("Btn_Right");
+        Assert.DoesNotContain("buyPlayerPoint", Boot.Sent());
+        Assert.True(Boot.Shows("当前体力已达上限，无法购买！"));
+    }
 }
