@@ -562,15 +562,20 @@ public abstract partial class GameClient
 		EquipValueType_FixedPercent
 	}
 
+	/// <summary>
+	/// The scene games, numbered as MiniGamesSys takes them: types 1-7 index its list of screens
+	/// (rock-paper-scissors, guess the cup, borrowing arrows, the cat, the equip master, the quiz,
+	/// the cooking wine).
+	/// </summary>
 	public enum ESceneObjGameType
 	{
-		SOGameType_DrunkKing,
-		SOGameType_CatSeller,
-		SOGameType_ScissorsAndBrick,
-		SOGameType_ShellGame,
-		SOGameType_ShipLendArrow,
-		SOGameType_AForger,
-		SOGameType_Quiz
+		SOGameType_DrunkKing = 7,
+		SOGameType_CatSeller = 4,
+		SOGameType_ScissorsAndBrick = 1,
+		SOGameType_ShellGame = 2,
+		SOGameType_ShipLendArrow = 3,
+		SOGameType_AForger = 5,
+		SOGameType_Quiz = 6
 	}
 
 	public enum ESearchFriendResult

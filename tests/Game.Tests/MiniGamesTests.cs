@@ -18,6 +18,11 @@ public class MiniGamesTests : IDisposable
     // The host's frame, as GameStart's Update and LateUpdate run it.
     class Host : MonoBehaviour
     {
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+
         void Update()
         {
             EldaRaCore.GetIntance().GetResourceMgr().Update();
@@ -38,7 +43,8 @@ public class MiniGamesTests : IDisposable
     readonly EldaRaCore m_core;
     readonly List<string> m_sent = new List<string>();
     readonly List<IntPtr> m_native = new List<IntPtr>();
-    // The objects of the scenes the games load (not in the repository), by scene.
+    // The objects of the scenes the games load (not in the repository) that the code looks up by
+    // name, by scene.
     readonly Dictionary<string, string[]> m_scenes = new Dictionary<string, string[]>();
 
     public MiniGamesTests()
@@ -76,7 +82,9 @@ public class MiniGamesTests : IDisposable
                 Transform child = parent == null ? EngineLoop.Roots.FirstOrDefault(r => r.name == name)?.transform : parent.Find(name);
                 if (child == null)
                 {
-                    child = new GameObject(name).transform;
+                    // the scene's art, not in the repository: a placeholder
+                    child = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).transform;
+                    child.name = name;
                     child.parent = parent;
                 }
                 parent = child;
@@ -227,5 +235,110 @@ public class MiniGamesTests : IDisposable
 
         Click("Btn_Enter");
         Assert.Equal(new[] { "playSlot" }, Sent());
+    }
+
+    // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
+    void CommonMessage(EDll2CS msg, params int[] numbers)
+    {
+        var objs = new IntPtr[30];
+        for (int i = 0; i < numbers.Length; i++)
+        {
+            objs[i] = Native(Marshal.SizeOf<SIntObj>());
+            Marshal.StructureToPtr(new SIntObj { m_data = numbers[i] }, objs[i], false);
+        }
+        Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(m_core.local_client_id_, (int)msg, numbers.Length, objs);
+        Frames();
+    }
+
+    // N10: a random event of the campaign map starts rock-paper-scissors; the chosen gesture goes
+    // to the core, and its answer plays the duel and opens the reward screen.
+    [Fact]
+    public void RockPaperScissorsSendsTheGestureAndShowsTheDuelAndTheReward()
+    {
+        bool fightShown = true;
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_ScissorsAndBrick, show => fightShown = show);
+        Frames();
+        Assert.NotNull(GameObject.Find("MainUI"));
+
+        Click("Btn_Stone");
+        Click("Btn_Choose");
+        Assert.Equal(new[] { "sceneEventGame 1 0 1" }, Sent());
+
+        // the player's stone (1) won (0): the other side showed cloth (2)
+        CommonMessage(EDll2CS.EDll2CS_SceneGameResult, 1, 1, 0);
+        Assert.Equal("caidingke_shitou", Find("VS/Mine").GetComponent<UISprite>().spriteName);
+        Assert.Equal("caidingke_bu", Find("VS/Their").GetComponent<UISprite>().spriteName);
+        Frames(60);
+        Assert.Null(GameObject.Find("VS"));
+        Assert.NotNull(GameObject.Find("MiniGameRewardUI"));
+    }
+
+    // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
+    // with none left, a start is refused. (A duel's own screen finds its cards by probing names
+    // that the art would end; without the art it cannot be dealt.)
+    [Fact]
+    public void TheCardDuelShowsTheDuelsLeftAndRefusesAStartWithNoneLeft()
+    {
+        m_scenes["Scene_WD2System"] = new[] { "Scene01/Camera" };
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SWEARING_PK));
+        Frames();
+        Assert.Equal(ESubSys.SwearingPkSys, m_core.CurSubSys);
+        Assert.Contains("getLectureSysInfo", Sent());
+
+        m_core.player_.play_lecture_times_ = 3;
+        Core<ClientImport.ThandleSendLectureSysInfo>("set_handleSendLectureSysInfo")(m_core.local_client_id_, 100, 3, 0, 10);
+        Frames();
+        Assert.Equal("0/3", Label("Label_LeftTime"));
+
+        Click("Button_Start");
+        Assert.True(Shows("今日已达上限"));
+        Assert.NotNull(GameObject.Find("Button_Start"));
+    }
+
+    // The dice board's state as the core hands it (handleRollTravelChinaDice).
+    void TravelAnswer(int result, int dice, int index, int travelTimes)
+    {
+        Core<ClientImport.ThandleRollTravelChinaDice>("set_handleRollTravelChinaDice")(m_core.local_client_id_, result,
+            dice, 1, index, 1, travelTimes, 5, 0, 3, 20, 0, 1, 3);
+        Frames();
+    }
+
+    // N9: the dice board asks the core for its state when the board has loaded, shows the throws
+    // left and the rounds, and walks the player's figure the thrown number of squares.
+    [Fact]
+    public void TheDiceBoardShowsItsStateAndWalksTheThrownSquares()
+    {
+        var board = new List<string> { "Camera2", "CameraNpc" };
+        for (int i = 1; i <= 8; i++) board.AddRange(new[] { "Scene01/IconPoint/" + i, "Scene01/Transform_P/TP_" + i });
+        m_scenes["Scene_DaFuWeng"] = board.ToArray();
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_TRAVEL_IN_CHINA));
+        Frames();
+        Assert.Equal(ESubSys.TravelChina, m_core.CurSubSys);
+        Assert.Contains("rollTravelChinaDice 0 0", Sent());
+        for (int i = 1; i <= 8; i++) Find("TP_" + i).transform.position = new Vector3(i, 0, 0);
+
+        TravelAnswer(0, 0, 2, 4);
+        Assert.Equal("4", Label("Label_PlayPoint"));
+        Assert.Equal("1/3", Label("Label_Round"));
+
+        // a throw of 3 from square 2: the figure walks to square 5
+        TravelAnswer(0, 3, 2, 3);
+        Frames(300);
+        Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+    }
+
+    // Whether a label on the screen shows the text.
+    static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
+
+    static void DumpScreen()
+    {
+        void Dump(GameObject go, string indent)
+        {
+            if (!go.activeSelf) return;
+            var label = go.GetComponent<UILabel>();
+            Console.WriteLine("SCR " + indent + go.name + (label != null ? " \"" + label.text + "\"" : ""));
+            foreach (Transform child in go.transform) Dump(child.gameObject, indent + "  ");
+        }
+        foreach (GameObject root in EngineLoop.Roots) Dump(root, "");
     }
 }
