@@ -5,7 +5,7 @@
 // argument; Player passes the SIGNIN_ACCOUNT environment variable), or one typed later (Login). A
 // blank account is refused and the SDK keeps waiting. The SDK's server list holds one server, this
 // machine; LoginServer lets a signed-in player onto the chosen server. SwitchAccount signs out.
-// Billing and the SDK's other calls answer nothing.
+// CallPay goes to the billing stand-in (BillingSdk.cs); the SDK's other calls answer nothing.
 using UnityEngine;
 
 public static class SignInSdk
@@ -73,6 +73,9 @@ public static class SignInSdk
                 s_server = LocalServer;
                 Send("OnChangeServerNotify", s_server);
                 break;
+            case "CallPay":
+                BillingSdk.CallPay(call);
+                break;
             case "LoginServer":
                 Send("OnLoginServerNotify", s_user != null && s_server != null ? "{\"resultCode\":0}" : "{\"resultCode\":1,\"message\":\"not signed in\"}");
                 break;
@@ -80,7 +83,7 @@ public static class SignInSdk
         return null;
     }
 
-    static void Send(string method, string json)
+    internal static void Send(string method, string json)
     {
         GameObject receiver = GameObject.Find(Receiver);
         if (receiver != null)
