@@ -225,8 +225,9 @@ public class InfrastructureTests
         // a program started anew: the loader loads its tables once
         typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         // the hero voices table as an update left it in the version folder, which the loader reads first
+        StreamingAssetUrl.SetVersionUrl("tables-test");
         Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
-        string table = StreamingAssetUrl.WriteVersionUrl + "HeroSoundMap.csv";
+        string table = StreamingAssetUrl.GetPersistentVersionPath("HeroSoundMap.csv");
         File.WriteAllText(table, "resName,sound,text\nHero_GuanYu,Sound/GuanYu_1,Blade\nHero_GuanYu,Sound/GuanYu_2,Horse\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         int loaded = 0;
         try
@@ -251,6 +252,7 @@ public class InfrastructureTests
     [Fact]
     public void PlayerSettingSavedIsReadAfterARestart()
     {
+        File.Delete(UnityEngine.Application.persistentDataPath + "/PlayerPrefs.txt"); // a device with no preferences yet
         UnityEngine.EngineLoop.Reset();
         var setting = new PreserveSetting();
         setting.SetUserName("liu");
@@ -283,8 +285,9 @@ public class InfrastructureTests
         core.GetEventMgr().RegisterHandler(sounds, EventMainType.Sound);
         typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         // the hero voices table as the server's file update left it; the client reloads it
+        StreamingAssetUrl.SetSeverUrl("voices-test");
         Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
-        string table = StreamingAssetUrl.WriteServerUrl + "HeroSoundMap.csv";
+        string table = StreamingAssetUrl.GetPersistentServerPath("HeroSoundMap.csv");
         File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         bool reloaded = false;
         try
