@@ -279,7 +279,21 @@ public partial class EldaRaCore
     public override void HandleSendAllFriendsPowerCmd(int state) => Pump("HandleSendAllFriendsPowerCmd", state);
     public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", type, state);
     public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", type, p_id, num, state);
-    public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards) => Pump("handleSearchMinersRspCmd", kind, infos, cards);
+    public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards)
+    {
+        // MineSys reads the miner as a mine player's info and whether it is the player's own (kind
+        // 0, the search for oneself); an answer with no miner (no id) has no player to show.
+        if (infos.p_id_ <= 0) return;
+        Pump("handleSearchMinersRspCmd", new PlayerMineInfoData
+        {
+            m_playerLv = infos.lev_, wingId = infos.wingId_, fashionId = infos.fashioId_, m_playerType = (EPlayerProfession)infos.prof_,
+            m_vipLevel = infos.vip_, showFashion = infos.show_appearace_, hairPlantId = infos.hair_plant_id_, bodyPlantId = infos.body_plant_id_,
+            customHairColor = infos.custom_hair_color_, customBodyColor = infos.custom_body_color_, headIconId = infos.headIcon_id_,
+            infoId = infos.info_id_, m_dbPlayerID = infos.p_id_, m_playerID = (int)infos.p_id_, minePos = infos.pos_,
+            m_playerPower = infos.fight_ability_, mineralType = (EMineralType)infos.mineral_type_, robbedTimes = infos.rob_times_,
+            beginTime = infos.begin_time_, resourceCount = infos.res_, m_playerName = infos.playerName_, m_displayInfoList = cards,
+        }, kind == 0);
+    }
     public override void handleUpdateMiningRspCmd(int ret, SMineMiner_Pack miner) => Pump("handleUpdateMiningRspCmd", ret, miner);
     public override void handleMineBeginMiningRspCmd(byte result, int mineral_type, long begin_time) => Pump("HandlePlayerBeginMiningCmd", result, mineral_type, begin_time);
     public override void HandleMineRobPlayerResultCmd(int is_win, int is_coin, int profit_id, int profit_num, int money_num, int rand_item_id, int rand_item_num, long user_id) => Pump("HandleMineRobPlayerResultCmd", is_win, is_coin, profit_id, profit_num, money_num, rand_item_id, rand_item_num, user_id);

@@ -327,6 +327,44 @@ public class MiniGamesTests : IDisposable
         Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
     }
 
+    // A miner as the core hands it (handleSearchMinersRsp): the miner's record in native memory.
+    void MinerAnswer(int kind, SMineMiner_Pack miner)
+    {
+        IntPtr p = Native(Marshal.SizeOf(miner));
+        Marshal.StructureToPtr(miner, p, false);
+        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, kind, p, new IntPtr[8]);
+        Frames();
+    }
+
+    // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
+    // and the robbery log; the own answer shows the mine's state, and the log gets a row a robbery.
+    [Fact]
+    public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
+    {
+        Enter(ESubSys.LOBBY);
+        Sent();
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_CRYPT));
+        Frames();
+        Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);
+        Assert.Subset(new HashSet<string>(Sent()), new HashSet<string> { "mine_get_rob_logs 0", "mine_search_players 0", "mine_search_players 1" });
+
+        Click("Button_MineRecord");
+        Assert.True(Shows("暂无记录！"));
+
+        MinerAnswer(0, new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" });
+        Assert.Equal("可以开采", Label("Label_Info"));
+
+        var log = new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 };
+        IntPtr logPtr = Native(Marshal.SizeOf(log));
+        Marshal.StructureToPtr(log, logPtr, false);
+        var logs = new IntPtr[20];
+        logs[0] = logPtr;
+        Core<ClientImport.ThandleMineGetRobLogsRsp>("set_handleMineGetRobLogsRsp")(m_core.local_client_id_, 1, logs);
+        Click("Button_MineRecord");
+        // (a row is filled once the core names the mineral's reward; its stand-in names none)
+        Assert.Equal(1, Find("ScrollView_Items").transform.childCount);
+    }
+
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
 
