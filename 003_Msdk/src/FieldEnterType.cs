@@ -38,7 +38,7 @@ public enum FieldEnterType : byte
     BEGIN_TEAMMATCH_BATTLE = TeamPvE,
     SEED = BarbarianbreakoutTeam,           // the barbarian invasion's own fight
     FIELD_HONOR_DUEL = FamilyGodBless,      // the family god blessing's fight
-    ENTER_FIELD_NONE = Scene,               // a node reached from an item's get-path dialog
+    ENTER_FIELD_NONE = Scene,               // the item path dialog's plain field, PrepareSysPara's default
     EFET_MineFight = Mine,                  // the mine's attack on another player
     EFET_Other = Mine_Defend,               // the line-up that holds a mine
     EntetType_ArenaChallege = JJC,          // the arena's challenge
