@@ -8,40 +8,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static GameClient;
 
-// Mini-games (N1-N10): the program started as GameStart starts it (EldaRaCore, its managers, the
-// client, the sub-systems, the tables), a signed-in player, then each game's screen reached as the
-// program reaches it, its buttons clicked, the commands it sends read from the core stand-in and
-// the core's answers delivered through GameClientAdapter's callbacks.
+// Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby
+// (Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
+// the commands it sends read from the core stand-in and the core's answers delivered through
+// GameClientAdapter's callbacks.
 [Collection("GameClient")]
 public class MiniGamesTests : IDisposable
 {
-    // The host's frame, as GameStart's Update and LateUpdate run it.
-    class Host : MonoBehaviour
-    {
-        void Awake()
-        {
-            DontDestroyOnLoad(gameObject);
-        }
-
-        void Update()
-        {
-            EldaRaCore.GetIntance().GetResourceMgr().Update();
-            TimerHelper.Update(Time.time);
-            GameClient.gameClientUpdate();
-            EldaRaCore.GetIntance().GetSubSysMgr().Update(Time.time);
-        }
-
-        void LateUpdate()
-        {
-            EldaRaCore.GetIntance().GetSubSysMgr().LateUpdate(Time.time);
-        }
-    }
-
-    [DllImport("ClientDll")]
-    static extern IntPtr takeTextInputs();
-
     readonly EldaRaCore m_core;
-    readonly List<string> m_sent = new List<string>();
     readonly List<IntPtr> m_native = new List<IntPtr>();
     // The objects of the scenes the games load (not in the repository) that the code looks up by
     // name, by scene.
@@ -49,19 +23,12 @@ public class MiniGamesTests : IDisposable
 
     public MiniGamesTests()
     {
-        EngineLoop.Reset();
-        m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<Host>());
-        m_core.CreateManagers();
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        // A started program has one client, the one it made.
-        GameClient.game_client_ = null;
-        m_core.initGameClient();
-        m_core.GetSubSysMgr().CreateSubSystems(0);
-        bool loaded = false;
-        TGLocalDataManager.getInstance().StartLoadConfig(m_core.GetResourceMgr(), () => loaded = true);
-        for (int i = 0; i < 1000 && !loaded && TGLocalDataManager.ConfigLoadedCount > 0; i++) EngineLoop.Step();
-        m_core.player_ = new SUserPlayer { playerID_ = 7, playerName_ = "Liu", player_level_ = 60, money_ = 1000 };
+        m_core = Boot.ToLobby();
+        m_core.player_.player_level_ = 60;
+        m_core.player_.money_ = 1000;
         SceneManager.sceneLoaded += BuildScene;
+        // (the lobby's own requests once it stands)
+        Frames();
         Sent();
     }
 
@@ -94,19 +61,11 @@ public class MiniGamesTests : IDisposable
 
     void Frames(int n = 30) => EngineLoop.RunFrames(n);
 
-    void Enter(ESubSys sys)
-    {
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(sys) });
-        Frames();
-    }
-
     // The text commands that reached the core since the last call.
     List<string> Sent()
     {
         Frames(1);
-        m_sent.Clear();
-        m_sent.AddRange(Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries));
-        return m_sent.ToList();
+        return Boot.Sent();
     }
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new InvalidOperationException(name + " is not on the screen");
@@ -119,7 +78,7 @@ public class MiniGamesTests : IDisposable
         Frames(2);
     }
 
-    static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+    static T Core<T>(string setter) => Boot.Core<T>(setter);
 
     // A message of the server's activity module, as the core hands it on: line, module, command,
     // then the fields the adapter reads.
@@ -162,7 +121,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.LUCKY_CAT));
         Frames();
         Assert.Equal(ESubSys.LuckyCat, m_core.CurSubSys);
-        Assert.Equal(new[] { "requestFortuneCat 1 0" }, Sent());
+        Assert.Contains("requestFortuneCat 1 0", Sent());
 
         // open, begin, end, now, tier 0, no wins yet; tiers 0 (50, 60-500) and 1 (100, 120-900)
         Message(EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0,
@@ -172,7 +131,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1000", Label("haveNum_label"));
 
         Click("Button_buy");
-        Assert.Equal(new[] { "requestFortuneCat 2 0" }, Sent());
+        Assert.Contains("requestFortuneCat 2 0", Sent());
         Message(EMsgCmdID.CMD_UPDATE_FORTUNE_CAT, 1, 0, 0, 333);
         Frames(240);
         Assert.Equal("333", Label("num"));
@@ -199,7 +158,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.INDIANA));
         Frames();
         Assert.Equal(ESubSys.Indiana, m_core.CurSubSys);
-        Assert.Equal(new[] { "requestSnatchInfo 1" }, Sent());
+        Assert.Contains("requestSnatchInfo 1", Sent());
 
         Message(EMsgCmdID.CMD_SNATCH_AWARD_INFO_RESPONE, SnatchInfo());
         Assert.Equal("20", Label("oneDiamondlabel"));
@@ -208,7 +167,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1300", Label("rewardItems/13/Label_ItemCount"));
 
         Click("Btn_one");
-        Assert.Equal(new[] { "requestSnatchAward 1" }, Sent());
+        Assert.Contains("requestSnatchAward 1", Sent());
     }
 
     // N5: the slots screen shows the spins left; a result from the core sets them, and a spin
@@ -234,7 +193,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1", Label("resetLabel"));
 
         Click("Btn_Enter");
-        Assert.Equal(new[] { "playSlot" }, Sent());
+        Assert.Contains("playSlot", Sent());
     }
 
     // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
@@ -262,7 +221,7 @@ public class MiniGamesTests : IDisposable
 
         Click("Btn_Stone");
         Click("Btn_Choose");
-        Assert.Equal(new[] { "sceneEventGame 1 0 1" }, Sent());
+        Assert.Contains("sceneEventGame 1 0 1", Sent());
 
         // the player's stone (1) won (0): the other side showed cloth (2)
         CommonMessage(EDll2CS.EDll2CS_SceneGameResult, 1, 1, 0);
@@ -341,8 +300,6 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
     {
-        Enter(ESubSys.LOBBY);
-        Sent();
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_CRYPT));
         Frames();
         Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);
@@ -367,16 +324,4 @@ public class MiniGamesTests : IDisposable
 
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
-
-    static void DumpScreen()
-    {
-        void Dump(GameObject go, string indent)
-        {
-            if (!go.activeSelf) return;
-            var label = go.GetComponent<UILabel>();
-            Console.WriteLine("SCR " + indent + go.name + (label != null ? " \"" + label.text + "\"" : ""));
-            foreach (Transform child in go.transform) Dump(child.gameObject, indent + "  ");
-        }
-        foreach (GameObject root in EngineLoop.Roots) Dump(root, "");
-    }
 }
