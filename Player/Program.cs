@@ -5,6 +5,7 @@
 //   type NAME|PATH TEXT   TEXT typed into that input
 //   login ACCOUNT         the account typed into the platform's sign-in
 //   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
+//   pause                 the app sent to the background and brought back (OnApplicationPause)
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
 // After each command it prints the text commands the game sent the native core ("sent: ...").
@@ -31,7 +32,7 @@ static class Program
         else new GameObject("GameStart").AddComponent(start);
         RunFrames(Frames);
         ShowSent();
-        Console.WriteLine("ready: show, click, type, login, call, run, quit");
+        Console.WriteLine("ready: show, click, type, login, call, pause, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -45,9 +46,15 @@ static class Program
                 Console.WriteLine("! " + e.Message);
             }
         }
+        Broadcast("OnApplicationQuit", null);
+    }
+
+    // What Unity's player tells every script when the app quits or goes to the background.
+    static void Broadcast(string message, object value)
+    {
         foreach (GameObject root in EngineLoop.Roots.ToArray())
         {
-            root.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+            root.BroadcastMessage(message, value, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -63,6 +70,7 @@ static class Program
             case "type": Report(UIInput.Type(Find(words[1]), rest, false)); break;
             case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
             case "call": Call(words[1], words.Skip(2).ToList()); break;
+            case "pause": foreach (bool paused in new[] { true, false }) Broadcast("OnApplicationPause", paused); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
         RunFrames(Frames);

@@ -618,7 +618,12 @@ public partial class EldaRaCore
     public override void handleBackflowSynState() => Pump("handleBackflowSynState");
     public override void handleBackFlowEndState(int is_open) => Pump("handleBackFlowEndState", is_open);
     public override void handleBackFlowCsvUpdate() => Pump("handleBackFlowCsvUpdate");
-    public override void handleResetRealNameFlag() => Pump("handleResetRealNameFlag");
+    public override void handleResetRealNameFlag()
+    {
+        // The lobby shows the real-name button to an unchecked player once the server has sent the flag.
+        LobbySys.SetHasReceiveResetRealNameFlag(true);
+        Pump("handleResetRealNameFlag");
+    }
     public override void handleRealNameRewards(List<PlayerReward> rewards) => Pump("handleRealNameRewards", rewards);
     public override void handleActivateCodeExchange(E_ActivateCodeExchangeErrorType rtCode, List<PlayerReward> rewards) => Pump("handleActivateCodeExchange", rtCode, rewards);
     public override void handlePlatformComment() => Pump("handlePlatformComment");

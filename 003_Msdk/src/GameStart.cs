@@ -55,6 +55,11 @@ public class GameStart : MonoBehaviour
     void OnApplicationPause(bool pauseStatus)
     {
         EldaRaCore.GetIntance().GetSubSysMgr().OnApplicationPause(pauseStatus);
+        // Back from the real-name page that the dialog's button sent the player to.
+        if (!pauseStatus)
+        {
+            RealNameAuthenticationDialog.getInstance().FinishAuthentication();
+        }
     }
 
     void OnApplicationQuit()
