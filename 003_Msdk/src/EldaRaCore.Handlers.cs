@@ -53,19 +53,19 @@ public partial class EldaRaCore
     public override void HandleAddStateCmd(int src_id, int target_id, SkillState state) => Pump("HandleAddStateCmd", src_id, target_id, state);
     public override void HandleRemoveStateCmd(int target_id, int state_sid, int state_id) => Pump("HandleRemoveStateCmd", target_id, state_sid, state_id);
     public override void handleStateRoundChangeCmd(int target_id, int state_sid, int state_id, int left_round) => Pump("handleStateRoundChangeCmd", target_id, state_sid, state_id, left_round);
-    public override void AddClientUnitCmd(int unit_id, SCardData card_data, byte corps_id, byte slot_id, byte force, byte attribute, byte add_type) => Pump("AddClientUnitCmd", unit_id, card_data, corps_id, slot_id, force, attribute, add_type);
+    public override void AddClientUnitCmd(int unit_id, SCardData card_data, byte corps_id, byte slot_id, byte force, byte attribute, byte add_type) => Pump("AddClientUnitCmd", unit_id, card_data, corps_id, slot_id, (int)force, attribute, add_type);
     public override void RemoveClientUnitCmd(int unit_id, byte remove_type) => Pump("RemoveClientUnitCmd", unit_id, remove_type);
     public override void HandleUnitDeadCmd(int unit_id) => Pump("HandleUnitDeadCmd", unit_id);
     public override void HandleUnitReviveCmd(int unit_id) => Pump("HandleUnitReviveCmd", unit_id);
-    public override void HandleAutoFightCmd(byte auto_fight_flag) => Pump("HandleAutoFightCmd", auto_fight_flag);
+    public override void HandleAutoFightCmd(byte auto_fight_flag) => Pump("HandleAutoFightCmd", auto_fight_flag != 0);
     public override void HandleFightPointCmd(int corp_id, int fight_point, int add_point, int unit_id) => Pump("HandleFightPointCmd", corp_id, fight_point, add_point, unit_id);
-    public override void HandleUnitSkillInitCmd(int unit_id, int count, SSkillData[] skills) => Pump("HandleUnitSkillInitCmd", unit_id, count, skills);
+    public override void HandleUnitSkillInitCmd(int unit_id, int count, SSkillData[] skills) => Pump("HandleUnitSkillInitCmd", unit_id, skills);
     public override void HandleTeamSkillInitCmd(SSkillData[] skills) => Pump("HandleTeamSkillInitCmd", (object)skills);
     public override void HandleEquipTeamSkillCmd(SSkillData skill_data) => Pump("HandleEquipTeamSkillCmd", skill_data);
     public override void HandleCoolDownCmd(int unit_id, SSkillData skill_data, int left_round) => Pump("HandleCoolDownCmd", unit_id, skill_data, left_round);
     public override void HandleUnitSkillBeginCmd(int unit_id, float pvp_time) => Pump("HandleUnitSkillBeginCmd", unit_id, pvp_time);
     public override void HandleUnitBeginCmd(int unit_id) => Pump("HandleUnitBeginCmd", unit_id);
-    public override void HandleFieldResultsCmd(byte field_score, int normal_reward_count, FieldReward rewards, float criRate) => Pump("HandleFieldResultsCmd", field_score, normal_reward_count, rewards, criRate);
+    public override void HandleFieldResultsCmd(byte field_score, int normal_reward_count, FieldReward rewards, float criRate) => Pump("HandleFieldResultsCmd", field_score, rewards, criRate);
     public override void HandlePvpSerialResultCmd(List<PlayerReward> serial_rewards, List<PlayerReward> shut_rewards) => Pump("HandlePvpSerialResultCmd", serial_rewards, shut_rewards);
     public override void handleEndPVPTimerCmd() => Pump("handleEndPVPTimerCmd");
     public override void HandleDelayRewardsCmd(int result_type) => Pump("HandleDelayRewardsCmd", result_type);
@@ -349,7 +349,7 @@ public partial class EldaRaCore
     public override void handlePlayerLargeChargeAward(int item_id, int state, int size, List<PlayerReward> reward_list) => Pump("handlePlayerLargeChargeAward", item_id, state, size, reward_list);
     public override void handlePlayerDropDoubleState(int open, Int64 time, int item_id) => Pump("handlePlayerDropDoubleState", open, time, item_id);
     public override void handleRefreshArenaList(byte type, List<SArena> top_arena_list, List<SArena> near_arena_list) => Pump("handleRefreshArenaList", type, top_arena_list, near_arena_list);
-    public override void handleShowPvpPickList(byte ready_flag, List<SCardDisplayInfo> card_list) => Pump("handleShowPvpPickList", ready_flag, card_list);
+    public override void handleShowPvpPickList(byte ready_flag, List<SCardDisplayInfo> card_list) => Pump("handleShowPvpPickList", card_list, ready_flag);
     public override void handleReportPvpCampScore(Dictionary<int, int> camp_score) => Pump("handleReportPvpCampScore", camp_score);
     public override void handleGetPvpAiInfo(Dictionary<SCardDisplayInfo, int> card_list) => Pump("handleGetPvpAiInfo", card_list);
     public override void handleShowPvpAiInfo(SArenaAiInfo ai_info, byte is_fight) => Pump("handleShowPvpAiInfo", ai_info, is_fight);
@@ -515,14 +515,48 @@ public partial class EldaRaCore
         Pump("HandleShareGiftRewardCmd", cur_gift_status);
     }
     public override void handleSpurtInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleSpurtInfo", activity_type, state_, end_time, items);
-    public override void handleSpurtRewardRet(int index, int opr_ret) => Pump("handleSpurtRewardRet", index, opr_ret);
-    public override void freshItemsComplete(List<SActivityReward> items) => Pump("freshItemsComplete", items);
-    public override void handleSynSingleConsumeStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list) => Pump("handleSynSingleConsumeStat", activityId, activityType, actStat, endTime, list);
-    public override void handleSingleConsumeReward(int activityId, int activityType, int guid) => Pump("handleSingleConsumeReward", activityId, activityType, guid);
-    public override void handleSynSingleConsumeUnit(SActivityReward unitStat) => Pump("handleSynSingleConsumeUnit", unitStat);
-    public override void handleSynDailyVipStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list) => Pump("handleSynDailyVipStat", activityId, activityType, actStat, endTime, list);
-    public override void handleDailyVipReward(int activityId, int activityType, int guid) => Pump("handleDailyVipReward", activityId, activityType, guid);
-    public override void handleSynDailyVipUnit(SActivityReward unitStat) => Pump("handleSynDailyVipUnit", unitStat);
+    // The recharge sprint, the single consume and the daily VIP screens read their activity's
+    // answers under their own names.
+    public override void handleSpurtRewardRet(int index, int opr_ret)
+    {
+        Pump("handleSpurtRewardRet", index, opr_ret);
+        Pump("handleSpurtItemOperate", index, opr_ret);
+    }
+    public override void freshItemsComplete(List<SActivityReward> items)
+    {
+        Pump("freshItemsComplete", items);
+        Pump("handleSpurtItemRefresh", items);
+    }
+    public override void handleSynSingleConsumeStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list)
+    {
+        Pump("handleSynSingleConsumeStat", activityId, activityType, actStat, endTime, list);
+        Pump("handle_CE_CostReturnInfo", activityType, actStat, endTime, list);
+    }
+    public override void handleSingleConsumeReward(int activityId, int activityType, int guid)
+    {
+        Pump("handleSingleConsumeReward", activityId, activityType, guid);
+        Pump("handle_CE_CostReturnItemOperate", guid);
+    }
+    public override void handleSynSingleConsumeUnit(SActivityReward unitStat)
+    {
+        Pump("handleSynSingleConsumeUnit", unitStat);
+        Pump("handle_CE_CostReturnItemRefresh", unitStat);
+    }
+    public override void handleSynDailyVipStat(int activityId, int activityType, int actStat, long endTime, List<SActivityReward> list)
+    {
+        Pump("handleSynDailyVipStat", activityId, activityType, actStat, endTime, list);
+        Pump("handle_CE_VipDayInfo", activityType, actStat, endTime, list);
+    }
+    public override void handleDailyVipReward(int activityId, int activityType, int guid)
+    {
+        Pump("handleDailyVipReward", activityId, activityType, guid);
+        Pump("handle_CE_VipDayItemOperate", guid);
+    }
+    public override void handleSynDailyVipUnit(SActivityReward unitStat)
+    {
+        Pump("handleSynDailyVipUnit", unitStat);
+        Pump("handle_CE_VipDayItemRefresh", unitStat);
+    }
     public override void handleShopDiscountTimeInfo(string begin_time, string end_time, long leftTime) => Pump("handleShopDiscountTimeInfo", begin_time, end_time, leftTime);
     public override void handleTimeLimitDiscountReaminTimes(int reamin_times) => Pump("handleTimeLimitDiscountReaminTimes", reamin_times);
     public override void handleFortueCateSimpleInfo(bool bActivityOpen, int limitType, long beginTime, long endTime, long currentTime) => Pump("handleFortueCateSimpleInfo", bActivityOpen, limitType, beginTime, endTime, currentTime);
@@ -539,15 +573,33 @@ public partial class EldaRaCore
     public override void handleSnatchBoxRespone(int ret, List<PlayerReward> player_rewards) => Pump("handleSnatchBoxRespone", ret, player_rewards);
     public override void handleSnatchSimpleInfoRespone(int activity_id, int activity_state, int snatch_times, long activity_begin_time, long activity_end_time, long current_time, int lucky_value) => Pump("handleSnatchSimpleInfoRespone", activity_id, activity_state, snatch_times, activity_begin_time, activity_end_time, current_time, lucky_value);
     public override void handleSnatchAwardInfoRespone(SnatchAwardInfo saInfo) => Pump("handleSnatchAwardInfoRespone", saInfo);
-    public override void handleGetGroupPurchaseInfo(Int64 time, List<GroupPurchaseRecord> record) => Pump("handleGetGroupPurchaseInfo", time, record);
-    public override void handleBuyGroupPurchaseItem(int index, GroupPurchaseRecord record) => Pump("handleBuyGroupPurchaseItem", index, record);
-    public override void handleSendGroupPuchase(int state, int id) => Pump("handleSendGroupPuchase", state, id);
+    // The group-buy screen and the lobby's group-buy button read the answers under their own names.
+    public override void handleGetGroupPurchaseInfo(Int64 time, List<GroupPurchaseRecord> record)
+    {
+        Pump("handleGetGroupPurchaseInfo", time, record);
+        Pump("HandleGrouponStatusCmd", time, record);
+    }
+    public override void handleBuyGroupPurchaseItem(int index, GroupPurchaseRecord record)
+    {
+        Pump("handleBuyGroupPurchaseItem", index, record);
+        Pump("HandleGrouponRewardCmd", index, record);
+    }
+    public override void handleSendGroupPuchase(int state, int id)
+    {
+        Pump("handleSendGroupPuchase", state, id);
+        Pump("handleGrouponSimpleInfo", state, id);
+    }
     public override void handleDropRankActivityInfo(int state, int activity_id, long begin_time, long expire_time, long end_time, long remain_time, int gather_item_sid, int cur_item_num, List<SDropRankItem> items) => Pump("handleDropRankActivityInfo", state, activity_id, begin_time, expire_time, end_time, remain_time, gather_item_sid, cur_item_num, items);
     public override void handleGetDropRankActivityReward(int index, int opr) => Pump("handleGetDropRankActivityReward", index, opr);
     public override void handleDropRankItemData(SDropRankItem item) => Pump("handleDropRankItemData", item);
     public override void handleDropRankInfoChange(int cur_num) => Pump("handleDropRankInfoChange", cur_num);
     public override void handleSeniorChestData(int activity_id_, int can_buy_chest_count_, Int64 activity_end_time_, int total_counts) => Pump("handleSeniorChestData", activity_id_, can_buy_chest_count_, activity_end_time_, total_counts);
-    public override void handleSeniorChestRequest(int result, List<PlayerReward> reward_list) => Pump("handleSeniorChestRequest", result, reward_list);
+    // The premium chest's screen reads its answer under its own name.
+    public override void handleSeniorChestRequest(int result, List<PlayerReward> reward_list)
+    {
+        Pump("handleSeniorChestRequest", result, reward_list);
+        Pump("HandleChestRewardCmd", result, reward_list);
+    }
     public override void handleDoubleDropActivityData(int open_activity_id_, long activity_begin_time_, long activity_end_time_, int remain_time, int sys_type) => Pump("handleDoubleDropActivityData", open_activity_id_, activity_begin_time_, activity_end_time_, remain_time, sys_type);
     public override void handleWishingTreeInfo(Int64 p_id, HomeLandWishTreeInfo wish_tree_info) => Pump("handleWishingTreeInfo", p_id, wish_tree_info);
     public override void handleWishingTreeBrowseLogs(int ret, int count, List<HomeLandWishTreeLog> logs) => Pump("handleWishingTreeBrowseLogs", ret, count, logs);
@@ -596,9 +648,22 @@ public partial class EldaRaCore
     public override void HandlePetUncombineCardCmd(int card_sid, byte slot) => Pump("HandlePetUncombineCardCmd", card_sid, slot);
     public override void HandleActivePetCmd(List<int> pet_pids) => Pump("HandleActivePetCmd", pet_pids);
     public override void HandlePetRenameCmd(int pet_pid, string pet_name) => Pump("HandlePetRenameCmd", pet_pid, pet_name);
-    public override void handleRechargeActInfo(int activity_type, int state_, long end_time, List<SActivityReward> items) => Pump("handleRechargeActInfo", activity_type, state_, end_time, items);
-    public override void handleRechargeRewardRet(int index, int opr_ret) => Pump("handleRechargeRewardRet", index, opr_ret);
-    public override void freshRechargeActItems(List<SActivityReward> items) => Pump("freshRechargeActItems", items);
+    // The recharge gift screen reads the recharge activity's answers under its own names.
+    public override void handleRechargeActInfo(int activity_type, int state_, long end_time, List<SActivityReward> items)
+    {
+        Pump("handleRechargeActInfo", activity_type, state_, end_time, items);
+        Pump("handle_CE_ChargeInfo", activity_type, state_, end_time, items);
+    }
+    public override void handleRechargeRewardRet(int index, int opr_ret)
+    {
+        Pump("handleRechargeRewardRet", index, opr_ret);
+        Pump("handle_CE_ChargeItemOperate", index, opr_ret);
+    }
+    public override void freshRechargeActItems(List<SActivityReward> items)
+    {
+        Pump("freshRechargeActItems", items);
+        Pump("handle_CE_ChargeItemRefresh", items);
+    }
     public override void handleShopDiscountStat(byte shoptype) => Pump("handleShopDiscountStat", shoptype);
     public override void handlePlayerLotteryLimitUpdate() => Pump("handlePlayerLotteryLimitUpdate");
     public override void handleDropItemsActivityInfo(Int64 countdown, int item_id, int ItemCnt, List<SActivityDropItemsInfo> exchange_items) => Pump("handleDropItemsActivityInfo", countdown, item_id, ItemCnt, exchange_items);
@@ -632,7 +697,7 @@ public partial class EldaRaCore
     public override void handleConquerSyncInfo() => Pump("handleConquerSyncInfo");
     public override void handleConquerJoin(int ret) => Pump("handleConquerJoin", ret);
     public override void handleConquerGetFormation(int ret) => Pump("handleConquerGetFormation", ret);
-    public override void handleConquerGetConqueror(int ret, int stage, ConquerorInfo conqueror, ConquerFormation formation) => Pump("handleConquerGetConqueror", ret, stage, conqueror, formation);
+    public override void handleConquerGetConqueror(int ret, int stage, ConquerorInfo conqueror, ConquerFormation formation) => Pump("handleConquerGetConqueror", ret, (byte)stage, conqueror, formation);
     public override void handleConquerEmbattle(int ret) => Pump("handleConquerEmbattle", ret);
     public override void handleConquerBeginElim() => Pump("handleConquerBeginElim");
     public override void handleConquerEndElim() => Pump("handleConquerEndElim");
@@ -646,7 +711,7 @@ public partial class EldaRaCore
     public override void handleConquerLogInfo(int log_begin_index, List<SConquerLogInfo> loginfos) => Pump("handleConquerLogInfo", log_begin_index, loginfos);
     public override void handleConquerGetBetInfo(int bet_ret) => Pump("handleConquerGetBetInfo", bet_ret);
     public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_index, bet_type, bet_ret);
-    public override void handleConquerRankList(int err_code) => Pump("handleConquerRankList", err_code);
+    public override void handleConquerRankList(int err_code) => Pump("handleConquerSyncRankingList", err_code);
     public override void handleConquerShareVideo(int err_code) => Pump("handleConquerShareVideo", err_code);
     public override void handleConquerShopInfo(int err_code, List<SConquerShopInfo> shopItems) => Pump("handleConquerShopInfo", err_code, shopItems);
     public override void handleConquerShopBuy(int err_code, int item_sid) => Pump("handleConquerShopBuy", err_code, item_sid);

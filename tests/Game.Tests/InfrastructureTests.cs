@@ -142,4 +142,171 @@ public class InfrastructureTests
         Assert.Equal("off", next.local_save_.getNode("music"));
         Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
     }
+
+    // The last text command that reached the core stand-in.
+    static string LastCommand()
+    {
+        var core = System.Runtime.InteropServices.NativeLibrary.Load("libClientDll.so", typeof(GameClient).Assembly, null);
+        var take = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<TakeTextInputs>(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "takeTextInputs"));
+        string[] lines = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(take()).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+        return lines.Length == 0 ? null : lines[lines.Length - 1];
+    }
+
+    delegate System.IntPtr TakeTextInputs();
+
+    [Fact]
+    public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
+    {
+        UnityEngine.EngineLoop.Reset();
+        string folder = UnityEngine.Application.persistentDataPath + "/";
+        // the list a previous session saved: none yet (the engine stand-in reads a missing file as empty text)
+        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files/>");
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
+        GameClient.gameClientUpdate(); // the clients earlier tests closed go
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.initGameClient();
+        // a program started anew: the manager of an earlier test listens to an earlier core
+        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
+
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        Assert.Equal("sendActivityFileName ", LastCommand());
+
+        System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.TReceieveConfigFileFormServer>(
+            TestClient.CoreCallback("set_receieveConfigFileFormServer"))(core.local_client_id_, "act_sign.xml", 7, "<sign/>");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, "../outside.xml", 1, "<x/>");
+
+        Assert.Equal("<sign/>", File.ReadAllText(folder + "act_sign.xml").Trim());
+        Assert.False(File.Exists(folder + "../outside.xml"));
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        Assert.Equal("sendActivityFileName act_sign.xml,7", LastCommand());
+    }
+
+    [Fact]
+    public void BundleIndexReadAndAnAssetFoundInItsBundle()
+    {
+        var table = new BundleData.BundleDatatable();
+        var asset = new BundleData.AssetData { assetPath = "Assets/RResources/UI/LoginPanel.prefab", bundleName = "ui/login", bundleType = BundleData.BundleType.UI };
+        asset.baseDependencies.Add("common/font");
+        table.assets.Add(asset);
+        string index = UnityEngine.Application.streamingAssetsPath + "/Bundle/Android/Update/bundleinfo.bytes";
+        Directory.CreateDirectory(Path.GetDirectoryName(index));
+        using (var file = File.Create(index))
+        {
+            new BundleData.ProtoSerializer().Serialize(file, table);
+        }
+        try
+        {
+            var assets = new AssetIndexMgr();
+
+            Assert.Equal("ui/login", assets.GetBundleName("assets/rresources/ui/LOGINPANEL.prefab"));
+            Assert.Equal(new[] { "common/font" }, assets.GetBaseDependencies("Assets/RResources/UI/LoginPanel.prefab"));
+            Assert.Equal(string.Empty, assets.GetBundleName("Assets/None.prefab"));
+        }
+        finally
+        {
+            File.Delete(index);
+        }
+    }
+
+    [Fact]
+    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    {
+        UnityEngine.EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.CreateManagers();
+        // a program started anew: the loader loads its tables once
+        typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        // the hero voices table as an update left it in the version folder, which the loader reads first
+        Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
+        string table = StreamingAssetUrl.WriteVersionUrl + "HeroSoundMap.csv";
+        File.WriteAllText(table, "resName,sound,text\nHero_GuanYu,Sound/GuanYu_1,Blade\nHero_GuanYu,Sound/GuanYu_2,Horse\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
+        int loaded = 0;
+        try
+        {
+            TGLocalDataManager.getInstance().StartLoadConfig(core.GetResourceMgr(), () => loaded++);
+            UnityEngine.EngineLoop.RunFrames(150);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+
+        Assert.Equal(1, loaded);
+        Assert.Equal(0, TGLocalDataManager.ConfigLoadedCount);
+        HeroSoundDataMap voices = TGLocalDataManager.GetLocalDataMap<HeroSoundDataMap>();
+        Assert.Equal(new[] { "Sound/GuanYu_1", "Sound/GuanYu_2" }, voices.GetHeroSoundListByResName("Hero_GuanYu").Select(v => v.sound));
+        Assert.Null(voices.GetHeroSoundListByResName("Hero_LiuBei"));
+        Assert.NotNull(TGLocalDataManager.GetLocalDataMap<MillionaireDataMap>());
+        Assert.Null(TGLocalDataManager.GetLocalDataMap<FAQGameDataMap>());
+    }
+
+    [Fact]
+    public void PlayerSettingSavedIsReadAfterARestart()
+    {
+        UnityEngine.EngineLoop.Reset();
+        var setting = new PreserveSetting();
+        setting.SetUserName("liu");
+        setting.SetFightSpeedIdx(2);
+
+        UnityEngine.EngineLoop.Reset(); // the player restarts: its preferences come back from their file
+        var restarted = new PreserveSetting();
+        Assert.Equal("liu", restarted.GetUserName());
+        restarted.ReadRecord();
+        Assert.Equal(2, restarted.GetFightSpeedIdx());
+        restarted.SetUserName("guan");
+        Assert.Equal(0, restarted.GetFightSpeedIdx());
+    }
+
+    class SoundListener : IEventHandler
+    {
+        public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
+        public bool HandleMessage(GameEvent evt) { Paths.Add(((AudioEventData)evt.Para).m_audioPath); return false; }
+        public bool IsHasHandler(GameEvent evt) { return evt.EvtType == EventMainType.Sound; }
+    }
+
+    [Fact]
+    public void HeroVoiceFromAReloadedTablePlaysOneLineAtATime()
+    {
+        UnityEngine.EngineLoop.Reset();
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.CreateManagers();
+        var sounds = new SoundListener();
+        core.GetEventMgr().RegisterHandler(sounds, EventMainType.Sound);
+        typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        // the hero voices table as the server's file update left it; the client reloads it
+        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
+        string table = StreamingAssetUrl.WriteServerUrl + "HeroSoundMap.csv";
+        File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
+        bool reloaded = false;
+        try
+        {
+            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "HeroSoundMap.csv" }, () => reloaded = true);
+            UnityEngine.EngineLoop.RunFrames(3);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+        Assert.True(reloaded);
+
+        TimerHelper.Update(UnityEngine.Time.time); // the game's timers tick on this run's clock, as the start ticks them
+        HeroSoundMgr.GetInstance().Yo("Hero_ZhaoYun");
+        UnityEngine.EngineLoop.RunFrames(3);
+        HeroSoundMgr.GetInstance().Yo("Hero_ZhaoYun");
+        UnityEngine.EngineLoop.RunFrames(3);
+
+        Assert.Equal(new[] { "Sound/ZhaoYun_1" }, sounds.Paths);
+        Assert.True(HeroSoundMgr.GetInstance().isPlaying);
+        TimerHelper.Update(UnityEngine.Time.time + 1);
+        Assert.False(HeroSoundMgr.GetInstance().isPlaying);
+    }
 }
