@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 // The platform SDK (jobs L4, S3's pay bridge): the sign-in and the pay page answer through MSDKMgr
-// as the SDK does.
+// as the SDK does; the real-name check (L5) is reported when the player comes back from it.
 [Collection("GameClient")]
 public class PlatformTests
 {
@@ -53,5 +53,21 @@ public class PlatformTests
         Assert.Equal(BillingSdk.Unpaid, closed.Para);
         Assert.Empty(Boot.Sent());
         Assert.Equal(ESubSys.ChargeSys, core.CurSubSys);
+    }
+
+    [Fact]
+    public void AnUncheckedPlayerIsSentToTheCheckAndItIsReportedOnTheReturn()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Core<ClientImport.ThandleResetRealNameFlag>("set_handleResetRealNameFlag")(core.local_client_id_, 0);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Button_Autonym");
+        Assert.True(Boot.Shows("去验证"));
+        Boot.Click("Btn_Open");
+        Assert.DoesNotContain("finishRealNameRec", Boot.Sent());
+
+        Boot.Find("GameStart").SendMessage("OnApplicationPause", false);
+        EngineLoop.RunFrames(1);
+        Assert.Contains("finishRealNameRec", Boot.Sent());
     }
 }
