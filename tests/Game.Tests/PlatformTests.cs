@@ -9,7 +9,8 @@ using UnityEngine;
 using Xunit;
 
 // The platform SDK (jobs L4, S3's pay bridge): the sign-in and the pay page answer through MSDKMgr
-// as the SDK does; the real-name check (L5) is reported when the player comes back from it.
+// as the SDK does; the real-name check (L5) is reported when the player comes back from it; the
+// push switches (XG) are the core's, asked and turned over by text commands.
 [Collection("GameClient")]
 public class PlatformTests
 {
@@ -69,5 +70,21 @@ public class PlatformTests
         Boot.Find("GameStart").SendMessage("OnApplicationPause", false);
         EngineLoop.RunFrames(1);
         Assert.Contains("finishRealNameRec", Boot.Sent());
+    }
+
+    [Fact]
+    public void ThePushSwitchesShowTheCoresStateAndAClickAsksToTurnOneOver()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Sprite_HeadIcon");
+        Boot.Click("tg_Setting");
+        Boot.Click("Btn_Push");
+        Assert.Contains("XGRequestSwitch ", Boot.Sent());
+        Boot.Core<ClientImport.ThandleXGRequestSwitchRsp>("set_handleXGRequestSwitchRsp")(core.local_client_id_, 6, new[] { 1, 1, 1, 1, 0, 1 });
+        EngineLoop.RunFrames(2);
+        Assert.Equal("关", Boot.Find("tg_Stamina").GetComponentInChildren<UILabel>().text);
+
+        Boot.Click("tg_Stamina");
+        Assert.Contains("XGModifySwitch 4 1", Boot.Sent());
     }
 }
