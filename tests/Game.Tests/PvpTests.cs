@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// PvP, arena, conquest, leaderboards (jobs V1-V7), through the program as Player starts it: the
+// lobby, the limit system's switch (PubMethod.ChangeSysCheckOpen, what the NPCs and buttons call),
+// the core's answers as its callbacks or EldaRaCore's overrides deliver them.
+[Collection("GameClient")]
+public class PvpTests
+{
+    // A scene is art that is not in the repository: its objects the code looks up stand as
+    // placeholders ("A/B" a child B under A) once the level has loaded.
+    static void SceneHolds(string scene, params string[] paths)
+    {
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> make = null;
+        make = (loaded, mode) =>
+        {
+            if (loaded.name != scene) return;
+            SceneManager.sceneLoaded -= make;
+            foreach (string path in paths)
+            {
+                Transform parent = null;
+                foreach (string part in path.Split('/'))
+                {
+                    Transform found = parent == null ? GameObject.Find(part)?.transform : parent.Find(part);
+                    if (found == null)
+                    {
+                        found = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(part)).transform;
+                        found.name = part;
+                        found.SetParent(parent);
+                    }
+                    parent = found;
+                }
+            }
+        };
+        SceneManager.sceneLoaded += make;
+    }
+
+    // A record of the core's, in native memory as the core hands it over.
+    static IntPtr Native<T>(T record)
+    {
+        IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(record, ptr, false);
+        return ptr;
+    }
+
+    static IntPtr[] Pointers(int size, params IntPtr[] first)
+    {
+        IntPtr[] all = new IntPtr[size];
+        first.CopyTo(all, 0);
+        return all;
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    // The labels of the leaderboard's row i.
+    static string[] Row(int i, params string[] labels)
+    {
+        Transform row = Boot.Find("Grid").transform.GetChild(i);
+        return labels.Select(label => row.Find(label).GetComponent<UILabel>().text).ToArray();
+    }
+
+    // What a lobby NPC's or button's choice does: the limit system's switch; then the screen and
+    // the requests it sends (the core takes them at its next update).
+    static void Open(GameClient.ELimitSystemType limitType, string screen)
+    {
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(limitType));
+        Boot.RunUntil(() => Boot.Find(screen) != null, 300);
+        EngineLoop.RunFrames(2);
+    }
+
+    static GameClient.SChallegeInfo Challenger => new GameClient.SChallegeInfo { db_player_id_ = 9, sort_index_ = 1, playerName_ = "Cao", player_level_ = 30, fability_ = 1234 };
+
+    [Fact]
+    public void TheArenaLoadsItsLadderFromTheCoreAndAChallengeWithNoAttemptsLeftOffersToBuyOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        SceneHolds("Scene_JJCPaihangbang", "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent/Scene_JJC_NO1", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi");
+        Open(GameClient.ELimitSystemType.ARENA, "ArenaRankSystem");
+        Assert.Equal(ESubSys.Arena, core.CurSubSys);
+        Assert.Equal(new[] { "challegeInit", "getChalleges" }, Boot.Sent().Where(c => c.Contains("hallege")));
+
+        core.handleChallegeInitCmd();
+        core.handleRankedArenaChallengeList(new List<GameClient.SChallegeInfo> { Challenger }, new Dictionary<long, Dictionary<int, ChallegeCardInfo>> { { 9L, new Dictionary<int, ChallegeCardInfo>() } });
+        EngineLoop.RunFrames(5);
+        Assert.Null(Boot.Find("LoadingSystem"));
+        Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
+        Assert.Equal("1234", Boot.Find("0").transform.Find("SpriteLabel_BattleValue").GetComponent<UILabel>().text);
+
+        // the core reports no attempts left: the challenge is not sent, buying one is offered
+        Boot.Click("Btn_Attack");
+        Assert.NotNull(Boot.Find("BuyChallegeCount"));
+        Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("requestChallege"));
+
+        // the ladder's list button opens the leaderboard on the arena's board
+        Boot.Click("Button_RankList");
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.RanklingList);
+        Assert.Contains("getChallegeTop", Boot.Sent());
+    }
+
+    [Fact]
+    public void TheLeaderboardShowsTheArenasBoardFirstAndAsksEachBoardByItsNumber()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Open(GameClient.ELimitSystemType.ELIMITSYSTEM_RANK, "RankingSys");
+        Assert.Equal(new[] { "getChallegeTop", "challegeInit" }, Boot.Sent().Where(c => c.Contains("hallege")));
+
+        Boot.Core<ClientImport.ThandleChallegeTop>("set_handleChallegeTop")(core.local_client_id_, 1, Pointers(50, Native(Challenger)));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "Cao", "30级", "1234" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
+
+        // the guilds' board is board 9: its rows are guilds
+        Boot.Click("Btn_Fanily");
+        Assert.Contains("getSortTop 9", Boot.Sent());
+        var guild = new GameClient.SBillBoardData { sort_index = 1, playerName_ = "Sun", family_name_ = "Wu", player_fight_ = 5000, billboard_type_ = 9, family_id_ = 3 };
+        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, Pointers(50, Native(guild)));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "Wu", "Sun", "5000" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
+    }
+
+    [Fact]
+    public void TheConquestSyncsWithTheCoreTakesAJoinAndShowsItsRanking()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EngineLoop.RunFrames(2);
+        Assert.Contains(Boot.Sent(), c => c.StartsWith("conquerSyncInfo 0 "));
+
+        // the core's sync: the join stage; the screen opens on its apply page
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Assert.NotNull(Boot.Find("ConquerApplyUI"));
+
+        Boot.Click("Button_Apply");
+        Assert.Contains("conquerJoin", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerJoin>("set_handleConquerJoin")(core.local_client_id_, 0, 1, 4);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("报名成功", Text("Label_Content"));
+        Assert.Contains("conquerGetFormation", Boot.Sent());
+        Assert.True(core.conquer_system_.getSelfJoined());
+
+        Boot.Click("Button_Rank");
+        Assert.Contains("conquerSyncRankList", Boot.Sent());
+        var me = new SconquerRankList { sort_index = 2, playerName_ = "Liu" };
+        var first = new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 };
+        Boot.Core<ClientImport.ThandleConquerRankList>("set_handleConquerRankList")(core.local_client_id_, 0, 1, Native(me), Pointers(50, Native(first)));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "Ma" }, Row(0, "Lable_PlayerName"));
+        Assert.Equal("Liu", Boot.Find("MyRankingInfo").transform.Find("Lable_PlayerName").GetComponent<UILabel>().text);
+    }
+}
