@@ -108,6 +108,8 @@ public enum ESubSys : byte
     ESS_RECHARGE = ChargeSys, ESubChargeView = ChargeSys,
     CONQUER = Conquer, ConquestSys = Conquer, // the conquest limit-system's screen (its red dot is ConquerSys's)
     BarbarianBreakout = Barbarianbreakout, ARENASOUTH = Barbarianbreakout,
+    // the family's south war: its NPC, its gift and the family base's limit (gated by the south's open level)
+    SOUTH = Barbarianbreakout, ESubSysFamilySouthWar = Barbarianbreakout, FamilySys = Barbarianbreakout,
     ESubSys_BindFriend = BindFriend,
     EMail = Email,
     EWelfare = Welfare,
@@ -120,13 +122,13 @@ public enum ESubSys : byte
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
     ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
     ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,
-    ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFamilySouthWar, ESubSysFishMachine, ESys_RedDiamond,
-    EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FamilySys, FeastActivitySys,
+    ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFishMachine, ESys_RedDiamond,
+    EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FeastActivitySys,
     FIGHT_TEAM_EDIT, FirstChargeSys, FLOWLIGHT_EXCHANGE, FLOWLIGHT_SHOP, FORGE, FullScreen_Merge, GiftBagSys,
     GIRT_CLICK_PRIZE, GOLDMINE, GuildBattle, Hall, HERO_INFO, HERO_STRENGTHEN, HookMapFBSys, HORGON_LIGHT,
     ITEM_LIST, KingDomLobbySys, LimitBuySys, LimitShop, Loading, MainCity, MainCityUISys, MallSys, MarketSys,
     MultiActivitySys, OFF_LINE_ARENA, OnLinePlayerInfo, ReturnRedeemSys, RiskHall,
-    RouletteSys, RUNE_TEST, SceneSys, SignSys, SOUTH, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
+    RouletteSys, RUNE_TEST, SceneSys, SignSys, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
     SuitGainSys, TEACH, TeamLeaderSys, TeamPlayerSys, TELEPORTATION, three_day, TitleSys, TOWER, WeekMemberSys,
     WEN_DOU, WORLDMAP,
 

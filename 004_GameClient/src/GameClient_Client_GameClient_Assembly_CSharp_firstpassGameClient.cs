@@ -152,10 +152,8 @@ public abstract partial class GameClient
 		TOWERTEST_G2,
 		TOWERTEST_G3,
 		TOWERTEST_STAR,
-		JEWELRY_BOX,
 		WEN_DOU,
 		FAMILY_ACTIVE,
-		SYS_HOLYTOMB,
 		ELST_FAMILY_SLOTS,
 		EM_ENABLE_UI_FAMILY_RS,
 		PET_EQUIP_PROTECT_SYSTEM,
@@ -191,10 +189,10 @@ public abstract partial class GameClient
 		FAMILY = ELimitSystemType_Family,
 		_FAMILY_ = ELimitSystemType_Family,
 		ELST_FAMILY = ELimitSystemType_Family,
-		ELST_FAMILY_BASE = ELimitSystemType_Family,
 		ELST_FAMILY_CHAMBER = ELimitSystemType_Family,
 		eST_Family = ELimitSystemType_Family,
 		E_FAMILY = ELimitSystemType_Family,
+		SYS_HOLYTOMB = ELimitSystemType_Family, // the family list's own open check (FamilyListSys.Init), its only user
 		ST_FAMILY_FETE = ELimitSystemType_FamilyPray,
 		ELST_FAMILY_GOD_BLESSING = ELimitSystemType_FamilyBless,
 		ELIMITSYSTEM_GODBLESS = ELimitSystemType_FamilyBless,
@@ -303,6 +301,7 @@ public abstract partial class GameClient
 		Small_Pay_System = ELimitSystemType_Charge,
 		LIMIT_TREASURE_CHEST = ELimitSystemType_LotteryBox,
 		ELST_SPECIAL_SHOP_2 = ELimitSystemType_LotteryBox,
+		JEWELRY_BOX = ELimitSystemType_LotteryBox,
 		ELST_SLOT_SYS = ELimitSystemType_Slot,
 		ELimitSysdt_TurnPrize = ELimitSystemType_Slot,
 		ELST_SCENE_INSTANCE = ELimitSystemType_Dungeon,
@@ -372,6 +371,7 @@ public abstract partial class GameClient
 		ELST_CONQUEST = ELimitSystemType_Conquer,
 		ELST_CoferSys = ELimitSystemType_Conquer,
 		SOUTH_SYSTEM = ELimitSystemType_FamilySouth,
+		ELST_FAMILY_BASE = ELimitSystemType_FamilySouth, // PubMethod gates it by the south's open level and sends it to the south war
 		PLAYER_INFO = ELST_PLAYER_INFO,
 		LIMITSYS_PLAYER = ELIMITSYSTEM_CARD_INFO
 	}
