@@ -161,4 +161,38 @@ public class PvpTests
         Assert.Equal(new[] { "Ma" }, Row(0, "Lable_PlayerName"));
         Assert.Equal("Liu", Boot.Find("MyRankingInfo").transform.Find("Lable_PlayerName").GetComponent<UILabel>().text);
     }
+
+    [Fact]
+    public void ADuelInvitationShowsThePkButtonAndItsDialogAnswersTheCore()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        long end = (long)GameClient.getDateSec() + 30;
+        var rival = new GameClient.Locate_PlayerInfo_Pack { id_ = 9, name_ = "Cao", lev_ = 30, com_fight_ability_ = 1234, family_name_ = "Wei", pet_name_ = "" };
+        long[] ends = new long[10];
+        ends[0] = end;
+        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, ends, Pointers(10, Native(rival)));
+        EngineLoop.RunFrames(2);
+        Assert.Matches("^(29|30)秒$", Boot.Find("Btn_PK").transform.Find("Label_RemainTime").GetComponent<UILabel>().text);
+
+        Boot.Click("Btn_PK");
+        Assert.True(Boot.Shows("Cao"));
+        Boot.Click("Btn_OK");
+        Assert.Contains("responseApplyPvp 9 " + end + " 1", Boot.Sent());
+    }
+
+    [Fact]
+    public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal("不在活动时间内，敬请等待", PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELIMITSYSTEM_FAMILYQT_GLORIA));
+
+        // a switch into it, as a PvP field's close makes, finds the match over and goes back
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PVPNew.PVPSysPara(true, 0, PVPNew.EPVPEnterState.Normal) });
+        EngineLoop.RunFrames(30);
+        Assert.True(Boot.Shows("活动已结束"));
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
 }
