@@ -9,8 +9,8 @@ using Xunit;
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the battle level's anchors, whose art is not in the repository, are placed
-// when the level loads.
+// (ReloadAllClientFile); the anchors of the battle level and of the arena's level, whose art is not
+// in the repository, are placed when the level loads.
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -37,8 +37,9 @@ public class BattleTests : IDisposable
 
     static void PlaceAnchors(Scene scene, LoadSceneMode mode)
     {
-        if (mode != LoadSceneMode.Additive) return;
-        foreach (string anchor in new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" })
+        string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
+            : mode == LoadSceneMode.Additive ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
+        foreach (string anchor in anchors)
         {
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
             go.name = anchor;
