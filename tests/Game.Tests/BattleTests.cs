@@ -12,7 +12,7 @@ using Xunit;
 // (ReloadAllClientFile); the anchors of the battle level and of the arena's level, whose art is not
 // in the repository, are placed when the level loads.
 [Collection("GameClient")]
-public class BattleTests : IDisposable
+public partial class BattleTests : IDisposable
 {
     const int FieldId = 101;
 
@@ -197,5 +197,56 @@ public class BattleTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.PracticedSys, m_core.CurSubSys);
         Assert.Contains("getPracticedSysInfo", m_sent);
+    }
+
+    // The adventure hub: the two timed scenes are closed while the core knows no daily window for
+    // them, the other boxes are not open yet and say so when pressed; back goes to the lobby.
+    [Fact]
+    public void TheAdventureHubShowsItsBoxesClosedAndBackGoesToTheLobby()
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_EXPEDITION));
+        Frames(5);
+        Assert.Equal(ESubSys.RiskActivity, m_core.CurSubSys);
+        Assert.Equal("未开启", Active("Btn_RiskBox0/Label_State").GetComponent<UILabel>().text);
+        Assert.Equal("暂未开放", Active("Btn_RiskBox3/Label_State").GetComponent<UILabel>().text);
+        Boot.Click("Btn_RiskBox3");
+        Assert.True(Boot.Shows("暂未开放，敬请期待"));
+        Boot.Click("Button_Back");
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+    }
+
+    // Children that a screen counts in its prefab, whose art is not in the repository: blank ones.
+    static void PrefabHolds(string prefab, string path, int count)
+    {
+        Transform parent = Resources.Load<GameObject>(prefab).transform.Find(path);
+        for (int i = 0; i < count; i++) ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path + i))).transform.parent = parent;
+    }
+
+    // The line-up before an arena challenge: the player's own hero stands in it, the start sends
+    // the line-up and then the challenge; with every hero withdrawn the start is refused.
+    [Fact]
+    public void TheFormationSendsTheLineUpThenTheFightAndRefusesAnEmptyOne()
+    {
+        LoadTables(("FormationSlotOpen", "id"));
+        PrefabHolds("FormationSys/FormationSys_New", "Panel_Formation/MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        PrefabHolds("PVPHeroChooseSys/HeroInList", "State", 5);
+        int leader = m_core.getPlayerCardSid();
+        m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        m_sent.Clear();
+
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Equal(new[] { "unequipCard 100 0", "equipCard 100 " + leader + " 11", "attackUser 5" }, m_sent);
+
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("Button_UpDown")));
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.True(Boot.Shows("请选择上阵武将！"));
+        Assert.DoesNotContain("attackUser 5", m_sent);
     }
 }
