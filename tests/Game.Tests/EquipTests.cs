@@ -115,3 +115,56 @@ public class EquipTests
         Assert.Equal(2, TestClient.CallsOf(client, "HandleChangeItemCmd").Count);
     }
 }
+
+// The bag and the player's screens as the program reaches them from the lobby (the lobby's button
+// opens its system as PubMethod.ChangeSysCheckOpen does once the core's system table names it).
+[Collection("GameClient")]
+public class EquipScreensTests
+{
+    static EldaRaCore Lobby()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Sent();
+        return core;
+    }
+
+    static void Open(GameClient.ELimitSystemType system)
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(system));
+        EngineLoop.RunFrames(30);
+        Boot.Sent();
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    static void Click(string parent, string name)
+    {
+        Assert.True(UICamera.Click(Boot.Find(parent).GetGameObjectByName(name)));
+        EngineLoop.RunFrames(5);
+    }
+
+    // E1: the bag lists what the core added; all of it is sold, and the core's answer empties the bag.
+    [Fact]
+    public void E1_AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        Open(GameClient.ELimitSystemType.ELST_BAG);
+        Assert.Equal("5", Text("Label_ItemCount"));
+
+        Boot.Click("Btn_Sale");
+        Assert.Equal("1/5", Text("Label_SaleCount"));
+        Click("SaleItemDialog", "Btn_Max");
+        Click("SaleItemDialog", "Btn_Sale");
+        Assert.Equal(new[] { "sellItem 301 5" }, Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleDelItem>("set_handleDelItem")(core.local_client_id_, 7);
+        EngineLoop.RunFrames(5);
+        Assert.Null(Boot.Find("0"));
+    }
+}

@@ -163,3 +163,91 @@ public class HeroesTests : IDisposable
         Assert.Equal(new object[] { 8, (byte)1 }, new[] { args[1], args[2] });
     }
 }
+
+// The same jobs through the screens, as the program reaches them from the lobby (the lobby's
+// button opens its system as PubMethod.ChangeSysCheckOpen does once the core's system table names
+// it): a click, the command that reaches the core, the core's answer, the screen's labels.
+[Collection("GameClient")]
+public class HeroScreensTests
+{
+    static EldaRaCore Open(GameClient.ELimitSystemType system, params GameCard[] cards)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        foreach (GameCard card in cards) core.card_bag_.addGameCard(card);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(system));
+        EngineLoop.RunFrames(30);
+        Boot.Sent();
+        return core;
+    }
+
+    // A hero of the core's card table (the core stand-in holds none) at that star level.
+    static GameCard Hero(int sid, byte star)
+    {
+        return new GameCard
+        {
+            card_data_ = new GameClient.SCardData { card_sid_ = sid, init_star_ = 1 },
+            game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1, card_star_level_ = star },
+        };
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    static IntPtr Native(object record)
+    {
+        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(record, p, false);
+        return p;
+    }
+
+    // H1: a hero whose fragments are all there is recruitable; the confirmation asks the core.
+    [Fact]
+    public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirm()
+    {
+        Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        Assert.Equal("可招募", Text("Label_Hero_FragmentInfo"));
+
+        Boot.Click("0");
+        Boot.Click("Btn_Right");
+        Assert.Equal(new[] { "activeCard 1001" }, Boot.Sent());
+    }
+
+    // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
+    [Fact]
+    public void H9_ASoulBoxDrawShowsWhatTheCoreDrew()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY);
+        Boot.Click("Btn_HunXia");
+        Boot.Click("Btn_MoneyOne");
+        Assert.Equal(new[] { "getSoulBoxInfo 1" }, Boot.Sent());
+
+        var items = new IntPtr[50];
+        var keys = new IntPtr[50];
+        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
+        keys[0] = Native(1);
+        Boot.Core<ClientImport.ThandleLotteryActivitySoulBoxData>("set_handleLotteryActivitySoulBoxData")(core.local_client_id_, 0, 0, 1, 0, 120, 1, 3600, items, keys);
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find("LotteryRewardPanelForSoulbox"));
+        Assert.Equal("再抽1次", Text("Label_Again"));
+        Assert.Equal("120", Text("Label_AgainCost"));
+    }
+
+    // R1: one-key equip finds no rune to put on the player's own hero until the core adds one,
+    // then asks the core.
+    [Fact]
+    public void R1_OneKeyEquipWaitsForARuneThenAsksTheCore()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        Boot.Click("Button_OneKeyEquip");
+        Assert.True(Boot.Shows("无符文可用，请前往符文秘境获取新符文！"));
+        Assert.Empty(Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        EngineLoop.RunFrames(5);
+        Boot.Click("Button_OneKeyEquip");
+        Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
+    }
+}
