@@ -1,38 +1,139 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// O2: the friend screen reads the stamina answers with the QQ flag first (1 = the QQ list), then
-// the rest as the core hands them.
+// Chat, friends, mail (O1, O2, O5), through the program as Player starts it: the lobby's buttons,
+// the screens' clicks, the commands that reach the core and the core's answers as its callbacks.
 [Collection("GameClient")]
-public class SocialTests
+public class SocialTests : IDisposable
 {
-    class Listener : IEventHandler
+    readonly List<IntPtr> m_native = new List<IntPtr>();
+
+    public void Dispose()
     {
-        public readonly List<FromServerData> Heard = new List<FromServerData>();
-        public bool HandleMessage(GameEvent evt) { Heard.Add((FromServerData)evt.Para); return true; }
-        public bool IsHasHandler(GameEvent evt) { return true; }
+        m_native.ForEach(Marshal.FreeHGlobal);
     }
 
-    [Fact]
-    public void TheStaminaAnswersReachTheFriendScreenWithTheQqFlagFirst()
+    // The lobby once its level has loaded.
+    static EldaRaCore Lobby()
     {
-        EngineLoop.Reset();
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        GameClient.startLoadConfig();
-        var core = new EldaRaCore(new GameObject("Start").AddComponent<UIRoot>());
-        core.initGameClient();
-        var listener = new Listener();
-        core.GetEventMgr().RegisterHandler(listener, EventMainType.FromServer);
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Sent();
+        return core;
+    }
 
-        // a QQ friend (sender 77) sent 5 stamina, state 0; all stamina taken from the QQ list, state 6
-        Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleUpdateFriendPower>(TestClient.CoreCallback("set_handleUpdateFriendPower"))(core.local_client_id_, 77L, 5, 0, 1);
-        Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleReceieveAllPower>(TestClient.CoreCallback("set_handleReceieveAllPower"))(core.local_client_id_, 6, 1);
+    // A record as the core hands it: a pointer to its native copy.
+    IntPtr Native(object record)
+    {
+        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(record, p, false);
+        m_native.Add(p);
+        return p;
+    }
 
-        Assert.Equal("HandleUpdateFriendPowerCmd", listener.Heard[0].m_cmd);
-        Assert.Equal(new object[] { 1, 77L, 5, 0 }, listener.Heard[0].m_paraList);
-        Assert.Equal("HandleReceieveAllPowerCmd", listener.Heard[1].m_cmd);
-        Assert.Equal(new object[] { 1, 6 }, listener.Heard[1].m_paraList);
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    // The last notice, faded or not.
+    static string Flash()
+    {
+        return EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
+    }
+
+    // The friend screen on its friends tab, with one friend the core reported.
+    EldaRaCore FriendsWithZhao()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_Friend", 30);
+        Boot.Click("FriendsButton");
+        IntPtr zhao = Native(new GameClient.SPlayerFriendInfo { name_ = "Zhao", friend_db_id_ = 77, level_ = 20, online_ = 1 });
+        Boot.Core<ClientImport.ThandleAddFriendInfo>("set_handleAddFriendInfo")(core.local_client_id_, zhao);
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        return core;
+    }
+
+    // O5: a mail the core delivers is listed and opened (its read state sent); its attachment is
+    // taken with the confirm button, and the core's answer shows the reward.
+    [Fact]
+    public void TheMailListsANewMailOpensItAndTakesItsAttachment()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_Mail", 30);
+        Boot.Sent();
+        var accessories = new IntPtr[50];
+        accessories[0] = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 500 });
+        // sent a minute ahead of this machine's clock (the core's time is Beijing time, UTC+8): the
+        // core stand-in keeps mail for 0 days
+        long sent = (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds - 8 * 3600 + 60;
+        var mail = new GameClient.SPlayerMail { mail_sid_ = 42, sender_ = "GM", theme_ = "Gift", content_ = "For you", time_ = sent };
+        Boot.Core<ClientImport.ThandleNewMail>("set_handleNewMail")(core.local_client_id_, mail, 1, accessories);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Gift", Text("Label_EMailName"));
+        Assert.Equal("For you", Text("Label_EMailContent"));
+        Assert.Equal(new[] { "modMailState 42" }, Boot.Sent());
+
+        Boot.Click("Btn_Confirm");
+        Assert.Equal(new[] { "getMailAccessory 42" }, Boot.Sent());
+        Assert.Null(Boot.Find("EmailDetailDialog"));
+        Boot.Core<ClientImport.ThandleGetMailAccessoryOK>("set_handleGetMailAccessoryOK")(core.local_client_id_, 42, 1, accessories);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("500", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
+    // O2: the friends the core reports are listed; stamina is sent to all of them and the core's
+    // answer is told.
+    [Fact]
+    public void TheFriendListShowsTheCoresFriendsAndSendsThemAllStamina()
+    {
+        EldaRaCore core = FriendsWithZhao();
+        Assert.Equal("Zhao", Text("NameLabel"));
+        Assert.Equal("20", Text("LevelLabel"));
+
+        Boot.Click("SendAllButton");
+        Assert.Equal(new[] { "sendAllFriendsPower 1" }, Boot.Sent());
+        Boot.Core<ClientImport.ThandleSendAllFriendsPower>("set_handleSendAllFriendsPower")(core.local_client_id_, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("赠送体力成功！", Flash());
+    }
+
+    // O2: stamina from a QQ friend (the core's flag) marks the QQ tab while the friends are shown;
+    // all the stamina is asked for from the friends list, and the core's answer is told.
+    [Fact]
+    public void StaminaFromAQqFriendMarksTheQqTabAndAllOfItIsAskedForFromTheShownList()
+    {
+        EldaRaCore core = FriendsWithZhao();
+        Boot.Core<ClientImport.ThandleUpdateFriendPower>("set_handleUpdateFriendPower")(core.local_client_id_, 77L, 5, 0, 1);
+        EngineLoop.RunFrames(5);
+        Assert.True(EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("QQFriendsButton").GetGameObjectByName("RedDot").activeSelf);
+        Assert.False(Boot.Find("FriendsButton").GetGameObjectByName("RedDot").activeSelf);
+
+        Boot.Click("ReceiveAllButton");
+        Assert.Equal(new[] { "receieveAllPower 1" }, Boot.Sent());
+        Boot.Core<ClientImport.ThandleReceieveAllPower>("set_handleReceieveAllPower")(core.local_client_id_, 6, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("没有可领取体力", Flash());
+    }
+
+    // O1: the mini chat opens the chat; a line typed is sent on the world channel, and a line the
+    // core delivers is shown.
+    [Fact]
+    public void TheChatSendsTheLineTypedAndShowsTheLinesTheCoreDelivers()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Sprite_Bg", 30);
+        Assert.True(UIInput.Type(Boot.Find("Input_Content"), "hello", false));
+        Boot.Click("Btn_Submit");
+        Assert.Equal(new[] { "send_chat " + (int)EChatType.EChatType_World + " null 0 hello" }, Boot.Sent());
+
+        var line = new GameClient.SChatInfo { chat_type_ = (byte)EChatType.EChatType_World, src_id_ = 77, src_name_ = "Zhao", content_ = "hi there" };
+        Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
+        EngineLoop.RunFrames(10);
+        Assert.Contains(EngineLoop.Roots, root => Array.Exists(root.GetComponentsInChildren<UILabel>(), label => label.text.Contains("hi there")));
     }
 }
