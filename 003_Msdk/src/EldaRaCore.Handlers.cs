@@ -225,7 +225,7 @@ public partial class EldaRaCore
     public override void HandleResetDailyCounterCmd() => Pump("HandleResetDailyCounterCmd");
     public override void HandleGetSceneChestReward(List<PlayerReward> rewards) => Pump("HandleGetSceneChestReward", rewards);
     public override void HandleAutoGetFightRewardCmd(List<PlayerReward> rewards) => Pump("HandleAutoGetFightRewardCmd", rewards);
-    public override void HandleCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleCarnivalItemStatusCmd", guid, status, value, cur_total_weight);
+    public override void HandleCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleCarnivalItemStatusCmd", new CarnivalServerData { id = guid, state = (ECarnivalTaskStatus)status, progress = value, point = cur_total_weight });
     public override void HandleCarnivalGlobaleStatusCmd(int system_status, int cur_total_weight, int award_flag, int period_day, int over_cd_time, int stage_reward_counts) => Pump("HandleCarnivalGlobaleStatusCmd", system_status, cur_total_weight, award_flag, period_day, over_cd_time, stage_reward_counts);
     public override void HandleMondayWelfareStatusCmd(MondayWelfareData monday_welfare_data) => Pump("HandleMondayWelfareStatusCmd", monday_welfare_data);
     public override void HandleMondayWelfareSingleStatusCmd(int activity_type, int id, int i_ret) => Pump("HandleMondayWelfareSingleStatusCmd", activity_type, id, i_ret);
@@ -611,7 +611,7 @@ public partial class EldaRaCore
     public override void handleTimeLimitGodCardInfo(STimeLimitGodCardInfo info) => Pump("handleTimeLimitGodCardInfo", info);
     public override void handleHoildayCarnivalInfo(HoildayActInfo act_info) => Pump("hoildayCarnivalActInfo", act_info);
     public override void handleHoildayDetailInfo(HoildayDeTialInfo detail_info) => Pump("hoildayCarnivalActCurIndex", detail_info);
-    public override void HandleHoildayCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleHoildayCarnivalItemStatusCmd", guid, status, value, cur_total_weight);
+    public override void HandleHoildayCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleHoildayCarnivalItemStatusCmd", new FestiCarnivalServerData { id = guid, state = (ECarnivalTaskStatus)status, progress = value, point = cur_total_weight });
     public override void HandleHoildayCarnivalGlobaleStatusCmd(int system_status, int cur_total_weight, int award_flag, int period_day, int over_cd_time, int overed_times) => Pump("HandleHoildayCarnivalGlobaleStatusCmd", system_status, cur_total_weight, award_flag, period_day, over_cd_time, overed_times);
     public override void HandleHoildayCarnGlobalRewardStatusCmd(int system_status) => Pump("HandleHoildayCarnGlobalRewardStatusCmd", system_status);
     public override void handleShakeHeartAppear() => Pump("handleShakeHeartAppear");

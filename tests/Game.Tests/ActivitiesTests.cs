@@ -3,9 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A1, A6, A8, A16, A20: the core's activity answers reach the event screens under the names and in
-// the order those screens read (ActivityMixSysManager, PlayPointRewardManager, ShareGiftMgr,
-// FestiCarnivalSysManager).
+// Activities and welfare (A1-A27): the lobby's buttons, the screens, the commands that reach the
+// core and the core's answers. The welfare hub's tabs and most events' tables come from the core's
+// tables (the stand-in holds none), so A6, A7, A8, A16, A20 are also checked where the core's
+// answers reach those screens: under the names and in the order they read.
 [Collection("GameClient")]
 public class ActivitiesTests
 {
@@ -17,10 +18,11 @@ public class ActivitiesTests
         public object[] Of(string cmd) { return Heard.Where(h => h.m_cmd == cmd).Select(h => h.m_paraList.ToArray()).SingleOrDefault(); }
     }
 
-    readonly EldaRaCore m_core;
+    EldaRaCore m_core;
     readonly Listener m_listener = new Listener();
 
-    public ActivitiesTests()
+    // The core and its client alone, with a listener for what it hands the screens.
+    void Listen()
     {
         EngineLoop.Reset();
         GameClient.initGameClientEnv((text, level) => { }, "", "");
@@ -33,6 +35,7 @@ public class ActivitiesTests
     [Fact]
     public void ACompetitiveActivityAnswerReachesItsOwnScreenUnderItsNameAndOthersOnlyUnderTheCoresName()
     {
+        Listen();
         var items = new List<GameClient.SActivityReward>();
         var item = new GameClient.SActivityReward();
         m_core.handleCompetitiveActivityInfo((int)GameClient.ActivityType.BattleTrials, 1, 900L, items);
@@ -51,18 +54,88 @@ public class ActivitiesTests
         Assert.Equal(3, m_listener.Heard.Count(h => h.m_cmd == "handleCompetitiveActivityInfo"));
     }
 
-    [Fact]
-    public void TheShareGiftAndHolidayCarnivalAnswersCarryWhatTheirScreensRead()
+    // The lobby once its level has loaded.
+    static EldaRaCore Lobby()
     {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Sent();
+        return core;
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    // A1: the lobby's reward button asks the core for the competitive activities and opens the
+    // welfare hub; its back button closes it.
+    [Fact]
+    public void TheRewardButtonOpensTheWelfareHubAndItsBackButtonClosesIt()
+    {
+        Lobby();
+        Boot.Click("Button_Reward", 30);
+        Assert.NotNull(Boot.Find("WelfareSysPanel"));
+        Assert.Contains("getCompetitiveActivityInfo", Boot.Sent());
+
+        Boot.Click("Button_Back");
+        Assert.Null(Boot.Find("WelfareSysPanel"));
+    }
+
+    // A5: the core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
+    // shows the lobby's online button; the panel shows the time, asks for the status and claims
+    // the reward not yet taken.
+    [Fact]
+    public void TheOnlineRewardButtonShowsTheTimeOnlineAndClaimsTheRewardNotYetTaken()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_OnlineReward"));
+        Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 300, 1);
+        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 0);
+        Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_OnlineReward", 60);
+        Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Text("Label_TotalTime"));
+        Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 600" }, Boot.Sent());
+    }
+
+    // A7: the core's carnival status (in its bonus phase, 25 hours left) shows the lobby's
+    // carnival button; the panel counts the time down; its close button closes it.
+    [Fact]
+    public void TheCarnivalButtonOpensTheCarnivalWithTheCoresTimeLeft()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_OpenActivity"));
+        Boot.Core<ClientImport.ThandleCarnivalGlobaleStatus>("set_handleCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 25 * 3600, 0);
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_OpenActivity", 30);
+        Assert.Equal("01:00:00", Text("Label_Countdown"));
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("CarnivalPanel"));
+    }
+
+    [Fact]
+    public void TheShareGiftAndCarnivalAnswersCarryWhatTheirScreensRead()
+    {
+        Listen();
         var rewards = new Dictionary<int, GameClient.PlayerReward> { { 1, new GameClient.PlayerReward() } };
         var act = new GameClient.ActData { act_id = 7, open_flag = true, begin_time = 10, end_time = 20, remain_time = 5 };
         m_core.handleShareAGiftAllInfo(new GameClient.ShareAGiftData { cur_act_info = act, reward_info = rewards }, 1);
         m_core.handleShareAGiftStatus(2);
         var info = new GameClient.HoildayActInfo();
         m_core.handleHoildayCarnivalInfo(info);
+        m_core.HandleCarnivalItemStatusCmd(5, (int)GameClient.ECarnivalTaskStatus.TaskHadComplish, 3, 40);
+        m_core.HandleHoildayCarnivalItemStatusCmd(6, (int)GameClient.ECarnivalTaskStatus.TaskHadGetBonus, 1, 50);
 
         Assert.Equal(new object[] { 7, true, 10L, 20L, 5L, rewards, 1 }, m_listener.Of("HandleShareGiftStatusCmd"));
         Assert.Equal(new object[] { 2 }, m_listener.Of("HandleShareGiftRewardCmd"));
         Assert.Equal(new object[] { info }, m_listener.Of("hoildayCarnivalActInfo"));
+        // a task's state, as the carnivals read it: the task, its progress, state and the points
+        var task = (CarnivalServerData)m_listener.Of("HandleCarnivalItemStatusCmd")[0];
+        Assert.Equal((5, 3, GameClient.ECarnivalTaskStatus.TaskHadComplish, 40), (task.id, task.progress, task.state, task.point));
+        var festiTask = (FestiCarnivalServerData)m_listener.Of("HandleHoildayCarnivalItemStatusCmd")[0];
+        Assert.Equal((6, 1, GameClient.ECarnivalTaskStatus.TaskHadGetBonus, 50), (festiTask.id, festiTask.progress, festiTask.state, festiTask.point));
     }
 }
