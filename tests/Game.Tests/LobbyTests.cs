@@ -168,4 +168,19 @@ public class LobbyTests
         Boot.Click("Button_Back");
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
     }
+
+    // L6: the loading screen tells the update check, then the tables' loading, and is gone at the login.
+    [Fact]
+    public void TheLoadingScreenTellsWhatLoadsUntilTheLogin()
+    {
+        EldaRaCore core = Boot.Start(prologueSeen: false);
+        Assert.True(Boot.Shows("检测文件更新..."));
+        Boot.Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("加载配置中,此过程不消耗流量"));
+
+        Boot.Start();
+        EngineLoop.RunFrames(3);
+        Assert.Null(Boot.Find("LoadingSystem"));
+    }
 }
