@@ -106,8 +106,10 @@ public enum ESubSys : byte
     Invalid = NONESYS, ESS_MAX = NONESYS, NoFunType = NONESYS,
     CHARGE = ChargeSys,
     ESS_RECHARGE = ChargeSys, ESubChargeView = ChargeSys,
-    CONQUER = Conquer,
+    CONQUER = Conquer, ConquestSys = Conquer, // the conquest limit-system's screen (its red dot is ConquerSys's)
     BarbarianBreakout = Barbarianbreakout, ARENASOUTH = Barbarianbreakout,
+    // the family's south war: its NPC, its gift and the family base's limit (gated by the south's open level)
+    SOUTH = Barbarianbreakout, ESubSysFamilySouthWar = Barbarianbreakout, FamilySys = Barbarianbreakout,
     ESubSys_BindFriend = BindFriend,
     EMail = Email,
     EWelfare = Welfare,
@@ -116,17 +118,17 @@ public enum ESubSys : byte
     // Names of systems this game does not have: values of their own, which no sub-system answers.
     ACTIBATTLE = 69, ACTIVE, ADDMONEY, ANQI_SYS, ARENANPC, AttriAlloc, AudtionSys,
     BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE,
-    ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, ConquestSys, DivineArmUpgradeSys,
+    ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
     ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
     ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,
-    ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFamilySouthWar, ESubSysFishMachine, ESys_RedDiamond,
-    EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FamilySys, FeastActivitySys,
+    ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFishMachine, ESys_RedDiamond,
+    EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FeastActivitySys,
     FIGHT_TEAM_EDIT, FirstChargeSys, FLOWLIGHT_EXCHANGE, FLOWLIGHT_SHOP, FORGE, FullScreen_Merge, GiftBagSys,
     GIRT_CLICK_PRIZE, GOLDMINE, GuildBattle, Hall, HERO_INFO, HERO_STRENGTHEN, HookMapFBSys, HORGON_LIGHT,
     ITEM_LIST, KingDomLobbySys, LimitBuySys, LimitShop, Loading, MainCity, MainCityUISys, MallSys, MarketSys,
     MultiActivitySys, OFF_LINE_ARENA, OnLinePlayerInfo, ReturnRedeemSys, RiskHall,
-    RouletteSys, RUNE_TEST, SceneSys, SignSys, SOUTH, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
+    RouletteSys, RUNE_TEST, SceneSys, SignSys, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
     SuitGainSys, TEACH, TeamLeaderSys, TeamPlayerSys, TELEPORTATION, three_day, TitleSys, TOWER, WeekMemberSys,
     WEN_DOU, WORLDMAP,
 

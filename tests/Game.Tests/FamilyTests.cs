@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using EVDEFEN.Data;
+using UnityEngine;
+using Xunit;
+
+// The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
+// button and the family NPCs call the entries used here), its buttons clicked, the core's answers
+// delivered through GameClientAdapter's callbacks, the screen read and the commands the core was
+// handed checked; then the rules they rest on.
+[Collection("GameClient")]
+public class FamilyTests : IDisposable
+{
+    EldaRaCore m_core;
+    readonly List<IntPtr> m_native = new List<IntPtr>();
+
+    // The game as GameStart starts it: the core and its managers, the client, the sub-systems and
+    // the tables (read from the shipped sharedata), each frame ticked as GameStart.Update ticks it.
+    public FamilyTests()
+    {
+        EngineLoop.Reset();
+        // The screens' singletons hold the objects and the event manager of the last run; the
+        // program runs once, so each test starts with none, as the program does.
+        foreach (Type type in new[] { typeof(FamilyListSys), typeof(Family.FamilySysChamber.FamilySysChamber), typeof(FamilyWareHouseSys), typeof(FamilySalaryUI),
+            typeof(FamilyBulidMgrSys), typeof(FamilyRoleHandleMgr), typeof(RoleClickManager), typeof(RoleFunctionManager), typeof(PublicDialogSys), typeof(ResourcesLackSys),
+            typeof(FamilyExpelHandleMgr), typeof(FamilyGodBlessSys), typeof(FamilyRobberSys) })
+        {
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (field.FieldType == type || field.FieldType == typeof(FamilyListSysUI)) field.SetValue(null, null);
+            }
+        }
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        GameClient.startLoadConfig();
+        m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
+        m_core.CreateManagers();
+        m_core.initGameClient();
+        GameClient.game_client_ = m_core; // the program's one client
+        m_core.player_ = new GameClient.SUserPlayer { player_level_ = 30 };
+        m_core.GetSubSysMgr().CreateSubSystems(0);
+        m_core.StartLoadConfig();
+        Frames(300);
+        Sent();
+    }
+
+    public void Dispose()
+    {
+        m_native.ForEach(Marshal.FreeHGlobal);
+    }
+
+    void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            EngineLoop.Step(1f / 30);
+            double time = Time.time;
+            m_core.GetResourceMgr().Update();
+            TimerHelper.Update(time);
+            GameClient.gameClientUpdate();
+            m_core.GetSubSysMgr().Update(time);
+        }
+    }
+
+    // The text commands the game handed the core since the last call (the core stand-in keeps them).
+    [DllImport("ClientDll")]
+    static extern IntPtr takeTextInputs();
+    static string[] Sent() => Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+
+    static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+
+    // A record as the core hands it: a pointer to its native copy.
+    IntPtr Native(object record)
+    {
+        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(record, p, false);
+        m_native.Add(p);
+        return p;
+    }
+
+    static IEnumerable<GameObject> Active(GameObject go)
+    {
+        if (!go.activeSelf) yield break;
+        yield return go;
+        foreach (Transform child in go.transform)
+            foreach (GameObject found in Active(child.gameObject)) yield return found;
+    }
+
+    static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+    // An active object by its name or the end of its path, as Player's click finds it.
+    static GameObject Find(string nameOrPath) =>
+        EngineLoop.Roots.SelectMany(Active).First(go => go.name == nameOrPath || ("/" + PathOf(go)).EndsWith("/" + nameOrPath));
+
+    static List<string> Texts(string under = null) =>
+        (under == null ? EngineLoop.Roots.SelectMany(Active) : Active(Find(under))).Select(go => go.GetComponent<UILabel>()).Where(l => l != null && l.text != "").Select(l => l.text).ToList();
+
+    void Click(string nameOrPath)
+    {
+        Assert.True(UICamera.Click(Find(nameOrPath)));
+        Frames(30);
+    }
+
+    void InFamily(int rank)
+    {
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = rank, player_id_ = 100, name_ = "Liu" };
+        m_core.family_player_active_ = new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10], salary_ = 50 };
+        m_core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "hold<br>fast", lev_ = 2, member_num_ = 2 };
+        m_core.family_active_ = new GameClient.SFamily_Active { build_lev_ = new int[10] };
+    }
+
+    static string[] Table(string file) =>
+        File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/StreamingAssets/sharedata", file)).TrimEnd('\n').Split('\n');
+
+    [Fact]
+    public void G1TheFamilyListBrowsesShowsTheFamiliesAndCreatesOne()
+    {
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack();
+        FamilyListSys.GetInstance().SetActive(true, 1); // the lobby's Family button without a family
+        Frames(30);
+        Assert.Equal(new[] { "familyMyApplies", "familyBrowseFamiliesRequest 0 0 0" }, Sent());
+
+        var families = new IntPtr[20];
+        families[0] = Native(new GameClient.SFamily_FamilyBase { guid_ = 7, name_ = "Wei", leader_name_ = "Cao", lev_ = 3, num_ = 12 });
+        families[1] = Native(new GameClient.SFamily_FamilyBase { guid_ = 8, name_ = "Shu", leader_name_ = "Liu", family_limit_type = 1, family_limit_value = 30 });
+        Core<ClientImport.ThandleBrowseFamiliesRsp>("set_handleBrowseFamiliesRsp")(m_core.local_client_id_, 0, 2, 2, families);
+        Frames(30);
+        Assert.Equal(new[] { "7", "Wei", "3级", "12/0", "Cao", "无限制", "8", "Shu" }, Texts("FamilyList").Take(8));
+        Assert.Equal(new[] { "familyFamilyInfoRequest 7" }, Sent());
+
+        Click("Button_CreateFamily");
+        UIInput.Type(Find("FamilyName/Input_Info"), "Han", false);
+        UIInput.Type(Find("FamilyNotice/Input_Info"), "all welcome", false);
+        Click("Button_Create");
+        Assert.Contains("创建新的军团", Find("TextDialogOfFamily/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfFamily/Btn_Right");
+        Assert.Equal(new[] { "familyCreateRequest 1 Han all welcome" }, Sent());
+    }
+
+    [Fact]
+    public void G2TheHallListsItsMembersAndExpelsOneAfterAsking()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo); // the Family button in a family
+        Frames(30);
+        Assert.Contains("familyBrowseMembersRequest 7 -1", Sent());
+        Assert.Equal("hold fast", Find("FamilyInfo/Label_Notice").GetComponent<UILabel>().text);
+
+        var members = new IntPtr[200];
+        members[0] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1, player_id_ = 100, name_ = "Liu", lev_ = 30, online_ = 1 });
+        members[1] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 101, name_ = "Zhang", lev_ = 20, online_ = 1 });
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 0, 1, 2, members);
+        Frames(30);
+        Sent();
+        List<string> online = Texts("OnLineMemberScroll");
+        Assert.Equal(new[] { "Liu", "30级", "Leader", "Zhang", "20级", "Member" }, online);
+
+        GameObject zhang = Active(Find("OnLineMemberScroll")).First(go => go.GetComponent<UILabel>()?.text == "Zhang").transform.parent.gameObject;
+        Assert.True(UICamera.Click(zhang));
+        Frames(30);
+        Click("Button_KickOut");
+        Assert.Equal("Expel Zhang from the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
+    }
+
+    [Fact]
+    public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_UpLevel");
+        Assert.Equal(new[] { "Chamber", "Chamber", "Welfare", "Welfare", "WorkShop", "WorkShop" }, Texts("FamilyBuildMgrSys").Take(6));
+
+        Click("Button_LevelUp");
+        Assert.Contains("权限不足，无法升级", Texts());
+        // the leader may, but the core's level table (none in the stand-in) sets no cost to pay
+        m_core.family_player_.rank_ = 1;
+        Click("Button_LevelUp");
+        Assert.Contains("条件不足，无法升级", Texts());
+        Assert.DoesNotContain(Sent(), c => c.StartsWith("familyLevUp"));
+    }
+
+    [Fact]
+    public void G4TheWarehouseShowsTheChestsProgressAndDonates()
+    {
+        InFamily(5);
+        FamilyWareHouseSys.GetInstance().Enter(); // the hall's coin button and the warehouse NPC
+        Frames(30);
+        Assert.Equal(new[] { "familyActiveData", "familyDonateChestInfo" }, Sent());
+
+        Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
+            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 300 }),
+            Native(new GameClient.SFamilyPlayer_Active { last_save_ = 1, get_chest_reward = new int[10], donate_times_ = 1 }));
+        Core<ClientImport.ThandleDonateChestInfo>("set_handleDonateChestInfo")(m_core.local_client_id_, 0, 100, 30, 3,
+            new[] { 20, 50, 100, 0, 0, 0, 0, 0, 0, 0 }, 3, new[] { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0 }, 0, new IntPtr[20]);
+        Frames(30);
+        Assert.Equal("30/100", Find("BoxValue").GetComponent<UILabel>().text);
+        Assert.Equal("[e0edf3]4[-]/5", Find("Label_DonateCount").GetComponent<UILabel>().text);
+
+        Click("CoinDonate_Coin/Button_Donate");
+        Assert.Equal(new[] { "familyDonate 0" }, Sent());
+    }
+
+    [Fact]
+    public void G5TheSalaryIsClaimedOnce()
+    {
+        InFamily(5);
+        FamilySalaryUI.GetInstance().openUI(); // the salary NPC's dialog
+        Frames(30);
+        Click("GetCoin");
+        Assert.Equal(new[] { "familyObtainSalary" }, Sent());
+        Assert.False(Find("FamilySalary").transform.Find("GetCoin").gameObject.activeSelf);
+        Assert.True(Find("NoGetCoin").activeSelf);
+    }
+
+    [Fact]
+    public void G6ThePrayerOpensOnlyWhileTheCoreSaysItIsOn()
+    {
+        InFamily(5);
+        FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        Frames(30);
+        // the core stand-in has no family activity on, so the prayer screen is not entered
+        Assert.Contains("军团祭祀未开启！", Texts());
+        Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
+        Assert.Equal(2, m_core.family_pray_.pray_num_);
+    }
+
+    [Fact]
+    public void G7TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
+    {
+        InFamily(5);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2); // the god's NPC dialog
+        Frames(5);
+        Assert.Contains("活动已结束", Texts());
+        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(m_core.local_client_id_, 1, 10, 0, 500, 0, new IntPtr[10]);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
+        Frames(5);
+        Assert.Contains("挑战战神冷却时间5秒", Texts());
+        Assert.Empty(Sent());
+        Frames(150);
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
+        Frames(5);
+        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+
+        Core<ClientImport.ThandleFamilyChestReward>("set_handleFamilyChestReward")(m_core.local_client_id_, (int)GameClient.EOperateBlessChestRet.FAMILY_ACTIVE_CHEST_GETED, 0, new IntPtr[10]);
+        Frames(5);
+        Assert.Contains("宝箱已经打开过，将好运留给其他团员吧。", Texts());
+    }
+
+    [Fact]
+    public void G8RobbersWaitForTheActivityAndAFightOverTheLimitIsRefused()
+    {
+        InFamily(5);
+        FamilyRobberSys.getinstance().Enter(true); // the lobby on the family level
+        Frames(330);
+        Assert.Empty(Sent()); // it asks every 10 seconds whether the activity is on; the core says no
+
+        Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(m_core.local_client_id_, 72);
+        Frames(5);
+        Assert.Contains("挑战次数已达上限，无法再次攻击！", Texts());
+        Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
+    }
+
+    [Fact]
+    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasion()
+    {
+        InFamily(5);
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
+        Frames(1);
+        Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
+    }
+
+    [Fact]
+    public void G10AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
+    {
+        RoleClickManager.getInstance(); // the lobby's player menu, which hands invitations on
+        var invite = Core<ClientImport.ThandleFamilyInviteJoinRequest>("set_handleFamilyInviteJoinRequest");
+        foreach (string name in new[] { "A", "B", "C", "D" })
+        {
+            invite(m_core.local_client_id_, Native(new GameClient.SFamilyPlayer_Pack { name_ = name, player_id_ = 3 }),
+                Native(new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Wei" }));
+        }
+        Frames(30);
+        Assert.Equal(new[] { "B", "C", "D" }, m_core.family_invite_queue_.Select(i => i.inviter_.name_));
+        Assert.Equal("[ffe957]D[85d8ff]邀请你加入军团[5aff7d]【Wei】", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyInviteAccept 7 3" }, Sent());
+    }
+
+    [Fact]
+    public void TheListRefusesApplyingOverTheLimitASearchThatIsNoNumberAndANameWithSpaces()
+    {
+        m_core.family_player_ = new GameClient.SFamilyPlayer_Pack();
+        FamilyListSys.GetInstance().SetActive(true, 1);
+        Frames(30);
+        var families = new IntPtr[20];
+        families[0] = Native(new GameClient.SFamily_FamilyBase { guid_ = 7, name_ = "Wei", leader_name_ = "Cao" });
+        Core<ClientImport.ThandleBrowseFamiliesRsp>("set_handleBrowseFamiliesRsp")(m_core.local_client_id_, 0, 1, 1, families);
+        Frames(30);
+        Sent();
+
+        // the core allows as many applications as its GV_Family_APPLY_NUM, none in the stand-in
+        Click("Button_RandomApply");
+        Assert.Contains("No more applications allowed", Texts());
+        UIInput.Type(Find("FamilyListSys/Input_Info"), "abc", false);
+        Click("Button_Search");
+        Assert.Contains("输入序号有误！", Texts());
+        Assert.Empty(Sent());
+        UIInput.Type(Find("FamilyListSys/Input_Info"), "7", false);
+        Click("Button_Search");
+        Assert.Equal(new[] { "familySearchByIDRequest 7" }, Sent());
+
+        Click("Button_CreateFamily");
+        Click("Button_Create");
+        Assert.Contains("军团名称不能为空！", Texts());
+        UIInput.Type(Find("FamilyName/Input_Info"), "Han Wei", false);
+        Click("Button_Create");
+        Assert.Contains("A family name takes no spaces and needs the creation level", Texts());
+        Assert.DoesNotContain(Texts(), t => t.Contains("创建新的军团")); // no confirmation of the cost asked
+        Assert.Empty(Sent());
+    }
+
+    [Fact]
+    public void TheLeaderLeavesOnlyAloneAndAMemberLeavesAfterAsking()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.MemberInfo);
+        Frames(30);
+        var members = new IntPtr[200];
+        members[0] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1, player_id_ = 100, name_ = "Liu" });
+        members[1] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 101, name_ = "Zhang" });
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 0, 1, 2, members);
+        Frames(30);
+        Sent();
+
+        Click("Button_OutFamily");
+        Assert.Contains("The leader hands the lead over before leaving", Texts());
+        Assert.Empty(Sent());
+
+        m_core.family_player_.rank_ = 5;
+        Click("Button_OutFamily");
+        Assert.Equal("Leave the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyLeaveRequest" }, Sent());
+    }
+
+    [Fact]
+    public void TheShippedMessageTableHoldsEveryMessageTheFamilyScreensShow()
+    {
+        var log = TGLocalDataManager.GetLocalDataMap<FamilySysLogDataMap>();
+        // (handle type, highest index) as the list, the hall and the member panel ask for them
+        var asked = new Dictionary<FamilyHandleType, int>
+        {
+            { FamilyHandleType.CreateFamily, 1 }, { FamilyHandleType.ApplyJoinFamily, 3 }, { FamilyHandleType.HandleApplies, 1 },
+            { FamilyHandleType.FindMemberInfo, 0 }, { FamilyHandleType.ExitFamily, 2 }, { FamilyHandleType.AppointRank, 1 },
+            { FamilyHandleType.KickOutFamily, 0 }, { FamilyHandleType.RetireRank, 0 }, { FamilyHandleType.DestroyFamily, 2 },
+        };
+        foreach (var pair in asked)
+        {
+            for (int i = 0; i <= pair.Value; i++)
+            {
+                Assert.NotNull(log.GetLogData(pair.Key, i));
+            }
+        }
+        // confirmations are two-button dialogs whose right button sends the request
+        Assert.Equal(FamilyLogType.TextDialog, log.GetLogData(FamilyHandleType.ExitFamily, 0).m_type);
+        Assert.Null(log.GetLogData(FamilyHandleType.FindMemberInfo, 1));
+        Assert.Equal("Leader", TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData(1).m_rankName);
+    }
+
+    [Fact]
+    public void ColumnsSortUpOrDownLettersWithoutCaseAndAPrefixFirst()
+    {
+        List<string> Sorted(bool increasing, params string[] names)
+        {
+            var helpers = names.Select(n => new FamilySortHelper { SortType = FamilySortType.String, SortStr = n, Data = n, IncreasingSort = increasing }).ToList();
+            helpers.Sort();
+            return helpers.Select(h => (string)h.Data).ToList();
+        }
+        List<int> SortedLevels(bool increasing, params int[] levels)
+        {
+            var helpers = levels.Select(l => new FamilySortHelper { SortType = FamilySortType.Int, SortInt = l, Data = l, IncreasingSort = increasing }).ToList();
+            helpers.Sort();
+            return helpers.Select(h => (int)h.Data).ToList();
+        }
+
+        Assert.Equal(new[] { "ab", "Abc", "b" }, Sorted(true, "b", "Abc", "ab"));
+        Assert.Equal(new[] { "b", "Abc", "ab" }, Sorted(false, "b", "ab", "Abc"));
+        Assert.Equal(new[] { 1, 2, 3 }, SortedLevels(true, 2, 3, 1));
+        Assert.Equal(new[] { 3, 2, 1 }, SortedLevels(false, 2, 3, 1));
+    }
+}
