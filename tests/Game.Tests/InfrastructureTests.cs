@@ -267,6 +267,41 @@ public class InfrastructureTests
         Assert.Equal(0, restarted.GetFightSpeedIdx());
     }
 
+    // The login picks the effects from the device's score; the effect table's score for this
+    // device's name outranks the measured one, and what the player chose outranks both.
+    [Fact]
+    public void ADeviceTheEffectTableNamesGetsTheEffectsOfItsScoreUntilThePlayerChooses()
+    {
+        File.Delete(UnityEngine.Application.persistentDataPath + "/PlayerPrefs.txt"); // no choice made yet
+        UnityEngine.EngineLoop.Reset();
+        HWInfoDevice.Register(); // the device-info plugin, as the host registers it
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>()).CreateManagers();
+        StreamingAssetUrl.SetSeverUrl("effects-test");
+        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
+        string table = StreamingAssetUrl.GetPersistentServerPath("PhoneEffectLevelConfig.csv");
+        File.WriteAllText(table, "DeviceName,PhonePoint\nOther,9000\n" + UnityEngine.SystemInfo.deviceName + ",2500\n");
+        try
+        {
+            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "PhoneEffectLevelConfig.csv" }, () => { });
+            UnityEngine.EngineLoop.RunFrames(3);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+
+        var setting = new PreserveSetting();
+        setting.InitEffectData();
+        Assert.Equal((8, 1, true), (setting.LobbyPlayerNum, setting.RoleEffectLevel, setting.OpenParticleEffect));
+        setting.OpenParticleEffect = false;
+
+        UnityEngine.EngineLoop.Reset();
+        var restarted = new PreserveSetting();
+        restarted.InitEffectData();
+        Assert.False(restarted.OpenParticleEffect);
+    }
+
     class SoundListener : IEventHandler
     {
         public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
