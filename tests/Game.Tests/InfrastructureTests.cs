@@ -302,6 +302,31 @@ public class InfrastructureTests
         Assert.False(restarted.OpenParticleEffect);
     }
 
+    // The native core's log lines reach the program's log; the managed side's lines pass only up to
+    // the normal level (the core's clock, asked for with "timer", answers at the debug level).
+    [Fact]
+    public void TheCoresLogLinesReachTheLogAndDebugLinesAreFilteredOut()
+    {
+        Boot.Start();
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            Boot.Core<ClientImport.GameOutputLog>("setGameOutputLog")("core: field 7 loaded", 3);
+            EldaRaCore.HandleGMCmd("timer");
+            UnityEngine.EngineLoop.RunFrames(2);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+
+        Assert.Contains("core: field 7 loaded", log.ToString());
+        Assert.Contains("timer", Boot.Sent());
+        Assert.DoesNotContain("Current time is", log.ToString());
+    }
+
     class SoundListener : IEventHandler
     {
         public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
