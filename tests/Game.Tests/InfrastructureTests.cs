@@ -215,15 +215,41 @@ public class InfrastructureTests
         }
     }
 
-    [Fact]
-    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    // A program started anew, without its screens: the core, its managers, a table loader that has
+    // loaded nothing yet.
+    static EldaRaCore StartedCore()
     {
         UnityEngine.EngineLoop.Reset();
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
         core.CreateManagers();
-        // a program started anew: the loader loads its tables once
         typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        return core;
+    }
+
+    // A table as the server's file update leaves it in the folder of a server of the test's own; the
+    // client reloads it.
+    static void ServerTableReloaded(string file, string text, AllConfigLoaded loaded)
+    {
+        StreamingAssetUrl.SetSeverUrl("infra-test");
+        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
+        string table = StreamingAssetUrl.GetPersistentServerPath(file);
+        File.WriteAllText(table, text);
+        try
+        {
+            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { file }, loaded);
+            UnityEngine.EngineLoop.RunFrames(3);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+    }
+
+    [Fact]
+    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    {
+        EldaRaCore core = StartedCore();
         // the hero voices table as an update left it in the version folder, which the loader reads first
         StreamingAssetUrl.SetVersionUrl("tables-test");
         Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
@@ -273,23 +299,9 @@ public class InfrastructureTests
     public void ADeviceTheEffectTableNamesGetsTheEffectsOfItsScoreUntilThePlayerChooses()
     {
         File.Delete(UnityEngine.Application.persistentDataPath + "/PlayerPrefs.txt"); // no choice made yet
-        UnityEngine.EngineLoop.Reset();
+        StartedCore();
         HWInfoDevice.Register(); // the device-info plugin, as the host registers it
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>()).CreateManagers();
-        StreamingAssetUrl.SetSeverUrl("effects-test");
-        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
-        string table = StreamingAssetUrl.GetPersistentServerPath("PhoneEffectLevelConfig.csv");
-        File.WriteAllText(table, "DeviceName,PhonePoint\nOther,9000\n" + UnityEngine.SystemInfo.deviceName + ",2500\n");
-        try
-        {
-            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "PhoneEffectLevelConfig.csv" }, () => { });
-            UnityEngine.EngineLoop.RunFrames(3);
-        }
-        finally
-        {
-            File.Delete(table);
-        }
+        ServerTableReloaded("PhoneEffectLevelConfig.csv", "DeviceName,PhonePoint\nOther,9000\n" + UnityEngine.SystemInfo.deviceName + ",2500\n", () => { });
 
         var setting = new PreserveSetting();
         setting.InitEffectData();
@@ -327,6 +339,31 @@ public class InfrastructureTests
         Assert.DoesNotContain("Current time is", log.ToString());
     }
 
+    // A resource handed to the resource manager is kept under its path; one that the load-path table
+    // gives a wait time is dropped when that many seconds have passed, the others only when released.
+    [Fact]
+    public void AKeptResourceWithAWaitTimeIsDroppedWhenItEndsAndOthersWhenReleased()
+    {
+        GameResourceMgr resources = StartedCore().GetResourceMgr();
+        ServerTableReloaded("AssetBundleLoadPathPool.csv", "id,des,path,ids,level,sys,type,wait\nint,string,string,string,int,int,int,int\n1,login,UI/LoginPanel,,0,0,0,2\n", resources.Initiate);
+        var login = new UnityEngine.GameObject("LoginPanel");
+        var main = new UnityEngine.GameObject("MainPanel");
+        resources.AddResourceByPath("UI/LoginPanel", login);
+        resources.AddResourceByPath("UI/MainPanel", main);
+
+        for (int second = 0; second < 2; second++)
+        {
+            Assert.Same(login, resources.GetResourceByPath<UnityEngine.GameObject>("UI/LoginPanel"));
+            UnityEngine.EngineLoop.RunFrames(31);
+            resources.Update(); // as the start ticks it every frame
+        }
+
+        Assert.NotSame(login, resources.GetResourceByPath<UnityEngine.GameObject>("UI/LoginPanel"));
+        Assert.Same(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
+        resources.ReleaseResource("UI/MainPanel");
+        Assert.NotSame(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
+    }
+
     class SoundListener : IEventHandler
     {
         public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
@@ -337,28 +374,12 @@ public class InfrastructureTests
     [Fact]
     public void HeroVoiceFromAReloadedTablePlaysOneLineAtATime()
     {
-        UnityEngine.EngineLoop.Reset();
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
-        core.CreateManagers();
+        EldaRaCore core = StartedCore();
         var sounds = new SoundListener();
         core.GetEventMgr().RegisterHandler(sounds, EventMainType.Sound);
         typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        // the hero voices table as the server's file update left it; the client reloads it
-        StreamingAssetUrl.SetSeverUrl("voices-test");
-        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
-        string table = StreamingAssetUrl.GetPersistentServerPath("HeroSoundMap.csv");
-        File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         bool reloaded = false;
-        try
-        {
-            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "HeroSoundMap.csv" }, () => reloaded = true);
-            UnityEngine.EngineLoop.RunFrames(3);
-        }
-        finally
-        {
-            File.Delete(table);
-        }
+        ServerTableReloaded("HeroSoundMap.csv", "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n", () => reloaded = true);
         Assert.True(reloaded);
 
         TimerHelper.Update(UnityEngine.Time.time); // the game's timers tick on this run's clock, as the start ticks them
