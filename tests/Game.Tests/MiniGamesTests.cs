@@ -324,4 +324,37 @@ public class MiniGamesTests : IDisposable
 
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
+
+    // The farm's scene (not in the repository): the camera, its four places and the four areas a
+    // tap zooms to (ground, land, wish tree, pond), one land.
+    void FarmScene()
+    {
+        var farm = new List<string> { "Main Camera", "LandList/Land0/Crop", "LandList/Land0/UILocation", "LandList/Land0/Collider" };
+        for (int i = 0; i < 4; i++) farm.AddRange(new[] { "CameraLocation/CameraLocation_" + i, "Colliders/Collider" + i });
+        m_scenes["Scene_HomeFarm"] = farm.ToArray();
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
+        Frames(60);
+    }
+
+    // N1: the farm, entered from the lobby, asks the core for the player's farm, shows the seeds
+    // the core counts, buys advanced seeds, and a refreshed own farm asks for its wish tree.
+    [Fact]
+    public void TheFarmShowsTheSeedsBuysSeedsAndAsksForItsWishTree()
+    {
+        FarmScene();
+        Assert.Equal(ESubSys.FarmSys, m_core.CurSubSys);
+        Assert.Contains("refreshFarmInfo 0", Sent());
+
+        Core<ClientImport.ThandleRefreshSeedInfo>("set_handleRefreshSeedInfo")(m_core.local_client_id_, 5, 2);
+        Frames();
+        Assert.Equal("5", Label("Label_LowLevelSeed"));
+        Assert.Equal("2", Label("Label_HighLevelSeed"));
+
+        Click("Btn_BuySeed");
+        Click("Btn_Buy");
+        Assert.Contains("buyAdvanceSeed 1", Sent());
+
+        Core<ClientImport.ThandleRefreshFarm>("set_handleRefreshFarm")(m_core.local_client_id_, 0);
+        Assert.Contains("getWishingTreeInfo 0", Sent());
+    }
 }
