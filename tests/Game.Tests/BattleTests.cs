@@ -45,7 +45,7 @@ public class BattleTests : IDisposable
         }
     }
 
-    void LoadTables(params (string Name, string Csv)[] tables)
+    internal static void LoadTables(params (string Name, string Csv)[] tables)
     {
         foreach (var table in tables)
         {

@@ -325,15 +325,16 @@ public class MiniGamesTests : IDisposable
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
 
-    // The farm's scene (not in the repository): the camera, its four places and the four areas a
-    // tap zooms to (ground, land, wish tree, pond), one land.
+    // The farm's scene (not in the repository): the main camera, its four places and the four areas
+    // a tap zooms to (ground, land, wish tree, pond), one land, the pond's celebration.
     void FarmScene()
     {
-        var farm = new List<string> { "Main Camera", "LandList/Land0/Crop", "LandList/Land0/UILocation", "LandList/Land0/Collider" };
+        var farm = new List<string> { "Main Camera", "LandList/Land0/Crop", "LandList/Land0/UILocation", "LandList/Land0/Collider", "celeberat/QingZhu_Camera" };
         for (int i = 0; i < 4; i++) farm.AddRange(new[] { "CameraLocation/CameraLocation_" + i, "Colliders/Collider" + i });
         m_scenes["Scene_HomeFarm"] = farm.ToArray();
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
         Frames(60);
+        Find("Main Camera").tag = "MainCamera";
     }
 
     // N1: the farm, entered from the lobby, asks the core for the player's farm, shows the seeds
@@ -356,5 +357,64 @@ public class MiniGamesTests : IDisposable
 
         Core<ClientImport.ThandleRefreshFarm>("set_handleRefreshFarm")(m_core.local_client_id_, 0);
         Assert.Contains("getWishingTreeInfo 0", Sent());
+    }
+
+    // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond): the area's collider
+    // before the camera, the mouse pressed at the screen's middle; the camera zooms to it.
+    void TapFarmArea(int area)
+    {
+        var collider = Find("Collider" + area).AddComponent<BoxCollider>();
+        collider.transform.position = Find("Main Camera").transform.position + Find("Main Camera").transform.forward * 10;
+        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+        Input.SetMouseButton(0, true);
+        Frames(1);
+        Input.SetMouseButton(0, false);
+        Frames(120);
+    }
+
+    // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
+    // core's answer shows the tree's level and wishes, and a wish past the day's count (the
+    // core's global value, 0 from its stand-in) is refused.
+    [Fact]
+    public void TheWishTreeShowsTheCoresTreeAndRefusesAWishPastTheDaysCount()
+    {
+        FarmScene();
+        Sent();
+        TapFarmArea(2);
+        Assert.Contains("getWishingTreeInfo 0", Sent());
+
+        Core<ClientImport.ThandleWishingTreeInfo>("set_handleWishingTreeInfo")(m_core.local_client_id_, 0, 3, 2, 0, 0, 10, 0, 0, 0, 0, new long[20], new long[20]);
+        Frames();
+        Assert.Equal("3/10", Label("Label_SliderValue"));
+        Assert.Equal("2级", Label("Label_WishTreeLevel"));
+
+        Click("Button_MyWish");
+        Assert.True(Shows("今日许愿次数已达上限"));
+        Assert.DoesNotContain("doWishingTreeReward 0", Sent());
+    }
+
+    // N3: the farm asks the core for the pond's settings; a tap on the pond opens the fishing
+    // screen with the vitality and the costs, a rod refresh the player can pay for asks the core,
+    // and the first rod it hands out shows the guide and tells the core it was seen.
+    [Fact]
+    public void ThePondShowsTheCoresSettingsRefreshesARodAndShowsTheGuideOnce()
+    {
+        // the figure table (art data, not in the repository) as the server's update hands it over
+        BattleTests.LoadTables(("FingureMap", "name"));
+        FarmScene();
+        Assert.Contains("getFishPondConfigInfo", Sent());
+        // vitality 5, guide not seen, a refresh 100 coins, at most 10, 10 held, a vitality 20 and
+        // the best rod 50 diamonds, no free refresh
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 0, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        Assert.Equal("5/10", Label("vitalityLabel"));
+        Assert.Equal("100", Label("resetLabel"));
+        Assert.Equal("50", Label("CoinLabel"));
+
+        m_core.player_.coin_ = 100;
+        Click("Btn_Reset");
+        Assert.Contains("getFishPondFishingRodInfo 0", Sent());
+        Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
+        Assert.Contains("fishGuideOK", Sent());
     }
 }
