@@ -72,11 +72,7 @@ public class MiniGamesTests : IDisposable
 
     static string Label(string name) => Find(name).GetComponent<UILabel>().text;
 
-    void Click(string name)
-    {
-        UICamera.Click(Find(name));
-        Frames(2);
-    }
+    static void Click(string name) => Boot.Click(name);
 
     static T Core<T>(string setter) => Boot.Core<T>(setter);
 
@@ -110,6 +106,14 @@ public class MiniGamesTests : IDisposable
     {
         IntPtr p = Marshal.AllocHGlobal(size);
         m_native.Add(p);
+        return p;
+    }
+
+    // A record of the core's in native memory.
+    IntPtr Native<T>(T value)
+    {
+        IntPtr p = Native(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(value, p, false);
         return p;
     }
 
@@ -170,20 +174,23 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("requestSnatchAward 1", Sent());
     }
 
+    // The slots stand in the family's temple: the core has handed the family's buildings, then the
+    // lobby opens them.
+    void OpenSlots()
+    {
+        var active = new SFamily_Active { build_lev_ = new int[10] };
+        active.build_lev_[(int)SFamily_Active.Family_Build_Def.Build_CDragonTemple] = 2;
+        Core<ClientImport.ThandleFamilyPrayActive>("set_handleFamilyPrayActive")(m_core.local_client_id_, IntPtr.Zero, Native(active));
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SLOT_SYS));
+        Frames();
+    }
+
     // N5: the slots screen shows the spins left; a result from the core sets them, and a spin
     // with spins left asks the core for one.
     [Fact]
     public void TheSlotsShowTheSpinsLeftAndASpinAsksTheCore()
     {
-        // The slots stand in the family's temple: the core has handed the family's buildings.
-        var active = new SFamily_Active { build_lev_ = new int[10] };
-        active.build_lev_[(int)SFamily_Active.Family_Build_Def.Build_CDragonTemple] = 2;
-        IntPtr activePtr = Native(Marshal.SizeOf(active));
-        Marshal.StructureToPtr(active, activePtr, false);
-        Core<ClientImport.ThandleFamilyPrayActive>("set_handleFamilyPrayActive")(m_core.local_client_id_, IntPtr.Zero, activePtr);
-
-        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SLOT_SYS));
-        Frames();
+        OpenSlots();
         Assert.Equal(ESubSys.Slots, m_core.CurSubSys);
         Assert.Equal("0", Label("NumberLabel"));
 
@@ -200,11 +207,7 @@ public class MiniGamesTests : IDisposable
     void CommonMessage(EDll2CS msg, params int[] numbers)
     {
         var objs = new IntPtr[30];
-        for (int i = 0; i < numbers.Length; i++)
-        {
-            objs[i] = Native(Marshal.SizeOf<SIntObj>());
-            Marshal.StructureToPtr(new SIntObj { m_data = numbers[i] }, objs[i], false);
-        }
+        for (int i = 0; i < numbers.Length; i++) objs[i] = Native(new SIntObj { m_data = numbers[i] });
         Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(m_core.local_client_id_, (int)msg, numbers.Length, objs);
         Frames();
     }
@@ -286,15 +289,6 @@ public class MiniGamesTests : IDisposable
         Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
     }
 
-    // A miner as the core hands it (handleSearchMinersRsp): the miner's record in native memory.
-    void MinerAnswer(int kind, SMineMiner_Pack miner)
-    {
-        IntPtr p = Native(Marshal.SizeOf(miner));
-        Marshal.StructureToPtr(miner, p, false);
-        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, kind, p, new IntPtr[8]);
-        Frames();
-    }
-
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
     // and the robbery log; the own answer shows the mine's state, and the log gets a row a robbery.
     [Fact]
@@ -308,14 +302,13 @@ public class MiniGamesTests : IDisposable
         Click("Button_MineRecord");
         Assert.True(Shows("暂无记录！"));
 
-        MinerAnswer(0, new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" });
+        // the player's own miner (a search of kind 0)
+        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, 0, Native(new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" }), new IntPtr[8]);
+        Frames();
         Assert.Equal("可以开采", Label("Label_Info"));
 
-        var log = new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 };
-        IntPtr logPtr = Native(Marshal.SizeOf(log));
-        Marshal.StructureToPtr(log, logPtr, false);
         var logs = new IntPtr[20];
-        logs[0] = logPtr;
+        logs[0] = Native(new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 });
         Core<ClientImport.ThandleMineGetRobLogsRsp>("set_handleMineGetRobLogsRsp")(m_core.local_client_id_, 1, logs);
         Click("Button_MineRecord");
         // (a row is filled once the core names the mineral's reward; its stand-in names none)
@@ -416,5 +409,47 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("getFishPondFishingRodInfo 0", Sent());
         Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
         Assert.Contains("fishGuideOK", Sent());
+    }
+
+    // Refused before the core is asked: a spin with none left today, a lucky-cat buy and a snatch
+    // draw the player's diamonds do not cover.
+    [Fact]
+    public void ASpinWithNoneLeftAndABuyOrDrawThePlayerCannotPayAreNotAskedOfTheCore()
+    {
+        OpenSlots();
+        Click("Btn_Enter");
+        Assert.True(Shows("今日抽奖次数已达上限"));
+        Assert.DoesNotContain("playSlot", Sent());
+
+        m_core.player_.money_ = 10;
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.LUCKY_CAT));
+        Frames();
+        Message(EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0, 1, 0, 50, 60, 500, 0);
+        Click("Button_buy");
+        Assert.DoesNotContain("requestFortuneCat 2 0", Sent());
+
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.INDIANA));
+        Frames();
+        Message(EMsgCmdID.CMD_SNATCH_AWARD_INFO_RESPONE, SnatchInfo());
+        Click("Btn_one");
+        Assert.DoesNotContain("requestSnatchAward 1", Sent());
+    }
+
+    // The pond refuses a start before a rod is chosen, and asks no rod refresh the player's coins
+    // do not cover.
+    [Fact]
+    public void ThePondRefusesAStartWithoutARodAndARefreshThePlayerCannotPay()
+    {
+        BattleTests.LoadTables(("FingureMap", "name"));
+        FarmScene();
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 1, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        Sent();
+
+        Click("Btn_Star");
+        Assert.True(Shows("还没有选择鱼竿哦"));
+        m_core.player_.coin_ = 99;
+        Click("Btn_Reset");
+        Assert.DoesNotContain("getFishPondFishingRodInfo 0", Sent());
     }
 }
