@@ -46,7 +46,7 @@ public partial class BattleTests : IDisposable
         }
     }
 
-    void LoadTables(params (string Name, string Csv)[] tables)
+    internal static void LoadTables(params (string Name, string Csv)[] tables)
     {
         foreach (var table in tables)
         {
