@@ -698,14 +698,14 @@ public partial class EldaRaCore
     public override void handleConquerEndElim() => Pump("handleConquerEndElim");
     public override void handleConquerBeginPeak() => Pump("handleConquerBeginPeak");
     public override void handleConquerEndPeak() => Pump("handleConquerEndPeak");
-    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", stage, round, battleId);
+    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", (int)stage, round, battleId);
     public override void handleConquerEndRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerEndRound", stage, round, battleId);
     public override void handleConquerStartBattle(int battleId) => Pump("handleConquerStartBattle", battleId);
     public override void handleConquerSyncBattleInfo(int ret, int battleId) => Pump("handleConquerSyncBattleInfo", ret, battleId);
     public override void handleConquerDrawReward(int ret, int battleId, List<PlayerReward> rewards) => Pump("handleConquerDrawReward", ret, battleId, rewards);
     public override void handleConquerLogInfo(int log_begin_index, List<SConquerLogInfo> loginfos) => Pump("handleConquerLogInfo", log_begin_index, loginfos);
     public override void handleConquerGetBetInfo(int bet_ret) => Pump("handleConquerGetBetInfo", bet_ret);
-    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_index, bet_type, bet_ret);
+    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_ret, bet_index, bet_type);
     public override void handleConquerRankList(int err_code) => Pump("handleConquerSyncRankingList", err_code);
     public override void handleConquerShareVideo(int err_code) => Pump("handleConquerShareVideo", err_code);
     public override void handleConquerShopInfo(int err_code, List<SConquerShopInfo> shopItems) => Pump("handleConquerShopInfo", err_code, shopItems);

@@ -195,4 +195,56 @@ public class PvpTests
         Assert.True(Boot.Shows("活动已结束"));
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
     }
+
+    [Fact]
+    public void TheConquestTakesABetOnLastTopThreeAndTheCoreConfirmsIt()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EngineLoop.RunFrames(2);
+
+        // the join stage with last time's top three: betting is offered
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
+        var top3 = new SConquerPeakTop3Info { top3_ = Pointers(3, Native(new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 })) };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), Native(top3), 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+        Boot.Click("Button_Bet");
+        Assert.Contains("conquerGetBetInfo", Boot.Sent());
+
+        var first = new SConquerBetInfo { theOdds_ = 150, info_ = Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }) };
+        var second = new SConquerBetInfo { info_ = Native(new SConquerorInfo { id_ = 12, playerName_ = "Zhang" }) };
+        Boot.Core<ClientImport.ThandleConquerGetBetInfo>("set_handleConquerGetBetInfo")(core.local_client_id_, 0, -1, 100, 200, 2, Pointers(20, Native(first), Native(second)));
+        EngineLoop.RunFrames(2);
+        Transform rows = Boot.Find("BetList").transform;
+        Assert.Equal(new[] { "1.5", "无人下注" }, new[] { 0, 1 }.Select(i => rows.GetChild(i).Find("Label_PeiLv").GetComponent<UILabel>().text));
+
+        // the second's normal bet; the core's answer puts its result last
+        Assert.True(UICamera.Click(rows.GetChild(1).Find("Btn_0").gameObject));
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerBetIn 1 1", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerBetIn>("set_handleConquerBetIn")(core.local_client_id_, 1, 1, 0);
+        EngineLoop.RunFrames(2);
+        Assert.True(Boot.Shows("下注成功"));
+        Assert.Contains("conquerGetBetInfo", Boot.Sent());
+    }
+
+    [Fact]
+    public void AKnockoutRoundsBeginningMakesAJoinedPlayerAskForThePeaksInfo()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Peak, joined_ = 1 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+
+        Boot.Core<ClientImport.ThandleConquerBeginRound>("set_handleConquerBeginRound")(core.local_client_id_, (byte)EConquerStage.EConquerStage_Peak, 1, 3);
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerSyncPeakInfo", Boot.Sent());
+    }
 }
