@@ -247,4 +247,32 @@ public class PvpTests
         EngineLoop.RunFrames(2);
         Assert.Contains("conquerSyncPeakInfo", Boot.Sent());
     }
+
+    [Fact]
+    public void TheConquestsShopListsTheCoresOffersAndBuysOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+
+        Boot.Click("Button_Exchange");
+        Assert.Contains("conquerShopInfo", Boot.Sent());
+        var offer = new SConquerShopInfo { item_sid_ = 301, max_times_ = 5,
+            cost_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 2, reward_count_ = 10 }),
+            reward_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 3, reward_count_ = 1 }) };
+        Boot.Core<ClientImport.ThandleConquerShopInfo>("set_handleConquerShopInfo")(core.local_client_id_, 0, 1, Pointers(30, Native(offer)));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "*10 ", "*1 " }, new[] { Text("Label_Description_0"), Text("Label_Description_2") });
+
+        Boot.Click("Btn");
+        Assert.Contains("conquerShopBuy 301", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerShopBuy>("set_handleConquerShopBuy")(core.local_client_id_, 0, 301);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("1", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
+    }
 }
