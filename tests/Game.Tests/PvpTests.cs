@@ -80,18 +80,24 @@ public class PvpTests
 
     static GameClient.SChallegeInfo Challenger => new GameClient.SChallegeInfo { db_player_id_ = 9, sort_index_ = 1, playerName_ = "Cao", player_level_ = 30, fability_ = 1234 };
 
-    [Fact]
-    public void TheArenaLoadsItsLadderFromTheCoreAndAChallengeWithNoAttemptsLeftOffersToBuyOne()
+    // The arena through the limit system's switch, its scene standing, the core's answers to
+    // the requests it sends (challegeInit, getChalleges): one challenger.
+    static void OpenArena(EldaRaCore core)
     {
-        EldaRaCore core = Boot.ToLobby();
         SceneHolds("Scene_JJCPaihangbang", "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent/Scene_JJC_NO1", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi");
         Open(GameClient.ELimitSystemType.ARENA, "ArenaRankSystem");
         Assert.Equal(ESubSys.Arena, core.CurSubSys);
         Assert.Equal(new[] { "challegeInit", "getChalleges" }, Boot.Sent().Where(c => c.Contains("hallege")));
-
         core.handleChallegeInitCmd();
         core.handleRankedArenaChallengeList(new List<GameClient.SChallegeInfo> { Challenger }, new Dictionary<long, Dictionary<int, ChallegeCardInfo>> { { 9L, new Dictionary<int, ChallegeCardInfo>() } });
         EngineLoop.RunFrames(5);
+    }
+
+    [Fact]
+    public void TheArenaLoadsItsLadderFromTheCoreAndAChallengeWithNoAttemptsLeftOffersToBuyOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
         Assert.Null(Boot.Find("LoadingSystem"));
         Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
         Assert.Equal("1234", Boot.Find("0").transform.Find("SpriteLabel_BattleValue").GetComponent<UILabel>().text);
@@ -274,5 +280,22 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleConquerShopBuy>("set_handleConquerShopBuy")(core.local_client_id_, 0, 301);
         EngineLoop.RunFrames(2);
         Assert.Equal("1", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void TheArenasRecordListsTheCoresFights()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        Boot.Click("Button_ChallegeRecord");
+        Assert.Contains("getChallegeLogs", Boot.Sent());
+
+        var lost = new GameClient.SChallegeLog { log_id_ = 1, playerName_ = "Cao", fight_result_ = 3, log_time_ = GameClient.getDateSec() - 7300, rank_change_ = 2 };
+        core.HandleChallegeLogsCmd(new List<GameClient.SChallegeLog> { lost });
+        EngineLoop.RunFrames(5);
+        // a lost defence two hours ago: the rank it cost, the time rounded up to hours, a revenge offered
+        Transform record = Boot.Find("RecordInfo").transform;
+        Assert.Equal(new[] { "↓2", "Cao", "3小时前", "防守失败" }, new[] { "Label_CurrentNumValue", "Label_PlayerName", "Label_ChallegeTime", "Label_Result" }.Select(label => record.Find(label).GetComponent<UILabel>().text));
+        Assert.NotNull(Boot.Find("Button_Revenge"));
     }
 }
