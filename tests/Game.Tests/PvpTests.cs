@@ -40,6 +40,18 @@ public class PvpTests
         SceneManager.sceneLoaded += make;
     }
 
+    // A prefab's parts that the code counts are art too: count blank ones under that child.
+    static void PrefabHolds(string prefab, string child, int count)
+    {
+        Transform holder = Resources.Load<GameObject>(prefab).transform.Find(child);
+        for (int i = 0; i < count; i++)
+        {
+            GameObject part = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(child + "Part"));
+            part.name = i.ToString();
+            part.transform.SetParent(holder);
+        }
+    }
+
     // A record of the core's, in native memory as the core hands it over.
     static IntPtr Native<T>(T record)
     {
@@ -297,5 +309,27 @@ public class PvpTests
         Transform record = Boot.Find("RecordInfo").transform;
         Assert.Equal(new[] { "↓2", "Cao", "3小时前", "防守失败" }, new[] { "Label_CurrentNumValue", "Label_PlayerName", "Label_ChallegeTime", "Label_Result" }.Select(label => record.Find(label).GetComponent<UILabel>().text));
         Assert.NotNull(Boot.Find("Button_Revenge"));
+    }
+
+    [Fact]
+    public void TheHeroPickPassesATurnWithNoHeroToPickAndARivalsLeavingEndsIt()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        // the match found, as the real-time PvP hands on to the pick: the rival picks first
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PVPHeroChooseSysPara(true, 0, 77, FieldEnterType.PVP_Player, 103) });
+        Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
+        Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
+
+        // the rival's picks: this side's turn, and with no hero of its own it passes at once
+        Boot.Core<ClientImport.ThandleShowPvpPickList>("set_handleShowPvpPickList")(core.local_client_id_, 0, 1, Pointers(8, Native(new GameClient.SCardDisplayInfo { card_sid_ = 1001, level_ = 10 })));
+        EngineLoop.RunFrames(2);
+        Assert.Contains("PickPvpCard 0 0", Boot.Sent());
+
+        // the rival leaves: this side wins, and goes back to the real-time PvP
+        Boot.Core<ClientImport.ThandleRivalLeave>("set_handleRivalLeave")(core.local_client_id_, 1);
+        Assert.True(Boot.Shows("对手逃跑了！"));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
     }
 }
