@@ -118,6 +118,10 @@ public class PvpTests
         Boot.Click("Btn_Attack");
         Assert.NotNull(Boot.Find("BuyChallegeCount"));
         Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("requestChallege"));
+        // and with today's purchases used up (the core reports none), buying one is not sent either
+        Boot.Click("Button_Submit");
+        Assert.NotNull(Boot.Find("TipWindowDialog"));
+        Assert.DoesNotContain("addChallegeCount", Boot.Sent());
 
         // the ladder's list button opens the leaderboard on the arena's board
         Boot.Click("Button_RankList");
