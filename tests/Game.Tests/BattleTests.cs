@@ -18,6 +18,7 @@ public partial class BattleTests : IDisposable
 
     readonly EldaRaCore m_core;
     readonly List<string> m_sent = new List<string>();
+    readonly Dictionary<int, Vector3> m_lobbyPaths = LobbyPlayerInfo.m_playerAINode;
 
     public BattleTests()
     {
@@ -33,11 +34,13 @@ public partial class BattleTests : IDisposable
     public void Dispose()
     {
         SceneManager.sceneLoaded -= PlaceAnchors;
+        LobbyPlayerInfo.m_playerAINode = m_lobbyPaths;
     }
 
     static void PlaceAnchors(Scene scene, LoadSceneMode mode)
     {
         string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
+            : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
             : mode == LoadSceneMode.Additive ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
         foreach (string anchor in anchors)
         {
@@ -222,10 +225,8 @@ public partial class BattleTests : IDisposable
         for (int i = 0; i < count; i++) ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path + i))).transform.parent = parent;
     }
 
-    // The line-up before an arena challenge: the player's own hero stands in it, the start sends
-    // the line-up and then the challenge; with every hero withdrawn the start is refused.
-    [Fact]
-    public void TheFormationSendsTheLineUpThenTheFightAndRefusesAnEmptyOne()
+    // The formation screen's slots and the player's own hero (the leader) in the bag; its sid.
+    int LineUp()
     {
         LoadTables(("FormationSlotOpen", "id"));
         PrefabHolds("FormationSys/FormationSys_New", "Panel_Formation/MineList", 6);
@@ -233,6 +234,15 @@ public partial class BattleTests : IDisposable
         PrefabHolds("PVPHeroChooseSys/HeroInList", "State", 5);
         int leader = m_core.getPlayerCardSid();
         m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
+        return leader;
+    }
+
+    // The line-up before an arena challenge: the player's own hero stands in it, the start sends
+    // the line-up and then the challenge; with every hero withdrawn the start is refused.
+    [Fact]
+    public void TheFormationSendsTheLineUpThenTheFightAndRefusesAnEmptyOne()
+    {
+        int leader = LineUp();
         m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
         Frames(30);
         Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
@@ -248,5 +258,27 @@ public partial class BattleTests : IDisposable
         Frames(2);
         Assert.True(Boot.Shows("请选择上阵武将！"));
         Assert.DoesNotContain("attackUser 5", m_sent);
+    }
+
+    // The team dungeon: a monster the core does not lock for the player is refused; one it locks
+    // is fought through the formation, which sends the dungeon's fight command.
+    [Fact]
+    public void TheTeamDungeonFightsAMonsterTheCoreLockedThroughTheFormation()
+    {
+        LobbyPlayerInfo.m_playerAINode = new Dictionary<int, Vector3>(); // the lobby level's paths, whose art is not here
+        LineUp();
+        TeamMatchPveSys.ChangeToMatchPveSys();
+        Frames(60);
+        Assert.Equal(ESubSys.TeamMatchPveSys, m_core.CurSubSys);
+
+        m_core.handleDungeonLockMonsterRsp(1, 3, 2, 10);
+        Frames(2);
+        Assert.True(Boot.Shows("目标正在被其他玩家挑战。"));
+        m_core.handleDungeonLockMonsterRsp(0, 3, 2, 10);
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("dungeon_fight_monster 3 2", m_sent);
     }
 }
