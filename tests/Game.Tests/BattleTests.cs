@@ -281,4 +281,23 @@ public partial class BattleTests : IDisposable
         Frames(2);
         Assert.Contains("dungeon_fight_monster 3 2", m_sent);
     }
+
+    // A story dialogue the core opens in a battle: its lines show one by one on the plot panel,
+    // and past the last one the battle answers the core.
+    [Fact]
+    public void AStoryDialogueShowsItsLinesOneByOneThenAnswersTheCore()
+    {
+        LoadTables(("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nD1,Card_Guan,Guan,Idle,0,0,Forward!,1\nD1,Card_Cao,Cao,Idle,0,1,Never.,1"));
+        EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
+        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 9, dialog_type_ = (int)EDialogType.EDT_TEXT, contextStr_ = "D1" }, 0, 0, 0);
+        Frames(30);
+        Assert.Equal("Forward!", Active("PlotDialog/Label_Dialog").GetComponent<UILabel>().text);
+        Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
+        Assert.Equal("Never.", Active("PlotDialog/Label_Dialog").GetComponent<UILabel>().text);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
+        Frames(2);
+        Assert.Contains("dialogResponse 9 0", m_sent);
+        Assert.Null(Active("PlotDialog"));
+    }
 }
