@@ -41,6 +41,7 @@ public partial class BattleTests : IDisposable
     {
         string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
             : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
+            : scene.name == "Scene_WuJiangZhuan" ? new[] { "Scene_JJC_Taizi", "TaiParent", "Camera" }
             : mode == LoadSceneMode.Additive ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
         foreach (string anchor in anchors)
         {
@@ -299,5 +300,23 @@ public partial class BattleTests : IDisposable
         Frames(2);
         Assert.Contains("dialogResponse 9 0", m_sent);
         Assert.Null(Active("PlotDialog"));
+    }
+
+    // The hero legend, opened as its lobby NPC opens it: the sweep asks the core, and the core's
+    // answer shows how many stages the sweep passed and its spoils.
+    [Fact]
+    public void TheHeroLegendSweepsThroughTheCoreAndShowsTheStagesPassed()
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_FAIRY));
+        Frames(60);
+        Assert.Equal(ESubSys.HeroFieldSys, m_core.CurSubSys);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("HeroLegendSys/Btn_MopUp")));
+        Frames(2);
+        Assert.Equal(new[] { "generalMopUp" }, m_sent);
+
+        m_core.HandleMopUpNodeEndCmd(new GameClient.MopUpReward { other_reward_ = new List<GameClient.FieldReward>() });
+        Frames(5);
+        Assert.True(Boot.Shows("[85d8ff]您一路过关斩将，闯过[ffe957] 0 [-]关，获得战利品如下："));
     }
 }
