@@ -319,4 +319,21 @@ public partial class BattleTests : IDisposable
         Frames(5);
         Assert.True(Boot.Shows("[85d8ff]您一路过关斩将，闯过[ffe957] 0 [-]关，获得战利品如下："));
     }
+
+    // A field warning the core raises in a battle: the warning plays, then the battle answers the
+    // core and the warning's button stays, showing its tips when pressed.
+    [Fact]
+    public void AFieldWarningPlaysThenAnswersTheCoreAndItsButtonShowsTheTips()
+    {
+        LoadTables(("FieldWarnningDataMap", "id,type,button,text,tips\nW1,BossComing,1,The boss comes,Beat him fast"));
+        Resources.Load<GameObject>("FieldWarnningDialog/FieldWarnningDialog").GetComponent<Animation>().clip = new AnimationClip { name = "Warn" }; // its art
+        EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
+        m_sent.Clear();
+        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 4, dialog_type_ = (int)EDialogType.EDT_FIELD_DANGER, contextStr_ = "W1" }, 0, 0, 0);
+        Frames(30);
+        Assert.Contains("dialogResponse 4 0", m_sent);
+        Assert.False(Boot.Shows("Beat him fast"));
+        Assert.True(UICamera.Click(Active("FieldWarnningBtn")));
+        Assert.True(Boot.Shows("Beat him fast"));
+    }
 }
