@@ -336,4 +336,28 @@ public partial class BattleTests : IDisposable
         Assert.True(UICamera.Click(Active("FieldWarnningBtn")));
         Assert.True(Boot.Shows("Beat him fast"));
     }
+
+    // A stage's start: without the energy its start and end cost it stays on the prepare screen;
+    // with it the formation opens, and its start asks the core for the stage's node.
+    [Fact]
+    public void AStageStartsThroughTheFormationOnlyWithEnoughEnergy()
+    {
+        LineUp();
+        var field = new GameClient.SFightFieldData { field_id_ = FieldId, scene_node_id_ = 3, start_play_point_ = 6, end_play_point_ = 4 };
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PrepareSysPara(true, new GameClient.SSceneData(), field) });
+        Frames(30);
+        m_core.player_.play_point_ = 9;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(5);
+        Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
+
+        m_core.player_.play_point_ = 10;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("requestNode 3", m_sent);
+    }
 }
