@@ -12,7 +12,7 @@ using Xunit;
 // (ReloadAllClientFile); the anchors of the battle level and of the arena's level, whose art is not
 // in the repository, are placed when the level loads.
 [Collection("GameClient")]
-public partial class BattleTests : IDisposable
+public class BattleTests : IDisposable
 {
     const int FieldId = 101;
 
