@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The sub-system manager behind EldaRaCore.GetSubSys and CurSubSys. It creates one instance of
@@ -11,8 +12,10 @@ using System.Collections.Generic;
 /// (ChangeSysReal and the CommonEvent SysChange). A target that no sub-system answers to is refused
 /// with an error and the current one stays. A forward switch remembers the system it leaves; a
 /// backward request with no target (ESubSys.Invalid, PubMethod.NormalBackToLastSysCall) returns to
-/// the last one remembered, with the para it was entered with, and a backward switch to the last one
-/// remembered forgets it. CommonSys is entered once and updated beside the current system.
+/// the last one remembered, with the para it was entered with, and a backward switch to one
+/// remembered forgets it and those remembered after it (a fight ends back in the arena, whose back
+/// then goes where the arena was entered from). CommonSys is entered once and updated beside the
+/// current system.
 /// </summary>
 public class SubSysMgr : IEventHandler
 {
@@ -144,9 +147,9 @@ public class SubSysMgr : IEventHandler
         {
             m_history.Push(m_curPara);
         }
-        else if (!para.m_bForward && m_history.Count > 0 && m_history.Peek().m_targetSys == para.m_targetSys)
+        else if (!para.m_bForward && m_history.Any(remembered => remembered.m_targetSys == para.m_targetSys))
         {
-            m_history.Pop();
+            while (m_history.Pop().m_targetSys != para.m_targetSys) { }
         }
         m_curPara = para;
         ESubSys endSys = CurSubSys;

@@ -156,14 +156,25 @@ public class BattleTests : IDisposable
         Assert.Contains("closeField", m_sent);
     }
 
+    // The arena's fight, as the player reaches it: arena, line-up, the field the core creates; the
+    // field fights by itself, ends back in the arena, whose back button goes to the lobby.
     [Fact]
-    public void AnArenaFieldFightsByItselfAndGoesBackToTheArena()
+    public void AnArenaFieldFightsByItselfAndGoesBackToTheArenaWhoseBackGoesToTheLobby()
     {
+        LineUp();
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(true, ESubSys.Arena) });
+        Frames(30);
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
         EnterField(GameClient.ESceneType.ESCENE_ARENA);
         Assert.Contains("autoFight 1", m_sent);
         m_core.HandleFieldCloseCmd();
         Frames(120);
         Assert.Equal(ESubSys.Arena, m_core.CurSubSys);
+        Assert.True(UICamera.Click(Active("ArenaRankSystem/Button_Back")));
+        Frames(5);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
     }
 
     [Fact]
