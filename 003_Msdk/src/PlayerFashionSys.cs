@@ -682,7 +682,7 @@ public class PlayerFashionSys : IPlayerFashionSysCallback
         {
             m_select = 0;
         }
-        FashionItemData data = m_dataMgr.GetBagFashionByIndex(m_type, m_select);
+        FashionItemData data = m_select >= 0 ? m_dataMgr.GetBagFashionByIndex(m_type, m_select) : null;
         m_ui.SetCurSelectBagFashion(m_select);
         m_ui.RefreshBagFashionInfo(data);
         m_ui.ShowBagPanelEquipBtn(data != null && data.Equip);

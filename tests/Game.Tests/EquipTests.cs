@@ -167,4 +167,61 @@ public class EquipScreensTests
         EngineLoop.RunFrames(5);
         Assert.Null(Boot.Find("0"));
     }
+    // The player's screen (E5) on one of its tabs.
+    static EldaRaCore PlayerScreen(string tab)
+    {
+        EldaRaCore core = Lobby();
+        core.Fashion_bag_.addPlayerFashion(new PlayerFashion { id_ = 11, guid_ = 511, state_ = 1 });
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Assert.Equal("Liu", Text("Label_RoleName"));
+        Boot.Click(tab, 20);
+        Boot.Sent();
+        return core;
+    }
+
+    // E6: a fashion in the bag is put on through the core.
+    [Fact]
+    public void E6_AFashionInTheBagIsEquippedThroughTheCore()
+    {
+        PlayerScreen("Toggle0");
+        Boot.Click("Button_Bag", 20);
+        Assert.NotNull(Boot.Find("FashionBagItem0"));
+        Boot.Click("Btn_Equip");
+        Assert.Equal(new[] { "equipFashion 1 11" }, Boot.Sent());
+    }
+
+    // E6: the bag of a player who holds no wings opens empty, with no wings to describe.
+    [Fact]
+    public void E6_AnEmptyWingsBagOpensWithNothingToEquip()
+    {
+        PlayerScreen("Toggle1");
+        Boot.Click("Button_Bag", 20);
+        Assert.NotNull(Boot.Find("FashionBagPanel"));
+        Assert.Null(Boot.Find("FashionInfo"));
+    }
+
+    // E8: the war souls' tab asks the core for their state; its activation answer is announced.
+    [Fact]
+    public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
+    {
+        EldaRaCore core = Lobby();
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Boot.Click("Toggle3", 20);
+        Assert.Contains("getAllWarSoulState", Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleBeginAcceptPlayerWarSoul>("set_handleBeginAcceptPlayerWarSoul")(core.local_client_id_, 1, 0, 0, 0, 0, 0, 0);
+        Boot.Core<ClientImport.ThandleActiveWarSoulSuc>("set_handleActiveWarSoulSuc")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("战魂激活成功"));
+    }
+
+    // H10: the star image's activation asks nothing while the core's table holds no next star.
+    [Fact]
+    public void H10_WithNoNextStarTheStarImageSaysAllAreActive()
+    {
+        PlayerScreen("Toggle2");
+        Boot.Click("Btn_Activate");
+        Assert.True(Boot.Shows("星象已全部激活"));
+        Assert.Empty(Boot.Sent());
+    }
 }
