@@ -250,4 +250,19 @@ public class HeroScreensTests
         Boot.Click("Button_OneKeyEquip");
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
     }
+
+    // H8: another player's line-up is asked of the core; its answer opens the dialog.
+    [Fact]
+    public void H8_AnotherPlayersLineupOpensOnTheCoresAnswer()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD);
+        PublicDialogSys.GetInstance().ShowLineupDialog(42);
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "queryPersonalLineup 42" }, Boot.Sent());
+        Assert.Null(Boot.Find("LookLineupDialog"));
+
+        Boot.Core<ClientImport.ThandlePersonalMsg>("set_handlePersonalMsg")(core.local_client_id_, 0, 0, 0, 0, 0, 0);
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find("LookLineupDialog"));
+    }
 }
