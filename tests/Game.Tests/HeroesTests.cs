@@ -186,9 +186,23 @@ public class HeroScreensTests
     {
         return new GameCard
         {
-            card_data_ = new GameClient.SCardData { card_sid_ = sid, init_star_ = 1 },
+            card_data_ = new GameClient.SCardData { card_sid_ = sid, init_star_ = 1, cardRes_ = "Hero_" + sid, cardName_ = "Zhao" },
             game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1, card_star_level_ = star },
+            official_rank_skill_ = new Dictionary<int, GameClient.UnitSkill>(),
         };
+    }
+
+    // The art table of the models (an engine asset, not in the repository) handed over empty, as
+    // the server's hot update hands a table over: every model is then its own prefab.
+    static void ModelTable()
+    {
+        string path = StreamingAssetUrl.GetPersistentServerPath("FingureMap.csv");
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+        System.IO.File.WriteAllText(path, "PrefabName\n");
+        bool loaded = false;
+        TGLocalDataManager.getInstance().ReloadAllClientFile(new List<string> { "FingureMap.csv" }, () => loaded = true);
+        Boot.RunUntil(() => loaded);
+        System.IO.File.Delete(path);
     }
 
     static string Text(string name)
@@ -203,16 +217,22 @@ public class HeroScreensTests
         return p;
     }
 
-    // H1: a hero whose fragments are all there is recruitable; the confirmation asks the core.
+    // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
+    // and its answer reveals the new hero.
     [Fact]
-    public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirm()
+    public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
-        Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        ModelTable();
         Assert.Equal("可招募", Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0");
         Boot.Click("Btn_Right");
         Assert.Equal(new[] { "activeCard 1001" }, Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
+        EngineLoop.RunFrames(10);
+        Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
