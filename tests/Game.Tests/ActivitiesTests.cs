@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -114,6 +116,44 @@ public class ActivitiesTests
         Assert.Equal("01:00:00", Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
+    }
+
+    // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
+    static void CommonMessage(EldaRaCore core, GameClient.EDll2CS msg, params int[] numbers)
+    {
+        var objs = new IntPtr[30];
+        for (int i = 0; i < numbers.Length; i++)
+        {
+            objs[i] = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SIntObj>());
+            Marshal.StructureToPtr(new GameClient.SIntObj { m_data = numbers[i] }, objs[i], false);
+        }
+        Boot.Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(core.local_client_id_, (int)msg, numbers.Length, objs);
+        EngineLoop.RunFrames(5);
+        Array.ForEach(objs, Marshal.FreeHGlobal);
+    }
+
+    // A22: the core's pray-lots window (open from yesterday to tomorrow) shows the lobby's button;
+    // entering asks for the window, and once the core confirms it, for the player's lots; the
+    // core's lots open the screen (score, rank), whose draw button asks for a draw.
+    [Fact]
+    public void ThePrayLotsPartyOpensWithTheCoresLotsAndDraws()
+    {
+        EldaRaCore core = Lobby();
+        int now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+        Assert.Null(Boot.Find("Button_Sortition"));
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_GetPrayLotsInfo, now - 86400, now + 86400, 1);
+
+        Boot.Click("Button_Sortition");
+        Assert.Equal(new[] { "praylotsmsg 4 0" }, Boot.Sent());
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_GetPrayLotsInfo, now - 86400, now + 86400, 1);
+        Assert.Equal(new[] { "praylotsmsg 3 0" }, Boot.Sent());
+        // 2 of 5 lots drawn, 120 points, first in the ranking
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_RefreshPrayLots, 2, 5, 120, 0, 1);
+        Assert.Equal("120", Text("lb_currScore"));
+        Assert.Equal("1", Text("lb_rankingNum"));
+
+        Boot.Click("Btn_Sortition");
+        Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
     }
 
     [Fact]
