@@ -420,7 +420,9 @@ public partial class EldaRaCore
     public override void handlePrayLotsMessage(int type, int cur_num, int max_num, int rank_idx, int hit_cnt) => Pump("handlePrayLotsMessage", type, cur_num, max_num, rank_idx, hit_cnt);
     public override void handlePrayLotsRankInfo(int luckyNumber, List<SPrayLotsRankInfo> rankList) => Pump("handlePrayLotsRankInfo", luckyNumber, rankList);
     public override void handlePrayLotsActivityInfo(int bgnTime, int endTime, int isOpen) => Pump("handlePrayLotsActivityInfo", bgnTime, endTime, isOpen != 0);
-    public override void handleLocatePlayerGotoInfo(Int64 p_id, int scene, float x, float y, Locate_PlayerInfo_Pack gps_player) => Pump("handleLocatePlayerGoto", p_id, scene, x, y, gps_player);
+    public override void handleLocatePlayerGotoInfo(Int64 p_id, int scene, float x, float y, Locate_PlayerInfo_Pack gps_player) => Pump("handleLocatePlayerGoto", scene, new LobbyPlayerInfo { m_playerID = (int)p_id, m_dbPlayerID = gps_player.id_, m_playerName = gps_player.name_, m_playerLv = gps_player.lev_, m_playerPower = gps_player.com_fight_ability_,
+        m_playerType = (EPlayerProfession)gps_player.prof_, m_vipLevel = gps_player.vip_, headIconId = gps_player.headIcon_id_, faminlyName = gps_player.family_name_, showFashion = gps_player.show_appearace_, wingId = gps_player.wingId_, fashionId = gps_player.fashioId_,
+        hairPlantId = gps_player.hair_plant_id_, customHairColor = gps_player.custom_hair_color_, bodyPlantId = gps_player.body_plant_id_, customBodyColor = gps_player.custom_body_color_, m_petCharacterInfo = PetDataHelper.GetPetCharacterInfo(gps_player) }, x, y);
     public override void handleLocatePlayerSync(Locate_PlayerSync data) => Pump("handleLocatePlayerSync", data);
     public override void handleLocatePlayerGotoRsp(int ret, int scene, float x, float y) => Pump("handleLocatePlayerGotoRsp", ret, scene, x, y);
     public override void handleLocateFreshNearbyRsp(int ret) => Pump("handleLocateFreshNearbyRsp", ret);

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Chat, friends, mail (O1, O2, O5), through the program as Player starts it: the lobby's buttons,
+// Chat, friends, mail, nearby players (O1, O2, O5, O7), through the program as Player starts it: the lobby's buttons,
 // the screens' clicks, the commands that reach the core and the core's answers as its callbacks.
 [Collection("GameClient")]
 public class SocialTests : IDisposable
@@ -118,6 +118,26 @@ public class SocialTests : IDisposable
         Boot.Core<ClientImport.ThandleReceieveAllPower>("set_handleReceieveAllPower")(core.local_client_id_, 6, 0);
         EngineLoop.RunFrames(5);
         Assert.Equal("没有可领取体力", Flash());
+    }
+
+    // O7: a player the core places in the lobby is listed by the nearby button; the player's menu
+    // asks the core to add them as a friend.
+    [Fact]
+    public void ANearbyPlayerTheCorePlacesIsListedAndAddedAsAFriend()
+    {
+        EldaRaCore core = Lobby();
+        // the lobby's players' scene, as placing the player's own figure sets it (the stand-in's
+        // lobby level holds no figure)
+        CommonBuildingsMgr.getInstance().SetCurSceneEnum(TGEnum.PlayerSceneEnum.LobbyPlayer);
+        IntPtr sun = Native(new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" });
+        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, sun);
+        Boot.Click("Button_NearBy", 30);
+        Assert.Equal("Sun", Text("Label_Name"));
+        Assert.Equal("33", Text("Label_Level"));
+
+        Boot.Click("RoleInfoItem");
+        Boot.Click("加为好友");
+        Assert.Equal(new[] { "applyAddFriend Sun" }, Boot.Sent());
     }
 
     // O1: the mini chat opens the chat; a line typed is sent on the world channel, and a line the
