@@ -156,6 +156,43 @@ public class ActivitiesTests
         Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
     }
 
+    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
+    {
+        var bytes = new List<byte>();
+        bytes.AddRange(BitConverter.GetBytes(0));
+        bytes.AddRange(BitConverter.GetBytes((ushort)1));
+        bytes.AddRange(BitConverter.GetBytes((int)cmd));
+        foreach (object field in fields)
+        {
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : BitConverter.GetBytes((int)field));
+        }
+        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
+        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
+        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        Marshal.FreeHGlobal(data);
+        EngineLoop.RunFrames(5);
+    }
+
+    // A18: the server's time-limited god-card event (open, the player's and the server's scores)
+    // shows the lobby's button, which opens the event with those scores; the event's end closes it.
+    [Fact]
+    public void TheTimeGodEventShowsTheServersScoresAndClosesWhenItEnds()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_TimeGod"));
+        long now = (long)GameClient.getDateSec();
+        // open, begin, end, remain, the player's score, the server's, no god scores, no top list
+        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 1, now - 60, now + 3600, 3600L, 30, 900, 0, 0);
+
+        Boot.Click("Button_TimeGod");
+        Assert.Equal("30", Text("Label_PlayerScore"));
+        Assert.Equal("900", Text("Label_ServerScore"));
+        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 0);
+        Assert.Null(Boot.Find("Label_PlayerScore"));
+        Assert.Null(Boot.Find("Button_TimeGod"));
+    }
+
     [Fact]
     public void TheShareGiftAndCarnivalAnswersCarryWhatTheirScreensRead()
     {
