@@ -193,6 +193,23 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Button_TimeGod"));
     }
 
+    // A10: the server's drop-ranking event, when its first field is 1, shows the lobby's button;
+    // the event asks for its state and the rankings, and the answer shows the items gathered.
+    [Fact]
+    public void TheDropRankingEventAsksForItsRankingsAndShowsTheItemsGathered()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_DropItemRanking"));
+        long now = (long)GameClient.getDateSec();
+        // 1, 0, begin, end, now, the time left to claim, the gathered item, 12 gathered, no items
+        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+
+        Boot.Click("Button_DropItemRanking", 30);
+        Assert.Equal(new[] { "getDropRankActivityInfo", "handleBillBoardTop", "getSortTop 5" }, Boot.Sent().Take(3));
+        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+        Assert.Equal("12", Text("Label_HaveItemCount"));
+    }
+
     [Fact]
     public void TheShareGiftAndCarnivalAnswersCarryWhatTheirScreensRead()
     {
