@@ -210,6 +210,42 @@ public class ActivitiesTests
         Assert.Equal("12", Text("Label_HaveItemCount"));
     }
 
+    // The choose-a-reward gift's state as the server sends it: begin, end, state, config, the
+    // activity (1: open), drawn, option 0 (a month card, a type, today's and 3 rewards to choose).
+    static void SelectGiveState(EldaRaCore core, int chosen)
+    {
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_COMOM_SYN_SELECT_GIVE_ACT, now - 60, now + 86400, 0, 30, 1, 0, 0, -1, chosen,
+            1, 0, 100, 1, 0, 200, 1, 0, 300, 1, 0, 400);
+    }
+
+    // A19: the server's choose-a-reward gift shows the lobby's button; the gift asks for its state,
+    // and a reward chosen for tomorrow is confirmed to the server; once chosen, no other is.
+    [Fact]
+    public void TheChooseARewardGiftSendsTheRewardChosenForTomorrow()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("SelectRewardGive"));
+        SelectGiveState(core, -1);
+
+        Boot.Click("SelectRewardGive", 30);
+        Assert.Contains("commerceAct_singleoperate 56 0", Boot.Sent());
+        SelectGiveState(core, -1);
+        Boot.Click("RewardItem_Select2");
+        Boot.Click("Button_SelectReward");
+        Assert.Equal(new[] { "commerceAct_singleoperate 56 1 2" }, Boot.Sent());
+
+        SelectGiveState(core, 2);
+        Boot.Click("RewardItem_Select3");
+        Assert.Equal("已经选择过了~", Flash());
+    }
+
+    // The last notice, faded or not.
+    static string Flash()
+    {
+        return EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
+    }
+
     [Fact]
     public void TheShareGiftAndCarnivalAnswersCarryWhatTheirScreensRead()
     {
