@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -114,6 +116,134 @@ public class ActivitiesTests
         Assert.Equal("01:00:00", Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
+    }
+
+    // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
+    static void CommonMessage(EldaRaCore core, GameClient.EDll2CS msg, params int[] numbers)
+    {
+        var objs = new IntPtr[30];
+        for (int i = 0; i < numbers.Length; i++)
+        {
+            objs[i] = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SIntObj>());
+            Marshal.StructureToPtr(new GameClient.SIntObj { m_data = numbers[i] }, objs[i], false);
+        }
+        Boot.Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(core.local_client_id_, (int)msg, numbers.Length, objs);
+        EngineLoop.RunFrames(5);
+        Array.ForEach(objs, Marshal.FreeHGlobal);
+    }
+
+    // A22: the core's pray-lots window (open from yesterday to tomorrow) shows the lobby's button;
+    // entering asks for the window, and once the core confirms it, for the player's lots; the
+    // core's lots open the screen (score, rank), whose draw button asks for a draw.
+    [Fact]
+    public void ThePrayLotsPartyOpensWithTheCoresLotsAndDraws()
+    {
+        EldaRaCore core = Lobby();
+        int now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+        Assert.Null(Boot.Find("Button_Sortition"));
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_GetPrayLotsInfo, now - 86400, now + 86400, 1);
+
+        Boot.Click("Button_Sortition");
+        Assert.Equal(new[] { "praylotsmsg 4 0" }, Boot.Sent());
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_GetPrayLotsInfo, now - 86400, now + 86400, 1);
+        Assert.Equal(new[] { "praylotsmsg 3 0" }, Boot.Sent());
+        // 2 of 5 lots drawn, 120 points, first in the ranking
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_RefreshPrayLots, 2, 5, 120, 0, 1);
+        Assert.Equal("120", Text("lb_currScore"));
+        Assert.Equal("1", Text("lb_rankingNum"));
+
+        Boot.Click("Btn_Sortition");
+        Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
+    }
+
+    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
+    {
+        var bytes = new List<byte>();
+        bytes.AddRange(BitConverter.GetBytes(0));
+        bytes.AddRange(BitConverter.GetBytes((ushort)1));
+        bytes.AddRange(BitConverter.GetBytes((int)cmd));
+        foreach (object field in fields)
+        {
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : BitConverter.GetBytes((int)field));
+        }
+        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
+        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
+        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        Marshal.FreeHGlobal(data);
+        EngineLoop.RunFrames(5);
+    }
+
+    // A18: the server's time-limited god-card event (open, the player's and the server's scores)
+    // shows the lobby's button, which opens the event with those scores; the event's end closes it.
+    [Fact]
+    public void TheTimeGodEventShowsTheServersScoresAndClosesWhenItEnds()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_TimeGod"));
+        long now = (long)GameClient.getDateSec();
+        // open, begin, end, remain, the player's score, the server's, no god scores, no top list
+        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 1, now - 60, now + 3600, 3600L, 30, 900, 0, 0);
+
+        Boot.Click("Button_TimeGod");
+        Assert.Equal("30", Text("Label_PlayerScore"));
+        Assert.Equal("900", Text("Label_ServerScore"));
+        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 0);
+        Assert.Null(Boot.Find("Label_PlayerScore"));
+        Assert.Null(Boot.Find("Button_TimeGod"));
+    }
+
+    // A10: the server's drop-ranking event, when its first field is 1, shows the lobby's button;
+    // the event asks for its state and the rankings, and the answer shows the items gathered.
+    [Fact]
+    public void TheDropRankingEventAsksForItsRankingsAndShowsTheItemsGathered()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_DropItemRanking"));
+        long now = (long)GameClient.getDateSec();
+        // 1, 0, begin, end, now, the time left to claim, the gathered item, 12 gathered, no items
+        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+
+        Boot.Click("Button_DropItemRanking", 30);
+        Assert.Equal(new[] { "getDropRankActivityInfo", "handleBillBoardTop", "getSortTop 5" }, Boot.Sent().Take(3));
+        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+        Assert.Equal("12", Text("Label_HaveItemCount"));
+    }
+
+    // The choose-a-reward gift's state as the server sends it: begin, end, state, config, the
+    // activity (1: open), drawn, option 0 (a month card, a type, today's and 3 rewards to choose).
+    static void SelectGiveState(EldaRaCore core, int chosen)
+    {
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_COMOM_SYN_SELECT_GIVE_ACT, now - 60, now + 86400, 0, 30, 1, 0, 0, -1, chosen,
+            1, 0, 100, 1, 0, 200, 1, 0, 300, 1, 0, 400);
+    }
+
+    // A19: the server's choose-a-reward gift shows the lobby's button; the gift asks for its state,
+    // and a reward chosen for tomorrow is confirmed to the server; once chosen, no other is.
+    [Fact]
+    public void TheChooseARewardGiftSendsTheRewardChosenForTomorrow()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("SelectRewardGive"));
+        SelectGiveState(core, -1);
+
+        Boot.Click("SelectRewardGive", 30);
+        Assert.Contains("commerceAct_singleoperate 56 0", Boot.Sent());
+        SelectGiveState(core, -1);
+        Boot.Click("RewardItem_Select2");
+        Boot.Click("Button_SelectReward");
+        Assert.Equal(new[] { "commerceAct_singleoperate 56 1 2" }, Boot.Sent());
+
+        SelectGiveState(core, 2);
+        Boot.Click("RewardItem_Select3");
+        Assert.Equal("已经选择过了~", Flash());
+    }
+
+    // The last notice, faded or not.
+    static string Flash()
+    {
+        return EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
     }
 
     [Fact]
