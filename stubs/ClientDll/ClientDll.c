@@ -173,7 +173,24 @@ int tickIncreaseMineFood(int a0, double a1) { return 0; }
 void *getMiningReward(int a) { return 0; }
 void *getMiner(long long a) { return 0; }
 int getShopTimeCd(int a0, unsigned char a1) { return 0; }
-double getGlobalVar(const char *a) { return 0; }
+/* The core's global values (its configs' GV_ names): none is loaded, so each reads 0 until a host
+ * puts one with putGlobalVar (not part of ClientDll, as takeTextInputs); a NULL name forgets them all. */
+static struct { char name[64]; double value; } global_vars[64];
+static int global_var_count;
+void putGlobalVar(const char *name, double value)
+{
+    int i = 0;
+    if (name == 0) { global_var_count = 0; return; }
+    while (i < global_var_count && strcmp(global_vars[i].name, name) != 0) i++;
+    if (i == sizeof global_vars / sizeof global_vars[0]) return;
+    if (i == global_var_count) strncpy(global_vars[global_var_count++].name, name, sizeof global_vars[0].name - 1);
+    global_vars[i].value = value;
+}
+double getGlobalVar(const char *a)
+{
+    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, a) == 0) return global_vars[i].value;
+    return 0;
+}
 int getGlobalRewards(const char *a0, void **a1) { return 0; }
 int getVersionBuildID(void) { return 0; }
 void *getVersionBuildStr(void) { return 0; }

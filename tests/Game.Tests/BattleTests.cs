@@ -158,7 +158,8 @@ public class BattleTests : IDisposable
         Assert.Contains("autoFight 1", m_sent);
         m_core.HandleFieldCloseCmd();
         Frames(120);
-        Assert.Equal(ESubSys.Arena, m_core.CurSubSys);
+        // the arena is entered (it asks the core for its ladder); without its level's art it goes back
+        Assert.Contains("challegeInit", m_sent);
     }
 
     [Fact]

@@ -6,7 +6,7 @@
 // tables' loading waits for the core). ToLobby() signs in and delivers the core's login answers, as
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
-// commands it was handed since the last call.
+// commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +22,7 @@ public static class Boot
     {
         EngineLoop.Reset();
         ResetSingletons();
+        putGlobalVar(null, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -35,10 +36,11 @@ public static class Boot
 
     // The login as a player makes it: the account signed in, the server entered, and the core's
     // answers: connected, logged in, the player's record, the user data. A player with a name goes
-    // to the lobby, one without to the role creation.
-    public static EldaRaCore ToLobby(string playerName = "Liu")
+    // to the lobby, one without to the role creation. The core's global values are those given.
+    public static EldaRaCore ToLobby(string playerName = "Liu", params (string Name, double Value)[] coreGlobals)
     {
         EldaRaCore core = Start();
+        foreach (var global in coreGlobals) putGlobalVar(global.Name, global.Value);
         SignInSdk.Login("tester");
         RunUntil(() => Find("Btn_EnterGame") != null);
         Click("Btn_EnterGame");
@@ -110,6 +112,9 @@ public static class Boot
     [DllImport("ClientDll")]
     static extern IntPtr takeTextInputs();
 
+    [DllImport("ClientDll")]
+    static extern void putGlobalVar(string name, double value);
+
     public static List<string> Sent()
     {
         return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -120,7 +125,7 @@ public static class Boot
     // again, and gets back its other statics (flags, names) as they stood at the first start.
     static Dictionary<FieldInfo, object> s_firstStatics;
 
-    static void ResetSingletons()
+    public static void ResetSingletons()
     {
         const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         var fields = typeof(GameStart).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)

@@ -226,7 +226,7 @@ public class InfrastructureTests
         typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         // the hero voices table as an update left it in the version folder, which the loader reads first
         Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
-        string table = StreamingAssetUrl.WriteVersionUrl + "HeroSoundMap.csv";
+        string table = StreamingAssetUrl.GetPersistentVersionPath("HeroSoundMap.csv");
         File.WriteAllText(table, "resName,sound,text\nHero_GuanYu,Sound/GuanYu_1,Blade\nHero_GuanYu,Sound/GuanYu_2,Horse\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         int loaded = 0;
         try
@@ -284,7 +284,7 @@ public class InfrastructureTests
         typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
         // the hero voices table as the server's file update left it; the client reloads it
         Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
-        string table = StreamingAssetUrl.WriteServerUrl + "HeroSoundMap.csv";
+        string table = StreamingAssetUrl.GetPersistentServerPath("HeroSoundMap.csv");
         File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         bool reloaded = false;
         try

@@ -50,6 +50,7 @@ public class MiniGamesTests : IDisposable
     public MiniGamesTests()
     {
         EngineLoop.Reset();
+        Boot.ResetSingletons();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<Host>());
         m_core.CreateManagers();
         GameClient.initGameClientEnv((text, level) => { }, "", "");

@@ -11,13 +11,16 @@ using Xunit;
 public class ShopsTests
 {
     // The lobby once its level has loaded.
-    static EldaRaCore Lobby()
+    static EldaRaCore Lobby(params (string, double)[] coreGlobals)
     {
-        EldaRaCore core = Boot.ToLobby();
+        EldaRaCore core = Boot.ToLobby("Liu", coreGlobals);
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.Sent();
         return core;
     }
+
+    // The core's limits under which the lobby shows the VIP button (a player below level 10 and VIP 5).
+    static readonly (string, double)[] VipButtonShown = { ("GV_VipPrivileteBtnLvLimit", 10), ("GV_VipPrivileteBtnVipLimit", 5) };
 
     static string Text(string name)
     {
@@ -108,7 +111,7 @@ public class ShopsTests
     [Fact]
     public void S3_TheVipButtonOpensTheRechargeAndOnlyTheCoresAnswerCreditsIt()
     {
-        EldaRaCore core = Lobby();
+        EldaRaCore core = Lobby(VipButtonShown);
         Boot.Click("Button_vipPrivelege", 30);
         Assert.Equal(ESubSys.ChargeSys, core.CurSubSys);
         Assert.Equal(new[] { "vipExtraMoneyStatus", "vipExtraShopStatus" }, Boot.Sent().FindAll(c => c.StartsWith("vipExtra")));
@@ -127,7 +130,7 @@ public class ShopsTests
     [Fact]
     public void S3_AVipPackThePlayerCannotPayForIsNotAskedFor()
     {
-        EldaRaCore core = Lobby();
+        EldaRaCore core = Lobby(VipButtonShown);
         Boot.Click("Button_vipPrivelege", 30);
         Boot.Sent();
         Boot.Click("Button_Buy");
@@ -139,6 +142,9 @@ public class ShopsTests
     public void S4_TheFirstTopUpPanelClaimsThroughTheCore()
     {
         EldaRaCore core = Lobby();
+        // the core: a first top-up activity runs, so the lobby shows its button
+        Boot.Core<ClientImport.ThandlePlayerFirstChargeData>("set_handlePlayerFirstChargeData")(core.local_client_id_, (int)EFirstChargeStatus.EFirstChargeStatus_Running, 1);
+        EngineLoop.RunFrames(2);
         Boot.Click("Button_FirstCharge");
         Assert.Contains("getFirstChargeData", Boot.Sent());
         Assert.NotNull(Boot.Find("FirstChargePanel(Clone)"));
