@@ -364,6 +364,58 @@ public class InfrastructureTests
         Assert.NotSame(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
     }
 
+    // I7: the start's update check asks the update server (NetServerLocation's address, this machine)
+    // for the client's file list, downloads a file that changed into the version folder, and the
+    // tables loaded after it read that file.
+    [Fact]
+    public void TheStartDownloadsAChangedTableFromTheUpdateServerAndTheGameReadsIt()
+    {
+        var asked = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        var answers = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["/netconfig"] = "null",
+            ["/clientconfig"] = "<Files><File fileLocalName=\"HeroSoundMap.csv\" fileServerName=\"v2/HeroSoundMap.csv\" MD5=\"2\"/></Files>",
+            ["/clientfile"] = "http://127.0.0.1:8700/files/",
+            ["/files/v2/HeroSoundMap.csv"] = "resName,sound,text\nHero_GuanYu,Sound/GuanYu_9,Updated\n",
+        };
+        var server = new System.Net.HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:8700/");
+        server.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            while (server.IsListening)
+            {
+                try
+                {
+                    System.Net.HttpListenerContext call = server.GetContext();
+                    asked.Enqueue(call.Request.Url.PathAndQuery);
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(answers.TryGetValue(call.Request.Url.AbsolutePath, out string answer) ? answer : "");
+                    call.Response.StatusCode = answer == null ? 404 : 200;
+                    call.Response.OutputStream.Write(body, 0, body.Length);
+                    call.Response.Close();
+                }
+                catch (System.Exception) { }
+            }
+        });
+        string folder = UnityEngine.Application.persistentDataPath + "/1.0.0/"; // version_config.xml's version
+        File.Delete(folder + "HeroSoundMap.csv");
+        File.Delete(folder + "ResourceVersion.xml");
+        try
+        {
+            Boot.Start();
+            Assert.Contains(asked, url => url.StartsWith("/clientconfig?phone=1&version=1.0.0&md5="));
+            Assert.Equal(answers["/files/v2/HeroSoundMap.csv"], File.ReadAllText(folder + "HeroSoundMap.csv"));
+            Assert.Contains("v2/HeroSoundMap.csv", File.ReadAllText(folder + "ResourceVersion.xml"));
+            Assert.Equal("Sound/GuanYu_9", TGLocalDataManager.GetLocalDataMap<HeroSoundDataMap>().GetHeroSoundListByResName("Hero_GuanYu")[0].sound);
+        }
+        finally
+        {
+            server.Stop();
+            File.Delete(folder + "HeroSoundMap.csv");
+            File.Delete(folder + "ResourceVersion.xml");
+        }
+    }
+
     class SoundListener : IEventHandler
     {
         public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
