@@ -13,6 +13,25 @@ public class InfrastructureTests
         return dir;
     }
 
+    // What the program logged (the console, errors included) while run ran.
+    static string Logged(System.Action run)
+    {
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out, errors = System.Console.Error;
+        System.Console.SetOut(log);
+        System.Console.SetError(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+            System.Console.SetError(errors);
+        }
+        return log.ToString();
+    }
+
     [Fact]
     public void FileLzmaCompressedAndDecompressedGivesTheSameBytes()
     {
@@ -69,26 +88,18 @@ public class InfrastructureTests
             "function getRegisterCommandList() return 'login', 'shop' end\n" +
             "function Update() frames = frames + 1 end\n" +
             "function UluaFunc() Debug.Log('lua after ' .. frames .. ' frames') end");
-        var log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        System.Console.SetError(log);
-        try
+        string log = Logged(() =>
         {
             UnityEngine.EngineLoop.RunFrames(2);
             UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, true);
             UnityEngine.EngineLoop.RunFrames(1);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
-        }
+        });
+        UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
 
-        Assert.Contains("Register Command:login", log.ToString());
-        Assert.Contains("Register Command:shop", log.ToString());
-        Assert.Contains("lua after 3 frames", log.ToString());
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Contains("Register Command:login", log);
+        Assert.Contains("Register Command:shop", log);
+        Assert.Contains("lua after 3 frames", log);
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]
@@ -143,16 +154,6 @@ public class InfrastructureTests
         Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
     }
 
-    // The last text command that reached the core stand-in.
-    static string LastCommand()
-    {
-        var core = System.Runtime.InteropServices.NativeLibrary.Load("libClientDll.so", typeof(GameClient).Assembly, null);
-        var take = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<TakeTextInputs>(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "takeTextInputs"));
-        string[] lines = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(take()).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
-        return lines.Length == 0 ? null : lines[lines.Length - 1];
-    }
-
-    delegate System.IntPtr TakeTextInputs();
 
     [Fact]
     public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
@@ -173,7 +174,7 @@ public class InfrastructureTests
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
-        Assert.Equal("sendActivityFileName ", LastCommand());
+        Assert.Equal("sendActivityFileName ", Boot.Sent().LastOrDefault());
 
         System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.TReceieveConfigFileFormServer>(
             TestClient.CoreCallback("set_receieveConfigFileFormServer"))(core.local_client_id_, "act_sign.xml", 7, "<sign/>");
@@ -185,7 +186,7 @@ public class InfrastructureTests
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
-        Assert.Equal("sendActivityFileName act_sign.xml,7", LastCommand());
+        Assert.Equal("sendActivityFileName act_sign.xml,7", Boot.Sent().LastOrDefault());
     }
 
     [Fact]
@@ -320,23 +321,16 @@ public class InfrastructureTests
     public void TheCoresLogLinesReachTheLogAndDebugLinesAreFilteredOut()
     {
         Boot.Start();
-        var log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try
+        string log = Logged(() =>
         {
             Boot.Core<ClientImport.GameOutputLog>("setGameOutputLog")("core: field 7 loaded", 3);
             EldaRaCore.HandleGMCmd("timer");
             UnityEngine.EngineLoop.RunFrames(2);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
+        });
 
-        Assert.Contains("core: field 7 loaded", log.ToString());
+        Assert.Contains("core: field 7 loaded", log);
         Assert.Contains("timer", Boot.Sent());
-        Assert.DoesNotContain("Current time is", log.ToString());
+        Assert.DoesNotContain("Current time is", log);
     }
 
     // A resource handed to the resource manager is kept under its path; one that the load-path table
