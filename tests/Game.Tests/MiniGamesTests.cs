@@ -266,7 +266,8 @@ public class MiniGamesTests : IDisposable
     }
 
     // N9: the dice board asks the core for its state when the board has loaded, shows the throws
-    // left and the rounds, and walks the player's figure the thrown number of squares.
+    // left and the rounds, and walks the player's figure the thrown number of squares; a throw
+    // the core refuses moves nothing.
     [Fact]
     public void TheDiceBoardShowsItsStateAndWalksTheThrownSquares()
     {
@@ -287,6 +288,12 @@ public class MiniGamesTests : IDisposable
         TravelAnswer(0, 3, 2, 3);
         Frames(300);
         Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+
+        // the core refuses a throw with none left: its reason shows, the figure stays
+        TravelAnswer(9, 2, 5, 0);
+        Frames(300);
+        Assert.True(Shows("游历次数不足"));
+        Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
     }
 
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
@@ -299,8 +306,11 @@ public class MiniGamesTests : IDisposable
         Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);
         Assert.Subset(new HashSet<string>(Sent()), new HashSet<string> { "mine_get_rob_logs 0", "mine_search_players 0", "mine_search_players 1" });
 
+        // before the core's answers: no log to list, no own mine to enter
         Click("Button_MineRecord");
         Assert.True(Shows("暂无记录！"));
+        Click("Button_Mine");
+        Assert.True(Shows("服务器玩家挖矿数据未获取"));
 
         // the player's own miner (a search of kind 0)
         Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, 0, Native(new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" }), new IntPtr[8]);
