@@ -225,7 +225,7 @@ public partial class EldaRaCore
     public override void HandleResetDailyCounterCmd() => Pump("HandleResetDailyCounterCmd");
     public override void HandleGetSceneChestReward(List<PlayerReward> rewards) => Pump("HandleGetSceneChestReward", rewards);
     public override void HandleAutoGetFightRewardCmd(List<PlayerReward> rewards) => Pump("HandleAutoGetFightRewardCmd", rewards);
-    public override void HandleCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleCarnivalItemStatusCmd", guid, status, value, cur_total_weight);
+    public override void HandleCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleCarnivalItemStatusCmd", new CarnivalServerData { id = guid, state = (ECarnivalTaskStatus)status, progress = value, point = cur_total_weight });
     public override void HandleCarnivalGlobaleStatusCmd(int system_status, int cur_total_weight, int award_flag, int period_day, int over_cd_time, int stage_reward_counts) => Pump("HandleCarnivalGlobaleStatusCmd", system_status, cur_total_weight, award_flag, period_day, over_cd_time, stage_reward_counts);
     public override void HandleMondayWelfareStatusCmd(MondayWelfareData monday_welfare_data) => Pump("HandleMondayWelfareStatusCmd", monday_welfare_data);
     public override void HandleMondayWelfareSingleStatusCmd(int activity_type, int id, int i_ret) => Pump("HandleMondayWelfareSingleStatusCmd", activity_type, id, i_ret);
@@ -434,7 +434,9 @@ public partial class EldaRaCore
     public override void handlePrayLotsMessage(int type, int cur_num, int max_num, int rank_idx, int hit_cnt) => Pump("handlePrayLotsMessage", type, cur_num, max_num, rank_idx, hit_cnt);
     public override void handlePrayLotsRankInfo(int luckyNumber, List<SPrayLotsRankInfo> rankList) => Pump("handlePrayLotsRankInfo", luckyNumber, rankList);
     public override void handlePrayLotsActivityInfo(int bgnTime, int endTime, int isOpen) => Pump("handlePrayLotsActivityInfo", bgnTime, endTime, isOpen != 0);
-    public override void handleLocatePlayerGotoInfo(Int64 p_id, int scene, float x, float y, Locate_PlayerInfo_Pack gps_player) => Pump("handleLocatePlayerGoto", p_id, scene, x, y, gps_player);
+    public override void handleLocatePlayerGotoInfo(Int64 p_id, int scene, float x, float y, Locate_PlayerInfo_Pack gps_player) => Pump("handleLocatePlayerGoto", scene, new LobbyPlayerInfo { m_playerID = (int)p_id, m_dbPlayerID = gps_player.id_, m_playerName = gps_player.name_, m_playerLv = gps_player.lev_, m_playerPower = gps_player.com_fight_ability_,
+        m_playerType = (EPlayerProfession)gps_player.prof_, m_vipLevel = gps_player.vip_, headIconId = gps_player.headIcon_id_, faminlyName = gps_player.family_name_, showFashion = gps_player.show_appearace_, wingId = gps_player.wingId_, fashionId = gps_player.fashioId_,
+        hairPlantId = gps_player.hair_plant_id_, customHairColor = gps_player.custom_hair_color_, bodyPlantId = gps_player.body_plant_id_, customBodyColor = gps_player.custom_body_color_, m_petCharacterInfo = PetDataHelper.GetPetCharacterInfo(gps_player) }, x, y);
     public override void handleLocatePlayerSync(Locate_PlayerSync data) => Pump("handleLocatePlayerSync", data);
     public override void handleLocatePlayerGotoRsp(int ret, int scene, float x, float y) => Pump("handleLocatePlayerGotoRsp", ret, scene, x, y);
     public override void handleLocateFreshNearbyRsp(int ret) => Pump("handleLocateFreshNearbyRsp", ret);
@@ -625,7 +627,7 @@ public partial class EldaRaCore
     public override void handleTimeLimitGodCardInfo(STimeLimitGodCardInfo info) => Pump("handleTimeLimitGodCardInfo", info);
     public override void handleHoildayCarnivalInfo(HoildayActInfo act_info) => Pump("hoildayCarnivalActInfo", act_info);
     public override void handleHoildayDetailInfo(HoildayDeTialInfo detail_info) => Pump("hoildayCarnivalActCurIndex", detail_info);
-    public override void HandleHoildayCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleHoildayCarnivalItemStatusCmd", guid, status, value, cur_total_weight);
+    public override void HandleHoildayCarnivalItemStatusCmd(int guid, int status, int value, int cur_total_weight) => Pump("HandleHoildayCarnivalItemStatusCmd", new FestiCarnivalServerData { id = guid, state = (ECarnivalTaskStatus)status, progress = value, point = cur_total_weight });
     public override void HandleHoildayCarnivalGlobaleStatusCmd(int system_status, int cur_total_weight, int award_flag, int period_day, int over_cd_time, int overed_times) => Pump("HandleHoildayCarnivalGlobaleStatusCmd", system_status, cur_total_weight, award_flag, period_day, over_cd_time, overed_times);
     public override void HandleHoildayCarnGlobalRewardStatusCmd(int system_status) => Pump("HandleHoildayCarnGlobalRewardStatusCmd", system_status);
     public override void handleShakeHeartAppear() => Pump("handleShakeHeartAppear");
@@ -697,7 +699,12 @@ public partial class EldaRaCore
     public override void handleBackflowSynState() => Pump("handleBackflowSynState");
     public override void handleBackFlowEndState(int is_open) => Pump("handleBackFlowEndState", is_open);
     public override void handleBackFlowCsvUpdate() => Pump("handleBackFlowCsvUpdate");
-    public override void handleResetRealNameFlag() => Pump("handleResetRealNameFlag");
+    public override void handleResetRealNameFlag()
+    {
+        // The lobby shows the real-name button to an unchecked player once the server has sent the flag.
+        LobbySys.SetHasReceiveResetRealNameFlag(true);
+        Pump("handleResetRealNameFlag");
+    }
     public override void handleRealNameRewards(List<PlayerReward> rewards) => Pump("handleRealNameRewards", rewards);
     public override void handleActivateCodeExchange(E_ActivateCodeExchangeErrorType rtCode, List<PlayerReward> rewards) => Pump("handleActivateCodeExchange", rtCode, rewards);
     public override void handlePlatformComment() => Pump("handlePlatformComment");
@@ -712,14 +719,14 @@ public partial class EldaRaCore
     public override void handleConquerEndElim() => Pump("handleConquerEndElim");
     public override void handleConquerBeginPeak() => Pump("handleConquerBeginPeak");
     public override void handleConquerEndPeak() => Pump("handleConquerEndPeak");
-    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", stage, round, battleId);
+    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", (int)stage, round, battleId);
     public override void handleConquerEndRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerEndRound", stage, round, battleId);
     public override void handleConquerStartBattle(int battleId) => Pump("handleConquerStartBattle", battleId);
     public override void handleConquerSyncBattleInfo(int ret, int battleId) => Pump("handleConquerSyncBattleInfo", ret, battleId);
     public override void handleConquerDrawReward(int ret, int battleId, List<PlayerReward> rewards) => Pump("handleConquerDrawReward", ret, battleId, rewards);
     public override void handleConquerLogInfo(int log_begin_index, List<SConquerLogInfo> loginfos) => Pump("handleConquerLogInfo", log_begin_index, loginfos);
     public override void handleConquerGetBetInfo(int bet_ret) => Pump("handleConquerGetBetInfo", bet_ret);
-    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_index, bet_type, bet_ret);
+    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_ret, bet_index, bet_type);
     public override void handleConquerRankList(int err_code) => Pump("handleConquerSyncRankingList", err_code);
     public override void handleConquerShareVideo(int err_code) => Pump("handleConquerShareVideo", err_code);
     public override void handleConquerShopInfo(int err_code, List<SConquerShopInfo> shopItems) => Pump("handleConquerShopInfo", err_code, shopItems);
