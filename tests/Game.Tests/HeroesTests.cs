@@ -146,22 +146,6 @@ public class HeroesTests : IDisposable
         Assert.Equal(5, m_core.general_sys_.GetGenInfo(1990).m_ucLevel);
         Assert.Equal(3, m_listener.Heard.FindAll(d => d.m_cmd == "HandleGeneralUpdateInfoCmd").Count);
     }
-
-    [Fact]
-    public void ACardDrawReachesTheRecruitScreenWithWhatWasDrawn()
-    {
-        var items = new IntPtr[10];
-        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
-        items[1] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
-
-        Core<ClientImport.ThandleLotteryResult>("set_handleLotteryResult")(m_core.local_client_id_, 2, items, 8, 1);
-
-        object[] args = m_listener.Args("HandleLotteryResultCmd");
-        var drawn = (List<GameClient.SLotteryResultItem>)args[0];
-        Assert.Equal(new[] { 1004, 0 }, drawn.ConvertAll(i => i.card_id_));
-        Assert.Equal(30013, drawn[1].item_id_);
-        Assert.Equal(new object[] { 8, (byte)1 }, new[] { args[1], args[2] });
-    }
 }
 
 // The same jobs through the screens, as the program reaches them from the lobby (the lobby's
@@ -284,5 +268,20 @@ public class HeroScreensTests
         Boot.Core<ClientImport.ThandlePersonalMsg>("set_handlePersonalMsg")(core.local_client_id_, 0, 0, 0, 0, 0, 0);
         EngineLoop.RunFrames(5);
         Assert.NotNull(Boot.Find("LookLineupDialog"));
+    }
+    // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
+    [Fact]
+    public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY, Hero(1004, 1));
+        ModelTable();
+        var items = new IntPtr[10];
+        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
+        items[1] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
+        Boot.Core<ClientImport.ThandleLotteryResult>("set_handleLotteryResult")(core.local_client_id_, 2, items, 8, 1);
+        EngineLoop.RunFrames(10);
+
+        Assert.NotNull(Boot.Find("LotteryRewardPanel"));
+        Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 }
