@@ -224,4 +224,17 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("星象已全部激活"));
         Assert.Empty(Boot.Sent());
     }
+    // E4: an item to be had elsewhere shows where to get it, here nowhere the core names.
+    [Fact]
+    public void E4_AnItemsSourcesShowFromTheBag()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        Open(GameClient.ELimitSystemType.ELST_BAG);
+
+        Boot.Click("Btn_Detail");
+        Assert.Equal("[e0edf3]5[85d8ff] 件", Boot.Find("ItemGetFromDialog").GetGameObjectByName("Label_ItemCount").GetComponent<UILabel>().text);
+        Assert.NotNull(Boot.Find("Label_NoGetWay"));
+    }
 }
