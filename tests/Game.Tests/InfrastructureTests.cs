@@ -13,6 +13,25 @@ public class InfrastructureTests
         return dir;
     }
 
+    // What the program logged (the console, errors included) while run ran.
+    static string Logged(System.Action run)
+    {
+        var log = new StringWriter();
+        TextWriter console = System.Console.Out, errors = System.Console.Error;
+        System.Console.SetOut(log);
+        System.Console.SetError(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+            System.Console.SetError(errors);
+        }
+        return log.ToString();
+    }
+
     [Fact]
     public void FileLzmaCompressedAndDecompressedGivesTheSameBytes()
     {
@@ -69,26 +88,18 @@ public class InfrastructureTests
             "function getRegisterCommandList() return 'login', 'shop' end\n" +
             "function Update() frames = frames + 1 end\n" +
             "function UluaFunc() Debug.Log('lua after ' .. frames .. ' frames') end");
-        var log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        System.Console.SetError(log);
-        try
+        string log = Logged(() =>
         {
             UnityEngine.EngineLoop.RunFrames(2);
             UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, true);
             UnityEngine.EngineLoop.RunFrames(1);
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-            UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
-        }
+        });
+        UnityEngine.Input.SetKey(UnityEngine.KeyCode.B, false);
 
-        Assert.Contains("Register Command:login", log.ToString());
-        Assert.Contains("Register Command:shop", log.ToString());
-        Assert.Contains("lua after 3 frames", log.ToString());
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Contains("Register Command:login", log);
+        Assert.Contains("Register Command:shop", log);
+        Assert.Contains("lua after 3 frames", log);
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]
@@ -143,16 +154,6 @@ public class InfrastructureTests
         Assert.False(next.local_save_.nodes_.ContainsKey("blank"));
     }
 
-    // The last text command that reached the core stand-in.
-    static string LastCommand()
-    {
-        var core = System.Runtime.InteropServices.NativeLibrary.Load("libClientDll.so", typeof(GameClient).Assembly, null);
-        var take = System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<TakeTextInputs>(System.Runtime.InteropServices.NativeLibrary.GetExport(core, "takeTextInputs"));
-        string[] lines = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(take()).Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
-        return lines.Length == 0 ? null : lines[lines.Length - 1];
-    }
-
-    delegate System.IntPtr TakeTextInputs();
 
     [Fact]
     public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
@@ -173,7 +174,7 @@ public class InfrastructureTests
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
-        Assert.Equal("sendActivityFileName ", LastCommand());
+        Assert.Equal("sendActivityFileName ", Boot.Sent().LastOrDefault());
 
         System.Runtime.InteropServices.Marshal.GetDelegateForFunctionPointer<ClientImport.TReceieveConfigFileFormServer>(
             TestClient.CoreCallback("set_receieveConfigFileFormServer"))(core.local_client_id_, "act_sign.xml", 7, "<sign/>");
@@ -185,7 +186,7 @@ public class InfrastructureTests
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
-        Assert.Equal("sendActivityFileName act_sign.xml,7", LastCommand());
+        Assert.Equal("sendActivityFileName act_sign.xml,7", Boot.Sent().LastOrDefault());
     }
 
     [Fact]
@@ -215,18 +216,45 @@ public class InfrastructureTests
         }
     }
 
-    [Fact]
-    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    // A program started anew, without its screens: the core, its managers, a table loader that has
+    // loaded nothing yet.
+    static EldaRaCore StartedCore()
     {
         UnityEngine.EngineLoop.Reset();
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
         core.CreateManagers();
-        // a program started anew: the loader loads its tables once
         typeof(TGLocalDataManager).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        return core;
+    }
+
+    // A table as the server's file update leaves it in the folder of a server of the test's own; the
+    // client reloads it.
+    static void ServerTableReloaded(string file, string text, AllConfigLoaded loaded)
+    {
+        StreamingAssetUrl.SetSeverUrl("infra-test");
+        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
+        string table = StreamingAssetUrl.GetPersistentServerPath(file);
+        File.WriteAllText(table, text);
+        try
+        {
+            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { file }, loaded);
+            UnityEngine.EngineLoop.RunFrames(3);
+        }
+        finally
+        {
+            File.Delete(table);
+        }
+    }
+
+    [Fact]
+    public void TableFilesLoadedAtTheStartAndLookedUpByName()
+    {
+        EldaRaCore core = StartedCore();
         // the hero voices table as an update left it in the version folder, which the loader reads first
+        StreamingAssetUrl.SetVersionUrl("tables-test");
         Directory.CreateDirectory(StreamingAssetUrl.WriteVersionUrl);
-        string table = StreamingAssetUrl.WriteVersionUrl + "HeroSoundMap.csv";
+        string table = StreamingAssetUrl.GetPersistentVersionPath("HeroSoundMap.csv");
         File.WriteAllText(table, "resName,sound,text\nHero_GuanYu,Sound/GuanYu_1,Blade\nHero_GuanYu,Sound/GuanYu_2,Horse\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         int loaded = 0;
         try
@@ -251,6 +279,7 @@ public class InfrastructureTests
     [Fact]
     public void PlayerSettingSavedIsReadAfterARestart()
     {
+        File.Delete(UnityEngine.Application.persistentDataPath + "/PlayerPrefs.txt"); // a device with no preferences yet
         UnityEngine.EngineLoop.Reset();
         var setting = new PreserveSetting();
         setting.SetUserName("liu");
@@ -265,6 +294,122 @@ public class InfrastructureTests
         Assert.Equal(0, restarted.GetFightSpeedIdx());
     }
 
+    // The login picks the effects from the device's score; the effect table's score for this
+    // device's name outranks the measured one, and what the player chose outranks both.
+    [Fact]
+    public void ADeviceTheEffectTableNamesGetsTheEffectsOfItsScoreUntilThePlayerChooses()
+    {
+        File.Delete(UnityEngine.Application.persistentDataPath + "/PlayerPrefs.txt"); // no choice made yet
+        StartedCore();
+        HWInfoDevice.Register(); // the device-info plugin, as the host registers it
+        ServerTableReloaded("PhoneEffectLevelConfig.csv", "DeviceName,PhonePoint\nOther,9000\n" + UnityEngine.SystemInfo.deviceName + ",2500\n", () => { });
+
+        var setting = new PreserveSetting();
+        setting.InitEffectData();
+        Assert.Equal((8, 1, true), (setting.LobbyPlayerNum, setting.RoleEffectLevel, setting.OpenParticleEffect));
+        setting.OpenParticleEffect = false;
+
+        UnityEngine.EngineLoop.Reset();
+        var restarted = new PreserveSetting();
+        restarted.InitEffectData();
+        Assert.False(restarted.OpenParticleEffect);
+    }
+
+    // The native core's log lines reach the program's log; the managed side's lines pass only up to
+    // the normal level (the core's clock, asked for with "timer", answers at the debug level).
+    [Fact]
+    public void TheCoresLogLinesReachTheLogAndDebugLinesAreFilteredOut()
+    {
+        Boot.Start();
+        string log = Logged(() =>
+        {
+            Boot.Core<ClientImport.GameOutputLog>("setGameOutputLog")("core: field 7 loaded", 3);
+            EldaRaCore.HandleGMCmd("timer");
+            UnityEngine.EngineLoop.RunFrames(2);
+        });
+
+        Assert.Contains("core: field 7 loaded", log);
+        Assert.Contains("timer", Boot.Sent());
+        Assert.DoesNotContain("Current time is", log);
+    }
+
+    // A resource handed to the resource manager is kept under its path; one that the load-path table
+    // gives a wait time is dropped when that many seconds have passed, the others only when released.
+    [Fact]
+    public void AKeptResourceWithAWaitTimeIsDroppedWhenItEndsAndOthersWhenReleased()
+    {
+        GameResourceMgr resources = StartedCore().GetResourceMgr();
+        ServerTableReloaded("AssetBundleLoadPathPool.csv", "id,des,path,ids,level,sys,type,wait\nint,string,string,string,int,int,int,int\n1,login,UI/LoginPanel,,0,0,0,2\n", resources.Initiate);
+        var login = new UnityEngine.GameObject("LoginPanel");
+        var main = new UnityEngine.GameObject("MainPanel");
+        resources.AddResourceByPath("UI/LoginPanel", login);
+        resources.AddResourceByPath("UI/MainPanel", main);
+
+        for (int second = 0; second < 2; second++)
+        {
+            Assert.Same(login, resources.GetResourceByPath<UnityEngine.GameObject>("UI/LoginPanel"));
+            UnityEngine.EngineLoop.RunFrames(31);
+            resources.Update(); // as the start ticks it every frame
+        }
+
+        Assert.NotSame(login, resources.GetResourceByPath<UnityEngine.GameObject>("UI/LoginPanel"));
+        Assert.Same(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
+        resources.ReleaseResource("UI/MainPanel");
+        Assert.NotSame(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
+    }
+
+    // I7: the start's update check asks the update server (NetServerLocation's address, this machine)
+    // for the client's file list, downloads a file that changed into the version folder, and the
+    // tables loaded after it read that file.
+    [Fact]
+    public void TheStartDownloadsAChangedTableFromTheUpdateServerAndTheGameReadsIt()
+    {
+        var asked = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        var answers = new System.Collections.Generic.Dictionary<string, string>
+        {
+            ["/netconfig"] = "null",
+            ["/clientconfig"] = "<Files><File fileLocalName=\"HeroSoundMap.csv\" fileServerName=\"v2/HeroSoundMap.csv\" MD5=\"2\"/></Files>",
+            ["/clientfile"] = "http://127.0.0.1:8700/files/",
+            ["/files/v2/HeroSoundMap.csv"] = "resName,sound,text\nHero_GuanYu,Sound/GuanYu_9,Updated\n",
+        };
+        var server = new System.Net.HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:8700/");
+        server.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            while (server.IsListening)
+            {
+                try
+                {
+                    System.Net.HttpListenerContext call = server.GetContext();
+                    asked.Enqueue(call.Request.Url.PathAndQuery);
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(answers.TryGetValue(call.Request.Url.AbsolutePath, out string answer) ? answer : "");
+                    call.Response.StatusCode = answer == null ? 404 : 200;
+                    call.Response.OutputStream.Write(body, 0, body.Length);
+                    call.Response.Close();
+                }
+                catch (System.Exception) { }
+            }
+        });
+        string folder = UnityEngine.Application.persistentDataPath + "/1.0.0/"; // version_config.xml's version
+        File.Delete(folder + "HeroSoundMap.csv");
+        File.Delete(folder + "ResourceVersion.xml");
+        try
+        {
+            Boot.Start();
+            Assert.Contains(asked, url => url.StartsWith("/clientconfig?phone=1&version=1.0.0&md5="));
+            Assert.Equal(answers["/files/v2/HeroSoundMap.csv"], File.ReadAllText(folder + "HeroSoundMap.csv"));
+            Assert.Contains("v2/HeroSoundMap.csv", File.ReadAllText(folder + "ResourceVersion.xml"));
+            Assert.Equal("Sound/GuanYu_9", TGLocalDataManager.GetLocalDataMap<HeroSoundDataMap>().GetHeroSoundListByResName("Hero_GuanYu")[0].sound);
+        }
+        finally
+        {
+            server.Stop();
+            File.Delete(folder + "HeroSoundMap.csv");
+            File.Delete(folder + "ResourceVersion.xml");
+        }
+    }
+
     class SoundListener : IEventHandler
     {
         public readonly System.Collections.Generic.List<string> Paths = new System.Collections.Generic.List<string>();
@@ -275,27 +420,12 @@ public class InfrastructureTests
     [Fact]
     public void HeroVoiceFromAReloadedTablePlaysOneLineAtATime()
     {
-        UnityEngine.EngineLoop.Reset();
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
-        core.CreateManagers();
+        EldaRaCore core = StartedCore();
         var sounds = new SoundListener();
         core.GetEventMgr().RegisterHandler(sounds, EventMainType.Sound);
         typeof(HeroSoundMgr).GetField("m_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        // the hero voices table as the server's file update left it; the client reloads it
-        Directory.CreateDirectory(StreamingAssetUrl.WriteServerUrl);
-        string table = StreamingAssetUrl.WriteServerUrl + "HeroSoundMap.csv";
-        File.WriteAllText(table, "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n");
         bool reloaded = false;
-        try
-        {
-            TGLocalDataManager.getInstance().ReloadAllClientFile(new System.Collections.Generic.List<string> { "HeroSoundMap.csv" }, () => reloaded = true);
-            UnityEngine.EngineLoop.RunFrames(3);
-        }
-        finally
-        {
-            File.Delete(table);
-        }
+        ServerTableReloaded("HeroSoundMap.csv", "resName,sound,text\nHero_ZhaoYun,Sound/ZhaoYun_1,Spear\n", () => reloaded = true);
         Assert.True(reloaded);
 
         TimerHelper.Update(UnityEngine.Time.time); // the game's timers tick on this run's clock, as the start ticks them
