@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -182,5 +184,53 @@ public class LobbyTests
         Boot.Start();
         EngineLoop.RunFrames(3);
         Assert.Null(Boot.Find("LoadingSystem"));
+    }
+
+    // A table as the server's file update hands it over (the client reloads it from the server folder).
+    static void ServerTable(string name, string csv)
+    {
+        string path = StreamingAssetUrl.GetPersistentServerPath(name + ".csv");
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, csv);
+        bool loaded = false;
+        TGLocalDataManager.getInstance().ReloadAllClientFile(new List<string> { name + ".csv" }, () => loaded = true);
+        Boot.RunUntil(() => loaded);
+        File.Delete(path);
+    }
+
+    // B3: the lobby's PvE button lists its table's entrances; an open one without an NPC opens its system.
+    [Fact]
+    public void ThePvEButtonListsItsEntrancesAndOneOpensItsSystem()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        ServerTable("SpecialSysEnterConfig", "id,type,texture,limit,npc,unopen,descrip\n1,pve,Tex/Mail,MAIL,,locked,the mail\n2,pvp,Tex/Shop,ELST_SHOP,,locked,the shop");
+        Boot.Click("Button_PvE");
+        Assert.True(Boot.Shows("the mail"));
+        Assert.False(Boot.Shows("the shop"));
+
+        Assert.True(UICamera.Click(Boot.Find("SpecialEnterSysDialog").transform.Find("ScrollView/0").gameObject));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(ESubSys.Email, core.CurSubSys);
+    }
+
+    // B8: the settings' rename, without the rename card it needs, sends the name typed once its
+    // price in diamonds is confirmed, and not while the diamonds held are short of the core's price.
+    [Fact]
+    public void ARenameIsSentOnlyWhenThePriceIsCoveredAndConfirmed()
+    {
+        EldaRaCore core = Boot.ToLobby("Liu", ("GV_PlayerReName_Cost", 30), ("GV_PlayerReName_ItemCost", 1));
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 20, 0);
+        Boot.Click("Sprite_HeadIcon");
+        Boot.Click("Btn_ChangeName");
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "Zhao", false));
+        Boot.Click("Btn_Confirm");
+        Assert.DoesNotContain(Boot.Sent(), command => command.StartsWith("updatePlayerName"));
+        Assert.True(ResourcesLackSys.GetInstance().showed());
+        Boot.Click("Btn_Left");
+
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 35, 0);
+        Boot.Click("Btn_Confirm");
+        Boot.Click("Btn_Left");
+        Assert.Contains("updatePlayerName Zhao", Boot.Sent());
     }
 }
