@@ -371,4 +371,25 @@ public class BattleTests : IDisposable
         Frames(2);
         Assert.Contains("requestNode 3", m_sent);
     }
+
+    // The auto-fight button asks the core; the core's answer lights it and keeps the choice for
+    // the next battle; pressed again it asks for manual play, from the next round.
+    [Fact]
+    public void TheAutoFightButtonAsksTheCoreWhoseAnswerLightsItAndIsKept()
+    {
+        EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("LeftBottomBtns/Button_AutoAttack")));
+        Frames(2);
+        Assert.Equal(new[] { "autoFight 1" }, m_sent.Where(c => c.StartsWith("autoFight")));
+        m_core.HandleAutoFightCmd(1);
+        Frames(2);
+        Assert.Equal("button1_1", Active("Button_AutoAttack/Sprite_AutoIcon").GetComponent<UISprite>().spriteName);
+        Assert.True(PreserveSetting.GetInstance().GetAutoFight());
+
+        Assert.True(UICamera.Click(Active("LeftBottomBtns/Button_AutoAttack")));
+        Frames(2);
+        Assert.True(Boot.Shows("下回合切换手动操作。"));
+        Assert.Equal(new[] { "autoFight 1", "autoFight 0" }, m_sent.Where(c => c.StartsWith("autoFight")));
+    }
 }
