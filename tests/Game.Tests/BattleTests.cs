@@ -392,4 +392,19 @@ public class BattleTests : IDisposable
         Assert.True(Boot.Shows("下回合切换手动操作。"));
         Assert.Equal(new[] { "autoFight 1", "autoFight 0" }, m_sent.Where(c => c.StartsWith("autoFight")));
     }
+
+    // A lost boss battle offers the ways to grow stronger: after its hero button the field, once the
+    // core closes it, goes to the heroes rather than back where the fight began.
+    [Fact]
+    public void ALostBossBattlesHeroButtonLeavesTheClosedFieldForTheHeroes()
+    {
+        EnterField(GameClient.ESceneType.ESCENE_BOSSCOME);
+        m_core.HandleFieldResultsCmd(0, 0, new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() }, 1f);
+        Frames(300);
+        Assert.True(UICamera.Click(Active("UpgradeBox/Btn_Card")));
+        Frames(2);
+        m_core.HandleFieldCloseCmd();
+        Frames(120);
+        Assert.Equal(ESubSys.CARD, m_core.CurSubSys);
+    }
 }
