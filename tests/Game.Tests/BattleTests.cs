@@ -9,8 +9,8 @@ using Xunit;
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the anchors of the battle level and of the arena's level, whose art is not
-// in the repository, are placed when the level loads.
+// (ReloadAllClientFile); the anchors of the levels and the children of the prefabs that the screens
+// count, whose art is not in the repository, are placed as blank objects.
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -75,8 +75,7 @@ public class BattleTests : IDisposable
     {
         PreserveSetting.GetInstance().SetFightSpeedIdx(0);
         PreserveSetting.GetInstance().SetAutoFight(false);
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FieldSysPara(true) { m_fieldID = FieldId, m_sceneType = sceneType } });
-        Frames(60);
+        Switch(new FieldSysPara(true) { m_fieldID = FieldId, m_sceneType = sceneType }, 60);
         byte myTeam = m_core.GetDataMgr().m_localTeamID;
         m_core.AddClientUnitCmd(1, new GameClient.SCardData { card_sid_ = 11, cardName_ = "Mine", cardRes_ = "Card_Mine" }, myTeam, 1, 0, 0, 0);
         m_core.AddClientUnitCmd(2, new GameClient.SCardData { card_sid_ = 12, cardName_ = "Foe", cardRes_ = "Card_Foe" }, (byte)(1 - myTeam), 1, 0, 0, 0);
@@ -84,9 +83,14 @@ public class BattleTests : IDisposable
         Frames(120);
     }
 
-    static GameObject Active(string name)
+    static GameObject Active(string name) => GameObject.Find(name);
+
+    static GameClient.FieldReward NoRewards() => new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() };
+
+    void Switch(ChangeSysPara para, int frames = 30)
     {
-        return GameObject.Find(name);
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = para });
+        Frames(frames);
     }
 
     [Fact]
@@ -105,7 +109,7 @@ public class BattleTests : IDisposable
         m_core.HandleUnitAttackEndCmd(1);
         m_core.HandleUnitDeadCmd(2);
         Frames(60);
-        m_core.HandleFieldResultsCmd(3, 0, new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() }, 1f);
+        m_core.HandleFieldResultsCmd(3, 0, NoRewards(), 1f);
         Frames(300);
         Assert.NotNull(Active("ShowRewardBattleWinPanel"));
 
@@ -117,12 +121,7 @@ public class BattleTests : IDisposable
         Assert.NotNull(Active("FightFieldChapterPanel"));
     }
 
-    static List<string> Names(string parent)
-    {
-        var names = new List<string>();
-        foreach (Transform child in Active(parent).transform) if (child.gameObject.activeSelf) names.Add(child.name);
-        return names;
-    }
+    static List<string> Names(string parent) => Active(parent).transform.Cast<Transform>().Where(child => child.gameObject.activeSelf).Select(child => child.name).ToList();
 
     [Fact]
     public void TheSpeedButtonCyclesTheThreeSpeedsForTheCoreAndTheClock()
@@ -162,10 +161,8 @@ public class BattleTests : IDisposable
     public void AnArenaFieldFightsByItselfAndGoesBackToTheArenaWhoseBackGoesToTheLobby()
     {
         LineUp();
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(true, ESubSys.Arena) });
-        Frames(30);
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
-        Frames(30);
+        Switch(new ChangeSysPara(true, ESubSys.Arena));
+        Switch(new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100));
         Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
         EnterField(GameClient.ESceneType.ESCENE_ARENA);
         Assert.Contains("autoFight 1", m_sent);
@@ -180,9 +177,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void AMopUpShowsItsBattlesOneByOneThenTheEnd()
     {
-        var para = new PrepareSysPara(true, new GameClient.SSceneData(), new GameClient.SFightFieldData { field_id_ = FieldId });
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = para });
-        Frames(30);
+        Switch(new PrepareSysPara(true, new GameClient.SSceneData(), new GameClient.SFightFieldData { field_id_ = FieldId }));
         Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
         var battle = new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>(), player_inc_exp_ = 30, old_coin_ = 100, new_coin_ = 150 };
         m_core.HandleMopUpNodeEndCmd(new GameClient.MopUpReward { old_level_ = 10, new_level_ = 10, other_reward_ = new List<GameClient.FieldReward> { battle, battle } });
@@ -198,8 +193,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void TheCampaignMapOpensOnItsChaptersAndAsksForTheSceneEvents()
     {
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new SceneSysPara(true) });
-        Frames(30);
+        Switch(new SceneSysPara(true));
         Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
         Assert.NotNull(Active("FightFieldChapterPanel"));
         Assert.Contains("sceneEventGame -1 0 0", m_sent);
@@ -208,8 +202,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void TheTrainingPlatformsAskForThePlayersPlatforms()
     {
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(true, ESubSys.PracticedSys) });
-        Frames(30);
+        Switch(new ChangeSysPara(true, ESubSys.PracticedSys));
         Assert.Equal(ESubSys.PracticedSys, m_core.CurSubSys);
         Assert.Contains("getPracticedSysInfo", m_sent);
     }
@@ -255,8 +248,7 @@ public class BattleTests : IDisposable
     public void TheFormationSendsTheLineUpThenTheFightAndRefusesAnEmptyOne()
     {
         int leader = LineUp();
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
-        Frames(30);
+        Switch(new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100));
         Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
         m_sent.Clear();
 
@@ -355,8 +347,7 @@ public class BattleTests : IDisposable
     {
         LineUp();
         var field = new GameClient.SFightFieldData { field_id_ = FieldId, scene_node_id_ = 3, start_play_point_ = 6, end_play_point_ = 4 };
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PrepareSysPara(true, new GameClient.SSceneData(), field) });
-        Frames(30);
+        Switch(new PrepareSysPara(true, new GameClient.SSceneData(), field));
         m_core.player_.play_point_ = 9;
         Assert.True(UICamera.Click(Active("Button_Fight")));
         Frames(5);
@@ -399,7 +390,7 @@ public class BattleTests : IDisposable
     public void ALostBossBattlesHeroButtonLeavesTheClosedFieldForTheHeroes()
     {
         EnterField(GameClient.ESceneType.ESCENE_BOSSCOME);
-        m_core.HandleFieldResultsCmd(0, 0, new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() }, 1f);
+        m_core.HandleFieldResultsCmd(0, 0, NoRewards(), 1f);
         Frames(300);
         Assert.True(UICamera.Click(Active("UpgradeBox/Btn_Card")));
         Frames(2);
