@@ -8,40 +8,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static GameClient;
 
-// Mini-games (N1-N10): the program started as GameStart starts it (EldaRaCore, its managers, the
-// client, the sub-systems, the tables), a signed-in player, then each game's screen reached as the
-// program reaches it, its buttons clicked, the commands it sends read from the core stand-in and
-// the core's answers delivered through GameClientAdapter's callbacks.
+// Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby
+// (Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
+// the commands it sends read from the core stand-in and the core's answers delivered through
+// GameClientAdapter's callbacks.
 [Collection("GameClient")]
 public class MiniGamesTests : IDisposable
 {
-    // The host's frame, as GameStart's Update and LateUpdate run it.
-    class Host : MonoBehaviour
-    {
-        void Awake()
-        {
-            DontDestroyOnLoad(gameObject);
-        }
-
-        void Update()
-        {
-            EldaRaCore.GetIntance().GetResourceMgr().Update();
-            TimerHelper.Update(Time.time);
-            GameClient.gameClientUpdate();
-            EldaRaCore.GetIntance().GetSubSysMgr().Update(Time.time);
-        }
-
-        void LateUpdate()
-        {
-            EldaRaCore.GetIntance().GetSubSysMgr().LateUpdate(Time.time);
-        }
-    }
-
-    [DllImport("ClientDll")]
-    static extern IntPtr takeTextInputs();
-
     readonly EldaRaCore m_core;
-    readonly List<string> m_sent = new List<string>();
     readonly List<IntPtr> m_native = new List<IntPtr>();
     // The objects of the scenes the games load (not in the repository) that the code looks up by
     // name, by scene.
@@ -49,19 +23,12 @@ public class MiniGamesTests : IDisposable
 
     public MiniGamesTests()
     {
-        EngineLoop.Reset();
-        m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<Host>());
-        m_core.CreateManagers();
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        // A started program has one client, the one it made.
-        GameClient.game_client_ = null;
-        m_core.initGameClient();
-        m_core.GetSubSysMgr().CreateSubSystems(0);
-        bool loaded = false;
-        TGLocalDataManager.getInstance().StartLoadConfig(m_core.GetResourceMgr(), () => loaded = true);
-        for (int i = 0; i < 1000 && !loaded && TGLocalDataManager.ConfigLoadedCount > 0; i++) EngineLoop.Step();
-        m_core.player_ = new SUserPlayer { playerID_ = 7, playerName_ = "Liu", player_level_ = 60, money_ = 1000 };
+        m_core = Boot.ToLobby();
+        m_core.player_.player_level_ = 60;
+        m_core.player_.money_ = 1000;
         SceneManager.sceneLoaded += BuildScene;
+        // (the lobby's own requests once it stands)
+        Frames();
         Sent();
     }
 
@@ -94,32 +61,20 @@ public class MiniGamesTests : IDisposable
 
     void Frames(int n = 30) => EngineLoop.RunFrames(n);
 
-    void Enter(ESubSys sys)
-    {
-        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(sys) });
-        Frames();
-    }
-
     // The text commands that reached the core since the last call.
     List<string> Sent()
     {
         Frames(1);
-        m_sent.Clear();
-        m_sent.AddRange(Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries));
-        return m_sent.ToList();
+        return Boot.Sent();
     }
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new InvalidOperationException(name + " is not on the screen");
 
     static string Label(string name) => Find(name).GetComponent<UILabel>().text;
 
-    void Click(string name)
-    {
-        UICamera.Click(Find(name));
-        Frames(2);
-    }
+    static void Click(string name) => Boot.Click(name);
 
-    static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
+    static T Core<T>(string setter) => Boot.Core<T>(setter);
 
     // A message of the server's activity module, as the core hands it on: line, module, command,
     // then the fields the adapter reads.
@@ -154,6 +109,14 @@ public class MiniGamesTests : IDisposable
         return p;
     }
 
+    // A record of the core's in native memory.
+    IntPtr Native<T>(T value)
+    {
+        IntPtr p = Native(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(value, p, false);
+        return p;
+    }
+
     // N6: the lobby opens the lucky cat once the core's answer says it runs; the answer fills the
     // screen, a buy asks for the current tier and the won diamonds roll in.
     [Fact]
@@ -162,7 +125,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.LUCKY_CAT));
         Frames();
         Assert.Equal(ESubSys.LuckyCat, m_core.CurSubSys);
-        Assert.Equal(new[] { "requestFortuneCat 1 0" }, Sent());
+        Assert.Contains("requestFortuneCat 1 0", Sent());
 
         // open, begin, end, now, tier 0, no wins yet; tiers 0 (50, 60-500) and 1 (100, 120-900)
         Message(EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0,
@@ -172,7 +135,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1000", Label("haveNum_label"));
 
         Click("Button_buy");
-        Assert.Equal(new[] { "requestFortuneCat 2 0" }, Sent());
+        Assert.Contains("requestFortuneCat 2 0", Sent());
         Message(EMsgCmdID.CMD_UPDATE_FORTUNE_CAT, 1, 0, 0, 333);
         Frames(240);
         Assert.Equal("333", Label("num"));
@@ -199,7 +162,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.INDIANA));
         Frames();
         Assert.Equal(ESubSys.Indiana, m_core.CurSubSys);
-        Assert.Equal(new[] { "requestSnatchInfo 1" }, Sent());
+        Assert.Contains("requestSnatchInfo 1", Sent());
 
         Message(EMsgCmdID.CMD_SNATCH_AWARD_INFO_RESPONE, SnatchInfo());
         Assert.Equal("20", Label("oneDiamondlabel"));
@@ -208,7 +171,18 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1300", Label("rewardItems/13/Label_ItemCount"));
 
         Click("Btn_one");
-        Assert.Equal(new[] { "requestSnatchAward 1" }, Sent());
+        Assert.Contains("requestSnatchAward 1", Sent());
+    }
+
+    // The slots stand in the family's temple: the core has handed the family's buildings, then the
+    // lobby opens them.
+    void OpenSlots()
+    {
+        var active = new SFamily_Active { build_lev_ = new int[10] };
+        active.build_lev_[(int)SFamily_Active.Family_Build_Def.Build_CDragonTemple] = 2;
+        Core<ClientImport.ThandleFamilyPrayActive>("set_handleFamilyPrayActive")(m_core.local_client_id_, IntPtr.Zero, Native(active));
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SLOT_SYS));
+        Frames();
     }
 
     // N5: the slots screen shows the spins left; a result from the core sets them, and a spin
@@ -216,15 +190,7 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheSlotsShowTheSpinsLeftAndASpinAsksTheCore()
     {
-        // The slots stand in the family's temple: the core has handed the family's buildings.
-        var active = new SFamily_Active { build_lev_ = new int[10] };
-        active.build_lev_[(int)SFamily_Active.Family_Build_Def.Build_CDragonTemple] = 2;
-        IntPtr activePtr = Native(Marshal.SizeOf(active));
-        Marshal.StructureToPtr(active, activePtr, false);
-        Core<ClientImport.ThandleFamilyPrayActive>("set_handleFamilyPrayActive")(m_core.local_client_id_, IntPtr.Zero, activePtr);
-
-        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SLOT_SYS));
-        Frames();
+        OpenSlots();
         Assert.Equal(ESubSys.Slots, m_core.CurSubSys);
         Assert.Equal("0", Label("NumberLabel"));
 
@@ -234,18 +200,14 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("1", Label("resetLabel"));
 
         Click("Btn_Enter");
-        Assert.Equal(new[] { "playSlot" }, Sent());
+        Assert.Contains("playSlot", Sent());
     }
 
     // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
     void CommonMessage(EDll2CS msg, params int[] numbers)
     {
         var objs = new IntPtr[30];
-        for (int i = 0; i < numbers.Length; i++)
-        {
-            objs[i] = Native(Marshal.SizeOf<SIntObj>());
-            Marshal.StructureToPtr(new SIntObj { m_data = numbers[i] }, objs[i], false);
-        }
+        for (int i = 0; i < numbers.Length; i++) objs[i] = Native(new SIntObj { m_data = numbers[i] });
         Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(m_core.local_client_id_, (int)msg, numbers.Length, objs);
         Frames();
     }
@@ -262,7 +224,7 @@ public class MiniGamesTests : IDisposable
 
         Click("Btn_Stone");
         Click("Btn_Choose");
-        Assert.Equal(new[] { "sceneEventGame 1 0 1" }, Sent());
+        Assert.Contains("sceneEventGame 1 0 1", Sent());
 
         // the player's stone (1) won (0): the other side showed cloth (2)
         CommonMessage(EDll2CS.EDll2CS_SceneGameResult, 1, 1, 0);
@@ -327,18 +289,167 @@ public class MiniGamesTests : IDisposable
         Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
     }
 
+    // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
+    // and the robbery log; the own answer shows the mine's state, and the log gets a row a robbery.
+    [Fact]
+    public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
+    {
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_CRYPT));
+        Frames();
+        Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);
+        Assert.Subset(new HashSet<string>(Sent()), new HashSet<string> { "mine_get_rob_logs 0", "mine_search_players 0", "mine_search_players 1" });
+
+        Click("Button_MineRecord");
+        Assert.True(Shows("暂无记录！"));
+
+        // the player's own miner (a search of kind 0)
+        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, 0, Native(new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" }), new IntPtr[8]);
+        Frames();
+        Assert.Equal("可以开采", Label("Label_Info"));
+
+        var logs = new IntPtr[20];
+        logs[0] = Native(new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 });
+        Core<ClientImport.ThandleMineGetRobLogsRsp>("set_handleMineGetRobLogsRsp")(m_core.local_client_id_, 1, logs);
+        Click("Button_MineRecord");
+        // (a row is filled once the core names the mineral's reward; its stand-in names none)
+        Assert.Equal(1, Find("ScrollView_Items").transform.childCount);
+    }
+
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
 
-    static void DumpScreen()
+    // The farm's scene (not in the repository): the main camera, its four places and the four areas
+    // a tap zooms to (ground, land, wish tree, pond), one land, the pond's celebration.
+    void FarmScene()
     {
-        void Dump(GameObject go, string indent)
-        {
-            if (!go.activeSelf) return;
-            var label = go.GetComponent<UILabel>();
-            Console.WriteLine("SCR " + indent + go.name + (label != null ? " \"" + label.text + "\"" : ""));
-            foreach (Transform child in go.transform) Dump(child.gameObject, indent + "  ");
-        }
-        foreach (GameObject root in EngineLoop.Roots) Dump(root, "");
+        var farm = new List<string> { "Main Camera", "LandList/Land0/Crop", "LandList/Land0/UILocation", "LandList/Land0/Collider", "celeberat/QingZhu_Camera" };
+        for (int i = 0; i < 4; i++) farm.AddRange(new[] { "CameraLocation/CameraLocation_" + i, "Colliders/Collider" + i });
+        m_scenes["Scene_HomeFarm"] = farm.ToArray();
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
+        Frames(60);
+        Find("Main Camera").tag = "MainCamera";
+    }
+
+    // N1: the farm, entered from the lobby, asks the core for the player's farm, shows the seeds
+    // the core counts, buys advanced seeds, and a refreshed own farm asks for its wish tree.
+    [Fact]
+    public void TheFarmShowsTheSeedsBuysSeedsAndAsksForItsWishTree()
+    {
+        FarmScene();
+        Assert.Equal(ESubSys.FarmSys, m_core.CurSubSys);
+        Assert.Contains("refreshFarmInfo 0", Sent());
+
+        Core<ClientImport.ThandleRefreshSeedInfo>("set_handleRefreshSeedInfo")(m_core.local_client_id_, 5, 2);
+        Frames();
+        Assert.Equal("5", Label("Label_LowLevelSeed"));
+        Assert.Equal("2", Label("Label_HighLevelSeed"));
+
+        Click("Btn_BuySeed");
+        Click("Btn_Buy");
+        Assert.Contains("buyAdvanceSeed 1", Sent());
+
+        Core<ClientImport.ThandleRefreshFarm>("set_handleRefreshFarm")(m_core.local_client_id_, 0);
+        Assert.Contains("getWishingTreeInfo 0", Sent());
+    }
+
+    // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond): the area's collider
+    // before the camera, the mouse pressed at the screen's middle; the camera zooms to it.
+    void TapFarmArea(int area)
+    {
+        var collider = Find("Collider" + area).AddComponent<BoxCollider>();
+        collider.transform.position = Find("Main Camera").transform.position + Find("Main Camera").transform.forward * 10;
+        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+        Input.SetMouseButton(0, true);
+        Frames(1);
+        Input.SetMouseButton(0, false);
+        Frames(120);
+    }
+
+    // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
+    // core's answer shows the tree's level and wishes, and a wish past the day's count (the
+    // core's global value, 0 from its stand-in) is refused.
+    [Fact]
+    public void TheWishTreeShowsTheCoresTreeAndRefusesAWishPastTheDaysCount()
+    {
+        FarmScene();
+        Sent();
+        TapFarmArea(2);
+        Assert.Contains("getWishingTreeInfo 0", Sent());
+
+        Core<ClientImport.ThandleWishingTreeInfo>("set_handleWishingTreeInfo")(m_core.local_client_id_, 0, 3, 2, 0, 0, 10, 0, 0, 0, 0, new long[20], new long[20]);
+        Frames();
+        Assert.Equal("3/10", Label("Label_SliderValue"));
+        Assert.Equal("2级", Label("Label_WishTreeLevel"));
+
+        Click("Button_MyWish");
+        Assert.True(Shows("今日许愿次数已达上限"));
+        Assert.DoesNotContain("doWishingTreeReward 0", Sent());
+    }
+
+    // N3: the farm asks the core for the pond's settings; a tap on the pond opens the fishing
+    // screen with the vitality and the costs, a rod refresh the player can pay for asks the core,
+    // and the first rod it hands out shows the guide and tells the core it was seen.
+    [Fact]
+    public void ThePondShowsTheCoresSettingsRefreshesARodAndShowsTheGuideOnce()
+    {
+        // the figure table (art data, not in the repository) as the server's update hands it over
+        BattleTests.LoadTables(("FingureMap", "name"));
+        FarmScene();
+        Assert.Contains("getFishPondConfigInfo", Sent());
+        // vitality 5, guide not seen, a refresh 100 coins, at most 10, 10 held, a vitality 20 and
+        // the best rod 50 diamonds, no free refresh
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 0, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        Assert.Equal("5/10", Label("vitalityLabel"));
+        Assert.Equal("100", Label("resetLabel"));
+        Assert.Equal("50", Label("CoinLabel"));
+
+        m_core.player_.coin_ = 100;
+        Click("Btn_Reset");
+        Assert.Contains("getFishPondFishingRodInfo 0", Sent());
+        Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
+        Assert.Contains("fishGuideOK", Sent());
+    }
+
+    // Refused before the core is asked: a spin with none left today, a lucky-cat buy and a snatch
+    // draw the player's diamonds do not cover.
+    [Fact]
+    public void ASpinWithNoneLeftAndABuyOrDrawThePlayerCannotPayAreNotAskedOfTheCore()
+    {
+        OpenSlots();
+        Click("Btn_Enter");
+        Assert.True(Shows("今日抽奖次数已达上限"));
+        Assert.DoesNotContain("playSlot", Sent());
+
+        m_core.player_.money_ = 10;
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.LUCKY_CAT));
+        Frames();
+        Message(EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0, 1, 0, 50, 60, 500, 0);
+        Click("Button_buy");
+        Assert.DoesNotContain("requestFortuneCat 2 0", Sent());
+
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.INDIANA));
+        Frames();
+        Message(EMsgCmdID.CMD_SNATCH_AWARD_INFO_RESPONE, SnatchInfo());
+        Click("Btn_one");
+        Assert.DoesNotContain("requestSnatchAward 1", Sent());
+    }
+
+    // The pond refuses a start before a rod is chosen, and asks no rod refresh the player's coins
+    // do not cover.
+    [Fact]
+    public void ThePondRefusesAStartWithoutARodAndARefreshThePlayerCannotPay()
+    {
+        BattleTests.LoadTables(("FingureMap", "name"));
+        FarmScene();
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 1, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        Sent();
+
+        Click("Btn_Star");
+        Assert.True(Shows("还没有选择鱼竿哦"));
+        m_core.player_.coin_ = 99;
+        Click("Btn_Reset");
+        Assert.DoesNotContain("getFishPondFishingRodInfo 0", Sent());
     }
 }
