@@ -165,7 +165,8 @@ public class ActivitiesTests
         bytes.AddRange(BitConverter.GetBytes((int)cmd));
         foreach (object field in fields)
         {
-            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : BitConverter.GetBytes((int)field));
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is float f ? BitConverter.GetBytes(f)
+                : field is string text ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
         }
         IntPtr data = Marshal.AllocHGlobal(bytes.Count);
         Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
@@ -244,6 +245,24 @@ public class ActivitiesTests
     static string Flash()
     {
         return EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
+    }
+
+    // A9: the server's returning-player state shows the lobby's button, which opens the pack with
+    // the time left (a day); its close button closes it.
+    [Fact]
+    public void TheReturningPlayerPackOpensFromTheLobbyWhileTheServerHasItOpen()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_RegressionPack"));
+        long now = (long)GameClient.getDateSec();
+        // no bound friend, open, a 7-day cycle, ends in a day, no tasks
+        Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
+
+        Boot.Click("Button_RegressionPack", 30);
+        Assert.StartsWith("23:5", Text("Label_Countdown"));
+
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("RegressPackPanel"));
     }
 
     [Fact]
