@@ -279,7 +279,21 @@ public partial class EldaRaCore
     public override void HandleSendAllFriendsPowerCmd(int state) => Pump("HandleSendAllFriendsPowerCmd", state);
     public override void HandleReceieveAllPowerCmd(int state, int type) => Pump("HandleReceieveAllPowerCmd", type, state);
     public override void HandleUpdateFriendPowerCmd(long p_id, int num, int state, int type) => Pump("HandleUpdateFriendPowerCmd", type, p_id, num, state);
-    public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards) => Pump("handleSearchMinersRspCmd", kind, infos, cards);
+    public override void handleSearchMinersRspCmd(int kind, SMineMiner_Pack infos, List<SCardDisplayInfo> cards)
+    {
+        // MineSys reads the miner as a mine player's info and whether it is the player's own (kind
+        // 0, the search for oneself); an answer with no miner (no id) has no player to show.
+        if (infos.p_id_ <= 0) return;
+        Pump("handleSearchMinersRspCmd", new PlayerMineInfoData
+        {
+            m_playerLv = infos.lev_, wingId = infos.wingId_, fashionId = infos.fashioId_, m_playerType = (EPlayerProfession)infos.prof_,
+            m_vipLevel = infos.vip_, showFashion = infos.show_appearace_, hairPlantId = infos.hair_plant_id_, bodyPlantId = infos.body_plant_id_,
+            customHairColor = infos.custom_hair_color_, customBodyColor = infos.custom_body_color_, headIconId = infos.headIcon_id_,
+            infoId = infos.info_id_, m_dbPlayerID = infos.p_id_, m_playerID = (int)infos.p_id_, minePos = infos.pos_,
+            m_playerPower = infos.fight_ability_, mineralType = (EMineralType)infos.mineral_type_, robbedTimes = infos.rob_times_,
+            beginTime = infos.begin_time_, resourceCount = infos.res_, m_playerName = infos.playerName_, m_displayInfoList = cards,
+        }, kind == 0);
+    }
     public override void handleUpdateMiningRspCmd(int ret, SMineMiner_Pack miner) => Pump("handleUpdateMiningRspCmd", ret, miner);
     public override void handleMineBeginMiningRspCmd(byte result, int mineral_type, long begin_time) => Pump("HandlePlayerBeginMiningCmd", result, mineral_type, begin_time);
     public override void HandleMineRobPlayerResultCmd(int is_win, int is_coin, int profit_id, int profit_num, int money_num, int rand_item_id, int rand_item_num, long user_id) => Pump("HandleMineRobPlayerResultCmd", is_win, is_coin, profit_id, profit_num, money_num, rand_item_id, rand_item_num, user_id);
@@ -622,7 +636,7 @@ public partial class EldaRaCore
     public override void handleBuyTravelChinaTimes(int result, int buy_times) => Pump("handleBuyTravelChinaTimes", result, buy_times);
     public override void handleChooseTravelChinaReward(int result, int index, int total_round) => Pump("handleChooseTravelChinaReward", result, index, total_round);
     public override void handleRollTravelChinaDice(int result, CTravelChinaData data) => Pump("handleRollTravelChinaDice", result, data);
-    public override void handleFishPondConfiginfo(int vitality, int showGuide, int single_refresh_cost, int vitality_upper_bound, int vitality_possess_upper_bound, int buy_one_vitality_cost, int buy_advancedfishingrod_cost, int free_refresh_rod_times) => Pump("handleFishPondConfiginfo", vitality, showGuide, single_refresh_cost, vitality_upper_bound, vitality_possess_upper_bound, buy_one_vitality_cost, buy_advancedfishingrod_cost, free_refresh_rod_times);
+    public override void handleFishPondConfiginfo(int vitality, int showGuide, int single_refresh_cost, int vitality_upper_bound, int vitality_possess_upper_bound, int buy_one_vitality_cost, int buy_advancedfishingrod_cost, int free_refresh_rod_times) => Pump("handleFishPondConfiginfo", vitality, single_refresh_cost, vitality_upper_bound, vitality_possess_upper_bound, buy_one_vitality_cost, buy_advancedfishingrod_cost, showGuide, free_refresh_rod_times);
     public override void handleFishingRodInfo(int rod_type, int item_type, int refresh_times) => Pump("handleFishingRodInfo", rod_type, item_type, refresh_times);
     public override void handleFishingRewards(int opr, int reward_id) => Pump("handleFishingRewards", opr, reward_id);
     public override void handleBuyFishPondVitality(int opr) => Pump("handleBuyFishPondVitality", opr);
@@ -685,7 +699,12 @@ public partial class EldaRaCore
     public override void handleBackflowSynState() => Pump("handleBackflowSynState");
     public override void handleBackFlowEndState(int is_open) => Pump("handleBackFlowEndState", is_open);
     public override void handleBackFlowCsvUpdate() => Pump("handleBackFlowCsvUpdate");
-    public override void handleResetRealNameFlag() => Pump("handleResetRealNameFlag");
+    public override void handleResetRealNameFlag()
+    {
+        // The lobby shows the real-name button to an unchecked player once the server has sent the flag.
+        LobbySys.SetHasReceiveResetRealNameFlag(true);
+        Pump("handleResetRealNameFlag");
+    }
     public override void handleRealNameRewards(List<PlayerReward> rewards) => Pump("handleRealNameRewards", rewards);
     public override void handleActivateCodeExchange(E_ActivateCodeExchangeErrorType rtCode, List<PlayerReward> rewards) => Pump("handleActivateCodeExchange", rtCode, rewards);
     public override void handlePlatformComment() => Pump("handlePlatformComment");
@@ -700,14 +719,14 @@ public partial class EldaRaCore
     public override void handleConquerEndElim() => Pump("handleConquerEndElim");
     public override void handleConquerBeginPeak() => Pump("handleConquerBeginPeak");
     public override void handleConquerEndPeak() => Pump("handleConquerEndPeak");
-    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", stage, round, battleId);
+    public override void handleConquerBeginRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerBeginRound", (int)stage, round, battleId);
     public override void handleConquerEndRound(EConquerStage stage, byte round, int battleId) => Pump("handleConquerEndRound", stage, round, battleId);
     public override void handleConquerStartBattle(int battleId) => Pump("handleConquerStartBattle", battleId);
     public override void handleConquerSyncBattleInfo(int ret, int battleId) => Pump("handleConquerSyncBattleInfo", ret, battleId);
     public override void handleConquerDrawReward(int ret, int battleId, List<PlayerReward> rewards) => Pump("handleConquerDrawReward", ret, battleId, rewards);
     public override void handleConquerLogInfo(int log_begin_index, List<SConquerLogInfo> loginfos) => Pump("handleConquerLogInfo", log_begin_index, loginfos);
     public override void handleConquerGetBetInfo(int bet_ret) => Pump("handleConquerGetBetInfo", bet_ret);
-    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_index, bet_type, bet_ret);
+    public override void handleConquerBetIn(int bet_index, int bet_type, int bet_ret) => Pump("handleConquerBetIn", bet_ret, bet_index, bet_type);
     public override void handleConquerRankList(int err_code) => Pump("handleConquerSyncRankingList", err_code);
     public override void handleConquerShareVideo(int err_code) => Pump("handleConquerShareVideo", err_code);
     public override void handleConquerShopInfo(int err_code, List<SConquerShopInfo> shopItems) => Pump("handleConquerShopInfo", err_code, shopItems);

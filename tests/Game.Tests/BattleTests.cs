@@ -9,8 +9,8 @@ using Xunit;
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the battle level's anchors, whose art is not in the repository, are placed
-// when the level loads.
+// (ReloadAllClientFile); the anchors of the battle level and of the arena's level, whose art is not
+// in the repository, are placed when the level loads.
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -18,6 +18,7 @@ public class BattleTests : IDisposable
 
     readonly EldaRaCore m_core;
     readonly List<string> m_sent = new List<string>();
+    readonly Dictionary<int, Vector3> m_lobbyPaths = LobbyPlayerInfo.m_playerAINode;
 
     public BattleTests()
     {
@@ -33,19 +34,23 @@ public class BattleTests : IDisposable
     public void Dispose()
     {
         SceneManager.sceneLoaded -= PlaceAnchors;
+        LobbyPlayerInfo.m_playerAINode = m_lobbyPaths;
     }
 
     static void PlaceAnchors(Scene scene, LoadSceneMode mode)
     {
-        if (mode != LoadSceneMode.Additive) return;
-        foreach (string anchor in new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" })
+        string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
+            : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
+            : scene.name == "Scene_WuJiangZhuan" ? new[] { "Scene_JJC_Taizi", "TaiParent", "Camera" }
+            : mode == LoadSceneMode.Additive ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
+        foreach (string anchor in anchors)
         {
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
             go.name = anchor;
         }
     }
 
-    void LoadTables(params (string Name, string Csv)[] tables)
+    internal static void LoadTables(params (string Name, string Csv)[] tables)
     {
         foreach (var table in tables)
         {
@@ -151,14 +156,25 @@ public class BattleTests : IDisposable
         Assert.Contains("closeField", m_sent);
     }
 
+    // The arena's fight, as the player reaches it: arena, line-up, the field the core creates; the
+    // field fights by itself, ends back in the arena, whose back button goes to the lobby.
     [Fact]
-    public void AnArenaFieldFightsByItselfAndGoesBackToTheArena()
+    public void AnArenaFieldFightsByItselfAndGoesBackToTheArenaWhoseBackGoesToTheLobby()
     {
+        LineUp();
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(true, ESubSys.Arena) });
+        Frames(30);
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
         EnterField(GameClient.ESceneType.ESCENE_ARENA);
         Assert.Contains("autoFight 1", m_sent);
         m_core.HandleFieldCloseCmd();
         Frames(120);
         Assert.Equal(ESubSys.Arena, m_core.CurSubSys);
+        Assert.True(UICamera.Click(Active("ArenaRankSystem/Button_Back")));
+        Frames(5);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
     }
 
     [Fact]
@@ -196,5 +212,163 @@ public class BattleTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.PracticedSys, m_core.CurSubSys);
         Assert.Contains("getPracticedSysInfo", m_sent);
+    }
+
+    // The adventure hub: the two timed scenes are closed while the core knows no daily window for
+    // them, the other boxes are not open yet and say so when pressed; back goes to the lobby.
+    [Fact]
+    public void TheAdventureHubShowsItsBoxesClosedAndBackGoesToTheLobby()
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_EXPEDITION));
+        Frames(5);
+        Assert.Equal(ESubSys.RiskActivity, m_core.CurSubSys);
+        Assert.Equal("未开启", Active("Btn_RiskBox0/Label_State").GetComponent<UILabel>().text);
+        Assert.Equal("暂未开放", Active("Btn_RiskBox3/Label_State").GetComponent<UILabel>().text);
+        Boot.Click("Btn_RiskBox3");
+        Assert.True(Boot.Shows("暂未开放，敬请期待"));
+        Boot.Click("Button_Back");
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+    }
+
+    // Children that a screen counts in its prefab, whose art is not in the repository: blank ones.
+    static void PrefabHolds(string prefab, string path, int count)
+    {
+        Transform parent = Resources.Load<GameObject>(prefab).transform.Find(path);
+        for (int i = 0; i < count; i++) ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path + i))).transform.parent = parent;
+    }
+
+    // The formation screen's slots and the player's own hero (the leader) in the bag; its sid.
+    int LineUp()
+    {
+        LoadTables(("FormationSlotOpen", "id"));
+        PrefabHolds("FormationSys/FormationSys_New", "Panel_Formation/MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        PrefabHolds("PVPHeroChooseSys/HeroInList", "State", 5);
+        int leader = m_core.getPlayerCardSid();
+        m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
+        return leader;
+    }
+
+    // The line-up before an arena challenge: the player's own hero stands in it, the start sends
+    // the line-up and then the challenge; with every hero withdrawn the start is refused.
+    [Fact]
+    public void TheFormationSendsTheLineUpThenTheFightAndRefusesAnEmptyOne()
+    {
+        int leader = LineUp();
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new FormationSysPara(true, FieldEnterType.EntetType_ArenaChallege, "attackUser 5", 100) });
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        m_sent.Clear();
+
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Equal(new[] { "unequipCard 100 0", "equipCard 100 " + leader + " 11", "attackUser 5" }, m_sent);
+
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("Button_UpDown")));
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.True(Boot.Shows("请选择上阵武将！"));
+        Assert.DoesNotContain("attackUser 5", m_sent);
+    }
+
+    // The team dungeon: a monster the core does not lock for the player is refused; one it locks
+    // is fought through the formation, which sends the dungeon's fight command.
+    [Fact]
+    public void TheTeamDungeonFightsAMonsterTheCoreLockedThroughTheFormation()
+    {
+        LobbyPlayerInfo.m_playerAINode = new Dictionary<int, Vector3>(); // the lobby level's paths, whose art is not here
+        LineUp();
+        TeamMatchPveSys.ChangeToMatchPveSys();
+        Frames(60);
+        Assert.Equal(ESubSys.TeamMatchPveSys, m_core.CurSubSys);
+
+        m_core.handleDungeonLockMonsterRsp(1, 3, 2, 10);
+        Frames(2);
+        Assert.True(Boot.Shows("目标正在被其他玩家挑战。"));
+        m_core.handleDungeonLockMonsterRsp(0, 3, 2, 10);
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("dungeon_fight_monster 3 2", m_sent);
+    }
+
+    // A story dialogue the core opens in a battle: its lines show one by one on the plot panel,
+    // and past the last one the battle answers the core.
+    [Fact]
+    public void AStoryDialogueShowsItsLinesOneByOneThenAnswersTheCore()
+    {
+        LoadTables(("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nD1,Card_Guan,Guan,Idle,0,0,Forward!,1\nD1,Card_Cao,Cao,Idle,0,1,Never.,1"));
+        EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
+        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 9, dialog_type_ = (int)EDialogType.EDT_TEXT, contextStr_ = "D1" }, 0, 0, 0);
+        Frames(30);
+        Assert.Equal("Forward!", Active("PlotDialog/Label_Dialog").GetComponent<UILabel>().text);
+        Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
+        Assert.Equal("Never.", Active("PlotDialog/Label_Dialog").GetComponent<UILabel>().text);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
+        Frames(2);
+        Assert.Contains("dialogResponse 9 0", m_sent);
+        Assert.Null(Active("PlotDialog"));
+    }
+
+    // The hero legend, opened as its lobby NPC opens it: the sweep asks the core, and the core's
+    // answer shows how many stages the sweep passed and its spoils.
+    [Fact]
+    public void TheHeroLegendSweepsThroughTheCoreAndShowsTheStagesPassed()
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_FAIRY));
+        Frames(60);
+        Assert.Equal(ESubSys.HeroFieldSys, m_core.CurSubSys);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("HeroLegendSys/Btn_MopUp")));
+        Frames(2);
+        Assert.Equal(new[] { "generalMopUp" }, m_sent);
+
+        m_core.HandleMopUpNodeEndCmd(new GameClient.MopUpReward { other_reward_ = new List<GameClient.FieldReward>() });
+        Frames(5);
+        Assert.True(Boot.Shows("[85d8ff]您一路过关斩将，闯过[ffe957] 0 [-]关，获得战利品如下："));
+    }
+
+    // A field warning the core raises in a battle: the warning plays, then the battle answers the
+    // core and the warning's button stays, showing its tips when pressed.
+    [Fact]
+    public void AFieldWarningPlaysThenAnswersTheCoreAndItsButtonShowsTheTips()
+    {
+        LoadTables(("FieldWarnningDataMap", "id,type,button,text,tips\nW1,BossComing,1,The boss comes,Beat him fast"));
+        Resources.Load<GameObject>("FieldWarnningDialog/FieldWarnningDialog").GetComponent<Animation>().clip = new AnimationClip { name = "Warn" }; // its art
+        EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
+        m_sent.Clear();
+        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 4, dialog_type_ = (int)EDialogType.EDT_FIELD_DANGER, contextStr_ = "W1" }, 0, 0, 0);
+        Frames(30);
+        Assert.Contains("dialogResponse 4 0", m_sent);
+        Assert.False(Boot.Shows("Beat him fast"));
+        Assert.True(UICamera.Click(Active("FieldWarnningBtn")));
+        Assert.True(Boot.Shows("Beat him fast"));
+    }
+
+    // A stage's start: without the energy its start and end cost it stays on the prepare screen;
+    // with it the formation opens, and its start asks the core for the stage's node.
+    [Fact]
+    public void AStageStartsThroughTheFormationOnlyWithEnoughEnergy()
+    {
+        LineUp();
+        var field = new GameClient.SFightFieldData { field_id_ = FieldId, scene_node_id_ = 3, start_play_point_ = 6, end_play_point_ = 4 };
+        m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PrepareSysPara(true, new GameClient.SSceneData(), field) });
+        Frames(30);
+        m_core.player_.play_point_ = 9;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(5);
+        Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
+
+        m_core.player_.play_point_ = 10;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(30);
+        Assert.Equal(ESubSys.FORMATION, m_core.CurSubSys);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("requestNode 3", m_sent);
     }
 }

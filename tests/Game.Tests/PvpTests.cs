@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// PvP, arena, conquest, leaderboards (jobs V1-V7), through the program as Player starts it: the
+// lobby, the limit system's switch (PubMethod.ChangeSysCheckOpen, what the NPCs and buttons call),
+// the core's answers as its callbacks or EldaRaCore's overrides deliver them.
+[Collection("GameClient")]
+public class PvpTests
+{
+    // A scene is art that is not in the repository: its objects the code looks up stand as
+    // placeholders ("A/B" a child B under A) once the level has loaded.
+    static void SceneHolds(string scene, params string[] paths)
+    {
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> make = null;
+        make = (loaded, mode) =>
+        {
+            if (loaded.name != scene) return;
+            SceneManager.sceneLoaded -= make;
+            foreach (string path in paths)
+            {
+                Transform parent = null;
+                foreach (string part in path.Split('/'))
+                {
+                    Transform found = parent == null ? GameObject.Find(part)?.transform : parent.Find(part);
+                    if (found == null)
+                    {
+                        found = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(part)).transform;
+                        found.name = part;
+                        found.SetParent(parent);
+                    }
+                    parent = found;
+                }
+            }
+        };
+        SceneManager.sceneLoaded += make;
+    }
+
+    // A prefab's parts that the code counts are art too: count blank ones under that child.
+    static void PrefabHolds(string prefab, string child, int count)
+    {
+        Transform holder = Resources.Load<GameObject>(prefab).transform.Find(child);
+        for (int i = 0; i < count; i++)
+        {
+            GameObject part = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(child + "Part"));
+            part.name = i.ToString();
+            part.transform.SetParent(holder);
+        }
+    }
+
+    // A record of the core's, in native memory as the core hands it over.
+    static IntPtr Native<T>(T record)
+    {
+        IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(record, ptr, false);
+        return ptr;
+    }
+
+    static IntPtr[] Pointers(int size, params IntPtr[] first)
+    {
+        IntPtr[] all = new IntPtr[size];
+        first.CopyTo(all, 0);
+        return all;
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    // The labels of the leaderboard's row i.
+    static string[] Row(int i, params string[] labels)
+    {
+        Transform row = Boot.Find("Grid").transform.GetChild(i);
+        return labels.Select(label => row.Find(label).GetComponent<UILabel>().text).ToArray();
+    }
+
+    // What a lobby NPC's or button's choice does: the limit system's switch; then the screen and
+    // the requests it sends (the core takes them at its next update).
+    static void Open(GameClient.ELimitSystemType limitType, string screen)
+    {
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(limitType));
+        Boot.RunUntil(() => Boot.Find(screen) != null, 300);
+        EngineLoop.RunFrames(2);
+    }
+
+    static GameClient.SChallegeInfo Challenger => new GameClient.SChallegeInfo { db_player_id_ = 9, sort_index_ = 1, playerName_ = "Cao", player_level_ = 30, fability_ = 1234 };
+
+    // The arena through the limit system's switch, its scene standing, the core's answers to
+    // the requests it sends (challegeInit, getChalleges): one challenger.
+    static void OpenArena(EldaRaCore core)
+    {
+        SceneHolds("Scene_JJCPaihangbang", "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent/Scene_JJC_NO1", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi");
+        Open(GameClient.ELimitSystemType.ARENA, "ArenaRankSystem");
+        Assert.Equal(ESubSys.Arena, core.CurSubSys);
+        Assert.Equal(new[] { "challegeInit", "getChalleges" }, Boot.Sent().Where(c => c.Contains("hallege")));
+        core.handleChallegeInitCmd();
+        core.handleRankedArenaChallengeList(new List<GameClient.SChallegeInfo> { Challenger }, new Dictionary<long, Dictionary<int, ChallegeCardInfo>> { { 9L, new Dictionary<int, ChallegeCardInfo>() } });
+        EngineLoop.RunFrames(5);
+    }
+
+    [Fact]
+    public void TheArenaLoadsItsLadderFromTheCoreAndAChallengeWithNoAttemptsLeftOffersToBuyOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        Assert.Null(Boot.Find("LoadingSystem"));
+        Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
+        Assert.Equal("1234", Boot.Find("0").transform.Find("SpriteLabel_BattleValue").GetComponent<UILabel>().text);
+
+        // the core reports no attempts left: the challenge is not sent, buying one is offered
+        Boot.Click("Btn_Attack");
+        Assert.NotNull(Boot.Find("BuyChallegeCount"));
+        Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("requestChallege"));
+        // and with today's purchases used up (the core reports none), buying one is not sent either
+        Boot.Click("Button_Submit");
+        Assert.NotNull(Boot.Find("TipWindowDialog"));
+        Assert.DoesNotContain("addChallegeCount", Boot.Sent());
+
+        // the ladder's list button opens the leaderboard on the arena's board
+        Boot.Click("Button_RankList");
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.RanklingList);
+        Assert.Contains("getChallegeTop", Boot.Sent());
+    }
+
+    [Fact]
+    public void TheLeaderboardShowsTheArenasBoardFirstAndAsksEachBoardByItsNumber()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Open(GameClient.ELimitSystemType.ELIMITSYSTEM_RANK, "RankingSys");
+        Assert.Equal(new[] { "getChallegeTop", "challegeInit" }, Boot.Sent().Where(c => c.Contains("hallege")));
+
+        Boot.Core<ClientImport.ThandleChallegeTop>("set_handleChallegeTop")(core.local_client_id_, 1, Pointers(50, Native(Challenger)));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "Cao", "30级", "1234" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
+
+        // the guilds' board is board 9: its rows are guilds
+        Boot.Click("Btn_Fanily");
+        Assert.Contains("getSortTop 9", Boot.Sent());
+        var guild = new GameClient.SBillBoardData { sort_index = 1, playerName_ = "Sun", family_name_ = "Wu", player_fight_ = 5000, billboard_type_ = 9, family_id_ = 3 };
+        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, Pointers(50, Native(guild)));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "Wu", "Sun", "5000" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
+    }
+
+    [Fact]
+    public void TheConquestSyncsWithTheCoreTakesAJoinAndShowsItsRanking()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EngineLoop.RunFrames(2);
+        Assert.Contains(Boot.Sent(), c => c.StartsWith("conquerSyncInfo 0 "));
+
+        // the core's sync: the join stage; the screen opens on its apply page
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Assert.NotNull(Boot.Find("ConquerApplyUI"));
+
+        Boot.Click("Button_Apply");
+        Assert.Contains("conquerJoin", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerJoin>("set_handleConquerJoin")(core.local_client_id_, 0, 1, 4);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("报名成功", Text("Label_Content"));
+        Assert.Contains("conquerGetFormation", Boot.Sent());
+        Assert.True(core.conquer_system_.getSelfJoined());
+
+        Boot.Click("Button_Rank");
+        Assert.Contains("conquerSyncRankList", Boot.Sent());
+        var me = new SconquerRankList { sort_index = 2, playerName_ = "Liu" };
+        var first = new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 };
+        Boot.Core<ClientImport.ThandleConquerRankList>("set_handleConquerRankList")(core.local_client_id_, 0, 1, Native(me), Pointers(50, Native(first)));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "Ma" }, Row(0, "Lable_PlayerName"));
+        Assert.Equal("Liu", Boot.Find("MyRankingInfo").transform.Find("Lable_PlayerName").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void ADuelInvitationShowsThePkButtonAndItsDialogAnswersTheCore()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        long end = (long)GameClient.getDateSec() + 30;
+        var rival = new GameClient.Locate_PlayerInfo_Pack { id_ = 9, name_ = "Cao", lev_ = 30, com_fight_ability_ = 1234, family_name_ = "Wei", pet_name_ = "" };
+        long[] ends = new long[10];
+        ends[0] = end;
+        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, ends, Pointers(10, Native(rival)));
+        EngineLoop.RunFrames(2);
+        Assert.Matches("^(29|30)秒$", Boot.Find("Btn_PK").transform.Find("Label_RemainTime").GetComponent<UILabel>().text);
+
+        Boot.Click("Btn_PK");
+        Assert.True(Boot.Shows("Cao"));
+        Boot.Click("Btn_OK");
+        Assert.Contains("responseApplyPvp 9 " + end + " 1", Boot.Sent());
+    }
+
+    [Fact]
+    public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal("不在活动时间内，敬请等待", PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELIMITSYSTEM_FAMILYQT_GLORIA));
+
+        // a switch into it, as a PvP field's close makes, finds the match over and goes back
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PVPNew.PVPSysPara(true, 0, PVPNew.EPVPEnterState.Normal) });
+        EngineLoop.RunFrames(30);
+        Assert.True(Boot.Shows("活动已结束"));
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
+
+    [Fact]
+    public void TheConquestTakesABetOnLastTopThreeAndTheCoreConfirmsIt()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EngineLoop.RunFrames(2);
+
+        // the join stage with last time's top three: betting is offered
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
+        var top3 = new SConquerPeakTop3Info { top3_ = Pointers(3, Native(new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 })) };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), Native(top3), 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+        Boot.Click("Button_Bet");
+        Assert.Contains("conquerGetBetInfo", Boot.Sent());
+
+        var first = new SConquerBetInfo { theOdds_ = 150, info_ = Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }) };
+        var second = new SConquerBetInfo { info_ = Native(new SConquerorInfo { id_ = 12, playerName_ = "Zhang" }) };
+        Boot.Core<ClientImport.ThandleConquerGetBetInfo>("set_handleConquerGetBetInfo")(core.local_client_id_, 0, -1, 100, 200, 2, Pointers(20, Native(first), Native(second)));
+        EngineLoop.RunFrames(2);
+        Transform rows = Boot.Find("BetList").transform;
+        Assert.Equal(new[] { "1.5", "无人下注" }, new[] { 0, 1 }.Select(i => rows.GetChild(i).Find("Label_PeiLv").GetComponent<UILabel>().text));
+
+        // the second's normal bet; the core's answer puts its result last
+        Assert.True(UICamera.Click(rows.GetChild(1).Find("Btn_0").gameObject));
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerBetIn 1 1", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerBetIn>("set_handleConquerBetIn")(core.local_client_id_, 1, 1, 0);
+        EngineLoop.RunFrames(2);
+        Assert.True(Boot.Shows("下注成功"));
+        Assert.Contains("conquerGetBetInfo", Boot.Sent());
+    }
+
+    [Fact]
+    public void AKnockoutRoundsBeginningMakesAJoinedPlayerAskForThePeaksInfo()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Peak, joined_ = 1 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+
+        Boot.Core<ClientImport.ThandleConquerBeginRound>("set_handleConquerBeginRound")(core.local_client_id_, (byte)EConquerStage.EConquerStage_Peak, 1, 3);
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerSyncPeakInfo", Boot.Sent());
+    }
+
+    [Fact]
+    public void TheConquestsShopListsTheCoresOffersAndBuysOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+
+        Boot.Click("Button_Exchange");
+        Assert.Contains("conquerShopInfo", Boot.Sent());
+        var offer = new SConquerShopInfo { item_sid_ = 301, max_times_ = 5,
+            cost_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 2, reward_count_ = 10 }),
+            reward_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 3, reward_count_ = 1 }) };
+        Boot.Core<ClientImport.ThandleConquerShopInfo>("set_handleConquerShopInfo")(core.local_client_id_, 0, 1, Pointers(30, Native(offer)));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "*10 ", "*1 " }, new[] { Text("Label_Description_0"), Text("Label_Description_2") });
+
+        Boot.Click("Btn");
+        Assert.Contains("conquerShopBuy 301", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerShopBuy>("set_handleConquerShopBuy")(core.local_client_id_, 0, 301);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("1", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void TheArenasRecordListsTheCoresFights()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        Boot.Click("Button_ChallegeRecord");
+        Assert.Contains("getChallegeLogs", Boot.Sent());
+
+        var lost = new GameClient.SChallegeLog { log_id_ = 1, playerName_ = "Cao", fight_result_ = 3, log_time_ = GameClient.getDateSec() - 7300, rank_change_ = 2 };
+        core.HandleChallegeLogsCmd(new List<GameClient.SChallegeLog> { lost });
+        EngineLoop.RunFrames(5);
+        // a lost defence two hours ago: the rank it cost, the time rounded up to hours, a revenge offered
+        Transform record = Boot.Find("RecordInfo").transform;
+        Assert.Equal(new[] { "↓2", "Cao", "3小时前", "防守失败" }, new[] { "Label_CurrentNumValue", "Label_PlayerName", "Label_ChallegeTime", "Label_Result" }.Select(label => record.Find(label).GetComponent<UILabel>().text));
+        Assert.NotNull(Boot.Find("Button_Revenge"));
+    }
+
+    [Fact]
+    public void TheHeroPickPassesATurnWithNoHeroToPickAndARivalsLeavingEndsIt()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        // the match found, as the real-time PvP hands on to the pick: the rival picks first
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PVPHeroChooseSysPara(true, 0, 77, FieldEnterType.PVP_Player, 103) });
+        Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
+        Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
+
+        // the rival's picks: this side's turn, and with no hero of its own it passes at once
+        Boot.Core<ClientImport.ThandleShowPvpPickList>("set_handleShowPvpPickList")(core.local_client_id_, 0, 1, Pointers(8, Native(new GameClient.SCardDisplayInfo { card_sid_ = 1001, level_ = 10 })));
+        EngineLoop.RunFrames(2);
+        Assert.Contains("PickPvpCard 0 0", Boot.Sent());
+
+        // the rival leaves: this side wins, and goes back to the real-time PvP
+        Boot.Core<ClientImport.ThandleRivalLeave>("set_handleRivalLeave")(core.local_client_id_, 1);
+        Assert.True(Boot.Shows("对手逃跑了！"));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+    }
+}
