@@ -4,8 +4,9 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Chat, friends, mail, nearby players (O1, O2, O5, O7), through the program as Player starts it: the lobby's buttons,
-// the screens' clicks, the commands that reach the core and the core's answers as its callbacks.
+// Chat, friends, mail, teams, nearby players (O1, O2, O5, O6, O7), through the program as Player
+// starts it: the lobby's buttons, the screens' clicks, the commands that reach the core and the
+// core's answers as its callbacks.
 [Collection("GameClient")]
 public class SocialTests : IDisposable
 {
@@ -155,5 +156,21 @@ public class SocialTests : IDisposable
         Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
         EngineLoop.RunFrames(10);
         Assert.Contains(EngineLoop.Roots, root => Array.Exists(root.GetComponentsInChildren<UILabel>(), label => label.text.Contains("hi there")));
+    }
+
+    // O1, O6: a team link in a line the core delivers joins that team when touched.
+    [Fact]
+    public void ATeamLinkInAChatLineAsksToJoinTheTeam()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Sprite_Bg", 30);
+        var line = new GameClient.SChatInfo { chat_type_ = (byte)EChatType.EChatType_World, src_name_ = "Zhao", content_ = "[url=JoinTeam#5]Join us[/url]" };
+        Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
+        EngineLoop.RunFrames(10);
+
+        Assert.True(UICamera.Click(Boot.Find("ChatInfoSimpleInPlus").GetGameObjectByName("Label_Content")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "team_join 5" }, Boot.Sent());
+        Assert.Equal("请求已发送", Flash());
     }
 }
