@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
@@ -172,5 +173,28 @@ public class SocialTests : IDisposable
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "team_join 5" }, Boot.Sent());
         Assert.Equal("请求已发送", Flash());
+    }
+
+    // O1: the chat settings choose the mini chat's channels: world lines are shown there until the
+    // world channel is unchecked.
+    [Fact]
+    public void TheMiniChatShowsOnlyTheChannelsChosenInItsSettings()
+    {
+        EldaRaCore core = Lobby();
+        void WorldLine(string text)
+        {
+            var line = new GameClient.SChatInfo { chat_type_ = (byte)EChatType.EChatType_World, src_name_ = "Zhao", content_ = text };
+            Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
+            EngineLoop.RunFrames(10);
+        }
+        bool InMini(string text) => Boot.Find("ChatDialogMini").GetComponentsInChildren<UILabel>().Any(label => label.text.Contains(text));
+        WorldLine("first");
+        Assert.True(InMini("first"));
+
+        Boot.Click("Btn_Setting", 30);
+        Assert.True(UICamera.Click(Boot.Find("ChatDialogSetting").GetComponentsInChildren<UILabel>().First(label => label.text == "世界频道").transform.parent.gameObject));
+        Boot.Click("Btn_Confirm");
+        WorldLine("second");
+        Assert.False(InMini("second"));
     }
 }
