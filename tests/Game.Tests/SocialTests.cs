@@ -197,4 +197,31 @@ public class SocialTests : IDisposable
         WorldLine("second");
         Assert.False(InMini("second"));
     }
+
+    // O2: the friend search asks the core for recommendations and opens with its answer; then it
+    // asks for the name typed, and refuses a friend's name or the player's own.
+    [Fact]
+    public void TheFriendSearchSendsTheNameTypedAndRefusesAFriendsOrTheOwnName()
+    {
+        EldaRaCore core = FriendsWithZhao();
+        Boot.Click("SearchFriendsButton");
+        Assert.Equal(new[] { "searchFriends " }, Boot.Sent());
+        Boot.Core<ClientImport.ThandleSearchFriendsResult>("set_handleSearchFriendsResult")(core.local_client_id_, 0, new IntPtr[20]);
+        EngineLoop.RunFrames(5);
+        GameObject search = Boot.Find("SearchFriendUI");
+        void Search(string name)
+        {
+            UIInput.Type(search.GetGameObjectByName("InputField"), name, false);
+            Assert.True(UICamera.Click(search.GetGameObjectByName("SearchButton")));
+            EngineLoop.RunFrames(5);
+        }
+
+        Search("Wei");
+        Assert.Equal(new[] { "searchFriend Wei" }, Boot.Sent());
+        Search("Zhao");
+        Assert.Equal("已经是好友", Flash());
+        Search("Liu");
+        Assert.Equal("查找对象不能为自己", Flash());
+        Assert.Empty(Boot.Sent());
+    }
 }
