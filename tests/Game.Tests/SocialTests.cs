@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Chat, friends, mail, nearby players (O1, O2, O5, O7), through the program as Player starts it: the lobby's buttons,
-// the screens' clicks, the commands that reach the core and the core's answers as its callbacks.
+// Chat, friends, mail, teams, nearby players (O1, O2, O5, O6, O7), through the program as Player
+// starts it: the lobby's buttons, the screens' clicks, the commands that reach the core and the
+// core's answers as its callbacks.
 [Collection("GameClient")]
 public class SocialTests : IDisposable
 {
@@ -155,5 +157,71 @@ public class SocialTests : IDisposable
         Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
         EngineLoop.RunFrames(10);
         Assert.Contains(EngineLoop.Roots, root => Array.Exists(root.GetComponentsInChildren<UILabel>(), label => label.text.Contains("hi there")));
+    }
+
+    // O1, O6: a team link in a line the core delivers joins that team when touched.
+    [Fact]
+    public void ATeamLinkInAChatLineAsksToJoinTheTeam()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Sprite_Bg", 30);
+        var line = new GameClient.SChatInfo { chat_type_ = (byte)EChatType.EChatType_World, src_name_ = "Zhao", content_ = "[url=JoinTeam#5]Join us[/url]" };
+        Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
+        EngineLoop.RunFrames(10);
+
+        Assert.True(UICamera.Click(Boot.Find("ChatInfoSimpleInPlus").GetGameObjectByName("Label_Content")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "team_join 5" }, Boot.Sent());
+        Assert.Equal("请求已发送", Flash());
+    }
+
+    // O1: the chat settings choose the mini chat's channels: world lines are shown there until the
+    // world channel is unchecked.
+    [Fact]
+    public void TheMiniChatShowsOnlyTheChannelsChosenInItsSettings()
+    {
+        EldaRaCore core = Lobby();
+        void WorldLine(string text)
+        {
+            var line = new GameClient.SChatInfo { chat_type_ = (byte)EChatType.EChatType_World, src_name_ = "Zhao", content_ = text };
+            Boot.Core<ClientImport.ThandleChatMessage>("set_handleChatMessage")(core.local_client_id_, Native(line));
+            EngineLoop.RunFrames(10);
+        }
+        bool InMini(string text) => Boot.Find("ChatDialogMini").GetComponentsInChildren<UILabel>().Any(label => label.text.Contains(text));
+        WorldLine("first");
+        Assert.True(InMini("first"));
+
+        Boot.Click("Btn_Setting", 30);
+        Assert.True(UICamera.Click(Boot.Find("ChatDialogSetting").GetComponentsInChildren<UILabel>().First(label => label.text == "世界频道").transform.parent.gameObject));
+        Boot.Click("Btn_Confirm");
+        WorldLine("second");
+        Assert.False(InMini("second"));
+    }
+
+    // O2: the friend search asks the core for recommendations and opens with its answer; then it
+    // asks for the name typed, and refuses a friend's name or the player's own.
+    [Fact]
+    public void TheFriendSearchSendsTheNameTypedAndRefusesAFriendsOrTheOwnName()
+    {
+        EldaRaCore core = FriendsWithZhao();
+        Boot.Click("SearchFriendsButton");
+        Assert.Equal(new[] { "searchFriends " }, Boot.Sent());
+        Boot.Core<ClientImport.ThandleSearchFriendsResult>("set_handleSearchFriendsResult")(core.local_client_id_, 0, new IntPtr[20]);
+        EngineLoop.RunFrames(5);
+        GameObject search = Boot.Find("SearchFriendUI");
+        void Search(string name)
+        {
+            UIInput.Type(search.GetGameObjectByName("InputField"), name, false);
+            Assert.True(UICamera.Click(search.GetGameObjectByName("SearchButton")));
+            EngineLoop.RunFrames(5);
+        }
+
+        Search("Wei");
+        Assert.Equal(new[] { "searchFriend Wei" }, Boot.Sent());
+        Search("Zhao");
+        Assert.Equal("已经是好友", Flash());
+        Search("Liu");
+        Assert.Equal("查找对象不能为自己", Flash());
+        Assert.Empty(Boot.Sent());
     }
 }
