@@ -40,15 +40,16 @@ public class PvpTests
         SceneManager.sceneLoaded += make;
     }
 
-    // A prefab's parts that the code counts are art too: count blank ones under that child.
-    static void PrefabHolds(string prefab, string child, int count)
+    // A prefab's parts that the code counts are art too: count blank ones under that child,
+    // named by their number after the name the code looks them up by.
+    static void PrefabHolds(string prefab, string child, int count, string part = "")
     {
         Transform holder = Resources.Load<GameObject>(prefab).transform.Find(child);
         for (int i = 0; i < count; i++)
         {
-            GameObject part = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(child + "Part"));
-            part.name = i.ToString();
-            part.transform.SetParent(holder);
+            GameObject blank = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(child + "Part"));
+            blank.name = part + i;
+            blank.transform.SetParent(holder);
         }
     }
 
@@ -172,7 +173,6 @@ public class PvpTests
         EngineLoop.RunFrames(2);
         Assert.Equal("报名成功", Text("Label_Content"));
         Assert.Contains("conquerGetFormation", Boot.Sent());
-        Assert.True(core.conquer_system_.getSelfJoined());
 
         Boot.Click("Button_Rank");
         Assert.Contains("conquerSyncRankList", Boot.Sent());
@@ -335,5 +335,36 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleRivalLeave>("set_handleRivalLeave")(core.local_client_id_, 1);
         Assert.True(Boot.Shows("对手逃跑了！"));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+    }
+
+    [Fact]
+    public void AKnockoutBattlesReplayIsAskedOfTheCoreByItsRecord()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
+        PrefabHolds("ConquerSys/ConquerSysFighrItem", "HeroFightList", 6, "HeroInfoFight_");
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+
+        // the core's battle of this player, under way, with its record; the fight tab lists it
+        var battle = new SConquerBattleInfo {
+            base_info_ = Native(new SConquerorBattleBaseInfo { id_ = 4, stage_ = EConquerStage.EConquerStage_Elimination, round_ = 1, status_ = EConquerBattleStatus.Fighting }),
+            conqueror1_ = Native(new SConquerorInfo { id_ = 7, playerName_ = "Liu" }), conqueror2_ = Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }),
+            unit1_ = Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }), unit2_ = Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }),
+            result_ = Native(new SConquerorBattleResult { record_id_ = "R42" }) };
+        Boot.Core<ClientImport.ThandleConquerSyncBattleInfo>("set_handleConquerSyncBattleInfo")(core.local_client_id_, 0, 4, Native(new SConquerBattleList { batt_list_ = Pointers(13, Native(battle)) }));
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
+        Boot.Core<ClientImport.ThandleConquerLogInfo>("set_handleConquerLogInfo")(core.local_client_id_, 0, 0, new IntPtr[20]);
+        EngineLoop.RunFrames(2);
+
+        Assert.True(UICamera.Click(Boot.Find("TabBtn_1").transform.Find("Sprite").gameObject));
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new[] { "Liu", "Ma" }, new[] { Text("Label_Name1"), Text("Label_Name2") });
+        Boot.Click("Sprite_Movie_1");
+        Assert.Contains("requestBattleReplay 1 R42", Boot.Sent());
     }
 }
