@@ -367,4 +367,21 @@ public class PvpTests
         Boot.Click("Sprite_Movie_1");
         Assert.Contains("requestBattleReplay 1 R42", Boot.Sent());
     }
+
+    [Fact]
+    public void TheConquestsFightTabAsksAPlayerWhoHasNotJoinedToJoinFirst()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+
+        Assert.True(UICamera.Click(Boot.Find("TabBtn_1").transform.Find("Sprite").gameObject));
+        Assert.True(Boot.Shows("请先报名"));
+        Assert.NotNull(Boot.Find("ConquerApplyUI"));
+    }
 }
