@@ -115,3 +115,126 @@ public class EquipTests
         Assert.Equal(2, TestClient.CallsOf(client, "HandleChangeItemCmd").Count);
     }
 }
+
+// The bag and the player's screens as the program reaches them from the lobby (the lobby's button
+// opens its system as PubMethod.ChangeSysCheckOpen does once the core's system table names it).
+[Collection("GameClient")]
+public class EquipScreensTests
+{
+    static EldaRaCore Lobby()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Sent();
+        return core;
+    }
+
+    static void Open(GameClient.ELimitSystemType system)
+    {
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(system));
+        EngineLoop.RunFrames(30);
+        Boot.Sent();
+    }
+
+    static string Text(string name)
+    {
+        return Boot.Find(name).GetComponent<UILabel>().text;
+    }
+
+    static void Click(string parent, string name)
+    {
+        Assert.True(UICamera.Click(Boot.Find(parent).GetGameObjectByName(name)));
+        EngineLoop.RunFrames(5);
+    }
+
+    // E1: the bag lists what the core added; all of it is sold, and the core's answer empties the bag.
+    [Fact]
+    public void E1_AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        Open(GameClient.ELimitSystemType.ELST_BAG);
+        Assert.Equal("5", Text("Label_ItemCount"));
+
+        Boot.Click("Btn_Sale");
+        Assert.Equal("1/5", Text("Label_SaleCount"));
+        Click("SaleItemDialog", "Btn_Max");
+        Click("SaleItemDialog", "Btn_Sale");
+        Assert.Equal(new[] { "sellItem 301 5" }, Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleDelItem>("set_handleDelItem")(core.local_client_id_, 7);
+        EngineLoop.RunFrames(5);
+        Assert.Null(Boot.Find("0"));
+    }
+    // The player's screen (E5) on one of its tabs.
+    static EldaRaCore PlayerScreen(string tab)
+    {
+        EldaRaCore core = Lobby();
+        core.Fashion_bag_.addPlayerFashion(new PlayerFashion { id_ = 11, guid_ = 511, state_ = 1 });
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Assert.Equal("Liu", Text("Label_RoleName"));
+        Boot.Click(tab, 20);
+        Boot.Sent();
+        return core;
+    }
+
+    // E6: a fashion in the bag is put on through the core.
+    [Fact]
+    public void E6_AFashionInTheBagIsEquippedThroughTheCore()
+    {
+        PlayerScreen("Toggle0");
+        Boot.Click("Button_Bag", 20);
+        Assert.NotNull(Boot.Find("FashionBagItem0"));
+        Boot.Click("Btn_Equip");
+        Assert.Equal(new[] { "equipFashion 1 11" }, Boot.Sent());
+    }
+
+    // E6: the bag of a player who holds no wings opens empty, with no wings to describe.
+    [Fact]
+    public void E6_AnEmptyWingsBagOpensWithNothingToEquip()
+    {
+        PlayerScreen("Toggle1");
+        Boot.Click("Button_Bag", 20);
+        Assert.NotNull(Boot.Find("FashionBagPanel"));
+        Assert.Null(Boot.Find("FashionInfo"));
+    }
+
+    // E8: the war souls' tab asks the core for their state; its activation answer is announced.
+    [Fact]
+    public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
+    {
+        EldaRaCore core = Lobby();
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Boot.Click("Toggle3", 20);
+        Assert.Contains("getAllWarSoulState", Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleBeginAcceptPlayerWarSoul>("set_handleBeginAcceptPlayerWarSoul")(core.local_client_id_, 1, 0, 0, 0, 0, 0, 0);
+        Boot.Core<ClientImport.ThandleActiveWarSoulSuc>("set_handleActiveWarSoulSuc")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("战魂激活成功"));
+    }
+
+    // H10: the star image's activation asks nothing while the core's table holds no next star.
+    [Fact]
+    public void H10_WithNoNextStarTheStarImageSaysAllAreActive()
+    {
+        PlayerScreen("Toggle2");
+        Boot.Click("Btn_Activate");
+        Assert.True(Boot.Shows("星象已全部激活"));
+        Assert.Empty(Boot.Sent());
+    }
+    // E4: an item to be had elsewhere shows where to get it, here nowhere the core names.
+    [Fact]
+    public void E4_AnItemsSourcesShowFromTheBag()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        Open(GameClient.ELimitSystemType.ELST_BAG);
+
+        Boot.Click("Btn_Detail");
+        Assert.Equal("[e0edf3]5[85d8ff] 件", Boot.Find("ItemGetFromDialog").GetGameObjectByName("Label_ItemCount").GetComponent<UILabel>().text);
+        Assert.NotNull(Boot.Find("Label_NoGetWay"));
+    }
+}
