@@ -256,9 +256,32 @@ int getDecomposeRewards(int a0, int a1, void **a2) { return 0; }
 void *getLimitSystemData(int a) { return 0; }
 void *getTopListData(int a0, int a1) { return 0; }
 void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
-int getActivityIndexItemSum(void) { return 0; }
-void getActivityIndexIDs(int *a0, int a1) { }
-void *getActivityIndexItemByActivityID(int a) { return 0; }
+/* The core's activity index (its config's records of the welfare hub's activities): none is loaded,
+ * so it is empty until a host puts a record with putActivityIndexItem (not part of ClientDll, as
+ * putGlobalVar), kept with copies of its texts; one of the same id replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct activity_index_item { char *title, *description, *item_indexs; int show, type; char *icon; int id, level_limit, vip_limit, sort_type; char *corner_mark; };
+#pragma pack(pop)
+static struct activity_index_item activity_index[64];
+static int activity_index_count;
+void putActivityIndexItem(const struct activity_index_item *item)
+{
+    int i = 0;
+    if (item == 0) { activity_index_count = 0; return; }
+    while (i < activity_index_count && activity_index[i].id != item->id) i++;
+    if (i == sizeof activity_index / sizeof activity_index[0]) return;
+    if (i == activity_index_count) activity_index_count++;
+    activity_index[i] = *item;
+    char **texts[] = { &activity_index[i].title, &activity_index[i].description, &activity_index[i].item_indexs, &activity_index[i].icon, &activity_index[i].corner_mark };
+    for (int t = 0; t < 5; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+int getActivityIndexItemSum(void) { return activity_index_count; }
+void getActivityIndexIDs(int *a0, int a1) { for (int i = 0; i < a1 && i < activity_index_count; i++) a0[i] = activity_index[i].id; }
+void *getActivityIndexItemByActivityID(int a)
+{
+    for (int i = 0; i < activity_index_count; i++) if (activity_index[i].id == a) return &activity_index[i];
+    return 0;
+}
 int getActivityItemSum(void) { return 0; }
 void getActivityItemIDs(int *a0, int a1) { }
 void *getActivityItemByItemID(int a) { return 0; }

@@ -287,4 +287,38 @@ public class ActivitiesTests
         var festiTask = (FestiCarnivalServerData)m_listener.Of("HandleHoildayCarnivalItemStatusCmd")[0];
         Assert.Equal((6, 1, GameClient.ECarnivalTaskStatus.TaskHadGetBonus, 50), (festiTask.id, festiTask.progress, festiTask.state, festiTask.point));
     }
+
+    // The welfare hub with the core's index record of one activity (shown to all, with that
+    // description) and the server's sort index running it: the reward button opens the hub on its tab.
+    static void WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
+    {
+        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
+        Boot.Click("Button_Reward", 30);
+        Boot.Sent();
+    }
+
+    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this month).
+    [Fact]
+    public void TheWelfareHubOpensOnTheSignInWithTheMonthsCount()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn")(core.local_client_id_, 1, 0, 3);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_Sign);
+        Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Text("Label_SignNumTips"));
+    }
+
+    // A25: the server's strengthen promotion (open, two hours left) opens from the hub with the time left.
+    [Fact]
+    public void TheStrengthenPromotionOpensFromTheHubWithItsDescriptionAndTimeLeft()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_ENHANCE_PROMOTION_MESSAGE, 1, now - 60, now + 7200, 7200L, 1, 1);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
+        Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Text("Label_TimeCountDown"));
+    }}
 }

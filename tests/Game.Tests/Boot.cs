@@ -6,7 +6,8 @@
 // tables' loading waits for the core). ToLobby() signs in and delivers the core's login answers, as
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
-// commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some.
+// commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
+// its activity index is empty until a test puts a record in it (putActivityIndexItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +24,7 @@ public static class Boot
         EngineLoop.Reset();
         ResetSingletons();
         putGlobalVar(null, 0);
+        putActivityIndexItem(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -114,6 +116,9 @@ public static class Boot
 
     [DllImport("ClientDll")]
     static extern void putGlobalVar(string name, double value);
+
+    [DllImport("ClientDll")]
+    public static extern void putActivityIndexItem(GameClient.SActivityIndexItem item);
 
     public static List<string> Sent()
     {
