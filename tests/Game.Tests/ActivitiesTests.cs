@@ -320,5 +320,5 @@ public class ActivitiesTests
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
         Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Text("Label_TimeCountDown"));
-    }}
+    }
 }
