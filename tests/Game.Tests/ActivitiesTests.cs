@@ -321,4 +321,21 @@ public class ActivitiesTests
         WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
         Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Text("Label_TimeCountDown"));
     }
+
+    // A12: the server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for
+    // 10 souls, one reward) opens from the hub; its button asks to exchange item 5, and the
+    // server's success (item 5, 1) counts one exchange.
+    [Fact]
+    public void TheResourceExchangeSendsTheExchangeAndCountsTheServersSuccess()
+    {
+        EldaRaCore core = Lobby();
+        Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_INFO, 7200L, 1, 5, 1, 0, 3, 1, (byte)2, 0, 10f, 1, (byte)1, 3, 1f);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_ResourceExchange);
+        Assert.Equal("[5aff7d]0/3[-]", Text("Label_Num"));
+        Boot.Click("Btn");
+        Assert.Equal(new[] { "exchangeItemExchangeRewards 5" }, Boot.Sent());
+        Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);
+        Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
+    }
 }
