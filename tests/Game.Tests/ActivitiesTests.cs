@@ -338,4 +338,18 @@ public class ActivitiesTests
         Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);
         Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
     }
+
+    // A16: the server's activity-points reward (open, two hours left) opens from the hub with the
+    // index's description and the time left.
+    [Fact]
+    public void TheActivityPointsRewardOpensFromTheHubWithItsDescriptionAndTimeLeft()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, 1, now + 7200, 0);
+
+        WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
+        Assert.Equal("Points", Text("Label_Desc"));
+        Assert.StartsWith("倒计时[32ffd1]:01:59:", Text("Label_Time"));
+    }
 }
