@@ -289,14 +289,15 @@ public class ActivitiesTests
     }
 
     // The welfare hub with the core's index record of one activity (shown to all, with that
-    // description) and the server's sort index running it: the reward button opens the hub on its tab.
-    static void WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
+    // description) and the server's sort index running it: the reward button opens the hub on its
+    // tab; the commands sent.
+    static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
     {
         Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
         long now = (long)GameClient.getDateSec();
         Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
         Boot.Click("Button_Reward", 30);
-        Boot.Sent();
+        return Boot.Sent();
     }
 
     // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this month).
@@ -351,5 +352,24 @@ public class ActivitiesTests
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
         Assert.Equal("Points", Text("Label_Desc"));
         Assert.StartsWith("倒计时[32ffd1]:01:59:", Text("Label_Time"));
+    }
+
+    // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub,
+    // which asks for its state; its claim button asks for the share status, and the server's answer
+    // (received) shows the gift as taken.
+    [Fact]
+    public void TheShareGiftClaimsItsRewardAndShowsItTaken()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        // open, begin, end, remain, the activity, one reward (order 1: 5 of money), ready (1)
+        Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_INFO, 1, now - 60, now + 86400, 86400L, 7, 1, 1, 0, 0, 5f, (int)ActivityMixRewardState.Complete);
+
+        Assert.Contains("requestSharedAllInfo", WelfareTab(core, GameClient.ActivityType.ActivityType_ShareGift));
+        Boot.Click("Button_Get");
+        Assert.Equal(new[] { "requestSharedStatus" }, Boot.Sent());
+        Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_CAN_REWARD, (int)ActivityMixRewardState.Received);
+        Assert.NotNull(Boot.Find("Sprite_Complete"));
+        Assert.Null(Boot.Find("Button_Get"));
     }
 }
