@@ -372,4 +372,22 @@ public class ActivitiesTests
         Assert.NotNull(Boot.Find("Sprite_Complete"));
         Assert.Null(Boot.Find("Button_Get"));
     }
+
+    // A11: the server's drop-item exchange (a day left; offer 2: 3 exchanges left, for 1 coin, one
+    // reward) opens from the hub; its button asks to exchange offer 2, and the server's success
+    // (offer 2, 2 left) shows the exchanges left.
+    [Fact]
+    public void TheDropItemExchangeSendsTheExchangeAndShowsTheServersCountLeft()
+    {
+        EldaRaCore core = Lobby();
+        Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CrossArenaActivity, "Exchange");
+        Assert.Equal("Exchange", Text("Label_Description"));
+        Assert.Equal("剩余次数：3", Text("Label_LastTimes"));
+        Boot.Click("Button_Exchange");
+        Assert.Equal(new[] { "getDropReward 2" }, Boot.Sent());
+        Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
+        Assert.Equal("剩余次数：2", Text("Label_LastTimes"));
+    }
 }
