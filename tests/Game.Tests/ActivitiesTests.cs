@@ -390,4 +390,17 @@ public class ActivitiesTests
         Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
         Assert.Equal("剩余次数：2", Text("Label_LastTimes"));
     }
+
+    // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
+    // opens its tab from the hub with the index's title and description.
+    [Fact]
+    public void ACommerceEventOpensFromTheHubWithTheIndexsTitleAndDescription()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Core<ClientImport.ThandleConsumeTotalStatus>("set_handleConsumeTotalStatus")(core.local_client_id_,
+            (int)GameClient.ActivityType.ActivityType_CombatAward, 1, (long)GameClient.getDateSec() + 86400, new IntPtr[50], 0, 0);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on");
+        Assert.Equal("Fight on", Text("Label_Description"));
+    }
 }
