@@ -403,4 +403,20 @@ public class ActivitiesTests
         WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on");
         Assert.Equal("Fight on", Text("Label_Description"));
     }
+
+    // A14: the server's extra-attempts event (open, a day left, one field open) opens from the hub
+    // with the index's description; its go button leaves the hub.
+    [Fact]
+    public void TheExtraAttemptsEventOpensFromTheHubAndItsGoButtonLeavesIt()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        // open, begin, end, left, the activity, one field (type 1: open, doubled)
+        Message(core, EMsgCmdID.CMD_ADDTIMES_ACTIVITY_INFO, 1, now - 60, now + 86400, 86400L, 3, 1, 1, 1, 1);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_AddChallengeCount, "More tries");
+        Assert.Equal("More tries", Text("Label_Description"));
+        Boot.Click("Button_Go");
+        Assert.Null(Boot.Find("WelfareSysPanel"));
+    }
 }
