@@ -419,4 +419,21 @@ public class ActivitiesTests
         Boot.Click("Button_Go");
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
+
+    // A26: the server's refresh-store event (open, a day left) opens from the hub with the index's
+    // description; its go button leaves the hub for the shop (which has no shops from the core's
+    // tables to show).
+    [Fact]
+    public void TheRefreshStoreEventOpensFromTheHubAndGoesToTheShop()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_VARIETY_STORE_INFO, 1, now - 60, now + 86400, 86400L);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_VarietyStore, "New wares");
+        Assert.Equal("New wares", Text("Label_Description"));
+        Boot.Click("Button_Go", 30);
+        Assert.Null(Boot.Find("WelfareSysPanel"));
+        Assert.Equal("没有任何商店可以查看", Flash());
+    }
 }
