@@ -288,12 +288,18 @@ public class ActivitiesTests
         Assert.Equal((6, 1, GameClient.ECarnivalTaskStatus.TaskHadGetBonus, 50), (festiTask.id, festiTask.progress, festiTask.state, festiTask.point));
     }
 
+    // The core's index record of an activity (id 900, shown to all).
+    static void Index(GameClient.ActivityType type, string description)
+    {
+        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+    }
+
     // The welfare hub with the core's index record of one activity (shown to all, with that
     // description) and the server's sort index running it: the reward button opens the hub on its
     // tab; the commands sent.
     static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
     {
-        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+        Index(type, description);
         long now = (long)GameClient.getDateSec();
         Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
         Boot.Click("Button_Reward", 30);
@@ -435,5 +441,19 @@ public class ActivitiesTests
         Boot.Click("Button_Go", 30);
         Assert.Null(Boot.Find("WelfareSysPanel"));
         Assert.Equal("没有任何商店可以查看", Flash());
+    }
+
+    // A13: the core's double-drop event (activity 900 of its index, two hours left) opens from the
+    // hub with that record's description.
+    [Fact]
+    public void TheDoubleDropEventOpensFromTheHubWithItsRecordsDescription()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Index(GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
+        Boot.Core<ClientImport.ThandleDoubleDropActivityData>("set_handleDoubleDropActivityData")(core.local_client_id_, 900, now - 60, now + 7200, 7200, 0);
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
+        Assert.Equal("Double drops", Text("Label_Description"));
     }
 }
