@@ -456,4 +456,13 @@ public class ActivitiesTests
         WelfareTab(core, GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
         Assert.Equal("Double drops", Text("Label_Description"));
     }
+
+    // A17: the core's index showing the event showcase opens the hub on its picture.
+    [Fact]
+    public void TheEventShowcaseOpensFromTheHubOnItsPicture()
+    {
+        EldaRaCore core = Lobby();
+        WelfareTab(core, GameClient.ActivityType.ActivityType_LimitedTimeShow);
+        Assert.NotNull(Boot.Find("Texture_Show"));
+    }
 }
