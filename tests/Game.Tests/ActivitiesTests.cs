@@ -465,4 +465,18 @@ public class ActivitiesTests
         WelfareTab(core, GameClient.ActivityType.ActivityType_LimitedTimeShow);
         Assert.NotNull(Boot.Find("Texture_Show"));
     }
+
+    // A4: the core's open lucky day shows its tab; the hub opens on it and, with no draw state in
+    // the core yet, asks for both draws' state and rewards.
+    [Fact]
+    public void TheLuckyDayOpensFromTheHubAndAsksForTheDrawsState()
+    {
+        EldaRaCore core = Lobby();
+        int luckyDay = (int)GameClient.ActivityType.ActivityType_LuckyDay, jackpot = (int)GameClient.ActivityType.ActivityType_FortuneJackpot;
+        Boot.Core<ClientImport.ThandleSetLuckActivityOpenFlag>("set_handleSetLuckActivityOpenFlag")(core.local_client_id_, luckyDay, 1);
+        EngineLoop.RunFrames(5);
+
+        var sent = WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay);
+        Assert.Equal(new[] { "requestLuckStatus " + luckyDay, "requestLuckStatus " + jackpot, "showLuck 0 " + luckyDay, "showLuck 0 " + jackpot }, sent.TakeLast(4));
+    }
 }
