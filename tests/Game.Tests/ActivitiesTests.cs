@@ -479,4 +479,37 @@ public class ActivitiesTests
         var sent = WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay);
         Assert.Equal(new[] { "requestLuckStatus " + luckyDay, "requestLuckStatus " + jackpot, "showLuck 0 " + luckyDay, "showLuck 0 " + jackpot }, sent.TakeLast(4));
     }
+
+    // The core's fight-rank status: the ranking ends in a day, the player's power (5000) and rank
+    // (3), and the reward at 100 points ready to claim.
+    static void FightRankStatus(EldaRaCore core)
+    {
+        IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SFightRankData>());
+        Marshal.StructureToPtr(new GameClient.SFightRankData { end_time_ = GameClient.getDateSec() + 86400, my_fight_ = 5000, my_rank_ = 3 }, data, false);
+        var states = new IntPtr[20];
+        states[0] = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SFightRankState>());
+        Marshal.StructureToPtr(new GameClient.SFightRankState { score_ = 100, state_ = 1 }, states[0], false);
+        Boot.Core<ClientImport.ThandleFightRankStatus>("set_handleFightRankStatus")(core.local_client_id_, data, states, 1);
+        EngineLoop.RunFrames(5);
+        Marshal.FreeHGlobal(data);
+        Marshal.FreeHGlobal(states[0]);
+    }
+
+    // A15: the server's sort index running the combat-power ranking and the core's status show the
+    // lobby's button; the ranking asks for the status and shows the player's power and rank.
+    [Fact]
+    public void TheCombatPowerRankingOpensWithThePlayersPowerAndRank()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 901, (int)GameClient.ActivityType.ActTypeFightRank, now - 60, now + 86400);
+        Assert.Null(Boot.Find("Button_FightRank"));
+        FightRankStatus(core);
+
+        Boot.Click("Button_FightRank", 30);
+        Assert.Contains("fightRankRequest", Boot.Sent());
+        FightRankStatus(core);
+        Assert.Equal("5000", Text("Label_MyFightNum"));
+        Assert.Equal("[ffe957]3[-]", Text("Label_MyFightRank"));
+    }
 }
