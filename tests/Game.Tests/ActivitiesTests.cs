@@ -6,9 +6,10 @@ using UnityEngine;
 using Xunit;
 
 // Activities and welfare (A1-A27): the lobby's buttons, the screens, the commands that reach the
-// core and the core's answers. The welfare hub's tabs and most events' tables come from the core's
-// tables (the stand-in holds none), so A6, A7, A8, A16, A20 are also checked where the core's
-// answers reach those screens: under the names and in the order they read.
+// core and the core's answers. The welfare hub's tabs come from the core's activity index, which a
+// test puts in the stand-in (putActivityIndexItem); most events' tables come from the core's tables
+// (the stand-in holds none), so A7, A8, A16 are also checked where the core's answers reach those
+// screens: under the names and in the order they read.
 [Collection("GameClient")]
 public class ActivitiesTests
 {
@@ -266,20 +267,14 @@ public class ActivitiesTests
     }
 
     [Fact]
-    public void TheShareGiftAndCarnivalAnswersCarryWhatTheirScreensRead()
+    public void TheCarnivalAnswersCarryWhatTheirScreensRead()
     {
         Listen();
-        var rewards = new Dictionary<int, GameClient.PlayerReward> { { 1, new GameClient.PlayerReward() } };
-        var act = new GameClient.ActData { act_id = 7, open_flag = true, begin_time = 10, end_time = 20, remain_time = 5 };
-        m_core.handleShareAGiftAllInfo(new GameClient.ShareAGiftData { cur_act_info = act, reward_info = rewards }, 1);
-        m_core.handleShareAGiftStatus(2);
         var info = new GameClient.HoildayActInfo();
         m_core.handleHoildayCarnivalInfo(info);
         m_core.HandleCarnivalItemStatusCmd(5, (int)GameClient.ECarnivalTaskStatus.TaskHadComplish, 3, 40);
         m_core.HandleHoildayCarnivalItemStatusCmd(6, (int)GameClient.ECarnivalTaskStatus.TaskHadGetBonus, 1, 50);
 
-        Assert.Equal(new object[] { 7, true, 10L, 20L, 5L, rewards, 1 }, m_listener.Of("HandleShareGiftStatusCmd"));
-        Assert.Equal(new object[] { 2 }, m_listener.Of("HandleShareGiftRewardCmd"));
         Assert.Equal(new object[] { info }, m_listener.Of("hoildayCarnivalActInfo"));
         // a task's state, as the carnivals read it: the task, its progress, state and the points
         var task = (CarnivalServerData)m_listener.Of("HandleCarnivalItemStatusCmd")[0];
