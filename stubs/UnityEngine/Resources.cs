@@ -1,9 +1,12 @@
 // Stand-in for UnityEngine.Resources, TextAsset, ScriptableObject and ISerializationCallbackReceiver.
 // The game's art and resources are not in the repository: Load hands out a blank placeholder of the
 // asked type (a placeholder GameObject for prefabs and components, an empty instance otherwise), the
-// same one for the same path.
+// same one for the same path. A path with an asset file under Data/Resources (`<path>.asset`, whose
+// m_Script line names its script class) loads as a blank instance of that class, its data left out.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -18,7 +21,19 @@ namespace UnityEngine
         {
             string key = systemTypeInstance.FullName + ":" + path;
             if (!s_loaded.TryGetValue(key, out Object asset) || !asset)
-                s_loaded[key] = asset = Placeholders.Asset(systemTypeInstance, path);
+                s_loaded[key] = asset = Script(path, systemTypeInstance) ?? Placeholders.Asset(systemTypeInstance, path);
+            return asset;
+        }
+        // The ScriptableObject that Data/Resources/<path>.asset names in its m_Script line, blank; null without one.
+        static Object Script(string path, Type type)
+        {
+            string file = Path.Combine(Application.dataPath, "Resources", path + ".asset");
+            if (!File.Exists(file)) return null;
+            string script = File.ReadLines(file).Select(line => line.Trim()).FirstOrDefault(line => line.StartsWith("m_Script:"))?.Substring(9).Trim();
+            Type scriptType = script == null ? null : AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null);
+            if (scriptType == null || !typeof(ScriptableObject).IsAssignableFrom(scriptType) || !type.IsAssignableFrom(scriptType)) return null;
+            ScriptableObject asset = ScriptableObject.CreateInstance(scriptType);
+            asset.name = Path.GetFileName(path);
             return asset;
         }
         public static Object LoadAssetAtPath(string assetPath, Type type) { return Load(assetPath, type); }

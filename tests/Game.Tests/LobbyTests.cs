@@ -40,12 +40,17 @@ public class LobbyTests
         Assert.NotNull(Boot.Find("LobbySystem"));
     }
 
+    // B8: the head opens the settings with the player's record and the leader's card (as the core's
+    // card table puts it in the bag; the core stand-in holds none), the figure table blank.
     [Fact]
     public void TheHeadInTheLobbyOpensTheSettings()
     {
         EldaRaCore core = Boot.ToLobby();
+        int sid = core.getPlayerCardSid();
+        core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = sid }, game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1 } });
         Boot.Click("Sprite_HeadIcon");
         Assert.Equal(ESubSys.SettingSys, core.CurSubSys);
+        Assert.Equal("Liu", Boot.Find("Label_LeadName").GetComponent<UILabel>().text);
     }
 
     [Fact]
