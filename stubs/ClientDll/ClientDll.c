@@ -225,7 +225,13 @@ int getFriendGiftIds(int *a) { return 0; }
 void *getFriendGiftData(int a) { return 0; }
 int checkArmyFormation(int a0, int a1, int a2) { return 0; }
 int getAllRewardCoin(int a0, int a1) { return 0; }
-int getPlayerGuideIndex(int a) { return 0; }
+/* The player's guide step, which the core holds in its record of the player: -1 (no guide to run)
+ * unless a host has put it as the global value "PlayerGuideIndex" (putGlobalVar). */
+int getPlayerGuideIndex(int a)
+{
+    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerGuideIndex") == 0) return (int)global_vars[i].value;
+    return -1;
+}
 int getNextExpeditionFlag(int a) { return 0; }
 void *getExpeditionInfo(int a0, int a1, int *a2, void **a3) { return 0; }
 void *getExpeditionSelectInfo(int a0, int a1) { return 0; }

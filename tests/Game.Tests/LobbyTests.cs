@@ -233,4 +233,19 @@ public class LobbyTests
         Boot.Click("Btn_Left");
         Assert.Contains("updatePlayerName Zhao", Boot.Sent());
     }
+
+    // B6: a player at the guide's first step (the core's record of the player) sees the guide's
+    // hand and mask on the lobby button the step names; the click on it saves the step to the core.
+    [Fact]
+    public void TheGuidePointsAtTheButtonItsStepNamesAndItsClickSavesTheStep()
+    {
+        Boot.ToLobby("Liu", ("PlayerGuideIndex", 0));
+        Boot.RunUntil(() => Boot.Find("Panel_GuideSystem") != null && Boot.Find("Sprite_Hand") != null);
+        Assert.True(GuideSys.GetInstance().GuideUI.m_btn.transform.IsChildOf(Boot.Find("Button_Family").transform));
+        Assert.Contains("setGuideIndex 1", Boot.Sent());
+
+        Boot.Click("Button_Family");
+        Assert.Contains("updatePlayerGuideIndex 1", Boot.Sent());
+        Assert.Null(Boot.Find("Panel_GuideSystem"));
+    }
 }
