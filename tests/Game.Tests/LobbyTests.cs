@@ -248,4 +248,22 @@ public class LobbyTests
         Assert.Contains("updatePlayerGuideIndex 1", Boot.Sent());
         Assert.Null(Boot.Find("Panel_GuideSystem"));
     }
+
+    // B4: after the core's level-up the lobby foreshows the systems of the nearest level above the
+    // player's in the level-up table; the button opens the foreshow, whose close shows the next one.
+    [Fact]
+    public void TheForeshowTellsTheSystemsOfTheNextLevelOneAfterAnother()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        ServerTable("LeadLevelUpConfig", "level,icon,title,content,content1,levellimit\n5,,,the shop,shop at 5,5\n5,,,the arena,arena at 5,5\n9,,,the farm,farm at 9,9");
+        Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 0, 1, 0);
+        EngineLoop.RunFrames(2);
+        Assert.True(Boot.Shows("shop at 5"));
+
+        Boot.Click("ForeshowBtn");
+        Assert.True(Boot.Shows("the shop"));
+        Boot.Click("Btn_Close");
+        Assert.True(Boot.Shows("arena at 5"));
+        Assert.False(Boot.Shows("farm at 9"));
+    }
 }
