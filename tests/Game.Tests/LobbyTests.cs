@@ -238,4 +238,37 @@ public class LobbyTests
         Boot.Click("Btn_Left");
         Assert.Contains("updatePlayerName Zhao", Boot.Sent());
     }
+
+    // B6: a player at the guide's first step (the core's record of the player) sees the guide's
+    // hand and mask on the lobby button the step names; the click on it saves the step to the core.
+    [Fact]
+    public void TheGuidePointsAtTheButtonItsStepNamesAndItsClickSavesTheStep()
+    {
+        Boot.ToLobby("Liu", ("PlayerGuideIndex", 0));
+        Boot.RunUntil(() => Boot.Find("Panel_GuideSystem") != null && Boot.Find("Sprite_Hand") != null);
+        Assert.True(GuideSys.GetInstance().GuideUI.m_btn.transform.IsChildOf(Boot.Find("Button_Family").transform));
+        Assert.Contains("setGuideIndex 1", Boot.Sent());
+
+        Boot.Click("Button_Family");
+        Assert.Contains("updatePlayerGuideIndex 1", Boot.Sent());
+        Assert.Null(Boot.Find("Panel_GuideSystem"));
+    }
+
+    // B4: after the core's level-up the lobby foreshows the systems of the nearest level above the
+    // player's in the level-up table; the button opens the foreshow, whose close shows the next one.
+    [Fact]
+    public void TheForeshowTellsTheSystemsOfTheNextLevelOneAfterAnother()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        ServerTable("LeadLevelUpConfig", "level,icon,title,content,content1,levellimit\n5,,,the shop,shop at 5,5\n5,,,the arena,arena at 5,5\n9,,,the farm,farm at 9,9");
+        Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 0, 1, 0);
+        EngineLoop.RunFrames(2);
+        Assert.True(Boot.Shows("shop at 5"));
+
+        Boot.Click("ForeshowBtn");
+        Assert.True(Boot.Shows("the shop"));
+        Boot.Click("Btn_Close");
+        Assert.True(Boot.Shows("arena at 5"));
+        Assert.False(Boot.Shows("farm at 9"));
+    }
 }
