@@ -518,9 +518,13 @@ public abstract partial class GameClient
 		PROPS,
 		GM_CARD,
 		STONE3_ITEM,
-		ItemType_NormalRune,
-		ItemType_UpgradeRune,
-		fraction,
+		/// <summary>
+		/// The two the rune workshop hands FuWenSysDataMgr.GetItemDataList as its list type: 3, the runes no hero wears (decompose,
+		/// synthesis); 1, every rune (strengthen, recast).
+		/// </summary>
+		ItemType_NormalRune = 3,
+		ItemType_UpgradeRune = 1,
+		fraction = 11,
 		card_fraction,
 		Item_Rune_Fragment,
 		CARD,

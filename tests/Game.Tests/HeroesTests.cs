@@ -284,4 +284,18 @@ public class HeroScreensTests
         Assert.NotNull(Boot.Find("LotteryRewardPanel"));
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
+
+    // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
+    [Fact]
+    public void R2_ARuneInTheBagIsDecomposedFromTheWorkshop()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Boot.Click("Button_Decompose", 15);
+        Assert.True(UICamera.Click(Boot.Find("FuwenBagInfo").GetGameObjectByName("0")));
+        EngineLoop.RunFrames(5);
+        Assert.True(UICamera.Click(Boot.Find("FuwenCenterInfo").GetGameObjectByName("Button_Decompose")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "explodeRune 1 30001" }, Boot.Sent());
+    }
 }
