@@ -88,10 +88,39 @@ void setAddTimesActivityOpenflag(int a0, int a1) { }
 void setAddTimesSubActFlag(int a0, struct fieldInfo a1) { }
 unsigned char isMaxLevelSkill(int a0, int a1, int a2) { return 0; }
 int checkNodeField(int a0, int a1, int a2) { return 0; }
-int checkEquipItem(int a0, int a1, unsigned char a2, unsigned short *a3) { return 0; }
+/* The core's equipment slots of a hero (the state of the slot and the item it wants): none is
+ * loaded, so each reads 0 until a host puts one with putEquipItem (not part of ClientDll); a card
+ * of 0 forgets them all. */
+static struct { int card, state; unsigned char slot; unsigned short item; } equip_items[64];
+static int equip_item_count;
+void putEquipItem(int card, unsigned char slot, int state, unsigned short item)
+{
+    int i = 0;
+    if (card == 0) { equip_item_count = 0; return; }
+    while (i < equip_item_count && (equip_items[i].card != card || equip_items[i].slot != slot)) i++;
+    if (i == sizeof equip_items / sizeof equip_items[0]) return;
+    if (i == equip_item_count) equip_item_count++;
+    equip_items[i].card = card; equip_items[i].slot = slot; equip_items[i].state = state; equip_items[i].item = item;
+}
+int checkEquipItem(int a0, int a1, unsigned char a2, unsigned short *a3)
+{
+    for (int i = 0; i < equip_item_count; i++)
+        if (equip_items[i].card == a1 && equip_items[i].slot == a2) { *a3 = equip_items[i].item; return equip_items[i].state; }
+    return 0;
+}
 int getEquipItemMaxNum(int a0, int a1, unsigned char a2) { return 0; }
 int getUseExpItemMaxNum(int a0, int a1, int a2) { return 0; }
-void *getSCardStarData(unsigned char a) { return 0; }
+/* The core's star table (fragments and coins to the next star): no row is loaded until a host puts
+ * one with putCardStarData (not part of ClientDll); a star of 0 forgets them all. */
+static struct { int next_fragment_num, next_coin; } card_stars[32];
+static unsigned char card_star_set[32];
+void putCardStarData(unsigned char star, int next_fragment_num, int next_coin)
+{
+    if (star == 0) { memset(card_star_set, 0, sizeof card_star_set); return; }
+    if (star >= sizeof card_star_set) return;
+    card_stars[star].next_fragment_num = next_fragment_num; card_stars[star].next_coin = next_coin; card_star_set[star] = 1;
+}
+void *getSCardStarData(unsigned char a) { return a < sizeof card_star_set && card_star_set[a] ? &card_stars[a] : 0; }
 int getCardStarStatus(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
 int getCurStarImageNum(int a) { return 0; }
 void *getStarImageData(int a0, int a1) { return 0; }

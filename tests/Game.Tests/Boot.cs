@@ -23,6 +23,8 @@ public static class Boot
         EngineLoop.Reset();
         ResetSingletons();
         putGlobalVar(null, 0);
+        putEquipItem(0, 0, 0, 0);
+        putCardStarData(0, 0, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -114,6 +116,14 @@ public static class Boot
 
     [DllImport("ClientDll")]
     static extern void putGlobalVar(string name, double value);
+
+    // A hero's equipment slot as the core's tables give it: the slot's state and the item it wants.
+    [DllImport("ClientDll")]
+    public static extern void putEquipItem(int card, byte slot, int state, ushort item);
+
+    // A row of the core's star table: the fragments and coins to the star after that one.
+    [DllImport("ClientDll")]
+    public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
 
     public static List<string> Sent()
     {

@@ -298,4 +298,46 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "explodeRune 1 30001" }, Boot.Sent());
     }
+
+    // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
+    // get, and his star's row; the bag opens his detail screen.
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin)
+    {
+        int sid = hero.card_data_.card_sid_;
+        hero.equips_ = new List<GameClient.Equip>();
+        hero.official_rank_skill_[0] = new GameClient.UnitSkill { skill_data_ = new GameClient.SSkillData { skill_id_ = 11 } };
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        for (byte slot = 0; slot < 8; slot++)
+        {
+            core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
+            Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
+        }
+        core.card_bag_.addGameCard(hero);
+        ModelTable();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Boot.Click("Button_Upgrade", 30);
+        Assert.Equal(ESubSys.CARDINFO, core.CurSubSys);
+        return core;
+    }
+
+    // H2: a hero with the fragments and coins of his next star is starred up on confirm.
+    [Fact]
+    public void H2_AHeroWithHisFragmentsIsStarredUpFromHisDetailScreen()
+    {
+        GameCard hero = Hero(1001, 1);
+        hero.card_data_.fragment_id_ = 20001;
+        EldaRaCore core = Detail(hero, 10, 100);
+        core.item_datas_[20001] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 20001 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 20001, 10);
+        core.player_.coin_ = 500;
+        Boot.Sent();
+
+        Boot.Click("Button_UpStar");
+        Assert.True(UICamera.Click(Boot.Find("CardStarUpCheckDialog").GetGameObjectByName("Button_Submit")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "cardStarUp 1001" }, Boot.Sent());
+    }
 }
