@@ -340,4 +340,22 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "cardStarUp 1001" }, Boot.Sent());
     }
+
+    // H3: an experience item held down on the upgrade dialog is used on the hero.
+    [Fact]
+    public void H3_AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
+    {
+        EldaRaCore core = Detail(Hero(1001, 1), 10, 100);
+        GameCard leader = Hero(GameClient.LEADER_CARD_BEGIN, 1);
+        leader.game_card_.card_level_ = 5;
+        core.card_bag_.addGameCard(leader);
+        core.item_datas_[30013] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 30013 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30013, 3);
+        Boot.Sent();
+
+        Boot.Click("Button_AddFragment");
+        Assert.True(UICamera.Click(Boot.Find("CardUpgradeDialog").GetGameObjectByName("UpgradeNeed0")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
+    }
 }
