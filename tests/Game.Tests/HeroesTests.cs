@@ -358,4 +358,29 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
     }
+
+    // P1: a pet the core added (with its table's record) is picked in the pet bag and decomposed
+    // on confirm. The art's star rows get the five stars the screens count.
+    [Fact]
+    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        foreach (string prefab in new[] { "PetSys/PetBagItem_List", "PetSys/PetInfoMain", "PetSys/PetInfo_Base" })
+        {
+            Transform stars = Resources.Load<GameObject>(prefab).transform.Find("Star");
+            for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
+        }
+        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
+        EngineLoop.RunFrames(30);
+        Boot.Sent();
+
+        Boot.Click("PetBagItem", 10);
+        Boot.Click("Btn_Decomposition");
+        Assert.True(UICamera.Click(Boot.Find("PetDecompositionDialog").GetGameObjectByName("Btn_Confirm")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "petDecompose 70" }, Boot.Sent());
+    }
 }
