@@ -450,7 +450,24 @@ void *getLoyalTeamData(int a) { return 0; }
 int getLoyalLevelDataCount(void) { return 0; }
 int getLoyalDataCount(void) { return 0; }
 int getLoyalTeamDataCount(void) { return 0; }
-void *getFateData(int a0, int a1, int a2) { return 0; }
+/* The core's fate table (a hero's bonds by index and level): no row is loaded until a host puts one
+ * with putFateData (not part of ClientDll); a card of 0 forgets them all. */
+static struct { int card_id, index, level, fate_type; const char *name, *des, *effect; int need_cards[10], select_pets[10]; } fates[16];
+static int fate_count;
+void putFateData(int card, int index, int level, const char *name)
+{
+    if (card == 0) { fate_count = 0; return; }
+    if (fate_count == sizeof fates / sizeof fates[0]) return;
+    memset(&fates[fate_count], 0, sizeof fates[0]);
+    fates[fate_count].card_id = card; fates[fate_count].index = index; fates[fate_count].level = level;
+    fates[fate_count].name = strdup(name); fates[fate_count].des = ""; fates[fate_count].effect = "";
+    fate_count++;
+}
+void *getFateData(int a0, int a1, int a2)
+{
+    for (int i = 0; i < fate_count; i++) if (fates[i].card_id == a0 && fates[i].index == a1 && fates[i].level == a2) return &fates[i];
+    return 0;
+}
 void *getCardAttrData(int a0, int a1) { return 0; }
 int isFieldNeedLockAccelerate(int a) { return 0; }
 int getFightRankReward(int a0, int a1, void **a2) { return 0; }

@@ -25,6 +25,7 @@ public static class Boot
         putGlobalVar(null, 0);
         putEquipItem(0, 0, 0, 0);
         putCardStarData(0, 0, 0);
+        putFateData(0, 0, 0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -124,6 +125,10 @@ public static class Boot
     // A row of the core's star table: the fragments and coins to the star after that one.
     [DllImport("ClientDll")]
     public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
+
+    // A row of the core's fate table: a hero's bond at that index and level, by its name.
+    [DllImport("ClientDll")]
+    public static extern void putFateData(int card, int index, int level, string name);
 
     public static List<string> Sent()
     {

@@ -383,4 +383,21 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "petDecompose 70" }, Boot.Sent());
     }
+
+    // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
+    [Fact]
+    public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        ModelTable();
+        Boot.putFateData(1001, 1, 1, "TaoYuan");
+        Boot.Core<ClientImport.ThandleFateActive>("set_handleFateActive")(core.local_client_id_, 1001, 1, 1);
+        Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
+        EngineLoop.RunFrames(10);
+        Assert.Null(Boot.Find("DestinyActiveShow"));
+
+        Assert.True(UICamera.Click(Boot.Find("ShowHeroDialog").GetGameObjectByName("Btn_CloseBg")));
+        EngineLoop.RunFrames(10);
+        Assert.Equal("TaoYuan", Boot.Find("DestinyActiveShow").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+    }
 }
