@@ -25,6 +25,9 @@ public static class Boot
         ResetSingletons();
         putGlobalVar(null, 0);
         putActivityIndexItem(null);
+        putEquipItem(0, 0, 0, 0);
+        putCardStarData(0, 0, 0);
+        putFateData(0, 0, 0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -119,6 +122,14 @@ public static class Boot
 
     [DllImport("ClientDll")]
     public static extern void putActivityIndexItem(GameClient.SActivityIndexItem item);
+    // A hero's equipment slot as the core's tables give it: the slot's state and the item it wants.
+    public static extern void putEquipItem(int card, byte slot, int state, ushort item);
+
+    // A row of the core's star table: the fragments and coins to the star after that one.
+    public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
+
+    // A row of the core's fate table: a hero's bond at that index and level, by its name.
+    public static extern void putFateData(int card, int index, int level, string name);
 
     public static List<string> Sent()
     {

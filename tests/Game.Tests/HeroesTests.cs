@@ -284,4 +284,120 @@ public class HeroScreensTests
         Assert.NotNull(Boot.Find("LotteryRewardPanel"));
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
+
+    // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
+    [Fact]
+    public void R2_ARuneInTheBagIsDecomposedFromTheWorkshop()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Boot.Click("Button_Decompose", 15);
+        Assert.True(UICamera.Click(Boot.Find("FuwenBagInfo").GetGameObjectByName("0")));
+        EngineLoop.RunFrames(5);
+        Assert.True(UICamera.Click(Boot.Find("FuwenCenterInfo").GetGameObjectByName("Button_Decompose")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "explodeRune 1 30001" }, Boot.Sent());
+    }
+
+    // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
+    // get, and his star's row; the bag opens his detail screen.
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin)
+    {
+        int sid = hero.card_data_.card_sid_;
+        hero.equips_ = new List<GameClient.Equip>();
+        hero.official_rank_skill_[0] = new GameClient.UnitSkill { skill_data_ = new GameClient.SSkillData { skill_id_ = 11 } };
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        for (byte slot = 0; slot < 8; slot++)
+        {
+            core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
+            Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
+        }
+        core.card_bag_.addGameCard(hero);
+        ModelTable();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Boot.Click("Button_Upgrade", 30);
+        Assert.Equal(ESubSys.CARDINFO, core.CurSubSys);
+        return core;
+    }
+
+    // H2: a hero with the fragments and coins of his next star is starred up on confirm.
+    [Fact]
+    public void H2_AHeroWithHisFragmentsIsStarredUpFromHisDetailScreen()
+    {
+        GameCard hero = Hero(1001, 1);
+        hero.card_data_.fragment_id_ = 20001;
+        EldaRaCore core = Detail(hero, 10, 100);
+        core.item_datas_[20001] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 20001 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 20001, 10);
+        core.player_.coin_ = 500;
+        Boot.Sent();
+
+        Boot.Click("Button_UpStar");
+        Assert.True(UICamera.Click(Boot.Find("CardStarUpCheckDialog").GetGameObjectByName("Button_Submit")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "cardStarUp 1001" }, Boot.Sent());
+    }
+
+    // H3: an experience item held down on the upgrade dialog is used on the hero.
+    [Fact]
+    public void H3_AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
+    {
+        EldaRaCore core = Detail(Hero(1001, 1), 10, 100);
+        GameCard leader = Hero(GameClient.LEADER_CARD_BEGIN, 1);
+        leader.game_card_.card_level_ = 5;
+        core.card_bag_.addGameCard(leader);
+        core.item_datas_[30013] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 30013 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30013, 3);
+        Boot.Sent();
+
+        Boot.Click("Button_AddFragment");
+        Assert.True(UICamera.Click(Boot.Find("CardUpgradeDialog").GetGameObjectByName("UpgradeNeed0")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
+    }
+
+    // P1: a pet the core added (with its table's record) is picked in the pet bag and decomposed
+    // on confirm. The art's star rows get the five stars the screens count.
+    [Fact]
+    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        foreach (string prefab in new[] { "PetSys/PetBagItem_List", "PetSys/PetInfoMain", "PetSys/PetInfo_Base" })
+        {
+            Transform stars = Resources.Load<GameObject>(prefab).transform.Find("Star");
+            for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
+        }
+        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
+        EngineLoop.RunFrames(30);
+        Boot.Sent();
+
+        Boot.Click("PetBagItem", 10);
+        Boot.Click("Btn_Decomposition");
+        Assert.True(UICamera.Click(Boot.Find("PetDecompositionDialog").GetGameObjectByName("Btn_Confirm")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "petDecompose 70" }, Boot.Sent());
+    }
+
+    // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
+    [Fact]
+    public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        ModelTable();
+        Boot.putFateData(1001, 1, 1, "TaoYuan");
+        Boot.Core<ClientImport.ThandleFateActive>("set_handleFateActive")(core.local_client_id_, 1001, 1, 1);
+        Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
+        EngineLoop.RunFrames(10);
+        Assert.Null(Boot.Find("DestinyActiveShow"));
+
+        Assert.True(UICamera.Click(Boot.Find("ShowHeroDialog").GetGameObjectByName("Btn_CloseBg")));
+        EngineLoop.RunFrames(10);
+        Assert.Equal("TaoYuan", Boot.Find("DestinyActiveShow").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+    }
 }
