@@ -7,7 +7,8 @@
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
-// its activity index is empty until a test puts a record in it (putActivityIndexItem).
+// its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,13 +123,17 @@ public static class Boot
 
     [DllImport("ClientDll")]
     public static extern void putActivityIndexItem(GameClient.SActivityIndexItem item);
+
     // A hero's equipment slot as the core's tables give it: the slot's state and the item it wants.
+    [DllImport("ClientDll")]
     public static extern void putEquipItem(int card, byte slot, int state, ushort item);
 
     // A row of the core's star table: the fragments and coins to the star after that one.
+    [DllImport("ClientDll")]
     public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
 
     // A row of the core's fate table: a hero's bond at that index and level, by its name.
+    [DllImport("ClientDll")]
     public static extern void putFateData(int card, int index, int level, string name);
 
     public static List<string> Sent()
