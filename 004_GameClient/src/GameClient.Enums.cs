@@ -402,24 +402,29 @@ public abstract partial class GameClient
 		EDll2CS_Test
 	}
 
+	/// <summary>
+	/// A card's six equipment slots, under the names each caller writes (the info screen's slots,
+	/// the left panel's Equipment0-5, CardData's list ending in the ring); EEquipIndex_MAX and
+	/// MAX_PET_EQUIP_INDEX are the count, as the item bag's per-card block and the one-key loop read it.
+	/// </summary>
 	public enum EEquipIndex
 	{
-		EEquipIndex_1,
-		EEquipIndex_MAX,
-		HeadSlot,
+		EEquipIndex_1 = 0,
+		EEquipIndex_MAX = 6,
+		HeadSlot = 0,
 		BodySlot,
 		ShoeSlot,
 		JewelrySlot,
 		WeaponSlot,
 		ClothesSlot,
 		MAX_PET_EQUIP_INDEX,
-		EII_Equip1,
+		EII_Equip1 = 0,
 		EII_Equip2,
 		EII_Equip3,
 		EII_Equip4,
 		EII_Equip5,
 		EII_Equip6,
-		EQUIP_1,
+		EQUIP_1 = 0,
 		EQUIP_2,
 		EQUIP_3,
 		EQUIP_4,

@@ -309,7 +309,7 @@ public class HeroScreensTests
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
-        for (byte slot = 0; slot < 8; slot++)
+        for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
         {
             core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
             Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
