@@ -235,6 +235,31 @@ public class MiniGamesTests : IDisposable
         Assert.NotNull(GameObject.Find("MiniGameRewardUI"));
     }
 
+    // N10: the equip master opens from its table (EquipMasterData) and a confirmed quit reports the game ended.
+    [Fact]
+    public void TheEquipMasterOpensFromItsTableAndAQuitReportsTheGame()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_AForger, show => { });
+        Frames();
+        Click("Button_Back");
+        Click("Btn_Right");
+        // (the campaign map's sub-system updates the game each frame)
+        MiniGamesSys.GetInstance().UpdateSys(0);
+        Assert.Contains("sceneEventGame 5 1 0", Sent());
+    }
+
+    // N10: the cooking wine game opens from its table (CookingWineData) and a confirmed quit reports the game ended.
+    [Fact]
+    public void TheCookingWineOpensFromItsTableAndAQuitReportsTheGame()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_DrunkKing, show => { });
+        Frames();
+        Click("Button_Back");
+        Click("Btn_Right");
+        MiniGamesSys.GetInstance().UpdateSys(0);
+        Assert.Contains("sceneEventGame 7 1 0", Sent());
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused. (A duel's own screen finds its cards by probing names
     // that the art would end; without the art it cannot be dealt.)
