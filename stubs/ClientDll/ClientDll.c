@@ -64,8 +64,35 @@ int encode(unsigned char *a0, int a1, int a2) { return 0; }
 int decode(unsigned char *a0, int a1, int a2) { return 0; }
 int canCastSkill(int a0, int a1, int a2) { return 0; }
 void skillAttack(int a0, int a1, int a2, int a3, unsigned char a4) { }
-void *getSceneData(int a) { return 0; }
-void *getSceneDataFromName(const char *a) { return 0; }
+/* The core's scene table: none is loaded, so it is empty until a host puts a record with
+ * putSceneData (not part of ClientDll, as putGlobalVar), kept with copies of its texts; one of the
+ * same id replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct scene_data { int id; char *title; int type; char *name; int node_id_max, round_max; double daily_begin, daily_end; };
+#pragma pack(pop)
+static struct scene_data scenes[64];
+static int scene_count;
+void putSceneData(const struct scene_data *scene)
+{
+    int i = 0;
+    if (scene == 0) { scene_count = 0; return; }
+    while (i < scene_count && scenes[i].id != scene->id) i++;
+    if (i == sizeof scenes / sizeof scenes[0]) return;
+    if (i == scene_count) scene_count++;
+    scenes[i] = *scene;
+    if (scenes[i].title != 0) scenes[i].title = strdup(scenes[i].title);
+    if (scenes[i].name != 0) scenes[i].name = strdup(scenes[i].name);
+}
+void *getSceneData(int a)
+{
+    for (int i = 0; i < scene_count; i++) if (scenes[i].id == a) return &scenes[i];
+    return 0;
+}
+void *getSceneDataFromName(const char *a)
+{
+    for (int i = 0; i < scene_count; i++) if (scenes[i].name != 0 && strcmp(scenes[i].name, a) == 0) return &scenes[i];
+    return 0;
+}
 int getSceneNode(const char *a0, void *a1) { return 0; }
 int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
 void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { }

@@ -42,12 +42,16 @@ public class BattleTests : IDisposable
         string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
             : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
             : scene.name == "Scene_WuJiangZhuan" ? new[] { "Scene_JJC_Taizi", "TaiParent", "Camera" }
-            : mode == LoadSceneMode.Additive ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
+            : mode == LoadSceneMode.Additive || scene.name.StartsWith("Scene_Ggzj") ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
         foreach (string anchor in anchors)
         {
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
             go.name = anchor;
         }
+        // The expedition's level: the opponent's point and the five difficulty names.
+        if (scene.name.StartsWith("Scene_Ggzj"))
+            foreach (string child in new[] { "System_Ggzj_POINT02", "DegreeName0", "DegreeName1", "DegreeName2", "DegreeName3", "DegreeName4" })
+                new GameObject(child).transform.parent = GameObject.Find("Scene01").transform;
     }
 
     internal static void LoadTables(params (string Name, string Csv)[] tables)
@@ -397,5 +401,25 @@ public class BattleTests : IDisposable
         m_core.HandleFieldCloseCmd();
         Frames(120);
         Assert.Equal(ESubSys.CARD, m_core.CurSubSys);
+    }
+
+    // The expedition: with the core's scene 4001 it loads its level and asks for the three
+    // opponents; the core's answer shows each one's stars, and picking one sends its index.
+    [Fact]
+    public void TheExpeditionAsksForItsOpponentsShowsTheirStarsAndSendsThePick()
+    {
+        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
+        Boot.putGlobalVar("GV_Expedition_star_hard", 7);
+        PrefabHolds("ExpeditionSys/ExpeditionLevelPick", "Items", 3);
+        Switch(new ChangeSysPara(true, ESubSys.Expedition), 60);
+        Assert.Contains("updateExpInfo", m_sent);
+        m_core.HandleExpeditionSelectInfoCmd();
+        Frames(5);
+        Transform hard = Active("ExpeditionLevelPick/Items").transform.GetChild(2);
+        Assert.Equal("7", hard.Find("SpriteLabel_StarNum").GetComponent<UISpriteLabel>().text);
+        m_sent.Clear();
+        UICamera.Click(hard.gameObject);
+        Frames(2);
+        Assert.Contains("selectExpIndex 2", m_sent);
     }
 }

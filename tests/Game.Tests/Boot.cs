@@ -8,7 +8,7 @@
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData).
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,7 @@ public static class Boot
         putEquipItem(0, 0, 0, 0);
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
+        putSceneData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -119,7 +120,7 @@ public static class Boot
     static extern IntPtr takeTextInputs();
 
     [DllImport("ClientDll")]
-    static extern void putGlobalVar(string name, double value);
+    public static extern void putGlobalVar(string name, double value);
 
     [DllImport("ClientDll")]
     public static extern void putActivityIndexItem(GameClient.SActivityIndexItem item);
@@ -135,6 +136,10 @@ public static class Boot
     // A row of the core's fate table: a hero's bond at that index and level, by its name.
     [DllImport("ClientDll")]
     public static extern void putFateData(int card, int index, int level, string name);
+
+    // A record of the core's scene table, as getSceneData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSceneData(GameClient.SSceneData scene);
 
     public static List<string> Sent()
     {
