@@ -26,8 +26,7 @@ public class BattleTests : IDisposable
         LoadTables(("AnimationID", "name,id\nIdle,1\nGeneric_RunIn,2\nGeneric_Back,3\nGeneric_Dead,4\nGeneric_InField,5\nGeneric_LeaveField,6\nGeneric_Rush,7"),
                    ("LuaModel", "id,op,model\n" + FieldId + ",Opera_Field"),
                    ("TGCameraParaMap", "id,x,y,z,rx,ry,rz,fov\n0,-2.5,1.5,2.5,20,130,0,30"),
-                   ("Language", "key,text"), ("FingureMap", "name"), ("TGFormationMap", "id"), ("SkillEditor", "id"), ("FX_SkillEditor", "id"),
-                   ("FX_AnimEditor", "id"), ("StateEditor", "id"), ("OpreaInfo", "id"), ("PrefabMaxCount", "id"), ("ResoucesStore", "path,type"));
+                   ("Language", "key,text"));
         SceneManager.sceneLoaded += PlaceAnchors;
     }
 

@@ -176,19 +176,6 @@ public class HeroScreensTests
         };
     }
 
-    // The art table of the models (an engine asset, not in the repository) handed over empty, as
-    // the server's hot update hands a table over: every model is then its own prefab.
-    static void ModelTable()
-    {
-        string path = StreamingAssetUrl.GetPersistentServerPath("FingureMap.csv");
-        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
-        System.IO.File.WriteAllText(path, "PrefabName\n");
-        bool loaded = false;
-        TGLocalDataManager.getInstance().ReloadAllClientFile(new List<string> { "FingureMap.csv" }, () => loaded = true);
-        Boot.RunUntil(() => loaded);
-        System.IO.File.Delete(path);
-    }
-
     static string Text(string name)
     {
         return Boot.Find(name).GetComponent<UILabel>().text;
@@ -207,7 +194,6 @@ public class HeroScreensTests
     public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
-        ModelTable();
         Assert.Equal("可招募", Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0");
@@ -274,7 +260,6 @@ public class HeroScreensTests
     public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY, Hero(1004, 1));
-        ModelTable();
         var items = new IntPtr[10];
         items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
         items[1] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
@@ -315,7 +300,6 @@ public class HeroScreensTests
             Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
         }
         core.card_bag_.addGameCard(hero);
-        ModelTable();
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
         Boot.Click("Button_Upgrade", 30);
@@ -389,7 +373,6 @@ public class HeroScreensTests
     public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
-        ModelTable();
         Boot.putFateData(1001, 1, 1, "TaoYuan");
         Boot.Core<ClientImport.ThandleFateActive>("set_handleFateActive")(core.local_client_id_, 1001, 1, 1);
         Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);

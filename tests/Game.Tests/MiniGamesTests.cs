@@ -427,8 +427,6 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void ThePondShowsTheCoresSettingsRefreshesARodAndShowsTheGuideOnce()
     {
-        // the figure table (art data, not in the repository) as the server's update hands it over
-        BattleTests.LoadTables(("FingureMap", "name"));
         FarmScene();
         Assert.Contains("getFishPondConfigInfo", Sent());
         // vitality 5, guide not seen, a refresh 100 coins, at most 10, 10 held, a vitality 20 and
@@ -475,7 +473,6 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void ThePondRefusesAStartWithoutARodAndARefreshThePlayerCannotPay()
     {
-        BattleTests.LoadTables(("FingureMap", "name"));
         FarmScene();
         Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 1, 100, 10, 10, 20, 50, 0);
         TapFarmArea(3);
