@@ -97,8 +97,39 @@ int getSceneNode(const char *a0, void *a1) { return 0; }
 int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
 void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { }
 int getFieldHistoryScore(int a) { return 0; }
-void *getSNodeField(const char *a0, int a1) { return 0; }
-void *getSFightField(int a) { return 0; }
+/* The core's field table (each scene's fields by node): none is loaded, so it is empty until a host
+ * puts a record with putFightField (not part of ClientDll, as putGlobalVar), kept with copies of its
+ * texts; one of the same field id replaces it; NULL forgets them all. A node's field is the one of
+ * that node in the scene of that name (the scene table's). */
+#pragma pack(push, 4)
+struct fight_field { int daily_count_max, field_type, multiple, add_times, field_id, scene_data_id, scene_node_id; char *icon, *name;
+    int is_primary; void *teams_hint[3], *armys_hint[6]; int fight_ablity, flag, boss_flag; char *res_path;
+    int need_level, start_play_point, end_play_point, daily_count_id; char *desc; int army_formation_id; };
+#pragma pack(pop)
+static struct fight_field fields[64];
+static int field_count;
+void putFightField(const struct fight_field *field)
+{
+    int i = 0;
+    if (field == 0) { field_count = 0; return; }
+    while (i < field_count && fields[i].field_id != field->field_id) i++;
+    if (i == sizeof fields / sizeof fields[0]) return;
+    if (i == field_count) field_count++;
+    fields[i] = *field;
+    char **texts[] = { &fields[i].icon, &fields[i].name, &fields[i].res_path, &fields[i].desc };
+    for (int t = 0; t < 4; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getSNodeField(const char *a0, int a1)
+{
+    struct scene_data *scene = getSceneDataFromName(a0);
+    for (int i = 0; scene != 0 && i < field_count; i++) if (fields[i].scene_data_id == scene->id && fields[i].scene_node_id == a1) return &fields[i];
+    return 0;
+}
+void *getSFightField(int a)
+{
+    for (int i = 0; i < field_count; i++) if (fields[i].field_id == a) return &fields[i];
+    return 0;
+}
 void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
@@ -250,7 +281,30 @@ double getGlobalVar(const char *a)
 int getGlobalRewards(const char *a0, void **a1) { return 0; }
 int getVersionBuildID(void) { return 0; }
 void *getVersionBuildStr(void) { return 0; }
-void *getSActiviryData(int a) { return 0; }
+/* The core's activity table (a scene's activity: its kind, all-day flag, texts and icons): none is
+ * loaded, so it is empty until a host puts a record with putActivtyData (not part of ClientDll, as
+ * putGlobalVar), kept with copies of its texts; one of the same scene replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct activity_data { int scene_data_id, act_type, open_flag; char *time_desc, *advice_desc; int show_icon[20], reward_hint[10]; };
+#pragma pack(pop)
+static struct activity_data activities[64];
+static int activity_count;
+void putActivtyData(const struct activity_data *data)
+{
+    int i = 0;
+    if (data == 0) { activity_count = 0; return; }
+    while (i < activity_count && activities[i].scene_data_id != data->scene_data_id) i++;
+    if (i == sizeof activities / sizeof activities[0]) return;
+    if (i == activity_count) activity_count++;
+    activities[i] = *data;
+    if (activities[i].time_desc != 0) activities[i].time_desc = strdup(activities[i].time_desc);
+    if (activities[i].advice_desc != 0) activities[i].advice_desc = strdup(activities[i].advice_desc);
+}
+void *getSActiviryData(int a)
+{
+    for (int i = 0; i < activity_count; i++) if (activities[i].scene_data_id == a) return &activities[i];
+    return 0;
+}
 void *getSignInData(int a0, int a1) { return 0; }
 int getCurVipNeedMoney(int a) { return 0; }
 void *getRechargeData(int a) { return 0; }

@@ -421,4 +421,70 @@ public class BattleTests : IDisposable
         Frames(2);
         Assert.Contains("selectExpIndex 2", m_sent);
     }
+    // The mystery valley, opened through its system's lock check as the lobby opens it: with the
+    // core's scene 401, its activity open all day and its field, the scene's card opens the field
+    // panel; the field goes through the prepare screen and the formation, whose start asks the core
+    // for the field's node, and the core's field opens the battle.
+    [Fact]
+    public void TheMysteryValleysSceneOpensItsFieldWhichAsksTheCoreForItsNode()
+    {
+        m_core.player_.player_pro_id_ = 1; // a leader, whom the valley's limit on heroes lets through
+        LineUp();
+        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 401, sceneName_ = "Relic401", sceneTitle_ = "Relic" });
+        Boot.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 401, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
+        PrefabHolds("MysteryValleySys/MysteryValleySystem", "FieldsPanel/Grid", 1);
+        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 401, scene_node_id_ = 1, fieldName_ = "Tomb", icon_ = "Tomb1", start_play_point_ = 6, end_play_point_ = 4 });
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_MIRROR));
+        Frames(60);
+        Assert.Equal(ESubSys.MysteryValley, m_core.CurSubSys);
+        UILabel card = Active("ScenesPanel").GetComponentsInChildren<UILabel>().First(label => label.text == "点击前往");
+        Assert.True(UICamera.Click(card.transform.parent.gameObject));
+        Frames(5);
+        Assert.True(Boot.Shows("Tomb"));
+        Assert.True(Boot.Shows("10"));
+        Assert.True(UICamera.Click(Active("FieldsPanel/Grid").transform.GetChild(0).gameObject));
+        Frames(30);
+        Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
+        m_core.player_.play_point_ = 10;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(30);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("requestNode 1", m_sent);
+        m_core.HandleCreateFieldCmd(new GameClient.SFightFieldData { field_id_ = FieldId }, 0, 0, 0);
+        Frames(30);
+        Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
+    }
+    // The activity hunting grounds, opened through their lock check: the core's scene 301, open all
+    // day, shows its boss and its field; the field goes through the prepare screen and the
+    // formation, whose start asks the core for the node, and the core's field opens the battle.
+    [Fact]
+    public void TheHuntingGroundsShowTheirBossAndFightItsFieldThroughTheCore()
+    {
+        LineUp();
+        LoadTables(("TGActivitySysBossMap", "id,prefab,idle,enter,pos,scale\n301,Boss301,Idle,Enter,0|0|0,1|1|1"));
+        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
+        Boot.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
+        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });
+        PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/Grid", 1);
+        PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/ActivityBossTypes", 1);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_ITEM_ACTIVE));
+        Frames(60);
+        Assert.Equal(ESubSys.ActivityScene, m_core.CurSubSys);
+        Assert.True(Boot.Shows("Tiger King"));
+        m_core.player_.play_point_ = 10;
+        Assert.True(UICamera.Click(Active("ActivityScenePanel/Grid").transform.GetChild(0).gameObject));
+        Frames(30);
+        Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(30);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("requestNode 1", m_sent);
+        m_core.HandleCreateFieldCmd(new GameClient.SFightFieldData { field_id_ = FieldId }, 0, 0, 0);
+        Frames(30);
+        Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
+    }
 }
