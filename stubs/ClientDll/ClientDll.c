@@ -315,7 +315,31 @@ int getGeneralStoryOpenChestCost(int a0, const char *a1, int a2, int a3) { retur
 int getGeneralStoryPassedLayerCount(int a) { return 0; }
 int getDisplayRewards(int a0, int a1, void **a2) { return 0; }
 int getDecomposeRewards(int a0, int a1, void **a2) { return 0; }
-void *getLimitSystemData(int a) { return 0; }
+/* The core's limit-system table (which level, server day and field open each system, and its
+ * texts): none is loaded, so it is empty until a host puts a record with putLimitSystemData (not
+ * part of ClientDll, as putGlobalVar), kept with copies of its texts; one of the same guid replaces
+ * it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct limit_system_data { char *npc_name; int limit_level, limit_open_server_days, guid, limit_field_sid, show_type, open_effect_type; char *system_name, *dialog_str, *icon_name, *btn_name; };
+#pragma pack(pop)
+static struct limit_system_data limit_systems[128];
+static int limit_system_count;
+void putLimitSystemData(const struct limit_system_data *data)
+{
+    int i = 0;
+    if (data == 0) { limit_system_count = 0; return; }
+    while (i < limit_system_count && limit_systems[i].guid != data->guid) i++;
+    if (i == sizeof limit_systems / sizeof limit_systems[0]) return;
+    if (i == limit_system_count) limit_system_count++;
+    limit_systems[i] = *data;
+    char **texts[] = { &limit_systems[i].npc_name, &limit_systems[i].system_name, &limit_systems[i].dialog_str, &limit_systems[i].icon_name, &limit_systems[i].btn_name };
+    for (int t = 0; t < 5; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getLimitSystemData(int a)
+{
+    for (int i = 0; i < limit_system_count; i++) if (limit_systems[i].guid == a) return &limit_systems[i];
+    return 0;
+}
 void *getTopListData(int a0, int a1) { return 0; }
 void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
 /* The core's activity index (its config's records of the welfare hub's activities): none is loaded,
@@ -353,7 +377,11 @@ int getShopDiscountStat(int a) { return 0; }
 long long getShopDiscountEndTime(int a) { return 0; }
 int getShopDiscountActivityID(int a) { return 0; }
 void *getTowardsPlayerName(int a) { return 0; }
-int getAllLimitSystemDataIds(int *a) { return 0; }
+int getAllLimitSystemDataIds(int *a)
+{
+    for (int i = 0; i < limit_system_count; i++) a[i] = limit_systems[i].guid;
+    return limit_system_count;
+}
 int getAllOneScoreOfGodActivity(int a0, int *a1) { return 0; }
 int getAllGodCardOneScoreIds(int a0, int *a1, int a2) { return 0; }
 int getAllGodCardTopListActivitys(int a) { return 0; }

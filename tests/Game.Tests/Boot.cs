@@ -8,7 +8,8 @@
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData).
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
+// putLimitSystemData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,7 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putLimitSystemData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -140,6 +142,10 @@ public static class Boot
     // A record of the core's scene table, as getSceneData gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
+
+    // A record of the core's limit-system table, as getLimitSystemData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
 
     public static List<string> Sent()
     {

@@ -271,4 +271,23 @@ public class LobbyTests
         Assert.True(Boot.Shows("arena at 5"));
         Assert.False(Boot.Shows("farm at 9"));
     }
+
+    // B4: a system the auto guide names, open at the player's level in the core's limit-system
+    // table, is announced on entering the lobby by its name, marked as told to the core, and closed.
+    [Fact]
+    public void TheLobbyAnnouncesASystemThatOpenedAtThePlayersLevel()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
+        Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 1, 2, 0);
+        ServerTable("AutoGuideOpenConfig", "GuideId,OpenType,SceneId,NodeId,Level,LimitType\n5,0,0,0,2,ARENA");
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.DailyTask) });
+        EngineLoop.RunFrames(5);
+        Boot.Click("Button_Back");
+        Boot.RunUntil(() => Boot.Shows("the arena"));
+        Assert.Contains("setFirstTipsFlag autoguide_5", Boot.Sent());
+
+        Boot.Click("Btn_Center");
+        Assert.False(Boot.Shows("the arena"));
+    }
 }
