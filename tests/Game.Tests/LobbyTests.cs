@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The start, the login and the lobby (jobs L1-L6, B1-B12), through the program as Player starts it.
@@ -289,5 +291,33 @@ public class LobbyTests
 
         Boot.Click("Btn_Center");
         Assert.False(Boot.Shows("the arena"));
+    }
+
+    // B2: the lobby's level (a scene, not in the repository: the test puts the NPC node it holds,
+    // and the player's profession the core's record of a created player holds) gets the player's
+    // figure named over its head and the NPC's tag; a click on the NPC, as the 3D camera's hit
+    // reports it, shows the NPC's talk (the dialog table) for its systems (the core's limit table).
+    [Fact]
+    public void TheLobbysLevelGetsThePlayersFigureAndTheNpcsAndAClickedNpcTalks()
+    {
+        UnityAction<Scene, LoadSceneMode> level = (scene, mode) =>
+        {
+            if (scene.buildIndex != (int)LevelIdx.LOBBY && scene.buildIndex != (int)LevelIdx.LOBBY_NIGHT) return;
+            GameClient.game_client_.player_.player_pro_id_ = (byte)GameClient.EPlayerProfession.Player_Boy01;
+            GameObject npcs = new GameObject("NPC");
+            npcs.transform.SetParent(new GameObject("Scene_Dating").transform);
+            new GameObject("Npc_LvBu") { layer = LayerMask.NameToLayer("NPC") }.transform.SetParent(npcs.transform);
+        };
+        SceneManager.sceneLoaded += level;
+        EldaRaCore core = Boot.ToLobby();
+        EngineLoop.RunFrames(5);
+        SceneManager.sceneLoaded -= level;
+        Assert.Equal("Liu", Boot.Find("LobbyCharLabel").GetComponentInChildren<UILabel>().text);
+        Assert.True(Boot.Shows("<竞技场>"));
+
+        ServerTable("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nTalk_LvBu,Npc_LvBu,Lv Bu,,0,0,Who dares,1");
+        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_LvBu", btn_name_ = "the arena" });
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ClickFuncModelEvent, Para = "Npc_LvBu" });
+        Assert.True(Boot.Shows("Who dares"));
     }
 }
