@@ -10,6 +10,7 @@
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putFightField, putActivtyData).
+// putLimitSystemData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,7 @@ public static class Boot
         putSceneData(null);
         putFightField(null);
         putActivtyData(null);
+        putLimitSystemData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -151,6 +153,9 @@ public static class Boot
     // A scene's record of the core's activity table, as getSActiviryData gives it.
     [DllImport("ClientDll")]
     public static extern void putActivtyData(GameClient.SActivtyData data);
+    // A record of the core's limit-system table, as getLimitSystemData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
 
     public static List<string> Sent()
     {
