@@ -251,7 +251,20 @@ int getGlobalRewards(const char *a0, void **a1) { return 0; }
 int getVersionBuildID(void) { return 0; }
 void *getVersionBuildStr(void) { return 0; }
 void *getSActiviryData(int a) { return 0; }
-void *getSignInData(int a0, int a1) { return 0; }
+/* The core's sign-in table (a day's reward of the month): no row is loaded until a host puts one with
+ * putSignInData (not part of ClientDll, as putGlobalVar); a NULL record forgets them all. */
+#pragma pack(push, 4)
+struct sign_in_data { int vip_level, vip_times, card_sid, item_id; float item_num, money_num, coin, gold_key, silver_key; };
+#pragma pack(pop)
+static struct sign_in_data sign_ins[32];
+static unsigned char sign_in_set[32];
+void putSignInData(int num, const struct sign_in_data *data)
+{
+    if (data == 0) { memset(sign_in_set, 0, sizeof sign_in_set); return; }
+    if (num < 0 || num >= (int)sizeof sign_in_set) return;
+    sign_ins[num] = *data; sign_in_set[num] = 1;
+}
+void *getSignInData(int a0, int a1) { return a1 >= 0 && a1 < (int)sizeof sign_in_set && sign_in_set[a1] ? &sign_ins[a1] : 0; }
 int getCurVipNeedMoney(int a) { return 0; }
 void *getRechargeData(int a) { return 0; }
 int getRechargeItems(int *a) { return 0; }
@@ -346,10 +359,36 @@ void *getActivityIndexItemByActivityID(int a)
 }
 int getActivityItemSum(void) { return 0; }
 void getActivityItemIDs(int *a0, int a1) { }
-void *getActivityItemByItemID(int a) { return 0; }
+/* The core's activity items (the tasks of a commerce event's tab, which its index record lists): none
+ * is loaded until a host puts one with putActivityItem (not part of ClientDll, as putGlobalVar), kept
+ * with copies of its texts and without chest rewards; one of the same id replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct activity_item { char *description; int item_id, show_go_btn, show_progress, complete_value, vip_level_limit; char *jump_sys, *jump_talk; void *chest_rewards[10]; };
+#pragma pack(pop)
+static struct activity_item activity_items[64];
+static int activity_item_count;
+void putActivityItem(const struct activity_item *item)
+{
+    int i = 0;
+    if (item == 0) { activity_item_count = 0; return; }
+    while (i < activity_item_count && activity_items[i].item_id != item->item_id) i++;
+    if (i == sizeof activity_items / sizeof activity_items[0]) return;
+    if (i == activity_item_count) activity_item_count++;
+    activity_items[i] = *item;
+    memset(activity_items[i].chest_rewards, 0, sizeof activity_items[i].chest_rewards);
+    char **texts[] = { &activity_items[i].description, &activity_items[i].jump_sys, &activity_items[i].jump_talk };
+    for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getActivityItemByItemID(int a)
+{
+    for (int i = 0; i < activity_item_count; i++) if (activity_items[i].item_id == a) return &activity_items[i];
+    return 0;
+}
 void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
 void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
-int getShopDiscountStat(int a) { return 0; }
+/* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
+ * put it as the global value "ShopDiscountStat" (putGlobalVar). */
+int getShopDiscountStat(int a) { return (int)getGlobalVar("ShopDiscountStat"); }
 long long getShopDiscountEndTime(int a) { return 0; }
 int getShopDiscountActivityID(int a) { return 0; }
 void *getTowardsPlayerName(int a) { return 0; }

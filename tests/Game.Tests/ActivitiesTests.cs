@@ -284,32 +284,101 @@ public class ActivitiesTests
     }
 
     // The core's index record of an activity (id 900, shown to all).
-    static void Index(GameClient.ActivityType type, string description)
+    static void Index(GameClient.ActivityType type, string description, string items = "")
     {
-        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = items, icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
     }
 
     // The welfare hub with the core's index record of one activity (shown to all, with that
     // description) and the server's sort index running it: the reward button opens the hub on its
     // tab; the commands sent.
-    static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
+    static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "", string items = "")
     {
-        Index(type, description);
+        Index(type, description, items);
         long now = (long)GameClient.getDateSec();
         Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
         Boot.Click("Button_Reward", 30);
         return Boot.Sent();
     }
 
-    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this month).
+    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this
+    // month, none today); the next day of the core's sign-in table signs in, and the core's answer
+    // shows its reward.
     [Fact]
-    public void TheWelfareHubOpensOnTheSignInWithTheMonthsCount()
+    public void TheWelfareHubOpensOnTheSignInAndSignsInTheNextDay()
     {
         EldaRaCore core = Lobby();
-        Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn")(core.local_client_id_, 1, 0, 3);
+        var signIn = Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn");
+        signIn(core.local_client_id_, 0, 0, 3);
+        Boot.putSignInData(4, new GameClient.SSignInData { money_num_ = 5 });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_Sign);
         Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Text("Label_SignNumTips"));
+        Boot.Click("4");
+        Assert.Equal(new[] { "signIn" }, Boot.Sent());
+        signIn(core.local_client_id_, 1, 0, 4);
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find("RewardBoxDialog"));
+    }
+
+    // A3: the login-days reward (3 days in the core's globals; the player made today, on day 2)
+    // opens from the hub with a row a day; the first day's button asks for its reward, and the
+    // core's answer shows it.
+    [Fact]
+    public void TheLoginDaysRewardClaimsADayReachedAndShowsTheReward()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putGlobalVar("GV_SignActivityAllDay", 3);
+        Boot.putGlobalVar("GV_ActInvalidDay", 7);
+        IntPtr player = Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
+        Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
+        Assert.True(Boot.Shows("第三天"));
+        Boot.Click("Btn");
+        Assert.Equal(new[] { "getSignActivityReward 1" }, Boot.Sent());
+        var rewards = new IntPtr[10];
+        rewards[0] = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        Boot.Core<ClientImport.ThandleSignActReward>("set_handleSignActReward")(core.local_client_id_, 1, rewards);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
+    // A record in native memory, as the core hands it (kept for the test's run).
+    static IntPtr Native<T>(T record)
+    {
+        IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(record, data, false);
+        return data;
+    }
+
+    // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
+    // time; the server's answer shows its days.
+    [Fact]
+    public void TheShopDiscountBannerShowsTheServersDays()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putGlobalVar("ShopDiscountStat", 1);
+
+        Assert.Contains("shopdiscount_time", WelfareTab(core, GameClient.ActivityType.ActivityType_WelfareShopDiscount, "Sale"));
+        Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
+        Assert.Equal("Sale", Text("Label_Description"));
+        Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Text("Label_TimeBeginEnd"));
+    }
+
+    // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
+    // the table; their back button closes them.
+    [Fact]
+    public void TheShakeEventOpensTheBeautiesOfItsTable()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_Beauty"));
+        Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
+
+        Boot.Click("Button_Beauty", 30);
+        Assert.NotNull(Boot.Find("Beautys"));
+        Boot.Click("Button_Back");
+        Assert.Null(Boot.Find("Beautys"));
     }
 
     // A25: the server's strengthen promotion (open, two hours left) opens from the hub with the time left.
@@ -393,16 +462,19 @@ public class ActivitiesTests
     }
 
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
-    // opens its tab from the hub with the index's title and description.
+    // opens its tab from the hub with the index's description and a row for each of the index's
+    // items that the core holds (item 7).
     [Fact]
-    public void ACommerceEventOpensFromTheHubWithTheIndexsTitleAndDescription()
+    public void ACommerceEventOpensFromTheHubWithTheIndexsDescriptionAndItems()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleConsumeTotalStatus>("set_handleConsumeTotalStatus")(core.local_client_id_,
             (int)GameClient.ActivityType.ActivityType_CombatAward, 1, (long)GameClient.getDateSec() + 86400, new IntPtr[50], 0, 0);
+        Boot.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
 
-        WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on");
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on", "7#8");
         Assert.Equal("Fight on", Text("Label_Description"));
+        Assert.True(Boot.Shows("Win 3 fights"));
     }
 
     // A14: the server's extra-attempts event (open, a day left, one field open) opens from the hub
