@@ -410,18 +410,23 @@ public class ActivitiesTests
         Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
     }
 
-    // A16: the server's activity-points reward (open, two hours left) opens from the hub with the
-    // index's description and the time left.
+    // A16: the server's activity-points reward (open, two hours left, the table's tier 1 complete)
+    // opens from the hub with the index's description, the time left and the tier, whose button
+    // asks for its reward.
     [Fact]
-    public void TheActivityPointsRewardOpensFromTheHubWithItsDescriptionAndTimeLeft()
+    public void TheActivityPointsRewardOpensFromTheHubAndClaimsATierComplete()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, 1, now + 7200, 0);
+        int type = (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD;
+        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
 
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
         Assert.Equal("Points", Text("Label_Desc"));
         Assert.StartsWith("倒计时[32ffd1]:01:59:", Text("Label_Time"));
+        Assert.True(Boot.Shows("Spend 100 points"));
+        Boot.Click("Button_Get");
+        Assert.Equal(new[] { "getActivityReward " + type + " 1" }, Boot.Sent());
     }
 
     // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub,
@@ -563,9 +568,10 @@ public class ActivitiesTests
     }
 
     // A15: the server's sort index running the combat-power ranking and the core's status show the
-    // lobby's button; the ranking asks for the status and shows the player's power and rank.
+    // lobby's button; the ranking asks for the status and shows the player's power and rank, and
+    // the reward at 100 points ready to claim asks for it.
     [Fact]
-    public void TheCombatPowerRankingOpensWithThePlayersPowerAndRank()
+    public void TheCombatPowerRankingOpensWithThePlayersPowerAndRankAndClaimsAReward()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
@@ -578,5 +584,7 @@ public class ActivitiesTests
         FightRankStatus(core);
         Assert.Equal("5000", Text("Label_MyFightNum"));
         Assert.Equal("[ffe957]3[-]", Text("Label_MyFightRank"));
+        Boot.Click("Btn_Get");
+        Assert.Equal(new[] { "fightRankReward 100" }, Boot.Sent());
     }
 }
