@@ -568,8 +568,10 @@ int playMsgRecord(int a0, int a1) { return 0; }
 int setBinaryFlag(int a) { return 0; }
 int getTravelChinaItemsInfo(int a0, void **a1) { return 0; }
 int getTravelChinaDataInfo(void **a) { return 0; }
-int getIDIPZeroProfitFlag(int a) { return 0; }
-int getIDIPZeroProfitEndTime(int a) { return 0; }
+/* The player's zero-profit flag and its end, which the core holds for the player: 0 unless a host
+ * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */
+int getIDIPZeroProfitFlag(int a) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }
+int getIDIPZeroProfitEndTime(int a) { return (int)getGlobalVar("IDIPZeroProfitEndTime"); }
 int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6) { return 0; }
 void *getLuckRewardInfo(int a0, int a1, int a2) { return 0; }
 int getExpeditionMaxTotalStar(int a) { return 0; }

@@ -57,10 +57,10 @@ public class ActivitiesTests
         Assert.Equal(3, m_listener.Heard.Count(h => h.m_cmd == "handleCompetitiveActivityInfo"));
     }
 
-    // The lobby once its level has loaded.
-    static EldaRaCore Lobby()
+    // The lobby once its level has loaded (the core's global values those given).
+    static EldaRaCore Lobby(params (string Name, double Value)[] coreGlobals)
     {
-        EldaRaCore core = Boot.ToLobby();
+        EldaRaCore core = Boot.ToLobby("Liu", coreGlobals);
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.Sent();
         return core;
@@ -117,6 +117,36 @@ public class ActivitiesTests
         Assert.Equal("01:00:00", Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
+    }
+
+    // A8: the server's holiday carnival (open, an hour left) and the core's status show the lobby's
+    // button; the carnival counts the time down; its close button closes it.
+    [Fact]
+    public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeft()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_FestiCarnival"));
+        Message(core, EMsgCmdID.CMD_HOILDAY_INFO, 1, 3, 100, 3600L);
+        Boot.Core<ClientImport.ThandleHoildayCarnivalGlobaleStatus>("set_handleHoildayCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 0, 0);
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_FestiCarnival", 30);
+        Assert.Equal("01:00:00", Text("Label_Countdown"));
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("Label_Countdown"));
+    }
+
+    // A23: the core's zero-profit flag (ending in an hour) shows the lobby's zero-reward button,
+    // whose prompt counts the hour down; its background closes it.
+    [Fact]
+    public void TheZeroRewardPromptCountsDownToTheCoresEndTime()
+    {
+        Lobby(("IDIPZeroProfitFlag", 1), ("IDIPZeroProfitEndTime", GameClient.getDateSec() + 3600));
+
+        Boot.Click("Button_ZeroReward");
+        Assert.StartsWith("00:59:5", Text("Label_Time"));
+        Boot.Click("Sprite_BlackBg");
+        Assert.Null(Boot.Find("Label_Time"));
     }
 
     // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
