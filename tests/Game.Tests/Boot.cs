@@ -9,7 +9,7 @@
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putSignInData, putActivityItem).
+// putFightField, putActivtyData, putSignInData, putActivityItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +33,8 @@ public static class Boot
         putSceneData(null);
         putSignInData(0, null);
         putActivityItem(null);
+        putFightField(null);
+        putActivtyData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -151,6 +153,13 @@ public static class Boot
     // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
     [DllImport("ClientDll")]
     public static extern void putActivityItem(GameClient.SActivityItem item);
+    // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
+    [DllImport("ClientDll")]
+    public static extern void putFightField(GameClient.SFightFieldData field);
+
+    // A scene's record of the core's activity table, as getSActiviryData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putActivtyData(GameClient.SActivtyData data);
 
     public static List<string> Sent()
     {
