@@ -57,10 +57,10 @@ public class ActivitiesTests
         Assert.Equal(3, m_listener.Heard.Count(h => h.m_cmd == "handleCompetitiveActivityInfo"));
     }
 
-    // The lobby once its level has loaded.
-    static EldaRaCore Lobby()
+    // The lobby once its level has loaded (the core's global values those given).
+    static EldaRaCore Lobby(params (string Name, double Value)[] coreGlobals)
     {
-        EldaRaCore core = Boot.ToLobby();
+        EldaRaCore core = Boot.ToLobby("Liu", coreGlobals);
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.Sent();
         return core;
@@ -117,6 +117,36 @@ public class ActivitiesTests
         Assert.Equal("01:00:00", Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
+    }
+
+    // A8: the server's holiday carnival (open, an hour left) and the core's status show the lobby's
+    // button; the carnival counts the time down; its close button closes it.
+    [Fact]
+    public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeft()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_FestiCarnival"));
+        Message(core, EMsgCmdID.CMD_HOILDAY_INFO, 1, 3, 100, 3600L);
+        Boot.Core<ClientImport.ThandleHoildayCarnivalGlobaleStatus>("set_handleHoildayCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 0, 0);
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_FestiCarnival", 30);
+        Assert.Equal("01:00:00", Text("Label_Countdown"));
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("Label_Countdown"));
+    }
+
+    // A23: the core's zero-profit flag (ending in an hour) shows the lobby's zero-reward button,
+    // whose prompt counts the hour down; its background closes it.
+    [Fact]
+    public void TheZeroRewardPromptCountsDownToTheCoresEndTime()
+    {
+        Lobby(("IDIPZeroProfitFlag", 1), ("IDIPZeroProfitEndTime", GameClient.getDateSec() + 3600));
+
+        Boot.Click("Button_ZeroReward");
+        Assert.StartsWith("00:59:5", Text("Label_Time"));
+        Boot.Click("Sprite_BlackBg");
+        Assert.Null(Boot.Find("Label_Time"));
     }
 
     // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
@@ -284,32 +314,101 @@ public class ActivitiesTests
     }
 
     // The core's index record of an activity (id 900, shown to all).
-    static void Index(GameClient.ActivityType type, string description)
+    static void Index(GameClient.ActivityType type, string description, string items = "")
     {
-        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = "", icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = items, icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
     }
 
     // The welfare hub with the core's index record of one activity (shown to all, with that
     // description) and the server's sort index running it: the reward button opens the hub on its
     // tab; the commands sent.
-    static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "")
+    static List<string> WelfareTab(EldaRaCore core, GameClient.ActivityType type, string description = "", string items = "")
     {
-        Index(type, description);
+        Index(type, description, items);
         long now = (long)GameClient.getDateSec();
         Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
         Boot.Click("Button_Reward", 30);
         return Boot.Sent();
     }
 
-    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this month).
+    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this
+    // month, none today); the next day of the core's sign-in table signs in, and the core's answer
+    // shows its reward.
     [Fact]
-    public void TheWelfareHubOpensOnTheSignInWithTheMonthsCount()
+    public void TheWelfareHubOpensOnTheSignInAndSignsInTheNextDay()
     {
         EldaRaCore core = Lobby();
-        Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn")(core.local_client_id_, 1, 0, 3);
+        var signIn = Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn");
+        signIn(core.local_client_id_, 0, 0, 3);
+        Boot.putSignInData(4, new GameClient.SSignInData { money_num_ = 5 });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_Sign);
         Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Text("Label_SignNumTips"));
+        Boot.Click("4");
+        Assert.Equal(new[] { "signIn" }, Boot.Sent());
+        signIn(core.local_client_id_, 1, 0, 4);
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find("RewardBoxDialog"));
+    }
+
+    // A3: the login-days reward (3 days in the core's globals; the player made today, on day 2)
+    // opens from the hub with a row a day; the first day's button asks for its reward, and the
+    // core's answer shows it.
+    [Fact]
+    public void TheLoginDaysRewardClaimsADayReachedAndShowsTheReward()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putGlobalVar("GV_SignActivityAllDay", 3);
+        Boot.putGlobalVar("GV_ActInvalidDay", 7);
+        IntPtr player = Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
+        Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
+        Assert.True(Boot.Shows("第三天"));
+        Boot.Click("Btn");
+        Assert.Equal(new[] { "getSignActivityReward 1" }, Boot.Sent());
+        var rewards = new IntPtr[10];
+        rewards[0] = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        Boot.Core<ClientImport.ThandleSignActReward>("set_handleSignActReward")(core.local_client_id_, 1, rewards);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
+    // A record in native memory, as the core hands it (kept for the test's run).
+    static IntPtr Native<T>(T record)
+    {
+        IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
+        Marshal.StructureToPtr(record, data, false);
+        return data;
+    }
+
+    // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
+    // time; the server's answer shows its days.
+    [Fact]
+    public void TheShopDiscountBannerShowsTheServersDays()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putGlobalVar("ShopDiscountStat", 1);
+
+        Assert.Contains("shopdiscount_time", WelfareTab(core, GameClient.ActivityType.ActivityType_WelfareShopDiscount, "Sale"));
+        Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
+        Assert.Equal("Sale", Text("Label_Description"));
+        Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Text("Label_TimeBeginEnd"));
+    }
+
+    // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
+    // the table; their back button closes them.
+    [Fact]
+    public void TheShakeEventOpensTheBeautiesOfItsTable()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Null(Boot.Find("Button_Beauty"));
+        Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
+
+        Boot.Click("Button_Beauty", 30);
+        Assert.NotNull(Boot.Find("Beautys"));
+        Boot.Click("Button_Back");
+        Assert.Null(Boot.Find("Beautys"));
     }
 
     // A25: the server's strengthen promotion (open, two hours left) opens from the hub with the time left.
@@ -341,18 +440,23 @@ public class ActivitiesTests
         Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
     }
 
-    // A16: the server's activity-points reward (open, two hours left) opens from the hub with the
-    // index's description and the time left.
+    // A16: the server's activity-points reward (open, two hours left, the table's tier 1 complete)
+    // opens from the hub with the index's description, the time left and the tier, whose button
+    // asks for its reward.
     [Fact]
-    public void TheActivityPointsRewardOpensFromTheHubWithItsDescriptionAndTimeLeft()
+    public void TheActivityPointsRewardOpensFromTheHubAndClaimsATierComplete()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, 1, now + 7200, 0);
+        int type = (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD;
+        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
 
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
         Assert.Equal("Points", Text("Label_Desc"));
         Assert.StartsWith("倒计时[32ffd1]:01:59:", Text("Label_Time"));
+        Assert.True(Boot.Shows("Spend 100 points"));
+        Boot.Click("Button_Get");
+        Assert.Equal(new[] { "getActivityReward " + type + " 1" }, Boot.Sent());
     }
 
     // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub,
@@ -393,16 +497,19 @@ public class ActivitiesTests
     }
 
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
-    // opens its tab from the hub with the index's title and description.
+    // opens its tab from the hub with the index's description and a row for each of the index's
+    // items that the core holds (item 7).
     [Fact]
-    public void ACommerceEventOpensFromTheHubWithTheIndexsTitleAndDescription()
+    public void ACommerceEventOpensFromTheHubWithTheIndexsDescriptionAndItems()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleConsumeTotalStatus>("set_handleConsumeTotalStatus")(core.local_client_id_,
             (int)GameClient.ActivityType.ActivityType_CombatAward, 1, (long)GameClient.getDateSec() + 86400, new IntPtr[50], 0, 0);
+        Boot.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
 
-        WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on");
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on", "7#8");
         Assert.Equal("Fight on", Text("Label_Description"));
+        Assert.True(Boot.Shows("Win 3 fights"));
     }
 
     // A14: the server's extra-attempts event (open, a day left, one field open) opens from the hub
@@ -491,9 +598,10 @@ public class ActivitiesTests
     }
 
     // A15: the server's sort index running the combat-power ranking and the core's status show the
-    // lobby's button; the ranking asks for the status and shows the player's power and rank.
+    // lobby's button; the ranking asks for the status and shows the player's power and rank, and
+    // the reward at 100 points ready to claim asks for it.
     [Fact]
-    public void TheCombatPowerRankingOpensWithThePlayersPowerAndRank()
+    public void TheCombatPowerRankingOpensWithThePlayersPowerAndRankAndClaimsAReward()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
@@ -506,5 +614,7 @@ public class ActivitiesTests
         FightRankStatus(core);
         Assert.Equal("5000", Text("Label_MyFightNum"));
         Assert.Equal("[ffe957]3[-]", Text("Label_MyFightRank"));
+        Boot.Click("Btn_Get");
+        Assert.Equal(new[] { "fightRankReward 100" }, Boot.Sent());
     }
 }

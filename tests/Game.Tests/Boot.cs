@@ -11,6 +11,7 @@
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putFightField, putActivtyData).
 // putLimitSystemData).
+// putFightField, putActivtyData, putSignInData, putActivityItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,8 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putSignInData(0, null);
+        putActivityItem(null);
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
@@ -146,6 +149,13 @@ public static class Boot
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
 
+    // A day's row of the core's sign-in table, as getSignInData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSignInData(int day, GameClient.SSignInData data);
+
+    // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
+    [DllImport("ClientDll")]
+    public static extern void putActivityItem(GameClient.SActivityItem item);
     // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
     [DllImport("ClientDll")]
     public static extern void putFightField(GameClient.SFightFieldData field);
