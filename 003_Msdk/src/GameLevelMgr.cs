@@ -27,7 +27,7 @@ public class GameLevelMgr
 
     public void LoadTargetLevelAsync(int levelIdx, OnLevelLoaded onLoaded)
     {
-        SceneManager.LoadSceneAsync(levelIdx).completed += (op) => onLoaded(levelIdx);
+        SceneManager.LoadSceneAsync(levelIdx).completed += (op) => onLoaded?.Invoke(levelIdx);
     }
 
     public void LoadTargetLevelAsync(OnLevelLoaded onLoaded)

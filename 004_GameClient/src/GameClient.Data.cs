@@ -628,9 +628,11 @@ public abstract partial class GameClient
 		}
 	}
 
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SPvpData
 	{
 		public int pvp_type_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 7)]
 		public int[] open_day_;
 		public int ex_win_;
 		public int drop_type1_;

@@ -390,9 +390,27 @@ float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
 void *showHuLaoSortReward(int a0, int a1) { return 0; }
 int getPvpFightRecord(int a0, void **a1) { return 0; }
 int showHuLaoExReward(int a0, unsigned char a1, void **a2) { return 0; }
-int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3) { return 0; }
+/* The PvP match open now (the core's schedule and its PvP table): none, so getNowMatchPvpData
+ * answers no type and getPvpData no row, until a host puts the open match's row and its window
+ * with putPvpMatch (not part of ClientDll, as putGlobalVar); NULL forgets it. */
+#pragma pack(push, 4)
+struct pvp_data { int pvp_type; int open_day[7]; int ex_win, drop_type1, drop_type2; };
+#pragma pack(pop)
+static struct pvp_data pvp_match;
+static long long pvp_match_begin, pvp_match_end;
+static int pvp_match_set;
+void putPvpMatch(const struct pvp_data *row, long long begin, long long end)
+{
+    pvp_match_set = row != 0;
+    if (row != 0) { pvp_match = *row; pvp_match_begin = begin; pvp_match_end = end; }
+}
+int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3)
+{
+    if (pvp_match_set) { *a1 = (unsigned char)pvp_match.pvp_type; *a2 = pvp_match_begin; *a3 = pvp_match_end; }
+    return 0;
+}
 int getNowMatchPvpRollRecord(int a0, void **a1) { return 0; }
-void *getPvpData(int a0, unsigned char a1, int a2) { return 0; }
+void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
 void *getPvpTargetData(int a) { return 0; }
 void *getPveTargetData(int a) { return 0; }
 void *getSWingsData(int a) { return 0; }

@@ -207,6 +207,7 @@ public class PvpTests
     [Fact]
     public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
     {
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
         EldaRaCore core = Boot.ToLobby();
         EngineLoop.RunFrames(5);
         Assert.Equal("不在活动时间内，敬请等待", PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELIMITSYSTEM_FAMILYQT_GLORIA));
@@ -216,6 +217,38 @@ public class PvpTests
         EngineLoop.RunFrames(30);
         Assert.True(Boot.Shows("活动已结束"));
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
+
+    [Fact]
+    public void RealTimePvpOpensInTheCoresMatchAndAFoundOpponentLeadsToTheHeroPick()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        // the core's open match: real-time PvP's first kind (server type 1), open for ten minutes more
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        Boot.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        // art: the opening's clip and the player's figure
+        GameObject opening = new GameObject("Opening");
+        opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
+        opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
+        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
+        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
+
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        // the core reports the player's place in the arena ready: the screen, after its opening
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+        Boot.Sent();
+        Boot.Click("Btn_Match");
+        Assert.Contains("startPvpMatch 0", Boot.Sent());
+
+        // an opponent found, and the pick entered: the hero pick against him
+        Boot.Core<ClientImport.ThandleStartPvp>("set_handleStartPvp")(core.local_client_id_, 9, 1);
+        Assert.Equal("匹配成功", Text("Label_Match"));
+        Boot.Core<ClientImport.ThandleEnterPvpPick>("set_handleEnterPvpPick")(core.local_client_id_, 1);
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPHeroChooseSys);
     }
 
     [Fact]
