@@ -205,6 +205,24 @@ public class PvpTests
     }
 
     [Fact]
+    public void APlayersMenuInTheLobbySendsADuelInvitation()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        // a player the core places in the lobby, in the lobby players' scene, listed by the nearby button
+        CommonBuildingsMgr.getInstance().SetCurSceneEnum(TGEnum.PlayerSceneEnum.LobbyPlayer);
+        var sun = new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" };
+        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, Native(sun));
+        Boot.Click("Button_NearBy", 30);
+        Boot.Click("RoleInfoItem");
+        Boot.Sent();
+
+        Boot.Click("切磋");
+        Assert.Equal(new[] { "requestApplyPvp 88" }, Boot.Sent());
+        Assert.True(Boot.Shows("战书已下达，请耐心等待。"));
+    }
+
+    [Fact]
     public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
     {
         PVPNew.PVPSys.m_pvpOpenInfo = null;
