@@ -23,7 +23,6 @@ void reloadFileDataRes(const char *a0, const char *a1) { }
 void reloadActivityConfigFile(const char *a0, const char *a1) { }
 void startReconnect(int a) { }
 void sendCSConnect(int a) { }
-long long getPlayerDBId(int a) { return 0; }
 void saveNativeSaves(int a0, int a1, char **a2, char **a3) { }
 void gameWorkUpdate(int a0, double a1) { }
 int checkResponseProtocol(const char *a) { return 0; }
@@ -287,6 +286,13 @@ int getPlayerGuideIndex(int a)
 {
     for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerGuideIndex") == 0) return (int)global_vars[i].value;
     return -1;
+}
+/* The player's database id, which the core holds in its record of the player: 0 unless a host has
+ * put it as the global value "PlayerDBId" (putGlobalVar). */
+long long getPlayerDBId(int a)
+{
+    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerDBId") == 0) return (long long)global_vars[i].value;
+    return 0;
 }
 int getNextExpeditionFlag(int a) { return 0; }
 void *getExpeditionInfo(int a0, int a1, int *a2, void **a3) { return 0; }

@@ -131,6 +131,20 @@ public class PvpTests
     }
 
     [Fact]
+    public void TheArenasWorshipOfAllIsAskedOfTheCoreAndItsRewardShown()
+    {
+        // the core's record of the player holds its database id (7, as the login's record)
+        EldaRaCore core = Boot.ToLobby("Liu", ("PlayerDBId", 7));
+        OpenArena(core);
+        Boot.Click("Button_WorShip");
+        Assert.Contains("challegeWorship 0", Boot.Sent());
+
+        core.handleWorshipReward(1, 2, 5);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void TheLeaderboardShowsTheArenasBoardFirstAndAsksEachBoardByItsNumber()
     {
         EldaRaCore core = Boot.ToLobby();
