@@ -260,7 +260,9 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         Boot.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the opening's clip and the player's figure
+        // art: the opening's clip, the player's figure, the pick's slots
+        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
         GameObject opening = new GameObject("Opening");
         opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
         opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
@@ -280,7 +282,8 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleStartPvp>("set_handleStartPvp")(core.local_client_id_, 9, 1);
         Assert.Equal("匹配成功", Text("Label_Match"));
         Boot.Core<ClientImport.ThandleEnterPvpPick>("set_handleEnterPvpPick")(core.local_client_id_, 1);
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPHeroChooseSys);
+        Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
+        Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
     [Fact]
