@@ -8,7 +8,9 @@
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData).
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
+// putFightField, putActivtyData).
+// putLimitSystemData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +33,9 @@ public static class Boot
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putPvpMatch(null, 0, 0);
+        putFightField(null);
+        putActivtyData(null);
+        putLimitSystemData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -145,6 +150,16 @@ public static class Boot
     // The PvP match the core has open: its row of the PvP table and its window's begin and end.
     [DllImport("ClientDll")]
     public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
+    // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
+    [DllImport("ClientDll")]
+    public static extern void putFightField(GameClient.SFightFieldData field);
+
+    // A scene's record of the core's activity table, as getSActiviryData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putActivtyData(GameClient.SActivtyData data);
+    // A record of the core's limit-system table, as getLimitSystemData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
 
     public static List<string> Sent()
     {
