@@ -36,6 +36,7 @@ public static class Boot
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
+        PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);

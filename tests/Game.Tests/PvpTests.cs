@@ -239,7 +239,6 @@ public class PvpTests
     [Fact]
     public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
     {
-        PVPNew.PVPSys.m_pvpOpenInfo = null;
         EldaRaCore core = Boot.ToLobby();
         EngineLoop.RunFrames(5);
         Assert.Equal("不在活动时间内，敬请等待", PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELIMITSYSTEM_FAMILYQT_GLORIA));
