@@ -35,9 +35,11 @@ public static class Boot
         putSceneData(null);
         putSignInData(0, null);
         putActivityItem(null);
+        putPvpMatch(null, 0, 0);
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
+        PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -156,6 +158,9 @@ public static class Boot
     // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
     [DllImport("ClientDll")]
     public static extern void putActivityItem(GameClient.SActivityItem item);
+    // The PvP match the core has open: its row of the PvP table and its window's begin and end.
+    [DllImport("ClientDll")]
+    public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
     // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
     [DllImport("ClientDll")]
     public static extern void putFightField(GameClient.SFightFieldData field);

@@ -131,6 +131,20 @@ public class PvpTests
     }
 
     [Fact]
+    public void TheArenasWorshipOfAllIsAskedOfTheCoreAndItsRewardShown()
+    {
+        // the core's record of the player holds its database id (7, as the login's record)
+        EldaRaCore core = Boot.ToLobby("Liu", ("PlayerDBId", 7));
+        OpenArena(core);
+        Boot.Click("Button_WorShip");
+        Assert.Contains("challegeWorship 0", Boot.Sent());
+
+        core.handleWorshipReward(1, 2, 5);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void TheLeaderboardShowsTheArenasBoardFirstAndAsksEachBoardByItsNumber()
     {
         EldaRaCore core = Boot.ToLobby();
@@ -205,6 +219,24 @@ public class PvpTests
     }
 
     [Fact]
+    public void APlayersMenuInTheLobbySendsADuelInvitation()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        // a player the core places in the lobby, in the lobby players' scene, listed by the nearby button
+        CommonBuildingsMgr.getInstance().SetCurSceneEnum(TGEnum.PlayerSceneEnum.LobbyPlayer);
+        var sun = new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" };
+        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, Native(sun));
+        Boot.Click("Button_NearBy", 30);
+        Boot.Click("RoleInfoItem");
+        Boot.Sent();
+
+        Boot.Click("切磋");
+        Assert.Equal(new[] { "requestApplyPvp 88" }, Boot.Sent());
+        Assert.True(Boot.Shows("战书已下达，请耐心等待。"));
+    }
+
+    [Fact]
     public void RealTimePvpStaysClosedWhileTheCoreReportsNoMatchOpen()
     {
         EldaRaCore core = Boot.ToLobby();
@@ -216,6 +248,41 @@ public class PvpTests
         EngineLoop.RunFrames(30);
         Assert.True(Boot.Shows("活动已结束"));
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
+
+    [Fact]
+    public void RealTimePvpOpensInTheCoresMatchAndAFoundOpponentLeadsToTheHeroPick()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        // the core's open match: real-time PvP's first kind (server type 1), open for ten minutes more
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        Boot.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        // art: the opening's clip, the player's figure, the pick's slots
+        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
+        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        GameObject opening = new GameObject("Opening");
+        opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
+        opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
+        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
+        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
+
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        // the core reports the player's place in the arena ready: the screen, after its opening
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+        Boot.Sent();
+        Boot.Click("Btn_Match");
+        Assert.Contains("startPvpMatch 0", Boot.Sent());
+
+        // an opponent found, and the pick entered: the hero pick against him
+        Boot.Core<ClientImport.ThandleStartPvp>("set_handleStartPvp")(core.local_client_id_, 9, 1);
+        Assert.Equal("匹配成功", Text("Label_Match"));
+        Boot.Core<ClientImport.ThandleEnterPvpPick>("set_handleEnterPvpPick")(core.local_client_id_, 1);
+        Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
+        Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
     [Fact]
