@@ -134,7 +134,28 @@ void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankProp(int a0, unsigned char a1) { return 0; }
-void *getSPlayerExpData(int a) { return 0; }
+/* The core's player-level table (each level's play-point cap, experience to the next level, hero
+ * level cap and seed cap): none is loaded, so it is empty until a host puts a row with
+ * putPlayerExpData (not part of ClientDll, as putGlobalVar); one of the same level replaces it;
+ * NULL forgets them all. */
+struct player_exp_data { int play_point_max; float next_exp; int card_level_max, seed_max_num; };
+static struct player_exp_data player_exps[128];
+static int player_exp_levels[128], player_exp_count;
+void putPlayerExpData(int level, const struct player_exp_data *data)
+{
+    int i = 0;
+    if (data == 0) { player_exp_count = 0; return; }
+    while (i < player_exp_count && player_exp_levels[i] != level) i++;
+    if (i == sizeof player_exps / sizeof player_exps[0]) return;
+    if (i == player_exp_count) player_exp_count++;
+    player_exp_levels[i] = level;
+    player_exps[i] = *data;
+}
+void *getSPlayerExpData(int a)
+{
+    for (int i = 0; i < player_exp_count; i++) if (player_exp_levels[i] == a) return &player_exps[i];
+    return 0;
+}
 void *getSCardExpData(int a) { return 0; }
 void *getSCardData(int a) { return 0; }
 int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }

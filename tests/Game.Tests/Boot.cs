@@ -9,8 +9,8 @@
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putFightField, putActivtyData).
-// putLimitSystemData).
+// putFightField, putActivtyData,
+// putLimitSystemData, putPlayerExpData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +35,7 @@ public static class Boot
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
+        putPlayerExpData(0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -156,6 +157,10 @@ public static class Boot
     // A record of the core's limit-system table, as getLimitSystemData gives it.
     [DllImport("ClientDll")]
     public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
+
+    // A row of the core's player-level table, as getSPlayerExpData gives it for that level.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerExpData(int level, GameClient.SPlayerExpData data);
 
     public static List<string> Sent()
     {

@@ -293,6 +293,27 @@ public class LobbyTests
         Assert.False(Boot.Shows("the arena"));
     }
 
+    // B4 at a level-up: the core reports the rise on the quests screen (its level table puts each
+    // level's caps), the level-up dialog shows it and, once closed, the unlock dialog the new system.
+    [Fact]
+    public void ALevelUpOnTheQuestsScreenShowsTheSystemItOpened()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
+        Boot.putPlayerExpData(1, new GameClient.SPlayerExpData { play_point_max_ = 60, card_level_max_ = 10 });
+        Boot.putPlayerExpData(2, new GameClient.SPlayerExpData { play_point_max_ = 62, card_level_max_ = 12 });
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.DailyTask) });
+        EngineLoop.RunFrames(5);
+        Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 1, 2, 0);
+        Boot.RunUntil(() => Boot.Find("Btn_CloseBg") != null);
+        Assert.Equal(2, core.player_.player_level_);
+        Assert.False(Boot.Shows("the arena"));
+
+        EngineLoop.RunFrames(1, 2.5f);
+        Boot.Click("Btn_CloseBg");
+        Boot.RunUntil(() => Boot.Shows("the arena"));
+    }
+
     // B2: the lobby's level (a scene, not in the repository: the test puts the NPC node it holds,
     // and the player's profession the core's record of a created player holds) gets the player's
     // figure named over its head and the NPC's tag; a click on the NPC, as the 3D camera's hit
