@@ -12,6 +12,8 @@
 // putFightField, putActivtyData).
 // putLimitSystemData).
 // putFightField, putActivtyData, putSignInData, putActivityItem).
+// putFightField, putActivtyData,
+// putLimitSystemData, putPlayerExpData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +42,7 @@ public static class Boot
         putActivtyData(null);
         putLimitSystemData(null);
         PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
+        putPlayerExpData(0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -171,6 +174,10 @@ public static class Boot
     // A record of the core's limit-system table, as getLimitSystemData gives it.
     [DllImport("ClientDll")]
     public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
+
+    // A row of the core's player-level table, as getSPlayerExpData gives it for that level.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerExpData(int level, GameClient.SPlayerExpData data);
 
     public static List<string> Sent()
     {
