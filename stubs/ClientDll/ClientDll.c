@@ -363,7 +363,29 @@ void *getSAppearaceFuseFix(int a) { return 0; }
 void *getSAppearanceShop(int a) { return 0; }
 void *getSFashionData(int a) { return 0; }
 int getDisplayEffectsNum(int a0, int a1) { return 0; }
-void *getSColorStyleData(int a0, int a1, int a2) { return 0; }
+/* The core's colour plans of a fashion's part (by the fashion's guid, the part, the plan from 1): none
+ * is loaded until a host puts one with putColorStyleData (not part of ClientDll), costing nothing; a
+ * fashion of 0 forgets them all. */
+#pragma pack(push, 4)
+struct color_style_data { const char *name; int cost_item_id, cost_item_cout, money; int fashion_colors[6]; };
+#pragma pack(pop)
+static struct { int fashion, type, plan; struct color_style_data data; } color_styles[16];
+static int color_style_count;
+void putColorStyleData(int fashion, int type, int plan, const char *name)
+{
+    if (fashion == 0) { color_style_count = 0; return; }
+    if (color_style_count == sizeof color_styles / sizeof color_styles[0]) return;
+    memset(&color_styles[color_style_count], 0, sizeof color_styles[0]);
+    color_styles[color_style_count].fashion = fashion; color_styles[color_style_count].type = type;
+    color_styles[color_style_count].plan = plan; color_styles[color_style_count].data.name = strdup(name);
+    color_style_count++;
+}
+void *getSColorStyleData(int a0, int a1, int a2)
+{
+    for (int i = 0; i < color_style_count; i++)
+        if (color_styles[i].fashion == a0 && color_styles[i].type == a1 && color_styles[i].plan == a2) return &color_styles[i].data;
+    return 0;
+}
 void *getSAppearanceAttriValue(int a0, int a1, int a2) { return 0; }
 void *getSAppearanceItems(int a0, int *a1, void **a2, int *a3, int *a4, double *a5) { return 0; }
 int getSAppearaceFuseStoneAll(void **a) { return 0; }
@@ -383,7 +405,12 @@ void *getSWarSoulStrengthenResonanceOnLevel(int a) { return 0; }
 void *getSWarSoulStrengthen(int a0, int a1) { return 0; }
 int getWingsProps(int a0, int *a1, double *a2) { return 0; }
 int getFashionProps(int a0, int *a1, double *a2) { return 0; }
-int getColorStyleDataNumOnProf(int a0, int a1, int a2) { return 0; }
+int getColorStyleDataNumOnProf(int a0, int a1, int a2)
+{
+    int count = 0;
+    for (int i = 0; i < color_style_count; i++) if (color_styles[i].fashion == a0 && color_styles[i].type == a1) count++;
+    return count;
+}
 void *getHuLaoPvpInfo(int a) { return 0; }
 int getHuLaoRevengeList(int a0, int *a1) { return 0; }
 float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }

@@ -30,6 +30,7 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putColorStyleData(0, 0, 0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -140,6 +141,10 @@ public static class Boot
     // A record of the core's scene table, as getSceneData gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
+
+    // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putColorStyleData(int fashion, int type, int plan, string name);
 
     public static List<string> Sent()
     {

@@ -200,6 +200,24 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("FashionInfo"));
     }
 
+    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it.
+    [Fact]
+    public void E7_TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
+    {
+        EldaRaCore core = PlayerScreen("Toggle0");
+        core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
+        core.player_.player_fashion_id_ = 11;
+        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 1, "Black");
+        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 2, "Red");
+        Boot.Click("Button_DisplayColor", 20);
+        Assert.Equal("Black", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+
+        Click("ColorSelect0", "Sprite_Right");
+        Assert.Equal("Red", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+        Boot.Click("Btn_Color");
+        Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
+    }
+
     // E8: the war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
     public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
