@@ -147,6 +147,7 @@ public class SettingSysDialogUI
             {m_btnClose,SettingDialogEventType.Close},
             {m_btnChangeName,SettingDialogEventType.ForChangeName},
             {m_btnChangeHeadIcon,SettingDialogEventType.ForChangeHeadIcon},
+            {m_btnTitleManaget,SettingDialogEventType.TitleManaget},
             {m_btnFlaunt,SettingDialogEventType.Flaunt},
             {m_tgSetting,SettingDialogEventType.TgSysSetting},
             {m_tgPlayerInfo,SettingDialogEventType.TgPlayerInfo},

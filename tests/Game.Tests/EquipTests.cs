@@ -218,6 +218,21 @@ public class EquipScreensTests
         Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
     }
 
+    // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
+    [Fact]
+    public void E10_TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
+    {
+        Lobby();
+        Boot.Click("Sprite_HeadIcon", 20);
+        Boot.Click("Btn_TitleManager");
+        Boot.Sent();
+        Assert.NotNull(Boot.Find("TitleManagerSys").GetGameObjectByName("noneHitle"));
+
+        Click("TitleManagerSys", "HideTitle");
+        Click("TitleManagerSys", "Btn_OK");
+        Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
+    }
+
     // E8: the war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
     public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
