@@ -464,7 +464,40 @@ int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; 
 int getQQVipAwardItem(int a0, void **a1) { return 0; }
 int getSceneGameItem(int a0, void **a1) { return 0; }
 int getSceneGameReward(int a0, int a1, int a2, void **a3) { return 0; }
-int getWeaponQualityItem(int a0, void **a1) { return 0; }
+/* The core's artifact (special weapon) quality rows, each costing coins (reward type 1) and an item
+ * (type 4), and the player's weapon, which stands at the first row's level with its attributes 0:
+ * none until a host puts a row with putWeaponQuality (not part of ClientDll); a level of -1 forgets
+ * them all. */
+#pragma pack(push, 4)
+struct player_reward { unsigned char type; int id; float count; };
+struct weapon_quality_item { const char *desc, *icon; struct player_reward *item_cost, *money_cost; void *attrs[10], *soaring_cost[10]; };
+#pragma pack(pop)
+static struct { int level; struct weapon_quality_item item; struct player_reward item_cost, money_cost; } weapon_qualities[10];
+static int weapon_quality_count;
+void putWeaponQuality(int level, int coin, int item, int item_count)
+{
+    if (level == -1) { weapon_quality_count = 0; return; }
+    if (weapon_quality_count == sizeof weapon_qualities / sizeof weapon_qualities[0]) return;
+    memset(&weapon_qualities[weapon_quality_count], 0, sizeof weapon_qualities[0]);
+    weapon_qualities[weapon_quality_count].level = level;
+    weapon_qualities[weapon_quality_count].item.desc = weapon_qualities[weapon_quality_count].item.icon = "";
+    weapon_qualities[weapon_quality_count].money_cost.type = 1; weapon_qualities[weapon_quality_count].money_cost.count = coin;
+    weapon_qualities[weapon_quality_count].item_cost.type = 4; weapon_qualities[weapon_quality_count].item_cost.id = item;
+    weapon_qualities[weapon_quality_count].item_cost.count = item_count;
+    weapon_quality_count++;
+}
+int getWeaponQualityItem(int a0, void **a1)
+{
+    for (int i = 0; i < weapon_quality_count; i++)
+        if (weapon_qualities[i].level == a0)
+        {
+            weapon_qualities[i].item.item_cost = &weapon_qualities[i].item_cost;
+            weapon_qualities[i].item.money_cost = &weapon_qualities[i].money_cost;
+            a1[0] = &weapon_qualities[i].item;
+            return 1;
+        }
+    return 0;
+}
 int getWeaponTalentItem(int a0, int a1, int a2, void **a3) { return 0; }
 int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
 int getFarmInfo(int a0, int *a1, void **a2) { return 0; }
@@ -474,7 +507,12 @@ int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
 void *getFarmBufferTable(int a) { return 0; }
 float getEnhanceParama(int a0, unsigned char a1) { return 0; }
 int getWeaponTalentLevelAttr(int a0, int a1, void **a2) { return 0; }
-int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5) { return 0; }
+int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5)
+{
+    if (weapon_quality_count == 0) return 0;
+    *a1 = weapon_qualities[0].level;
+    return 1;
+}
 int getWeaponTalentResetItems(int a0, int a1, int *a2, int *a3, int *a4, int *a5) { return 0; }
 int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
 void *getFamilyTableCell(int a) { return 0; }

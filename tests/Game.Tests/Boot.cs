@@ -31,6 +31,7 @@ public static class Boot
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putColorStyleData(0, 0, 0, null);
+        putWeaponQuality(-1, 0, 0, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -145,6 +146,10 @@ public static class Boot
     // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
     [DllImport("ClientDll")]
     public static extern void putColorStyleData(int fashion, int type, int plan, string name);
+
+    // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
+    [DllImport("ClientDll")]
+    public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
 
     public static List<string> Sent()
     {

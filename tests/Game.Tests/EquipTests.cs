@@ -218,6 +218,24 @@ public class EquipScreensTests
         Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
     }
 
+    // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
+    [Fact]
+    public void E9_TheArtifactTabShowsTheForgeCostsAndForgesOnce()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putWeaponQuality(0, 100, 301, 2);
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        core.player_.coin_ = 1000;
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Boot.Click("Toggle4", 20);
+        Assert.Equal("100", Text("OneCount"));
+        Assert.Equal("2/5", Text("FiveCount"));
+
+        Boot.Click("Btn_One");
+        Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());
+    }
+
     // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
     [Fact]
     public void E10_TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
