@@ -275,6 +275,30 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("星象已全部激活"));
         Assert.Empty(Boot.Sent());
     }
+    // E11: a reward the core hands the schedule shows its item's tip while held, and hides it when let go.
+    [Fact]
+    public void E11_AHeldRewardShowsTheItemsTipUntilLetGo()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { itemName_ = "Ore", sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.Schedule) });
+        EngineLoop.RunFrames(5);
+        var rewards = new System.IntPtr[10];
+        rewards[0] = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.PlayerReward>());
+        Marshal.StructureToPtr(new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Item, reward_id_ = 301, reward_count_ = 2 }, rewards[0], false);
+        Boot.Core<ClientImport.ThandleActPointReward>("set_handleActPointReward")(core.local_client_id_, 0, 1, rewards);
+        Marshal.FreeHGlobal(rewards[0]);
+        EngineLoop.RunFrames(10);
+
+        Boot.Find("RewardBox0").SendMessage("OnPress", true);
+        Assert.Equal("Ore", Boot.Find("RewardTips").GetGameObjectByName("Label_ItemName").GetComponent<UILabel>().text);
+        Assert.Equal("[85d8ff]（拥有[-]5[85d8ff]件）", Boot.Find("RewardTips").GetGameObjectByName("Label_HaveCount").GetComponent<UILabel>().text);
+        Boot.Find("RewardBox0").SendMessage("OnPress", false);
+        EngineLoop.RunFrames(3);
+        Assert.Null(Boot.Find("RewardTips"));
+    }
+
     // E4: an item to be had elsewhere shows where to get it, here nowhere the core names.
     [Fact]
     public void E4_AnItemsSourcesShowFromTheBag()
