@@ -38,6 +38,8 @@ public static class Boot
         putSignInData(0, null);
         putActivityItem(null);
         putPvpMatch(null, 0, 0);
+        putColorStyleData(0, 0, 0, null);
+        putWeaponQuality(-1, 0, 0, 0);
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
@@ -164,6 +166,13 @@ public static class Boot
     // The PvP match the core has open: its row of the PvP table and its window's begin and end.
     [DllImport("ClientDll")]
     public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
+    // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putColorStyleData(int fashion, int type, int plan, string name);
+
+    // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
+    [DllImport("ClientDll")]
+    public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
     // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
     [DllImport("ClientDll")]
     public static extern void putFightField(GameClient.SFightFieldData field);

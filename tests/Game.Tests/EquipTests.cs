@@ -200,6 +200,57 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("FashionInfo"));
     }
 
+    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it.
+    [Fact]
+    public void E7_TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
+    {
+        EldaRaCore core = PlayerScreen("Toggle0");
+        core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
+        core.player_.player_fashion_id_ = 11;
+        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 1, "Black");
+        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 2, "Red");
+        Boot.Click("Button_DisplayColor", 20);
+        Assert.Equal("Black", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+
+        Click("ColorSelect0", "Sprite_Right");
+        Assert.Equal("Red", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+        Boot.Click("Btn_Color");
+        Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
+    }
+
+    // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
+    [Fact]
+    public void E9_TheArtifactTabShowsTheForgeCostsAndForgesOnce()
+    {
+        EldaRaCore core = Lobby();
+        Boot.putWeaponQuality(0, 100, 301, 2);
+        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        core.player_.coin_ = 1000;
+        Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
+        Boot.Click("Toggle4", 20);
+        Assert.Equal("100", Text("OneCount"));
+        Assert.Equal("2/5", Text("FiveCount"));
+
+        Boot.Click("Btn_One");
+        Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());
+    }
+
+    // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
+    [Fact]
+    public void E10_TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
+    {
+        Lobby();
+        Boot.Click("Sprite_HeadIcon", 20);
+        Boot.Click("Btn_TitleManager");
+        Boot.Sent();
+        Assert.NotNull(Boot.Find("TitleManagerSys").GetGameObjectByName("noneHitle"));
+
+        Click("TitleManagerSys", "HideTitle");
+        Click("TitleManagerSys", "Btn_OK");
+        Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
+    }
+
     // E8: the war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
     public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
@@ -224,6 +275,30 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("星象已全部激活"));
         Assert.Empty(Boot.Sent());
     }
+    // E11: a reward the core hands the schedule shows its item's tip while held, and hides it when let go.
+    [Fact]
+    public void E11_AHeldRewardShowsTheItemsTipUntilLetGo()
+    {
+        EldaRaCore core = Lobby();
+        core.item_datas_[301] = new GameClient.ItemData { itemName_ = "Ore", sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
+        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.Schedule) });
+        EngineLoop.RunFrames(5);
+        var rewards = new System.IntPtr[10];
+        rewards[0] = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.PlayerReward>());
+        Marshal.StructureToPtr(new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Item, reward_id_ = 301, reward_count_ = 2 }, rewards[0], false);
+        Boot.Core<ClientImport.ThandleActPointReward>("set_handleActPointReward")(core.local_client_id_, 0, 1, rewards);
+        Marshal.FreeHGlobal(rewards[0]);
+        EngineLoop.RunFrames(10);
+
+        Boot.Find("RewardBox0").SendMessage("OnPress", true);
+        Assert.Equal("Ore", Boot.Find("RewardTips").GetGameObjectByName("Label_ItemName").GetComponent<UILabel>().text);
+        Assert.Equal("[85d8ff]（拥有[-]5[85d8ff]件）", Boot.Find("RewardTips").GetGameObjectByName("Label_HaveCount").GetComponent<UILabel>().text);
+        Boot.Find("RewardBox0").SendMessage("OnPress", false);
+        EngineLoop.RunFrames(3);
+        Assert.Null(Boot.Find("RewardTips"));
+    }
+
     // E4: an item to be had elsewhere shows where to get it, here nowhere the core names.
     [Fact]
     public void E4_AnItemsSourcesShowFromTheBag()
