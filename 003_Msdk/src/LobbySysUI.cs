@@ -195,6 +195,7 @@ public class LobbySysUI
 		m_fadeCollider.SetActive(false);
 		m_animation = TGCommonFunc.GetComponentByName<Animation>(m_lobbySysGO, "Panel_Right");
 		m_detailBoxList = new List<LobbyTaskDetailBox>();
+		UILobbyTeamPanel.GetInstance().InitData(m_lobbySysGO);
 		// Type 19 must already be registered by InitBtnAndRedTip, or this indexer throws.
 		m_onlineRewerdRemainTime = TGCommonFunc.GetComponentByName<UILabel>(m_lobbyBtnDic[19], "Label_RemainTime");
 		GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Btn_PK");

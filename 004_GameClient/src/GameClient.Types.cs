@@ -1994,9 +1994,12 @@ public abstract partial class GameClient
 		public int seed_max_num_;
 	}
 
+	// The friend lists are kept with List.Sort(), which asks the record for its order; the tree does
+	// not say which, so online friends come first.
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
-	public class SPlayerFriendInfo
+	public class SPlayerFriendInfo : IComparable<SPlayerFriendInfo>
 	{
+		public int CompareTo(SPlayerFriendInfo other) { return other.online_.CompareTo(online_); }
 		public string name_;
 		public long friend_db_id_;
 		public int need_refresh;

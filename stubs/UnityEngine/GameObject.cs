@@ -76,7 +76,8 @@ namespace UnityEngine
 
         // ---- components ----
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType) { return AddComponent(componentType, false); }
+        Component AddComponent(Type componentType, bool handOut)
         {
             if (componentType == typeof(Transform)) return m_transform;
             foreach (RequireComponent need in componentType.GetCustomAttributes(typeof(RequireComponent), true))
@@ -84,6 +85,7 @@ namespace UnityEngine
                     if (t != null && GetComponent(t, false) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.m_gameObject = this;
+            if (handOut) SetAsPrefab(c);
             m_components.Add(c);
             if (c is MonoBehaviour mb)
             {
@@ -91,6 +93,25 @@ namespace UnityEngine
                 if (Live) EngineLoop.AwakeAndEnable(mb);
             }
             return c;
+        }
+
+        // A game script that a placeholder hands out gets what its prefab's inspector set: each
+        // reference to an object or a component is a blank child named after the field, each array
+        // an empty one, as Unity loads it (the widget kit's own defaults stand).
+        void SetAsPrefab(Component c)
+        {
+            if (c.GetType().Assembly.GetName().Name != "Game") return;
+            foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+            {
+                Type t = f.FieldType;
+                if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t == typeof(GameObject) || CanAdd(t))
+                {
+                    GameObject child = m_transform.FindPath(f.Name, true).gameObject;
+                    f.SetValue(c, t == typeof(GameObject) ? child : child.GetComponent(t, false) ?? child.AddComponent(t));
+                }
+            }
         }
 
         static bool CanAdd(Type t)
@@ -102,7 +123,7 @@ namespace UnityEngine
         {
             foreach (Component c in m_components)
                 if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
-            return handOut && m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+            return handOut && m_placeholder && CanAdd(type) ? AddComponent(type, true) : null;
         }
         public Component GetComponent(Type type) { return GetComponent(type, true); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T), true); }
@@ -130,7 +151,7 @@ namespace UnityEngine
                 Component c = go.GetComponent(type, false);
                 if (c != null) return c;
             }
-            return m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+            return m_placeholder && CanAdd(type) ? AddComponent(type, true) : null;
         }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
@@ -152,7 +173,7 @@ namespace UnityEngine
                 Component c = t.gameObject.GetComponent(type, false);
                 if (c != null) return c;
             }
-            return m_placeholder && CanAdd(type) ? AddComponent(type) : null;
+            return m_placeholder && CanAdd(type) ? AddComponent(type, true) : null;
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component[] GetComponentsInParent(Type type, bool includeInactive = false)

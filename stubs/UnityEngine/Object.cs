@@ -157,7 +157,7 @@ namespace UnityEngine
         }
 
         // Unity's serialization rule: public or [SerializeField] fields of serializable types.
-        static bool IsSerialized(FieldInfo f)
+        internal static bool IsSerialized(FieldInfo f)
         {
             return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
                 && IsSerializable(f.FieldType);

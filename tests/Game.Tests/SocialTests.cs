@@ -224,4 +224,152 @@ public class SocialTests : IDisposable
         Assert.Equal("查找对象不能为自己", Flash());
         Assert.Empty(Boot.Sent());
     }
+
+    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
+    {
+        var bytes = new List<byte>();
+        bytes.AddRange(BitConverter.GetBytes(0));
+        bytes.AddRange(BitConverter.GetBytes((ushort)1));
+        bytes.AddRange(BitConverter.GetBytes((int)cmd));
+        foreach (object field in fields)
+        {
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is float f ? BitConverter.GetBytes(f)
+                : field is string text ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
+        }
+        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
+        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
+        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        Marshal.FreeHGlobal(data);
+        EngineLoop.RunFrames(5);
+    }
+
+    // O4: the friend screen's call-back list shows the QQ friends that the core marks as lapsed;
+    // calling one asks the core for a code, which its answer hands back.
+    [Fact]
+    public void TheCallBackListShowsTheLapsedQqFriendsAndCallsOne()
+    {
+        EldaRaCore core = FriendsWithZhao();
+        foreach (var qq in new[] { ("qian", 1), ("sun", 0) })
+        {
+            IntPtr friend = Native(new GameClient.SPlayerFriendInfo { name_ = qq.Item1, level_ = 30, can_callback = qq.Item2, need_refresh = 1 });
+            Boot.Core<ClientImport.ThandleUpdateQQFriends>("set_handleUpdateQQFriends")(core.local_client_id_, friend);
+        }
+        Boot.Click("btn_CBFriends", 10);
+        GameObject list = Boot.Find("SummonFriendsSys(Clone)");
+        Assert.Equal(new[] { "qian" }, list.GetComponentsInChildren<UIIcon>().Select(icon => icon.lb_name.text));
+        Assert.False(list.GetGameObjectByName("lb_noFriend").activeSelf);
+
+        Assert.True(UICamera.Click(list.GetGameObjectByName("btn_call")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "friendCallback qian" }, Boot.Sent());
+        Message(core, EMsgCmdID.CMD_REPORT_SQ_INVITE_INFO, 1, "qian", "CODE42");
+        Assert.Equal("CODE42", SummonFriendsSys.GetIns().CbFriendsCDK["qian"]);
+    }
+
+    // O3: the bind-by-code screen has one caller, the returning-player pack, which hides its
+    // call-friend button; the core's bind answer is kept as the bound friend all the same.
+    [Fact]
+    public void TheBindScreensOnlyEntryIsHiddenAndTheCoresBindAnswerIsKept()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
+        Boot.Click("Button_RegressionPack", 30);
+        Assert.False(Boot.Find("Button_Target").GetGameObjectByName("Button_Friend").activeSelf);
+
+        Message(core, EMsgCmdID.CMD_SQ_INVITE_CALLBACK, 1, "qian");
+        Assert.Equal("qian", GameClient.game_client_.bind_friend_open_id_);
+        Assert.Null(Boot.Find("BindFriendSys"));
+    }
+
+    // The core's record of the player's team (led by the player, Liu, whose id the core gives as
+    // 0) with these members, the one named by id having joined or left.
+    void Team(EldaRaCore core, long memberId, byte joinFlag, params GameClient.KTeamPartner_Pack[] members)
+    {
+        IntPtr team = Native(new GameClient.KTeamInfo_Pack { leaderName_ = "Liu", id_ = 5, scene_id_ = 1, leader_id_ = 0 });
+        IntPtr[] partners = new IntPtr[10];
+        for (int i = 0; i < members.Length; i++) partners[i] = Native(members[i]);
+        Boot.Core<ClientImport.ThandleTeamTeamInfo>("set_handleTeamTeamInfo")(core.local_client_id_, 0, team, members.Length, partners, memberId, joinFlag);
+        EngineLoop.RunFrames(5);
+    }
+
+    static readonly GameClient.KTeamPartner_Pack s_liu = new GameClient.KTeamPartner_Pack { playerName_ = "Liu", familyName_ = "", p_id_ = 0, lev_ = 30, leader_flag_ = 1 };
+    static readonly GameClient.KTeamPartner_Pack s_zhao = new GameClient.KTeamPartner_Pack { playerName_ = "Zhao", familyName_ = "", p_id_ = 77, lev_ = 20 };
+
+    // O6: the lobby's team tab creates a team; the core's answer opens the player's team with its
+    // leader, who invites a friend from the invitation's friend list.
+    [Fact]
+    public void TheLobbyTeamTabCreatesATeamWhoseLeaderInvitesAFriend()
+    {
+        EldaRaCore core = Lobby();
+        IntPtr zhao = Native(new GameClient.SPlayerFriendInfo { name_ = "Zhao", friend_db_id_ = 77, level_ = 20 });
+        Boot.Core<ClientImport.ThandleAddFriendInfo>("set_handleAddFriendInfo")(core.local_client_id_, zhao);
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_Creat");
+        Assert.Equal(new[] { "team_create 0" }, Boot.Sent());
+        Team(core, 0, 1, s_liu);
+        Boot.Core<ClientImport.ThandleTeamCreateRsp>("set_handleTeamCreateRsp")(core.local_client_id_, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Liu", Boot.Find("MyTeamSys").GetComponentByName<UILabel>("nameLabel").text);
+        Boot.Sent();
+
+        Boot.Click("Btn_InvirationPlayer");
+        Assert.True(UICamera.Click(Boot.Find("InvirationPanel").GetGameObjectByName("Btn_Friend")));
+        GameObject friend = Boot.Find("InvirationFriendItem");
+        Assert.Equal("Zhao", friend.GetComponentByName<UILabel>("nameLabel").text);
+        Assert.True(UICamera.Click(friend.GetGameObjectByName("Btn_Entry")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBrowseMembersRequest 0 0", "team_invite 0 Zhao" }, Boot.Sent());
+    }
+
+    // O6: a player the core reports joining the leader's team is told and listed on the lobby's
+    // team tab, where the leader kicks them from their row's menu.
+    [Fact]
+    public void AJoinedMemberIsListedOnTheLobbyTeamTabAndKickedByTheLeader()
+    {
+        EldaRaCore core = Lobby();
+        Team(core, 77, 1, s_liu, s_zhao);
+        Assert.Equal("Zhao加入队伍", Flash());
+        Boot.Sent();
+
+        Boot.Click("Btn_Team");
+        GameObject row = Boot.Find("Panel_Team").GetComponentsInChildren<UILabel>().Single(label => label.name == "nameLabel" && label.text == "Zhao").transform.parent.gameObject;
+        Assert.True(UICamera.Click(row));
+        Boot.Click("Btn_Leave");
+        Assert.Equal(new[] { "team_kick_partner 77" }, Boot.Sent());
+        Assert.Equal("踢出玩家Zhao", Flash());
+    }
+
+    // O6: a player without a team browses the teams from the lobby's team tab and asks to join
+    // one; the core's answer is told. An invitation the core delivers is accepted from the
+    // invited list.
+    [Fact]
+    public void APlayerWithoutATeamAsksToJoinABrowsedTeamAndAcceptsAnInvitation()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_Join");
+        Assert.Contains("team_browse_teams 0", Boot.Sent());
+        var teams = new IntPtr[100];
+        teams[0] = Native(new GameClient.KTeamInfo_Pack { leaderName_ = "Wei", id_ = 5, leader_id_ = 90, leader_lev_ = 40, partner_count_ = 2 });
+        Boot.Core<ClientImport.ThandleTeamBrowseTeamsRsp>("set_handleTeamBrowseTeamsRsp")(core.local_client_id_, 0, 1, teams);
+        EngineLoop.RunFrames(5);
+        GameObject team = Boot.Find("JoinTeamItem");
+        Assert.Equal("Wei", team.GetComponentByName<UILabel>("nameLabel").text);
+        Assert.True(UICamera.Click(team.GetGameObjectByName("Btn_Entry")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "team_join 5" }, Boot.Sent());
+        Boot.Core<ClientImport.ThandleTeamJoinRsp>("set_handleTeamJoinRsp")(core.local_client_id_, 107);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("已申请该队伍，等待队长处理", Flash());
+
+        Boot.Core<ClientImport.ThandleTeamInvitePartner>("set_handleTeamInvitePartner")(core.local_client_id_, Native(new GameClient.KTeamInfo_Pack { leaderName_ = "Sun", id_ = 6, leader_id_ = 91 }));
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Find("Btn_Team").GetGameObjectByName("haveReward").activeSelf);
+        Boot.Click("Btn_InvitedTeam");
+        Assert.True(UICamera.Click(Boot.Find("InvirationTeamItem").GetGameObjectByName("Btn_Entry")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "team_accept_invite 91 6" }, Boot.Sent());
+    }
 }
