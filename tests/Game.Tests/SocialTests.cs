@@ -283,19 +283,21 @@ public class SocialTests : IDisposable
         Assert.Null(Boot.Find("BindFriendSys"));
     }
 
-    // The core's record of the player's team (led by the player, Liu, whose id the core gives as
-    // 0) with these members, the one named by id having joined or left.
+    // The core's record of the player's team (the player, Liu, has the id 0 in the core) with
+    // these members, the first led, the one named by id having joined or left.
     void Team(EldaRaCore core, long memberId, byte joinFlag, params GameClient.KTeamPartner_Pack[] members)
     {
-        IntPtr team = Native(new GameClient.KTeamInfo_Pack { leaderName_ = "Liu", id_ = 5, scene_id_ = 1, leader_id_ = 0 });
+        IntPtr team = Native(new GameClient.KTeamInfo_Pack { leaderName_ = members[0].playerName_, id_ = 5, scene_id_ = 1, leader_id_ = members[0].p_id_ });
         IntPtr[] partners = new IntPtr[10];
         for (int i = 0; i < members.Length; i++) partners[i] = Native(members[i]);
         Boot.Core<ClientImport.ThandleTeamTeamInfo>("set_handleTeamTeamInfo")(core.local_client_id_, 0, team, members.Length, partners, memberId, joinFlag);
         EngineLoop.RunFrames(5);
     }
 
-    static readonly GameClient.KTeamPartner_Pack s_liu = new GameClient.KTeamPartner_Pack { playerName_ = "Liu", familyName_ = "", p_id_ = 0, lev_ = 30, leader_flag_ = 1 };
-    static readonly GameClient.KTeamPartner_Pack s_zhao = new GameClient.KTeamPartner_Pack { playerName_ = "Zhao", familyName_ = "", p_id_ = 77, lev_ = 20 };
+    static GameClient.KTeamPartner_Pack Member(string name, long id, bool leader)
+    {
+        return new GameClient.KTeamPartner_Pack { playerName_ = name, familyName_ = "", p_id_ = id, lev_ = 30, leader_flag_ = leader ? 1 : 0 };
+    }
 
     // O6: the lobby's team tab creates a team; the core's answer opens the player's team with its
     // leader, who invites a friend from the invitation's friend list.
@@ -308,7 +310,7 @@ public class SocialTests : IDisposable
         Boot.Click("Btn_Team");
         Boot.Click("Btn_Creat");
         Assert.Equal(new[] { "team_create 0" }, Boot.Sent());
-        Team(core, 0, 1, s_liu);
+        Team(core, 0, 1, Member("Liu", 0, true));
         Boot.Core<ClientImport.ThandleTeamCreateRsp>("set_handleTeamCreateRsp")(core.local_client_id_, 0);
         EngineLoop.RunFrames(5);
         Assert.Equal("Liu", Boot.Find("MyTeamSys").GetComponentByName<UILabel>("nameLabel").text);
@@ -321,6 +323,30 @@ public class SocialTests : IDisposable
         Assert.True(UICamera.Click(friend.GetGameObjectByName("Btn_Entry")));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyBrowseMembersRequest 0 0", "team_invite 0 Zhao" }, Boot.Sent());
+
+        Boot.Click("Btn_MyTeamAuto");
+        Assert.Equal(new[] { "team_auto_match 1 1 1 0 0" }, Boot.Sent());
+        Assert.Equal("开始自动匹配", Flash());
+    }
+
+    // O6: a member who does not lead is refused the leader's actions; the core's word that the
+    // leader kicked them is told and closes their team screen.
+    [Fact]
+    public void AMemberIsRefusedTheLeadersActionsAndIsKicked()
+    {
+        EldaRaCore core = Lobby();
+        Team(core, 0, 1, Member("Wei", 90, true), Member("Liu", 0, false));
+        Assert.Equal("加入Wei队伍", Flash());
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_InvirationPlayer");
+        Assert.Equal("只有队长可以执行此操作", Flash());
+
+        Boot.Core<ClientImport.ThandleTeamKicked>("set_handleTeamKicked")(core.local_client_id_, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("您被踢出了队伍", Flash());
+        Assert.Null(Boot.Find("MyTeamSys"));
+        Assert.True(Boot.Find("Panel_Task").activeSelf);
     }
 
     // O6: a player the core reports joining the leader's team is told and listed on the lobby's
@@ -329,7 +355,7 @@ public class SocialTests : IDisposable
     public void AJoinedMemberIsListedOnTheLobbyTeamTabAndKickedByTheLeader()
     {
         EldaRaCore core = Lobby();
-        Team(core, 77, 1, s_liu, s_zhao);
+        Team(core, 77, 1, Member("Liu", 0, true), Member("Zhao", 77, false));
         Assert.Equal("Zhao加入队伍", Flash());
         Boot.Sent();
 
