@@ -7,13 +7,10 @@
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
-// its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
+// its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putFightField, putActivtyData).
-// putLimitSystemData).
-// putFightField, putActivtyData, putSignInData, putActivityItem).
-// putFightField, putActivtyData,
-// putLimitSystemData, putPlayerExpData).
+// putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
+// putActivtyData, putLimitSystemData, putPlayerExpData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,6 +163,7 @@ public static class Boot
     // The PvP match the core has open: its row of the PvP table and its window's begin and end.
     [DllImport("ClientDll")]
     public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
+
     // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
     [DllImport("ClientDll")]
     public static extern void putColorStyleData(int fashion, int type, int plan, string name);
@@ -173,6 +171,7 @@ public static class Boot
     // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
     [DllImport("ClientDll")]
     public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
+
     // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
     [DllImport("ClientDll")]
     public static extern void putFightField(GameClient.SFightFieldData field);
@@ -180,6 +179,7 @@ public static class Boot
     // A scene's record of the core's activity table, as getSActiviryData gives it.
     [DllImport("ClientDll")]
     public static extern void putActivtyData(GameClient.SActivtyData data);
+
     // A record of the core's limit-system table, as getLimitSystemData gives it.
     [DllImport("ClientDll")]
     public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
