@@ -758,7 +758,8 @@ public abstract partial class GameClient
 		public int dailiy_grade_rewards_;
 		public int daily_grade_;
 		public double next_challegable_time_;
-		public int vec_worship_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public long[] vec_worship_;
 		public string sign_;
 		public long worshiped_times_;
 		public int rank_rewards_;
