@@ -1098,12 +1098,46 @@ CALLBACK(set_handleWishingTreeBrowseLogs)
 CALLBACK(set_handleDoWishingTree)
 CALLBACK(set_handleDoWishingTreeRewards)
 CALLBACK(set_handleReqPlayerWishingStat)
-void *getSEquipConf(int a) { return 0; }
+/* The core's equipment tables (an equipment's config, its strengthen row by level, its awaken row
+ * by star): none is loaded until a host puts an equipment's rows with putEquipConf (not part of
+ * ClientDll, as putEquipItem), kept with copies of its texts; an equipment of 0 forgets them all. */
+#pragma pack(push, 4)
+struct equip_conf { char *icon_awaken, *name_awaken, *icon, *name; unsigned char star; int strengthen_flag, exp_item_effect, show_getpath_sid; };
+struct equip_strengthen { int display_qual, display_level, exp, break_mark, display_level_toplimit, leader_level_limit; unsigned char card_level_limit; void *costs[10]; };
+struct equip_awaken { long long drop_money_cost; unsigned char card_level_limit; int display_star; void *costs[10]; };
+#pragma pack(pop)
+static struct { int equip, level, star; struct equip_conf conf; struct equip_strengthen strengthen; struct equip_awaken awaken; } equip_confs[32];
+static int equip_conf_count;
+void putEquipConf(int equip, unsigned char level, unsigned char star, const struct equip_conf *conf,
+    const struct equip_strengthen *strengthen, const struct equip_awaken *awaken)
+{
+    if (equip == 0) { equip_conf_count = 0; return; }
+    if (equip_conf_count == sizeof equip_confs / sizeof equip_confs[0]) return;
+    equip_confs[equip_conf_count].equip = equip; equip_confs[equip_conf_count].level = level; equip_confs[equip_conf_count].star = star;
+    equip_confs[equip_conf_count].conf = *conf; equip_confs[equip_conf_count].strengthen = *strengthen; equip_confs[equip_conf_count].awaken = *awaken;
+    char **texts[] = { &equip_confs[equip_conf_count].conf.icon_awaken, &equip_confs[equip_conf_count].conf.name_awaken,
+        &equip_confs[equip_conf_count].conf.icon, &equip_confs[equip_conf_count].conf.name };
+    for (int i = 0; i < 4; i++) *texts[i] = strdup(*texts[i] != 0 ? *texts[i] : "");
+    equip_conf_count++;
+}
+void *getSEquipConf(int a)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a) return &equip_confs[i].conf;
+    return 0;
+}
 void *getSEquipStrengthen(int a0, int a1) { return 0; }
 void *getSEquipAwaken(int a0, int a1) { return 0; }
-void *getSEquipStrengthenByID(int a0, int a1) { return 0; }
+void *getSEquipStrengthenByID(int a0, int a1)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].level == a1) return &equip_confs[i].strengthen;
+    return 0;
+}
 void *getSEquipStrengthenBreakByID(int a0, int a1) { return 0; }
-void *getSEquipAwakenByID(int a0, int a1) { return 0; }
+void *getSEquipAwakenByID(int a0, int a1)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].star == a1) return &equip_confs[i].awaken;
+    return 0;
+}
 float calcSEquipAttr(int a0, unsigned char a1, unsigned char a2, int a3) { return 0; }
 int getFuwenCurSlotsLimit(int a0, int a1, int a2) { return 0; }
 CALLBACK(set_handleEquipStrengthen)

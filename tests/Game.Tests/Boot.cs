@@ -8,7 +8,8 @@
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData).
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
+// putEquipConf).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,7 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putEquipConf(0, 0, 0, null, null, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -140,6 +142,11 @@ public static class Boot
     // A record of the core's scene table, as getSceneData gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
+
+    // An equipment's rows in the core's tables: its config, its strengthen row at that level and
+    // its awaken row at that star.
+    [DllImport("ClientDll")]
+    public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
 
     public static List<string> Sent()
     {
