@@ -285,15 +285,18 @@ public class HeroScreensTests
     }
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
-    // get, and his star's row; the bag opens his detail screen.
-    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin)
+    // get, his star's row and the rows of the equipment he wears; the bag's button opens his detail screen (or its equipment tab).
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade")
     {
         int sid = hero.card_data_.card_sid_;
-        hero.equips_ = new List<GameClient.Equip>();
+        hero.equips_ ??= new List<GameClient.Equip>();
         hero.official_rank_skill_[0] = new GameClient.UnitSkill { skill_data_ = new GameClient.SSkillData { skill_id_ = 11 } };
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        foreach (GameClient.Equip equip in hero.equips_)
+            Boot.putEquipConf(equip.id_, equip.level_, equip.star_, new GameClient.SEquipConf { name_ = "Sword" },
+                new GameClient.SEquipStrengthen { display_level_ = equip.level_, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
         for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
         {
             core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
@@ -302,7 +305,7 @@ public class HeroScreensTests
         core.card_bag_.addGameCard(hero);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
-        Boot.Click("Button_Upgrade", 30);
+        Boot.Click(button, 30);
         Assert.Equal(ESubSys.CARDINFO, core.CurSubSys);
         return core;
     }
@@ -382,5 +385,38 @@ public class HeroScreensTests
         Assert.True(UICamera.Click(Boot.Find("ShowHeroDialog").GetGameObjectByName("Btn_CloseBg")));
         EngineLoop.RunFrames(10);
         Assert.Equal("TaoYuan", Boot.Find("DestinyActiveShow").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+    }
+    // A hero wearing six pieces of equipment at level 1.
+    static GameCard Equipped(GameCard hero)
+    {
+        hero.equips_ = new List<GameClient.Equip>();
+        for (int slot = 0; slot < 6; slot++) hero.equips_.Add(new GameClient.Equip { id_ = 501 + slot, level_ = 1 });
+        return hero;
+    }
+
+    // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
+    [Fact]
+    public void E2_AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
+    {
+        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
+        Boot.Sent();
+        Assert.True(Boot.Shows("+1"));
+        Boot.Click("Button_Intensify");
+        Assert.Equal(new[] { "equipStrengthen 1001 0 1 1" }, Boot.Sent());
+    }
+    // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
+    [Fact]
+    public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
+    {
+        EldaRaCore core = Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
+        Transform stars = Resources.Load<GameObject>("PetSys/PetSelectItem").transform.Find("Star");
+        for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
+        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        Boot.Sent();
+
+        Boot.Click("Pet0");
+        Boot.Click("Btn_Select");
+        Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
     }
 }
