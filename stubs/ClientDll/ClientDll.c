@@ -494,12 +494,45 @@ void *getSouthTrunkData(int a0, int a1) { return 0; }
 void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
 int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
 int getSouthAttackRewardSize(void) { return 0; }
-void *getLoyalLevelData(int a) { return 0; }
 void *getLoyalData(int a) { return 0; }
-void *getLoyalTeamData(int a) { return 0; }
-int getLoyalLevelDataCount(void) { return 0; }
+/* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their
+ * teams (a team's group, name and its three generals, each with its gift): no row is loaded until a
+ * host puts a level row and a team row with putLoyalData (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct loyal_level { int id, stage, level, loyalty, speed, allspeed, hp, phy_attack, mag_attack, phy_defence, mag_defence, crit, hit, dodge; };
+static struct { int group, team; const char *name; void *gifts[3]; } loyal_teams[16];
+static struct { int general, gift, icon; } loyal_gifts[16][3];
+#pragma pack(pop)
+static struct loyal_level loyal_levels[16];
+static int loyal_level_count, loyal_team_count;
+void putLoyalData(const struct loyal_level *level, int team, int group, const char *name, int general1, int general2, int general3)
+{
+    int generals[3] = { general1, general2, general3 };
+    if (level == 0) { loyal_level_count = loyal_team_count = 0; return; }
+    if (loyal_team_count == sizeof loyal_teams / sizeof loyal_teams[0]) return;
+    loyal_levels[loyal_level_count++] = *level;
+    loyal_teams[loyal_team_count].group = group; loyal_teams[loyal_team_count].team = team;
+    loyal_teams[loyal_team_count].name = strdup(name);
+    for (int i = 0; i < 3; i++)
+    {
+        loyal_gifts[loyal_team_count][i].general = generals[i];
+        loyal_teams[loyal_team_count].gifts[i] = &loyal_gifts[loyal_team_count][i];
+    }
+    loyal_team_count++;
+}
+void *getLoyalLevelData(int a)
+{
+    for (int i = 0; i < loyal_level_count; i++) if (loyal_levels[i].id == a) return &loyal_levels[i];
+    return 0;
+}
+void *getLoyalTeamData(int a)
+{
+    for (int i = 0; i < loyal_team_count; i++) if (loyal_teams[i].team == a) return &loyal_teams[i];
+    return 0;
+}
+int getLoyalLevelDataCount(void) { return loyal_level_count; }
 int getLoyalDataCount(void) { return 0; }
-int getLoyalTeamDataCount(void) { return 0; }
+int getLoyalTeamDataCount(void) { return loyal_team_count; }
 /* The core's fate table (a hero's bonds by index and level): no row is loaded until a host puts one
  * with putFateData (not part of ClientDll); a card of 0 forgets them all. */
 static struct { int card_id, index, level, fate_type; const char *name, *des, *effect; int need_cards[10], select_pets[10]; } fates[16];

@@ -9,7 +9,7 @@
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putEquipConf).
+// putEquipConf, putLoyalData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +32,7 @@ public static class Boot
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putEquipConf(0, 0, 0, null, null, null);
+        putLoyalData(null, 0, 0, null, 0, 0, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -147,6 +148,11 @@ public static class Boot
     // its awaken row at that star.
     [DllImport("ClientDll")]
     public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
+
+    // A row of the core's generals' level table, and one of their team table: a team of a group, by
+    // its name, with its three generals.
+    [DllImport("ClientDll")]
+    public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
 
     public static List<string> Sent()
     {

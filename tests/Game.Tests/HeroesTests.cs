@@ -419,4 +419,27 @@ public class HeroScreensTests
         Boot.Click("Btn_Select");
         Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
     }
+    // H7: a general of a team in the core's table is opened from the generals' screen (the art's
+    // first group given the one team slot it lists); once the core says his loyalty is full, his
+    // promotion goes to the core.
+    [Fact]
+    public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
+        Resources.Load<GameObject>("GeneralSys/GeneralSys").transform.Find("group1/Team");
+        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
+        core.card_bag_.addGameCard(Hero(1001, 1));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
+        EngineLoop.RunFrames(30);
+        Boot.Click("Sprite1", 10);
+        Boot.Sent();
+
+        Boot.Core<ClientImport.ThandleGeneralRst>("set_handleGeneralRst")(core.local_client_id_, 1001, 2);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("武将忠诚度已满，请提升忠诚度"));
+        Boot.Click("Btn_Addition");
+        Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
+    }
 }
