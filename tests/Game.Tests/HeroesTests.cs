@@ -165,7 +165,8 @@ public class HeroScreensTests
         return core;
     }
 
-    // A hero of the core's card table (the core stand-in holds none) at that star level.
+    // A hero of the core's card table (the core stand-in holds none) at that star level, named as
+    // the core's HandleAddCard names him.
     static GameCard Hero(int sid, byte star)
     {
         return new GameCard
@@ -173,6 +174,7 @@ public class HeroScreensTests
             card_data_ = new GameClient.SCardData { card_sid_ = sid, init_star_ = 1, cardRes_ = "Hero_" + sid, cardName_ = "Zhao" },
             game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1, card_star_level_ = star },
             official_rank_skill_ = new Dictionary<int, GameClient.UnitSkill>(),
+            cardName_ = "Zhao",
         };
     }
 
@@ -346,10 +348,9 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
     }
 
-    // P1: a pet the core added (with its table's record) is picked in the pet bag and decomposed
-    // on confirm. The art's star rows get the five stars the screens count.
-    [Fact]
-    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    // A pet the core added (with its table's record), picked in the pet bag: its info opens. The
+    // art's star rows get the five stars the screens count, the info's tab list its four tabs.
+    static EldaRaCore PetInfo()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -358,13 +359,21 @@ public class HeroScreensTests
             Transform stars = Resources.Load<GameObject>(prefab).transform.Find("Star");
             for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
         }
+        Resources.Load<GameObject>("PetSys/PetInfoMain").transform.Find("ToggleList").GetChild(3);
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
-        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData { be_human_awaken_rank_ = 3 };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
         EngineLoop.RunFrames(30);
         Boot.Sent();
-
         Boot.Click("PetBagItem", 10);
+        return core;
+    }
+
+    // P1: a pet picked in the pet bag is decomposed on confirm.
+    [Fact]
+    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    {
+        PetInfo();
         Boot.Click("Btn_Decomposition");
         Assert.True(UICamera.Click(Boot.Find("PetDecompositionDialog").GetGameObjectByName("Btn_Confirm")));
         EngineLoop.RunFrames(5);
@@ -441,5 +450,35 @@ public class HeroScreensTests
         Assert.True(Boot.Shows("武将忠诚度已满，请提升忠诚度"));
         Boot.Click("Btn_Addition");
         Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
+    }
+    // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
+    [Fact]
+    public void H5_AHeroShortOfHisFragmentsOpensInThePreview()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putCardStarData(1, 10, 100);
+        GameCard hero = Hero(1001, 0);
+        hero.card_data_.init_star_ = 2;
+        core.card_bag_.addGameCard(hero);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("0/10", Text("Label_Hero_FragmentInfo"));
+
+        Boot.Click("0", 10);
+        Assert.Equal(ESubSys.CardPreviewSys, core.CurSubSys);
+        GameObject preview = Boot.Find("CardPreviewSys");
+        Assert.Equal("Zhao", preview.GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
+        Assert.Equal("0/10", preview.GetGameObjectByName("Label_Debris").GetComponent<UILabel>().text);
+    }
+    // P3: the awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
+    [Fact]
+    public void P3_APetsAwakeningTabPreviewsHimInThePetReveal()
+    {
+        PetInfo();
+        Assert.True(UICamera.Click(Boot.Find("ToggleList").transform.GetChild(3).gameObject));
+        EngineLoop.RunFrames(5);
+        Boot.Click("Btn_Preview");
+        Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 }
