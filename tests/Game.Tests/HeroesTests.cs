@@ -481,4 +481,22 @@ public class HeroScreensTests
         Boot.Click("Btn_Preview");
         Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
+    // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
+    // it and shows the first (no hero wears it).
+    [Fact]
+    public void R3_TheWorkshopsFilterListsTheRunesThatMatch()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        Boot.Click("Button_Decompose", 15);
+        Boot.Click("Button_Filtrate");
+        Boot.Click("Button_StartFiltrate");
+        Assert.True(Boot.Shows("没有找到符合条件的符文，请减少或更改筛选条件再筛选一次"));
+
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        EngineLoop.RunFrames(5);
+        Assert.False(Boot.Shows("[85d8ff]未镶嵌"));
+        Boot.Click("Button_Filtrate");
+        Boot.Click("Button_StartFiltrate");
+        Assert.True(Boot.Shows("[85d8ff]未镶嵌"));
+    }
 }
