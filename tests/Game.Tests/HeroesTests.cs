@@ -157,6 +157,7 @@ public class HeroScreensTests
     static EldaRaCore Open(GameClient.ELimitSystemType system, params GameCard[] cards)
     {
         EldaRaCore core = Boot.ToLobby();
+        FuwenFunctionSys.m_functionSys = null; // the rune workshop's one instance (its getter takes arguments, so Boot keeps it)
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         foreach (GameCard card in cards) core.card_bag_.addGameCard(card);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(system));
