@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
@@ -499,5 +500,35 @@ public class HeroScreensTests
         Boot.Click("Button_Filtrate");
         Boot.Click("Button_StartFiltrate");
         Assert.True(Boot.Shows("[85d8ff]未镶嵌"));
+    }
+    // R4: runes won in a fight show one after the other in the reward dialog, which closes after the last.
+    [Fact]
+    public void R4_RunesWonShowOneAfterTheOtherInTheRewardDialog()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30002, 2, 4, 0, 1, 3, 100);
+        PublicDialogSys.GetInstance().ShowRewardRuneDialog(core.rune_bag_.GetRuneInst(30001));
+        PublicDialogSys.GetInstance().ShowRewardRuneDialog(core.rune_bag_.GetRuneInst(30002));
+        EngineLoop.RunFrames(2);
+        Func<string, bool> shows = level => Boot.Find("RewardRuneDialog").GetComponentsInChildren<UILabel>().Any(label => label.text.EndsWith("符文  " + level));
+        Assert.True(shows("+1"));
+
+        Boot.Click("Button_Close");
+        Assert.True(shows("+4"));
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("RewardRuneDialog"));
+    }
+    // R4: a rune another player shows in chat opens, from its link, in the chat's rune dialog.
+    [Fact]
+    public void R4_ARuneShownInChatOpensFromItsLink()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Core<ClientImport.ThandleAddShowRuneInst>("set_handleAddShowRuneInst")(core.local_client_id_, "Guan_1", 2, 5, 0, 1, 3);
+        ChatDialogMgr.GetInstance().OnClickUrlInLabel("View#2|Guan_1");
+        EngineLoop.RunFrames(2);
+        Assert.Contains(Boot.Find("ChatRuneDialog").GetComponentsInChildren<UILabel>(), label => label.text.EndsWith("符文  +5"));
     }
 }
