@@ -259,6 +259,7 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.NotNull(Boot.Find("LookLineupDialog"));
     }
+
     // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
     [Fact]
     public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
@@ -397,6 +398,7 @@ public class HeroScreensTests
         EngineLoop.RunFrames(10);
         Assert.Equal("TaoYuan", Boot.Find("DestinyActiveShow").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
     }
+
     // A hero wearing six pieces of equipment at level 1.
     static GameCard Equipped(GameCard hero)
     {
@@ -415,6 +417,7 @@ public class HeroScreensTests
         Boot.Click("Button_Intensify");
         Assert.Equal(new[] { "equipStrengthen 1001 0 1 1" }, Boot.Sent());
     }
+
     // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
     [Fact]
     public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
@@ -430,6 +433,7 @@ public class HeroScreensTests
         Boot.Click("Btn_Select");
         Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
     }
+
     // H7: a general of a team in the core's table is opened from the generals' screen (the art's
     // first group given the one team slot it lists); once the core says his loyalty is full, his
     // promotion goes to the core.
@@ -453,6 +457,7 @@ public class HeroScreensTests
         Boot.Click("Btn_Addition");
         Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
     }
+
     // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
     [Fact]
     public void H5_AHeroShortOfHisFragmentsOpensInThePreview()
@@ -473,6 +478,7 @@ public class HeroScreensTests
         Assert.Equal("Zhao", preview.GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
         Assert.Equal("0/10", preview.GetGameObjectByName("Label_Debris").GetComponent<UILabel>().text);
     }
+
     // P3: the awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
     [Fact]
     public void P3_APetsAwakeningTabPreviewsHimInThePetReveal()
@@ -483,6 +489,7 @@ public class HeroScreensTests
         Boot.Click("Btn_Preview");
         Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
+
     // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
     // it and shows the first (no hero wears it).
     [Fact]
@@ -501,6 +508,7 @@ public class HeroScreensTests
         Boot.Click("Button_StartFiltrate");
         Assert.True(Boot.Shows("[85d8ff]未镶嵌"));
     }
+
     // R4: runes won in a fight show one after the other in the reward dialog, which closes after the last.
     [Fact]
     public void R4_RunesWonShowOneAfterTheOtherInTheRewardDialog()
@@ -520,6 +528,7 @@ public class HeroScreensTests
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("RewardRuneDialog"));
     }
+
     // R4: a rune another player shows in chat opens, from its link, in the chat's rune dialog.
     [Fact]
     public void R4_ARuneShownInChatOpensFromItsLink()
