@@ -11,6 +11,9 @@
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData).
+// its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
+// putEquipConf, putLoyalData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +45,8 @@ public static class Boot
         putLimitSystemData(null);
         PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         putPlayerExpData(0, null);
+        putEquipConf(0, 0, 0, null, null, null);
+        putLoyalData(null, 0, 0, null, 0, 0, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -187,6 +192,15 @@ public static class Boot
     // A row of the core's player-level table, as getSPlayerExpData gives it for that level.
     [DllImport("ClientDll")]
     public static extern void putPlayerExpData(int level, GameClient.SPlayerExpData data);
+    // An equipment's rows in the core's tables: its config, its strengthen row at that level and
+    // its awaken row at that star.
+    [DllImport("ClientDll")]
+    public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
+
+    // A row of the core's generals' level table, and one of their team table: a team of a group, by
+    // its name, with its three generals.
+    [DllImport("ClientDll")]
+    public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
 
     public static List<string> Sent()
     {

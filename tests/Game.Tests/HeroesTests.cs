@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
@@ -157,6 +158,7 @@ public class HeroScreensTests
     static EldaRaCore Open(GameClient.ELimitSystemType system, params GameCard[] cards)
     {
         EldaRaCore core = Boot.ToLobby();
+        FuwenFunctionSys.m_functionSys = null; // the rune workshop's one instance (its getter takes arguments, so Boot keeps it)
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         foreach (GameCard card in cards) core.card_bag_.addGameCard(card);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(system));
@@ -165,7 +167,8 @@ public class HeroScreensTests
         return core;
     }
 
-    // A hero of the core's card table (the core stand-in holds none) at that star level.
+    // A hero of the core's card table (the core stand-in holds none) at that star level, named as
+    // the core's HandleAddCard names him.
     static GameCard Hero(int sid, byte star)
     {
         return new GameCard
@@ -173,6 +176,7 @@ public class HeroScreensTests
             card_data_ = new GameClient.SCardData { card_sid_ = sid, init_star_ = 1, cardRes_ = "Hero_" + sid, cardName_ = "Zhao" },
             game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1, card_star_level_ = star },
             official_rank_skill_ = new Dictionary<int, GameClient.UnitSkill>(),
+            cardName_ = "Zhao",
         };
     }
 
@@ -255,6 +259,7 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Assert.NotNull(Boot.Find("LookLineupDialog"));
     }
+
     // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
     [Fact]
     public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
@@ -285,15 +290,18 @@ public class HeroScreensTests
     }
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
-    // get, and his star's row; the bag opens his detail screen.
-    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin)
+    // get, his star's row and the rows of the equipment he wears; the bag's button opens his detail screen (or its equipment tab).
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade")
     {
         int sid = hero.card_data_.card_sid_;
-        hero.equips_ = new List<GameClient.Equip>();
+        hero.equips_ ??= new List<GameClient.Equip>();
         hero.official_rank_skill_[0] = new GameClient.UnitSkill { skill_data_ = new GameClient.SSkillData { skill_id_ = 11 } };
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        foreach (GameClient.Equip equip in hero.equips_)
+            Boot.putEquipConf(equip.id_, equip.level_, equip.star_, new GameClient.SEquipConf { name_ = "Sword" },
+                new GameClient.SEquipStrengthen { display_level_ = equip.level_, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
         for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
         {
             core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
@@ -302,7 +310,7 @@ public class HeroScreensTests
         core.card_bag_.addGameCard(hero);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
-        Boot.Click("Button_Upgrade", 30);
+        Boot.Click(button, 30);
         Assert.Equal(ESubSys.CARDINFO, core.CurSubSys);
         return core;
     }
@@ -343,10 +351,9 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
     }
 
-    // P1: a pet the core added (with its table's record) is picked in the pet bag and decomposed
-    // on confirm. The art's star rows get the five stars the screens count.
-    [Fact]
-    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    // A pet the core added (with its table's record), picked in the pet bag: its info opens. The
+    // art's star rows get the five stars the screens count, the info's tab list its four tabs.
+    static EldaRaCore PetInfo()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -355,13 +362,21 @@ public class HeroScreensTests
             Transform stars = Resources.Load<GameObject>(prefab).transform.Find("Star");
             for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
         }
+        Resources.Load<GameObject>("PetSys/PetInfoMain").transform.Find("ToggleList").GetChild(3);
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
-        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData { be_human_awaken_rank_ = 3 };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
         EngineLoop.RunFrames(30);
         Boot.Sent();
-
         Boot.Click("PetBagItem", 10);
+        return core;
+    }
+
+    // P1: a pet picked in the pet bag is decomposed on confirm.
+    [Fact]
+    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    {
+        PetInfo();
         Boot.Click("Btn_Decomposition");
         Assert.True(UICamera.Click(Boot.Find("PetDecompositionDialog").GetGameObjectByName("Btn_Confirm")));
         EngineLoop.RunFrames(5);
@@ -382,5 +397,147 @@ public class HeroScreensTests
         Assert.True(UICamera.Click(Boot.Find("ShowHeroDialog").GetGameObjectByName("Btn_CloseBg")));
         EngineLoop.RunFrames(10);
         Assert.Equal("TaoYuan", Boot.Find("DestinyActiveShow").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
+    }
+
+    // A hero wearing six pieces of equipment at level 1.
+    static GameCard Equipped(GameCard hero)
+    {
+        hero.equips_ = new List<GameClient.Equip>();
+        for (int slot = 0; slot < 6; slot++) hero.equips_.Add(new GameClient.Equip { id_ = 501 + slot, level_ = 1 });
+        return hero;
+    }
+
+    // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
+    [Fact]
+    public void E2_AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
+    {
+        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
+        Boot.Sent();
+        Assert.True(Boot.Shows("+1"));
+        Boot.Click("Button_Intensify");
+        Assert.Equal(new[] { "equipStrengthen 1001 0 1 1" }, Boot.Sent());
+    }
+
+    // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
+    [Fact]
+    public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
+    {
+        EldaRaCore core = Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
+        Transform stars = Resources.Load<GameObject>("PetSys/PetSelectItem").transform.Find("Star");
+        for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
+        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
+        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
+        Boot.Sent();
+
+        Boot.Click("Pet0");
+        Boot.Click("Btn_Select");
+        Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
+    }
+
+    // H7: a general of a team in the core's table is opened from the generals' screen (the art's
+    // first group given the one team slot it lists); once the core says his loyalty is full, his
+    // promotion goes to the core.
+    [Fact]
+    public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
+        Resources.Load<GameObject>("GeneralSys/GeneralSys").transform.Find("group1/Team");
+        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
+        core.card_bag_.addGameCard(Hero(1001, 1));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
+        EngineLoop.RunFrames(30);
+        Boot.Click("Sprite1", 10);
+        Boot.Sent();
+
+        Boot.Core<ClientImport.ThandleGeneralRst>("set_handleGeneralRst")(core.local_client_id_, 1001, 2);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("武将忠诚度已满，请提升忠诚度"));
+        Boot.Click("Btn_Addition");
+        Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
+    }
+
+    // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
+    [Fact]
+    public void H5_AHeroShortOfHisFragmentsOpensInThePreview()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.putCardStarData(1, 10, 100);
+        GameCard hero = Hero(1001, 0);
+        hero.card_data_.init_star_ = 2;
+        core.card_bag_.addGameCard(hero);
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("0/10", Text("Label_Hero_FragmentInfo"));
+
+        Boot.Click("0", 10);
+        Assert.Equal(ESubSys.CardPreviewSys, core.CurSubSys);
+        GameObject preview = Boot.Find("CardPreviewSys");
+        Assert.Equal("Zhao", preview.GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
+        Assert.Equal("0/10", preview.GetGameObjectByName("Label_Debris").GetComponent<UILabel>().text);
+    }
+
+    // P3: the awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
+    [Fact]
+    public void P3_APetsAwakeningTabPreviewsHimInThePetReveal()
+    {
+        PetInfo();
+        Assert.True(UICamera.Click(Boot.Find("ToggleList").transform.GetChild(3).gameObject));
+        EngineLoop.RunFrames(5);
+        Boot.Click("Btn_Preview");
+        Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
+    }
+
+    // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
+    // it and shows the first (no hero wears it).
+    [Fact]
+    public void R3_TheWorkshopsFilterListsTheRunesThatMatch()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        Boot.Click("Button_Decompose", 15);
+        Boot.Click("Button_Filtrate");
+        Boot.Click("Button_StartFiltrate");
+        Assert.True(Boot.Shows("没有找到符合条件的符文，请减少或更改筛选条件再筛选一次"));
+
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        EngineLoop.RunFrames(5);
+        Assert.False(Boot.Shows("[85d8ff]未镶嵌"));
+        Boot.Click("Button_Filtrate");
+        Boot.Click("Button_StartFiltrate");
+        Assert.True(Boot.Shows("[85d8ff]未镶嵌"));
+    }
+
+    // R4: runes won in a fight show one after the other in the reward dialog, which closes after the last.
+    [Fact]
+    public void R4_RunesWonShowOneAfterTheOtherInTheRewardDialog()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30002, 2, 4, 0, 1, 3, 100);
+        PublicDialogSys.GetInstance().ShowRewardRuneDialog(core.rune_bag_.GetRuneInst(30001));
+        PublicDialogSys.GetInstance().ShowRewardRuneDialog(core.rune_bag_.GetRuneInst(30002));
+        EngineLoop.RunFrames(2);
+        Func<string, bool> shows = level => Boot.Find("RewardRuneDialog").GetComponentsInChildren<UILabel>().Any(label => label.text.EndsWith("符文  " + level));
+        Assert.True(shows("+1"));
+
+        Boot.Click("Button_Close");
+        Assert.True(shows("+4"));
+        Boot.Click("Button_Close");
+        Assert.Null(Boot.Find("RewardRuneDialog"));
+    }
+
+    // R4: a rune another player shows in chat opens, from its link, in the chat's rune dialog.
+    [Fact]
+    public void R4_ARuneShownInChatOpensFromItsLink()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Core<ClientImport.ThandleAddShowRuneInst>("set_handleAddShowRuneInst")(core.local_client_id_, "Guan_1", 2, 5, 0, 1, 3);
+        ChatDialogMgr.GetInstance().OnClickUrlInLabel("View#2|Guan_1");
+        EngineLoop.RunFrames(2);
+        Assert.Contains(Boot.Find("ChatRuneDialog").GetComponentsInChildren<UILabel>(), label => label.text.EndsWith("符文  +5"));
     }
 }
