@@ -10,10 +10,7 @@
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData).
-// its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putEquipConf, putLoyalData).
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
