@@ -509,7 +509,27 @@ int isPassTheFieldNode(int a0, int a1) { return 0; }
 void *getSAppearaceFuseOdds(int a0, unsigned char a1) { return 0; }
 void *getSAppearaceFuseFix(int a) { return 0; }
 void *getSAppearanceShop(int a) { return 0; }
-void *getSFashionData(int a) { return 0; }
+/* The core's fashion table (by the fashion's guid): none is loaded until a host puts one with
+ * putFashionData (not part of ClientDll), its other fields empty; a guid of 0 forgets them all. */
+#pragma pack(push, 4)
+struct fashion_data { float buffer_scale; int guid, is_show, wear_limit_level; unsigned char quality; int can_fuse, locked_type;
+    const char *descript, *name; int sell_of_ticket; const char *icons[6], *atlases[6], *body_res[6], *hair_res[6];
+    int default_body_colors[6], default_hair_colors[6]; };
+#pragma pack(pop)
+static struct fashion_data fashions[16];
+static int fashion_count;
+void putFashionData(int guid)
+{
+    if (guid == 0) { fashion_count = 0; return; }
+    if (fashion_count == sizeof fashions / sizeof fashions[0]) return;
+    memset(&fashions[fashion_count], 0, sizeof fashions[0]);
+    fashions[fashion_count++].guid = guid;
+}
+void *getSFashionData(int a)
+{
+    for (int i = 0; i < fashion_count; i++) if (fashions[i].guid == a) return &fashions[i];
+    return 0;
+}
 int getDisplayEffectsNum(int a0, int a1) { return 0; }
 /* The core's colour plans of a fashion's part (by the fashion's guid, the part, the plan from 1): none
  * is loaded until a host puts one with putColorStyleData (not part of ClientDll), costing nothing; a

@@ -47,6 +47,7 @@ public static class Boot
         putPlayerExpData(0, null);
         putEquipConf(0, 0, 0, null, null, null);
         putLoyalData(null, 0, 0, null, 0, 0, 0);
+        putFashionData(0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -201,6 +202,10 @@ public static class Boot
     // its name, with its three generals.
     [DllImport("ClientDll")]
     public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
+
+    // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
+    [DllImport("ClientDll")]
+    public static extern void putFashionData(int guid);
 
     public static List<string> Sent()
     {

@@ -200,7 +200,7 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("FashionInfo"));
     }
 
-    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it.
+    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
     [Fact]
     public void E7_TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
     {
@@ -216,6 +216,11 @@ public class EquipScreensTests
         Assert.Equal("Red", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
         Boot.Click("Btn_Color");
         Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
+
+        Boot.putFashionData(511);
+        Boot.Core<ClientImport.ThandleSetFashionColor>("set_handleSetFashionColor")(core.local_client_id_, 11, 511, 1, 2, 0, 0, 0, 1);
+        Boot.RunUntil(() => Boot.Shows("染色成功!"));
+        Assert.Equal(2, core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_);
     }
 
     // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
