@@ -10,7 +10,7 @@
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData).
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
