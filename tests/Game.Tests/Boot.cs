@@ -18,6 +18,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public static class Boot
@@ -217,5 +219,23 @@ public static class Boot
             .SelectMany(t => t.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly)).ToList();
         s_firstStatics ??= fields.ToDictionary(f => f, f => f.FieldType == f.DeclaringType ? null : f.GetValue(null));
         foreach (FieldInfo field in fields) field.SetValue(null, s_firstStatics[field]);
+    }
+
+    // The lobby's level, a scene not in the repository, as the next lobby load would bring it: the
+    // root Scene_Dating with the given NPCs under its NPC node, and the player's profession that the
+    // core's record of a created player holds; the lobby then creates the player's figure.
+    public static void PlaceLobbyLevel(params string[] npcs)
+    {
+        UnityAction<Scene, LoadSceneMode> level = null;
+        level = (scene, mode) =>
+        {
+            if (scene.buildIndex != (int)LevelIdx.LOBBY && scene.buildIndex != (int)LevelIdx.LOBBY_NIGHT) return;
+            SceneManager.sceneLoaded -= level;
+            GameClient.game_client_.player_.player_pro_id_ = (byte)GameClient.EPlayerProfession.Player_Boy01;
+            GameObject npcNode = new GameObject("NPC");
+            npcNode.transform.SetParent(new GameObject("Scene_Dating").transform);
+            foreach (string npc in npcs) new GameObject(npc) { layer = LayerMask.NameToLayer("NPC") }.transform.SetParent(npcNode.transform);
+        };
+        SceneManager.sceneLoaded += level;
     }
 }

@@ -490,6 +490,20 @@ public class HeroScreensTests
         Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
+    // P4: the pet set to follow on its info screen comes to the lobby's player figure (its level placed
+    // as the scene would hold it), following him with its name shown.
+    [Fact]
+    public void P4_APetSetToFollowFollowsThePlayersFigureInTheLobbyWithItsName()
+    {
+        Boot.PlaceLobbyLevel();
+        EldaRaCore core = PetInfo();
+        core.pet_bag_.getGamePet(70).pet_data_.normalModelRes_ = "Pet_Cat";
+        Boot.Click("Toggle_SetFollow");
+        PetFollower follower = UnityEngine.Object.FindObjectOfType<PetFollower>();
+        Assert.Equal(CommonBuildingsMgr.getInstance().getMyPlayer().ObjName, follower.m_target.name);
+        Assert.Equal("pet", Boot.Find("PetNameLabel").GetComponent<UILabel>().text);
+    }
+
     // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
     // it and shows the first (no hero wears it).
     [Fact]

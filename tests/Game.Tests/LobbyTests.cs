@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The start, the login and the lobby (jobs L1-L6, B1-B12), through the program as Player starts it.
@@ -321,18 +319,9 @@ public class LobbyTests
     [Fact]
     public void TheLobbysLevelGetsThePlayersFigureAndTheNpcsAndAClickedNpcTalks()
     {
-        UnityAction<Scene, LoadSceneMode> level = (scene, mode) =>
-        {
-            if (scene.buildIndex != (int)LevelIdx.LOBBY && scene.buildIndex != (int)LevelIdx.LOBBY_NIGHT) return;
-            GameClient.game_client_.player_.player_pro_id_ = (byte)GameClient.EPlayerProfession.Player_Boy01;
-            GameObject npcs = new GameObject("NPC");
-            npcs.transform.SetParent(new GameObject("Scene_Dating").transform);
-            new GameObject("Npc_LvBu") { layer = LayerMask.NameToLayer("NPC") }.transform.SetParent(npcs.transform);
-        };
-        SceneManager.sceneLoaded += level;
+        Boot.PlaceLobbyLevel("Npc_LvBu");
         EldaRaCore core = Boot.ToLobby();
         EngineLoop.RunFrames(5);
-        SceneManager.sceneLoaded -= level;
         Assert.Equal("Liu", Boot.Find("LobbyCharLabel").GetComponentInChildren<UILabel>().text);
         Assert.True(Boot.Shows("<竞技场>"));
 
