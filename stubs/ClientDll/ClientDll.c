@@ -431,7 +431,16 @@ void *filterSensitiveWords(const char *a)
 void *getSlotReward(int a0, int a1) { return 0; }
 int getSlotNum(int a0, int *a1, int *a2) { return 0; }
 int getSlotMaxNum(int a0, int a1, int *a2, int *a3) { return 0; }
-int getFamilyActivityOpen(int a0, int a1) { return 0; }
+/* Whether the family's activities are on (0 the prayer, 1 the god blessing, 2 the robbers), which the
+ * core learns from the server: 1 is on, none is until a host puts it with putFamilyActivityOpen (not
+ * part of ClientDll, as putGlobalVar); a negative type puts them all off. */
+static int family_activity_open[8];
+void putFamilyActivityOpen(int type, int open)
+{
+    if (type < 0) memset(family_activity_open, 0, sizeof family_activity_open);
+    else if (type < 8) family_activity_open[type] = open;
+}
+int getFamilyActivityOpen(int a0, int a1) { return a1 >= 0 && a1 < 8 ? family_activity_open[a1] : 0; }
 int getRoundDropRewardByType(int a0, unsigned char a1, unsigned char *a2, void **a3) { return 0; }
 int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; }
 int getQQVipAwardItem(int a0, void **a1) { return 0; }

@@ -8,7 +8,8 @@
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData).
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData); no family
+// activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +31,7 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putFamilyActivityOpen(-1, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -140,6 +142,10 @@ public static class Boot
     // A record of the core's scene table, as getSceneData gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
+
+    // Whether a family activity is on (0 the prayer, 1 the god blessing, 2 the robbers): 1 is on.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyActivityOpen(int type, int open);
 
     public static List<string> Sent()
     {

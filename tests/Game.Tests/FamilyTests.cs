@@ -33,6 +33,7 @@ public class FamilyTests : IDisposable
                 if (field.FieldType == type || field.FieldType == typeof(FamilyListSysUI)) field.SetValue(null, null);
             }
         }
+        Boot.putFamilyActivityOpen(-1, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -228,6 +229,12 @@ public class FamilyTests : IDisposable
         Assert.Contains("军团祭祀未开启！", Texts());
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
         Assert.Equal(2, m_core.family_pray_.pray_num_);
+
+        Boot.putFamilyActivityOpen(0, 1);
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        Frames(30);
+        Assert.Equal(ESubSys.FamilyFeteSys, m_core.CurSubSys);
+        Assert.Contains("familyPrayLogs", Sent());
     }
 
     [Fact]
@@ -396,5 +403,53 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "b", "Abc", "ab" }, Sorted(false, "b", "ab", "Abc"));
         Assert.Equal(new[] { 1, 2, 3 }, SortedLevels(true, 2, 3, 1));
         Assert.Equal(new[] { 3, 2, 1 }, SortedLevels(false, 2, 3, 1));
+    }
+
+    // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
+    // "familyPlayerInfoRequest 0" and to the family's info request) and those family activities on.
+    EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
+        Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
+            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 7, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
+        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", lev_ = 2, member_num_ = 2 };
+        EngineLoop.RunFrames(2, 31f); // the lobby checks its timed buttons every minute
+        Boot.Sent();
+        return core;
+    }
+
+    [Fact]
+    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(1);
+        Boot.Click("Button_FamilyGodBless"); // shown while the blessing is on
+        EngineLoop.RunFrames(330); // the event asks every 10 seconds whether it is on
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.Equal(new[] { "familyEnterActive 1" }, Boot.Sent());
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 1);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
+
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 1, 500, 0, new IntPtr[10]);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("10", Boot.Find("Label_PlayerLevel").GetComponent<UILabel>().text);
+        Assert.Equal("500", Boot.Find("Label_FightNumValue").GetComponent<UISpriteLabel>().text);
+    }
+
+    [Fact]
+    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereTheRobbersAreAskedForWhileTheirActivityIsOn()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(2);
+        Boot.Click("Button_Family");
+        Boot.Click("Button_EnterFamily", 330); // the robbers ask every 10 seconds whether they are on
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.Equal("familyEnterActive 2", Boot.Sent().Last());
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 2);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
     }
 }
