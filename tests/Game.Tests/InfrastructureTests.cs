@@ -273,7 +273,7 @@ public class InfrastructureTests
         Assert.Equal(new[] { "Sound/GuanYu_1", "Sound/GuanYu_2" }, voices.GetHeroSoundListByResName("Hero_GuanYu").Select(v => v.sound));
         Assert.Null(voices.GetHeroSoundListByResName("Hero_LiuBei"));
         Assert.NotNull(TGLocalDataManager.GetLocalDataMap<MillionaireDataMap>());
-        Assert.Null(TGLocalDataManager.GetLocalDataMap<FAQGameDataMap>());
+        Assert.Null(TGLocalDataManager.GetLocalDataMap<FamilyGodBlessConfigMap>());
     }
 
     [Fact]

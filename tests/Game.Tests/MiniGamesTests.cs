@@ -260,6 +260,19 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 7 1 0", Sent());
     }
 
+    // N10: the quiz opens on one of the five questions of its table (FAQData) and a confirmed quit reports the game ended.
+    [Fact]
+    public void TheQuizOpensOnAQuestionOfItsTableAndAQuitReportsTheGame()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        Assert.Matches("^Question [1-5]$", Label("Question_Label"));
+        Click("Button_Back");
+        Click("Btn_Right");
+        MiniGamesSys.GetInstance().UpdateSys(0);
+        Assert.Contains("sceneEventGame 6 1 0", Sent());
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused. (A duel's own screen finds its cards by probing names
     // that the art would end; without the art it cannot be dealt.)
