@@ -276,12 +276,26 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasion()
+    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
         InFamily(5);
+        // the scene's camera markers, which its screen looks up (the scene is not in the repository)
+        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> markers = (scene, mode) =>
+        {
+            foreach (string name in new[] { "Camera", "CameraPosMin", "CameraPosMax" }) new GameObject(name);
+        };
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += markers;
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
-        Frames(1);
+        Frames(60);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= markers;
         Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
+
+        Click("Btn_MemberPlan");
+        Assert.Equal(new[] { "southMemberRate" }, Sent());
+        Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "RewardPanel");
+        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(m_core.local_client_id_, 0); // the members' progress
+        Frames(30);
+        Assert.NotNull(Find("BarbarianbreakoutSys/RewardPanel"));
     }
 
     [Fact]
@@ -300,6 +314,19 @@ public class FamilyTests : IDisposable
 
         Click("TextDialogOfPublic/Btn_Right");
         Assert.Equal(new[] { "familyInviteAccept 7 3" }, Sent());
+    }
+
+    [Fact]
+    public void G10APlayerExpelledOnTheFamilyLevelIsSentBackToTheLobby()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        Boot.Click("Button_Family");
+        Boot.Click("Button_EnterFamily", 30);
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Core<ClientImport.ThandleFamilyDismissMembersRsp>("set_handleFamilyDismissMembersRsp")(core.local_client_id_, 0, 1, new long[10]);
+        EngineLoop.RunFrames(30);
+        Assert.Equal(LevelIdx.LOBBY, LobbySceneMgr.m_curIdx);
+        Assert.Equal(0, core.family_player_.family_id_);
     }
 
     [Fact]
@@ -406,14 +433,15 @@ public class FamilyTests : IDisposable
     }
 
     // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
-    // "familyPlayerInfoRequest 0" and to the family's info request) and those family activities on.
+    // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
+    // and those family activities on.
     EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
     {
         EldaRaCore core = Boot.ToLobby();
         foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
         Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
-            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 7, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
-        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", lev_ = 2, member_num_ = 2 };
+            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
+        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "", lev_ = 2, member_num_ = 2 };
         EngineLoop.RunFrames(2, 31f); // the lobby checks its timed buttons every minute
         Boot.Sent();
         return core;
