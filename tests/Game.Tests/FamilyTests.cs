@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using EVDEFEN.Data;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
@@ -33,6 +34,7 @@ public class FamilyTests : IDisposable
                 if (field.FieldType == type || field.FieldType == typeof(FamilyListSysUI)) field.SetValue(null, null);
             }
         }
+        Boot.ResetSingletons();
         Boot.putFamilyActivityOpen(-1, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
@@ -275,19 +277,73 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
     }
 
+    // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
+    // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
+    // and those family activities on.
+    EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
+        Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
+            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
+        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "", lev_ = 2, member_num_ = 2 };
+        EngineLoop.RunFrames(2, 31f); // the lobby checks its timed buttons every minute
+        Boot.Sent();
+        return core;
+    }
+
+    // Frames until the game hands the core that command (the activities ask every 10 seconds
+    // whether they are on); the commands it handed meanwhile.
+    static List<string> SentUntil(string command)
+    {
+        var sent = new List<string>();
+        Boot.RunUntil(() => { sent.AddRange(Boot.Sent()); return sent.Contains(command); });
+        return sent;
+    }
+
+    [Fact]
+    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(1);
+        Boot.Click("Button_FamilyGodBless"); // shown while the blessing is on
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.DoesNotContain("familyEnterActive 2", SentUntil("familyEnterActive 1"));
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 1);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
+
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 1, 500, 0, new IntPtr[10]);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("10", Boot.Find("Label_PlayerLevel").GetComponent<UILabel>().text);
+        Assert.Equal("500", Boot.Find("Label_FightNumValue").GetComponent<UISpriteLabel>().text);
+    }
+
+    [Fact]
+    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereTheRobbersAreAskedForWhileTheirActivityIsOn()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(2);
+        Boot.Click("Button_Family");
+        Boot.Click("Button_EnterFamily");
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.DoesNotContain("familyEnterActive 1", SentUntil("familyEnterActive 2"));
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 2);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
+    }
+
     [Fact]
     public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
         InFamily(5);
         // the scene's camera markers, which its screen looks up (the scene is not in the repository)
-        UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> markers = (scene, mode) =>
-        {
-            foreach (string name in new[] { "Camera", "CameraPosMin", "CameraPosMax" }) new GameObject(name);
-        };
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += markers;
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> markers = (scene, mode) => Array.ForEach(new[] { "Camera", "CameraPosMin", "CameraPosMax" }, name => new GameObject(name));
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
+        SceneManager.sceneLoaded += markers;
         Frames(60);
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= markers;
+        SceneManager.sceneLoaded -= markers;
         Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
 
         Click("Btn_MemberPlan");
@@ -430,54 +486,5 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "b", "Abc", "ab" }, Sorted(false, "b", "ab", "Abc"));
         Assert.Equal(new[] { 1, 2, 3 }, SortedLevels(true, 2, 3, 1));
         Assert.Equal(new[] { 3, 2, 1 }, SortedLevels(false, 2, 3, 1));
-    }
-
-    // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
-    // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
-    // and those family activities on.
-    EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
-    {
-        EldaRaCore core = Boot.ToLobby();
-        foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
-        Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
-            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
-        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "", lev_ = 2, member_num_ = 2 };
-        EngineLoop.RunFrames(2, 31f); // the lobby checks its timed buttons every minute
-        Boot.Sent();
-        return core;
-    }
-
-    [Fact]
-    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
-    {
-        EldaRaCore core = InTheLobbyInAFamily(1);
-        Boot.Click("Button_FamilyGodBless"); // shown while the blessing is on
-        EngineLoop.RunFrames(330); // the event asks every 10 seconds whether it is on
-        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
-        Assert.Equal(new[] { "familyEnterActive 1" }, Boot.Sent());
-        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 1);
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
-
-        FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
-        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 1, 500, 0, new IntPtr[10]);
-        EngineLoop.RunFrames(30);
-        Assert.Equal("10", Boot.Find("Label_PlayerLevel").GetComponent<UILabel>().text);
-        Assert.Equal("500", Boot.Find("Label_FightNumValue").GetComponent<UISpriteLabel>().text);
-    }
-
-    [Fact]
-    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereTheRobbersAreAskedForWhileTheirActivityIsOn()
-    {
-        EldaRaCore core = InTheLobbyInAFamily(2);
-        Boot.Click("Button_Family");
-        Boot.Click("Button_EnterFamily", 330); // the robbers ask every 10 seconds whether they are on
-        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
-        Assert.Equal("familyEnterActive 2", Boot.Sent().Last());
-        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 2);
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
     }
 }
