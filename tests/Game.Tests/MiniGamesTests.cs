@@ -273,6 +273,36 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 6 1 0", Sent());
     }
 
+    // N10: the quiz asks five questions of its table, each answer marked as its row's right one
+    // (FAQData: the first), and after the fifth the count of right answers goes to the core.
+    [Fact]
+    public void TheQuizAsksFiveQuestionsAndReportsTheRightAnswers()
+    {
+        // the quiz screen's art (not in the repository): three answers and five result slots
+        GameObject art = m_core.GetResourceMgr().GetResourceByPath<GameObject>("MiniGamesSys/FAQGame");
+        Transform answers = new GameObject("AnswerList").transform, results = new GameObject("AnswerResultList").transform;
+        answers.parent = results.parent = art.transform;
+        for (int i = 0; i < 5; i++) new GameObject("Result_" + i).transform.parent = results;
+        for (int i = 0; i < 3; i++)
+        {
+            var answer = new GameObject("Answer_" + i);
+            answer.AddComponent<BoxCollider2D>();
+            answer.transform.parent = answers;
+            new GameObject("AnswerLabel").AddComponent<UILabel>().transform.parent = answer.transform;
+        }
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        Assert.Equal("Answer A", Label("AnswerLabel"));
+        foreach (int answer in new[] { 0, 1, 0, 0, 0 })
+        {
+            Assert.Matches("^Question [1-5]$", Label("Question_Label"));
+            Click("Answer_" + answer);
+            Frames(40);
+        }
+        MiniGamesSys.GetInstance().UpdateSys(0);
+        Assert.Contains("sceneEventGame 6 0 4", Sent());
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused. (A duel's own screen finds its cards by probing names
     // that the art would end; without the art it cannot be dealt.)
