@@ -97,8 +97,39 @@ int getSceneNode(const char *a0, void *a1) { return 0; }
 int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
 void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { }
 int getFieldHistoryScore(int a) { return 0; }
-void *getSNodeField(const char *a0, int a1) { return 0; }
-void *getSFightField(int a) { return 0; }
+/* The core's field table (each scene's fields by node): none is loaded, so it is empty until a host
+ * puts a record with putFightField (not part of ClientDll, as putGlobalVar), kept with copies of its
+ * texts; one of the same field id replaces it; NULL forgets them all. A node's field is the one of
+ * that node in the scene of that name (the scene table's). */
+#pragma pack(push, 4)
+struct fight_field { int daily_count_max, field_type, multiple, add_times, field_id, scene_data_id, scene_node_id; char *icon, *name;
+    int is_primary; void *teams_hint[3], *armys_hint[6]; int fight_ablity, flag, boss_flag; char *res_path;
+    int need_level, start_play_point, end_play_point, daily_count_id; char *desc; int army_formation_id; };
+#pragma pack(pop)
+static struct fight_field fields[64];
+static int field_count;
+void putFightField(const struct fight_field *field)
+{
+    int i = 0;
+    if (field == 0) { field_count = 0; return; }
+    while (i < field_count && fields[i].field_id != field->field_id) i++;
+    if (i == sizeof fields / sizeof fields[0]) return;
+    if (i == field_count) field_count++;
+    fields[i] = *field;
+    char **texts[] = { &fields[i].icon, &fields[i].name, &fields[i].res_path, &fields[i].desc };
+    for (int t = 0; t < 4; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getSNodeField(const char *a0, int a1)
+{
+    struct scene_data *scene = getSceneDataFromName(a0);
+    for (int i = 0; scene != 0 && i < field_count; i++) if (fields[i].scene_data_id == scene->id && fields[i].scene_node_id == a1) return &fields[i];
+    return 0;
+}
+void *getSFightField(int a)
+{
+    for (int i = 0; i < field_count; i++) if (fields[i].field_id == a) return &fields[i];
+    return 0;
+}
 void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
@@ -250,8 +281,44 @@ double getGlobalVar(const char *a)
 int getGlobalRewards(const char *a0, void **a1) { return 0; }
 int getVersionBuildID(void) { return 0; }
 void *getVersionBuildStr(void) { return 0; }
-void *getSActiviryData(int a) { return 0; }
-void *getSignInData(int a0, int a1) { return 0; }
+/* The core's sign-in table (a day's reward of the month): no row is loaded until a host puts one with
+ * putSignInData (not part of ClientDll, as putGlobalVar); a NULL record forgets them all. */
+#pragma pack(push, 4)
+struct sign_in_data { int vip_level, vip_times, card_sid, item_id; float item_num, money_num, coin, gold_key, silver_key; };
+#pragma pack(pop)
+static struct sign_in_data sign_ins[32];
+static unsigned char sign_in_set[32];
+void putSignInData(int num, const struct sign_in_data *data)
+{
+    if (data == 0) { memset(sign_in_set, 0, sizeof sign_in_set); return; }
+    if (num < 0 || num >= (int)sizeof sign_in_set) return;
+    sign_ins[num] = *data; sign_in_set[num] = 1;
+}
+void *getSignInData(int a0, int a1) { return a1 >= 0 && a1 < (int)sizeof sign_in_set && sign_in_set[a1] ? &sign_ins[a1] : 0; }
+/* The core's activity table (a scene's activity: its kind, all-day flag, texts and icons): none is
+ * loaded, so it is empty until a host puts a record with putActivtyData (not part of ClientDll, as
+ * putGlobalVar), kept with copies of its texts; one of the same scene replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct activity_data { int scene_data_id, act_type, open_flag; char *time_desc, *advice_desc; int show_icon[20], reward_hint[10]; };
+#pragma pack(pop)
+static struct activity_data activities[64];
+static int activity_count;
+void putActivtyData(const struct activity_data *data)
+{
+    int i = 0;
+    if (data == 0) { activity_count = 0; return; }
+    while (i < activity_count && activities[i].scene_data_id != data->scene_data_id) i++;
+    if (i == sizeof activities / sizeof activities[0]) return;
+    if (i == activity_count) activity_count++;
+    activities[i] = *data;
+    if (activities[i].time_desc != 0) activities[i].time_desc = strdup(activities[i].time_desc);
+    if (activities[i].advice_desc != 0) activities[i].advice_desc = strdup(activities[i].advice_desc);
+}
+void *getSActiviryData(int a)
+{
+    for (int i = 0; i < activity_count; i++) if (activities[i].scene_data_id == a) return &activities[i];
+    return 0;
+}
 int getCurVipNeedMoney(int a) { return 0; }
 void *getRechargeData(int a) { return 0; }
 int getRechargeItems(int *a) { return 0; }
@@ -315,7 +382,31 @@ int getGeneralStoryOpenChestCost(int a0, const char *a1, int a2, int a3) { retur
 int getGeneralStoryPassedLayerCount(int a) { return 0; }
 int getDisplayRewards(int a0, int a1, void **a2) { return 0; }
 int getDecomposeRewards(int a0, int a1, void **a2) { return 0; }
-void *getLimitSystemData(int a) { return 0; }
+/* The core's limit-system table (which level, server day and field open each system, and its
+ * texts): none is loaded, so it is empty until a host puts a record with putLimitSystemData (not
+ * part of ClientDll, as putGlobalVar), kept with copies of its texts; one of the same guid replaces
+ * it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct limit_system_data { char *npc_name; int limit_level, limit_open_server_days, guid, limit_field_sid, show_type, open_effect_type; char *system_name, *dialog_str, *icon_name, *btn_name; };
+#pragma pack(pop)
+static struct limit_system_data limit_systems[128];
+static int limit_system_count;
+void putLimitSystemData(const struct limit_system_data *data)
+{
+    int i = 0;
+    if (data == 0) { limit_system_count = 0; return; }
+    while (i < limit_system_count && limit_systems[i].guid != data->guid) i++;
+    if (i == sizeof limit_systems / sizeof limit_systems[0]) return;
+    if (i == limit_system_count) limit_system_count++;
+    limit_systems[i] = *data;
+    char **texts[] = { &limit_systems[i].npc_name, &limit_systems[i].system_name, &limit_systems[i].dialog_str, &limit_systems[i].icon_name, &limit_systems[i].btn_name };
+    for (int t = 0; t < 5; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getLimitSystemData(int a)
+{
+    for (int i = 0; i < limit_system_count; i++) if (limit_systems[i].guid == a) return &limit_systems[i];
+    return 0;
+}
 void *getTopListData(int a0, int a1) { return 0; }
 void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
 /* The core's activity index (its config's records of the welfare hub's activities): none is loaded,
@@ -346,14 +437,44 @@ void *getActivityIndexItemByActivityID(int a)
 }
 int getActivityItemSum(void) { return 0; }
 void getActivityItemIDs(int *a0, int a1) { }
-void *getActivityItemByItemID(int a) { return 0; }
+/* The core's activity items (the tasks of a commerce event's tab, which its index record lists): none
+ * is loaded until a host puts one with putActivityItem (not part of ClientDll, as putGlobalVar), kept
+ * with copies of its texts and without chest rewards; one of the same id replaces it; NULL forgets them all. */
+#pragma pack(push, 4)
+struct activity_item { char *description; int item_id, show_go_btn, show_progress, complete_value, vip_level_limit; char *jump_sys, *jump_talk; void *chest_rewards[10]; };
+#pragma pack(pop)
+static struct activity_item activity_items[64];
+static int activity_item_count;
+void putActivityItem(const struct activity_item *item)
+{
+    int i = 0;
+    if (item == 0) { activity_item_count = 0; return; }
+    while (i < activity_item_count && activity_items[i].item_id != item->item_id) i++;
+    if (i == sizeof activity_items / sizeof activity_items[0]) return;
+    if (i == activity_item_count) activity_item_count++;
+    activity_items[i] = *item;
+    memset(activity_items[i].chest_rewards, 0, sizeof activity_items[i].chest_rewards);
+    char **texts[] = { &activity_items[i].description, &activity_items[i].jump_sys, &activity_items[i].jump_talk };
+    for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getActivityItemByItemID(int a)
+{
+    for (int i = 0; i < activity_item_count; i++) if (activity_items[i].item_id == a) return &activity_items[i];
+    return 0;
+}
 void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
 void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
-int getShopDiscountStat(int a) { return 0; }
+/* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
+ * put it as the global value "ShopDiscountStat" (putGlobalVar). */
+int getShopDiscountStat(int a) { return (int)getGlobalVar("ShopDiscountStat"); }
 long long getShopDiscountEndTime(int a) { return 0; }
 int getShopDiscountActivityID(int a) { return 0; }
 void *getTowardsPlayerName(int a) { return 0; }
-int getAllLimitSystemDataIds(int *a) { return 0; }
+int getAllLimitSystemDataIds(int *a)
+{
+    for (int i = 0; i < limit_system_count; i++) a[i] = limit_systems[i].guid;
+    return limit_system_count;
+}
 int getAllOneScoreOfGodActivity(int a0, int *a1) { return 0; }
 int getAllGodCardOneScoreIds(int a0, int *a1, int a2) { return 0; }
 int getAllGodCardTopListActivitys(int a) { return 0; }
@@ -538,8 +659,10 @@ int playMsgRecord(int a0, int a1) { return 0; }
 int setBinaryFlag(int a) { return 0; }
 int getTravelChinaItemsInfo(int a0, void **a1) { return 0; }
 int getTravelChinaDataInfo(void **a) { return 0; }
-int getIDIPZeroProfitFlag(int a) { return 0; }
-int getIDIPZeroProfitEndTime(int a) { return 0; }
+/* The player's zero-profit flag and its end, which the core holds for the player: 0 unless a host
+ * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */
+int getIDIPZeroProfitFlag(int a) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }
+int getIDIPZeroProfitEndTime(int a) { return (int)getGlobalVar("IDIPZeroProfitEndTime"); }
 int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6) { return 0; }
 void *getLuckRewardInfo(int a0, int a1, int a2) { return 0; }
 int getExpeditionMaxTotalStar(int a) { return 0; }

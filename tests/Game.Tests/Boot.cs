@@ -7,9 +7,10 @@
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
-// its activity index, a hero's equipment slots, the star and fate tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData); no family
-// activity is on until a test puts one (putFamilyActivityOpen).
+// its activity index, a hero's equipment slots, the star and fate tables and its other records are empty
+// until a test puts a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData,
+// putSceneData, putFightField, putActivtyData, putSignInData, putActivityItem, putLimitSystemData); no
+// family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +33,11 @@ public static class Boot
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putFamilyActivityOpen(-1, 0);
+        putSignInData(0, null);
+        putActivityItem(null);
+        putFightField(null);
+        putActivtyData(null);
+        putLimitSystemData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -146,6 +152,23 @@ public static class Boot
     // Whether a family activity is on (0 the prayer, 1 the god blessing, 2 the robbers): 1 is on.
     [DllImport("ClientDll")]
     public static extern void putFamilyActivityOpen(int type, int open);
+    // A day's row of the core's sign-in table, as getSignInData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSignInData(int day, GameClient.SSignInData data);
+
+    // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
+    [DllImport("ClientDll")]
+    public static extern void putActivityItem(GameClient.SActivityItem item);
+    // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
+    [DllImport("ClientDll")]
+    public static extern void putFightField(GameClient.SFightFieldData field);
+
+    // A scene's record of the core's activity table, as getSActiviryData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putActivtyData(GameClient.SActivtyData data);
+    // A record of the core's limit-system table, as getLimitSystemData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
 
     public static List<string> Sent()
     {
