@@ -293,6 +293,8 @@ public abstract partial class GameClient
         family_player_ = null;
         family_data_ = null;
         family_data_old_ = null;
+        family_chests = new List<SFamily_ChestInfo>();
+        family_robbers = new List<SFamily_RobberInfo>();
         team_members_ = null;
         team_info_ = null;
         svr_open_days_ = 0; 

@@ -51,6 +51,7 @@ public class FamilyTests : IDisposable
 
     public void Dispose()
     {
+        SceneManager.sceneLoaded -= FamilyLevel;
         m_native.ForEach(Marshal.FreeHGlobal);
     }
 
@@ -277,11 +278,18 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
     }
 
+    // The family level's scene root (the scene is not in the repository), which its screens look up.
+    static void FamilyLevel(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.buildIndex == (int)LevelIdx.FAMILY || scene.buildIndex == (int)LevelIdx.FAMILY_NIGHT) new GameObject("Scene_Dating");
+    }
+
     // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
     // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
     // and those family activities on.
     EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
     {
+        SceneManager.sceneLoaded += FamilyLevel;
         EldaRaCore core = Boot.ToLobby();
         foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
         Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
@@ -312,6 +320,19 @@ public class FamilyTests : IDisposable
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
 
+        // a chest on the scene's first spawn point (its art, not in the repository: the points'
+        // prefab with one), found by walking to it
+        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>("BoxPrefab/BoxPath").transform;
+        var chests = new IntPtr[10];
+        chests[0] = Native(new GameClient.SFamily_ChestInfo { chest_id = 9 });
+        Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 1, chests);
+        Core<ClientImport.ThandleFamilyBlesssPlayerInfo>("set_handleFamilyBlessPlayerInfo")(core.local_client_id_, 0, 0, new int[10], 1, 1, 1, true);
+        EngineLoop.RunFrames(5);
+        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
+            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "BlessBox_9" });
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBlessChest 9" }, Boot.Sent());
+
         FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
@@ -322,7 +343,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereTheRobbersAreAskedForWhileTheirActivityIsOn()
+    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereAClickedRobberIsChallengedWhileTheirActivityIsOn()
     {
         EldaRaCore core = InTheLobbyInAFamily(2);
         Boot.Click("Button_Family");
@@ -332,6 +353,22 @@ public class FamilyTests : IDisposable
         Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 2);
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
+
+        // a robber on the scene's first spawn point (the scene's art, not in the repository: its
+        // path prefab's one point), on a field of the core's table
+        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>(RobberConstPath.RobberPath).transform;
+        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = 501, icon_ = "Robber", fieldName_ = "Robbers" });
+        var robbers = new IntPtr[20];
+        robbers[0] = Native(new GameClient.SFamily_RobberInfo { node_id = 501, robber_id = 3 });
+        Core<ClientImport.ThandleRobberInfo>("set_handleRobberInfo")(core.local_client_id_, 0, 1, 1, robbers);
+        EngineLoop.RunFrames(5);
+        // clicked, and reached by the player's figure
+        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
+            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "Robber3" });
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
+        Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(core.local_client_id_, 0);
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.RobberHeroChooseSys); // the line-up for the fight
     }
 
     [Fact]
