@@ -274,7 +274,8 @@ public class MiniGamesTests : IDisposable
     }
 
     // N10: the quiz asks five questions of its table, each answer marked as its row's right one
-    // (FAQData: the first), and after the fifth the count of right answers goes to the core.
+    // (FAQData: the first) or not, a question left past its time (15 seconds) as wrong, and after
+    // the fifth the count of right answers goes to the core.
     [Fact]
     public void TheQuizAsksFiveQuestionsAndReportsTheRightAnswers()
     {
@@ -293,14 +294,18 @@ public class MiniGamesTests : IDisposable
         MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
         Frames();
         Assert.Equal("Answer A", Label("AnswerLabel"));
-        foreach (int answer in new[] { 0, 1, 0, 0, 0 })
+        foreach (int answer in new[] { 0, 1, -1, 0, 0 })
         {
             Assert.Matches("^Question [1-5]$", Label("Question_Label"));
-            Click("Answer_" + answer);
-            Frames(40);
+            if (answer >= 0) Click("Answer_" + answer);
+            // (the campaign map's sub-system updates the game each frame)
+            for (int frame = 0; frame < (answer >= 0 ? 40 : 16 * 30); frame++)
+            {
+                MiniGamesSys.GetInstance().UpdateSys(0);
+                Frames(1);
+            }
         }
-        MiniGamesSys.GetInstance().UpdateSys(0);
-        Assert.Contains("sceneEventGame 6 0 4", Sent());
+        Assert.Contains("sceneEventGame 6 0 3", Sent());
     }
 
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
