@@ -758,7 +758,8 @@ public abstract partial class GameClient
 		public int dailiy_grade_rewards_;
 		public int daily_grade_;
 		public double next_challegable_time_;
-		public int vec_worship_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public long[] vec_worship_;
 		public string sign_;
 		public long worshiped_times_;
 		public int rank_rewards_;
@@ -1994,9 +1995,12 @@ public abstract partial class GameClient
 		public int seed_max_num_;
 	}
 
+	// The friend lists are kept with List.Sort(), which asks the record for its order; the tree does
+	// not say which, so online friends come first.
 	[StructLayout(LayoutKind.Sequential, Pack = 4)]
-	public class SPlayerFriendInfo
+	public class SPlayerFriendInfo : IComparable<SPlayerFriendInfo>
 	{
+		public int CompareTo(SPlayerFriendInfo other) { return other.online_.CompareTo(online_); }
 		public string name_;
 		public long friend_db_id_;
 		public int need_refresh;

@@ -23,7 +23,6 @@ void reloadFileDataRes(const char *a0, const char *a1) { }
 void reloadActivityConfigFile(const char *a0, const char *a1) { }
 void startReconnect(int a) { }
 void sendCSConnect(int a) { }
-long long getPlayerDBId(int a) { return 0; }
 void saveNativeSaves(int a0, int a1, char **a2, char **a3) { }
 void gameWorkUpdate(int a0, double a1) { }
 int checkResponseProtocol(const char *a) { return 0; }
@@ -134,7 +133,28 @@ void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankProp(int a0, unsigned char a1) { return 0; }
-void *getSPlayerExpData(int a) { return 0; }
+/* The core's player-level table (each level's play-point cap, experience to the next level, hero
+ * level cap and seed cap): none is loaded, so it is empty until a host puts a row with
+ * putPlayerExpData (not part of ClientDll, as putGlobalVar); one of the same level replaces it;
+ * NULL forgets them all. */
+struct player_exp_data { int play_point_max; float next_exp; int card_level_max, seed_max_num; };
+static struct player_exp_data player_exps[128];
+static int player_exp_levels[128], player_exp_count;
+void putPlayerExpData(int level, const struct player_exp_data *data)
+{
+    int i = 0;
+    if (data == 0) { player_exp_count = 0; return; }
+    while (i < player_exp_count && player_exp_levels[i] != level) i++;
+    if (i == sizeof player_exps / sizeof player_exps[0]) return;
+    if (i == player_exp_count) player_exp_count++;
+    player_exp_levels[i] = level;
+    player_exps[i] = *data;
+}
+void *getSPlayerExpData(int a)
+{
+    for (int i = 0; i < player_exp_count; i++) if (player_exp_levels[i] == a) return &player_exps[i];
+    return 0;
+}
 void *getSCardExpData(int a) { return 0; }
 void *getSCardData(int a) { return 0; }
 int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }
@@ -355,6 +375,13 @@ int getPlayerGuideIndex(int a)
     for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerGuideIndex") == 0) return (int)global_vars[i].value;
     return -1;
 }
+/* The player's database id, which the core holds in its record of the player: 0 unless a host has
+ * put it as the global value "PlayerDBId" (putGlobalVar). */
+long long getPlayerDBId(int a)
+{
+    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerDBId") == 0) return (long long)global_vars[i].value;
+    return 0;
+}
 int getNextExpeditionFlag(int a) { return 0; }
 void *getExpeditionInfo(int a0, int a1, int *a2, void **a3) { return 0; }
 void *getExpeditionSelectInfo(int a0, int a1) { return 0; }
@@ -484,7 +511,29 @@ void *getSAppearaceFuseFix(int a) { return 0; }
 void *getSAppearanceShop(int a) { return 0; }
 void *getSFashionData(int a) { return 0; }
 int getDisplayEffectsNum(int a0, int a1) { return 0; }
-void *getSColorStyleData(int a0, int a1, int a2) { return 0; }
+/* The core's colour plans of a fashion's part (by the fashion's guid, the part, the plan from 1): none
+ * is loaded until a host puts one with putColorStyleData (not part of ClientDll), costing nothing; a
+ * fashion of 0 forgets them all. */
+#pragma pack(push, 4)
+struct color_style_data { const char *name; int cost_item_id, cost_item_cout, money; int fashion_colors[6]; };
+#pragma pack(pop)
+static struct { int fashion, type, plan; struct color_style_data data; } color_styles[16];
+static int color_style_count;
+void putColorStyleData(int fashion, int type, int plan, const char *name)
+{
+    if (fashion == 0) { color_style_count = 0; return; }
+    if (color_style_count == sizeof color_styles / sizeof color_styles[0]) return;
+    memset(&color_styles[color_style_count], 0, sizeof color_styles[0]);
+    color_styles[color_style_count].fashion = fashion; color_styles[color_style_count].type = type;
+    color_styles[color_style_count].plan = plan; color_styles[color_style_count].data.name = strdup(name);
+    color_style_count++;
+}
+void *getSColorStyleData(int a0, int a1, int a2)
+{
+    for (int i = 0; i < color_style_count; i++)
+        if (color_styles[i].fashion == a0 && color_styles[i].type == a1 && color_styles[i].plan == a2) return &color_styles[i].data;
+    return 0;
+}
 void *getSAppearanceAttriValue(int a0, int a1, int a2) { return 0; }
 void *getSAppearanceItems(int a0, int *a1, void **a2, int *a3, int *a4, double *a5) { return 0; }
 int getSAppearaceFuseStoneAll(void **a) { return 0; }
@@ -504,16 +553,39 @@ void *getSWarSoulStrengthenResonanceOnLevel(int a) { return 0; }
 void *getSWarSoulStrengthen(int a0, int a1) { return 0; }
 int getWingsProps(int a0, int *a1, double *a2) { return 0; }
 int getFashionProps(int a0, int *a1, double *a2) { return 0; }
-int getColorStyleDataNumOnProf(int a0, int a1, int a2) { return 0; }
+int getColorStyleDataNumOnProf(int a0, int a1, int a2)
+{
+    int count = 0;
+    for (int i = 0; i < color_style_count; i++) if (color_styles[i].fashion == a0 && color_styles[i].type == a1) count++;
+    return count;
+}
 void *getHuLaoPvpInfo(int a) { return 0; }
 int getHuLaoRevengeList(int a0, int *a1) { return 0; }
 float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
 void *showHuLaoSortReward(int a0, int a1) { return 0; }
 int getPvpFightRecord(int a0, void **a1) { return 0; }
 int showHuLaoExReward(int a0, unsigned char a1, void **a2) { return 0; }
-int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3) { return 0; }
+/* The PvP match open now (the core's schedule and its PvP table): none, so getNowMatchPvpData
+ * answers no type and getPvpData no row, until a host puts the open match's row and its window
+ * with putPvpMatch (not part of ClientDll, as putGlobalVar); NULL forgets it. */
+#pragma pack(push, 4)
+struct pvp_data { int pvp_type; int open_day[7]; int ex_win, drop_type1, drop_type2; };
+#pragma pack(pop)
+static struct pvp_data pvp_match;
+static long long pvp_match_begin, pvp_match_end;
+static int pvp_match_set;
+void putPvpMatch(const struct pvp_data *row, long long begin, long long end)
+{
+    pvp_match_set = row != 0;
+    if (row != 0) { pvp_match = *row; pvp_match_begin = begin; pvp_match_end = end; }
+}
+int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3)
+{
+    if (pvp_match_set) { *a1 = (unsigned char)pvp_match.pvp_type; *a2 = pvp_match_begin; *a3 = pvp_match_end; }
+    return 0;
+}
 int getNowMatchPvpRollRecord(int a0, void **a1) { return 0; }
-void *getPvpData(int a0, unsigned char a1, int a2) { return 0; }
+void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
 void *getPvpTargetData(int a) { return 0; }
 void *getPveTargetData(int a) { return 0; }
 void *getSWingsData(int a) { return 0; }
@@ -567,7 +639,40 @@ int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; 
 int getQQVipAwardItem(int a0, void **a1) { return 0; }
 int getSceneGameItem(int a0, void **a1) { return 0; }
 int getSceneGameReward(int a0, int a1, int a2, void **a3) { return 0; }
-int getWeaponQualityItem(int a0, void **a1) { return 0; }
+/* The core's artifact (special weapon) quality rows, each costing coins (reward type 1) and an item
+ * (type 4), and the player's weapon, which stands at the first row's level with its attributes 0:
+ * none until a host puts a row with putWeaponQuality (not part of ClientDll); a level of -1 forgets
+ * them all. */
+#pragma pack(push, 4)
+struct player_reward { unsigned char type; int id; float count; };
+struct weapon_quality_item { const char *desc, *icon; struct player_reward *item_cost, *money_cost; void *attrs[10], *soaring_cost[10]; };
+#pragma pack(pop)
+static struct { int level; struct weapon_quality_item item; struct player_reward item_cost, money_cost; } weapon_qualities[10];
+static int weapon_quality_count;
+void putWeaponQuality(int level, int coin, int item, int item_count)
+{
+    if (level == -1) { weapon_quality_count = 0; return; }
+    if (weapon_quality_count == sizeof weapon_qualities / sizeof weapon_qualities[0]) return;
+    memset(&weapon_qualities[weapon_quality_count], 0, sizeof weapon_qualities[0]);
+    weapon_qualities[weapon_quality_count].level = level;
+    weapon_qualities[weapon_quality_count].item.desc = weapon_qualities[weapon_quality_count].item.icon = "";
+    weapon_qualities[weapon_quality_count].money_cost.type = 1; weapon_qualities[weapon_quality_count].money_cost.count = coin;
+    weapon_qualities[weapon_quality_count].item_cost.type = 4; weapon_qualities[weapon_quality_count].item_cost.id = item;
+    weapon_qualities[weapon_quality_count].item_cost.count = item_count;
+    weapon_quality_count++;
+}
+int getWeaponQualityItem(int a0, void **a1)
+{
+    for (int i = 0; i < weapon_quality_count; i++)
+        if (weapon_qualities[i].level == a0)
+        {
+            weapon_qualities[i].item.item_cost = &weapon_qualities[i].item_cost;
+            weapon_qualities[i].item.money_cost = &weapon_qualities[i].money_cost;
+            a1[0] = &weapon_qualities[i].item;
+            return 1;
+        }
+    return 0;
+}
 int getWeaponTalentItem(int a0, int a1, int a2, void **a3) { return 0; }
 int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
 int getFarmInfo(int a0, int *a1, void **a2) { return 0; }
@@ -577,7 +682,12 @@ int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
 void *getFarmBufferTable(int a) { return 0; }
 float getEnhanceParama(int a0, unsigned char a1) { return 0; }
 int getWeaponTalentLevelAttr(int a0, int a1, void **a2) { return 0; }
-int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5) { return 0; }
+int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5)
+{
+    if (weapon_quality_count == 0) return 0;
+    *a1 = weapon_qualities[0].level;
+    return 1;
+}
 int getWeaponTalentResetItems(int a0, int a1, int *a2, int *a3, int *a4, int *a5) { return 0; }
 int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
 void *getFamilyTableCell(int a) { return 0; }
@@ -624,12 +734,45 @@ void *getSouthTrunkData(int a0, int a1) { return 0; }
 void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
 int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
 int getSouthAttackRewardSize(void) { return 0; }
-void *getLoyalLevelData(int a) { return 0; }
 void *getLoyalData(int a) { return 0; }
-void *getLoyalTeamData(int a) { return 0; }
-int getLoyalLevelDataCount(void) { return 0; }
+/* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their
+ * teams (a team's group, name and its three generals, each with its gift): no row is loaded until a
+ * host puts a level row and a team row with putLoyalData (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct loyal_level { int id, stage, level, loyalty, speed, allspeed, hp, phy_attack, mag_attack, phy_defence, mag_defence, crit, hit, dodge; };
+static struct { int group, team; const char *name; void *gifts[3]; } loyal_teams[16];
+static struct { int general, gift, icon; } loyal_gifts[16][3];
+#pragma pack(pop)
+static struct loyal_level loyal_levels[16];
+static int loyal_level_count, loyal_team_count;
+void putLoyalData(const struct loyal_level *level, int team, int group, const char *name, int general1, int general2, int general3)
+{
+    int generals[3] = { general1, general2, general3 };
+    if (level == 0) { loyal_level_count = loyal_team_count = 0; return; }
+    if (loyal_team_count == sizeof loyal_teams / sizeof loyal_teams[0]) return;
+    loyal_levels[loyal_level_count++] = *level;
+    loyal_teams[loyal_team_count].group = group; loyal_teams[loyal_team_count].team = team;
+    loyal_teams[loyal_team_count].name = strdup(name);
+    for (int i = 0; i < 3; i++)
+    {
+        loyal_gifts[loyal_team_count][i].general = generals[i];
+        loyal_teams[loyal_team_count].gifts[i] = &loyal_gifts[loyal_team_count][i];
+    }
+    loyal_team_count++;
+}
+void *getLoyalLevelData(int a)
+{
+    for (int i = 0; i < loyal_level_count; i++) if (loyal_levels[i].id == a) return &loyal_levels[i];
+    return 0;
+}
+void *getLoyalTeamData(int a)
+{
+    for (int i = 0; i < loyal_team_count; i++) if (loyal_teams[i].team == a) return &loyal_teams[i];
+    return 0;
+}
+int getLoyalLevelDataCount(void) { return loyal_level_count; }
 int getLoyalDataCount(void) { return 0; }
-int getLoyalTeamDataCount(void) { return 0; }
+int getLoyalTeamDataCount(void) { return loyal_team_count; }
 /* The core's fate table (a hero's bonds by index and level): no row is loaded until a host puts one
  * with putFateData (not part of ClientDll); a card of 0 forgets them all. */
 static struct { int card_id, index, level, fate_type; const char *name, *des, *effect; int need_cards[10], select_pets[10]; } fates[16];
@@ -1230,12 +1373,46 @@ CALLBACK(set_handleWishingTreeBrowseLogs)
 CALLBACK(set_handleDoWishingTree)
 CALLBACK(set_handleDoWishingTreeRewards)
 CALLBACK(set_handleReqPlayerWishingStat)
-void *getSEquipConf(int a) { return 0; }
+/* The core's equipment tables (an equipment's config, its strengthen row by level, its awaken row
+ * by star): none is loaded until a host puts an equipment's rows with putEquipConf (not part of
+ * ClientDll, as putEquipItem), kept with copies of its texts; an equipment of 0 forgets them all. */
+#pragma pack(push, 4)
+struct equip_conf { char *icon_awaken, *name_awaken, *icon, *name; unsigned char star; int strengthen_flag, exp_item_effect, show_getpath_sid; };
+struct equip_strengthen { int display_qual, display_level, exp, break_mark, display_level_toplimit, leader_level_limit; unsigned char card_level_limit; void *costs[10]; };
+struct equip_awaken { long long drop_money_cost; unsigned char card_level_limit; int display_star; void *costs[10]; };
+#pragma pack(pop)
+static struct { int equip, level, star; struct equip_conf conf; struct equip_strengthen strengthen; struct equip_awaken awaken; } equip_confs[32];
+static int equip_conf_count;
+void putEquipConf(int equip, unsigned char level, unsigned char star, const struct equip_conf *conf,
+    const struct equip_strengthen *strengthen, const struct equip_awaken *awaken)
+{
+    if (equip == 0) { equip_conf_count = 0; return; }
+    if (equip_conf_count == sizeof equip_confs / sizeof equip_confs[0]) return;
+    equip_confs[equip_conf_count].equip = equip; equip_confs[equip_conf_count].level = level; equip_confs[equip_conf_count].star = star;
+    equip_confs[equip_conf_count].conf = *conf; equip_confs[equip_conf_count].strengthen = *strengthen; equip_confs[equip_conf_count].awaken = *awaken;
+    char **texts[] = { &equip_confs[equip_conf_count].conf.icon_awaken, &equip_confs[equip_conf_count].conf.name_awaken,
+        &equip_confs[equip_conf_count].conf.icon, &equip_confs[equip_conf_count].conf.name };
+    for (int i = 0; i < 4; i++) *texts[i] = strdup(*texts[i] != 0 ? *texts[i] : "");
+    equip_conf_count++;
+}
+void *getSEquipConf(int a)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a) return &equip_confs[i].conf;
+    return 0;
+}
 void *getSEquipStrengthen(int a0, int a1) { return 0; }
 void *getSEquipAwaken(int a0, int a1) { return 0; }
-void *getSEquipStrengthenByID(int a0, int a1) { return 0; }
+void *getSEquipStrengthenByID(int a0, int a1)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].level == a1) return &equip_confs[i].strengthen;
+    return 0;
+}
 void *getSEquipStrengthenBreakByID(int a0, int a1) { return 0; }
-void *getSEquipAwakenByID(int a0, int a1) { return 0; }
+void *getSEquipAwakenByID(int a0, int a1)
+{
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].star == a1) return &equip_confs[i].awaken;
+    return 0;
+}
 float calcSEquipAttr(int a0, unsigned char a1, unsigned char a2, int a3) { return 0; }
 int getFuwenCurSlotsLimit(int a0, int a1, int a2) { return 0; }
 CALLBACK(set_handleEquipStrengthen)

@@ -7,10 +7,11 @@
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
-// its activity index, a hero's equipment slots, the star and fate tables and its other records are empty
-// until a test puts a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData,
-// putSceneData, putFightField, putActivtyData, putSignInData, putActivityItem, putLimitSystemData); no
-// family activity is on until a test puts one (putFamilyActivityOpen).
+// its activity index, a hero's equipment slots and its other tables are empty until a test puts
+// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
+// putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData); no family
+// activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,9 +36,16 @@ public static class Boot
         putFamilyActivityOpen(-1, 0);
         putSignInData(0, null);
         putActivityItem(null);
+        putPvpMatch(null, 0, 0);
+        putColorStyleData(0, 0, 0, null);
+        putWeaponQuality(-1, 0, 0, 0);
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
+        PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
+        putPlayerExpData(0, null);
+        putEquipConf(0, 0, 0, null, null, null);
+        putLoyalData(null, 0, 0, null, 0, 0, 0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -159,6 +167,18 @@ public static class Boot
     // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
     [DllImport("ClientDll")]
     public static extern void putActivityItem(GameClient.SActivityItem item);
+    // The PvP match the core has open: its row of the PvP table and its window's begin and end.
+    [DllImport("ClientDll")]
+    public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
+
+    // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putColorStyleData(int fashion, int type, int plan, string name);
+
+    // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
+    [DllImport("ClientDll")]
+    public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
+
     // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
     [DllImport("ClientDll")]
     public static extern void putFightField(GameClient.SFightFieldData field);
@@ -166,9 +186,23 @@ public static class Boot
     // A scene's record of the core's activity table, as getSActiviryData gives it.
     [DllImport("ClientDll")]
     public static extern void putActivtyData(GameClient.SActivtyData data);
+
     // A record of the core's limit-system table, as getLimitSystemData gives it.
     [DllImport("ClientDll")]
     public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
+
+    // A row of the core's player-level table, as getSPlayerExpData gives it for that level.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerExpData(int level, GameClient.SPlayerExpData data);
+    // An equipment's rows in the core's tables: its config, its strengthen row at that level and
+    // its awaken row at that star.
+    [DllImport("ClientDll")]
+    public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
+
+    // A row of the core's generals' level table, and one of their team table: a team of a group, by
+    // its name, with its three generals.
+    [DllImport("ClientDll")]
+    public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
 
     public static List<string> Sent()
     {
