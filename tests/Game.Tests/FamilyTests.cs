@@ -477,6 +477,12 @@ public class FamilyTests : IDisposable
         Assert.Equal("Leave the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
         Click("TextDialogOfPublic/Btn_Right");
         Assert.Equal(new[] { "familyLeaveRequest" }, Sent());
+        m_core.family_pray_ = new GameClient.FamilyPray_Active();
+        Core<ClientImport.ThandleFamilyLeaveRsp>("set_handleFamilyLeaveRsp")(m_core.local_client_id_, 0);
+        Frames(30);
+        Assert.Contains("You left the family", Texts());
+        Assert.Equal(0, m_core.family_player_.family_id_);
+        Assert.Null(m_core.family_pray_); // the family's state is dropped with it
     }
 
     [Fact]
