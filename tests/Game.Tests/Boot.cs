@@ -9,9 +9,9 @@
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData); no family
-// activity is on until a test puts one (putFamilyActivityOpen).
+// putSignInData, putActivityItem, putPvpMatch, putFashionData, putColorStyleData, putWeaponQuality,
+// putFightField, putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData); no
+// family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +46,7 @@ public static class Boot
         putPlayerExpData(0, null);
         putEquipConf(0, 0, 0, null, null, null);
         putLoyalData(null, 0, 0, null, 0, 0, 0);
+        putFashionData(0);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -203,6 +204,10 @@ public static class Boot
     // its name, with its three generals.
     [DllImport("ClientDll")]
     public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
+
+    // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
+    [DllImport("ClientDll")]
+    public static extern void putFashionData(int guid);
 
     public static List<string> Sent()
     {
