@@ -11,6 +11,9 @@
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData).
+// putSignInData, putActivityItem, putPvpMatch, putFashionData, putColorStyleData, putWeaponQuality,
+// putFightField, putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData); no
+// family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +37,7 @@ public static class Boot
         putCardStarData(0, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
+        putFamilyActivityOpen(-1, 0);
         putSignInData(0, null);
         putActivityItem(null);
         putPvpMatch(null, 0, 0);
@@ -158,6 +162,9 @@ public static class Boot
     [DllImport("ClientDll")]
     public static extern void putSceneData(GameClient.SSceneData scene);
 
+    // Whether a family activity is on (0 the prayer, 1 the god blessing, 2 the robbers): 1 is on.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyActivityOpen(int type, int open);
     // A day's row of the core's sign-in table, as getSignInData gives it.
     [DllImport("ClientDll")]
     public static extern void putSignInData(int day, GameClient.SSignInData data);

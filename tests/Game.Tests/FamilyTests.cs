@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using EVDEFEN.Data;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
@@ -33,6 +34,8 @@ public class FamilyTests : IDisposable
                 if (field.FieldType == type || field.FieldType == typeof(FamilyListSysUI)) field.SetValue(null, null);
             }
         }
+        Boot.ResetSingletons();
+        Boot.putFamilyActivityOpen(-1, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -48,6 +51,7 @@ public class FamilyTests : IDisposable
 
     public void Dispose()
     {
+        SceneManager.sceneLoaded -= FamilyLevel;
         m_native.ForEach(Marshal.FreeHGlobal);
     }
 
@@ -228,6 +232,12 @@ public class FamilyTests : IDisposable
         Assert.Contains("军团祭祀未开启！", Texts());
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
         Assert.Equal(2, m_core.family_pray_.pray_num_);
+
+        Boot.putFamilyActivityOpen(0, 1);
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        Frames(30);
+        Assert.Equal(ESubSys.FamilyFeteSys, m_core.CurSubSys);
+        Assert.Contains("familyPrayLogs", Sent());
     }
 
     [Fact]
@@ -268,13 +278,117 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
     }
 
+    // The family level's scene root (the scene is not in the repository), which its screens look up.
+    static void FamilyLevel(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.buildIndex == (int)LevelIdx.FAMILY || scene.buildIndex == (int)LevelIdx.FAMILY_NIGHT) new GameObject("Scene_Dating");
+    }
+
+    // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
+    // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
+    // and those family activities on.
+    EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
+    {
+        SceneManager.sceneLoaded += FamilyLevel;
+        EldaRaCore core = Boot.ToLobby();
+        foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
+        Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
+            Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
+        core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "", lev_ = 2, member_num_ = 2 };
+        EngineLoop.RunFrames(2, 31f); // the lobby checks its timed buttons every minute
+        Boot.Sent();
+        return core;
+    }
+
+    // Frames until the game hands the core that command (the activities ask every 10 seconds
+    // whether they are on); the commands it handed meanwhile.
+    static List<string> SentUntil(string command)
+    {
+        var sent = new List<string>();
+        Boot.RunUntil(() => { sent.AddRange(Boot.Sent()); return sent.Contains(command); });
+        return sent;
+    }
+
     [Fact]
-    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasion()
+    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(1);
+        Boot.Click("Button_FamilyGodBless"); // shown while the blessing is on
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.DoesNotContain("familyEnterActive 2", SentUntil("familyEnterActive 1"));
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 1);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
+
+        // a chest on the scene's first spawn point (its art, not in the repository: the points'
+        // prefab with one), found by walking to it
+        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>("BoxPrefab/BoxPath").transform;
+        var chests = new IntPtr[10];
+        chests[0] = Native(new GameClient.SFamily_ChestInfo { chest_id = 9 });
+        Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 1, chests);
+        Core<ClientImport.ThandleFamilyBlesssPlayerInfo>("set_handleFamilyBlessPlayerInfo")(core.local_client_id_, 0, 0, new int[10], 1, 1, 1, true);
+        EngineLoop.RunFrames(5);
+        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
+            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "BlessBox_9" });
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyBlessChest 9" }, Boot.Sent());
+
+        FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 1, 500, 0, new IntPtr[10]);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("10", Boot.Find("Label_PlayerLevel").GetComponent<UILabel>().text);
+        Assert.Equal("500", Boot.Find("Label_FightNumValue").GetComponent<UISpriteLabel>().text);
+    }
+
+    [Fact]
+    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereAClickedRobberIsChallengedWhileTheirActivityIsOn()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(2);
+        Boot.Click("Button_Family");
+        Boot.Click("Button_EnterFamily");
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Assert.DoesNotContain("familyEnterActive 1", SentUntil("familyEnterActive 2"));
+        Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 2);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
+
+        // a robber on the scene's first spawn point (the scene's art, not in the repository: its
+        // path prefab's one point), on a field of the core's table
+        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>(RobberConstPath.RobberPath).transform;
+        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = 501, icon_ = "Robber", fieldName_ = "Robbers" });
+        var robbers = new IntPtr[20];
+        robbers[0] = Native(new GameClient.SFamily_RobberInfo { node_id = 501, robber_id = 3 });
+        Core<ClientImport.ThandleRobberInfo>("set_handleRobberInfo")(core.local_client_id_, 0, 1, 1, robbers);
+        EngineLoop.RunFrames(5);
+        // clicked, and reached by the player's figure
+        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
+            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "Robber3" });
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
+        Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(core.local_client_id_, 0);
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.RobberHeroChooseSys); // the line-up for the fight
+    }
+
+    [Fact]
+    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
         InFamily(5);
+        // the scene's camera markers, which its screen looks up (the scene is not in the repository)
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> markers = (scene, mode) => Array.ForEach(new[] { "Camera", "CameraPosMin", "CameraPosMax" }, name => new GameObject(name));
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
-        Frames(1);
+        SceneManager.sceneLoaded += markers;
+        Frames(60);
+        SceneManager.sceneLoaded -= markers;
         Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
+
+        Click("Btn_MemberPlan");
+        Assert.Equal(new[] { "southMemberRate" }, Sent());
+        Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "RewardPanel");
+        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(m_core.local_client_id_, 0); // the members' progress
+        Frames(30);
+        Assert.NotNull(Find("BarbarianbreakoutSys/RewardPanel"));
     }
 
     [Fact]
@@ -293,6 +407,19 @@ public class FamilyTests : IDisposable
 
         Click("TextDialogOfPublic/Btn_Right");
         Assert.Equal(new[] { "familyInviteAccept 7 3" }, Sent());
+    }
+
+    [Fact]
+    public void G10APlayerExpelledOnTheFamilyLevelIsSentBackToTheLobby()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        Boot.Click("Button_Family");
+        Boot.Click("Button_EnterFamily", 30);
+        Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
+        Core<ClientImport.ThandleFamilyDismissMembersRsp>("set_handleFamilyDismissMembersRsp")(core.local_client_id_, 0, 1, new long[10]);
+        EngineLoop.RunFrames(30);
+        Assert.Equal(LevelIdx.LOBBY, LobbySceneMgr.m_curIdx);
+        Assert.Equal(0, core.family_player_.family_id_);
     }
 
     [Fact]
@@ -350,6 +477,12 @@ public class FamilyTests : IDisposable
         Assert.Equal("Leave the family?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
         Click("TextDialogOfPublic/Btn_Right");
         Assert.Equal(new[] { "familyLeaveRequest" }, Sent());
+        m_core.family_pray_ = new GameClient.FamilyPray_Active();
+        Core<ClientImport.ThandleFamilyLeaveRsp>("set_handleFamilyLeaveRsp")(m_core.local_client_id_, 0);
+        Frames(30);
+        Assert.Contains("You left the family", Texts());
+        Assert.Equal(0, m_core.family_player_.family_id_);
+        Assert.Null(m_core.family_pray_); // the family's state is dropped with it
     }
 
     [Fact]

@@ -260,6 +260,54 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 7 1 0", Sent());
     }
 
+    // N10: the quiz opens on one of the five questions of its table (FAQData) and a confirmed quit reports the game ended.
+    [Fact]
+    public void TheQuizOpensOnAQuestionOfItsTableAndAQuitReportsTheGame()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        Assert.Matches("^Question [1-5]$", Label("Question_Label"));
+        Click("Button_Back");
+        Click("Btn_Right");
+        MiniGamesSys.GetInstance().UpdateSys(0);
+        Assert.Contains("sceneEventGame 6 1 0", Sent());
+    }
+
+    // N10: the quiz asks five questions of its table, each answer marked as its row's right one
+    // (FAQData: the first) or not, a question left past its time (15 seconds) as wrong, and after
+    // the fifth the count of right answers goes to the core.
+    [Fact]
+    public void TheQuizAsksFiveQuestionsAndReportsTheRightAnswers()
+    {
+        // the quiz screen's art (not in the repository): three answers and five result slots
+        GameObject art = m_core.GetResourceMgr().GetResourceByPath<GameObject>("MiniGamesSys/FAQGame");
+        Transform answers = new GameObject("AnswerList").transform, results = new GameObject("AnswerResultList").transform;
+        answers.parent = results.parent = art.transform;
+        for (int i = 0; i < 5; i++) new GameObject("Result_" + i).transform.parent = results;
+        for (int i = 0; i < 3; i++)
+        {
+            var answer = new GameObject("Answer_" + i);
+            answer.AddComponent<BoxCollider2D>();
+            answer.transform.parent = answers;
+            new GameObject("AnswerLabel").AddComponent<UILabel>().transform.parent = answer.transform;
+        }
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        Assert.Equal("Answer A", Label("AnswerLabel"));
+        foreach (int answer in new[] { 0, 1, -1, 0, 0 })
+        {
+            Assert.Matches("^Question [1-5]$", Label("Question_Label"));
+            if (answer >= 0) Click("Answer_" + answer);
+            // (the campaign map's sub-system updates the game each frame)
+            for (int frame = 0; frame < (answer >= 0 ? 40 : 16 * 30); frame++)
+            {
+                MiniGamesSys.GetInstance().UpdateSys(0);
+                Frames(1);
+            }
+        }
+        Assert.Contains("sceneEventGame 6 0 3", Sent());
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused. (A duel's own screen finds its cards by probing names
     // that the art would end; without the art it cannot be dealt.)
