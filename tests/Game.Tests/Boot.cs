@@ -10,9 +10,7 @@
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData).
-// putSignInData, putActivityItem, putPvpMatch, putFashionData, putColorStyleData, putWeaponQuality,
-// putFightField, putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData); no
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
