@@ -126,7 +126,7 @@ public class ActivitiesTests
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_FestiCarnival"));
-        Message(core, EMsgCmdID.CMD_HOILDAY_INFO, 1, 3, 100, 3600L);
+        Boot.Message(core, EMsgCmdID.CMD_HOILDAY_INFO, 1, 3, 100, 3600L);
         Boot.Core<ClientImport.ThandleHoildayCarnivalGlobaleStatus>("set_handleHoildayCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 0, 0);
         EngineLoop.RunFrames(5);
 
@@ -187,25 +187,6 @@ public class ActivitiesTests
         Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
     }
 
-    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
-    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
-    {
-        var bytes = new List<byte>();
-        bytes.AddRange(BitConverter.GetBytes(0));
-        bytes.AddRange(BitConverter.GetBytes((ushort)1));
-        bytes.AddRange(BitConverter.GetBytes((int)cmd));
-        foreach (object field in fields)
-        {
-            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is float f ? BitConverter.GetBytes(f)
-                : field is string text ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
-        }
-        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
-        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
-        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
-        Marshal.FreeHGlobal(data);
-        EngineLoop.RunFrames(5);
-    }
-
     // A18: the server's time-limited god-card event (open, the player's and the server's scores)
     // shows the lobby's button, which opens the event with those scores; the event's end closes it.
     [Fact]
@@ -215,12 +196,12 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Button_TimeGod"));
         long now = (long)GameClient.getDateSec();
         // open, begin, end, remain, the player's score, the server's, no god scores, no top list
-        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 1, now - 60, now + 3600, 3600L, 30, 900, 0, 0);
+        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 1, now - 60, now + 3600, 3600L, 30, 900, 0, 0);
 
         Boot.Click("Button_TimeGod");
         Assert.Equal("30", Text("Label_PlayerScore"));
         Assert.Equal("900", Text("Label_ServerScore"));
-        Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 0);
+        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 0);
         Assert.Null(Boot.Find("Label_PlayerScore"));
         Assert.Null(Boot.Find("Button_TimeGod"));
     }
@@ -234,11 +215,11 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Button_DropItemRanking"));
         long now = (long)GameClient.getDateSec();
         // 1, 0, begin, end, now, the time left to claim, the gathered item, 12 gathered, no items
-        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+        Boot.Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
 
         Boot.Click("Button_DropItemRanking", 30);
         Assert.Equal(new[] { "getDropRankActivityInfo", "handleBillBoardTop", "getSortTop 5" }, Boot.Sent().Take(3));
-        Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
+        Boot.Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
         Assert.Equal("12", Text("Label_HaveItemCount"));
     }
 
@@ -247,7 +228,7 @@ public class ActivitiesTests
     static void SelectGiveState(EldaRaCore core, int chosen)
     {
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_COMOM_SYN_SELECT_GIVE_ACT, now - 60, now + 86400, 0, 30, 1, 0, 0, -1, chosen,
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_SYN_SELECT_GIVE_ACT, now - 60, now + 86400, 0, 30, 1, 0, 0, -1, chosen,
             1, 0, 100, 1, 0, 200, 1, 0, 300, 1, 0, 400);
     }
 
@@ -287,7 +268,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Button_RegressionPack"));
         long now = (long)GameClient.getDateSec();
         // no bound friend, open, a 7-day cycle, ends in a day, no tasks
-        Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
+        Boot.Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
 
         Boot.Click("Button_RegressionPack", 30);
         Assert.StartsWith("23:5", Text("Label_Countdown"));
@@ -326,7 +307,7 @@ public class ActivitiesTests
     {
         Index(type, description, items);
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
+        Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)type, now - 60, now + 86400);
         Boot.Click("Button_Reward", 30);
         return Boot.Sent();
     }
@@ -391,7 +372,7 @@ public class ActivitiesTests
         Boot.putGlobalVar("ShopDiscountStat", 1);
 
         Assert.Contains("shopdiscount_time", WelfareTab(core, GameClient.ActivityType.ActivityType_WelfareShopDiscount, "Sale"));
-        Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
+        Boot.Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
         Assert.Equal("Sale", Text("Label_Description"));
         Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Text("Label_TimeBeginEnd"));
     }
@@ -403,7 +384,7 @@ public class ActivitiesTests
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_Beauty"));
-        Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
+        Boot.Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
 
         Boot.Click("Button_Beauty", 30);
         Assert.NotNull(Boot.Find("Beautys"));
@@ -417,7 +398,7 @@ public class ActivitiesTests
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_ENHANCE_PROMOTION_MESSAGE, 1, now - 60, now + 7200, 7200L, 1, 1);
+        Boot.Message(core, EMsgCmdID.CMD_ENHANCE_PROMOTION_MESSAGE, 1, now - 60, now + 7200, 7200L, 1, 1);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
         Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Text("Label_TimeCountDown"));
@@ -430,13 +411,13 @@ public class ActivitiesTests
     public void TheResourceExchangeSendsTheExchangeAndCountsTheServersSuccess()
     {
         EldaRaCore core = Lobby();
-        Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_INFO, 7200L, 1, 5, 1, 0, 3, 1, (byte)2, 0, 10f, 1, (byte)1, 3, 1f);
+        Boot.Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_INFO, 7200L, 1, 5, 1, 0, 3, 1, (byte)2, 0, 10f, 1, (byte)1, 3, 1f);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_ResourceExchange);
         Assert.Equal("[5aff7d]0/3[-]", Text("Label_Num"));
         Boot.Click("Btn");
         Assert.Equal(new[] { "exchangeItemExchangeRewards 5" }, Boot.Sent());
-        Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);
+        Boot.Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);
         Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
     }
 
@@ -449,7 +430,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
         int type = (int)GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD;
-        Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
+        Boot.Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
 
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
         Assert.Equal("Points", Text("Label_Desc"));
@@ -468,12 +449,12 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
         // open, begin, end, remain, the activity, one reward (order 1: 5 of money), ready (1)
-        Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_INFO, 1, now - 60, now + 86400, 86400L, 7, 1, 1, 0, 0, 5f, (int)ActivityMixRewardState.Complete);
+        Boot.Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_INFO, 1, now - 60, now + 86400, 86400L, 7, 1, 1, 0, 0, 5f, (int)ActivityMixRewardState.Complete);
 
         Assert.Contains("requestSharedAllInfo", WelfareTab(core, GameClient.ActivityType.ActivityType_ShareGift));
         Boot.Click("Button_Get");
         Assert.Equal(new[] { "requestSharedStatus" }, Boot.Sent());
-        Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_CAN_REWARD, (int)ActivityMixRewardState.Received);
+        Boot.Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_CAN_REWARD, (int)ActivityMixRewardState.Received);
         Assert.NotNull(Boot.Find("Sprite_Complete"));
         Assert.Null(Boot.Find("Button_Get"));
     }
@@ -485,14 +466,14 @@ public class ActivitiesTests
     public void TheDropItemExchangeSendsTheExchangeAndShowsTheServersCountLeft()
     {
         EldaRaCore core = Lobby();
-        Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_CrossArenaActivity, "Exchange");
         Assert.Equal("Exchange", Text("Label_Description"));
         Assert.Equal("剩余次数：3", Text("Label_LastTimes"));
         Boot.Click("Button_Exchange");
         Assert.Equal(new[] { "getDropReward 2" }, Boot.Sent());
-        Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
         Assert.Equal("剩余次数：2", Text("Label_LastTimes"));
     }
 
@@ -520,7 +501,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
         // open, begin, end, left, the activity, one field (type 1: open, doubled)
-        Message(core, EMsgCmdID.CMD_ADDTIMES_ACTIVITY_INFO, 1, now - 60, now + 86400, 86400L, 3, 1, 1, 1, 1);
+        Boot.Message(core, EMsgCmdID.CMD_ADDTIMES_ACTIVITY_INFO, 1, now - 60, now + 86400, 86400L, 3, 1, 1, 1, 1);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_AddChallengeCount, "More tries");
         Assert.Equal("More tries", Text("Label_Description"));
@@ -536,7 +517,7 @@ public class ActivitiesTests
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_VARIETY_STORE_INFO, 1, now - 60, now + 86400, 86400L);
+        Boot.Message(core, EMsgCmdID.CMD_VARIETY_STORE_INFO, 1, now - 60, now + 86400, 86400L);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_VarietyStore, "New wares");
         Assert.Equal("New wares", Text("Label_Description"));
@@ -605,7 +586,7 @@ public class ActivitiesTests
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 901, (int)GameClient.ActivityType.ActTypeFightRank, now - 60, now + 86400);
+        Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 901, (int)GameClient.ActivityType.ActTypeFightRank, now - 60, now + 86400);
         Assert.Null(Boot.Find("Button_FightRank"));
         FightRankStatus(core);
 

@@ -211,6 +211,26 @@ public static class Boot
     [DllImport("ClientDll")]
     public static extern void putFashionData(int guid);
 
+    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
+    {
+        var bytes = new List<byte>();
+        bytes.AddRange(BitConverter.GetBytes(0));
+        bytes.AddRange(BitConverter.GetBytes((ushort)1));
+        bytes.AddRange(BitConverter.GetBytes((int)cmd));
+        foreach (object field in fields)
+        {
+            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is uint u ? BitConverter.GetBytes(u)
+                : field is float f ? BitConverter.GetBytes(f) : field is string text
+                ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
+        }
+        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
+        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
+        Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        Marshal.FreeHGlobal(data);
+        EngineLoop.RunFrames(5);
+    }
+
     public static List<string> Sent()
     {
         return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();

@@ -34,24 +34,6 @@ public class ShopsTests
         return camera.GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
     }
 
-    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
-    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
-    {
-        var bytes = new List<byte>();
-        bytes.AddRange(BitConverter.GetBytes(0));
-        bytes.AddRange(BitConverter.GetBytes((ushort)1));
-        bytes.AddRange(BitConverter.GetBytes((int)cmd));
-        foreach (object field in fields)
-        {
-            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is uint u ? BitConverter.GetBytes(u) : BitConverter.GetBytes((int)field));
-        }
-        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
-        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
-        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
-        Marshal.FreeHGlobal(data);
-        EngineLoop.RunFrames(5);
-    }
-
     static long InAnHour()
     {
         return (long)GameClient.getDateSec() + 3600;
@@ -183,15 +165,15 @@ public class ShopsTests
     {
         EldaRaCore core = Lobby();
         // the recharge activity: open for an hour, item 3 complete (1: claimable)
-        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY, (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, 1, InAnHour(), 1, 3, (int)EChargeState.Complete, 6, 6);
+        Boot.Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY, (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, 1, InAnHour(), 1, 3, (int)EChargeState.Complete, 6, 6);
         Assert.True(ChargeRewardManager.Instance().Opened());
         Assert.True(ChargeRewardManager.Instance().HaveReward());
 
         // claimed: the gift is to be reached again; a claim of one already taken is refused
-        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.CompleteNo);
+        Boot.Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.CompleteNo);
         Assert.Equal(EChargeState.CompleteNo, ChargeRewardManager.Instance().GetActivityStatus(3));
         Assert.False(ChargeRewardManager.Instance().HaveReward());
-        Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.Award);
+        Boot.Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY_DRAW_REPLY, 3, (int)EChargeState.Award);
         Assert.Equal("已经领取，不能重复领取", Flash());
     }
 
@@ -200,10 +182,10 @@ public class ShopsTests
     {
         EldaRaCore core = Lobby();
         // the sprint: open for an hour, item 7 at 2 of 10
-        Message(core, EMsgCmdID.CMD_COMPETION_REPLY, (int)SpurtData.ACTIVITY_TYPE, 1, InAnHour(), 1u, 7, 1, 2, 10);
-        Message(core, EMsgCmdID.CMD_COMPETION_MERGE_REFRESH, 1u, 7, 1, 9, 10);
+        Boot.Message(core, EMsgCmdID.CMD_COMPETION_REPLY, (int)SpurtData.ACTIVITY_TYPE, 1, InAnHour(), 1u, 7, 1, 2, 10);
+        Boot.Message(core, EMsgCmdID.CMD_COMPETION_MERGE_REFRESH, 1u, 7, 1, 9, 10);
         Assert.Equal(9, SpurtRewardManager.Instance().GetActivityData(7).cur_);
-        Message(core, EMsgCmdID.CMD_COMPETION_DRAW_REPLY, 7, 3);
+        Boot.Message(core, EMsgCmdID.CMD_COMPETION_DRAW_REPLY, 7, 3);
         Assert.Equal("已经领取，不能重复领取", Flash());
     }
 
@@ -213,7 +195,7 @@ public class ShopsTests
         EldaRaCore core = Lobby();
         Boot.Sent();
         // one commerce activity each: id, type, open, end, one unit (guid 4, progress 2, state 1)
-        Message(core, EMsgCmdID.CMD_COMMERCE_ACT_TOP_STAT, 2u,
+        Boot.Message(core, EMsgCmdID.CMD_COMMERCE_ACT_TOP_STAT, 2u,
             11, (int)GameClient.ActivityType.VipDay, 1, InAnHour(), 1u, 4, 2, 1,
             12, (int)GameClient.ActivityType.Consume, 1, InAnHour(), 1u, 5, 7, (int)ECostReturnState.Complete);
         Assert.Equal(2, VipDayManager.Instance().GetCurValue(4));
@@ -245,7 +227,7 @@ public class ShopsTests
     {
         EldaRaCore core = Lobby();
         long begin = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 86400L, 0);
+        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 86400L, 0);
         Assert.True(TimeLimitDiscountMgr.Instance().Opened(GameClient.ActivityType.TIME_LIMIT_DISCOUNT));
         WelfareSysManager.getInstance().show();
         WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
@@ -257,15 +239,15 @@ public class ShopsTests
     public void S9_TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
     {
         EldaRaCore core = Lobby();
-        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
         Boot.Click("Button_Groupon");
         Assert.Contains("getGroupPurchaseInfo", Boot.Sent());
 
-        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_INFO, 3600L, 1, 10, 2, 80, 100, 25);
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_INFO, 3600L, 1, 10, 2, 80, 100, 25);
         Assert.NotNull(Boot.Find("GrouponSys(Clone)"));
 
         // bought without the diamonds: the shortage prompt, no reward
-        Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_BUY_ITEM, -2, 10, 2, 80, 100, 25);
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_BUY_ITEM, -2, 10, 2, 80, 100, 25);
         Assert.NotNull(Boot.Find("TipWindowDialog"));
         Assert.Null(Boot.Find("RewardBoxDialog"));
     }
@@ -276,10 +258,10 @@ public class ShopsTests
         EldaRaCore core = Lobby();
         // the claiming stage (2), day 3, two days saved: 100 not drawn, 50 drawn
         object[] info = { 2, 1, 3, 3600L, 2, 100L, (byte)0, 50L, (byte)1 };
-        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
+        Boot.Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
         Boot.Click("Button_RedPacketRebate");
         Assert.Contains("getRedPacketRebateInfo", Boot.Sent());
-        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
+        Boot.Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
 
         GameObject panel = Boot.Find("RedPacketRebateSysPanel(Clone)");
         Assert.Equal("150", Text("Label_leiji_num"));
@@ -289,7 +271,7 @@ public class ShopsTests
         UICamera.Click(panel.GetGameObjectByName("0"));
         EngineLoop.RunFrames(2);
         Assert.Equal(new[] { "drawRedPacketRebateReward 0" }, Boot.Sent());
-        Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_DRAW, 4, 0);
+        Boot.Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_DRAW, 4, 0);
         Assert.Equal("已经领取", Flash());
     }
 
@@ -341,7 +323,7 @@ public class ShopsTests
         BackflowShopSys.GetIns().OpenUI();
         EngineLoop.RunFrames(5);
         Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
-        Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
+        Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
         Assert.Equal("120", Text("lb_flowScore"));
     }
 }

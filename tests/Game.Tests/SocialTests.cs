@@ -225,25 +225,6 @@ public class SocialTests : IDisposable
         Assert.Empty(Boot.Sent());
     }
 
-    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
-    static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
-    {
-        var bytes = new List<byte>();
-        bytes.AddRange(BitConverter.GetBytes(0));
-        bytes.AddRange(BitConverter.GetBytes((ushort)1));
-        bytes.AddRange(BitConverter.GetBytes((int)cmd));
-        foreach (object field in fields)
-        {
-            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is float f ? BitConverter.GetBytes(f)
-                : field is string text ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
-        }
-        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
-        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
-        Boot.Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
-        Marshal.FreeHGlobal(data);
-        EngineLoop.RunFrames(5);
-    }
-
     // O4: the friend screen's call-back list shows the QQ friends that the core marks as lapsed;
     // calling one asks the core for a code, which its answer hands back.
     [Fact]
@@ -263,7 +244,7 @@ public class SocialTests : IDisposable
         Assert.True(UICamera.Click(list.GetGameObjectByName("btn_call")));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "friendCallback qian" }, Boot.Sent());
-        Message(core, EMsgCmdID.CMD_REPORT_SQ_INVITE_INFO, 1, "qian", "CODE42");
+        Boot.Message(core, EMsgCmdID.CMD_REPORT_SQ_INVITE_INFO, 1, "qian", "CODE42");
         Assert.Equal("CODE42", SummonFriendsSys.GetIns().CbFriendsCDK["qian"]);
     }
 
@@ -274,11 +255,11 @@ public class SocialTests : IDisposable
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
-        Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
+        Boot.Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
         Boot.Click("Button_RegressionPack", 30);
         Assert.False(Boot.Find("Button_Target").GetGameObjectByName("Button_Friend").activeSelf);
 
-        Message(core, EMsgCmdID.CMD_SQ_INVITE_CALLBACK, 1, "qian");
+        Boot.Message(core, EMsgCmdID.CMD_SQ_INVITE_CALLBACK, 1, "qian");
         Assert.Equal("qian", GameClient.game_client_.bind_friend_open_id_);
         Assert.Null(Boot.Find("BindFriendSys"));
     }
