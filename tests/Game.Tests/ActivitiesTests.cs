@@ -378,16 +378,28 @@ public class ActivitiesTests
     }
 
     // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
-    // the table; their back button closes them.
+    // the table (a slot placed in the list's art, which the repository lacks). The one picked
+    // listens after 4 s; one shake, then the valid 3 s, asks the core for the reward, whose
+    // answer (50 of reward type 1, status 0) shows with her shake line; the back button closes all.
     [Fact]
     public void TheShakeEventOpensTheBeautiesOfItsTable()
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_Beauty"));
         Boot.Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
+        new GameObject("Beauty1").AddComponent<UISprite>().transform.parent =
+            core.GetResourceMgr().GetResourceByPath<GameObject>("LobbySys/LobbyBeautyList").transform.Find("Beautys");
 
         Boot.Click("Button_Beauty", 30);
-        Assert.NotNull(Boot.Find("Beautys"));
+        Boot.Click("Beauty1");
+        EngineLoop.RunFrames(5, 1f);
+        Input.SetAcceleration(Vector3.up * 3);
+        EngineLoop.Step();
+        Input.SetAcceleration(Vector3.zero);
+        EngineLoop.RunFrames(20, 0.25f);
+        Assert.Equal(new[] { "shakeReceiveReward 1" }, Boot.Sent());
+        Boot.Message(core, EMsgCmdID.CMD_GET_SHAKE_REWARD, 1, 0, 50, 1, 0, 1);
+        Assert.True(Boot.Shows("50") && Boot.Shows("好运来了"));
         Boot.Click("Button_Back");
         Assert.Null(Boot.Find("Beautys"));
     }
