@@ -498,6 +498,7 @@ public class HeroScreensTests
         Boot.PlaceLobbyLevel();
         EldaRaCore core = PetInfo();
         core.pet_bag_.getGamePet(70).pet_data_.normalModelRes_ = "Pet_Cat";
+        PreserveSetting.GetInstance().PetFollow = -1; // the setting is kept on disk: no pet follows yet
         Boot.Click("Toggle_SetFollow");
         PetFollower follower = UnityEngine.Object.FindObjectOfType<PetFollower>();
         Assert.Equal(CommonBuildingsMgr.getInstance().getMyPlayer().ObjName, follower.m_target.name);
