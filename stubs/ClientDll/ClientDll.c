@@ -831,7 +831,21 @@ void *getLuckRewardInfo(int a0, int a1, int a2) { return 0; }
 int getExpeditionMaxTotalStar(int a) { return 0; }
 void getExpeditionRewardedStar(int a0, int *a1) { }
 int showExpeditionStarRewardByGuid(int a0, int *a1, void **a2) { return 0; }
-void *getChallegeInfo(void) { return 0; }
+/* The player's arena record, which the core holds for the player: none until a host puts it with
+ * putChallegeInfo (not part of ClientDll, as putGlobalVar), kept with a copy of its signature; NULL
+ * forgets it. */
+#pragma pack(push, 4)
+struct challege_player { int rank, challege_remain_times, dailiy_grade_rewards, daily_grade; double next_challegable_time;
+    long long vec_worship[10]; char *sign; long long worshiped_times; int rank_rewards, history_best_rank; };
+#pragma pack(pop)
+static struct challege_player challege_player;
+static int challege_player_set;
+void putChallegeInfo(const struct challege_player *player)
+{
+    challege_player_set = player != 0;
+    if (player != 0) { challege_player = *player; if (player->sign != 0) challege_player.sign = strdup(player->sign); }
+}
+void *getChallegeInfo(void) { return challege_player_set ? &challege_player : 0; }
 void *getFightRankConfig(const char *a) { return 0; }
 void *getFortuneGiftData(int a) { return 0; }
 int getFortuneGiftDataIds(int *a) { return 0; }

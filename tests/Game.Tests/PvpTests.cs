@@ -145,6 +145,23 @@ public class PvpTests
     }
 
     [Fact]
+    public void APlayerRankedBelowTwentyWorshipsATopTenPlayerAndIsRefusedOnceTheCoreRecordsIt()
+    {
+        EldaRaCore core = Boot.ToLobby("Liu", ("PlayerDBId", 7));
+        // the core's arena record of the player: rank 50, no one worshipped yet
+        Boot.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[10] });
+        OpenArena(core);
+        Boot.Click("Btn_WorShip");
+        Assert.Contains("challegeWorship 9", Boot.Sent());
+
+        // the core has recorded the worship of player 9: the button still standing is refused
+        Boot.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[] { 9, 0, 0, 0, 0, 0, 0, 0, 0, 0 } });
+        Boot.Click("Btn_WorShip");
+        Assert.True(Boot.Shows("已经膜拜过该玩家"));
+        Assert.DoesNotContain("challegeWorship 9", Boot.Sent());
+    }
+
+    [Fact]
     public void TheLeaderboardShowsTheArenasBoardFirstAndAsksEachBoardByItsNumber()
     {
         EldaRaCore core = Boot.ToLobby();
