@@ -367,8 +367,20 @@ public class FamilyTests : IDisposable
             core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "Robber3" });
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
+        // the line-up's six slots and the states of a slot and of a listed hero (its art, not in the
+        // repository), and the player's own hero in the bag
+        foreach (var (prefab, holder, count) in new[] { ("PVPHeroChooseSys_New", "MineList", 6), ("HeroInSlot", "State", 9), ("HeroInList", "State", 5) })
+            for (int i = 0; i < count; i++) new GameObject(holder + i).transform.SetParent(Resources.Load<GameObject>("PVPHeroChooseSys/" + prefab).transform.Find(holder));
+        int leader = core.getPlayerCardSid();
+        core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
         Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(core.local_client_id_, 0);
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.RobberHeroChooseSys); // the line-up for the fight
+        SentUntil("requestScene FamilyRobberScene"); // the line-up for the fight asks for the robbers' scene
+        Assert.Equal(ESubSys.RobberHeroChooseSys, core.CurSubSys);
+        // started: the line-up, then the fight; the core's answer, the robber's field, opens the battle
+        Boot.Click("NextBtn");
+        Assert.Equal(new[] { "unequipCard 2 0", "equipCard 2 " + leader + " 11", "familyStartFightRobber " }, Boot.Sent());
+        core.HandleCreateFieldCmd(new GameClient.SFightFieldData { field_id_ = 501 }, 0, 0, 0);
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.FIELD);
     }
 
     [Fact]
