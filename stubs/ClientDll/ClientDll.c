@@ -241,7 +241,23 @@ int getFieldBossSkills(int a0, int a1, int *a2) { return 0; }
 void *getActivityFieldAward(int a) { return 0; }
 int getFightFieldDropItems(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
 int getSmartNameList(int a0, void **a1) { return 0; }
-void *getEuipSmartName(int a) { return 0; }
+/* The player's equipped title (its name and texts), which the core learns from the server: none until a
+ * host puts one with putEuipSmartName (not part of ClientDll, as putGlobalVar), kept with copies of its
+ * texts; NULL forgets it. */
+#pragma pack(push, 4)
+struct smart_name_data { char *smart_name; int name_id; char *name_desc, *name_get_desc; };
+#pragma pack(pop)
+static struct smart_name_data euip_smart_name;
+static int euip_smart_name_set;
+void putEuipSmartName(const struct smart_name_data *data)
+{
+    euip_smart_name_set = data != 0;
+    if (data == 0) return;
+    euip_smart_name = *data;
+    char **texts[] = { &euip_smart_name.smart_name, &euip_smart_name.name_desc, &euip_smart_name.name_get_desc };
+    for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+void *getEuipSmartName(int a) { return euip_smart_name_set ? &euip_smart_name : 0; }
 unsigned char getSmartNameActiveType(int a0, int a1) { return 0; }
 void *getSmartNameData(int a) { return 0; }
 void *getSQuestData(int a) { return 0; }

@@ -8,8 +8,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static GameClient;
 
-// Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby
-// (Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
+// Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby, its
+// level placed (Boot.PlaceLobbyLevel, Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
 // the commands it sends read from the core stand-in and the core's answers delivered through
 // GameClientAdapter's callbacks.
 [Collection("GameClient")]
@@ -23,6 +23,7 @@ public class MiniGamesTests : IDisposable
 
     public MiniGamesTests()
     {
+        Boot.PlaceLobbyLevel();
         m_core = Boot.ToLobby();
         m_core.player_.player_level_ = 60;
         m_core.player_.money_ = 1000;
@@ -370,10 +371,12 @@ public class MiniGamesTests : IDisposable
     }
 
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
-    // and the robbery log; the own answer shows the mine's state, and the log gets a row a robbery.
+    // and the robbery log; the own answer shows the mine's state, the own area the player's figure
+    // under the title the core holds, and the log gets a row a robbery.
     [Fact]
     public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
     {
+        Boot.putEuipSmartName(new SSmartNameData { smart_name_ = "矿王" });
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_CRYPT));
         Frames();
         Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);
@@ -386,9 +389,12 @@ public class MiniGamesTests : IDisposable
         Assert.True(Shows("服务器玩家挖矿数据未获取"));
 
         // the player's own miner (a search of kind 0)
-        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, 0, Native(new SMineMiner_Pack { p_id_ = 7, lev_ = 60, playerName_ = "Liu" }), new IntPtr[8]);
+        Core<ClientImport.ThandleSearchMinersRsp>("set_handleSearchMinersRsp")(m_core.local_client_id_, 0, Native(new SMineMiner_Pack { p_id_ = 7, lev_ = 60, prof_ = (int)EPlayerProfession.Player_Boy01, playerName_ = "Liu" }), new IntPtr[8]);
         Frames();
         Assert.Equal("可以开采", Label("Label_Info"));
+        Click("Button_Mine");
+        Frames(60);
+        Assert.True(Shows("矿王"));
 
         var logs = new IntPtr[20];
         logs[0] = Native(new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 });
