@@ -12,6 +12,7 @@
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
 // putChallegeInfo); no
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData, putEuipSmartName); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
@@ -51,6 +52,7 @@ public static class Boot
         putLoyalData(null, 0, 0, null, 0, 0, 0);
         putFashionData(0);
         putChallegeInfo(null);
+        putEuipSmartName(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -216,6 +218,9 @@ public static class Boot
     // The player's arena record, as getChallegeInfo gives it.
     [DllImport("ClientDll")]
     public static extern void putChallegeInfo(GameClient.SChallegePlayer player);
+    // The player's equipped title, as getEuipSmartName gives it.
+    [DllImport("ClientDll")]
+    public static extern void putEuipSmartName(GameClient.SSmartNameData title);
 
     // A server message as the core hands it on: line 0, a module, the command id, then the fields.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
