@@ -762,7 +762,8 @@ public abstract partial class GameClient
 		public long[] vec_worship_;
 		public string sign_;
 		public long worshiped_times_;
-		public int rank_rewards_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public int[] rank_rewards_;
 		public int history_best_rank_;
 	}
 
