@@ -755,7 +755,8 @@ public abstract partial class GameClient
 	{
 		public int rank_;
 		public int challege_remain_times_;
-		public int dailiy_grade_rewards_;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+		public int[] dailiy_grade_rewards_;
 		public int daily_grade_;
 		public double next_challegable_time_;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]

@@ -851,7 +851,7 @@ int showExpeditionStarRewardByGuid(int a0, int *a1, void **a2) { return 0; }
  * putChallegeInfo (not part of ClientDll, as putGlobalVar), kept with a copy of its signature; NULL
  * forgets it. */
 #pragma pack(push, 4)
-struct challege_player { int rank, challege_remain_times, dailiy_grade_rewards, daily_grade; double next_challegable_time;
+struct challege_player { int rank, challege_remain_times, dailiy_grade_rewards[10], daily_grade; double next_challegable_time;
     long long vec_worship[10]; char *sign; long long worshiped_times; int rank_rewards[10], history_best_rank; };
 #pragma pack(pop)
 static struct challege_player challege_player;
