@@ -156,7 +156,6 @@ void *getSPlayerExpData(int a)
     return 0;
 }
 void *getSCardExpData(int a) { return 0; }
-void *getSCardData(int a) { return 0; }
 int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }
 void *getDefaultSkill(int a0, int a1) { return 0; }
 void *getSSkillData(int a0, unsigned char a1) { return 0; }
@@ -1484,3 +1483,27 @@ CALLBACK(set_handleConquerShareVideo)
 CALLBACK(set_handleConquerShopInfo)
 CALLBACK(set_handleConquerShopBuy)
 CALLBACK(set_handleConquerSyncPeakInfo)
+/* The core's card table (by the card's sid): none is loaded until a host puts one with putCardData
+ * (not part of ClientDll), with its model's resource and its other fields empty; a sid of 0 forgets them all. */
+#pragma pack(push, 4)
+struct card_data { int card_sid; unsigned char attack_type; const char *card_name, *card_icon, *ai_card_icon, *atlas_name, *card_res;
+    int monster_type; const char *card_short_desc; int talent; unsigned short fragment_id; int attribute_id; unsigned char force_type;
+    const char *card_desc; int init_star, card_sex; };
+#pragma pack(pop)
+static struct card_data cards[16];
+static char card_res[16][64];
+static int card_count;
+void putCardData(int sid, const char *res)
+{
+    if (sid == 0) { card_count = 0; return; }
+    if (card_count == sizeof cards / sizeof cards[0]) return;
+    memset(&cards[card_count], 0, sizeof cards[0]);
+    strncpy(card_res[card_count], res, sizeof card_res[0] - 1);
+    cards[card_count].card_res = card_res[card_count];
+    cards[card_count++].card_sid = sid;
+}
+void *getSCardData(int a)
+{
+    for (int i = 0; i < card_count; i++) if (cards[i].card_sid == a) return &cards[i];
+    return 0;
+}

@@ -10,7 +10,8 @@
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData); no
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
+// putCardData); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
@@ -49,6 +50,7 @@ public static class Boot
         putEquipConf(0, 0, 0, null, null, null);
         putLoyalData(null, 0, 0, null, 0, 0, 0);
         putFashionData(0);
+        putCardData(0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -85,6 +87,18 @@ public static class Boot
         Marshal.StructureToPtr(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = playerName }, player, false);
         Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, playerName);
         Core<ClientImport.ThandleUserData>("set_handleUserData")(core.local_client_id_, player, playerName);
+    }
+
+    // The player's leader card, as the native core adds it at login: its row in the core's card table,
+    // then the card through the add-card callback. ToLobby leaves it out (the other areas' tests count
+    // the bag without it); its star level 0 keeps it out of the active heroes, whose equipment checks
+    // read slots the core stand-in holds none of.
+    public static void LeaderCard(EldaRaCore core)
+    {
+        putCardData(core.getPlayerCardSid(), "Leader");
+        IntPtr card = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SGameCard>());
+        Marshal.StructureToPtr(new GameClient.SGameCard { card_sid_ = core.getPlayerCardSid(), pskills_ = new IntPtr[4], pequips_ = new IntPtr[6], card_level_ = 1 }, card, false);
+        Core<ClientImport.ThandleAddCard>("set_handleAddCard")(core.local_client_id_, card);
     }
 
     // Frames until done holds (a little real time between them, for the files and the local
@@ -210,6 +224,10 @@ public static class Boot
     // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
     [DllImport("ClientDll")]
     public static extern void putFashionData(int guid);
+
+    // A card of the core's card table, as getSCardData gives it by its sid, with its model's resource.
+    [DllImport("ClientDll")]
+    public static extern void putCardData(int sid, string res);
 
     // A server message as the core hands it on: line 0, a module, the command id, then the fields.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)

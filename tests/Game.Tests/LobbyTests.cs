@@ -38,16 +38,16 @@ public class LobbyTests
     {
         EldaRaCore core = Boot.ToLobby();
         Assert.NotNull(Boot.Find("LobbySystem"));
+        Boot.LeaderCard(core);
+        LazyUpMgr.GetInstance().CheckLazyUpEvent(); // the lobby's refresh of its reminders
     }
 
-    // B8: the head opens the settings with the player's record and the leader's card (as the core's
-    // card table puts it in the bag; the core stand-in holds none), the figure table blank.
+    // B8: the head opens the settings with the player's record and the leader's card, the figure table blank.
     [Fact]
     public void TheHeadInTheLobbyOpensTheSettings()
     {
         EldaRaCore core = Boot.ToLobby();
-        int sid = core.getPlayerCardSid();
-        core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = sid }, game_card_ = new GameClient.SGameCard { card_sid_ = sid, card_level_ = 1 } });
+        Boot.LeaderCard(core);
         Boot.Click("Sprite_HeadIcon");
         Assert.Equal(ESubSys.SettingSys, core.CurSubSys);
         Assert.Equal("Liu", Boot.Find("Label_LeadName").GetComponent<UILabel>().text);
