@@ -12,6 +12,7 @@
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
 // putChallegeInfo, putEuipSmartName); no
+// putCardData); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
@@ -52,6 +53,7 @@ public static class Boot
         putFashionData(0);
         putChallegeInfo(null);
         putEuipSmartName(null);
+        putCardData(0, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -88,6 +90,18 @@ public static class Boot
         Marshal.StructureToPtr(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = playerName }, player, false);
         Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, playerName);
         Core<ClientImport.ThandleUserData>("set_handleUserData")(core.local_client_id_, player, playerName);
+    }
+
+    // The player's leader card, as the native core adds it at login: its row in the core's card table,
+    // then the card through the add-card callback. ToLobby leaves it out (the other areas' tests count
+    // the bag without it); its star level 0 keeps it out of the active heroes, whose equipment checks
+    // read slots the core stand-in holds none of.
+    public static void LeaderCard(EldaRaCore core)
+    {
+        putCardData(core.getPlayerCardSid(), "Leader");
+        IntPtr card = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SGameCard>());
+        Marshal.StructureToPtr(new GameClient.SGameCard { card_sid_ = core.getPlayerCardSid(), pskills_ = new IntPtr[4], pequips_ = new IntPtr[6], card_level_ = 1 }, card, false);
+        Core<ClientImport.ThandleAddCard>("set_handleAddCard")(core.local_client_id_, card);
     }
 
     // Frames until done holds (a little real time between them, for the files and the local
@@ -220,6 +234,9 @@ public static class Boot
     // The player's equipped title, as getEuipSmartName gives it.
     [DllImport("ClientDll")]
     public static extern void putEuipSmartName(GameClient.SSmartNameData title);
+    // A card of the core's card table, as getSCardData gives it by its sid, with its model's resource.
+    [DllImport("ClientDll")]
+    public static extern void putCardData(int sid, string res);
 
     // A server message as the core hands it on: line 0, a module, the command id, then the fields.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
