@@ -291,7 +291,7 @@ public class HeroScreensTests
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
     // get, his star's row and the rows of the equipment he wears; the bag's button opens his detail screen (or its equipment tab).
-    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade")
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade", Action placeArt = null)
     {
         int sid = hero.card_data_.card_sid_;
         hero.equips_ ??= new List<GameClient.Equip>();
@@ -308,6 +308,7 @@ public class HeroScreensTests
             Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
         }
         core.card_bag_.addGameCard(hero);
+        placeArt?.Invoke();
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
         Boot.Click(button, 30);
@@ -408,14 +409,27 @@ public class HeroScreensTests
     }
 
     // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
+    // The awaken tab (the art's Menus given its strengthen and awaken tabs) opens from level 30 and awakens it.
     [Fact]
     public void E2_AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
     {
-        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
+        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip", () =>
+        {
+            Transform menus = Resources.Load<GameObject>("CardInfoSys/CardInfoWeaponPanel").transform.Find("Menus");
+            for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("TabBtn"), menus).name = "TabBtn_" + i;
+        });
         Boot.Sent();
         Assert.True(Boot.Shows("+1"));
         Boot.Click("Button_Intensify");
         Assert.Equal(new[] { "equipStrengthen 1001 0 1 1" }, Boot.Sent());
+
+        Assert.True(UICamera.Click(Boot.Find("TabBtn_1").GetGameObjectByName("Sprite")));
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("30级开启"));
+        GameClient.game_client_.player_.player_level_ = 30;
+        Assert.True(UICamera.Click(Boot.Find("TabBtn_1").GetGameObjectByName("Sprite")));
+        Boot.Click("Button_Awake");
+        Assert.Equal(new[] { "equipAwaken 1001 0 0" }, Boot.Sent());
     }
 
     // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
