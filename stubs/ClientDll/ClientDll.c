@@ -693,7 +693,32 @@ int getWeaponQualityItem(int a0, void **a1)
         }
     return 0;
 }
-int getWeaponTalentItem(int a0, int a1, int a2, void **a3) { return 0; }
+/* The core's artifact talent trees (five pages of five lines of five talents), each talent's level and
+ * exp, and its table row (a text and its first level's exp and value): no page is loaded until a host
+ * puts a talent with putWeaponTalent (not part of ClientDll), the page's others then locked (level -1);
+ * a page of -1 forgets them all. */
+struct weapon_talent_level { int line, attr, level, exp; };
+struct weapon_talent_row { int max_exp, value; };
+static struct { int held; struct weapon_talent_level levels[25]; const char *descs[25]; struct weapon_talent_row rows[25]; } weapon_talents[5];
+void putWeaponTalent(int page, const struct weapon_talent_level *talent, const char *desc, const struct weapon_talent_row *row)
+{
+    if (page < 0 || page >= 5) { memset(weapon_talents, 0, sizeof weapon_talents); return; }
+    for (int i = 0; i < 25 && !weapon_talents[page].held; i++)
+    {
+        weapon_talents[page].levels[i].line = i / 5; weapon_talents[page].levels[i].attr = i % 5;
+        weapon_talents[page].levels[i].level = -1; weapon_talents[page].descs[i] = "";
+    }
+    weapon_talents[page].held = 1;
+    int i = talent->line * 5 + talent->attr;
+    weapon_talents[page].levels[i] = *talent; weapon_talents[page].descs[i] = strdup(desc); weapon_talents[page].rows[i] = *row;
+}
+int getWeaponTalentItem(int a0, int a1, int a2, void **a3)
+{
+    if (a0 < 0 || a0 >= 5 || !weapon_talents[a0].held || a1 < 0 || a1 >= 5 || a2 < 0 || a2 >= 5) return 0;
+    a3[0] = a3[2] = (void *)weapon_talents[a0].descs[a1 * 5 + a2];
+    a3[3] = &weapon_talents[a0].rows[a1 * 5 + a2];
+    return 1;
+}
 int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
 int getFarmInfo(int a0, int *a1, void **a2) { return 0; }
 int getStealLog(int a0, int *a1, void **a2) { return 0; }
@@ -701,7 +726,12 @@ int getMuckLog(int a0, int *a1, void **a2) { return 0; }
 int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
 void *getFarmBufferTable(int a) { return 0; }
 float getEnhanceParama(int a0, unsigned char a1) { return 0; }
-int getWeaponTalentLevelAttr(int a0, int a1, void **a2) { return 0; }
+int getWeaponTalentLevelAttr(int a0, int a1, void **a2)
+{
+    if (a1 < 0 || a1 >= 5 || !weapon_talents[a1].held) return 0;
+    for (int i = 0; i < 25; i++) a2[i] = &weapon_talents[a1].levels[i];
+    return 1;
+}
 int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5)
 {
     if (weapon_quality_count == 0) return 0;

@@ -10,7 +10,7 @@
 // its activity index, a hero's equipment slots and its other tables are empty until a test puts
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData); no
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData, putWeaponTalent); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
@@ -49,6 +49,7 @@ public static class Boot
         putEquipConf(0, 0, 0, null, null, null);
         putLoyalData(null, 0, 0, null, 0, 0, 0);
         putFashionData(0);
+        putWeaponTalent(-1, null, null, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -210,6 +211,10 @@ public static class Boot
     // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
     [DllImport("ClientDll")]
     public static extern void putFashionData(int guid);
+
+    // A talent of the core's artifact talent tree on that page, its text and its first level's row.
+    [DllImport("ClientDll")]
+    public static extern void putWeaponTalent(int page, GameClient.SSpeWeaponTalentLevel talent, string desc, GameClient.WeaponTalentAttrLevel row);
 
     // A server message as the core hands it on: line 0, a module, the command id, then the fields.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
