@@ -12,6 +12,7 @@
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
 // putChallegeInfo, putEuipSmartName, putCardData); no
+// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData, putWeaponTalent); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
@@ -53,6 +54,7 @@ public static class Boot
         putChallegeInfo(null);
         putEuipSmartName(null);
         putCardData(0, null);
+        putWeaponTalent(-1, null, null, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -236,6 +238,9 @@ public static class Boot
     // A card of the core's card table, as getSCardData gives it by its sid, with its model's resource.
     [DllImport("ClientDll")]
     public static extern void putCardData(int sid, string res);
+    // A talent of the core's artifact talent tree on that page, its text and its first level's row.
+    [DllImport("ClientDll")]
+    public static extern void putWeaponTalent(int page, GameClient.SSpeWeaponTalentLevel talent, string desc, GameClient.WeaponTalentAttrLevel row);
 
     // A server message as the core hands it on: line 0, a module, the command id, then the fields.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
