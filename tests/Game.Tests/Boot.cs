@@ -11,8 +11,7 @@
 // a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
 // putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
 // putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
-// putChallegeInfo, putEuipSmartName, putCardData); no
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData, putWeaponTalent); no
+// putChallegeInfo, putEuipSmartName, putCardData, putWeaponTalent); no
 // family activity is on until a test puts one (putFamilyActivityOpen).
 using System;
 using System.Collections.Generic;
