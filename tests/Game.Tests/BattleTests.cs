@@ -446,6 +446,13 @@ public class BattleTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
         m_core.player_.play_point_ = 10;
+        FightFromThePrepareScreen();
+    }
+
+    // The prepare screen's fight goes to the formation, whose start asks the core for the node;
+    // the core's field opens the battle.
+    void FightFromThePrepareScreen()
+    {
         Assert.True(UICamera.Click(Active("Button_Fight")));
         Frames(30);
         m_sent.Clear();
@@ -456,6 +463,7 @@ public class BattleTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
     }
+
     // The activity hunting grounds, opened through their lock check: the core's scene 301, open all
     // day, shows its boss and its field; the field goes through the prepare screen and the
     // formation, whose start asks the core for the node, and the core's field opens the battle.
@@ -477,14 +485,6 @@ public class BattleTests : IDisposable
         Assert.True(UICamera.Click(Active("ActivityScenePanel/Grid").transform.GetChild(0).gameObject));
         Frames(30);
         Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
-        Assert.True(UICamera.Click(Active("Button_Fight")));
-        Frames(30);
-        m_sent.Clear();
-        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
-        Frames(2);
-        Assert.Contains("requestNode 1", m_sent);
-        m_core.HandleCreateFieldCmd(new GameClient.SFightFieldData { field_id_ = FieldId }, 0, 0, 0);
-        Frames(30);
-        Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
+        FightFromThePrepareScreen();
     }
 }
