@@ -66,11 +66,6 @@ public class ActivitiesTests
         return core;
     }
 
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
-    }
-
     // A1: the lobby's reward button asks the core for the competitive activities and opens the
     // welfare hub; its back button closes it.
     [Fact]
@@ -99,7 +94,7 @@ public class ActivitiesTests
         EngineLoop.RunFrames(5);
 
         Boot.Click("Button_OnlineReward", 60);
-        Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Text("Label_TotalTime"));
+        Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Boot.Text("Label_TotalTime"));
         Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 600" }, Boot.Sent());
     }
 
@@ -114,7 +109,7 @@ public class ActivitiesTests
         EngineLoop.RunFrames(5);
 
         Boot.Click("Button_OpenActivity", 30);
-        Assert.Equal("01:00:00", Text("Label_Countdown"));
+        Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
     }
@@ -131,7 +126,7 @@ public class ActivitiesTests
         EngineLoop.RunFrames(5);
 
         Boot.Click("Button_FestiCarnival", 30);
-        Assert.Equal("01:00:00", Text("Label_Countdown"));
+        Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("Label_Countdown"));
     }
@@ -144,7 +139,7 @@ public class ActivitiesTests
         Lobby(("IDIPZeroProfitFlag", 1), ("IDIPZeroProfitEndTime", GameClient.getDateSec() + 3600));
 
         Boot.Click("Button_ZeroReward");
-        Assert.StartsWith("00:59:5", Text("Label_Time"));
+        Assert.StartsWith("00:59:5", Boot.Text("Label_Time"));
         Boot.Click("Sprite_BlackBg");
         Assert.Null(Boot.Find("Label_Time"));
     }
@@ -180,8 +175,8 @@ public class ActivitiesTests
         Assert.Equal(new[] { "praylotsmsg 3 0" }, Boot.Sent());
         // 2 of 5 lots drawn, 120 points, first in the ranking
         CommonMessage(core, GameClient.EDll2CS.EDll2CS_RefreshPrayLots, 2, 5, 120, 0, 1);
-        Assert.Equal("120", Text("lb_currScore"));
-        Assert.Equal("1", Text("lb_rankingNum"));
+        Assert.Equal("120", Boot.Text("lb_currScore"));
+        Assert.Equal("1", Boot.Text("lb_rankingNum"));
 
         Boot.Click("Btn_Sortition");
         Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
@@ -199,8 +194,8 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 1, now - 60, now + 3600, 3600L, 30, 900, 0, 0);
 
         Boot.Click("Button_TimeGod");
-        Assert.Equal("30", Text("Label_PlayerScore"));
-        Assert.Equal("900", Text("Label_ServerScore"));
+        Assert.Equal("30", Boot.Text("Label_PlayerScore"));
+        Assert.Equal("900", Boot.Text("Label_ServerScore"));
         Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_GOD_CARD_INFO, 0);
         Assert.Null(Boot.Find("Label_PlayerScore"));
         Assert.Null(Boot.Find("Button_TimeGod"));
@@ -220,7 +215,7 @@ public class ActivitiesTests
         Boot.Click("Button_DropItemRanking", 30);
         Assert.Equal(new[] { "getDropRankActivityInfo", "handleBillBoardTop", "getSortTop 5" }, Boot.Sent().Take(3));
         Boot.Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, 1, 0, now - 60, now + 3600, now, 0L, 7, 12, 0);
-        Assert.Equal("12", Text("Label_HaveItemCount"));
+        Assert.Equal("12", Boot.Text("Label_HaveItemCount"));
     }
 
     // The choose-a-reward gift's state as the server sends it: begin, end, state, config, the
@@ -271,7 +266,7 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_BACK_FLOW, 0, "", 1, 7, 1, 2, 3, 0, 0, 0, 0, 0f, 10, now + 86400, (byte)0, (byte)0, 0, 0, 0, 0);
 
         Boot.Click("Button_RegressionPack", 30);
-        Assert.StartsWith("23:5", Text("Label_Countdown"));
+        Assert.StartsWith("23:5", Boot.Text("Label_Countdown"));
 
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("RegressPackPanel"));
@@ -324,7 +319,7 @@ public class ActivitiesTests
         Boot.putSignInData(4, new GameClient.SSignInData { money_num_ = 5 });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_Sign);
-        Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Text("Label_SignNumTips"));
+        Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Boot.Text("Label_SignNumTips"));
         Boot.Click("4");
         Assert.Equal(new[] { "signIn" }, Boot.Sent());
         signIn(core.local_client_id_, 1, 0, 4);
@@ -341,7 +336,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         Boot.putGlobalVar("GV_SignActivityAllDay", 3);
         Boot.putGlobalVar("GV_ActInvalidDay", 7);
-        IntPtr player = Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
+        IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
         Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
@@ -349,18 +344,10 @@ public class ActivitiesTests
         Boot.Click("Btn");
         Assert.Equal(new[] { "getSignActivityReward 1" }, Boot.Sent());
         var rewards = new IntPtr[10];
-        rewards[0] = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        rewards[0] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
         Boot.Core<ClientImport.ThandleSignActReward>("set_handleSignActReward")(core.local_client_id_, 1, rewards);
         EngineLoop.RunFrames(5);
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
-    }
-
-    // A record in native memory, as the core hands it (kept for the test's run).
-    static IntPtr Native<T>(T record)
-    {
-        IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
-        Marshal.StructureToPtr(record, data, false);
-        return data;
     }
 
     // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
@@ -373,8 +360,8 @@ public class ActivitiesTests
 
         Assert.Contains("shopdiscount_time", WelfareTab(core, GameClient.ActivityType.ActivityType_WelfareShopDiscount, "Sale"));
         Boot.Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
-        Assert.Equal("Sale", Text("Label_Description"));
-        Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Text("Label_TimeBeginEnd"));
+        Assert.Equal("Sale", Boot.Text("Label_Description"));
+        Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Boot.Text("Label_TimeBeginEnd"));
     }
 
     // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
@@ -413,7 +400,7 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_ENHANCE_PROMOTION_MESSAGE, 1, now - 60, now + 7200, 7200L, 1, 1);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
-        Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Text("Label_TimeCountDown"));
+        Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Boot.Text("Label_TimeCountDown"));
     }
 
     // A12: the server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for
@@ -426,11 +413,11 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_INFO, 7200L, 1, 5, 1, 0, 3, 1, (byte)2, 0, 10f, 1, (byte)1, 3, 1f);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_ResourceExchange);
-        Assert.Equal("[5aff7d]0/3[-]", Text("Label_Num"));
+        Assert.Equal("[5aff7d]0/3[-]", Boot.Text("Label_Num"));
         Boot.Click("Btn");
         Assert.Equal(new[] { "exchangeItemExchangeRewards 5" }, Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);
-        Assert.Equal("[5aff7d]1/3[-]", Text("Label_Num"));
+        Assert.Equal("[5aff7d]1/3[-]", Boot.Text("Label_Num"));
     }
 
     // A16: the server's activity-points reward (open, two hours left, the table's tier 1 complete)
@@ -445,8 +432,8 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
 
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
-        Assert.Equal("Points", Text("Label_Desc"));
-        Assert.StartsWith("倒计时[32ffd1]:01:59:", Text("Label_Time"));
+        Assert.Equal("Points", Boot.Text("Label_Desc"));
+        Assert.StartsWith("倒计时[32ffd1]:01:59:", Boot.Text("Label_Time"));
         Assert.True(Boot.Shows("Spend 100 points"));
         Boot.Click("Button_Get");
         Assert.Equal(new[] { "getActivityReward " + type + " 1" }, Boot.Sent());
@@ -481,12 +468,12 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_CrossArenaActivity, "Exchange");
-        Assert.Equal("Exchange", Text("Label_Description"));
-        Assert.Equal("剩余次数：3", Text("Label_LastTimes"));
+        Assert.Equal("Exchange", Boot.Text("Label_Description"));
+        Assert.Equal("剩余次数：3", Boot.Text("Label_LastTimes"));
         Boot.Click("Button_Exchange");
         Assert.Equal(new[] { "getDropReward 2" }, Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
-        Assert.Equal("剩余次数：2", Text("Label_LastTimes"));
+        Assert.Equal("剩余次数：2", Boot.Text("Label_LastTimes"));
     }
 
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
@@ -501,7 +488,7 @@ public class ActivitiesTests
         Boot.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on", "7#8");
-        Assert.Equal("Fight on", Text("Label_Description"));
+        Assert.Equal("Fight on", Boot.Text("Label_Description"));
         Assert.True(Boot.Shows("Win 3 fights"));
     }
 
@@ -516,7 +503,7 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_ADDTIMES_ACTIVITY_INFO, 1, now - 60, now + 86400, 86400L, 3, 1, 1, 1, 1);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_AddChallengeCount, "More tries");
-        Assert.Equal("More tries", Text("Label_Description"));
+        Assert.Equal("More tries", Boot.Text("Label_Description"));
         Boot.Click("Button_Go");
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
@@ -532,7 +519,7 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_VARIETY_STORE_INFO, 1, now - 60, now + 86400, 86400L);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_VarietyStore, "New wares");
-        Assert.Equal("New wares", Text("Label_Description"));
+        Assert.Equal("New wares", Boot.Text("Label_Description"));
         Boot.Click("Button_Go", 30);
         Assert.Null(Boot.Find("WelfareSysPanel"));
         Assert.Equal("没有任何商店可以查看", Flash());
@@ -549,7 +536,7 @@ public class ActivitiesTests
         Boot.Core<ClientImport.ThandleDoubleDropActivityData>("set_handleDoubleDropActivityData")(core.local_client_id_, 900, now - 60, now + 7200, 7200, 0);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
-        Assert.Equal("Double drops", Text("Label_Description"));
+        Assert.Equal("Double drops", Boot.Text("Label_Description"));
     }
 
     // A17: the core's index showing the event showcase opens the hub on its picture.
@@ -605,8 +592,8 @@ public class ActivitiesTests
         Boot.Click("Button_FightRank", 30);
         Assert.Contains("fightRankRequest", Boot.Sent());
         FightRankStatus(core);
-        Assert.Equal("5000", Text("Label_MyFightNum"));
-        Assert.Equal("[ffe957]3[-]", Text("Label_MyFightRank"));
+        Assert.Equal("5000", Boot.Text("Label_MyFightNum"));
+        Assert.Equal("[ffe957]3[-]", Boot.Text("Label_MyFightRank"));
         Boot.Click("Btn_Get");
         Assert.Equal(new[] { "fightRankReward 100" }, Boot.Sent());
     }

@@ -261,6 +261,20 @@ public static class Boot
         EngineLoop.RunFrames(5);
     }
 
+    // A record as the core hands it: a pointer to its native copy (kept for the test's run).
+    public static IntPtr Native(object record)
+    {
+        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
+        Marshal.StructureToPtr(record, p, false);
+        return p;
+    }
+
+    // The text of the first active label of that name.
+    public static string Text(string name)
+    {
+        return Find(name).GetComponent<UILabel>().text;
+    }
+
     public static List<string> Sent()
     {
         return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();

@@ -136,11 +136,6 @@ public class EquipScreensTests
         Boot.Sent();
     }
 
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
-    }
-
     static void Click(string parent, string name)
     {
         Assert.True(UICamera.Click(Boot.Find(parent).GetGameObjectByName(name)));
@@ -155,10 +150,10 @@ public class EquipScreensTests
         core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         Open(GameClient.ELimitSystemType.ELST_BAG);
-        Assert.Equal("5", Text("Label_ItemCount"));
+        Assert.Equal("5", Boot.Text("Label_ItemCount"));
 
         Boot.Click("Btn_Sale");
-        Assert.Equal("1/5", Text("Label_SaleCount"));
+        Assert.Equal("1/5", Boot.Text("Label_SaleCount"));
         Click("SaleItemDialog", "Btn_Max");
         Click("SaleItemDialog", "Btn_Sale");
         Assert.Equal(new[] { "sellItem 301 5" }, Boot.Sent());
@@ -173,7 +168,7 @@ public class EquipScreensTests
         EldaRaCore core = Lobby();
         core.Fashion_bag_.addPlayerFashion(new PlayerFashion { id_ = 11, guid_ = 511, state_ = 1 });
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
-        Assert.Equal("Liu", Text("Label_RoleName"));
+        Assert.Equal("Liu", Boot.Text("Label_RoleName"));
         Boot.Click(tab, 20);
         Boot.Sent();
         return core;
@@ -234,8 +229,8 @@ public class EquipScreensTests
         core.player_.coin_ = 1000;
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
         Boot.Click("Toggle4", 20);
-        Assert.Equal("100", Text("OneCount"));
-        Assert.Equal("2/5", Text("FiveCount"));
+        Assert.Equal("100", Boot.Text("OneCount"));
+        Assert.Equal("2/5", Boot.Text("FiveCount"));
 
         Boot.Click("Btn_One");
         Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());

@@ -180,25 +180,13 @@ public class HeroScreensTests
         };
     }
 
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
-    }
-
-    static IntPtr Native(object record)
-    {
-        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
-        Marshal.StructureToPtr(record, p, false);
-        return p;
-    }
-
     // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
     // and its answer reveals the new hero.
     [Fact]
     public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
-        Assert.Equal("可招募", Text("Label_Hero_FragmentInfo"));
+        Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0");
         Boot.Click("Btn_Right");
@@ -220,13 +208,13 @@ public class HeroScreensTests
 
         var items = new IntPtr[50];
         var keys = new IntPtr[50];
-        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
-        keys[0] = Native(1);
+        items[0] = Boot.Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
+        keys[0] = Boot.Native(1);
         Boot.Core<ClientImport.ThandleLotteryActivitySoulBoxData>("set_handleLotteryActivitySoulBoxData")(core.local_client_id_, 0, 0, 1, 0, 120, 1, 3600, items, keys);
         EngineLoop.RunFrames(5);
         Assert.NotNull(Boot.Find("LotteryRewardPanelForSoulbox"));
-        Assert.Equal("再抽1次", Text("Label_Again"));
-        Assert.Equal("120", Text("Label_AgainCost"));
+        Assert.Equal("再抽1次", Boot.Text("Label_Again"));
+        Assert.Equal("120", Boot.Text("Label_AgainCost"));
     }
 
     // R1: one-key equip finds no rune to put on the player's own hero until the core adds one,
@@ -266,8 +254,8 @@ public class HeroScreensTests
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY, Hero(1004, 1));
         var items = new IntPtr[10];
-        items[0] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
-        items[1] = Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
+        items[0] = Boot.Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Item, item_id_ = 30013, num_ = 5 });
+        items[1] = Boot.Native(new GameClient.SLotteryResultItem { type_ = (byte)RewardType.Card, card_id_ = 1004, num_ = 1 });
         Boot.Core<ClientImport.ThandleLotteryResult>("set_handleLotteryResult")(core.local_client_id_, 2, items, 8, 1);
         EngineLoop.RunFrames(10);
 
@@ -458,7 +446,7 @@ public class HeroScreensTests
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         Boot.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
         Resources.Load<GameObject>("GeneralSys/GeneralSys").transform.Find("group1/Team");
-        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
+        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
         core.card_bag_.addGameCard(Hero(1001, 1));
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
         EngineLoop.RunFrames(30);
@@ -484,7 +472,7 @@ public class HeroScreensTests
         core.card_bag_.addGameCard(hero);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
-        Assert.Equal("0/10", Text("Label_Hero_FragmentInfo"));
+        Assert.Equal("0/10", Boot.Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0", 10);
         Assert.Equal(ESubSys.CardPreviewSys, core.CurSubSys);

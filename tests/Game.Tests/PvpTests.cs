@@ -53,24 +53,11 @@ public class PvpTests
         }
     }
 
-    // A record of the core's, in native memory as the core hands it over.
-    static IntPtr Native<T>(T record)
-    {
-        IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
-        Marshal.StructureToPtr(record, ptr, false);
-        return ptr;
-    }
-
     static IntPtr[] Pointers(int size, params IntPtr[] first)
     {
         IntPtr[] all = new IntPtr[size];
         first.CopyTo(all, 0);
         return all;
-    }
-
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
     }
 
     // The labels of the leaderboard's row i.
@@ -168,7 +155,7 @@ public class PvpTests
         Open(GameClient.ELimitSystemType.ELIMITSYSTEM_RANK, "RankingSys");
         Assert.Equal(new[] { "getChallegeTop", "challegeInit" }, Boot.Sent().Where(c => c.Contains("hallege")));
 
-        Boot.Core<ClientImport.ThandleChallegeTop>("set_handleChallegeTop")(core.local_client_id_, 1, Pointers(50, Native(Challenger)));
+        Boot.Core<ClientImport.ThandleChallegeTop>("set_handleChallegeTop")(core.local_client_id_, 1, Pointers(50, Boot.Native(Challenger)));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "Cao", "30级", "1234" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
 
@@ -176,7 +163,7 @@ public class PvpTests
         Boot.Click("Btn_Fanily");
         Assert.Contains("getSortTop 9", Boot.Sent());
         var guild = new GameClient.SBillBoardData { sort_index = 1, playerName_ = "Sun", family_name_ = "Wu", player_fight_ = 5000, billboard_type_ = 9, family_id_ = 3 };
-        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, Pointers(50, Native(guild)));
+        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, Pointers(50, Boot.Native(guild)));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "Wu", "Sun", "5000" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
     }
@@ -194,7 +181,7 @@ public class PvpTests
 
         // the core's sync: the join stage; the screen opens on its apply page
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
         Assert.NotNull(Boot.Find("ConquerApplyUI"));
 
@@ -202,14 +189,14 @@ public class PvpTests
         Assert.Contains("conquerJoin", Boot.Sent());
         Boot.Core<ClientImport.ThandleConquerJoin>("set_handleConquerJoin")(core.local_client_id_, 0, 1, 4);
         EngineLoop.RunFrames(2);
-        Assert.Equal("报名成功", Text("Label_Content"));
+        Assert.Equal("报名成功", Boot.Text("Label_Content"));
         Assert.Contains("conquerGetFormation", Boot.Sent());
 
         Boot.Click("Button_Rank");
         Assert.Contains("conquerSyncRankList", Boot.Sent());
         var me = new SconquerRankList { sort_index = 2, playerName_ = "Liu" };
         var first = new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 };
-        Boot.Core<ClientImport.ThandleConquerRankList>("set_handleConquerRankList")(core.local_client_id_, 0, 1, Native(me), Pointers(50, Native(first)));
+        Boot.Core<ClientImport.ThandleConquerRankList>("set_handleConquerRankList")(core.local_client_id_, 0, 1, Boot.Native(me), Pointers(50, Boot.Native(first)));
         EngineLoop.RunFrames(2);
         Assert.Equal(new[] { "Ma" }, Row(0, "Lable_PlayerName"));
         Assert.Equal("Liu", Boot.Find("MyRankingInfo").transform.Find("Lable_PlayerName").GetComponent<UILabel>().text);
@@ -225,7 +212,7 @@ public class PvpTests
         var rival = new GameClient.Locate_PlayerInfo_Pack { id_ = 9, name_ = "Cao", lev_ = 30, com_fight_ability_ = 1234, family_name_ = "Wei", pet_name_ = "" };
         long[] ends = new long[10];
         ends[0] = end;
-        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, ends, Pointers(10, Native(rival)));
+        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, ends, Pointers(10, Boot.Native(rival)));
         EngineLoop.RunFrames(2);
         Assert.Matches("^(29|30)秒$", Boot.Find("Btn_PK").transform.Find("Label_RemainTime").GetComponent<UILabel>().text);
 
@@ -243,7 +230,7 @@ public class PvpTests
         // a player the core places in the lobby, in the lobby players' scene, listed by the nearby button
         CommonBuildingsMgr.getInstance().SetCurSceneEnum(TGEnum.PlayerSceneEnum.LobbyPlayer);
         var sun = new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" };
-        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, Native(sun));
+        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, Boot.Native(sun));
         Boot.Click("Button_NearBy", 30);
         Boot.Click("RoleInfoItem");
         Boot.Sent();
@@ -296,7 +283,7 @@ public class PvpTests
 
         // an opponent found, and the pick entered: the hero pick against him
         Boot.Core<ClientImport.ThandleStartPvp>("set_handleStartPvp")(core.local_client_id_, 9, 1);
-        Assert.Equal("匹配成功", Text("Label_Match"));
+        Assert.Equal("匹配成功", Boot.Text("Label_Match"));
         Boot.Core<ClientImport.ThandleEnterPvpPick>("set_handleEnterPvpPick")(core.local_client_id_, 1);
         Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
@@ -313,16 +300,16 @@ public class PvpTests
 
         // the join stage with last time's top three: betting is offered
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
-        var top3 = new SConquerPeakTop3Info { top3_ = Pointers(3, Native(new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 })) };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), Native(top3), 0);
+        var top3 = new SConquerPeakTop3Info { top3_ = Pointers(3, Boot.Native(new SconquerRankList { sort_index = 1, playerName_ = "Ma", db_player_id_ = 11 })) };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), Boot.Native(top3), 0);
         EngineLoop.RunFrames(2);
         Boot.Sent();
         Boot.Click("Button_Bet");
         Assert.Contains("conquerGetBetInfo", Boot.Sent());
 
-        var first = new SConquerBetInfo { theOdds_ = 150, info_ = Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }) };
-        var second = new SConquerBetInfo { info_ = Native(new SConquerorInfo { id_ = 12, playerName_ = "Zhang" }) };
-        Boot.Core<ClientImport.ThandleConquerGetBetInfo>("set_handleConquerGetBetInfo")(core.local_client_id_, 0, -1, 100, 200, 2, Pointers(20, Native(first), Native(second)));
+        var first = new SConquerBetInfo { theOdds_ = 150, info_ = Boot.Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }) };
+        var second = new SConquerBetInfo { info_ = Boot.Native(new SConquerorInfo { id_ = 12, playerName_ = "Zhang" }) };
+        Boot.Core<ClientImport.ThandleConquerGetBetInfo>("set_handleConquerGetBetInfo")(core.local_client_id_, 0, -1, 100, 200, 2, Pointers(20, Boot.Native(first), Boot.Native(second)));
         EngineLoop.RunFrames(2);
         Transform rows = Boot.Find("BetList").transform;
         Assert.Equal(new[] { "1.5", "无人下注" }, new[] { 0, 1 }.Select(i => rows.GetChild(i).Find("Label_PeiLv").GetComponent<UILabel>().text));
@@ -345,7 +332,7 @@ public class PvpTests
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Peak, joined_ = 1 };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
         Boot.Sent();
 
@@ -362,18 +349,18 @@ public class PvpTests
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
         Boot.Sent();
 
         Boot.Click("Button_Exchange");
         Assert.Contains("conquerShopInfo", Boot.Sent());
         var offer = new SConquerShopInfo { item_sid_ = 301, max_times_ = 5,
-            cost_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 2, reward_count_ = 10 }),
-            reward_items_ = Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 3, reward_count_ = 1 }) };
-        Boot.Core<ClientImport.ThandleConquerShopInfo>("set_handleConquerShopInfo")(core.local_client_id_, 0, 1, Pointers(30, Native(offer)));
+            cost_items_ = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 2, reward_count_ = 10 }),
+            reward_items_ = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 3, reward_count_ = 1 }) };
+        Boot.Core<ClientImport.ThandleConquerShopInfo>("set_handleConquerShopInfo")(core.local_client_id_, 0, 1, Pointers(30, Boot.Native(offer)));
         EngineLoop.RunFrames(2);
-        Assert.Equal(new[] { "*10 ", "*1 " }, new[] { Text("Label_Description_0"), Text("Label_Description_2") });
+        Assert.Equal(new[] { "*10 ", "*1 " }, new[] { Boot.Text("Label_Description_0"), Boot.Text("Label_Description_2") });
 
         Boot.Click("Btn");
         Assert.Contains("conquerShopBuy 301", Boot.Sent());
@@ -411,7 +398,7 @@ public class PvpTests
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
 
         // the rival's picks: this side's turn, and with no hero of its own it passes at once
-        Boot.Core<ClientImport.ThandleShowPvpPickList>("set_handleShowPvpPickList")(core.local_client_id_, 0, 1, Pointers(8, Native(new GameClient.SCardDisplayInfo { card_sid_ = 1001, level_ = 10 })));
+        Boot.Core<ClientImport.ThandleShowPvpPickList>("set_handleShowPvpPickList")(core.local_client_id_, 0, 1, Pointers(8, Boot.Native(new GameClient.SCardDisplayInfo { card_sid_ = 1001, level_ = 10 })));
         EngineLoop.RunFrames(2);
         Assert.Contains("PickPvpCard 0 0", Boot.Sent());
 
@@ -431,15 +418,15 @@ public class PvpTests
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
 
         // the core's battle of this player, under way, with its record; the fight tab lists it
         var battle = new SConquerBattleInfo {
-            base_info_ = Native(new SConquerorBattleBaseInfo { id_ = 4, stage_ = EConquerStage.EConquerStage_Elimination, round_ = 1, status_ = EConquerBattleStatus.Fighting }),
-            conqueror1_ = Native(new SConquerorInfo { id_ = 7, playerName_ = "Liu" }), conqueror2_ = Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }),
-            unit1_ = Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }), unit2_ = Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }),
-            result_ = Native(new SConquerorBattleResult { record_id_ = "R42" }) };
-        Boot.Core<ClientImport.ThandleConquerSyncBattleInfo>("set_handleConquerSyncBattleInfo")(core.local_client_id_, 0, 4, Native(new SConquerBattleList { batt_list_ = Pointers(13, Native(battle)) }));
+            base_info_ = Boot.Native(new SConquerorBattleBaseInfo { id_ = 4, stage_ = EConquerStage.EConquerStage_Elimination, round_ = 1, status_ = EConquerBattleStatus.Fighting }),
+            conqueror1_ = Boot.Native(new SConquerorInfo { id_ = 7, playerName_ = "Liu" }), conqueror2_ = Boot.Native(new SConquerorInfo { id_ = 11, playerName_ = "Ma" }),
+            unit1_ = Boot.Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }), unit2_ = Boot.Native(new SConquerBattleUnit { cards_ = new IntPtr[3] }),
+            result_ = Boot.Native(new SConquerorBattleResult { record_id_ = "R42" }) };
+        Boot.Core<ClientImport.ThandleConquerSyncBattleInfo>("set_handleConquerSyncBattleInfo")(core.local_client_id_, 0, 4, Boot.Native(new SConquerBattleList { batt_list_ = Pointers(13, Boot.Native(battle)) }));
         EngineLoop.RunFrames(2);
         Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
         Boot.Core<ClientImport.ThandleConquerLogInfo>("set_handleConquerLogInfo")(core.local_client_id_, 0, 0, new IntPtr[20]);
@@ -447,7 +434,7 @@ public class PvpTests
 
         Assert.True(UICamera.Click(Boot.Find("TabBtn_1").transform.Find("Sprite").gameObject));
         EngineLoop.RunFrames(2);
-        Assert.Equal(new[] { "Liu", "Ma" }, new[] { Text("Label_Name1"), Text("Label_Name2") });
+        Assert.Equal(new[] { "Liu", "Ma" }, new[] { Boot.Text("Label_Name1"), Boot.Text("Label_Name2") });
         Boot.Click("Sprite_Movie_1");
         Assert.Contains("requestBattleReplay 1 R42", Boot.Sent());
     }
@@ -461,7 +448,7 @@ public class PvpTests
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
-        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Native(info), IntPtr.Zero, 0);
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
 
         Assert.True(UICamera.Click(Boot.Find("TabBtn_1").transform.Find("Sprite").gameObject));

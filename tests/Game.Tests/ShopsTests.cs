@@ -22,11 +22,6 @@ public class ShopsTests
     // The core's limits under which the lobby shows the VIP button (a player below level 10 and VIP 5).
     static readonly (string, double)[] VipButtonShown = { ("GV_VipPrivileteBtnLvLimit", 10), ("GV_VipPrivileteBtnVipLimit", 5) };
 
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
-    }
-
     // The last notice, faded or not.
     static string Flash()
     {
@@ -63,7 +58,7 @@ public class ShopsTests
         Stock(core, 0);
         OpenShop(core);
         Assert.Equal(ESubSys.Shop, core.CurSubSys);
-        Assert.Equal("杂货店", Text("Label_ShopName"));
+        Assert.Equal("杂货店", Boot.Text("Label_ShopName"));
         Assert.Contains("enterShop", Boot.Sent());
 
         Boot.Click("Btn_Refresh");
@@ -102,11 +97,11 @@ public class ShopsTests
         Boot.Click("Button_priority");
         Assert.Empty(Boot.Sent());
         Assert.Equal(0, core.player_.charge_total_money_);
-        Assert.Equal("0/0", Text("Label_exp"));
+        Assert.Equal("0/0", Boot.Text("Label_exp"));
 
         Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 600, 600);
         EngineLoop.RunFrames(2);
-        Assert.Equal("600/0", Text("Label_exp"));
+        Assert.Equal("600/0", Boot.Text("Label_exp"));
     }
 
     [Fact]
@@ -153,8 +148,8 @@ public class ShopsTests
         WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_LimitMonthcard);
         EngineLoop.RunFrames(5);
         Assert.Contains("setIsFirstIn 0", Boot.Sent());
-        Assert.Equal("剩余20天", Text("Label_Left_DurationTime"));
-        Assert.Equal("100", Text("Label_Left_DailyGet"));
+        Assert.Equal("剩余20天", Boot.Text("Label_Left_DurationTime"));
+        Assert.Equal("100", Boot.Text("Label_Left_DailyGet"));
 
         Boot.Click("Btn_Left_Get");
         Assert.Contains("getMonthCardRewards 1", Boot.Sent());
@@ -215,7 +210,7 @@ public class ShopsTests
         WelfareSysManager.getInstance().show();
         WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_DailyDiscount);
         EngineLoop.RunFrames(40);
-        Assert.StartsWith("[CAEFFF]活动倒计时[-][5AFF7D]", Text("Label_Time"));
+        Assert.StartsWith("[CAEFFF]活动倒计时[-][5AFF7D]", Boot.Text("Label_Time"));
         // seen: the red dot comes back with the core's next status, while purchases are left
         Assert.False(DailyDiscountSysManager.getInstance().haveReward());
         Boot.Core<ClientImport.THandleDailyDiscountTotalStatus>("set_handleDailyDiscountTotalStatus")(core.local_client_id_, 1, 3600, 1, 2, 0, 1, 0);
@@ -232,7 +227,7 @@ public class ShopsTests
         WelfareSysManager.getInstance().show();
         WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
         EngineLoop.RunFrames(5);
-        Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Text("Label_TimeBeginEnd"));
+        Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Boot.Text("Label_TimeBeginEnd"));
     }
 
     [Fact]
@@ -264,7 +259,7 @@ public class ShopsTests
         Boot.Message(core, EMsgCmdID.CMD_REDPACKET_REBATE_INFO, info);
 
         GameObject panel = Boot.Find("RedPacketRebateSysPanel(Clone)");
-        Assert.Equal("150", Text("Label_leiji_num"));
+        Assert.Equal("150", Boot.Text("Label_leiji_num"));
         UICamera.Click(panel.GetGameObjectByName("1"));
         EngineLoop.RunFrames(2);
         Assert.Empty(Boot.Sent());
@@ -285,7 +280,7 @@ public class ShopsTests
 
         Boot.Core<ClientImport.ThandleTreasureCoinChange>("set_handleTreasureCoinChange")(core.local_client_id_, 25);
         EngineLoop.RunFrames(2);
-        Assert.Equal("25", Text("Label_TCoinNum"));
+        Assert.Equal("25", Boot.Text("Label_TCoinNum"));
     }
 
     [Fact]
@@ -307,7 +302,7 @@ public class ShopsTests
         EldaRaCore core = Lobby();
         PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
         EngineLoop.RunFrames(2);
-        Assert.Equal("[85d8ff]（今日可用[-]0/0[85d8ff]）[-]", Text("Label_AddCoinInfo"));
+        Assert.Equal("[85d8ff]（今日可用[-]0/0[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
         Assert.StartsWith("今日拜财神次数已经用完", Boot.Find("BuyCoinNoTimes").GetComponentByName<UILabel>("Label").text);
 
         Boot.Click("Btn_Left");
@@ -324,6 +319,6 @@ public class ShopsTests
         EngineLoop.RunFrames(5);
         Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
-        Assert.Equal("120", Text("lb_flowScore"));
+        Assert.Equal("120", Boot.Text("lb_flowScore"));
     }
 }

@@ -36,11 +36,6 @@ public class SocialTests : IDisposable
         return p;
     }
 
-    static string Text(string name)
-    {
-        return Boot.Find(name).GetComponent<UILabel>().text;
-    }
-
     // The last notice, faded or not.
     static string Flash()
     {
@@ -76,8 +71,8 @@ public class SocialTests : IDisposable
         var mail = new GameClient.SPlayerMail { mail_sid_ = 42, sender_ = "GM", theme_ = "Gift", content_ = "For you", time_ = sent };
         Boot.Core<ClientImport.ThandleNewMail>("set_handleNewMail")(core.local_client_id_, mail, 1, accessories);
         EngineLoop.RunFrames(5);
-        Assert.Equal("Gift", Text("Label_EMailName"));
-        Assert.Equal("For you", Text("Label_EMailContent"));
+        Assert.Equal("Gift", Boot.Text("Label_EMailName"));
+        Assert.Equal("For you", Boot.Text("Label_EMailContent"));
         Assert.Equal(new[] { "modMailState 42" }, Boot.Sent());
 
         Boot.Click("Btn_Confirm");
@@ -94,8 +89,8 @@ public class SocialTests : IDisposable
     public void TheFriendListShowsTheCoresFriendsAndSendsThemAllStamina()
     {
         EldaRaCore core = FriendsWithZhao();
-        Assert.Equal("Zhao", Text("NameLabel"));
-        Assert.Equal("20", Text("LevelLabel"));
+        Assert.Equal("Zhao", Boot.Text("NameLabel"));
+        Assert.Equal("20", Boot.Text("LevelLabel"));
 
         Boot.Click("SendAllButton");
         Assert.Equal(new[] { "sendAllFriendsPower 1" }, Boot.Sent());
@@ -134,8 +129,8 @@ public class SocialTests : IDisposable
         IntPtr sun = Native(new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" });
         Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, sun);
         Boot.Click("Button_NearBy", 30);
-        Assert.Equal("Sun", Text("Label_Name"));
-        Assert.Equal("33", Text("Label_Level"));
+        Assert.Equal("Sun", Boot.Text("Label_Name"));
+        Assert.Equal("33", Boot.Text("Label_Level"));
 
         Boot.Click("RoleInfoItem");
         Boot.Click("加为好友");
