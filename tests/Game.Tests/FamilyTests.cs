@@ -78,8 +78,7 @@ public class FamilyTests : IDisposable
     // A record as the core hands it: a pointer to its native copy.
     IntPtr Native(object record)
     {
-        IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(record));
-        Marshal.StructureToPtr(record, p, false);
+        IntPtr p = Boot.Native(record);
         m_native.Add(p);
         return p;
     }

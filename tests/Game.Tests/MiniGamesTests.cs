@@ -81,40 +81,15 @@ public class MiniGamesTests : IDisposable
     // then the fields the adapter reads.
     void Message(EMsgCmdID cmd, params object[] fields)
     {
-        var bytes = new MemoryStream();
-        var writer = new BinaryWriter(bytes);
-        writer.Write(1);
-        writer.Write((ushort)1);
-        writer.Write((int)cmd);
-        foreach (object field in fields)
-        {
-            switch (field)
-            {
-                case int i: writer.Write(i); break;
-                case long l: writer.Write(l); break;
-                case float f: writer.Write(f); break;
-                default: throw new ArgumentException(field.GetType().Name);
-            }
-        }
-        byte[] data = bytes.ToArray();
-        IntPtr p = Native(data.Length);
-        Marshal.Copy(data, 0, p, data.Length);
-        Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(m_core.local_client_id_, p, data.Length);
-        Frames();
-    }
-
-    IntPtr Native(int size)
-    {
-        IntPtr p = Marshal.AllocHGlobal(size);
-        m_native.Add(p);
-        return p;
+        Boot.Message(m_core, cmd, fields);
+        Frames(25);
     }
 
     // A record of the core's in native memory.
     IntPtr Native<T>(T value)
     {
-        IntPtr p = Native(Marshal.SizeOf<T>());
-        Marshal.StructureToPtr(value, p, false);
+        IntPtr p = Boot.Native(value);
+        m_native.Add(p);
         return p;
     }
 
