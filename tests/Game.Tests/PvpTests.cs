@@ -40,6 +40,19 @@ public class PvpTests
         SceneManager.sceneLoaded += make;
     }
 
+    // The conquest opened from the lobby through its lock check (the art placed first, if any);
+    // the commands sent before it are taken.
+    static EldaRaCore Conquest(Action placeArt = null)
+    {
+        EldaRaCore core = Boot.ToLobby();
+        placeArt?.Invoke();
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        return core;
+    }
+
     // A prefab's parts that the code counts are art too: count blank ones under that child,
     // named by their number after the name the code looks them up by.
     static void PrefabHolds(string prefab, string child, int count, string part = "")
@@ -171,11 +184,7 @@ public class PvpTests
     [Fact]
     public void TheConquestSyncsWithTheCoreTakesAJoinAndShowsItsRanking()
     {
-        EldaRaCore core = Boot.ToLobby();
-        EngineLoop.RunFrames(5);
-        Boot.Sent();
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest();
         EngineLoop.RunFrames(2);
         Assert.Contains(Boot.Sent(), c => c.StartsWith("conquerSyncInfo 0 "));
 
@@ -292,10 +301,7 @@ public class PvpTests
     [Fact]
     public void TheConquestTakesABetOnLastTopThreeAndTheCoreConfirmsIt()
     {
-        EldaRaCore core = Boot.ToLobby();
-        EngineLoop.RunFrames(5);
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest();
         EngineLoop.RunFrames(2);
 
         // the join stage with last time's top three: betting is offered
@@ -327,10 +333,7 @@ public class PvpTests
     [Fact]
     public void AKnockoutRoundsBeginningMakesAJoinedPlayerAskForThePeaksInfo()
     {
-        EldaRaCore core = Boot.ToLobby();
-        EngineLoop.RunFrames(5);
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest();
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Peak, joined_ = 1 };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
@@ -344,10 +347,7 @@ public class PvpTests
     [Fact]
     public void TheConquestsShopListsTheCoresOffersAndBuysOne()
     {
-        EldaRaCore core = Boot.ToLobby();
-        EngineLoop.RunFrames(5);
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest();
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
@@ -411,12 +411,11 @@ public class PvpTests
     [Fact]
     public void AKnockoutBattlesReplayIsAskedOfTheCoreByItsRecord()
     {
-        EldaRaCore core = Boot.ToLobby();
-        PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
-        PrefabHolds("ConquerSys/ConquerSysFighrItem", "HeroFightList", 6, "HeroInfoFight_");
-        EngineLoop.RunFrames(5);
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest(() =>
+        {
+            PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
+            PrefabHolds("ConquerSys/ConquerSysFighrItem", "HeroFightList", 6, "HeroInfoFight_");
+        });
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
 
@@ -442,11 +441,7 @@ public class PvpTests
     [Fact]
     public void TheConquestsFightTabAsksAPlayerWhoHasNotJoinedToJoinFirst()
     {
-        EldaRaCore core = Boot.ToLobby();
-        PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
-        EngineLoop.RunFrames(5);
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
-        Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
+        EldaRaCore core = Conquest(() => PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3));
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);
