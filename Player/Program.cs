@@ -76,13 +76,10 @@ static class Program
         RunFrames(Frames);
     }
 
-    // The core stand-in keeps the text commands the game hands it (stubs/ClientDll).
-    [DllImport("ClientDll")]
-    static extern IntPtr takeTextInputs();
-
+    // The text commands the game handed the core stand-in (stubs/ClientDll).
     static void ShowSent()
     {
-        foreach (string text in Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries))
+        foreach (string text in CoreHost.TakeTextInputs().Split('\n', StringSplitOptions.RemoveEmptyEntries))
             Console.WriteLine("sent: " + text);
     }
 

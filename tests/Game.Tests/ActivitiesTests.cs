@@ -292,7 +292,7 @@ public class ActivitiesTests
     // The core's index record of an activity (id 900, shown to all).
     static void Index(GameClient.ActivityType type, string description, string items = "")
     {
-        Boot.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = items, icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
+        CoreHost.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = description, item_indexs_ = items, icon_ = "", corner_mark_ = "", activity_id_ = 900, activity_type_ = (int)type, activity_show_ = 1 });
     }
 
     // The welfare hub with the core's index record of one activity (shown to all, with that
@@ -316,7 +316,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         var signIn = Boot.Core<ClientImport.ThandleSignIn>("set_handleSignIn");
         signIn(core.local_client_id_, 0, 0, 3);
-        Boot.putSignInData(4, new GameClient.SSignInData { money_num_ = 5 });
+        CoreHost.putSignInData(4, new GameClient.SSignInData { money_num_ = 5 });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_Sign);
         Assert.Equal("[85d8ff]本月已累计签到[-]3[85d8ff]次[-]", Boot.Text("Label_SignNumTips"));
@@ -334,8 +334,8 @@ public class ActivitiesTests
     public void TheLoginDaysRewardClaimsADayReachedAndShowsTheReward()
     {
         EldaRaCore core = Lobby();
-        Boot.putGlobalVar("GV_SignActivityAllDay", 3);
-        Boot.putGlobalVar("GV_ActInvalidDay", 7);
+        CoreHost.putGlobalVar("GV_SignActivityAllDay", 3);
+        CoreHost.putGlobalVar("GV_ActInvalidDay", 7);
         IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
         Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
 
@@ -356,7 +356,7 @@ public class ActivitiesTests
     public void TheShopDiscountBannerShowsTheServersDays()
     {
         EldaRaCore core = Lobby();
-        Boot.putGlobalVar("ShopDiscountStat", 1);
+        CoreHost.putGlobalVar("ShopDiscountStat", 1);
 
         Assert.Contains("shopdiscount_time", WelfareTab(core, GameClient.ActivityType.ActivityType_WelfareShopDiscount, "Sale"));
         Boot.Message(core, EMsgCmdID.CMD_SHOP_DISCOUNT_INFO, "2026.12.13.10", "2026.12.20.22", 86400L);
@@ -485,7 +485,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleConsumeTotalStatus>("set_handleConsumeTotalStatus")(core.local_client_id_,
             (int)GameClient.ActivityType.ActivityType_CombatAward, 1, (long)GameClient.getDateSec() + 86400, new IntPtr[50], 0, 0);
-        Boot.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
+        CoreHost.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on", "7#8");
         Assert.Equal("Fight on", Boot.Text("Label_Description"));

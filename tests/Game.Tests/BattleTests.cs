@@ -407,8 +407,8 @@ public class BattleTests : IDisposable
     [Fact]
     public void TheExpeditionAsksForItsOpponentsShowsTheirStarsAndSendsThePick()
     {
-        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
-        Boot.putGlobalVar("GV_Expedition_star_hard", 7);
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
+        CoreHost.putGlobalVar("GV_Expedition_star_hard", 7);
         PrefabHolds("ExpeditionSys/ExpeditionLevelPick", "Items", 3);
         Switch(new ChangeSysPara(true, ESubSys.Expedition), 60);
         Assert.Contains("updateExpInfo", m_sent);
@@ -430,10 +430,10 @@ public class BattleTests : IDisposable
     {
         m_core.player_.player_pro_id_ = 1; // a leader, whom the valley's limit on heroes lets through
         LineUp();
-        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 401, sceneName_ = "Relic401", sceneTitle_ = "Relic" });
-        Boot.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 401, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 401, sceneName_ = "Relic401", sceneTitle_ = "Relic" });
+        CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 401, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
         PrefabHolds("MysteryValleySys/MysteryValleySystem", "FieldsPanel/Grid", 1);
-        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 401, scene_node_id_ = 1, fieldName_ = "Tomb", icon_ = "Tomb1", start_play_point_ = 6, end_play_point_ = 4 });
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 401, scene_node_id_ = 1, fieldName_ = "Tomb", icon_ = "Tomb1", start_play_point_ = 6, end_play_point_ = 4 });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_MIRROR));
         Frames(60);
         Assert.Equal(ESubSys.MysteryValley, m_core.CurSubSys);
@@ -472,9 +472,9 @@ public class BattleTests : IDisposable
     {
         LineUp();
         LoadTables(("TGActivitySysBossMap", "id,prefab,idle,enter,pos,scale\n301,Boss301,Idle,Enter,0|0|0,1|1|1"));
-        Boot.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
-        Boot.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
-        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
+        CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });
         PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/Grid", 1);
         PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/ActivityBossTypes", 1);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_ITEM_ACTIVE));

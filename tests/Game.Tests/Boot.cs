@@ -7,12 +7,8 @@
 // the native core would through the callbacks it was handed, until the lobby stands. Frames:
 // RunUntil; screen: Find/Click/Shows; the core: Core<T>(setter) is the callback it keeps, Sent() the text
 // commands it was handed since the last call; its global values read 0 at each start unless ToLobby is given some;
-// its activity index, a hero's equipment slots and its other tables are empty until a test puts
-// a record in them (putActivityIndexItem, putEquipItem, putCardStarData, putFateData, putSceneData,
-// putSignInData, putActivityItem, putPvpMatch, putColorStyleData, putWeaponQuality, putFightField,
-// putActivtyData, putLimitSystemData, putPlayerExpData, putEquipConf, putLoyalData, putFashionData,
-// putChallegeInfo, putEuipSmartName, putCardData, putWeaponTalent); no
-// family activity is on until a test puts one (putFamilyActivityOpen).
+// its tables are empty until a test puts a record in them with CoreHost's put* setters
+// (stubs/ClientDll/CoreHost.cs, which Player's `put` calls as well); Start empties them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +19,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static CoreHost;
 
 public static class Boot
 {
@@ -152,111 +149,13 @@ public static class Boot
         return Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
     }
 
-    [DllImport("ClientDll")]
-    static extern IntPtr takeTextInputs();
-
-    [DllImport("ClientDll")]
-    public static extern void putGlobalVar(string name, double value);
-
-    [DllImport("ClientDll")]
-    public static extern void putActivityIndexItem(GameClient.SActivityIndexItem item);
-
-    // A hero's equipment slot as the core's tables give it: the slot's state and the item it wants.
-    [DllImport("ClientDll")]
-    public static extern void putEquipItem(int card, byte slot, int state, ushort item);
-
-    // A row of the core's star table: the fragments and coins to the star after that one.
-    [DllImport("ClientDll")]
-    public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
-
-    // A row of the core's fate table: a hero's bond at that index and level, by its name.
-    [DllImport("ClientDll")]
-    public static extern void putFateData(int card, int index, int level, string name);
-
-    // A record of the core's scene table, as getSceneData gives it.
-    [DllImport("ClientDll")]
-    public static extern void putSceneData(GameClient.SSceneData scene);
-
-    // Whether a family activity is on (0 the prayer, 1 the god blessing, 2 the robbers): 1 is on.
-    [DllImport("ClientDll")]
-    public static extern void putFamilyActivityOpen(int type, int open);
-    // A day's row of the core's sign-in table, as getSignInData gives it.
-    [DllImport("ClientDll")]
-    public static extern void putSignInData(int day, GameClient.SSignInData data);
-
-    // A task of the core's activity items (a commerce event's rows), as getActivityItemByItemID gives it.
-    [DllImport("ClientDll")]
-    public static extern void putActivityItem(GameClient.SActivityItem item);
-    // The PvP match the core has open: its row of the PvP table and its window's begin and end.
-    [DllImport("ClientDll")]
-    public static extern void putPvpMatch(GameClient.SPvpData row, long begin, long end);
-
-    // A colour plan of a fashion's part (by the fashion's guid), as getSColorStyleData gives it.
-    [DllImport("ClientDll")]
-    public static extern void putColorStyleData(int fashion, int type, int plan, string name);
-
-    // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
-    [DllImport("ClientDll")]
-    public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
-
-    // A field of the core's field table, as getSFightField gives it and getSNodeField by its scene's name and node.
-    [DllImport("ClientDll")]
-    public static extern void putFightField(GameClient.SFightFieldData field);
-
-    // A scene's record of the core's activity table, as getSActiviryData gives it.
-    [DllImport("ClientDll")]
-    public static extern void putActivtyData(GameClient.SActivtyData data);
-
-    // A record of the core's limit-system table, as getLimitSystemData gives it.
-    [DllImport("ClientDll")]
-    public static extern void putLimitSystemData(GameClient.SLimitSystemData data);
-
-    // A row of the core's player-level table, as getSPlayerExpData gives it for that level.
-    [DllImport("ClientDll")]
-    public static extern void putPlayerExpData(int level, GameClient.SPlayerExpData data);
-    // An equipment's rows in the core's tables: its config, its strengthen row at that level and
-    // its awaken row at that star.
-    [DllImport("ClientDll")]
-    public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
-
-    // A row of the core's generals' level table, and one of their team table: a team of a group, by
-    // its name, with its three generals.
-    [DllImport("ClientDll")]
-    public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
-
-    // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
-    [DllImport("ClientDll")]
-    public static extern void putFashionData(int guid);
-
-    // The player's arena record, as getChallegeInfo gives it.
-    [DllImport("ClientDll")]
-    public static extern void putChallegeInfo(GameClient.SChallegePlayer player);
-    // The player's equipped title, as getEuipSmartName gives it.
-    [DllImport("ClientDll")]
-    public static extern void putEuipSmartName(GameClient.SSmartNameData title);
-    // A card of the core's card table, as getSCardData gives it by its sid, with its model's resource.
-    [DllImport("ClientDll")]
-    public static extern void putCardData(int sid, string res);
-    // A talent of the core's artifact talent tree on that page, its text and its first level's row.
-    [DllImport("ClientDll")]
-    public static extern void putWeaponTalent(int page, GameClient.SSpeWeaponTalentLevel talent, string desc, GameClient.WeaponTalentAttrLevel row);
-
-    // A server message as the core hands it on: line 0, a module, the command id, then the fields.
+    // A server message as the core hands it on (CoreHost.Message's bytes), then a few frames.
     public static void Message(EldaRaCore core, EMsgCmdID cmd, params object[] fields)
     {
-        var bytes = new List<byte>();
-        bytes.AddRange(BitConverter.GetBytes(0));
-        bytes.AddRange(BitConverter.GetBytes((ushort)1));
-        bytes.AddRange(BitConverter.GetBytes((int)cmd));
-        foreach (object field in fields)
-        {
-            bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is uint u ? BitConverter.GetBytes(u)
-                : field is float f ? BitConverter.GetBytes(f) : field is string text
-                ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
-        }
-        IntPtr data = Marshal.AllocHGlobal(bytes.Count);
-        Marshal.Copy(bytes.ToArray(), 0, data, bytes.Count);
-        Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Count);
+        byte[] bytes = CoreHost.Message(cmd, fields);
+        IntPtr data = Marshal.AllocHGlobal(bytes.Length);
+        Marshal.Copy(bytes, 0, data, bytes.Length);
+        Core<ClientImport.TReceieveMessageFormServer>("set_receieveMessageFormServer")(core.local_client_id_, data, bytes.Length);
         Marshal.FreeHGlobal(data);
         EngineLoop.RunFrames(5);
     }
@@ -277,7 +176,7 @@ public static class Boot
 
     public static List<string> Sent()
     {
-        return Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
+        return CoreHost.TakeTextInputs().Split('\n', StringSplitOptions.RemoveEmptyEntries).ToList();
     }
 
     // The singletons start anew: a class with a static method that hands out its one instance

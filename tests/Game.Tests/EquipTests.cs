@@ -202,8 +202,8 @@ public class EquipScreensTests
         EldaRaCore core = PlayerScreen("Toggle0");
         core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
         core.player_.player_fashion_id_ = 11;
-        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 1, "Black");
-        Boot.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 2, "Red");
+        CoreHost.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 1, "Black");
+        CoreHost.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 2, "Red");
         Boot.Click("Button_DisplayColor", 20);
         Assert.Equal("Black", Boot.Find("ColorSelect0").GetGameObjectByName("Label_Name").GetComponent<UILabel>().text);
 
@@ -212,7 +212,7 @@ public class EquipScreensTests
         Boot.Click("Btn_Color");
         Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
 
-        Boot.putFashionData(511);
+        CoreHost.putFashionData(511);
         Boot.Core<ClientImport.ThandleSetFashionColor>("set_handleSetFashionColor")(core.local_client_id_, 11, 511, 1, 2, 0, 0, 0, 1);
         Boot.RunUntil(() => Boot.Shows("染色成功!"));
         Assert.Equal(2, core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_);
@@ -223,7 +223,7 @@ public class EquipScreensTests
     public void E9_TheArtifactTabShowsTheForgeCostsAndForgesOnce()
     {
         EldaRaCore core = Lobby();
-        Boot.putWeaponQuality(0, 100, 301, 2);
+        CoreHost.putWeaponQuality(0, 100, 301, 2);
         core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         core.player_.coin_ = 1000;
@@ -242,7 +242,7 @@ public class EquipScreensTests
     public void E9_ATalentIsUpgradedWithMoneyFromTheTalentTab()
     {
         Lobby();
-        Boot.putWeaponTalent(0, new GameClient.SSpeWeaponTalentLevel { m_level = 0 }, "+{0}", new GameClient.WeaponTalentAttrLevel { m_attr_maxexp = 10, m_attr_value = 5 });
+        CoreHost.putWeaponTalent(0, new GameClient.SSpeWeaponTalentLevel { m_level = 0 }, "+{0}", new GameClient.WeaponTalentAttrLevel { m_attr_maxexp = 10, m_attr_value = 5 });
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
         Transform toggles = Resources.Load<GameObject>("PlayerSys/ArtifactSys/ArtifactSys").transform.Find("toggles");
         for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("toggle"), toggles).name = "toggle" + i;

@@ -35,7 +35,7 @@ public class FamilyTests : IDisposable
             }
         }
         Boot.ResetSingletons();
-        Boot.putFamilyActivityOpen(-1, 0);
+        CoreHost.putFamilyActivityOpen(-1, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -69,9 +69,7 @@ public class FamilyTests : IDisposable
     }
 
     // The text commands the game handed the core since the last call (the core stand-in keeps them).
-    [DllImport("ClientDll")]
-    static extern IntPtr takeTextInputs();
-    static string[] Sent() => Marshal.PtrToStringUTF8(takeTextInputs()).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+    static string[] Sent() => CoreHost.TakeTextInputs().Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
     static T Core<T>(string setter) => Marshal.GetDelegateForFunctionPointer<T>(TestClient.CoreCallback(setter));
 
@@ -232,7 +230,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
         Assert.Equal(2, m_core.family_pray_.pray_num_);
 
-        Boot.putFamilyActivityOpen(0, 1);
+        CoreHost.putFamilyActivityOpen(0, 1);
         Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
         Frames(30);
         Assert.Equal(ESubSys.FamilyFeteSys, m_core.CurSubSys);
@@ -290,7 +288,7 @@ public class FamilyTests : IDisposable
     {
         SceneManager.sceneLoaded += FamilyLevel;
         EldaRaCore core = Boot.ToLobby();
-        foreach (int type in activitiesOn) Boot.putFamilyActivityOpen(type, 1);
+        foreach (int type in activitiesOn) CoreHost.putFamilyActivityOpen(type, 1);
         Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
             Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, name_ = "Liu" }), Native(new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] }));
         core.family_data_ = new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 7, family_name_ = "Shu", leader_name_ = "Liu", notice_ = "", lev_ = 2, member_num_ = 2 };
@@ -356,7 +354,7 @@ public class FamilyTests : IDisposable
         // a robber on the scene's first spawn point (the scene's art, not in the repository: its
         // path prefab's one point), on a field of the core's table
         new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>(RobberConstPath.RobberPath).transform;
-        Boot.putFightField(new GameClient.SFightFieldData { field_id_ = 501, icon_ = "Robber", fieldName_ = "Robbers" });
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = 501, icon_ = "Robber", fieldName_ = "Robbers" });
         var robbers = new IntPtr[20];
         robbers[0] = Native(new GameClient.SFamily_RobberInfo { node_id = 501, robber_id = 3 });
         Core<ClientImport.ThandleRobberInfo>("set_handleRobberInfo")(core.local_client_id_, 0, 1, 1, robbers);

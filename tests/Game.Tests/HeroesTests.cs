@@ -285,14 +285,14 @@ public class HeroScreensTests
         hero.official_rank_skill_[0] = new GameClient.UnitSkill { skill_data_ = new GameClient.SSkillData { skill_id_ = 11 } };
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        Boot.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        CoreHost.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
         foreach (GameClient.Equip equip in hero.equips_)
-            Boot.putEquipConf(equip.id_, equip.level_, equip.star_, new GameClient.SEquipConf { name_ = "Sword" },
+            CoreHost.putEquipConf(equip.id_, equip.level_, equip.star_, new GameClient.SEquipConf { name_ = "Sword" },
                 new GameClient.SEquipStrengthen { display_level_ = equip.level_, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
         for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
         {
             core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
-            Boot.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
+            CoreHost.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
         }
         core.card_bag_.addGameCard(hero);
         placeArt?.Invoke();
@@ -376,7 +376,7 @@ public class HeroScreensTests
     public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
-        Boot.putFateData(1001, 1, 1, "TaoYuan");
+        CoreHost.putFateData(1001, 1, 1, "TaoYuan");
         Boot.Core<ClientImport.ThandleFateActive>("set_handleFateActive")(core.local_client_id_, 1001, 1, 1);
         Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
         EngineLoop.RunFrames(10);
@@ -443,7 +443,7 @@ public class HeroScreensTests
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        Boot.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
+        CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
         Resources.Load<GameObject>("GeneralSys/GeneralSys").transform.Find("group1/Team");
         Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
         core.card_bag_.addGameCard(Hero(1001, 1));
@@ -465,7 +465,7 @@ public class HeroScreensTests
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        Boot.putCardStarData(1, 10, 100);
+        CoreHost.putCardStarData(1, 10, 100);
         GameCard hero = Hero(1001, 0);
         hero.card_data_.init_star_ = 2;
         core.card_bag_.addGameCard(hero);

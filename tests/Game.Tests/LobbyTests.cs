@@ -278,7 +278,7 @@ public class LobbyTests
     public void TheLobbyAnnouncesASystemThatOpenedAtThePlayersLevel()
     {
         EldaRaCore core = Boot.ToLobby();
-        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
         Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 1, 2, 0);
         ServerTable("AutoGuideOpenConfig", "GuideId,OpenType,SceneId,NodeId,Level,LimitType\n5,0,0,0,2,ARENA");
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.DailyTask) });
@@ -297,9 +297,9 @@ public class LobbyTests
     public void ALevelUpOnTheQuestsScreenShowsTheSystemItOpened()
     {
         EldaRaCore core = Boot.ToLobby();
-        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
-        Boot.putPlayerExpData(1, new GameClient.SPlayerExpData { play_point_max_ = 60, card_level_max_ = 10 });
-        Boot.putPlayerExpData(2, new GameClient.SPlayerExpData { play_point_max_ = 62, card_level_max_ = 12 });
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
+        CoreHost.putPlayerExpData(1, new GameClient.SPlayerExpData { play_point_max_ = 60, card_level_max_ = 10 });
+        CoreHost.putPlayerExpData(2, new GameClient.SPlayerExpData { play_point_max_ = 62, card_level_max_ = 12 });
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.DailyTask) });
         EngineLoop.RunFrames(5);
         Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 1, 2, 0);
@@ -326,7 +326,7 @@ public class LobbyTests
         Assert.True(Boot.Shows("<竞技场>"));
 
         ServerTable("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nTalk_LvBu,Npc_LvBu,Lv Bu,,0,0,Who dares,1");
-        Boot.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_LvBu", btn_name_ = "the arena" });
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_LvBu", btn_name_ = "the arena" });
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ClickFuncModelEvent, Para = "Npc_LvBu" });
         Assert.True(Boot.Shows("Who dares"));
     }

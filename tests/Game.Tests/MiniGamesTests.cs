@@ -351,7 +351,7 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
     {
-        Boot.putEuipSmartName(new SSmartNameData { smart_name_ = "矿王" });
+        CoreHost.putEuipSmartName(new SSmartNameData { smart_name_ = "矿王" });
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_CRYPT));
         Frames();
         Assert.Equal(ESubSys.MineSys, m_core.CurSubSys);

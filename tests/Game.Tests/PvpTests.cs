@@ -149,13 +149,13 @@ public class PvpTests
     {
         EldaRaCore core = Boot.ToLobby("Liu", ("PlayerDBId", 7));
         // the core's arena record of the player: rank 50, no one worshipped yet
-        Boot.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[10] });
+        CoreHost.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[10] });
         OpenArena(core);
         Boot.Click("Btn_WorShip");
         Assert.Contains("challegeWorship 9", Boot.Sent());
 
         // the core has recorded the worship of player 9: the button still standing is refused
-        Boot.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[] { 9, 0, 0, 0, 0, 0, 0, 0, 0, 0 } });
+        CoreHost.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 50, vec_worship_ = new long[] { 9, 0, 0, 0, 0, 0, 0, 0, 0, 0 } });
         Boot.Click("Btn_WorShip");
         Assert.True(Boot.Shows("已经膜拜过该玩家"));
         Assert.DoesNotContain("challegeWorship 9", Boot.Sent());
@@ -270,7 +270,7 @@ public class PvpTests
         // the core's open match: real-time PvP's first kind (server type 1), open for ten minutes more
         PVPNew.PVPSys.m_pvpOpenInfo = null;
         long now = (long)GameClient.getDateSec();
-        Boot.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
+        CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
         // art: the opening's clip, the player's figure, the pick's slots
         PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
