@@ -117,7 +117,7 @@ public static class CoreHost
         {
             bytes.AddRange(field is long l ? BitConverter.GetBytes(l) : field is byte b ? new[] { b } : field is uint u ? BitConverter.GetBytes(u)
                 : field is float f ? BitConverter.GetBytes(f) : field is string text
-                ? BitConverter.GetBytes((ushort)text.Length).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
+                ? BitConverter.GetBytes((ushort)System.Text.Encoding.UTF8.GetByteCount(text)).Concat(System.Text.Encoding.UTF8.GetBytes(text)) : BitConverter.GetBytes((int)field));
         }
         return bytes.ToArray();
     }
