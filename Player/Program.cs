@@ -5,6 +5,8 @@
 //   type NAME|PATH TEXT   TEXT typed into that input
 //   login ACCOUNT         the account typed into the platform's sign-in
 //   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
+//   put SETTER ARGS       a record put in one of the core stand-in's tables (CoreHost's SETTER)
+//   message CMD FIELDS    a server message (EMsgCmdID CMD, then its typed fields) as the core hands it on
 //   pause                 the app sent to the background and brought back (OnApplicationPause)
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
@@ -32,7 +34,7 @@ static class Program
         else new GameObject("GameStart").AddComponent(start);
         RunFrames(Frames);
         ShowSent();
-        Console.WriteLine("ready: show, click, type, login, call, pause, run, quit");
+        Console.WriteLine("ready: show, click, type, login, call, put, message, pause, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -70,6 +72,8 @@ static class Program
             case "type": Report(UIInput.Type(Find(words[1]), rest, false)); break;
             case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
             case "call": Call(words[1], words.Skip(2).ToList()); break;
+            case "put": Put(words[1], words.Skip(2).ToList()); break;
+            case "message": Message(words[1], words.Skip(2).ToList()); break;
             case "pause": foreach (bool paused in new[] { true, false }) Broadcast("OnApplicationPause", paused); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
@@ -137,38 +141,120 @@ static class Program
         foreach (Transform child in go.transform) Collect(child.gameObject, into);
     }
 
+    static Type Adapter => typeof(GameClient).Assembly.GetType("GameClientAdapter");
+
+    static int ClientId => EldaRaCore.GetIntance().local_client_id_;
+
     // What the native core does: a callback it was handed, called with the client's id first (the
     // running client's, unless one more argument is given) and the typed arguments converted to the
     // parameters' types. A pointer argument is written TYPE{field=value,...}: a GameClient.TYPE
     // with those fields, put in native memory as the core keeps its records.
     static void Call(string name, List<string> args)
     {
-        MethodInfo method = typeof(GameClient).Assembly.GetType("GameClientAdapter").GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+        MethodInfo method = Adapter.GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
             ?? throw new ArgumentException("no callback " + name);
-        ParameterInfo[] parameters = method.GetParameters();
-        if (args.Count == parameters.Length - 1) args.Insert(0, EldaRaCore.GetIntance().local_client_id_.ToString());
-        if (args.Count != parameters.Length) throw new ArgumentException(name + " takes " + string.Join(", ", parameters.Select(p => p.ParameterType.Name + " " + p.Name)));
-        method.Invoke(null, parameters.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
+        if (args.Count == method.GetParameters().Length - 1) args.Insert(0, ClientId.ToString());
+        Invoke(method, args);
         Console.WriteLine("called " + name);
     }
 
-    static object Convert(string text, Type type)
+    // A record put in the core stand-in's tables: CoreHost's setter of that name, its arguments
+    // converted as call converts them (a record passed by value is written as a pointer's is).
+    static void Put(string name, List<string> args)
+    {
+        Invoke(typeof(CoreHost).GetMethod(name) ?? throw new ArgumentException("no setter " + name), args);
+        Console.WriteLine("put " + name);
+    }
+
+    static void Invoke(MethodInfo method, List<string> args)
+    {
+        ParameterInfo[] parameters = method.GetParameters();
+        if (args.Count != parameters.Length) throw new ArgumentException(method.Name + " takes " + string.Join(", ", parameters.Select(p => p.ParameterType.Name + " " + p.Name)));
+        method.Invoke(null, parameters.Select((p, i) => Convert(args[i], p.ParameterType, p.GetCustomAttribute<MarshalAsAttribute>())).ToArray());
+    }
+
+    // A server message as the core hands it on: CoreHost.Message's bytes to the callback
+    // ReceieveMessageFormServer, for the running client.
+    static void Message(string cmd, List<string> fields)
+    {
+        byte[] bytes = CoreHost.Message(Enum.Parse<EMsgCmdID>(cmd), fields.Select(Field).ToArray());
+        IntPtr data = Marshal.AllocHGlobal(bytes.Length);
+        Marshal.Copy(bytes, 0, data, bytes.Length);
+        Adapter.GetMethod("ReceieveMessageFormServer", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { ClientId, data, bytes.Length });
+        Marshal.FreeHGlobal(data);
+        Console.WriteLine("message " + cmd);
+    }
+
+    // A message's field, its width written as C# writes a literal's: 5 an int, 5L a long, 5u a
+    // uint, 1.5f a float, and 5b a byte; any other word is a string.
+    static object Field(string text)
+    {
+        if (int.TryParse(text, out int i)) return i;
+        string number = text.Length > 1 ? text.Substring(0, text.Length - 1) : "";
+        switch (text.LastOrDefault())
+        {
+            case 'L': if (long.TryParse(number, out long l)) return l; break;
+            case 'u': if (uint.TryParse(number, out uint u)) return u; break;
+            case 'f': if (float.TryParse(number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f)) return f; break;
+            case 'b': if (byte.TryParse(number, out byte b)) return b; break;
+        }
+        return text;
+    }
+
+    // A typed argument as its type takes it. An array's elements are separated by |, and a
+    // fixed-length one (MarshalAs SizeConst) is filled out to its length. A record is written
+    // TYPE{field=value,...}, its fields converted alike (an array field it has not given is filled
+    // out empty); 0 is none. A pointer gets the record in native memory, a GameClient.TYPE (or a
+    // class of that name).
+    static object Convert(string text, Type type, MarshalAsAttribute marshal = null)
     {
         if (type == typeof(string)) return text;
         if (type.IsEnum) return Enum.Parse(type, text);
-        if (type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
-        if (text == "0") return IntPtr.Zero;
-        int brace = text.IndexOf('{');
-        Type record = typeof(GameClient).GetNestedType(text.Substring(0, brace)) ?? throw new ArgumentException("no record " + text);
-        object value = Activator.CreateInstance(record);
-        foreach (string pair in text.Substring(brace + 1).TrimEnd('}').Split(',', StringSplitOptions.RemoveEmptyEntries))
+        if (type.IsArray)
         {
-            string[] kv = pair.Split('=');
-            FieldInfo field = record.GetField(kv[0].Trim());
-            field.SetValue(value, Convert(kv[1].Trim(), field.FieldType));
+            List<string> items = Parts(text, '|');
+            Array array = Array.CreateInstance(type.GetElementType(), Math.Max(items.Count, marshal?.SizeConst ?? 0));
+            for (int i = 0; i < items.Count; i++) array.SetValue(Convert(items[i], type.GetElementType()), i);
+            return array;
         }
+        if (type.IsPrimitive && type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
+        if (text == "0") return type == typeof(IntPtr) ? IntPtr.Zero : null;
+        int brace = text.IndexOf('{');
+        if (brace < 0 || !text.EndsWith("}")) throw new ArgumentException("not a record: " + text);
+        string name = text.Substring(0, brace);
+        Type record = type != typeof(IntPtr) ? type
+            : typeof(GameClient).GetNestedType(name) ?? typeof(GameClient).Assembly.GetType(name) ?? throw new ArgumentException("no record " + name);
+        object value = Activator.CreateInstance(record);
+        foreach (FieldInfo field in record.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType.IsArray && f.GetValue(value) == null))
+            field.SetValue(value, Convert("", field.FieldType, field.GetCustomAttribute<MarshalAsAttribute>()));
+        foreach (string pair in Parts(text.Substring(brace + 1, text.Length - brace - 2), ','))
+        {
+            int equals = pair.IndexOf('=');
+            FieldInfo field = record.GetField(pair.Substring(0, Math.Max(equals, 0)).Trim()) ?? throw new ArgumentException("no field " + pair + " in " + name);
+            field.SetValue(value, Convert(pair.Substring(equals + 1).Trim(), field.FieldType, field.GetCustomAttribute<MarshalAsAttribute>()));
+        }
+        if (type != typeof(IntPtr)) return value;
         IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(record));
         Marshal.StructureToPtr(value, ptr, false);
         return ptr;
+    }
+
+    // The text's parts between the marks that stand outside braces (none for an empty text).
+    static List<string> Parts(string text, char mark)
+    {
+        var parts = new List<string>();
+        int depth = 0, start = 0;
+        for (int i = 0; i < text.Length; i++)
+        {
+            if (text[i] == '{') depth++;
+            else if (text[i] == '}') depth--;
+            else if (text[i] == mark && depth == 0)
+            {
+                parts.Add(text.Substring(start, i - start));
+                start = i + 1;
+            }
+        }
+        if (text.Length > 0) parts.Add(text.Substring(start));
+        return parts;
     }
 }
