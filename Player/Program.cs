@@ -163,7 +163,7 @@ static class Program
     static void Put(string name, List<string> args)
     {
         Invoke(typeof(CoreHost).GetMethod(name) ?? throw new ArgumentException("no setter " + name), args);
-        Console.WriteLine("put " + name);
+        Console.WriteLine("called " + name);
     }
 
     static void Invoke(MethodInfo method, List<string> args)
@@ -182,7 +182,7 @@ static class Program
         Marshal.Copy(bytes, 0, data, bytes.Length);
         Adapter.GetMethod("ReceieveMessageFormServer", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { ClientId, data, bytes.Length });
         Marshal.FreeHGlobal(data);
-        Console.WriteLine("message " + cmd);
+        Console.WriteLine("delivered " + cmd);
     }
 
     // A message's field, its width written as C# writes a literal's: 5 an int, 5L a long, 5u a
