@@ -22,7 +22,8 @@ public class FamilySysInfo : LocalDataBase
     /// <summary>
     /// Columns: id (also index), NPC name, head icon, head name, dialog id, FamilyFuncType name,
     /// then button names separated by '|'. An unknown enum name makes Enum.Parse throw. A type
-    /// missing from m_funcDic throws, so a config instance must be constructed first.
+    /// missing from m_funcDic opens no system (NoFunType, as most of its types); a config instance
+    /// must be constructed first.
     /// </summary>
     public override void initWithStr(string strData, char splitChar = ',')
     {
@@ -35,7 +36,7 @@ public class FamilySysInfo : LocalDataBase
         m_headIcon = strlist[2];
         m_headName = strlist[3];
         m_dialogID = strlist[4];
-        m_funcType = FamilySysInfoConfig.m_funcDic[(int)familyFuncType];
+        m_funcType = FamilySysInfoConfig.m_funcDic.TryGetValue((int)familyFuncType, out ESubSys funcType) ? funcType : ESubSys.NoFunType;
 		m_btnName = strlist[6].Split ('|');
     }
 

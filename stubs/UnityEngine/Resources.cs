@@ -2,7 +2,9 @@
 // The game's art and resources are not in the repository: Load hands out a blank placeholder of the
 // asked type (a placeholder GameObject for prefabs and components, an empty instance otherwise), the
 // same one for the same path. A path with an asset file under Data/Resources (`<path>.asset`, whose
-// m_Script line names its script class) loads as a blank instance of that class, its data left out.
+// m_Script line names its script class) loads as an instance of that class with the serialized fields
+// the file lists after that line, as Unity's YAML writes them (`name: value`, or `name:` and a
+// `- value` line per element of a list), then OnAfterDeserialize; the other fields keep their defaults.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,7 +36,29 @@ namespace UnityEngine
             if (scriptType == null || !typeof(ScriptableObject).IsAssignableFrom(scriptType) || !type.IsAssignableFrom(scriptType)) return null;
             ScriptableObject asset = ScriptableObject.CreateInstance(scriptType);
             asset.name = Path.GetFileName(path);
+            ReadFields(asset, File.ReadLines(file).SkipWhile(line => !line.Trim().StartsWith("m_Script:")).Skip(1));
             return asset;
+        }
+        static void ReadFields(ScriptableObject asset, IEnumerable<string> lines)
+        {
+            System.Reflection.FieldInfo field = null;
+            foreach (string text in lines.Select(line => line.Trim()).Where(text => text.Length > 0))
+            {
+                int colon = text.IndexOf(':');
+                if (text.StartsWith("- ")) ((System.Collections.IList)field.GetValue(asset)).Add(Value(text.Substring(2).Trim(), field.FieldType.GetGenericArguments()[0]));
+                else
+                {
+                    string name = text.Substring(0, colon), value = text.Substring(colon + 1).Trim();
+                    for (Type t = asset.GetType(); field == null || field.Name != name; t = t.BaseType)
+                        field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                    field.SetValue(asset, value.Length > 0 ? Value(value, field.FieldType) : Activator.CreateInstance(field.FieldType));
+                }
+            }
+            if (field != null) (asset as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+        }
+        static object Value(string text, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
         public static Object LoadAssetAtPath(string assetPath, Type type) { return Load(assetPath, type); }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }

@@ -8,9 +8,9 @@ using Xunit;
 
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
-// the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the anchors of the levels and the children of the prefabs that the screens
-// count, whose art is not in the repository, are placed as blank objects.
+// the tables the battle reads are the shipped ones (Data/); the anchors of the levels and the
+// children of the prefabs that the screens count, whose art is not in the repository, are placed
+// as blank objects.
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -23,10 +23,6 @@ public class BattleTests : IDisposable
     public BattleTests()
     {
         m_core = Boot.ToLobby();
-        LoadTables(("AnimationID", "name,id\nIdle,1\nGeneric_RunIn,2\nGeneric_Back,3\nGeneric_Dead,4\nGeneric_InField,5\nGeneric_LeaveField,6\nGeneric_Rush,7"),
-                   ("LuaModel", "id,op,model\n" + FieldId + ",Opera_Field"),
-                   ("TGCameraParaMap", "id,x,y,z,rx,ry,rz,fov\n0,-2.5,1.5,2.5,20,130,0,30"),
-                   ("Language", "key,text"));
         SceneManager.sceneLoaded += PlaceAnchors;
     }
 
@@ -51,19 +47,6 @@ public class BattleTests : IDisposable
         if (scene.name.StartsWith("Scene_Ggzj"))
             foreach (string child in new[] { "System_Ggzj_POINT02", "DegreeName0", "DegreeName1", "DegreeName2", "DegreeName3", "DegreeName4" })
                 new GameObject(child).transform.parent = GameObject.Find("Scene01").transform;
-    }
-
-    internal static void LoadTables(params (string Name, string Csv)[] tables)
-    {
-        foreach (var table in tables)
-        {
-            string path = StreamingAssetUrl.GetPersistentServerPath(table.Name + ".csv");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, table.Csv);
-        }
-        bool loaded = false;
-        TGLocalDataManager.getInstance().ReloadAllClientFile(tables.Select(t => t.Name + ".csv").ToList(), () => loaded = true);
-        Boot.RunUntil(() => loaded);
     }
 
     // Frames of the engine; the commands the core was handed on them are kept.
@@ -236,7 +219,6 @@ public class BattleTests : IDisposable
     // The formation screen's slots and the player's own hero (the leader) in the bag; its sid.
     int LineUp()
     {
-        LoadTables(("FormationSlotOpen", "id"));
         PrefabHolds("FormationSys/FormationSys_New", "Panel_Formation/MineList", 6);
         PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
         PrefabHolds("PVPHeroChooseSys/HeroInList", "State", 5);
@@ -294,9 +276,8 @@ public class BattleTests : IDisposable
     [Fact]
     public void AStoryDialogueShowsItsLinesOneByOneThenAnswersTheCore()
     {
-        LoadTables(("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nD1,Card_Guan,Guan,Idle,0,0,Forward!,1\nD1,Card_Cao,Cao,Idle,0,1,Never.,1"));
         EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
-        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 9, dialog_type_ = (int)EDialogType.EDT_TEXT, contextStr_ = "D1" }, 0, 0, 0);
+        m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 9, dialog_type_ = (int)EDialogType.EDT_TEXT, contextStr_ = "Plot_Field" }, 0, 0, 0);
         Frames(30);
         Assert.Equal("Forward!", Active("PlotDialog/Label_Dialog").GetComponent<UILabel>().text);
         Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
@@ -331,7 +312,6 @@ public class BattleTests : IDisposable
     [Fact]
     public void AFieldWarningPlaysThenAnswersTheCoreAndItsButtonShowsTheTips()
     {
-        LoadTables(("FieldWarnningDataMap", "id,type,button,text,tips\nW1,BossComing,1,The boss comes,Beat him fast"));
         Resources.Load<GameObject>("FieldWarnningDialog/FieldWarnningDialog").GetComponent<Animation>().clip = new AnimationClip { name = "Warn" }; // its art
         EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
         m_sent.Clear();
@@ -471,7 +451,6 @@ public class BattleTests : IDisposable
     public void TheHuntingGroundsShowTheirBossAndFightItsFieldThroughTheCore()
     {
         LineUp();
-        LoadTables(("TGActivitySysBossMap", "id,prefab,idle,enter,pos,scale\n301,Boss301,Idle,Enter,0|0|0,1|1|1"));
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
         CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });

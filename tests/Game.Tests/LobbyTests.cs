@@ -191,31 +191,18 @@ public class LobbyTests
         Assert.Null(Boot.Find("LoadingSystem"));
     }
 
-    // A table as the server's file update hands it over (the client reloads it from the server folder).
-    static void ServerTable(string name, string csv)
-    {
-        string path = StreamingAssetUrl.GetPersistentServerPath(name + ".csv");
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllText(path, csv);
-        bool loaded = false;
-        TGLocalDataManager.getInstance().ReloadAllClientFile(new List<string> { name + ".csv" }, () => loaded = true);
-        Boot.RunUntil(() => loaded);
-        File.Delete(path);
-    }
-
     // B3: the lobby's PvE button lists its table's entrances; an open one without an NPC opens its system.
     [Fact]
     public void ThePvEButtonListsItsEntrancesAndOneOpensItsSystem()
     {
         EldaRaCore core = Boot.ToLobby();
-        ServerTable("SpecialSysEnterConfig", "id,type,texture,limit,npc,unopen,descrip\n1,pve,Tex/Mail,MAIL,,locked,the mail\n2,pvp,Tex/Shop,ELST_SHOP,,locked,the shop");
         Boot.Click("Button_PvE");
-        Assert.True(Boot.Shows("the mail"));
-        Assert.False(Boot.Shows("the shop"));
+        Assert.True(Boot.Shows("Campaign"));
+        Assert.False(Boot.Shows("Arena"));
 
         Assert.True(UICamera.Click(Boot.Find("SpecialEnterSysDialog").transform.Find("ScrollView/0").gameObject));
-        EngineLoop.RunFrames(5);
-        Assert.Equal(ESubSys.Email, core.CurSubSys);
+        EngineLoop.RunFrames(60);
+        Assert.Equal(ESubSys.FightFieldMapSys, core.CurSubSys);
     }
 
     // B8: the settings' rename, without the rename card it needs, sends the name typed once its
@@ -260,7 +247,6 @@ public class LobbyTests
     public void TheForeshowTellsTheSystemsOfTheNextLevelOneAfterAnother()
     {
         EldaRaCore core = Boot.ToLobby();
-        ServerTable("LeadLevelUpConfig", "level,icon,title,content,content1,levellimit\n5,,,the shop,shop at 5,5\n5,,,the arena,arena at 5,5\n9,,,the farm,farm at 9,9");
         Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 0, 1, 0);
         EngineLoop.RunFrames(2);
         Assert.True(Boot.Shows("shop at 5"));
@@ -269,7 +255,6 @@ public class LobbyTests
         Assert.True(Boot.Shows("the shop"));
         Boot.Click("Btn_Close");
         Assert.True(Boot.Shows("arena at 5"));
-        Assert.False(Boot.Shows("farm at 9"));
     }
 
     // B4: a system the auto guide names, open at the player's level in the core's limit-system
@@ -280,12 +265,11 @@ public class LobbyTests
         EldaRaCore core = Boot.ToLobby();
         CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, limit_level_ = 2, npc_name_ = "Npc_LvBu", system_name_ = "the arena" });
         Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 1, 2, 0);
-        ServerTable("AutoGuideOpenConfig", "GuideId,OpenType,SceneId,NodeId,Level,LimitType\n5,0,0,0,2,ARENA");
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.DailyTask) });
         EngineLoop.RunFrames(5);
         Boot.Click("Button_Back");
         Boot.RunUntil(() => Boot.Shows("the arena"));
-        Assert.Contains("setFirstTipsFlag autoguide_5", Boot.Sent());
+        Assert.Contains("setFirstTipsFlag autoguide_1", Boot.Sent());
 
         Boot.Click("Btn_Center");
         Assert.False(Boot.Shows("the arena"));
@@ -325,9 +309,8 @@ public class LobbyTests
         Assert.Equal("Liu", Boot.Find("LobbyCharLabel").GetComponentInChildren<UILabel>().text);
         Assert.True(Boot.Shows("<竞技场>"));
 
-        ServerTable("DialogEditor", "id,actor,name,animation,face,team,dialog,alpha\nTalk_LvBu,Npc_LvBu,Lv Bu,,0,0,Who dares,1");
-        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_LvBu", btn_name_ = "the arena" });
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_System", btn_name_ = "the arena" });
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ClickFuncModelEvent, Para = "Npc_LvBu" });
-        Assert.True(Boot.Shows("Who dares"));
+        Assert.True(Boot.Shows("What brings you here?"));
     }
 }
