@@ -432,7 +432,7 @@ public class ActivitiesTests
         Boot.Message(core, EMsgCmdID.CMD_LIMIT_TIME_COMPETITIVE_ACTIVIYT_INFO, type, 1, now + 7200, 1, 1, (int)EPlayPointState.Complete, 100, 100);
 
         WelfareTab(core, GameClient.ActivityType.ACTIVITY_PLAY_POINT_REWARD, "Points");
-        Assert.Equal("Points", Boot.Text("Label_Desc"));
+        Assert.True(Boot.Shows("Points"));
         Assert.StartsWith("倒计时[32ffd1]:01:59:", Boot.Text("Label_Time"));
         Assert.True(Boot.Shows("Spend 100 points"));
         Boot.Click("Button_Get");

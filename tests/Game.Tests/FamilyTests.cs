@@ -167,6 +167,23 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
     }
 
+    // G2, G4, G5, G9: the hall's activities and gifts are the rows of the gift table (its prayer and
+    // invasion, its salary and donation); a gift's button opens its screen.
+    [Fact]
+    public void G2TheHallListsTheActivitiesAndGiftsOfItsTable()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_Activity");
+        Assert.Equal(new[] { "Prayer", "Blessings", "Invasion", "Defence" }, Texts("ActivityInfo").Where(t => t != "Go"));
+        Click("Toggle_Gift");
+        Assert.Equal(new[] { "Salary", "Wages", "Donation", "Contributions" }, Texts("GiftInfoMain").Where(t => t != "Collect" && t != "Donate"));
+
+        Click("GiftInfoMain/GiftList/GiftInfo/Button_Open");
+        Assert.NotNull(Find("FamilySalary"));
+    }
+
     [Fact]
     public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
     {
