@@ -37,6 +37,8 @@ public class LobbySysUI
 
 	private GameObject m_taskBoxPrefab;
 
+	private LobbyTaskPanel m_taskPanel;
+
 	private UILabel m_onlineRewerdRemainTime;
 
 	private GameObject m_battleBtn;
@@ -195,6 +197,7 @@ public class LobbySysUI
 		m_fadeCollider.SetActive(false);
 		m_animation = TGCommonFunc.GetComponentByName<Animation>(m_lobbySysGO, "Panel_Right");
 		m_detailBoxList = new List<LobbyTaskDetailBox>();
+		m_taskPanel = new LobbyTaskPanel(TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "LobbyTaskPanel"), OnTaskStateClick);
 		UILobbyTeamPanel.GetInstance().InitData(m_lobbySysGO);
 		// Type 19 must already be registered by InitBtnAndRedTip, or this indexer throws.
 		m_onlineRewerdRemainTime = TGCommonFunc.GetComponentByName<UILabel>(m_lobbyBtnDic[19], "Label_RemainTime");
@@ -682,6 +685,22 @@ public class LobbySysUI
 
 	public void RefreshLobbyTaskList(List<LobbyTaskDetailData> detailDataList, int index, Action<int> finishCall)
 	{
+		int i = 0;
+		for (; i < detailDataList.Count; i++)
+		{
+			if (i >= m_detailBoxList.Count)
+			{
+				GameObject boxGO = PubMethod.GetInstanceGobyPrefab(m_taskBoxPrefab, m_taskPanel.TaskPanelGO);
+				TGCommonFunc.AddBtnMsg(boxGO, OnTaskClick);
+				m_detailBoxList.Add(new LobbyTaskDetailBox(boxGO));
+			}
+			m_detailBoxList[i].SetData(detailDataList[i]);
+		}
+		for (; i < m_detailBoxList.Count; i++)
+		{
+			m_detailBoxList[i].Hide();
+		}
+		m_taskPanel.Reposition(true, index, finishCall);
 	}
 
 	public BoxCollider2D GetSpecialBoxCollider(int index, string btnName)
@@ -1204,6 +1223,7 @@ public class LobbySysUI
 
 	public void SetTaskState(bool isOpen, bool fast)
 	{
+		m_taskPanel.SetState(isOpen, fast);
 	}
 
 	private void OnHeadBtn(GameObject go)

@@ -330,4 +330,25 @@ public class LobbyTests
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ClickFuncModelEvent, Para = "Npc_LvBu" });
         Assert.True(Boot.Shows("Who dares"));
     }
+
+    // B1: the main and the branch quest the core adds show in the lobby's tracker (Panel_Task); a
+    // quest the core then reports done is claimed from its box.
+    [Fact]
+    public void TheQuestsTheCoreAddsShowInTheTrackerAndTheirBoxClaimsADoneOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        var addQuest = Boot.Core<ClientImport.ThandleAddQuest>("set_handleAddQuest");
+        addQuest(core.local_client_id_, Boot.Native(new GameClient.SQuestData { quest_sid_ = 11, quest_type_ = 0, questTitle_ = "Main", questDesc_ = "the pass" }));
+        addQuest(core.local_client_id_, Boot.Native(new GameClient.SQuestData { quest_sid_ = 12, quest_type_ = 3, questTitle_ = "Branch", questDesc_ = "the well" }));
+        EngineLoop.RunFrames(5);
+        string[] titles = Boot.Find("Panel_Task").GetComponentsInChildren<UILabel>().Where(label => label.name == "Label_Title" && label.gameObject.activeInHierarchy).Select(label => label.text).ToArray();
+        Assert.Equal(new[] { "Main", "Branch" }, titles);
+
+        Boot.Core<ClientImport.ThandleQuestState>("set_handleQuestState")(core.local_client_id_, 12, 2);
+        EngineLoop.RunFrames(5);
+        GameObject branch = Boot.Find("Panel_Task").GetComponentsInChildren<UILabel>().Single(label => label.text == "Branch").transform.parent.gameObject;
+        Assert.True(UICamera.Click(branch));
+        EngineLoop.RunFrames(5);
+        Assert.Contains("finishQuest 12", Boot.Sent());
+    }
 }
