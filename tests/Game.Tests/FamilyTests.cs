@@ -237,6 +237,27 @@ public class FamilyTests : IDisposable
         Assert.Contains("familyPrayLogs", Sent());
     }
 
+    // G6 from the lobby: the core's answer opens the prayer, whose screen shows the logs the core
+    // sends. The prayer's level (not in the repository) gets its figure ZuoCi, which the screen
+    // waits for, and the table of its texts (not shipped yet) is put by the test.
+    [Fact]
+    public void G6ThePrayerShowsItsScreenWithTheLogsTheCoreSends()
+    {
+        EldaRaCore core = InTheLobbyInAFamily(0);
+        BattleTests.LoadTables(("FamilyFeteConfigMap", "id,type,content\n1,1,{0}祭祀了{1}次{2}\n2,2,祈福"));
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> figure = (scene, mode) => new GameObject(FamilyFeteSysPredefine.m_zuociStr).AddComponent<Animator>();
+        SceneManager.sceneLoaded += figure;
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        EngineLoop.RunFrames(5);
+        SceneManager.sceneLoaded -= figure;
+        Assert.Contains("familyPrayLogs", Boot.Sent());
+
+        Core<ClientImport.ThandleFamilyPrayLog>("set_handleFamilyPrayLog")(core.local_client_id_, 5, "Zhao", 3, 0, new IntPtr[10], IntPtr.Zero);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Zhao祭祀了3次", Boot.Text("Label_FeteInfo"));
+        Assert.NotNull(Boot.Find("Button_Fete"));
+    }
+
     [Fact]
     public void G7TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
     {
