@@ -380,6 +380,13 @@ public class PublicDialogSys : IEventHandler
         _event.EvtType = EventMainType.LobbyRefreshOpenInfo;
         EldaRaCore.GetIntance().GetEventMgr().SendEvent(_event);
     }
+    // The dialog that supplies a sub-system's resource, as the resource-lack window names it: the
+    // gold's (BoJin) is the coin-buying one, the points' (GuildBattle) the stamina one.
+    public void ShowSysTypeDialog(ESubSys subSys)
+    {
+        ShowSysTypeDialog((int)(subSys == ESubSys.BoJin ? ESysTypeDialog.BuyCoin : subSys == ESubSys.GuildBattle ? ESysTypeDialog.BuyPower : ESysTypeDialog.None));
+    }
+
     /// <summary>
     /// Closes every system panel whether or not it is in the open list. The list itself is not
     /// cleared.

@@ -191,10 +191,10 @@ public class ResourcesLackUI
                         ToResSystem(ELimitSystemType.ELMT_DIAMOND_SHOP);
                         break;
                     case ETipWindownType.GoldMoneyLack:
-                        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESubSys.BoJin);
+                        PublicDialogSys.GetInstance().ShowSysTypeDialog(ESubSys.BoJin);
                         break;
                     case ETipWindownType.PointLack:
-                        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESubSys.GuildBattle);
+                        PublicDialogSys.GetInstance().ShowSysTypeDialog(ESubSys.GuildBattle);
                         break;
                     case ETipWindownType.VipLack:
                         ToResSystem(ELimitSystemType.ELMT_DIAMOND_SHOP);

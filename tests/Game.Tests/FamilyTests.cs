@@ -244,7 +244,7 @@ public class FamilyTests : IDisposable
     public void G6ThePrayerShowsItsScreenWithTheLogsTheCoreSends()
     {
         EldaRaCore core = InTheLobbyInAFamily(0);
-        BattleTests.LoadTables(("FamilyFeteConfigMap", "id,type,content\n1,1,{0}祭祀了{1}次{2}\n2,2,祈福"));
+        LobbyTests.ServerTable("FamilyFeteConfigMap", "id,type,content\n1,1,{0}祭祀了{1}次{2}\n2,2,祈福");
         UnityEngine.Events.UnityAction<Scene, LoadSceneMode> figure = (scene, mode) => new GameObject(FamilyFeteSysPredefine.m_zuociStr).AddComponent<Animator>();
         SceneManager.sceneLoaded += figure;
         Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));

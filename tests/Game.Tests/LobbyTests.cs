@@ -192,7 +192,7 @@ public class LobbyTests
     }
 
     // A table as the server's file update hands it over (the client reloads it from the server folder).
-    static void ServerTable(string name, string csv)
+    internal static void ServerTable(string name, string csv)
     {
         string path = StreamingAssetUrl.GetPersistentServerPath(name + ".csv");
         Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -310,6 +310,26 @@ public class ShopsTests
         Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("buyCoin"));
     }
 
+    // S12 from a shortage: the resource-lack window's go button opens the coin-buying dialog for
+    // gold and the stamina one for points, and tells its listeners (the practice screen among them)
+    // without a throw. The window's rows (CommonWindowTips ships as its header) are put by the test.
+    [Theory]
+    [InlineData(ETipWindownType.GoldMoneyLack, "BuyCoinDialog")]
+    [InlineData(ETipWindownType.PointLack, "TextDialogOfPublic")]
+    public void S12_AShortagesGoButtonOpensTheDialogThatBuysIt(ETipWindownType shortage, string dialog)
+    {
+        Lobby();
+        LobbyTests.ServerTable("CommonWindowTips", "id,type,title,description\n1,2,金币不足,金币不足\n2,4,体力不足,体力不足");
+        ResourcesLackSys.GetInstance().ShowJumpOrTipWindow(shortage, string.Empty, "取 消", "前 往"); // as the shops and the bag show it
+        var errors = new System.IO.StringWriter();
+        System.IO.TextWriter console = Console.Error;
+        Console.SetError(errors);
+        Boot.Click("Btn_Right");
+        Console.SetError(console);
+        Assert.NotNull(Boot.Find(dialog));
+        Assert.Equal("", errors.ToString());
+    }
+
     [Fact]
     public void S13_TheBackflowShopAsksForItsStateAndShowsTheCoresCredit()
     {
