@@ -321,8 +321,9 @@ public class FightFieldMapSys : SubSysBase, IEventHandler
             m_newPara = new SceneSysPara(true);
         }
         // The newest chapter is taken only when entering from other systems; returning from
-        // PREPARE or FIELD keeps the current chapter and clears m_lastSys so that only the first
-        // load after returning is treated this way.
+        // PREPARE or FIELD keeps the current chapter (the newest while none was chosen yet, as
+        // after a first battle entered without the map) and clears m_lastSys so that only the
+        // first load after returning is treated this way.
         if (m_newPara.m_lastSys != ESubSys.PREPARE && m_newPara.m_lastSys != ESubSys.FIELD && _data != null)
         {
             currentChapterId = _data.id;
@@ -330,7 +331,7 @@ public class FightFieldMapSys : SubSysBase, IEventHandler
         else
         {
             m_newPara.m_lastSys = ESubSys.NONESYS;
-            _data = TGLocalDataManager.getInstance().GetDataMap<FightFieldChapterDataMap>().getChapterById(currentChapterId);
+            _data = TGLocalDataManager.getInstance().GetDataMap<FightFieldChapterDataMap>().getChapterById(currentChapterId) ?? _data;
         }
 
         moveToChapter(currentChapterId);

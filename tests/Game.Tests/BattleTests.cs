@@ -96,9 +96,15 @@ public class BattleTests : IDisposable
         Frames(frames);
     }
 
+    // F4 to F1: the player's first battle, entered before any chapter was chosen on the map, runs to
+    // its result and lands on the campaign map, which shows its first chapter (the map's tables,
+    // not shipped, are put by the test).
     [Fact]
     public void ABattleRunsFromTheCoresCallbacksToItsResultAndBackToTheCampaignMap()
     {
+        LobbyTests.ServerTable("FightFieldMap", "id,type,model,left,right,height,pos,rot\n1,1,Map1,0,0,0,0#0#0,0#0#0");
+        LobbyTests.ServerTable("FightFieldChapters", "id,name,map,model,pos,path,glow,bg,level,unlock\n1,The Yellow Turbans,1,,0#0#0,,,,0,0,0,0,,,,,,\n2,Hulao Pass,1,,0#0#0,,,,0,1,0,0,,,,,,");
+        LobbyTests.ServerTable("FightFields", "id,chapter,name,type,star\n" + FieldId + ",1,Zhuo,1,3,,,,0#0#0,,,0,");
         EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
         Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
         Assert.Contains("start", m_sent);
@@ -121,7 +127,7 @@ public class BattleTests : IDisposable
         m_core.HandleFieldCloseCmd();
         Frames(120);
         Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
-        Assert.NotNull(Active("FightFieldChapterPanel"));
+        Assert.Equal("The Yellow Turbans", Active("FightFieldChapterPanel/Label_Name").GetComponent<UILabel>().text);
     }
 
     static List<string> Names(string parent) => Active(parent).transform.Cast<Transform>().Where(child => child.gameObject.activeSelf).Select(child => child.name).ToList();
