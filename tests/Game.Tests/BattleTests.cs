@@ -79,6 +79,8 @@ public class BattleTests : IDisposable
         Frames(frames);
     }
 
+    // F4 to F1: the player's first battle, entered before any chapter was chosen on the map, runs to
+    // its result and lands on the campaign map, which shows its first chapter (the map's shipped tables).
     [Fact]
     public void ABattleRunsFromTheCoresCallbacksToItsResultAndBackToTheCampaignMap()
     {
@@ -104,7 +106,7 @@ public class BattleTests : IDisposable
         m_core.HandleFieldCloseCmd();
         Frames(120);
         Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
-        Assert.NotNull(Active("FightFieldChapterPanel"));
+        Assert.Equal("Chapter One", Active("FightFieldChapterPanel/Label_Name").GetComponent<UILabel>().text);
     }
 
     static List<string> Names(string parent) => Active(parent).transform.Cast<Transform>().Where(child => child.gameObject.activeSelf).Select(child => child.name).ToList();
