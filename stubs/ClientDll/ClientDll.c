@@ -11,6 +11,33 @@ struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
 
 #define CALLBACK(name) void *name##_cb; void name(void *cb) { name##_cb = cb; }
 
+/* The tables that a host fills with a put* setter (not part of ClientDll, as putGlobalVar further on)
+ * keep their rows alike from here on: putRow puts a row in place of the one of the same key, else
+ * adds it while there is room, and keep_texts copies its texts; NULL empties the table. findRow
+ * hands out the row of that key, or NULL. */
+static void *put_row(void *rows, int *count, int max, size_t size, const void *row, size_t key_at, size_t key_size)
+{
+    int i = 0;
+    if (row == 0) { *count = 0; return 0; }
+    while (i < *count && memcmp((char *)rows + i * size + key_at, (const char *)row + key_at, key_size) != 0) i++;
+    if (i == max) return 0;
+    if (i == *count) (*count)++;
+    return memcpy((char *)rows + i * size, row, size);
+}
+static void *find_row(void *rows, int count, size_t size, const void *key, size_t key_at, size_t key_size)
+{
+    for (int i = 0; i < count; i++) if (memcmp((char *)rows + i * size + key_at, key, key_size) == 0) return (char *)rows + i * size;
+    return 0;
+}
+static void keep_texts(char **texts[], int n)
+{
+    for (int t = 0; t < n; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+}
+#define KEY_OF(table, key) (size_t)((char *)&table[0].key - (char *)table), sizeof table[0].key
+#define putRow(table, count, row, key) put_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row, KEY_OF(table, key))
+#define findRow(table, count, key, value) find_row(table, count, sizeof table[0], &(__typeof__(table[0].key)){ value }, KEY_OF(table, key))
+#define TEXTS(...) (char **[]){ __VA_ARGS__ }, sizeof (char **[]){ __VA_ARGS__ } / sizeof (char **)
+
 int createGameClient(int a) { return a; }
 void *getBuffInfo(int a0, int a1) { return 0; }
 void *getGeneralStory(int a0, int a1) { return 0; }
@@ -201,7 +228,25 @@ void *getSCardStarData(unsigned char a) { return a < sizeof card_star_set && car
 int getCardStarStatus(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
 int getCurStarImageNum(int a) { return 0; }
 void *getStarImageData(int a0, int a1) { return 0; }
-void *getStarImageDataByGuid(int a) { return 0; }
+/* The core's star images (by their guid: what each next star of the player's asks): none is loaded
+ * until a host puts one with putStarImageData; NULL forgets them all. */
+#pragma pack(push, 4)
+struct star_image_data { int need_battle_star, need_coin; unsigned char need_official_rank; char *image_name; void *prop_names[10]; double prop_values[10]; };
+#pragma pack(pop)
+static struct star_image { int guid; struct star_image_data data; } star_images[32];
+static int star_image_count;
+void putStarImageData(int guid, const struct star_image_data *data)
+{
+    struct star_image row = { guid };
+    if (data != 0) row.data = *data;
+    struct star_image *kept = putRow(star_images, star_image_count, data != 0 ? &row : 0, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->data.image_name));
+}
+void *getStarImageDataByGuid(int a)
+{
+    struct star_image *kept = findRow(star_images, star_image_count, guid, a);
+    return kept != 0 ? &kept->data : 0;
+}
 void getStarImageCurProgress(int a0, int *a1, int *a2) { }
 int getCardPropsGrowth(int a0, int a1, double *a2, double *a3, double *a4, double *a5, double *a6) { return 0; }
 int getCardPropsStarGrowth(int a0, int a1, int a2, float *a3, float *a4, float *a5) { return 0; }
@@ -209,7 +254,24 @@ int getCardPropsStarNum(int a0, int a1, int a2, double *a3, double *a4, double *
 int getStarImageAddProps(int a0, int *a1, double *a2) { return 0; }
 void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5) { }
 int getChallegeReward(int a0, int a1, int a2, int *a3, int *a4) { return 0; }
-void *getSItemData(unsigned short a) { return 0; }
+/* The core's item table (by the item's sid): none is loaded until a host puts an item with
+ * putItemData, its lists (materials, effects, drop paths) as the host gives them; NULL forgets them all. */
+#pragma pack(push, 4)
+struct item_data { char *item_name, *item_desc, *show_box_tips_desc, *item_other_desc, *drop_desc, *item_icon, *item_icon_left, *item_atlas;
+    void *materials[10]; unsigned short synth_equip[10]; void *equip_effect[10], *drop_path[10]; unsigned char drop_sys[10], item_effect;
+    int item_effect_param2; unsigned short item_sid; unsigned char show_type; int item_effect_param1, cost_coin; unsigned char need_level;
+    int gift_sel_num; unsigned char item_type, cost_type; int cost_value; unsigned char quality_level; int sell_coin;
+    unsigned short fragment_id; int rune_star_exp, sell_type; unsigned char item_effect2; };
+#pragma pack(pop)
+static struct item_data items[64];
+static int item_count;
+void putItemData(const struct item_data *item)
+{
+    struct item_data *kept = putRow(items, item_count, item, item_sid);
+    if (kept != 0) keep_texts(TEXTS(&kept->item_name, &kept->item_desc, &kept->show_box_tips_desc, &kept->item_other_desc,
+        &kept->drop_desc, &kept->item_icon, &kept->item_icon_left, &kept->item_atlas));
+}
+void *getSItemData(unsigned short a) { return findRow(items, item_count, item_sid, a); }
 int getSArmyFormation(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
 int getKindomRelation(int a0, int a1, int a2) { return 0; }
 int getSkillTargets(int a0, int a1, int a2, int *a3, void **a4) { return 0; }
@@ -239,7 +301,6 @@ int getFieldBossId(int a0, int *a1, int *a2) { return 0; }
 int getFieldBossSkills(int a0, int a1, int *a2) { return 0; }
 void *getActivityFieldAward(int a) { return 0; }
 int getFightFieldDropItems(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
-int getSmartNameList(int a0, void **a1) { return 0; }
 /* The player's equipped title (its name and texts), which the core learns from the server: none until a
  * host puts one with putEuipSmartName (not part of ClientDll, as putGlobalVar), kept with copies of its
  * texts; NULL forgets it. */
@@ -258,7 +319,21 @@ void putEuipSmartName(const struct smart_name_data *data)
 }
 void *getEuipSmartName(int a) { return euip_smart_name_set ? &euip_smart_name : 0; }
 unsigned char getSmartNameActiveType(int a0, int a1) { return 0; }
-void *getSmartNameData(int a) { return 0; }
+/* The player's titles, which the core learns from the server: none until a host puts one with
+ * putSmartName (its texts copied); NULL forgets them all. */
+static struct smart_name_data smart_names[50];
+static int smart_name_count;
+void putSmartName(const struct smart_name_data *title)
+{
+    struct smart_name_data *kept = putRow(smart_names, smart_name_count, title, name_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->smart_name, &kept->name_desc, &kept->name_get_desc));
+}
+int getSmartNameList(int a0, void **a1)
+{
+    for (int i = 0; i < smart_name_count; i++) a1[i] = &smart_names[i];
+    return smart_name_count;
+}
+void *getSmartNameData(int a) { return findRow(smart_names, smart_name_count, name_id, a); }
 void *getSQuestData(int a) { return 0; }
 void *getShopItemData(int a) { return 0; }
 void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3) { }
@@ -414,7 +489,20 @@ unsigned char getDailyCount(int a0, int a1) { return 0; }
 unsigned char getDailyExtendCount(int a0, int a1) { return 0; }
 float getPlayerCardDeadFlag(int a0, int a1, int a2) { return 0; }
 int getTipsFlagNotHappened(int a0, const char *a1) { return 0; }
-int getVipFuncNum(int a0, int a1, int a2) { return 0; }
+/* The core's VIP table (how many times a VIP level may use a function): 0 until a host puts a count
+ * with putVipFuncNum; a negative level forgets them all. */
+static struct vip_func { int vip_level, func_type, num; } vip_funcs[64];
+static int vip_func_count;
+void putVipFuncNum(int vip_level, int func_type, int num)
+{
+    struct vip_func row = { vip_level, func_type, num };
+    put_row(vip_funcs, &vip_func_count, 64, sizeof row, vip_level < 0 ? 0 : &row, 0, 2 * sizeof(int));
+}
+int getVipFuncNum(int a0, int a1, int a2)
+{
+    struct vip_func key = { a1, a2 }, *kept = find_row(vip_funcs, vip_func_count, sizeof key, &key, 0, 2 * sizeof(int));
+    return kept != 0 ? kept->num : 0;
+}
 int getSVipFunc(int a0, int a1, void **a2) { return 0; }
 int getUserBillBoardProp(int a0, int a1) { return 0; }
 int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
@@ -594,7 +682,20 @@ int getColorStyleDataNumOnProf(int a0, int a1, int a2)
     for (int i = 0; i < color_style_count; i++) if (color_styles[i].fashion == a0 && color_styles[i].type == a1) count++;
     return count;
 }
-void *getHuLaoPvpInfo(int a) { return 0; }
+/* The player's record in the real-time PvP (his camp, score and counts), which the core learns from
+ * the server: none until a host puts it with putHuLaoPvpInfo; NULL forgets it. */
+#pragma pack(push, 4)
+struct player_arena { double black_time; int arena_score; long long remain_reborn_time; int camp_flag, win_count, fail_count, draw_count,
+    serial_win_count, get_fb_flag, finish_flag; long long clear_time; unsigned char max_serial_win_count; };
+#pragma pack(pop)
+static struct player_arena hulao_pvp_info;
+static int hulao_pvp_info_set;
+void putHuLaoPvpInfo(const struct player_arena *info)
+{
+    hulao_pvp_info_set = info != 0;
+    if (info != 0) hulao_pvp_info = *info;
+}
+void *getHuLaoPvpInfo(int a) { return hulao_pvp_info_set ? &hulao_pvp_info : 0; }
 int getHuLaoRevengeList(int a0, int *a1) { return 0; }
 float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
 void *showHuLaoSortReward(int a0, int a1) { return 0; }
@@ -758,10 +859,29 @@ int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
 void *getFamilyTableCell(int a) { return 0; }
 void *getFamilyPrayCell(int a) { return 0; }
 int getFamilyBuildMaxLev(int a) { return 0; }
-int getPracticedDataCount(void) { return 0; }
-int getChestDataCount(void) { return 0; }
-void *getPracticedData(int a) { return 0; }
-void *getChestData(int a) { return 0; }
+/* The core's training platforms and its treasure chests (each by its guid, counted from 1): none is
+ * loaded until a host puts one with putPracticedData or putChestData; NULL forgets them all. */
+#pragma pack(push, 4)
+struct practiced_data { int page, guid; long long unlcok_money; int unlcok_level, p_model; char *p_pos; };
+struct chest_data { int guid; char *p_title, *p_icon; int cost_1, cost_10; char *p_reward_type; int cost_num, day_times, cost_type, is_need_cd; };
+#pragma pack(pop)
+static struct practiced_data practiced[32];
+static struct chest_data chests[16];
+static int practiced_count, chest_count;
+void putPracticedData(const struct practiced_data *platform)
+{
+    struct practiced_data *kept = putRow(practiced, practiced_count, platform, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->p_pos));
+}
+void putChestData(const struct chest_data *chest)
+{
+    struct chest_data *kept = putRow(chests, chest_count, chest, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->p_title, &kept->p_icon, &kept->p_reward_type));
+}
+int getPracticedDataCount(void) { return practiced_count; }
+int getChestDataCount(void) { return chest_count; }
+void *getPracticedData(int a) { return findRow(practiced, practiced_count, guid, a); }
+void *getChestData(int a) { return findRow(chests, chest_count, guid, a); }
 void *getTeamMatchCell(int a) { return 0; }
 void *getTeamPartner(int a0, int a1) { return 0; }
 void *getTeamInfo(int a) { return 0; }
@@ -904,9 +1024,32 @@ int getGroupPurchaseDatas(void **a) { return 0; }
 int getRedPacketRebateDatas(void **a) { return 0; }
 void *getDropRankRewardData(int a) { return 0; }
 int getDropRankRewardDataIds(int *a) { return 0; }
-void *getDropRankItem(int a) { return 0; }
+/* The core's drop-ranking exchange items (by guid), each with the one reward its host puts with it
+ * by putDropRankItem (the record's own reward pointers are not kept); NULL forgets them all. */
+#pragma pack(push, 4)
+struct drop_rank_item { int guid, activity_id, exchange_times, cost_id, cost_num; void *rewards[10]; };
+#pragma pack(pop)
+static struct drop_rank { struct drop_rank_item item; struct player_reward reward; } drop_ranks[16];
+static int drop_rank_count;
+void putDropRankItem(const struct drop_rank_item *item, const struct player_reward *reward)
+{
+    struct drop_rank row = { { 0 } };
+    if (item != 0) row.item = *item;
+    if (reward != 0) row.reward = *reward;
+    struct drop_rank *kept = putRow(drop_ranks, drop_rank_count, item != 0 ? &row : 0, item.guid);
+    if (kept == 0) return;
+    memset(kept->item.rewards, 0, sizeof kept->item.rewards);
+    if (reward != 0) kept->item.rewards[0] = &kept->reward;
+}
+void *getDropRankItem(int a) { return findRow(drop_ranks, drop_rank_count, item.guid, a); }
 int getDropRankItemIds(int *a) { return 0; }
-void *getSeniorChestCostData(int a) { return 0; }
+/* The core's premium chest cost rows (by id): none until a host puts one with putSeniorChestCost;
+ * NULL forgets them all. */
+struct senior_chest_cost { int id, cost_type, cost_count, base_buy_count; };
+static struct senior_chest_cost senior_chest_costs[16];
+static int senior_chest_cost_count;
+void putSeniorChestCost(const struct senior_chest_cost *cost) { putRow(senior_chest_costs, senior_chest_cost_count, cost, id); }
+void *getSeniorChestCostData(int a) { return findRow(senior_chest_costs, senior_chest_cost_count, id, a); }
 int getSeniorChestCostDataIds(int *a) { return 0; }
 void *getSeniorChestItem(int a) { return 0; }
 int getSeniorChestItemIds(int *a) { return 0; }
@@ -934,7 +1077,22 @@ int getHolidayCarnivalItemDatas(void **a) { return 0; }
 int getHolidayCarnivalConfigData(void **a) { return 0; }
 int getCheckLotteryLimitMax(int a) { return 0; }
 int getCheckLotteryLimitCurCnt(int a0, int a1) { return 0; }
-void *getSPetData(int a) { return 0; }
+/* The core's pet table (by the pet's sid): none is loaded until a host puts a pet with putPetData;
+ * NULL forgets them all. */
+#pragma pack(push, 4)
+struct pet_data { char *pet_name; int pet_sid; char *normal_icon; int be_human_awaken_rank; char *human_icon, *normal_atlas, *human_atlas;
+    int quality, fragment_id; char *human_model_res, *normal_model_res; unsigned char pet_sex; int attribute_type; char *pet_desc;
+    int pet_type, dec_monster_soul_num; char *pet_talk; };
+#pragma pack(pop)
+static struct pet_data pets[32];
+static int pet_count;
+void putPetData(const struct pet_data *pet)
+{
+    struct pet_data *kept = putRow(pets, pet_count, pet, pet_sid);
+    if (kept != 0) keep_texts(TEXTS(&kept->pet_name, &kept->normal_icon, &kept->human_icon, &kept->normal_atlas, &kept->human_atlas,
+        &kept->human_model_res, &kept->normal_model_res, &kept->pet_desc, &kept->pet_talk));
+}
+void *getSPetData(int a) { return findRow(pets, pet_count, pet_sid, a); }
 void *getSPetStarData(int a0, int a1) { return 0; }
 void *getSPetAwakenData(int a0, int a1) { return 0; }
 void *getSPetExpData(int a) { return 0; }
@@ -1511,7 +1669,25 @@ int getServerOpenDaysByTime(int a0, long long a1) { return 0; }
 long long getServerOpenTime(int a) { return 0; }
 void *getLittleRechargeItem(int a) { return 0; }
 int getSLittleRechargeIds(int *a) { return 0; }
-void *getFirstChargeRewardActivityItemItem(int a) { return 0; }
+/* The core's first top-up rows (by id), each with the rewards a host puts one at a time with
+ * putFirstChargeReward (a NULL reward: the row with none more); a negative id forgets them all. */
+#pragma pack(push, 4)
+struct first_charge_award { int item_id; void *rewards[10]; };
+#pragma pack(pop)
+static struct first_charge { struct first_charge_award row; struct player_reward rewards[10]; int reward_count; } first_charges[8];
+static int first_charge_count;
+void putFirstChargeReward(int item, const struct player_reward *reward)
+{
+    struct first_charge row = { { item } };
+    struct first_charge *kept = findRow(first_charges, first_charge_count, row.item_id, item);
+    if (item < 0) { first_charge_count = 0; return; }
+    if (kept == 0) kept = putRow(first_charges, first_charge_count, &row, row.item_id);
+    if (kept == 0 || reward == 0 || kept->reward_count == 10) return;
+    kept->rewards[kept->reward_count] = *reward;
+    kept->row.rewards[kept->reward_count] = &kept->rewards[kept->reward_count];
+    kept->reward_count++;
+}
+void *getFirstChargeRewardActivityItemItem(int a) { return findRow(first_charges, first_charge_count, row.item_id, a); }
 int getFirstChargeRewardActivityItemIds(int *a) { return 0; }
 void *getRechargeHaveGiftItemItem(int a) { return 0; }
 int getRechargeHaveGiftItemIds(int *a) { return 0; }
@@ -1543,27 +1719,19 @@ CALLBACK(set_handleConquerShareVideo)
 CALLBACK(set_handleConquerShopInfo)
 CALLBACK(set_handleConquerShopBuy)
 CALLBACK(set_handleConquerSyncPeakInfo)
-/* The core's card table (by the card's sid): none is loaded until a host puts one with putCardData
- * (not part of ClientDll), with its model's resource and its other fields empty; a sid of 0 forgets them all. */
+/* The core's card table (by the card's sid): none is loaded until a host puts a card with putCardData,
+ * its texts copied; NULL forgets them all. */
 #pragma pack(push, 4)
-struct card_data { int card_sid; unsigned char attack_type; const char *card_name, *card_icon, *ai_card_icon, *atlas_name, *card_res;
-    int monster_type; const char *card_short_desc; int talent; unsigned short fragment_id; int attribute_id; unsigned char force_type;
-    const char *card_desc; int init_star, card_sex; };
+struct card_data { int card_sid; unsigned char attack_type; char *card_name, *card_icon, *ai_card_icon, *atlas_name, *card_res;
+    int monster_type; char *card_short_desc; int talent; unsigned short fragment_id; int attribute_id; unsigned char force_type;
+    char *card_desc; int init_star, card_sex; };
 #pragma pack(pop)
-static struct card_data cards[16];
-static char card_res[16][64];
+static struct card_data cards[32];
 static int card_count;
-void putCardData(int sid, const char *res)
+void putCardData(const struct card_data *card)
 {
-    if (sid == 0) { card_count = 0; return; }
-    if (card_count == sizeof cards / sizeof cards[0]) return;
-    memset(&cards[card_count], 0, sizeof cards[0]);
-    strncpy(card_res[card_count], res, sizeof card_res[0] - 1);
-    cards[card_count].card_res = card_res[card_count];
-    cards[card_count++].card_sid = sid;
+    struct card_data *kept = putRow(cards, card_count, card, card_sid);
+    if (kept != 0) keep_texts(TEXTS(&kept->card_name, &kept->card_icon, &kept->ai_card_icon, &kept->atlas_name, &kept->card_res,
+        &kept->card_short_desc, &kept->card_desc));
 }
-void *getSCardData(int a)
-{
-    for (int i = 0; i < card_count; i++) if (cards[i].card_sid == a) return &cards[i];
-    return 0;
-}
+void *getSCardData(int a) { return findRow(cards, card_count, card_sid, a); }

@@ -98,12 +98,56 @@ public static class CoreHost
     // The player's equipped title, as getEuipSmartName gives it.
     [DllImport("ClientDll")]
     public static extern void putEuipSmartName(GameClient.SSmartNameData title);
-    // A card of the core's card table, as getSCardData gives it by its sid, with its model's resource.
+    // A card of the core's card table, as getSCardData gives it by its sid (its name, model, initial star...).
     [DllImport("ClientDll")]
-    public static extern void putCardData(int sid, string res);
+    public static extern void putCardData(GameClient.SCardData card);
     // A talent of the core's artifact talent tree on that page, its text and its first level's row.
     [DllImport("ClientDll")]
     public static extern void putWeaponTalent(int page, GameClient.SSpeWeaponTalentLevel talent, string desc, GameClient.WeaponTalentAttrLevel row);
+
+    // An item of the core's item table, as getSItemData gives it by its sid.
+    [DllImport("ClientDll")]
+    public static extern void putItemData(GameClient.SItemData item);
+
+    // A pet of the core's pet table, as getSPetData gives it by its sid.
+    [DllImport("ClientDll")]
+    public static extern void putPetData(GameClient.SPetData pet);
+
+    // A star image of the player's, as getStarImageDataByGuid gives it by that guid.
+    [DllImport("ClientDll")]
+    public static extern void putStarImageData(int guid, GameClient.SStarImageData image);
+
+    // A training platform, as getPracticedData gives it by its guid (getPracticedDataCount counts them).
+    [DllImport("ClientDll")]
+    public static extern void putPracticedData(GameClient.SPracticedData platform);
+
+    // A drop-ranking exchange item, as getDropRankItem gives it by its guid, with its reward.
+    [DllImport("ClientDll")]
+    public static extern void putDropRankItem(GameClient.SDropRankItemData item, GameClient.PlayerReward reward);
+
+    // A title the player holds, as getSmartNameList lists it and getSmartNameData gives it by its id.
+    [DllImport("ClientDll")]
+    public static extern void putSmartName(GameClient.SSmartNameData title);
+
+    // The player's real-time PvP record (his camp, score, counts), as getHuLaoPvpInfo gives it.
+    [DllImport("ClientDll")]
+    public static extern void putHuLaoPvpInfo(GameClient.SPlayerArena info);
+
+    // How many times a VIP level may use a function (GameClient.EVipFuncType), as getVipFuncNum gives it.
+    [DllImport("ClientDll")]
+    public static extern void putVipFuncNum(int vipLevel, int funcType, int num);
+
+    // A treasure chest, as getChestData gives it by its guid (getChestDataCount counts them).
+    [DllImport("ClientDll")]
+    public static extern void putChestData(GameClient.SChestData chest);
+
+    // A premium chest's cost row, as getSeniorChestCostData gives it by its id.
+    [DllImport("ClientDll")]
+    public static extern void putSeniorChestCost(GameClient.SSeniorChestCostItem cost);
+
+    // A reward of the first top-up row of that id, after its others, as getFirstChargeRewardActivityItemItem gives the row.
+    [DllImport("ClientDll")]
+    public static extern void putFirstChargeReward(int item, GameClient.PlayerReward reward);
 
     // A server message's bytes as the core hands them on: line 0, a module, the command id, then the
     // fields (long, byte, uint, float, a string as a uint16 byte count and UTF-8, any other an int).

@@ -49,8 +49,19 @@ public static class Boot
         putFashionData(0);
         putChallegeInfo(null);
         putEuipSmartName(null);
-        putCardData(0, null);
+        putCardData(null);
         putWeaponTalent(-1, null, null, null);
+        putItemData(null);
+        putPetData(null);
+        putStarImageData(0, null);
+        putPracticedData(null);
+        putDropRankItem(null, null);
+        putSmartName(null);
+        putHuLaoPvpInfo(null);
+        putVipFuncNum(-1, 0, 0);
+        putChestData(null);
+        putSeniorChestCost(null);
+        putFirstChargeReward(-1, null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
@@ -95,7 +106,7 @@ public static class Boot
     // read slots the core stand-in holds none of.
     public static void LeaderCard(EldaRaCore core)
     {
-        putCardData(core.getPlayerCardSid(), "Leader");
+        putCardData(new GameClient.SCardData { card_sid_ = core.getPlayerCardSid(), cardRes_ = "Leader" });
         IntPtr card = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.SGameCard>());
         Marshal.StructureToPtr(new GameClient.SGameCard { card_sid_ = core.getPlayerCardSid(), pskills_ = new IntPtr[4], pequips_ = new IntPtr[6], card_level_ = 1 }, card, false);
         Core<ClientImport.ThandleAddCard>("set_handleAddCard")(core.local_client_id_, card);
