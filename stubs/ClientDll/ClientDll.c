@@ -214,13 +214,14 @@ int checkEquipItem(int a0, int a1, unsigned char a2, unsigned short *a3)
 }
 int getEquipItemMaxNum(int a0, int a1, unsigned char a2) { return 0; }
 int getUseExpItemMaxNum(int a0, int a1, int a2) { return 0; }
-/* The core's star table (fragments and coins to the next star): no row is loaded until a host puts
- * one with putCardStarData (not part of ClientDll); a star of 0 forgets them all. */
+/* The core's star table (fragments and coins to the next star, from star 0: a hero's recruitment): no
+ * row is loaded until a host puts one with putCardStarData (not part of ClientDll); a star of 255
+ * forgets them all. */
 static struct { int next_fragment_num, next_coin; } card_stars[32];
 static unsigned char card_star_set[32];
 void putCardStarData(unsigned char star, int next_fragment_num, int next_coin)
 {
-    if (star == 0) { memset(card_star_set, 0, sizeof card_star_set); return; }
+    if (star == 255) { memset(card_star_set, 0, sizeof card_star_set); return; }
     if (star >= sizeof card_star_set) return;
     card_stars[star].next_fragment_num = next_fragment_num; card_stars[star].next_coin = next_coin; card_star_set[star] = 1;
 }

@@ -29,7 +29,7 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putEquipItem(int card, byte slot, int state, ushort item);
 
-    // A row of the core's star table: the fragments and coins to the star after that one.
+    // A row of the core's star table: the fragments and coins to the star after that one (255 empties it).
     [DllImport("ClientDll")]
     public static extern void putCardStarData(byte star, int nextFragments, int nextCoin);
 

@@ -30,7 +30,7 @@ public static class Boot
         putGlobalVar(null, 0);
         putActivityIndexItem(null);
         putEquipItem(0, 0, 0, 0);
-        putCardStarData(0, 0, 0);
+        putCardStarData(255, 0, 0);
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putFamilyActivityOpen(-1, 0);
