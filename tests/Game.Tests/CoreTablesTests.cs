@@ -50,14 +50,6 @@ public class CoreTablesTests
         return Boot.Find(parent).GetGameObjectByName(name).GetComponent<UILabel>().text;
     }
 
-    static void Dump(GameObject go, string indent = "")
-    {
-        if (!go.activeSelf) return;
-        UILabel label = go.GetComponent<UILabel>();
-        Console.WriteLine(indent + go.name + (label != null ? " \"" + label.text + "\"" : ""));
-        foreach (Transform child in go.transform) Dump(child.gameObject, indent + "  ");
-    }
-
     // E1: an item the core adds shows in the bag with its name, its texts and its price.
     [Fact]
     public void E1_AnItemTheCoreAddsShowsInTheBagWithItsNameAndDetail()
@@ -123,8 +115,6 @@ public class CoreTablesTests
         Assert.True(Boot.Shows("Guan[FFFFFF]"));
     }
 
-    static void DumpAll() { foreach (GameObject root in EngineLoop.Roots) Dump(root); }
-
     // H10: the player's next star image, as the core's table holds it, is activated through the core.
     [Fact]
     public void H10_TheNextStarImageIsActivatedThroughTheCore()
@@ -134,7 +124,6 @@ public class CoreTablesTests
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
         Boot.Click("Toggle2", 20);
         Boot.Sent();
-        DumpAll();
         Boot.Click("Btn_Activate");
         Assert.Equal(new[] { "playerImageActive 1" }, Boot.Sent());
     }
@@ -208,5 +197,80 @@ public class CoreTablesTests
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
         EngineLoop.RunFrames(60);
         Assert.Contains("requestCampScore", Boot.Sent());
+    }
+
+    // A10: the drop ranking's exchange rows, as the core's table holds their items, show their
+    // counts left, and an exchange goes to the core.
+    [Fact]
+    public void A10_TheDropRankingsExchangeRowsShowAndExchangeThroughTheCore()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Token" });
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 302, itemName_ = "Sword" });
+        CoreHost.putDropRankItem(new GameClient.SDropRankItemData { guid_ = 1, activity_id_ = 1, cost_id_ = 301, cost_num_ = 5 },
+            new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Item, reward_id_ = 302, reward_count_ = 1 });
+        long now = (long)GameClient.getDateSec();
+        // 1, 0, the gathering's begin and end (over: the exchanges are open), now, the time left to
+        // claim, the gathered item, 12 gathered, one row: its item 1, open, none exchanged, 3 left
+        object[] state = { 1, 0, now - 7200, now - 60, now, 3600L, 301, 12, 1u, 1, 1, 0, 3 };
+        Boot.Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, state);
+        Boot.Click("Button_DropItemRanking", 30);
+        Boot.Message(core, EMsgCmdID.CMD_DROP_RANK_ACTIVITY_INFO, state);
+        Boot.Sent();
+        Assert.Equal("剩余次数:3/3", Boot.Text("Label_LastTimes"));
+        Boot.Click("Button_Exchange");
+        Assert.Equal(new[] { "exchangeDropRankRewards 1" }, Boot.Sent());
+    }
+
+    // S11: the treasure hunt lists the core's chests by their titles (the art's two box slots placed).
+    [Fact]
+    public void S11_TheTreasureHuntListsTheCoresChests()
+    {
+        EldaRaCore core = Lobby();
+        Transform boxes = Resources.Load<GameObject>("LotteryBoxSys/LotteryBoxSys").transform.Find("Boxs");
+        for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("LotteryBoxItem"), boxes).name = "Box" + i;
+        CoreHost.putChestData(new GameClient.SChestData { guid_ = 1, p_title_ = "Silver chest", p_reward_type_ = "ERewardType_SilverKey", cost_num_ = 1 });
+        CoreHost.putChestData(new GameClient.SChestData { guid_ = 2, p_title_ = "Gold chest", p_reward_type_ = "ERewardType_GoldKey", cost_num_ = 1 });
+        Boot.Click("Button_LotteryBox", 30);
+        Assert.Equal(ESubSys.LotteryBoxSys, core.CurSubSys);
+        Assert.Equal(new[] { "Silver chest", "Gold chest" }, new[] { 0, 1 }.Select(i => Label("Box" + i, "Label_Title")));
+    }
+
+    // S11: the premium chest shows the cost of the core's cost row that the server names, and the
+    // opens left.
+    [Fact]
+    public void S11_ThePremiumChestShowsItsCostRowsPrice()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putSeniorChestCost(new GameClient.SSeniorChestCostItem { id_ = 1, cost_type_ = (int)GameClient.ECostType.ECostType_DIAMOND, cost_count_ = 200 });
+        Boot.Core<ClientImport.ThandleSeniorChestData>("set_handleSeniorChestData")(core.local_client_id_, 1, 3, 3600, 5);
+        CoreHost.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "", description_ = "", item_indexs_ = "", icon_ = "", corner_mark_ = "",
+            activity_id_ = 900, activity_type_ = (int)GameClient.ActivityType.ActivityType_SeniorChest, activity_show_ = 1 });
+        long now = (long)GameClient.getDateSec();
+        Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)GameClient.ActivityType.ActivityType_SeniorChest, now - 60, now + 86400);
+        Boot.Click("Button_Reward", 30);
+        Assert.Equal("200", Label("Currency", "Label"));
+        Assert.Equal("3/5", Boot.Text("NumLabel"));
+    }
+
+    // S4: the first top-up panel shows the core's row's rewards, and while the activity runs its
+    // recharge button goes to the platform's payment.
+    [Fact]
+    public void S4_TheFirstTopUpPanelShowsItsRowAndTheRechargeButton()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 302, itemName_ = "Sword" });
+        CoreHost.putFirstChargeReward(1, new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Item, reward_id_ = 302, reward_count_ = 1 });
+        CoreHost.putFirstChargeReward(1, new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Money, reward_count_ = 88 });
+        var data = Boot.Core<ClientImport.ThandlePlayerFirstChargeData>("set_handlePlayerFirstChargeData");
+        data(core.local_client_id_, (int)EFirstChargeStatus.EFirstChargeStatus_Running, 1);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Button_FirstCharge");
+        Assert.Contains("getFirstChargeData", Boot.Sent());
+        data(core.local_client_id_, (int)EFirstChargeStatus.EFirstChargeStatus_Running, 1);
+        EngineLoop.RunFrames(2);
+        Assert.NotNull(Boot.Find("Button_Charge"));
+        Transform items = Boot.Find("Con_Items").transform;
+        Assert.Equal(new[] { "1", "88" }, new[] { 0, 1 }.Select(i => items.GetChild(i).gameObject.GetGameObjectByName("Label_ItemCount").GetComponent<UILabel>().text));
     }
 }

@@ -147,7 +147,7 @@ public class EquipScreensTests
     public void E1_AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
     {
         EldaRaCore core = Lobby();
-        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301 });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         Open(GameClient.ELimitSystemType.ELST_BAG);
         Assert.Equal("5", Boot.Text("Label_ItemCount"));
@@ -224,7 +224,7 @@ public class EquipScreensTests
     {
         EldaRaCore core = Lobby();
         CoreHost.putWeaponQuality(0, 100, 301, 2);
-        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301 });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         core.player_.coin_ = 1000;
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
@@ -301,7 +301,7 @@ public class EquipScreensTests
     public void E11_AHeldRewardShowsTheItemsTipUntilLetGo()
     {
         EldaRaCore core = Lobby();
-        core.item_datas_[301] = new GameClient.ItemData { itemName_ = "Ore", sitem_data_ = new GameClient.SItemData { item_sid_ = 301 } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Ore" });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new ChangeSysPara(ESubSys.Schedule) });
         EngineLoop.RunFrames(5);
@@ -325,7 +325,7 @@ public class EquipScreensTests
     public void E4_AnItemsSourcesShowFromTheBag()
     {
         EldaRaCore core = Lobby();
-        core.item_datas_[301] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         Open(GameClient.ELimitSystemType.ELST_BAG);
 

@@ -291,7 +291,7 @@ public class HeroScreensTests
                 new GameClient.SEquipStrengthen { display_level_ = equip.level_, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
         for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
         {
-            core.item_datas_[(ushort)(401 + slot)] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) } };
+            CoreHost.putItemData(new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) });
             CoreHost.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
         }
         core.card_bag_.addGameCard(hero);
@@ -310,7 +310,7 @@ public class HeroScreensTests
         GameCard hero = Hero(1001, 1);
         hero.card_data_.fragment_id_ = 20001;
         EldaRaCore core = Detail(hero, 10, 100);
-        core.item_datas_[20001] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 20001 } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 20001 });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 20001, 10);
         core.player_.coin_ = 500;
         Boot.Sent();
@@ -329,7 +329,7 @@ public class HeroScreensTests
         GameCard leader = Hero(GameClient.LEADER_CARD_BEGIN, 1);
         leader.game_card_.card_level_ = 5;
         core.card_bag_.addGameCard(leader);
-        core.item_datas_[30013] = new GameClient.ItemData { sitem_data_ = new GameClient.SItemData { item_sid_ = 30013 } };
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 30013 });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30013, 3);
         Boot.Sent();
 
@@ -351,8 +351,8 @@ public class HeroScreensTests
             for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
         }
         Resources.Load<GameObject>("PetSys/PetInfoMain").transform.Find("ToggleList").GetChild(3);
-        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
-        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData { be_human_awaken_rank_ = 3 };
+        CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7, be_human_awaken_rank_ = 3 });
+        Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 4, petName_ = "pet" });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
         EngineLoop.RunFrames(30);
         Boot.Sent();
@@ -360,11 +360,12 @@ public class HeroScreensTests
         return core;
     }
 
-    // P1: a pet picked in the pet bag is decomposed on confirm.
+    // P1: a pet picked in the pet bag shows its level, and is decomposed on confirm.
     [Fact]
     public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
     {
         PetInfo();
+        Assert.Equal("4", Boot.Text("Label_Level"));
         Boot.Click("Btn_Decomposition");
         Assert.True(UICamera.Click(Boot.Find("PetDecompositionDialog").GetGameObjectByName("Btn_Confirm")));
         EngineLoop.RunFrames(5);
@@ -426,8 +427,8 @@ public class HeroScreensTests
         EldaRaCore core = Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
         Transform stars = Resources.Load<GameObject>("PetSys/PetSelectItem").transform.Find("Star");
         for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
+        CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7 });
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
-        core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
         Boot.Sent();
 
         Boot.Click("Pet0");
