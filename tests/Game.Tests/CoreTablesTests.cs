@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
@@ -79,9 +78,9 @@ public class CoreTablesTests
         Open(GameClient.ELimitSystemType.ELST_CARD);
         Boot.Sent();
         Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
-
         Assert.Equal("Zhao", Boot.Text("Label_Name"));
 
+        // short of the coins: not recruited
         Boot.Click("0");
         Boot.Click("Btn_Right");
         Assert.Empty(Boot.Sent());
@@ -253,8 +252,8 @@ public class CoreTablesTests
         Assert.Equal("3/5", Boot.Text("NumLabel"));
     }
 
-    // S4: the first top-up panel shows the core's row's rewards, and while the activity runs its
-    // recharge button goes to the platform's payment.
+    // S4: the first top-up panel shows the rewards of the core's row, and while the activity runs,
+    // its recharge button.
     [Fact]
     public void S4_TheFirstTopUpPanelShowsItsRowAndTheRechargeButton()
     {
