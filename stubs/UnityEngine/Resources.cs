@@ -65,6 +65,7 @@ namespace UnityEngine
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject(name, false) { m_placeholder = true, m_asset = true };
+                Views.Place(go, path);
                 return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) return ScriptableObject.CreateInstance(type);

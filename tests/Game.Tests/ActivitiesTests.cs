@@ -365,7 +365,7 @@ public class ActivitiesTests
     }
 
     // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
-    // the table (a slot placed in the list's art, which the repository lacks). The one picked
+    // the table. The one picked
     // listens after 4 s; one shake, then the valid 3 s, asks the core for the reward, whose
     // answer (50 of reward type 1, status 0) shows with her shake line; the back button closes all.
     [Fact]
@@ -374,11 +374,9 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_Beauty"));
         Boot.Message(core, EMsgCmdID.CMD_SHAKE_HEART_APPEAR);
-        new GameObject("Beauty1").AddComponent<UISprite>().transform.parent =
-            core.GetResourceMgr().GetResourceByPath<GameObject>("LobbySys/LobbyBeautyList").transform.Find("Beautys");
 
         Boot.Click("Button_Beauty", 30);
-        Boot.Click("Beauty1");
+        Boot.Click("Beauty0");
         EngineLoop.RunFrames(5, 1f);
         Input.SetAcceleration(Vector3.up * 3);
         EngineLoop.Step();

@@ -9,8 +9,9 @@ using Xunit;
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the anchors of the levels and the children of the prefabs that the screens
-// count, whose art is not in the repository, are placed as blank objects.
+// (ReloadAllClientFile); the anchors of the levels, whose art is not in the repository, are placed
+// as blank objects (the children of the prefabs that the screens count are the shipped views,
+// Data/Resources/Views.txt).
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -226,20 +227,10 @@ public class BattleTests : IDisposable
         Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
     }
 
-    // Children that a screen counts in its prefab, whose art is not in the repository: blank ones.
-    static void PrefabHolds(string prefab, string path, int count)
-    {
-        Transform parent = Resources.Load<GameObject>(prefab).transform.Find(path);
-        for (int i = 0; i < count; i++) ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path + i))).transform.parent = parent;
-    }
-
-    // The formation screen's slots and the player's own hero (the leader) in the bag; its sid.
+    // The player's own hero (the leader) in the bag; its sid.
     int LineUp()
     {
         LoadTables(("FormationSlotOpen", "id"));
-        PrefabHolds("FormationSys/FormationSys_New", "Panel_Formation/MineList", 6);
-        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
-        PrefabHolds("PVPHeroChooseSys/HeroInList", "State", 5);
         int leader = m_core.getPlayerCardSid();
         m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
         return leader;
@@ -409,7 +400,6 @@ public class BattleTests : IDisposable
     {
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
         CoreHost.putGlobalVar("GV_Expedition_star_hard", 7);
-        PrefabHolds("ExpeditionSys/ExpeditionLevelPick", "Items", 3);
         Switch(new ChangeSysPara(true, ESubSys.Expedition), 60);
         Assert.Contains("updateExpInfo", m_sent);
         m_core.HandleExpeditionSelectInfoCmd();
@@ -432,7 +422,6 @@ public class BattleTests : IDisposable
         LineUp();
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 401, sceneName_ = "Relic401", sceneTitle_ = "Relic" });
         CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 401, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
-        PrefabHolds("MysteryValleySys/MysteryValleySystem", "FieldsPanel/Grid", 1);
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 401, scene_node_id_ = 1, fieldName_ = "Tomb", icon_ = "Tomb1", start_play_point_ = 6, end_play_point_ = 4 });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_MIRROR));
         Frames(60);
@@ -475,8 +464,6 @@ public class BattleTests : IDisposable
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
         CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });
-        PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/Grid", 1);
-        PrefabHolds("ActivitySceneSysPrefab/ActivitySceneSys", "ActivityScenePanel/ActivityBossTypes", 1);
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_ITEM_ACTIVE));
         Frames(60);
         Assert.Equal(ESubSys.ActivityScene, m_core.CurSubSys);

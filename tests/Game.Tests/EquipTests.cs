@@ -236,22 +236,17 @@ public class EquipScreensTests
         Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());
     }
 
-    // E9: on the talent tab (the artifact screen's two tabs and a talent of the first tree placed in
-    // its art) the core's talent is picked and upgraded with money.
+    // E9: on the talent tab the core's talent is picked and upgraded with money.
     [Fact]
     public void E9_ATalentIsUpgradedWithMoneyFromTheTalentTab()
     {
         Lobby();
         CoreHost.putWeaponTalent(0, new GameClient.SSpeWeaponTalentLevel { m_level = 0 }, "+{0}", new GameClient.WeaponTalentAttrLevel { m_attr_maxexp = 10, m_attr_value = 5 });
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
-        Transform toggles = Resources.Load<GameObject>("PlayerSys/ArtifactSys/ArtifactSys").transform.Find("toggles");
-        for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("toggle"), toggles).name = "toggle" + i;
-        Transform tree = Resources.Load<GameObject>("PlayerSys/ArtifactSys/ZhenFa").transform.Find("Dower");
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Talent"), UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Line"), tree).transform).name = "Talent";
         Boot.Click("Toggle4", 20);
         Boot.Click("toggle1");
 
-        Boot.Click("Talent");
+        Boot.Click("Talent0");
         Boot.Click("Btn_Money");
         Click("MoneyUpgrad", "Btn_OK");
         Assert.Equal(new[] { "upgradeWeaponTalent 0 0 0 1 0 0" }, Boot.Sent());

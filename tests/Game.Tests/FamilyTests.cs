@@ -317,9 +317,7 @@ public class FamilyTests : IDisposable
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
 
-        // a chest on the scene's first spawn point (its art, not in the repository: the points'
-        // prefab with one), found by walking to it
-        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>("BoxPrefab/BoxPath").transform;
+        // a chest on the scene's first spawn point, found by walking to it
         var chests = new IntPtr[10];
         chests[0] = Native(new GameClient.SFamily_ChestInfo { chest_id = 9 });
         Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 1, chests);
@@ -351,9 +349,7 @@ public class FamilyTests : IDisposable
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyRobberInfo", "familyRobberDetails" }, Boot.Sent());
 
-        // a robber on the scene's first spawn point (the scene's art, not in the repository: its
-        // path prefab's one point), on a field of the core's table
-        new GameObject("Point0").transform.parent = core.GetResourceMgr().GetResourceByPath<GameObject>(RobberConstPath.RobberPath).transform;
+        // a robber on the scene's first spawn point, on a field of the core's table
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = 501, icon_ = "Robber", fieldName_ = "Robbers" });
         var robbers = new IntPtr[20];
         robbers[0] = Native(new GameClient.SFamily_RobberInfo { node_id = 501, robber_id = 3 });
@@ -364,10 +360,7 @@ public class FamilyTests : IDisposable
             core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "Robber3" });
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
-        // the line-up's six slots and the states of a slot and of a listed hero (its art, not in the
-        // repository), and the player's own hero in the bag
-        foreach (var (prefab, holder, count) in new[] { ("PVPHeroChooseSys_New", "MineList", 6), ("HeroInSlot", "State", 9), ("HeroInList", "State", 5) })
-            for (int i = 0; i < count; i++) new GameObject(holder + i).transform.SetParent(Resources.Load<GameObject>("PVPHeroChooseSys/" + prefab).transform.Find(holder));
+        // the player's own hero in the bag
         int leader = core.getPlayerCardSid();
         core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
         Core<ClientImport.ThandleReqFightRobber>("set_handleReqFightRobber")(core.local_client_id_, 0);

@@ -278,7 +278,7 @@ public class HeroScreensTests
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
     // get, his star's row and the rows of the equipment he wears; the bag's button opens his detail screen (or its equipment tab).
-    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade", Action placeArt = null)
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade")
     {
         int sid = hero.card_data_.card_sid_;
         hero.equips_ ??= new List<GameClient.Equip>();
@@ -295,7 +295,6 @@ public class HeroScreensTests
             CoreHost.putEquipItem(sid, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
         }
         core.card_bag_.addGameCard(hero);
-        placeArt?.Invoke();
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
         EngineLoop.RunFrames(30);
         Boot.Click(button, 30);
@@ -339,18 +338,11 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useItem 30013 1 1 1001" }, Boot.Sent());
     }
 
-    // A pet the core added (with its table's record), picked in the pet bag: its info opens. The
-    // art's star rows get the five stars the screens count, the info's tab list its four tabs.
+    // A pet the core added (with its table's record), picked in the pet bag: its info opens.
     static EldaRaCore PetInfo()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        foreach (string prefab in new[] { "PetSys/PetBagItem_List", "PetSys/PetInfoMain", "PetSys/PetInfo_Base" })
-        {
-            Transform stars = Resources.Load<GameObject>(prefab).transform.Find("Star");
-            for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
-        }
-        Resources.Load<GameObject>("PetSys/PetInfoMain").transform.Find("ToggleList").GetChild(3);
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
         core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData { be_human_awaken_rank_ = 3 };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
@@ -396,15 +388,11 @@ public class HeroScreensTests
     }
 
     // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
-    // The awaken tab (the art's Menus given its strengthen and awaken tabs) opens from level 30 and awakens it.
+    // The awaken tab opens from level 30 and awakens it.
     [Fact]
     public void E2_AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
     {
-        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip", () =>
-        {
-            Transform menus = Resources.Load<GameObject>("CardInfoSys/CardInfoWeaponPanel").transform.Find("Menus");
-            for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("TabBtn"), menus).name = "TabBtn_" + i;
-        });
+        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
         Boot.Sent();
         Assert.True(Boot.Shows("+1"));
         Boot.Click("Button_Intensify");
@@ -424,8 +412,6 @@ public class HeroScreensTests
     public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
     {
         EldaRaCore core = Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
-        Transform stars = Resources.Load<GameObject>("PetSys/PetSelectItem").transform.Find("Star");
-        for (int i = 0; i < 5; i++) new GameObject("Star" + i).AddComponent<UISprite>().transform.parent = stars;
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
         core.pet_bag_.getGamePet(70).pet_data_ = new GameClient.SPetData();
         Boot.Sent();
@@ -435,16 +421,14 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
     }
 
-    // H7: a general of a team in the core's table is opened from the generals' screen (the art's
-    // first group given the one team slot it lists); once the core says his loyalty is full, his
-    // promotion goes to the core.
+    // H7: a general of a team in the core's table is opened from the generals' screen; once the
+    // core says his loyalty is full, his promotion goes to the core.
     [Fact]
     public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
-        Resources.Load<GameObject>("GeneralSys/GeneralSys").transform.Find("group1/Team");
         Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
         core.card_bag_.addGameCard(Hero(1001, 1));
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
@@ -485,8 +469,7 @@ public class HeroScreensTests
     public void P3_APetsAwakeningTabPreviewsHimInThePetReveal()
     {
         PetInfo();
-        Assert.True(UICamera.Click(Boot.Find("ToggleList").transform.GetChild(3).gameObject));
-        EngineLoop.RunFrames(5);
+        Boot.Click("InfoAwakening");
         Boot.Click("Btn_Preview");
         Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }

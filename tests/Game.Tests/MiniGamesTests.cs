@@ -161,8 +161,8 @@ public class MiniGamesTests : IDisposable
         Frames();
     }
 
-    // N5: the slots screen shows the spins left; a result from the core sets them, and a spin
-    // with spins left asks the core for one.
+    // N5: the slots screen shows the spins left; a result from the core sets them and stands on
+    // the reels until it is collected, and then a spin with spins left asks the core for one.
     [Fact]
     public void TheSlotsShowTheSpinsLeftAndASpinAsksTheCore()
     {
@@ -174,7 +174,10 @@ public class MiniGamesTests : IDisposable
         Frames();
         Assert.Equal("4", Label("NumberLabel"));
         Assert.Equal("1", Label("resetLabel"));
+        Assert.Null(GameObject.Find("Btn_Enter"));
 
+        Click("Btn_GetReward");
+        Assert.Contains("rewardSlot", Sent());
         Click("Btn_Enter");
         Assert.Contains("playSlot", Sent());
     }
@@ -255,18 +258,6 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheQuizAsksFiveQuestionsAndReportsTheRightAnswers()
     {
-        // the quiz screen's art (not in the repository): three answers and five result slots
-        GameObject art = m_core.GetResourceMgr().GetResourceByPath<GameObject>("MiniGamesSys/FAQGame");
-        Transform answers = new GameObject("AnswerList").transform, results = new GameObject("AnswerResultList").transform;
-        answers.parent = results.parent = art.transform;
-        for (int i = 0; i < 5; i++) new GameObject("Result_" + i).transform.parent = results;
-        for (int i = 0; i < 3; i++)
-        {
-            var answer = new GameObject("Answer_" + i);
-            answer.AddComponent<BoxCollider2D>();
-            answer.transform.parent = answers;
-            new GameObject("AnswerLabel").AddComponent<UILabel>().transform.parent = answer.transform;
-        }
         MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
         Frames();
         Assert.Equal("Answer A", Label("AnswerLabel"));

@@ -40,30 +40,15 @@ public class PvpTests
         SceneManager.sceneLoaded += make;
     }
 
-    // The conquest opened from the lobby through its lock check (the art placed first, if any);
-    // the commands sent before it are taken.
-    static EldaRaCore Conquest(Action placeArt = null)
+    // The conquest opened from the lobby through its lock check; the commands sent before it are taken.
+    static EldaRaCore Conquest()
     {
         EldaRaCore core = Boot.ToLobby();
-        placeArt?.Invoke();
         EngineLoop.RunFrames(5);
         Boot.Sent();
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CONQUEST));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.Conquer);
         return core;
-    }
-
-    // A prefab's parts that the code counts are art too: count blank ones under that child,
-    // named by their number after the name the code looks them up by.
-    static void PrefabHolds(string prefab, string child, int count, string part = "")
-    {
-        Transform holder = Resources.Load<GameObject>(prefab).transform.Find(child);
-        for (int i = 0; i < count; i++)
-        {
-            GameObject blank = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(child + "Part"));
-            blank.name = part + i;
-            blank.transform.SetParent(holder);
-        }
     }
 
     static IntPtr[] Pointers(int size, params IntPtr[] first)
@@ -272,9 +257,7 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the opening's clip, the player's figure, the pick's slots
-        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
-        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
+        // art: the opening's clip, the player's figure
         GameObject opening = new GameObject("Opening");
         opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
         opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
@@ -390,8 +373,6 @@ public class PvpTests
     public void TheHeroPickPassesATurnWithNoHeroToPickAndARivalsLeavingEndsIt()
     {
         EldaRaCore core = Boot.ToLobby();
-        PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
-        PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
         // the match found, as the real-time PvP hands on to the pick: the rival picks first
         core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PVPHeroChooseSysPara(true, 0, 77, FieldEnterType.PVP_Player, 103) });
         Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
@@ -411,11 +392,7 @@ public class PvpTests
     [Fact]
     public void AKnockoutBattlesReplayIsAskedOfTheCoreByItsRecord()
     {
-        EldaRaCore core = Conquest(() =>
-        {
-            PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3);
-            PrefabHolds("ConquerSys/ConquerSysFighrItem", "HeroFightList", 6, "HeroInfoFight_");
-        });
+        EldaRaCore core = Conquest();
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
 
@@ -441,7 +418,7 @@ public class PvpTests
     [Fact]
     public void TheConquestsFightTabAsksAPlayerWhoHasNotJoinedToJoinFirst()
     {
-        EldaRaCore core = Conquest(() => PrefabHolds("ConquerSys/ConquerSysPanel", "ConquerMainUI/Menus", 3));
+        EldaRaCore core = Conquest();
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
         EngineLoop.RunFrames(2);

@@ -1,0 +1,73 @@
+// Part of the engine stand-in: the views of the prefabs the repository lacks. A blank placeholder
+// hands out what the code looks up by name, but a screen that counts a node's children (childCount,
+// GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such a prefab,
+// the children of its nodes that the code counts (the format is at the top of that file), and a
+// placeholder made for that prefab gets them, as blank placeholders (real children, kept by
+// Instantiate as it copies the hierarchy).
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace UnityEngine
+{
+    internal static class Views
+    {
+        static Dictionary<string, List<string[]>> s_views;
+
+        // Adds to a placeholder made for the prefab at path the children its view names.
+        internal static void Place(GameObject prefab, string path)
+        {
+            s_views ??= Read();
+            if (!s_views.TryGetValue(path, out List<string[]> lines)) return;
+            foreach (string[] line in lines)
+                foreach (string node in Expand(line[1]))
+                {
+                    Transform parent = node == "." ? prefab.transform : Child(prefab.transform, node);
+                    foreach (string child in line.Skip(2).SelectMany(Expand)) Child(parent, child);
+                }
+        }
+
+        static Dictionary<string, List<string[]>> Read()
+        {
+            var views = new Dictionary<string, List<string[]>>();
+            string file = Path.Combine(Application.dataPath, "Resources", "Views.txt");
+            if (!File.Exists(file)) return views;
+            foreach (string text in File.ReadLines(file))
+            {
+                string[] line = text.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
+                if (line.Length < 3 || line[0].StartsWith("#")) continue;
+                if (!views.TryGetValue(line[0], out List<string[]> lines)) views[line[0]] = lines = new List<string[]>();
+                lines.Add(line);
+            }
+            return views;
+        }
+
+        // NAME{A..B} stands for NAMEA .. NAMEB (each range in turn).
+        static IEnumerable<string> Expand(string token)
+        {
+            Match m = Regex.Match(token, @"\{(\d+)\.\.(\d+)\}");
+            if (!m.Success) return new[] { token };
+            int from = int.Parse(m.Groups[1].Value), to = int.Parse(m.Groups[2].Value);
+            return Enumerable.Range(from, to - from + 1)
+                .SelectMany(i => Expand(token.Substring(0, m.Index) + i + token.Substring(m.Index + m.Length)));
+        }
+
+        // The node at that path under parent, each missing part made a blank placeholder child.
+        static Transform Child(Transform parent, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform next = parent.m_children.FirstOrDefault(c => c.name == name);
+                if (next == null)
+                {
+                    var go = new GameObject(name, false) { m_placeholder = true, layer = parent.gameObject.layer };
+                    next = go.transform;
+                    next.SetParentQuiet(parent);
+                }
+                parent = next;
+            }
+            return parent;
+        }
+    }
+}
