@@ -4,7 +4,8 @@
 //   click NAME|PATH       a touch on that active object
 //   type NAME|PATH TEXT   TEXT typed into that input
 //   login ACCOUNT         the account typed into the platform's sign-in
-//   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
+//   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS (or the adapter
+//                         the running client's CALLBACK, as it does with what it has read)
 //   pause                 the app sent to the background and brought back (OnApplicationPause)
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
@@ -140,15 +141,18 @@ static class Program
     // What the native core does: a callback it was handed, called with the client's id first (the
     // running client's, unless one more argument is given) and the typed arguments converted to the
     // parameters' types. A pointer argument is written TYPE{field=value,...}: a GameClient.TYPE
-    // with those fields, put in native memory as the core keeps its records.
+    // with those fields, put in native memory as the core keeps its records; an array a,b,c. A name
+    // the adapter has no callback of is GameClient's: what the adapter calls on the running client
+    // once it has read the core's message, its records (TYPE{...}) handed as they are.
     static void Call(string name, List<string> args)
     {
         MethodInfo method = typeof(GameClient).Assembly.GetType("GameClientAdapter").GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            ?? typeof(GameClient).GetMethod(name, BindingFlags.Instance | BindingFlags.Public)
             ?? throw new ArgumentException("no callback " + name);
         ParameterInfo[] parameters = method.GetParameters();
-        if (args.Count == parameters.Length - 1) args.Insert(0, EldaRaCore.GetIntance().local_client_id_.ToString());
+        if (method.IsStatic && args.Count == parameters.Length - 1) args.Insert(0, EldaRaCore.GetIntance().local_client_id_.ToString());
         if (args.Count != parameters.Length) throw new ArgumentException(name + " takes " + string.Join(", ", parameters.Select(p => p.ParameterType.Name + " " + p.Name)));
-        method.Invoke(null, parameters.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
+        method.Invoke(method.IsStatic ? null : EldaRaCore.GetIntance(), parameters.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
         Console.WriteLine("called " + name);
     }
 
@@ -156,7 +160,14 @@ static class Program
     {
         if (type == typeof(string)) return text;
         if (type.IsEnum) return Enum.Parse(type, text);
-        if (type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
+        if (type.IsArray)
+        {
+            string[] items = text.Split(',', StringSplitOptions.RemoveEmptyEntries);
+            Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+            for (int i = 0; i < items.Length; i++) array.SetValue(Convert(items[i], type.GetElementType()), i);
+            return array;
+        }
+        if (type != typeof(IntPtr) && !text.Contains('{')) return System.Convert.ChangeType(text, type);
         if (text == "0") return IntPtr.Zero;
         int brace = text.IndexOf('{');
         Type record = typeof(GameClient).GetNestedType(text.Substring(0, brace)) ?? throw new ArgumentException("no record " + text);
@@ -166,6 +177,12 @@ static class Program
             string[] kv = pair.Split('=');
             FieldInfo field = record.GetField(kv[0].Trim());
             field.SetValue(value, Convert(kv[1].Trim(), field.FieldType));
+        }
+        if (type != typeof(IntPtr))
+        {
+            // a record the adapter hands on as it is, its lists and maps left out empty
+            foreach (FieldInfo field in record.GetFields().Where(f => f.FieldType.IsGenericType && f.GetValue(value) == null)) field.SetValue(value, Activator.CreateInstance(field.FieldType));
+            return value;
         }
         IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(record));
         Marshal.StructureToPtr(value, ptr, false);

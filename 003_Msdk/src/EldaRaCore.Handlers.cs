@@ -575,7 +575,8 @@ public partial class EldaRaCore
     }
     public override void handleShopDiscountTimeInfo(string begin_time, string end_time, long leftTime) => Pump("handleShopDiscountTimeInfo", begin_time, end_time, leftTime);
     public override void handleTimeLimitDiscountReaminTimes(int reamin_times) => Pump("handleTimeLimitDiscountReaminTimes", reamin_times);
-    public override void handleFortueCateSimpleInfo(bool bActivityOpen, int limitType, long beginTime, long endTime, long currentTime) => Pump("handleFortueCateSimpleInfo", bActivityOpen, limitType, beginTime, endTime, currentTime);
+    // The lobby reads whether the lucky cat runs third, and whether the snatch runs (state 1) sixth.
+    public override void handleFortueCateSimpleInfo(bool bActivityOpen, int limitType, long beginTime, long endTime, long currentTime) => Pump("handleFortueCateSimpleInfo", limitType, beginTime, bActivityOpen, endTime, currentTime);
     public override void handleFortueCateDetailInfo(FontuneCatInfo fcInfo) => Pump("handleFortueCateDetailInfo", fcInfo);
     public override void handleBuyFortueCate(int ret, int failedType, int fortune_index, int current_diamond) => Pump("handleBuyFortueCate", ret, failedType, fortune_index, current_diamond);
     public override void handleEnhancePromotion(int open, long start_time, long end_time, long remainTime, List<int> subIDs) => Pump("handleEnhancePromotion", open, start_time, end_time, remainTime, subIDs);
@@ -587,7 +588,7 @@ public partial class EldaRaCore
     public override void handleSnatchAwardSingleRespone(int ret, int lucky_value, int be_final, PlayerReward player_reward) => Pump("handleSnatchAwardSingleRespone", ret, lucky_value, be_final, player_reward);
     public override void handleSnatchAwardMultiRespone(int ret, int lucky_value, int be_final, List<PlayerReward> player_rewards) => Pump("handleSnatchAwardMultiRespone", ret, lucky_value, be_final, player_rewards);
     public override void handleSnatchBoxRespone(int ret, List<PlayerReward> player_rewards) => Pump("handleSnatchBoxRespone", ret, player_rewards);
-    public override void handleSnatchSimpleInfoRespone(int activity_id, int activity_state, int snatch_times, long activity_begin_time, long activity_end_time, long current_time, int lucky_value) => Pump("handleSnatchSimpleInfoRespone", activity_id, activity_state, snatch_times, activity_begin_time, activity_end_time, current_time, lucky_value);
+    public override void handleSnatchSimpleInfoRespone(int activity_id, int activity_state, int snatch_times, long activity_begin_time, long activity_end_time, long current_time, int lucky_value) => Pump("handleSnatchSimpleInfoRespone", activity_id, activity_state, snatch_times, activity_begin_time, activity_end_time, activity_state == 1, current_time, lucky_value);
     public override void handleSnatchAwardInfoRespone(SnatchAwardInfo saInfo) => Pump("handleSnatchAwardInfoRespone", saInfo);
     // The group-buy screen and the lobby's group-buy button read the answers under their own names.
     public override void handleGetGroupPurchaseInfo(Int64 time, List<GroupPurchaseRecord> record)
@@ -632,7 +633,7 @@ public partial class EldaRaCore
     public override void HandleHoildayCarnGlobalRewardStatusCmd(int system_status) => Pump("HandleHoildayCarnGlobalRewardStatusCmd", system_status);
     public override void handleShakeHeartAppear() => Pump("handleShakeHeartAppear");
     public override void handleGetShakeReward(PlayerReward reward, int mutiNum, int rec_status, int range_index) => Pump("handleGetShakeReward", reward, mutiNum, rec_status, range_index);
-    public override void handleCarnivalGlobalDetailInfo(CarnivalGlobalInfo global_reward_info) => Pump("handleCarnivalGlobalDetailInfo", global_reward_info);
+    public override void handleCarnivalGlobalDetailInfo(CarnivalGlobalInfo global_reward_info) => Pump("handleCarnivalGlobalDetailInfo", global_reward_info.Global_reward_flag);
     public override void handleBuyTravelChinaTimes(int result, int buy_times) => Pump("handleBuyTravelChinaTimes", result, buy_times);
     public override void handleChooseTravelChinaReward(int result, int index, int total_round) => Pump("handleChooseTravelChinaReward", result, index, total_round);
     public override void handleRollTravelChinaDice(int result, CTravelChinaData data) => Pump("handleRollTravelChinaDice", result, data);
@@ -686,7 +687,11 @@ public partial class EldaRaCore
     public override void handleDropRewardInfo(int ItemRemainCnt, byte index, byte opr_ret, List<SActivityDropItemsInfo> ret_exchanges) => Pump("handleDropRewardInfo", ItemRemainCnt, index, opr_ret, ret_exchanges);
     public override void handleDropRedTipsFresh(bool redTipsFresh) => Pump("handleDropRedTipsFresh", redTipsFresh);
     public override void handleLoginQueueInfo(int pos) => Pump("handleLoginQueueInfo", pos);
-    public override void handleCommerceConfigFileHotUpdate(string filename, List<byte> actTypeList) => Pump("handleCommerceConfigFileHotUpdate", filename, actTypeList);
+    // The welfare hub reads one updated activity type, as an int, an event.
+    public override void handleCommerceConfigFileHotUpdate(string filename, List<byte> actTypeList)
+    {
+        foreach (byte actType in actTypeList) Pump("handleCommerceConfigFileHotUpdate", (int)actType, filename);
+    }
     public override void handleSelectGiveActivity(int state_, long left_time, long end_time, int act_id, int money, int inter_type, int today_selected, int tomor_selected, int result, List<PlayerReward> reward_list) => Pump("handleSelectGiveActivity", state_, left_time, end_time, act_id, money, inter_type, today_selected, tomor_selected, result, reward_list);
     public override void handleBackflowCreditChange(int value) => Pump("handleBackflowCreditChange", value);
     public override void handleFriendCallback(int result, string open_id, string key) => Pump("handleFriendCallback", result, open_id, key);

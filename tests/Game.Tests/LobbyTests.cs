@@ -140,6 +140,25 @@ public class LobbyTests
         Assert.Contains("getRealNameReward", Boot.Sent());
     }
 
+    // N6, N7 (issue 26): the core's answers reach the lobby as it reads them, in another order than
+    // their callbacks take them: the lucky cat's and the snatch's buttons stand while the core
+    // says they run, and the cat's asks for the screen's info.
+    [Fact]
+    public void TheLuckyCatAndSnatchButtonsStandWhileTheCoreSaysTheyRun()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Assert.Null(Boot.Find("Button_LuckyCat"));
+        // open, limit type, begin, end, now; the snatch's id, state 1 (running), draws, luck, begin, end, now
+        Boot.Message(core, EMsgCmdID.CMD_FOTUNE_CAT_SIMPLEINFO, 1, 0, 1000L, 100000L, 2000L);
+        Boot.Message(core, EMsgCmdID.CMD_SNATCH_SIMPLE_INFO_RESPONE, 9, 1, 3, 12, 1000L, 100000L, 2000L);
+        Assert.NotNull(Boot.Find("Button_Indiana"));
+        Boot.Click("Button_LuckyCat");
+        Assert.Contains("requestFortuneCat 1 0", Boot.Sent());
+
+        Boot.Message(core, EMsgCmdID.CMD_FOTUNE_CAT_SIMPLEINFO, 0, 0, 1000L, 100000L, 2000L);
+        Assert.Null(Boot.Find("Button_LuckyCat"));
+    }
+
     // B5: the lobby's upgrade button opens the secretary's advice.
     [Fact]
     public void TheUpgradeButtonOpensTheSecretary()
