@@ -350,7 +350,8 @@ public partial class EldaRaCore
     public override void handleNewSceneEvent(int type) => Pump("handleNewSceneEvent", type);
     public override void handleNewSceneEventNum(int num) => Pump("handleNewSceneEventNum", num);
     public override void handleSceneGameResult(int type, int answer, int result) => Pump("handleSceneGameResult", type, answer, result);
-    public override void HandleGetTuHaoCatData(int type, tuhaoCatInfoAttr info) => Pump("HandleGetTuHaoCatData", type, info);
+    // The cat seller's screen reads the cat's data among the scene games' results.
+    public override void HandleGetTuHaoCatData(int type, tuhaoCatInfoAttr info) => Pump("handleSceneGameResult", type, info);
     public override void handleSignActReward(List<PlayerReward> reward_list) => Pump("handleSignActReward", reward_list);
     public override void handleRefreshLuckActivity() => Pump("handleRefreshLuckActivity");
     public override void handleLuckActivityReward(PlayerReward reward) => Pump("handleLuckActivityReward", reward);
