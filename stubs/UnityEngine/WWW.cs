@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.WWW: a local path or file:// URL is read from disk at once (a missing file
-// reads as empty, like a blank placeholder); http(s) goes through HttpClient and is done when the
-// answer has come. assetBundle and texture are blank stand-ins (see AssetBundle.cs).
+// is done with an error and no bytes, as in Unity); http(s) goes through HttpClient and is done when
+// the answer has come. assetBundle and texture are blank stand-ins (see AssetBundle.cs).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -32,6 +32,7 @@ namespace UnityEngine
             // An Android package URL into its assets reads the StreamingAssets folder, which they are.
             if (url.StartsWith("jar:file://") && url.Contains("!/assets/")) path = Application.streamingAssetsPath + url.Substring(url.IndexOf("!/assets/") + 8);
             m_bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+            if (!File.Exists(path)) m_error = "Couldn't open file " + path;
         }
 
         static async Task<byte[]> Fetch(string url, byte[] postData)

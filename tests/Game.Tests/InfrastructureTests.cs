@@ -160,8 +160,7 @@ public class InfrastructureTests
     {
         UnityEngine.EngineLoop.Reset();
         string folder = UnityEngine.Application.persistentDataPath + "/";
-        // the list a previous session saved: none yet (the engine stand-in reads a missing file as empty text)
-        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files/>");
+        File.Delete(folder + "ActivityResourceVersion.xml"); // the list a previous session saved: none yet
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         GameClient.gameClientUpdate(); // the clients earlier tests closed go

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in as the program uses it (issue 23): what Unity does with a missing file, a
+// destroyed script's coroutines, the placeholders of the art and levels that are not in the
+// repository, and their blank animations, each through the job that stopped on it.
+[Collection("GameClient")]
+public class EngineInUseTests
+{
+    // What the program logged (the console, errors included) while run ran.
+    static string Logged(Action run)
+    {
+        var log = new StringWriter();
+        TextWriter console = Console.Out, errors = Console.Error;
+        Console.SetOut(log);
+        Console.SetError(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Console.SetError(errors);
+        }
+        return log.ToString();
+    }
+
+    // A fresh device (no update list, no activity config list saved): the update check reads
+    // the missing list as none, and entering the game reports no activity configs to the core.
+    [Fact]
+    public void AFreshStartChecksTheUpdateWithoutErrorAndReportsNoActivityConfigs()
+    {
+        File.Delete(Application.persistentDataPath + "/ActivityResourceVersion.xml");
+        File.Delete(Application.persistentDataPath + "/1.0.0/ResourceVersion.xml");
+        var sent = new List<string>();
+        string log = Logged(() =>
+        {
+            EldaRaCore core = Boot.Start();
+            SignInSdk.Login("tester");
+            Boot.RunUntil(() => Boot.Find("Btn_EnterGame") != null);
+            Boot.Click("Btn_EnterGame");
+            Boot.Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
+            Boot.Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
+            Boot.UserData(core, "Liu");
+            Boot.RunUntil(() => { sent.AddRange(Boot.Sent()); return core.CurSubSys == ESubSys.LOBBY; });
+        });
+
+        Assert.DoesNotContain("Exception", log);
+        Assert.Contains("sendActivityFileName ", sent);
+    }
+}
