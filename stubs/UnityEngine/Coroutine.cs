@@ -98,7 +98,8 @@ namespace UnityEngine
         {
             m_work?.Invoke();
             m_isDone = true;
-            completed?.Invoke(this);
+            try { completed?.Invoke(this); }
+            catch (Exception e) { Debug.LogException(e); }   // logged, as Unity logs what a callback throws
         }
     }
 }

@@ -79,6 +79,7 @@ namespace UnityEngine
             NavMeshAgent.s_agents.Clear();
             AndroidJavaHost.Calls.Clear();
             Resources.Forget();
+            GameObject.s_madeNames.Clear();
             PlayerPrefs.Forget();
             SceneManagement.SceneManager.ResetScene();
             QuitRequested = false;

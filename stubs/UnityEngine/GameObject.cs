@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.GameObject: a named node with a Transform and components, active state,
 // tag and layer, component lookup (a placeholder hands out the component the code asks for),
-// SendMessage/BroadcastMessage, and Find by name or path among the scene's active objects.
+// SendMessage/BroadcastMessage, and Find by name or path among the scene's active objects (what none
+// holds, a level that is not in the repository hands out blank).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,13 +15,17 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal string m_tag = "Untagged";
         internal bool m_placeholder;   // art that is not in the repository: hands out what the code looks up
+        internal bool m_invented;      // a child a placeholder handed out (not one its art holds)
         internal bool m_asset;         // a loaded asset (prefab): outside the scene, no life cycle
         internal bool m_dontDestroy;
+        internal bool m_level;         // the root of a level that is not in the repository (SceneManagement.cs)
+        internal static readonly HashSet<string> s_madeNames = new HashSet<string>();   // names the program gave objects of its own
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name) : this(name, true) { s_madeNames.Add(name); }
         public GameObject(string name, params Type[] components) : this(name, true)
         {
+            s_madeNames.Add(name);
             foreach (Type t in components) AddComponent(t);
         }
         internal GameObject(string name, bool inScene)
@@ -206,6 +211,10 @@ namespace UnityEngine
         }
 
         // ---- finding in the scene ----
+        // The scene's active objects are found first; what none holds, the level loaded last (a
+        // blank placeholder level, SceneManagement.cs) hands out: a name it holds no object of (not
+        // even an inactive one) and that the program never gave an object of its own (a singleton
+        // that it makes when missing stays its own), and the rest of a path under its objects.
         public static GameObject Find(string name)
         {
             if (name.Contains("/"))
@@ -213,15 +222,23 @@ namespace UnityEngine
                 bool rooted = name.StartsWith("/");
                 string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
                 IEnumerable<GameObject> starts = rooted ? EngineLoop.s_roots : EngineLoop.AllSceneObjects();
-                foreach (GameObject go in starts.ToArray())
+                GameObject[] named = starts.Where(go => go.name == parts[0] && go.activeInHierarchy).ToArray();
+                foreach (GameObject go in named)
                 {
-                    if (go.name != parts[0] || !go.activeInHierarchy) continue;
-                    Transform hit = parts.Length > 1 ? go.transform.FindPath(parts[1], false) : go.transform;
+                    Transform hit = parts.Length > 1 ? go.transform.FindPath(parts[1], go.transform.root.gameObject.m_level) : go.transform;
                     if (hit != null && hit.gameObject.activeInHierarchy) return hit.gameObject;
                 }
-                return null;
+                GameObject start = rooted || named.Length > 0 ? null : LevelHandOut(parts[0]);
+                return parts.Length > 1 ? start?.transform.FindPath(parts[1], true)?.gameObject : start;
             }
-            return EngineLoop.AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+            return EngineLoop.AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy) ?? LevelHandOut(name);
+        }
+
+        static GameObject LevelHandOut(string name)
+        {
+            GameObject level = EngineLoop.s_roots.LastOrDefault(r => r.m_level);
+            if (level == null || s_madeNames.Contains(name) || level.Subtree(true).Any(go => go.name == name)) return null;
+            return level.transform.FindPath(name, true)?.gameObject;
         }
 
         internal override void DestroyNow() { EngineLoop.DestroyGameObject(this); }

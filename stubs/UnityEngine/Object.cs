@@ -127,6 +127,7 @@ namespace UnityEngine
             go.m_tag = src.m_tag;
             go.layer = src.layer;
             go.m_placeholder = src.m_placeholder;
+            go.m_invented = src.m_invented;
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.CopyLocal(src.transform);

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Transform: parent and children, local position/rotation/scale with the world
 // values computed through the parents, Find by name or path (a placeholder hands out the child that is
-// looked up), sibling order, and point/direction conversions.
+// looked up, a numbered one only where its art could hold it), sibling order, and point/direction conversions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,16 +139,40 @@ namespace UnityEngine
                 Transform next = null;
                 foreach (Transform c in t.m_children)
                     if (c.name == part) { next = c; break; }
-                if (next == null && handOut && t.m_gameObject.m_placeholder) next = t.AddPlaceholderChild(part);
+                if (next == null && handOut && t.m_gameObject.m_placeholder && t.Invents(part)) next = t.AddPlaceholderChild(part);
                 if (next == null) return null;
                 t = next;
             }
             return t;
         }
 
+        // A placeholder invents any name the code looks up, but a numbered one (a name of a series,
+        // alike but for its trailing number) only where the art could hold it: not beside a member
+        // of the series that the art holds (a child not invented: the art's series is complete), nor
+        // with a zero-padded number of another width than the series' (010 beside 01). So a loop
+        // that probes numbered names until one is missing ends.
+        bool Invents(string childName)
+        {
+            string number = Number(childName), stem = childName.Substring(0, childName.Length - number.Length);
+            foreach (Transform c in m_children)
+            {
+                string other = Number(c.name);
+                if (number.Length == 0 || other.Length == 0 || c.name.Substring(0, c.name.Length - other.Length) != stem) continue;
+                if (!c.m_gameObject.m_invented || number[0] == '0' && other[0] == '0' && number.Length != other.Length) return false;
+            }
+            return true;
+        }
+
+        static string Number(string name)
+        {
+            int i = name.Length;
+            while (i > 0 && char.IsDigit(name[i - 1])) i--;
+            return name.Substring(i);
+        }
+
         Transform AddPlaceholderChild(string childName)
         {
-            var go = new GameObject(childName, false) { m_placeholder = true };
+            var go = new GameObject(childName, false) { m_placeholder = true, m_invented = true };
             go.layer = m_gameObject.layer;
             go.transform.SetParentQuiet(this);
             return go.transform;

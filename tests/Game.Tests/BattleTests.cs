@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads come as the server's hot update hands them over
-// (ReloadAllClientFile); the anchors of the levels and the children of the prefabs that the screens
-// count, whose art is not in the repository, are placed as blank objects.
+// (ReloadAllClientFile); the children of the prefabs that the screens count, whose art is not in
+// the repository, are placed as blank objects (the levels' anchors are the placeholder levels').
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -27,30 +26,11 @@ public class BattleTests : IDisposable
                    ("LuaModel", "id,op,model\n" + FieldId + ",Opera_Field"),
                    ("TGCameraParaMap", "id,x,y,z,rx,ry,rz,fov\n0,-2.5,1.5,2.5,20,130,0,30"),
                    ("Language", "key,text"));
-        SceneManager.sceneLoaded += PlaceAnchors;
     }
 
     public void Dispose()
     {
-        SceneManager.sceneLoaded -= PlaceAnchors;
         LobbyPlayerInfo.m_playerAINode = m_lobbyPaths;
-    }
-
-    static void PlaceAnchors(Scene scene, LoadSceneMode mode)
-    {
-        string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
-            : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
-            : scene.name == "Scene_WuJiangZhuan" ? new[] { "Scene_JJC_Taizi", "TaiParent", "Camera" }
-            : mode == LoadSceneMode.Additive || scene.name.StartsWith("Scene_Ggzj") ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
-        foreach (string anchor in anchors)
-        {
-            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
-            go.name = anchor;
-        }
-        // The expedition's level: the opponent's point and the five difficulty names.
-        if (scene.name.StartsWith("Scene_Ggzj"))
-            foreach (string child in new[] { "System_Ggzj_POINT02", "DegreeName0", "DegreeName1", "DegreeName2", "DegreeName3", "DegreeName4" })
-                new GameObject(child).transform.parent = GameObject.Find("Scene01").transform;
     }
 
     internal static void LoadTables(params (string Name, string Csv)[] tables)
@@ -190,7 +170,7 @@ public class BattleTests : IDisposable
         Frames(60);
         Assert.Equal(new[] { "0", "1", "2" }, Names("Panel_MopUpList"));
         Assert.True(UICamera.Click(Active("MopupResultDialog(Clone)/Btn_Close")));
-        Assert.Null(Active("Panel_MopUpList"));
+        Assert.Null(Boot.Find("Panel_MopUpList"));
     }
 
     [Fact]
@@ -305,7 +285,7 @@ public class BattleTests : IDisposable
         Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
         Frames(2);
         Assert.Contains("dialogResponse 9 0", m_sent);
-        Assert.Null(Active("PlotDialog"));
+        Assert.Null(Boot.Find("PlotDialog"));
     }
 
     // The hero legend, opened as its lobby NPC opens it: the sweep asks the core, and the core's

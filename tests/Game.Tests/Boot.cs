@@ -195,8 +195,9 @@ public static class Boot
     }
 
     // The lobby's level, a scene not in the repository, as the next lobby load would bring it: the
-    // root Scene_Dating with the given NPCs under its NPC node, and the player's profession that the
-    // core's record of a created player holds; the lobby then creates the player's figure.
+    // given NPCs, its content, under the NPC node of its Scene_Dating (which the placeholder level
+    // hands out), and the player's profession that the core's record of a created player holds;
+    // the lobby then creates the player's figure.
     public static void PlaceLobbyLevel(params string[] npcs)
     {
         UnityAction<Scene, LoadSceneMode> level = null;
@@ -205,10 +206,24 @@ public static class Boot
             if (scene.buildIndex != (int)LevelIdx.LOBBY && scene.buildIndex != (int)LevelIdx.LOBBY_NIGHT) return;
             SceneManager.sceneLoaded -= level;
             GameClient.game_client_.player_.player_pro_id_ = (byte)GameClient.EPlayerProfession.Player_Boy01;
-            GameObject npcNode = new GameObject("NPC");
-            npcNode.transform.SetParent(new GameObject("Scene_Dating").transform);
+            GameObject npcNode = GameObject.Find("Scene_Dating/NPC");
             foreach (string npc in npcs) new GameObject(npc) { layer = LayerMask.NameToLayer("NPC") }.transform.SetParent(npcNode.transform);
         };
         SceneManager.sceneLoaded += level;
+    }
+
+    // What a level that is not in the repository holds beyond what its placeholder hands out: the
+    // content its code counts (a ladder's stands, a board's squares, a farm's lands), placed as
+    // the level loads: each path ("A/B": a child B of A) looked up in the level, which hands it out.
+    public static void LevelHolds(string levelName, params string[] paths)
+    {
+        UnityAction<Scene, LoadSceneMode> make = null;
+        make = (scene, mode) =>
+        {
+            if (scene.name != levelName) return;
+            SceneManager.sceneLoaded -= make;
+            Array.ForEach(paths, path => GameObject.Find(path));
+        };
+        SceneManager.sceneLoaded += make;
     }
 }

@@ -53,4 +53,40 @@ public class EngineInUseTests
         Assert.DoesNotContain("Exception", log);
         Assert.Contains("sendActivityFileName ", sent);
     }
+
+    // A card duel with duels left starts: its screen takes each side's cards by probing their
+    // names (Button_Card01, 02, ...) until one is missing, which the placeholder standing in for
+    // its art ends, and the game runs on.
+    [Fact]
+    public void ACardDuelWithDuelsLeftStartsWithTheCardsItFinds()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        core.player_.player_level_ = 60;
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SWEARING_PK));
+        Boot.RunUntil(() => Boot.Find("Button_Start") != null);
+        Boot.Core<ClientImport.ThandleSendLectureSysInfo>("set_handleSendLectureSysInfo")(core.local_client_id_, 100, 3, 0, 10);
+
+        Boot.Click("Button_Start", 30);
+        Assert.Null(Boot.Find("Button_Start"));
+        // the duel's screen (shown after the countdown) holds the cards its two sides found
+        Assert.Contains(EngineLoop.Roots.SelectMany(root => root.GetComponentsInChildren<Transform>(true)), t => t.name == "Button_Card01");
+    }
+
+    // The lobby's level is not in the repository: the placeholder level hands out its scene root
+    // (Scene_Dating), so the lobby stands on it at the login, and a VIP change finds its shops.
+    [Fact]
+    public void TheLobbyStandsOnItsPlaceholderLevelAndTakesAVipChange()
+    {
+        EldaRaCore core = null;
+        string log = Logged(() =>
+        {
+            core = Boot.ToLobby();
+            Boot.Core<ClientImport.ThandleVipChange>("set_handleVipChange")(core.local_client_id_, 2);
+            EngineLoop.RunFrames(5);
+        });
+
+        Assert.DoesNotContain("找不到大厅", log);
+        Assert.DoesNotContain("Exception", log);
+        Assert.NotNull(Boot.Find("Scene_Dating"));
+    }
 }

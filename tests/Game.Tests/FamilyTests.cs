@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using EVDEFEN.Data;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
@@ -51,7 +50,6 @@ public class FamilyTests : IDisposable
 
     public void Dispose()
     {
-        SceneManager.sceneLoaded -= FamilyLevel;
         m_native.ForEach(Marshal.FreeHGlobal);
     }
 
@@ -275,18 +273,11 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
     }
 
-    // The family level's scene root (the scene is not in the repository), which its screens look up.
-    static void FamilyLevel(Scene scene, LoadSceneMode mode)
-    {
-        if (scene.buildIndex == (int)LevelIdx.FAMILY || scene.buildIndex == (int)LevelIdx.FAMILY_NIGHT) new GameObject("Scene_Dating");
-    }
-
     // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's
     // "familyPlayerInfoRequest 0"; its id is the core's player id, getPlayerDBId, 0 in the stand-in)
     // and those family activities on.
     EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
     {
-        SceneManager.sceneLoaded += FamilyLevel;
         EldaRaCore core = Boot.ToLobby();
         foreach (int type in activitiesOn) CoreHost.putFamilyActivityOpen(type, 1);
         Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
@@ -384,12 +375,8 @@ public class FamilyTests : IDisposable
     public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
         InFamily(5);
-        // the scene's camera markers, which its screen looks up (the scene is not in the repository)
-        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> markers = (scene, mode) => Array.ForEach(new[] { "Camera", "CameraPosMin", "CameraPosMax" }, name => new GameObject(name));
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
-        SceneManager.sceneLoaded += markers;
         Frames(60);
-        SceneManager.sceneLoaded -= markers;
         Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
 
         Click("Btn_MemberPlan");

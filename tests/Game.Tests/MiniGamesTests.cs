@@ -4,12 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using static GameClient;
 
 // Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby, its
-// level placed (Boot.PlaceLobbyLevel, Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
+// player's profession given (Boot.PlaceLobbyLevel, Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
 // the commands it sends read from the core stand-in and the core's answers delivered through
 // GameClientAdapter's callbacks.
 [Collection("GameClient")]
@@ -17,9 +16,6 @@ public class MiniGamesTests : IDisposable
 {
     readonly EldaRaCore m_core;
     readonly List<IntPtr> m_native = new List<IntPtr>();
-    // The objects of the scenes the games load (not in the repository) that the code looks up by
-    // name, by scene.
-    readonly Dictionary<string, string[]> m_scenes = new Dictionary<string, string[]>();
 
     public MiniGamesTests()
     {
@@ -27,7 +23,6 @@ public class MiniGamesTests : IDisposable
         m_core = Boot.ToLobby();
         m_core.player_.player_level_ = 60;
         m_core.player_.money_ = 1000;
-        SceneManager.sceneLoaded += BuildScene;
         // (the lobby's own requests once it stands)
         Frames();
         Sent();
@@ -35,29 +30,7 @@ public class MiniGamesTests : IDisposable
 
     public void Dispose()
     {
-        SceneManager.sceneLoaded -= BuildScene;
         m_native.ForEach(Marshal.FreeHGlobal);
-    }
-
-    void BuildScene(Scene scene, LoadSceneMode mode)
-    {
-        if (!m_scenes.TryGetValue(scene.name, out string[] paths)) return;
-        foreach (string path in paths)
-        {
-            Transform parent = null;
-            foreach (string name in path.Split('/'))
-            {
-                Transform child = parent == null ? EngineLoop.Roots.FirstOrDefault(r => r.name == name)?.transform : parent.Find(name);
-                if (child == null)
-                {
-                    // the scene's art, not in the repository: a placeholder
-                    child = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).transform;
-                    child.name = name;
-                    child.parent = parent;
-                }
-                parent = child;
-            }
-        }
     }
 
     void Frames(int n = 30) => EngineLoop.RunFrames(n);
@@ -207,7 +180,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("caidingke_shitou", Find("VS/Mine").GetComponent<UISprite>().spriteName);
         Assert.Equal("caidingke_bu", Find("VS/Their").GetComponent<UISprite>().spriteName);
         Frames(60);
-        Assert.Null(GameObject.Find("VS"));
+        Assert.Null(Boot.Find("VS"));
         Assert.NotNull(GameObject.Find("MiniGameRewardUI"));
     }
 
@@ -285,12 +258,10 @@ public class MiniGamesTests : IDisposable
     }
 
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
-    // with none left, a start is refused. (A duel's own screen finds its cards by probing names
-    // that the art would end; without the art it cannot be dealt.)
+    // with none left, a start is refused (a start with duels left: EngineInUseTests).
     [Fact]
     public void TheCardDuelShowsTheDuelsLeftAndRefusesAStartWithNoneLeft()
     {
-        m_scenes["Scene_WD2System"] = new[] { "Scene01/Camera" };
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SWEARING_PK));
         Frames();
         Assert.Equal(ESubSys.SwearingPkSys, m_core.CurSubSys);
@@ -320,9 +291,7 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheDiceBoardShowsItsStateAndWalksTheThrownSquares()
     {
-        var board = new List<string> { "Camera2", "CameraNpc" };
-        for (int i = 1; i <= 8; i++) board.AddRange(new[] { "Scene01/IconPoint/" + i, "Scene01/Transform_P/TP_" + i });
-        m_scenes["Scene_DaFuWeng"] = board.ToArray();
+        Boot.LevelHolds("Scene_DaFuWeng", Enumerable.Range(1, 8).Select(i => "Scene01/IconPoint/" + i).ToArray()); // its squares
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_TRAVEL_IN_CHINA));
         Frames();
         Assert.Equal(ESubSys.TravelChina, m_core.CurSubSys);
@@ -382,13 +351,10 @@ public class MiniGamesTests : IDisposable
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
 
-    // The farm's scene (not in the repository): the main camera, its four places and the four areas
-    // a tap zooms to (ground, land, wish tree, pond), one land, the pond's celebration.
+    // The farm's level (not in the repository), with one land.
     void FarmScene()
     {
-        var farm = new List<string> { "Main Camera", "LandList/Land0/Crop", "LandList/Land0/UILocation", "LandList/Land0/Collider", "celeberat/QingZhu_Camera" };
-        for (int i = 0; i < 4; i++) farm.AddRange(new[] { "CameraLocation/CameraLocation_" + i, "Colliders/Collider" + i });
-        m_scenes["Scene_HomeFarm"] = farm.ToArray();
+        Boot.LevelHolds("Scene_HomeFarm", "LandList/Land0");
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
         Frames(60);
         Find("Main Camera").tag = "MainCamera";

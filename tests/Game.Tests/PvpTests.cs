@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // PvP, arena, conquest, leaderboards (jobs V1-V7), through the program as Player starts it: the
@@ -12,34 +11,6 @@ using Xunit;
 [Collection("GameClient")]
 public class PvpTests
 {
-    // A scene is art that is not in the repository: its objects the code looks up stand as
-    // placeholders ("A/B" a child B under A) once the level has loaded.
-    static void SceneHolds(string scene, params string[] paths)
-    {
-        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> make = null;
-        make = (loaded, mode) =>
-        {
-            if (loaded.name != scene) return;
-            SceneManager.sceneLoaded -= make;
-            foreach (string path in paths)
-            {
-                Transform parent = null;
-                foreach (string part in path.Split('/'))
-                {
-                    Transform found = parent == null ? GameObject.Find(part)?.transform : parent.Find(part);
-                    if (found == null)
-                    {
-                        found = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(part)).transform;
-                        found.name = part;
-                        found.SetParent(parent);
-                    }
-                    parent = found;
-                }
-            }
-        };
-        SceneManager.sceneLoaded += make;
-    }
-
     // The conquest opened from the lobby through its lock check (the art placed first, if any);
     // the commands sent before it are taken.
     static EldaRaCore Conquest(Action placeArt = null)
@@ -97,7 +68,7 @@ public class PvpTests
     // the requests it sends (challegeInit, getChalleges): one challenger.
     static void OpenArena(EldaRaCore core)
     {
-        SceneHolds("Scene_JJCPaihangbang", "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent/Scene_JJC_NO1", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi");
+        Boot.LevelHolds("Scene_JJCPaihangbang", "TaiParent/Scene_JJC_NO1"); // a stand of the ladder
         Open(GameClient.ELimitSystemType.ARENA, "ArenaRankSystem");
         Assert.Equal(ESubSys.Arena, core.CurSubSys);
         Assert.Equal(new[] { "challegeInit", "getChalleges" }, Boot.Sent().Where(c => c.Contains("hallege")));
