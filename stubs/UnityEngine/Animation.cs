@@ -1,7 +1,8 @@
 // Stand-in for Unity's animation components (legacy Animation with AnimationState/AnimationClip, and
 // Animator): nothing moves; Play and CrossFade set the state, time runs with the frame loop, and a
 // clip that is not looped stops playing once its length has passed. The clips are art that the
-// repository does not hold: on a placeholder object, asking for a clip by name makes a blank one.
+// repository does not hold: on a placeholder object, the default clip and a clip asked for by name
+// are blank ones, and every clip is one frame long.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,9 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length { get; internal set; }
+        // Its keys are art that is not here: one frame long, so played once it is done at the next
+        // frame, as a clip of no length is in Unity, and what waits its length waits a frame.
+        public float length { get { return 1f / frameRate; } }
         public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
     }
@@ -68,7 +71,11 @@ namespace UnityEngine
         readonly List<AnimationState> m_states = new List<AnimationState>();
         AnimationClip m_clip;
 
-        public AnimationClip clip { get { return m_clip; } set { m_clip = value; if (value != null && Find(value.name) == null) AddClip(value, value.name); } }
+        public AnimationClip clip
+        {
+            get { if (m_clip == null && gameObject.m_placeholder) clip = new AnimationClip { name = gameObject.name }; return m_clip; }
+            set { m_clip = value; if (value != null && Find(value.name) == null) AddClip(value, value.name); }
+        }
         public WrapMode wrapMode { get; set; }
         public bool playAutomatically { get; set; } = true;
         public bool isPlaying { get { return m_states.Any(s => s.Running); } }

@@ -1,8 +1,9 @@
 // The host's side of the engine stand-in (not Unity API): Unity's player runs frames by itself; here the
 // host (Player, tests) drives them. Step(deltaTime) runs one frame in Unity's order: time advances,
-// finished async operations complete, pending Start calls, Update, coroutines (yield null, WaitForSeconds,
-// nested routines, async operations), Invoke timers, LateUpdate, objects destroyed this frame go,
-// WaitForEndOfFrame coroutines, and the input's down/up edges clear. Reset() empties the scene between
+// finished async operations complete, pending Start calls, Update, objects destroyed so far go (after
+// the Update loop, as Unity destroys them), coroutines (yield null, WaitForSeconds, nested routines,
+// async operations), Invoke timers, LateUpdate, objects destroyed since go, WaitForEndOfFrame
+// coroutines, and the input's down/up edges clear. Reset() empties the scene between
 // tests. Input state is set through Input's host setters (Input.cs); the Java platform through
 // AndroidJavaHost (Android.cs). Roots and IsPlaceholder let the host show the screen.
 using System;
@@ -52,6 +53,7 @@ namespace UnityEngine
             RunStarts();
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "Update");
+            RunDestroyQueue();   // destroyed after the Update loop: their coroutines and LateUpdate run no more
             RunCoroutines(false);
             RunInvokes();
             NavMeshAgent.MoveAll(Time.deltaTime);

@@ -312,7 +312,6 @@ public class BattleTests : IDisposable
     public void AFieldWarningPlaysThenAnswersTheCoreAndItsButtonShowsTheTips()
     {
         LoadTables(("FieldWarnningDataMap", "id,type,button,text,tips\nW1,BossComing,1,The boss comes,Beat him fast"));
-        Resources.Load<GameObject>("FieldWarnningDialog/FieldWarnningDialog").GetComponent<Animation>().clip = new AnimationClip { name = "Warn" }; // its art
         EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
         m_sent.Clear();
         m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 4, dialog_type_ = (int)EDialogType.EDT_FIELD_DANGER, contextStr_ = "W1" }, 0, 0, 0);

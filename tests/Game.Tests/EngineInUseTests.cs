@@ -89,4 +89,23 @@ public class EngineInUseTests
         Assert.DoesNotContain("Exception", log);
         Assert.NotNull(Boot.Find("Scene_Dating"));
     }
+
+    // The zero-reward prompt (the core's zero-profit flag on) closed in the frame that its countdown
+    // would tick in: its countdown, a coroutine of its panel, stops with it, as the prompt goes.
+    [Fact]
+    public void TheZeroRewardPromptsCountdownStopsWhenThePromptIsClosed()
+    {
+        Boot.ToLobby("Liu", ("IDIPZeroProfitFlag", 1), ("IDIPZeroProfitEndTime", GameClient.getDateSec() + 3600));
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Click("Button_ZeroReward");
+        string shown = Boot.Text("Label_Time");
+        Boot.RunUntil(() => Boot.Text("Label_Time") != shown);
+        float tick = Time.time;
+        Boot.RunUntil(() => Time.time + EngineLoop.DefaultDeltaTime >= tick + 1f);
+
+        string log = Logged(() => Boot.Click("Sprite_BlackBg", 2));
+
+        Assert.DoesNotContain("Exception", log);
+        Assert.Null(Boot.Find("Label_Time"));
+    }
 }

@@ -243,12 +243,9 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the opening's clip, the player's figure, the pick's slots
+        // art: the player's figure, the pick's slots
         PrefabHolds("PVPHeroChooseSys/PVPHeroChooseSys_New", "MineList", 6);
         PrefabHolds("PVPHeroChooseSys/HeroInSlot", "State", 9);
-        GameObject opening = new GameObject("Opening");
-        opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
-        opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
         string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
         TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
 
