@@ -66,7 +66,7 @@ public class BattleTests : IDisposable
         Frames(120);
     }
 
-    static GameObject Active(string name) => GameObject.Find(name);
+    static GameObject Active(string name) => Boot.Find(name);
 
     static GameClient.FieldReward NoRewards() => new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() };
 
@@ -170,7 +170,7 @@ public class BattleTests : IDisposable
         Frames(60);
         Assert.Equal(new[] { "0", "1", "2" }, Names("Panel_MopUpList"));
         Assert.True(UICamera.Click(Active("MopupResultDialog(Clone)/Btn_Close")));
-        Assert.Null(Boot.Find("Panel_MopUpList"));
+        Assert.Null(Active("Panel_MopUpList"));
     }
 
     [Fact]
@@ -285,7 +285,7 @@ public class BattleTests : IDisposable
         Assert.True(UICamera.Click(Active("PlotDialog/Collider")));
         Frames(2);
         Assert.Contains("dialogResponse 9 0", m_sent);
-        Assert.Null(Boot.Find("PlotDialog"));
+        Assert.Null(Active("PlotDialog"));
     }
 
     // The hero legend, opened as its lobby NPC opens it: the sweep asks the core, and the core's

@@ -114,18 +114,20 @@ public static class Boot
         Assert.Fail("not reached in " + max + " frames");
     }
 
-    // The first active object of that name.
+    // The first active object of that name, or at the end of that path ("A/B"), as the screen
+    // holds it (a placeholder level invents nothing for it).
     public static GameObject Find(string name)
     {
-        return EngineLoop.Roots.Where(root => root.activeSelf).Select(root => Find(root.transform, name)).FirstOrDefault(go => go != null);
+        return EngineLoop.Roots.Where(root => root.activeSelf).Select(root => Find(root.transform, name, "")).FirstOrDefault(go => go != null);
     }
 
-    static GameObject Find(Transform parent, string name)
+    static GameObject Find(Transform parent, string name, string path)
     {
-        if (parent.name == name) return parent.gameObject;
+        path += "/" + parent.name;
+        if (path.EndsWith("/" + name)) return parent.gameObject;
         foreach (Transform child in parent)
         {
-            GameObject found = child.gameObject.activeSelf ? Find(child, name) : null;
+            GameObject found = child.gameObject.activeSelf ? Find(child, name, path) : null;
             if (found != null) return found;
         }
         return null;

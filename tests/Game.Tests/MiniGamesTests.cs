@@ -42,7 +42,7 @@ public class MiniGamesTests : IDisposable
         return Boot.Sent();
     }
 
-    static GameObject Find(string name) => GameObject.Find(name) ?? throw new InvalidOperationException(name + " is not on the screen");
+    static GameObject Find(string name) => Boot.Find(name) ?? throw new InvalidOperationException(name + " is not on the screen");
 
     static string Label(string name) => Find(name).GetComponent<UILabel>().text;
 
@@ -169,7 +169,7 @@ public class MiniGamesTests : IDisposable
         bool fightShown = true;
         MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_ScissorsAndBrick, show => fightShown = show);
         Frames();
-        Assert.NotNull(GameObject.Find("MainUI"));
+        Assert.NotNull(Boot.Find("MainUI"));
 
         Click("Btn_Stone");
         Click("Btn_Choose");
@@ -181,7 +181,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("caidingke_bu", Find("VS/Their").GetComponent<UISprite>().spriteName);
         Frames(60);
         Assert.Null(Boot.Find("VS"));
-        Assert.NotNull(GameObject.Find("MiniGameRewardUI"));
+        Assert.NotNull(Boot.Find("MiniGameRewardUI"));
     }
 
     // N10: the equip master opens from its table (EquipMasterData) and a confirmed quit reports the game ended.
@@ -274,7 +274,7 @@ public class MiniGamesTests : IDisposable
 
         Click("Button_Start");
         Assert.True(Shows("今日已达上限"));
-        Assert.NotNull(GameObject.Find("Button_Start"));
+        Assert.NotNull(Boot.Find("Button_Start"));
     }
 
     // The dice board's state as the core hands it (handleRollTravelChinaDice).
