@@ -154,10 +154,11 @@ namespace UnityEngine
         bool Invents(string childName)
         {
             string number = Number(childName), stem = childName.Substring(0, childName.Length - number.Length);
+            if (number.Length == 0) return true;
             foreach (Transform c in m_children)
             {
                 string other = Number(c.name);
-                if (number.Length == 0 || other.Length == 0 || c.name.Substring(0, c.name.Length - other.Length) != stem) continue;
+                if (other.Length == 0 || c.name.Substring(0, c.name.Length - other.Length) != stem) continue;
                 if (!c.m_gameObject.m_invented || number[0] == '0' && other[0] == '0' && number.Length != other.Length) return false;
             }
             return true;

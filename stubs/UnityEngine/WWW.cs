@@ -32,7 +32,7 @@ namespace UnityEngine
             // An Android package URL into its assets reads the StreamingAssets folder, which they are.
             if (url.StartsWith("jar:file://") && url.Contains("!/assets/")) path = Application.streamingAssetsPath + url.Substring(url.IndexOf("!/assets/") + 8);
             m_bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
-            if (!File.Exists(path)) m_error = "Couldn't open file " + path;
+            m_error = File.Exists(path) ? null : "Couldn't open file " + path;
         }
 
         static async Task<byte[]> Fetch(string url, byte[] postData)
