@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
-// the tables the battle reads are the shipped ones (Data/); the anchors of the levels, whose
-// art is not in the repository, are placed as blank objects (the children of the prefabs that the
-// screens count are the shipped views, Data/Resources/Views.txt).
+// the tables the battle reads are the shipped ones (Data/), the children of the prefabs that the
+// screens count the shipped views (Data/Resources/Views.txt), the levels' anchors the placeholder
+// levels'.
 [Collection("GameClient")]
 public class BattleTests : IDisposable
 {
@@ -23,30 +22,11 @@ public class BattleTests : IDisposable
     public BattleTests()
     {
         m_core = Boot.ToLobby();
-        SceneManager.sceneLoaded += PlaceAnchors;
     }
 
     public void Dispose()
     {
-        SceneManager.sceneLoaded -= PlaceAnchors;
         LobbyPlayerInfo.m_playerAINode = m_lobbyPaths;
-    }
-
-    static void PlaceAnchors(Scene scene, LoadSceneMode mode)
-    {
-        string[] anchors = scene.name == "Scene_JJCPaihangbang" ? new[] { "CameraParent", "CameraPosTop", "CameraPosBottom", "TaiParent", "PosParent", "Scene_JJC_Taizi", "PlayerPos_Taizi" }
-            : scene.name == "Scene_PVP_GuanDu" ? new[] { "Scene01", "PosNodes" }
-            : scene.name == "Scene_WuJiangZhuan" ? new[] { "Scene_JJC_Taizi", "TaiParent", "Camera" }
-            : mode == LoadSceneMode.Additive || scene.name.StartsWith("Scene_Ggzj") ? new[] { "Scene01", "AllPositionPoint", "OddPositionPoint", "BossPositionPoint" } : new string[0];
-        foreach (string anchor in anchors)
-        {
-            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(scene.name + "/" + anchor));
-            go.name = anchor;
-        }
-        // The expedition's level: the opponent's point and the five difficulty names.
-        if (scene.name.StartsWith("Scene_Ggzj"))
-            foreach (string child in new[] { "System_Ggzj_POINT02", "DegreeName0", "DegreeName1", "DegreeName2", "DegreeName3", "DegreeName4" })
-                new GameObject(child).transform.parent = GameObject.Find("Scene01").transform;
     }
 
     // Frames of the engine; the commands the core was handed on them are kept.
@@ -69,7 +49,7 @@ public class BattleTests : IDisposable
         Frames(120);
     }
 
-    static GameObject Active(string name) => GameObject.Find(name);
+    static GameObject Active(string name) => Boot.Find(name);
 
     static GameClient.FieldReward NoRewards() => new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() };
 
@@ -304,7 +284,6 @@ public class BattleTests : IDisposable
     [Fact]
     public void AFieldWarningPlaysThenAnswersTheCoreAndItsButtonShowsTheTips()
     {
-        Resources.Load<GameObject>("FieldWarnningDialog/FieldWarnningDialog").GetComponent<Animation>().clip = new AnimationClip { name = "Warn" }; // its art
         EnterField(GameClient.ESceneType.ESCENE_NORMALFIELD);
         m_sent.Clear();
         m_core.HandleDialog(new GameClient.SDialogData { dialog_sid_ = 4, dialog_type_ = (int)EDialogType.EDT_FIELD_DANGER, contextStr_ = "W1" }, 0, 0, 0);

@@ -144,6 +144,7 @@ public class CoreTablesTests
     {
         Lobby();
         CoreHost.putSmartName(new GameClient.SSmartNameData { name_id_ = 5, smart_name_ = "Hero of Changban", name_desc_ = "Speed +5", name_get_desc_ = "Win at Changban" });
+        CoreHost.putEuipSmartName(new GameClient.SSmartNameData { name_id_ = 4, smart_name_ = "Novice" }); // the one worn, shown above the player's figure until the core's answer
         Boot.Click("Sprite_HeadIcon", 20);
         Boot.Click("Btn_TitleManager");
         Boot.Sent();

@@ -21,7 +21,7 @@ public class ShippedTablesTests
 
     // L3: a new player gets the core's random name in the name field, creates the role with it and,
     // once the core confirms it, reaches the lobby.
-    [Fact(Skip = "the create-role screen's blank clips (length 0) make CreateRoleSys.CreateRolePlayAnim recurse without end (a stack overflow): issue 23 item 5, mended in the engine stand-in")]
+    [Fact]
     public void ANewPlayerCreatesARoleWithTheCoresRandomNameAndReachesTheLobby()
     {
         EldaRaCore core = Boot.ToLobby("");
