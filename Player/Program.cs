@@ -6,6 +6,7 @@
 //   login ACCOUNT         the account typed into the platform's sign-in
 //   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
 //   pause                 the app sent to the background and brought back (OnApplicationPause)
+//   stop-server           the game's server stand-in (stubs/GameServer) goes down
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
 // After each command it prints the text commands the game sent the native core ("sent: ...").
@@ -26,13 +27,14 @@ static class Program
         Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         SignInSdk.Register(Environment.GetEnvironmentVariable("SIGNIN_ACCOUNT"));
         HWInfoDevice.Register();
+        GameServer.Start();
         // The start object, as the start scene holds it: an object with the game's start script.
         Type start = typeof(GameClient).Assembly.GetType("GameStart");
         if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");
         else new GameObject("GameStart").AddComponent(start);
         RunFrames(Frames);
         ShowSent();
-        Console.WriteLine("ready: show, click, type, login, call, pause, run, quit");
+        Console.WriteLine("ready: show, click, type, login, call, pause, stop-server, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -71,6 +73,7 @@ static class Program
             case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
             case "call": Call(words[1], words.Skip(2).ToList()); break;
             case "pause": foreach (bool paused in new[] { true, false }) Broadcast("OnApplicationPause", paused); break;
+            case "stop-server": GameServer.Stop(); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
         RunFrames(Frames);

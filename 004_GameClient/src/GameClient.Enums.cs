@@ -312,7 +312,7 @@ public abstract partial class GameClient
 		ENONE,
 		CLIENT_MIX,
 		MULTI,
-		ECM_SERVER
+		ECM_SERVER = EClientMode_Online
 	}
 
 	public enum ECostType

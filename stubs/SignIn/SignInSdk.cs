@@ -4,7 +4,8 @@
 // the "MSDKMgr" object. LoginSDK waits for an account: the one a setting names (Register's
 // argument; Player passes the SIGNIN_ACCOUNT environment variable), or one typed later (Login). A
 // blank account is refused and the SDK keeps waiting. The SDK's server list holds one server, this
-// machine; LoginServer lets a signed-in player onto the chosen server. SwitchAccount signs out.
+// machine at the server stand-in's port (stubs/GameServer); LoginServer lets a signed-in player onto
+// the chosen server. SwitchAccount signs out.
 // CallPay goes to the billing stand-in (BillingSdk.cs); the SDK's other calls answer nothing.
 using UnityEngine;
 
@@ -12,7 +13,6 @@ public static class SignInSdk
 {
     public const string SdkClass = "com.zalvalia.tthlxm.SDKPlatform";
     const string Receiver = "MSDKMgr";
-    const string LocalServer = "{\"serverid\":\"1\",\"name\":\"local\",\"address\":\"127.0.0.1\",\"status\":\"1\"}";
 
     static string s_account;
     static string s_user;
@@ -70,7 +70,7 @@ public static class SignInSdk
             case "GetLocalServerInfo":
                 return s_server;
             case "ChangeServer":
-                s_server = LocalServer;
+                s_server = "{\"serverid\":\"1\",\"name\":\"local\",\"address\":\"127.0.0.1:" + GameServer.Port + "\",\"status\":\"1\"}";
                 Send("OnChangeServerNotify", s_server);
                 break;
             case "CallPay":

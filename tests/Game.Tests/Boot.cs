@@ -12,6 +12,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -23,8 +25,19 @@ using static CoreHost;
 
 public static class Boot
 {
+    // The port setting of the server stand-in (which Start starts, as Player does): a free port, as
+    // another run on this machine may hold the default.
+    static Boot()
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+        free.Stop();
+    }
+
     public static EldaRaCore Start(bool prologueSeen = true)
     {
+        GameClient.game_client_?.Net?.release(); // the last start's session ends with its app
         EngineLoop.Reset();
         ResetSingletons();
         putGlobalVar(null, 0);
@@ -56,6 +69,7 @@ public static class Boot
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
         SignInSdk.Register(null);
         HWInfoDevice.Register();
+        GameServer.Start();
         new GameObject("GameStart").AddComponent<GameStart>();
         RunUntil(() => EldaRaCore.GetIntance().CurSubSys == (prologueSeen ? ESubSys.LOGIN : ESubSys.PreLoginSys) && GameClient.game_client_ != null);
         Sent();
@@ -72,6 +86,7 @@ public static class Boot
         SignInSdk.Login("tester");
         RunUntil(() => Find("Btn_EnterGame") != null);
         Click("Btn_EnterGame");
+        RunUntil(() => core.Net.Status == NetSessionStatusType.NetSessionStatusType_Connected); // the session to the server stand-in
         Core<ClientImport.ThandleConnectOK>("set_handleConnectOK")(core.local_client_id_, 1);
         Core<ClientImport.ThandlePlayerLogin>("set_handlePlayerLogin")(core.local_client_id_, 0);
         UserData(core, playerName);

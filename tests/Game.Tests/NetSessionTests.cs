@@ -56,6 +56,21 @@ public class NetSessionTests
         listener.Stop();
     }
 
+    // The login's session: entering the server opens it to the server stand-in at the port its
+    // setting names; the server going down drops the lobby's session to the reconnect state.
+    [Fact]
+    public void TheLoginsSessionReachesTheServerAndItsLossDropsTheLobbysSession()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Assert.Equal(GameServer.Port, ((IPEndPoint)core.Net.Channel.Client.RemoteEndPoint).Port);
+        Assert.Equal(NetSessionStatusType.NetSessionStatusType_Running, core.Net.Status);
+
+        GameServer.Stop();
+        Boot.RunUntil(() => core.Net.Status == NetSessionStatusType.NetSessionStatusType_Reconnect);
+        Assert.Null(core.Net.Channel);
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+    }
+
     [Fact]
     public void FourthDropWithoutDataBetweenClosesTheClient()
     {
