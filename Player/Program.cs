@@ -8,6 +8,7 @@
 //   put SETTER ARGS       a record put in one of the core stand-in's tables (CoreHost's SETTER)
 //   message CMD FIELDS    a server message (EMsgCmdID CMD, then its typed fields) as the core hands it on
 //   pause                 the app sent to the background and brought back (OnApplicationPause)
+//   stop-server           the game's server stand-in (stubs/GameServer) goes down
 //   run [N]               N frames (30 by default); every other command runs 30 after it
 //   quit
 // After each command it prints the text commands the game sent the native core ("sent: ...").
@@ -28,13 +29,14 @@ static class Program
         Directory.SetCurrentDirectory(AppContext.BaseDirectory);
         SignInSdk.Register(Environment.GetEnvironmentVariable("SIGNIN_ACCOUNT"));
         HWInfoDevice.Register();
+        GameServer.Start();
         // The start object, as the start scene holds it: an object with the game's start script.
         Type start = typeof(GameClient).Assembly.GetType("GameStart");
         if (start == null) Console.WriteLine("! the start class (GameStart) is not in the build yet");
         else new GameObject("GameStart").AddComponent(start);
         RunFrames(Frames);
         ShowSent();
-        Console.WriteLine("ready: show, click, type, login, call, put, message, pause, run, quit");
+        Console.WriteLine("ready: show, click, type, login, call, put, message, pause, stop-server, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -75,6 +77,7 @@ static class Program
             case "put": Put(words[1], words.Skip(2).ToList()); break;
             case "message": Message(words[1], words.Skip(2).ToList()); break;
             case "pause": foreach (bool paused in new[] { true, false }) Broadcast("OnApplicationPause", paused); break;
+            case "stop-server": GameServer.Stop(); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
         RunFrames(Frames);
