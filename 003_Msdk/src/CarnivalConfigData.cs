@@ -39,7 +39,7 @@ public class CarnivalConfigData : LocalDataBase
         {
             checkPoint.Add(getInt(strings[i]));
             PlayerReward item = new PlayerReward();
-            item.reward_type_ = (byte)Enum.Parse(typeof(ERewardType), strings[i + 1], true);
+            item.reward_type_ = (byte)(int)Enum.Parse(typeof(ERewardType), strings[i + 1], true);
             item.reward_count_ = getInt(strings[i + 2]); 
             item.reward_id_ = getInt(strings[i + 3]);
             checkItems.Add(item);

@@ -623,7 +623,7 @@ public abstract partial class GameClient
 
 		public List<int> getCheckPoints()
 		{
-			return new List<int>(check_points_);
+			return new List<int>(check_points_).GetRange(0, getRewards().Count); // each reward's check point, as the callers pair them
 		}
 	}
 
@@ -1642,7 +1642,7 @@ public abstract partial class GameClient
 
 		public List<int> getCheckPoints()
 		{
-			return new List<int>(check_points_);
+			return new List<int>(check_points_).GetRange(0, getRewards().Count); // each reward's check point, as the callers pair them
 		}
 	}
 

@@ -992,8 +992,40 @@ int getTravelChinaDataInfo(void **a) { return 0; }
  * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */
 int getIDIPZeroProfitFlag(int a) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }
 int getIDIPZeroProfitEndTime(int a) { return (int)getGlobalVar("IDIPZeroProfitEndTime"); }
-int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6) { return 0; }
-void *getLuckRewardInfo(int a0, int a1, int a2) { return 0; }
+/* The core's lucky-day draws (by activity type: its flags, its step and its two lists of eight drop
+ * ids) and their rewards (by activity type and drop id): none is loaded until a host puts one with
+ * putSerialLuckActInfo or putLuckRewardInfo; a negative type, or a NULL reward, forgets them all. */
+static struct luck_act { int act_type; unsigned char is_open, get_flag, cur_step; int drop_order[8], show_list[8]; } luck_acts[8];
+static struct luck_reward { int key[2]; struct player_reward reward; } luck_rewards[64];
+static int luck_act_count, luck_reward_count;
+void putSerialLuckActInfo(int act_type, unsigned char is_open, unsigned char get_flag, unsigned char cur_step, const int *drop_order, const int *show_list)
+{
+    struct luck_act row = { act_type, is_open, get_flag, cur_step };
+    if (act_type < 0) { luck_act_count = 0; return; }
+    memcpy(row.drop_order, drop_order, sizeof row.drop_order);
+    memcpy(row.show_list, show_list, sizeof row.show_list);
+    putRow(luck_acts, luck_act_count, &row, act_type);
+}
+void putLuckRewardInfo(int act_type, int drop_id, const struct player_reward *reward)
+{
+    struct luck_reward row = { { act_type, drop_id } };
+    if (reward != 0) row.reward = *reward;
+    putRow(luck_rewards, luck_reward_count, reward != 0 ? &row : 0, key);
+}
+int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6)
+{
+    struct luck_act *kept = findRow(luck_acts, luck_act_count, act_type, a1);
+    if (kept == 0) return 0;
+    *a2 = kept->is_open; *a3 = kept->get_flag; *a4 = kept->cur_step;
+    memcpy(a5, kept->drop_order, sizeof kept->drop_order);
+    memcpy(a6, kept->show_list, sizeof kept->show_list);
+    return 1;
+}
+void *getLuckRewardInfo(int a0, int a1, int a2)
+{
+    struct luck_reward *kept = find_row(luck_rewards, luck_reward_count, sizeof luck_rewards[0], (int[2]){ a1, a2 }, KEY_OF(luck_rewards, key));
+    return kept != 0 ? &kept->reward : 0;
+}
 int getExpeditionMaxTotalStar(int a) { return 0; }
 void getExpeditionRewardedStar(int a0, int *a1) { }
 int showExpeditionStarRewardByGuid(int a0, int *a1, void **a2) { return 0; }
@@ -1072,10 +1104,47 @@ int getTimeGodCardDatas(void **a) { return 0; }
 int getCollectMasterDatas(void **a) { return 0; }
 void *getOnlineRewardData(int a) { return 0; }
 int getOnlineRewardDataIds(int *a) { return 0; }
-int getCarnivalItemDatas(void **a) { return 0; }
-int getCarnivalConfigData(void **a) { return 0; }
-int getHolidayCarnivalItemDatas(void **a) { return 0; }
-int getHolidayCarnivalConfigData(void **a) { return 0; }
+/* The core's carnival and holiday carnival tables: their tasks (by id) and their point rewards (the
+ * carnival's one, the holiday carnival's by index), the rewards as the host gives them: none is
+ * loaded until a host puts one with putCarnivalItemData, putCarnivalConfigData,
+ * putHolidayCarnivalItemData or putHolidayCarnivalConfigData (its texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct carnival_item { int main_type, second_type, complete_value; char *desc; int id; char *jump_sys, *main_icon, *main_title;
+    int point; char *second_title; int show_progress, start_day; char *target_type; int target_value; void *rewards[10]; };
+struct carnival_config { int max_point; char *title, *desc; void *rewards[10]; int check_points[10]; };
+struct holiday_carnival_config { int max_point; char *title, *desc; int index; void *rewards[10]; int check_points[10]; };
+#pragma pack(pop)
+static struct carnival_item carnival_items[64], holiday_carnival_items[64];
+static struct carnival_config carnival_config;
+static struct holiday_carnival_config holiday_carnival_configs[8];
+static int carnival_item_count, holiday_carnival_item_count, carnival_config_set, holiday_carnival_config_count;
+static void keep_carnival_item(struct carnival_item *kept)
+{
+    if (kept != 0) keep_texts(TEXTS(&kept->desc, &kept->jump_sys, &kept->main_icon, &kept->main_title, &kept->second_title, &kept->target_type));
+}
+void putCarnivalItemData(const struct carnival_item *item) { keep_carnival_item(putRow(carnival_items, carnival_item_count, item, id)); }
+void putHolidayCarnivalItemData(const struct carnival_item *item) { keep_carnival_item(putRow(holiday_carnival_items, holiday_carnival_item_count, item, id)); }
+void putCarnivalConfigData(const struct carnival_config *config)
+{
+    carnival_config_set = config != 0;
+    if (config == 0) return;
+    carnival_config = *config;
+    keep_texts(TEXTS(&carnival_config.title, &carnival_config.desc));
+}
+void putHolidayCarnivalConfigData(const struct holiday_carnival_config *config)
+{
+    struct holiday_carnival_config *kept = putRow(holiday_carnival_configs, holiday_carnival_config_count, config, index);
+    if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->desc));
+}
+static int list_rows(void *rows, int count, size_t size, void **a)
+{
+    for (int i = 0; i < count; i++) a[i] = (char *)rows + i * size;
+    return count;
+}
+int getCarnivalItemDatas(void **a) { return list_rows(carnival_items, carnival_item_count, sizeof carnival_items[0], a); }
+int getCarnivalConfigData(void **a) { return list_rows(&carnival_config, carnival_config_set, sizeof carnival_config, a); }
+int getHolidayCarnivalItemDatas(void **a) { return list_rows(holiday_carnival_items, holiday_carnival_item_count, sizeof holiday_carnival_items[0], a); }
+int getHolidayCarnivalConfigData(void **a) { return list_rows(holiday_carnival_configs, holiday_carnival_config_count, sizeof holiday_carnival_configs[0], a); }
 int getCheckLotteryLimitMax(int a) { return 0; }
 int getCheckLotteryLimitCurCnt(int a0, int a1) { return 0; }
 /* The core's pet table (by the pet's sid): none is loaded until a host puts a pet with putPetData;

@@ -149,6 +149,32 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFirstChargeReward(int item, GameClient.PlayerReward reward);
 
+    // A lucky-day draw of that activity type (GameClient.ActivityType), as getSerialLuckActInfo gives
+    // it: its flags, its step and its two lists of eight drop ids (a negative type empties the table).
+    [DllImport("ClientDll")]
+    public static extern void putSerialLuckActInfo(int actType, byte isOpen, byte getFlag, byte curStep,
+        [MarshalAs(UnmanagedType.LPArray, SizeConst = 8)] int[] dropOrder, [MarshalAs(UnmanagedType.LPArray, SizeConst = 8)] int[] showList);
+
+    // A lucky-day reward, as getLuckRewardInfo gives it by the activity type and the drop id.
+    [DllImport("ClientDll")]
+    public static extern void putLuckRewardInfo(int actType, int dropId, GameClient.PlayerReward reward);
+
+    // A carnival task, as getCarnivalItemDatas lists it (by its id).
+    [DllImport("ClientDll")]
+    public static extern void putCarnivalItemData(GameClient.SCarnivalItemsData item);
+
+    // The carnival's point rewards, as getCarnivalConfigData gives them.
+    [DllImport("ClientDll")]
+    public static extern void putCarnivalConfigData(GameClient.SCarnivalConfigData config);
+
+    // A holiday carnival task, as getHolidayCarnivalItemDatas lists it (by its id).
+    [DllImport("ClientDll")]
+    public static extern void putHolidayCarnivalItemData(GameClient.SHolidayCarnivalItemsData item);
+
+    // A holiday carnival's point rewards, as getHolidayCarnivalConfigData lists them (by their index).
+    [DllImport("ClientDll")]
+    public static extern void putHolidayCarnivalConfigData(GameClient.SHolidayCarnivalConfigData config);
+
     // A server message's bytes as the core hands them on: line 0, a module, the command id, then the
     // fields (long, byte, uint, float, a string as a uint16 byte count and UTF-8, any other an int).
     public static byte[] Message(EMsgCmdID cmd, params object[] fields)

@@ -98,35 +98,60 @@ public class ActivitiesTests
         Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 600" }, Boot.Sent());
     }
 
+    // A carnival's reward list as the core's tables hold it: that reward (money) alone.
+    static IntPtr[] Rewards(int count)
+    {
+        var rewards = new IntPtr[10];
+        rewards[0] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = count });
+        return rewards;
+    }
+
     // A7: the core's carnival status (in its bonus phase, 25 hours left) shows the lobby's
-    // carnival button; the panel counts the time down; its close button closes it.
+    // carnival button; the panel counts the time down and lists the core's task (the server's
+    // progress on it), and its target button shows the core's point reward; its close button closes it.
     [Fact]
-    public void TheCarnivalButtonOpensTheCarnivalWithTheCoresTimeLeft()
+    public void TheCarnivalButtonOpensTheCarnivalWithTheCoresTimeLeftTasksAndRewards()
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_OpenActivity"));
+        CoreHost.putCarnivalItemData(new GameClient.SCarnivalItemsData { mainType_ = 1, secondType_ = 1, completeValue_ = 3, c_desc_ = "Win three fights", id_ = 5,
+            c_jumpSys_ = "", c_mainIcon_ = "", c_mainTitle_ = "", c_secondTitle_ = "Fights", showProgress_ = 1, startDay_ = 1, c_targetType_ = "0", rewards_ = Rewards(500) });
+        CoreHost.putCarnivalConfigData(new GameClient.SCarnivalConfigData { maxPoint_ = 100, c_title_ = "Points", c_desc_ = "Collect", rewards_ = Rewards(800), check_points_ = new int[10] });
+        Boot.Core<ClientImport.ThandleCarnivalItemStatus>("set_handleCarnivalItemStatus")(core.local_client_id_, 5, (int)GameClient.ECarnivalTaskStatus.TaskDoing, 1, 0);
         Boot.Core<ClientImport.ThandleCarnivalGlobaleStatus>("set_handleCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 25 * 3600, 0);
         EngineLoop.RunFrames(5);
 
         Boot.Click("Button_OpenActivity", 30);
         Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
+        Assert.Equal(("Fights", "Win three fights", "1/3", "500"), (Boot.Text("Label_Title"), Boot.Text("Label_Description"), Boot.Text("Label_Progress"), Boot.Text("Label_ItemCount")));
+        Boot.Click("Button_Target");
+        Assert.Equal(("Points", "800"), (Boot.Text("Label_TipsTitle"), Boot.Text("Label_ItemCount")));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("CarnivalPanel"));
     }
 
-    // A8: the server's holiday carnival (open, an hour left) and the core's status show the lobby's
-    // button; the carnival counts the time down; its close button closes it.
+    // A8: the server's holiday carnival (open, an hour left, the core's task 7 among the player's)
+    // and the core's status show the lobby's button; the carnival counts the time down and lists
+    // the core's task, and its target button shows the core's point reward; its close button closes it.
     [Fact]
-    public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeft()
+    public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeftAndTheCoresTasks()
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_FestiCarnival"));
+        CoreHost.putHolidayCarnivalItemData(new GameClient.SHolidayCarnivalItemsData { mainType_ = 1, secondType_ = 1, completeValue_ = 2, c_desc_ = "Beat two bosses", id_ = 7,
+            c_jumpSys_ = "", c_mainIcon_ = "", c_mainTitle_ = "", c_secondTitle_ = "Bosses", showProgress_ = 1, startDay_ = 1, c_targetType_ = "0", rewards_ = Rewards(300) });
+        CoreHost.putHolidayCarnivalConfigData(new GameClient.SHolidayCarnivalConfigData { maxPoint_ = 100, c_title_ = "Feast points", c_desc_ = "Collect", index_ = 3, rewards_ = Rewards(900), check_points_ = new int[10] });
         Boot.Message(core, EMsgCmdID.CMD_HOILDAY_INFO, 1, 3, 100, 3600L);
+        Boot.Message(core, EMsgCmdID.CMD_HOILDAY_DETAILINFO, 1u, 7);
+        Boot.Core<ClientImport.ThandleHoildayCarnivalItemStatus>("set_handleHoildayCarnivalItemStatus")(core.local_client_id_, 7, (int)GameClient.ECarnivalTaskStatus.TaskDoing, 1, 0);
         Boot.Core<ClientImport.ThandleHoildayCarnivalGlobaleStatus>("set_handleHoildayCarnivalGlobaleStatus")(core.local_client_id_, (int)GameClient.ECarnivalSystemStatus.SystemCarnivalBonus, 30, 0, 2, 0, 0);
         EngineLoop.RunFrames(5);
 
         Boot.Click("Button_FestiCarnival", 30);
         Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
+        Assert.Equal(("Bosses", "Beat two bosses", "300"), (Boot.Text("Label_Title"), Boot.Text("Label_Description"), Boot.Text("Label_ItemCount")));
+        Boot.Click("Button_Target");
+        Assert.Equal(("Feast points", "900"), (Boot.Text("Label_TipsTitle"), Boot.Text("Label_ItemCount")));
         Boot.Click("Button_Close");
         Assert.Null(Boot.Find("Label_Countdown"));
     }
@@ -558,6 +583,21 @@ public class ActivitiesTests
 
         var sent = WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay);
         Assert.Equal(new[] { "requestLuckStatus " + luckyDay, "requestLuckStatus " + jackpot, "showLuck 0 " + luckyDay, "showLuck 0 " + jackpot }, sent.TakeLast(4));
+    }
+
+    // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
+    // each card's reward in the draw's order, and asks for nothing.
+    [Fact]
+    public void TheLuckyDayShowsTheCoresRewardsOnItsCards()
+    {
+        EldaRaCore core = Lobby();
+        int luckyDay = (int)GameClient.ActivityType.ActivityType_LuckyDay;
+        Boot.Core<ClientImport.ThandleSetLuckActivityOpenFlag>("set_handleSetLuckActivityOpenFlag")(core.local_client_id_, luckyDay, 1);
+        CoreHost.putSerialLuckActInfo(luckyDay, 0, 1, 0, new int[8], new[] { 8, 7, 6, 5, 4, 3, 2, 1 });
+        for (int drop = 1; drop <= 8; drop++) CoreHost.putLuckRewardInfo(luckyDay, drop, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = drop * 100 });
+
+        Assert.DoesNotContain(WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay), c => c.StartsWith("requestLuckStatus"));
+        Assert.Equal(new[] { "800", "700", "600", "500", "400", "300", "200", "100" }, Enumerable.Range(0, 8).Select(i => Boot.Find("LuckItem" + i).GetComponentInChildren<UILabel>().text));
     }
 
     // The core's fight-rank status: the ranking ends in a day, the player's power (5000) and rank

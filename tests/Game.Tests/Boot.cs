@@ -62,6 +62,12 @@ public static class Boot
         putChestData(null);
         putSeniorChestCost(null);
         putFirstChargeReward(-1, null);
+        putSerialLuckActInfo(-1, 0, 0, 0, null, null);
+        putLuckRewardInfo(0, 0, null);
+        putCarnivalItemData(null);
+        putCarnivalConfigData(null);
+        putHolidayCarnivalItemData(null);
+        putHolidayCarnivalConfigData(null);
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);
