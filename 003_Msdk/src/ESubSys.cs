@@ -99,7 +99,7 @@ public enum ESubSys : byte
     ScheduleSys = Schedule,
     HEROLEGEND_SYS = HeroFieldSys, HERO_FIELD = HeroFieldSys,
     SlotsSys = Slots,
-    BACKFLOW_SYS = BackflowShop,
+    BACKFLOW_SYS = PracticedSys, // ELST_BACKFLOW, the partner training (PubMethod.CheckRetTips), switches here
     GENERAL_SYS = General, GeneralSys = General,
     SwearingPKSys = SwearingPkSys, SwearingPK = SwearingPkSys,
     TravelInChinaSys = TravelChina,

@@ -163,8 +163,8 @@ public class CoreTablesTests
         // art: the platform's model, with its clip
         Resources.Load<GameObject>("PracticedSys/1").AddComponent<Animation>().clip = new AnimationClip { name = "Idle" };
         CoreHost.putPracticedData(new GameClient.SPracticedData { page_ = 1, guid_ = 1, unlcok_money_ = 100, unlcok_level_ = 5, p_model_ = 1, p_pos_ = "0#0#0" });
-        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = new PracticedChangeSysPara(true) });
-        EngineLoop.RunFrames(60);
+        Open(GameClient.ELimitSystemType.ELST_PRACTICED_SYSTEM);
+        EngineLoop.RunFrames(30);
         Boot.Sent();
         Assert.Equal("5级解锁", Boot.Text("Label_Level"));
         Assert.Equal("100解锁", Boot.Text("Label_Price"));
@@ -221,13 +221,11 @@ public class CoreTablesTests
         Assert.Equal(new[] { "exchangeDropRankRewards 1" }, Boot.Sent());
     }
 
-    // S11: the treasure hunt lists the core's chests by their titles (the art's two box slots placed).
+    // S11: the treasure hunt lists the core's chests by their titles.
     [Fact]
     public void S11_TheTreasureHuntListsTheCoresChests()
     {
         EldaRaCore core = Lobby();
-        Transform boxes = Resources.Load<GameObject>("LotteryBoxSys/LotteryBoxSys").transform.Find("Boxs");
-        for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("LotteryBoxItem"), boxes).name = "Box" + i;
         CoreHost.putChestData(new GameClient.SChestData { guid_ = 1, p_title_ = "Silver chest", p_reward_type_ = "ERewardType_SilverKey", cost_num_ = 1 });
         CoreHost.putChestData(new GameClient.SChestData { guid_ = 2, p_title_ = "Gold chest", p_reward_type_ = "ERewardType_GoldKey", cost_num_ = 1 });
         Boot.Click("Button_LotteryBox", 30);
