@@ -161,8 +161,6 @@ public class CoreTablesTests
     public void F15_TheTrainingPlatformsShowAndOneIsUnlocked()
     {
         EldaRaCore core = Lobby();
-        // art: the platform's model, with its clip
-        Resources.Load<GameObject>("PracticedSys/1").AddComponent<Animation>().clip = new AnimationClip { name = "Idle" };
         CoreHost.putPracticedData(new GameClient.SPracticedData { page_ = 1, guid_ = 1, unlcok_money_ = 100, unlcok_level_ = 5, p_model_ = 1, p_pos_ = "0#0#0" });
         Open(GameClient.ELimitSystemType.ELST_PRACTICED_SYSTEM);
         EngineLoop.RunFrames(30);
@@ -187,10 +185,7 @@ public class CoreTablesTests
         CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 1 });
         PVPNew.PVPSys.m_pvpOpenInfo = null;
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the opening's clip, the player's figure
-        GameObject opening = new GameObject("Opening");
-        opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
-        opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
+        // art: the player's figure
         string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
         TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
