@@ -70,4 +70,54 @@ public class ShippedTablesTests
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "changeHeadIcon 101" }, Boot.Sent());
     }
+
+    // B1: the lobby's battle button shows a tip of LobbyTipsConfig for the player's level.
+    [Fact]
+    public void TheLobbyShowsATipAtItsBattleButton()
+    {
+        Boot.ToLobby();
+        EngineLoop.RunFrames(120);
+        Assert.Equal("The campaign waits beyond the battle button.", Boot.Text("Label_FightWarning"));
+    }
+
+    // O7, G10, H8: a nearby player's menu offers the family invite, the join and the line-up
+    // (RoleFunction's rows 3, 4 and 6 of the lobby's players) and each asks the core.
+    [Fact]
+    public void ANearbyPlayersMenuInvitesToTheFamilyJoinsHisAndAsksForHisLineUp()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        CommonBuildingsMgr.getInstance().SetCurSceneEnum(TGEnum.PlayerSceneEnum.LobbyPlayer); // as placing the player's own figure sets it
+        var sun = new GameClient.Locate_PlayerInfo_Pack { id_ = 88, name_ = "Sun", lev_ = 33, family_name_ = "", pet_name_ = "" };
+        Boot.Core<ClientImport.ThandleLocatePlayerGotoInfo>("set_handleLocatePlayerGotoInfo")(core.local_client_id_, 88, (int)TGEnum.PlayerSceneEnum.LobbyPlayer, 1f, 2f, Boot.Native(sun));
+        Boot.Click("Button_NearBy", 30);
+        Boot.Click("RoleInfoItem");
+        Assert.Equal(new[] { "私聊", "加为好友", "切磋", "Invite to family", "Join family", "View line-up" },
+            Boot.Find("RoleClickPanel").GetComponentsInChildren<UILabel>().Select(label => label.text).Where(text => text.Length > 0 && text != "Sun" && text != "33" && text != "暂未加入"));
+        Boot.Sent();
+
+        Boot.Click("Join family");
+        Boot.Click("Button_NearBy", 30);
+        Boot.Click("RoleInfoItem");
+        Boot.Click("View line-up");
+        Assert.Equal(new[] { "familyJoinRequestByPlayerId 88", "queryPersonalLineup 88" }, Boot.Sent());
+
+        core.family_player_ = new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1 };
+        Boot.Click("Button_NearBy", 30);
+        Boot.Click("RoleInfoItem");
+        Boot.Click("Invite to family");
+        Assert.Equal(new[] { "familyInviteJoinRequest Sun" }, Boot.Sent());
+    }
+
+    // N6 and every screen's help: the lucky cat's help button shows its text of NPCWordInstruction.
+    [Fact]
+    public void TheLuckyCatsHelpShowsItsText()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Message(core, EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0, 1, 0, 50, 60, 500, 0);
+        Boot.RunUntil(() => Boot.Find("Button_Tips") != null);
+        Boot.Message(core, EMsgCmdID.CMD_FOTUNE_CAT_DETAILINFO, 1, 0, 1000L, 100000L, 2000L, 0, 0, 1, 0, 50, 60, 500, 0);
+        Boot.Click("Button_Tips");
+        Assert.True(Boot.Shows("Pay the cat's price and it pays back diamonds.\nThe higher the tier the more it may give."));
+    }
 }
