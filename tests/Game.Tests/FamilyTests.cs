@@ -184,6 +184,26 @@ public class FamilyTests : IDisposable
         Assert.NotNull(Find("FamilySalary"));
     }
 
+    // G2: the hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
+    // template (template 7: a building raised, named by the level table).
+    [Fact]
+    public void G2TheHallsEventsAreTheCoresLogLinesInTheirTemplates()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_Member");
+        Sent();
+        Click("Toggle_FamilyEvent");
+        Assert.Equal(new[] { "familyBrowseLog -1 1" }, Sent());
+
+        var logs = new IntPtr[20];
+        logs[0] = Native(new GameClient.SFamily_Log_Pack { template_ = 7, param1_ = "Liu", param2_ = "1", param3_ = "", param4_ = "" });
+        Core<ClientImport.ThandleFamilyBrowseLogRsp>("set_handleFamilyBrowseLogRsp")(m_core.local_client_id_, 0, 1, 1, logs);
+        Frames(30);
+        Assert.Contains(Texts(), text => text.EndsWith(" Liu raised the Warehouse."));
+    }
+
     [Fact]
     public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
     {
@@ -238,6 +258,7 @@ public class FamilyTests : IDisposable
     [Fact]
     public void G6ThePrayerOpensOnlyWhileTheCoreSaysItIsOn()
     {
+        SceneManager.sceneLoaded += FamilyLevel;
         InFamily(5);
         FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"
         Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
@@ -252,6 +273,7 @@ public class FamilyTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.FamilyFeteSys, m_core.CurSubSys);
         Assert.Contains("familyPrayLogs", Sent());
+        Assert.Contains("为军团祈福吧", Texts()); // FamilyFeteConfigMap's talk, while no prayer is logged
     }
 
     [Fact]
@@ -292,10 +314,12 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.NONESYS, m_core.CurSubSys);
     }
 
-    // The family level's scene root (the scene is not in the repository), which its screens look up.
+    // The family level's scene root and the prayer scene's figure (the scenes are not in the
+    // repository), which their screens look up.
     static void FamilyLevel(Scene scene, LoadSceneMode mode)
     {
         if (scene.buildIndex == (int)LevelIdx.FAMILY || scene.buildIndex == (int)LevelIdx.FAMILY_NIGHT) new GameObject("Scene_Dating");
+        if (scene.name == FamilyFeteSysPredefine.m_sceneName) new GameObject(FamilyFeteSysPredefine.m_zuociStr).AddComponent<Animator>();
     }
 
     // The lobby as the program enters it, the player in family 7 (the core's answer to the lobby's

@@ -120,4 +120,30 @@ public class ShippedTablesTests
         Boot.Click("Button_Tips");
         Assert.True(Boot.Shows("Pay the cat's price and it pays back diamonds.\nThe higher the tier the more it may give."));
     }
+
+    // V2: real-time PvP's ticker tells the fights of the core's random names with PvpRecordText's
+    // lines (a win or a loss in the camp battle).
+    [Fact]
+    public void RealTimePvpsTickerTellsAFightOfTheCoresRandomNames()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        GameObject opening = new GameObject("Opening"); // art: the opening's clip and the player's figure
+        opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
+        opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
+        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)core.player_.player_pro_id_);
+        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+
+        Boot.Core<ClientImport.ThandleRandomName>("set_handleRandomName")(core.local_client_id_, "Sun");
+        Boot.Core<ClientImport.ThandleRandomName>("set_handleRandomName")(core.local_client_id_, "Wei");
+        EngineLoop.RunFrames(30);
+        Assert.True(Boot.Shows("Sun beat Wei.") || Boot.Shows("Sun lost to Wei."));
+    }
 }
