@@ -492,6 +492,23 @@ public class ActivitiesTests
         Assert.True(Boot.Shows("Win 3 fights"));
     }
 
+    // A13: the hub asks the core for the double drops; once the core reports them running
+    // (activity 1), they open from the hub with their row of double_drop_reward_item, and its go
+    // button leaves the hub for the campaign.
+    [Fact]
+    public void TheDoubleDropsOpenFromTheHubWithTheirTablesDescription()
+    {
+        EldaRaCore core = Lobby();
+        Assert.Contains("getDropDoubleState", WelfareTab(core, GameClient.ActivityType.ActivityType_RewardDoubleActivity));
+        Boot.Click("Button_Back");
+        Boot.Core<ClientImport.ThandlePlayerDropDoubleState>("set_handlePlayerDropDoubleState")(core.local_client_id_, 1, 3600, 1);
+
+        Boot.Click("Button_Reward", 30);
+        Assert.Equal("Double drops in the campaign.", Boot.Text("Label_Description"));
+        Boot.Click("Button_Go");
+        Assert.Null(Boot.Find("WelfareSysPanel"));
+    }
+
     // A14: the server's extra-attempts event (open, a day left, one field open) opens from the hub
     // with the index's description; its go button leaves the hub.
     [Fact]

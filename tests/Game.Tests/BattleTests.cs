@@ -445,7 +445,7 @@ public class BattleTests : IDisposable
     }
 
     // The activity hunting grounds, opened through their lock check: the core's scene 301, open all
-    // day, shows its boss and its field; the field goes through the prepare screen and the
+    // day, shows its boss, the boss's introduction and its field; the field goes through the prepare screen and the
     // formation, whose start asks the core for the node, and the core's field opens the battle.
     [Fact]
     public void TheHuntingGroundsShowTheirBossAndFightItsFieldThroughTheCore()
@@ -460,6 +460,9 @@ public class BattleTests : IDisposable
         Frames(60);
         Assert.Equal(ESubSys.ActivityScene, m_core.CurSubSys);
         Assert.True(Boot.Shows("Tiger King"));
+        Assert.True(UICamera.Click(Active("Button_BossInfo"))); // the boss's introduction (BossIntroduceDataMap)
+        Frames(5);
+        Assert.True(Boot.Shows("He hits hard: bring healers."));
         m_core.player_.play_point_ = 10;
         Assert.True(UICamera.Click(Active("ActivityScenePanel/Grid").transform.GetChild(0).gameObject));
         Frames(30);

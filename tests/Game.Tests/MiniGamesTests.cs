@@ -285,8 +285,9 @@ public class MiniGamesTests : IDisposable
     }
 
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
-    // with none left, a start is refused. (A duel's own screen finds its cards by probing names
-    // that the art would end; without the art it cannot be dealt.)
+    // with none left, a start is refused; its rules show SwearingDescriptionDataMap's page. (A
+    // duel's own screen finds its cards by probing names that the art would end; without the art
+    // it cannot be dealt.)
     [Fact]
     public void TheCardDuelShowsTheDuelsLeftAndRefusesAStartWithNoneLeft()
     {
@@ -304,6 +305,9 @@ public class MiniGamesTests : IDisposable
         Click("Button_Start");
         Assert.True(Shows("今日已达上限"));
         Assert.NotNull(GameObject.Find("Button_Start"));
+
+        Click("Button_Info");
+        Assert.True(Shows("Play a card of the round's theme.\nAnger makes the next blow harder.\n"));
     }
 
     // The dice board's state as the core hands it (handleRollTravelChinaDice).

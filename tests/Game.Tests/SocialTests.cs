@@ -304,6 +304,18 @@ public class SocialTests : IDisposable
         Assert.Equal("开始自动匹配", Flash());
     }
 
+    // O6: the leader's goal panel offers the team scenes of team_scenes.
+    [Fact]
+    public void TheLeadersGoalPanelOffersTheTeamScenes()
+    {
+        EldaRaCore core = Lobby();
+        Team(core, 0, 1, Member("Liu", 0, true));
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_Team");
+        Boot.Click("Btn_GoalSetUp");
+        Assert.True(Boot.Shows("Team dungeon"));
+    }
+
     // O6: a member who does not lead is refused the leader's actions; the core's word that the
     // leader kicked them is told and closes their team screen.
     [Fact]
