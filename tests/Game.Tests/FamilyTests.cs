@@ -182,6 +182,26 @@ public class FamilyTests : IDisposable
         Assert.NotNull(Find("FamilySalary"));
     }
 
+    // G2: the hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
+    // template (template 7: a building raised, named by the level table).
+    [Fact]
+    public void G2TheHallsEventsAreTheCoresLogLinesInTheirTemplates()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_Member");
+        Sent();
+        Click("Toggle_FamilyEvent");
+        Assert.Equal(new[] { "familyBrowseLog -1 1" }, Sent());
+
+        var logs = new IntPtr[20];
+        logs[0] = Native(new GameClient.SFamily_Log_Pack { template_ = 7, param1_ = "Liu", param2_ = "1", param3_ = "", param4_ = "" });
+        Core<ClientImport.ThandleFamilyBrowseLogRsp>("set_handleFamilyBrowseLogRsp")(m_core.local_client_id_, 0, 1, 1, logs);
+        Frames(30);
+        Assert.Contains(Texts(), text => text.EndsWith(" Liu raised the Warehouse."));
+    }
+
     [Fact]
     public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
     {
@@ -250,6 +270,7 @@ public class FamilyTests : IDisposable
         Frames(30);
         Assert.Equal(ESubSys.FamilyFeteSys, m_core.CurSubSys);
         Assert.Contains("familyPrayLogs", Sent());
+        Assert.Contains("为军团祈福吧", Texts()); // FamilyFeteConfigMap's talk, while no prayer is logged
     }
 
     // G6 from the lobby: the core's answer opens the prayer, whose screen shows the logs the core
@@ -265,7 +286,7 @@ public class FamilyTests : IDisposable
 
         Core<ClientImport.ThandleFamilyPrayLog>("set_handleFamilyPrayLog")(core.local_client_id_, 5, "Zhao", 3, 0, new IntPtr[10], IntPtr.Zero);
         EngineLoop.RunFrames(5);
-        Assert.Equal("Zhao祭祀了3次", Boot.Text("Label_FeteInfo"));
+        Assert.Equal("Zhao祭祀3次：", Boot.Text("Label_FeteInfo"));
         Assert.NotNull(Boot.Find("Button_Fete"));
     }
 

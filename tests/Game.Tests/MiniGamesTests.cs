@@ -249,7 +249,8 @@ public class MiniGamesTests : IDisposable
     }
 
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
-    // with none left, a start is refused (a start with duels left: EngineInUseTests).
+    // with none left, a start is refused (a start with duels left: EngineInUseTests); its rules show
+    // SwearingDescriptionDataMap's page.
     [Fact]
     public void TheCardDuelShowsTheDuelsLeftAndRefusesAStartWithNoneLeft()
     {
@@ -266,6 +267,9 @@ public class MiniGamesTests : IDisposable
         Click("Button_Start");
         Assert.True(Shows("今日已达上限"));
         Assert.NotNull(Boot.Find("Button_Start"));
+
+        Click("Button_Info");
+        Assert.True(Shows("Play a card of the round's theme.\nAnger makes the next blow harder.\n"));
     }
 
     // The dice board's state as the core hands it (handleRollTravelChinaDice).
