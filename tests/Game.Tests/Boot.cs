@@ -37,7 +37,10 @@ public static class Boot
 
     public static EldaRaCore Start(bool prologueSeen = true)
     {
-        GameClient.game_client_?.Net?.release(); // the last start's session ends with its app
+        // The last start's clients end with their app: their sessions closed, the adapter updates them no more.
+        var clients = (System.Collections.IDictionary)typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("game_clients_", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+        foreach (GameClient client in clients.Values) client.Net?.release();
+        clients.Clear();
         EngineLoop.Reset();
         ResetSingletons();
         putGlobalVar(null, 0);
