@@ -10,6 +10,7 @@
 //   pause                 the app sent to the background and brought back (OnApplicationPause)
 //   stop-server           the game's server stand-in (stubs/GameServer) goes down
 //   run [N]               N frames (30 by default); every other command runs 30 after it
+//   A; B                  commands in one frame (the 30 frames after the last), as the core hands callbacks
 //   quit
 // After each command it prints the text commands the game sent the native core ("sent: ...").
 using System;
@@ -42,7 +43,10 @@ static class Program
         {
             try
             {
-                Execute(Split(line));
+                // Commands separated by ; reach the game in one frame, as the core hands several
+                // callbacks in one update; the frames run after the last.
+                string[] commands = line.Split(';');
+                for (int i = 0; i < commands.Length; i++) Execute(Split(commands[i]), i == commands.Length - 1);
                 ShowSent();
             }
             catch (Exception e)
@@ -62,7 +66,7 @@ static class Program
         }
     }
 
-    static void Execute(List<string> words)
+    static void Execute(List<string> words, bool frames = true)
     {
         if (words.Count == 0) return;
         string rest = string.Join(" ", words.Skip(2));
@@ -80,7 +84,7 @@ static class Program
             case "stop-server": GameServer.Stop(); break;
             default: Console.WriteLine("? " + words[0]); return;
         }
-        RunFrames(Frames);
+        if (frames) RunFrames(Frames);
     }
 
     // The text commands the game handed the core stand-in (stubs/ClientDll).
