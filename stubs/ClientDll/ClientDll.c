@@ -1698,7 +1698,21 @@ CALLBACK(set_handleResetRealNameFlag)
 CALLBACK(set_handleRealNameRewards)
 CALLBACK(set_handleXGRequestSwitchRsp)
 CALLBACK(set_handleXGModifySwitchRsp)
-void *getConquerConf(void) { return 0; }
+/* The core's conquest config (its size, open days, join and battle times): none is loaded until a host
+ * puts it with putConquerConf (not part of ClientDll, as putGlobalVar); NULL forgets it. */
+#pragma pack(push, 4)
+struct conquer_conf { int max_conqueror, max_elimination_round, max_card, open_days[7]; long long join_begin_time, join_expire_time,
+    conquer_begin_time, conquer_end_time; int elim_prepare_time, elim_embattle_time, elim_battle_time, max_elim_defeat_count,
+    normal_jackpot_money, senior_jackpot_money, vip_join_level, max_vip_conquerors; };
+#pragma pack(pop)
+static struct conquer_conf conquer_conf;
+static int conquer_conf_set;
+void putConquerConf(const struct conquer_conf *conf)
+{
+    conquer_conf_set = conf != 0;
+    if (conf != 0) conquer_conf = *conf;
+}
+void *getConquerConf(void) { return conquer_conf_set ? &conquer_conf : 0; }
 CALLBACK(set_handleConquerSyncInfo)
 CALLBACK(set_handleConquerJoin)
 CALLBACK(set_handleConquerGetFormation)

@@ -98,6 +98,9 @@ public static class CoreHost
     // The player's equipped title, as getEuipSmartName gives it.
     [DllImport("ClientDll")]
     public static extern void putEuipSmartName(GameClient.SSmartNameData title);
+    // The core's conquest config, as getConquerConf gives it.
+    [DllImport("ClientDll")]
+    public static extern void putConquerConf(SConquerConf conf);
     // A card of the core's card table, as getSCardData gives it by its sid (its name, model, initial star...).
     [DllImport("ClientDll")]
     public static extern void putCardData(GameClient.SCardData card);

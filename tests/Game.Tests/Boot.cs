@@ -63,6 +63,7 @@ public static class Boot
         putChallegeInfo(null);
         putEuipSmartName(null);
         putCardData(null);
+        putConquerConf(null);
         putWeaponTalent(-1, null, null, null);
         putItemData(null);
         putPetData(null);

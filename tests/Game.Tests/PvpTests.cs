@@ -144,11 +144,14 @@ public class PvpTests
         EngineLoop.RunFrames(2);
         Assert.Contains(Boot.Sent(), c => c.StartsWith("conquerSyncInfo 0 "));
 
-        // the core's sync: the join stage; the screen opens on its apply page
+        // the core's sync: the join stage; the screen opens on its apply page, the entrants against
+        // the core's config, and takes its loading screen down
+        CoreHost.putConquerConf(new SConquerConf { max_conqueror_ = 64, open_days_ = new int[7] });
         var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Join, conqueror_count_ = 3 };
         Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
-        EngineLoop.RunFrames(2);
-        Assert.NotNull(Boot.Find("ConquerApplyUI"));
+        EngineLoop.RunFrames(3);
+        Assert.Equal("3/64", Boot.Text("Sprite_renshu/Label_Num"));
+        Assert.Null(Boot.Find("LoadingSystem"));
 
         Boot.Click("Button_Apply");
         Assert.Contains("conquerJoin", Boot.Sent());
