@@ -100,20 +100,10 @@ static struct scene_data scenes[64];
 static int scene_count;
 void putSceneData(const struct scene_data *scene)
 {
-    int i = 0;
-    if (scene == 0) { scene_count = 0; return; }
-    while (i < scene_count && scenes[i].id != scene->id) i++;
-    if (i == sizeof scenes / sizeof scenes[0]) return;
-    if (i == scene_count) scene_count++;
-    scenes[i] = *scene;
-    if (scenes[i].title != 0) scenes[i].title = strdup(scenes[i].title);
-    if (scenes[i].name != 0) scenes[i].name = strdup(scenes[i].name);
+    struct scene_data *kept = putRow(scenes, scene_count, scene, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->name));
 }
-void *getSceneData(int a)
-{
-    for (int i = 0; i < scene_count; i++) if (scenes[i].id == a) return &scenes[i];
-    return 0;
-}
+void *getSceneData(int a) { return findRow(scenes, scene_count, id, a); }
 void *getSceneDataFromName(const char *a)
 {
     for (int i = 0; i < scene_count; i++) if (scenes[i].name != 0 && strcmp(scenes[i].name, a) == 0) return &scenes[i];
@@ -136,14 +126,8 @@ static struct fight_field fields[64];
 static int field_count;
 void putFightField(const struct fight_field *field)
 {
-    int i = 0;
-    if (field == 0) { field_count = 0; return; }
-    while (i < field_count && fields[i].field_id != field->field_id) i++;
-    if (i == sizeof fields / sizeof fields[0]) return;
-    if (i == field_count) field_count++;
-    fields[i] = *field;
-    char **texts[] = { &fields[i].icon, &fields[i].name, &fields[i].res_path, &fields[i].desc };
-    for (int t = 0; t < 4; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+    struct fight_field *kept = putRow(fields, field_count, field, field_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->name, &kept->res_path, &kept->desc));
 }
 void *getSNodeField(const char *a0, int a1)
 {
@@ -151,11 +135,7 @@ void *getSNodeField(const char *a0, int a1)
     for (int i = 0; scene != 0 && i < field_count; i++) if (fields[i].scene_data_id == scene->id && fields[i].scene_node_id == a1) return &fields[i];
     return 0;
 }
-void *getSFightField(int a)
-{
-    for (int i = 0; i < field_count; i++) if (fields[i].field_id == a) return &fields[i];
-    return 0;
-}
+void *getSFightField(int a) { return findRow(fields, field_count, field_id, a); }
 void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
@@ -416,20 +396,10 @@ static struct activity_data activities[64];
 static int activity_count;
 void putActivtyData(const struct activity_data *data)
 {
-    int i = 0;
-    if (data == 0) { activity_count = 0; return; }
-    while (i < activity_count && activities[i].scene_data_id != data->scene_data_id) i++;
-    if (i == sizeof activities / sizeof activities[0]) return;
-    if (i == activity_count) activity_count++;
-    activities[i] = *data;
-    if (activities[i].time_desc != 0) activities[i].time_desc = strdup(activities[i].time_desc);
-    if (activities[i].advice_desc != 0) activities[i].advice_desc = strdup(activities[i].advice_desc);
+    struct activity_data *kept = putRow(activities, activity_count, data, scene_data_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->time_desc, &kept->advice_desc));
 }
-void *getSActiviryData(int a)
-{
-    for (int i = 0; i < activity_count; i++) if (activities[i].scene_data_id == a) return &activities[i];
-    return 0;
-}
+void *getSActiviryData(int a) { return findRow(activities, activity_count, scene_data_id, a); }
 int getCurVipNeedMoney(int a) { return 0; }
 void *getRechargeData(int a) { return 0; }
 int getRechargeItems(int *a) { return 0; }
@@ -524,20 +494,10 @@ static struct limit_system_data limit_systems[128];
 static int limit_system_count;
 void putLimitSystemData(const struct limit_system_data *data)
 {
-    int i = 0;
-    if (data == 0) { limit_system_count = 0; return; }
-    while (i < limit_system_count && limit_systems[i].guid != data->guid) i++;
-    if (i == sizeof limit_systems / sizeof limit_systems[0]) return;
-    if (i == limit_system_count) limit_system_count++;
-    limit_systems[i] = *data;
-    char **texts[] = { &limit_systems[i].npc_name, &limit_systems[i].system_name, &limit_systems[i].dialog_str, &limit_systems[i].icon_name, &limit_systems[i].btn_name };
-    for (int t = 0; t < 5; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+    struct limit_system_data *kept = putRow(limit_systems, limit_system_count, data, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->npc_name, &kept->system_name, &kept->dialog_str, &kept->icon_name, &kept->btn_name));
 }
-void *getLimitSystemData(int a)
-{
-    for (int i = 0; i < limit_system_count; i++) if (limit_systems[i].guid == a) return &limit_systems[i];
-    return 0;
-}
+void *getLimitSystemData(int a) { return findRow(limit_systems, limit_system_count, guid, a); }
 void *getTopListData(int a0, int a1) { return 0; }
 void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
 /* The core's activity index (its config's records of the welfare hub's activities): none is loaded,
@@ -550,22 +510,12 @@ static struct activity_index_item activity_index[64];
 static int activity_index_count;
 void putActivityIndexItem(const struct activity_index_item *item)
 {
-    int i = 0;
-    if (item == 0) { activity_index_count = 0; return; }
-    while (i < activity_index_count && activity_index[i].id != item->id) i++;
-    if (i == sizeof activity_index / sizeof activity_index[0]) return;
-    if (i == activity_index_count) activity_index_count++;
-    activity_index[i] = *item;
-    char **texts[] = { &activity_index[i].title, &activity_index[i].description, &activity_index[i].item_indexs, &activity_index[i].icon, &activity_index[i].corner_mark };
-    for (int t = 0; t < 5; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+    struct activity_index_item *kept = putRow(activity_index, activity_index_count, item, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->description, &kept->item_indexs, &kept->icon, &kept->corner_mark));
 }
 int getActivityIndexItemSum(void) { return activity_index_count; }
 void getActivityIndexIDs(int *a0, int a1) { for (int i = 0; i < a1 && i < activity_index_count; i++) a0[i] = activity_index[i].id; }
-void *getActivityIndexItemByActivityID(int a)
-{
-    for (int i = 0; i < activity_index_count; i++) if (activity_index[i].id == a) return &activity_index[i];
-    return 0;
-}
+void *getActivityIndexItemByActivityID(int a) { return findRow(activity_index, activity_index_count, id, a); }
 int getActivityItemSum(void) { return 0; }
 void getActivityItemIDs(int *a0, int a1) { }
 /* The core's activity items (the tasks of a commerce event's tab, which its index record lists): none
@@ -578,21 +528,12 @@ static struct activity_item activity_items[64];
 static int activity_item_count;
 void putActivityItem(const struct activity_item *item)
 {
-    int i = 0;
-    if (item == 0) { activity_item_count = 0; return; }
-    while (i < activity_item_count && activity_items[i].item_id != item->item_id) i++;
-    if (i == sizeof activity_items / sizeof activity_items[0]) return;
-    if (i == activity_item_count) activity_item_count++;
-    activity_items[i] = *item;
-    memset(activity_items[i].chest_rewards, 0, sizeof activity_items[i].chest_rewards);
-    char **texts[] = { &activity_items[i].description, &activity_items[i].jump_sys, &activity_items[i].jump_talk };
-    for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+    struct activity_item *kept = putRow(activity_items, activity_item_count, item, item_id);
+    if (kept == 0) return;
+    memset(kept->chest_rewards, 0, sizeof kept->chest_rewards);
+    keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
 }
-void *getActivityItemByItemID(int a)
-{
-    for (int i = 0; i < activity_item_count; i++) if (activity_items[i].item_id == a) return &activity_items[i];
-    return 0;
-}
+void *getActivityItemByItemID(int a) { return findRow(activity_items, activity_item_count, item_id, a); }
 void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
 void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
 /* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
