@@ -277,31 +277,36 @@ public abstract partial class GameClient
 		ECT_NormalAP
 	}
 
+	/// <summary>
+	/// A carnival's state as the core hands it to both carnivals; the holiday carnival's and the
+	/// limit check's names stand for the states that the carnival's readers show the same way (not
+	/// open, the reward days with their red dot, ended).
+	/// </summary>
 	public enum ECarnivalSystemStatus
 	{
 		SystemCarnivalNone,
 		SystemCarnivalBonus,
 		SystemCarnivalEnd,
-		ECARNIVALSYSTEM_NOTOPEN,
-		ECARNIVALSYSTEM_END,
-		ES_END
+		ECARNIVALSYSTEM_NOTOPEN = SystemCarnivalNone,
+		ECARNIVALSYSTEM_END = SystemCarnivalBonus,
+		ES_END = SystemCarnivalEnd
 	}
 
+	/// <summary>
+	/// A carnival task's state as the core hands it to both carnivals; the holiday carnival's names
+	/// stand for the states that the carnival's readers show the same way (claimed, not ready,
+	/// claimable with its red dots, in progress).
+	/// </summary>
 	public enum ECarnivalTaskStatus
 	{
 		TaskHadGetBonus,
 		TaskNotReady,
 		TaskHadComplish,
-		ECARNIVALTASK_OVER,
-		ECARNIVALTASK_NOT_FINISH,
-		ECARNIVALTASK_FINISH,
 		TaskDoing,
-		ECTaskStatus_Complete,
-		ECarnivalTaskStatus_Err,
-		ECarnivalTaskStatus_Over,
-		ECarnivalTaskStatus_Right,
-		ECarnivalTaskStatus_NONE,
-		CANREWARD
+		ECARNIVALTASK_OVER = TaskHadGetBonus, ECarnivalTaskStatus_Over = TaskHadGetBonus,
+		ECARNIVALTASK_NOT_FINISH = TaskNotReady, ECarnivalTaskStatus_NONE = TaskNotReady,
+		ECARNIVALTASK_FINISH = TaskHadComplish, ECTaskStatus_Complete = TaskHadComplish, ECarnivalTaskStatus_Err = TaskHadComplish, CANREWARD = TaskHadComplish,
+		ECarnivalTaskStatus_Right = TaskDoing
 	}
 
 	public enum EClientMode
@@ -315,67 +320,53 @@ public abstract partial class GameClient
 		ECM_SERVER = EClientMode_Online
 	}
 
+	/// <summary>
+	/// A cost's currency as the core numbers it: as the shop names them (ShopSys.m_typeToName: 1 coins,
+	/// 3 diamonds, 4 honour, 6 将军令, 7 武勋, 8 contribution; 9, relic fragments, has no name here), an
+	/// item 2 (CardEquipPanelUI.COST_TYPE_ITEM), no price 0 (getShopItemPrice). A name that its callers
+	/// pay with in a currency that its readers handle under another name is that name's alias: coins
+	/// (player.coin_, the coin shortage), diamonds (player.money_, the diamond shortage), items, the
+	/// honour and merits shops' currencies, the return shop's credit.
+	/// </summary>
 	public enum ECostType
 	{
-		COST_COIN,
-		DIAMOND,
-		PET,
-		COST_POINT,
-		COINS,
-		MONEY,
+		Gold = 1,
 		Item,
-		ECT_YUANBAO,
+		Diamond,
+		Pvpcredit,
+		ExpeditionCoin = 6,
+		Pvpcoin,
+		ContributMoney,
+		PET = 10,
+		COST_POINT,
 		COST_EQUIPBREAKSTONE,
 		COST_SOUL,
 		CT_PlayerPoint,
-		ECT_COIN,
-		ECOST_CASH,
-		CostDiamond,
-		ECT_ITEM,
-		BACKFLOWSHOP_MONEY,
-		MONEY_GOLD,
-		MONEY_DIAMOND,
 		ECT_RMB,
 		ECT_WINE,
-		ECT_GOLD,
 		ECT_Ticket,
-		ECT_Item,
-		ECT_Coin,
-		Gold,
 		Coin,
-		CT_DIAMOND,
-		COST_DIAMOND,
 		PAY_EVENT_TYPE_ACTIVE_CARD,
 		COST_MONEY,
 		CTP_COIN,
-		ECostType_DIAMOND,
-		ECostType_COIN,
-		CONSUME_MONEY,
-		CONSUME_COIN,
-		ECostType_CardGold,
-		ECT_MONEY,
 		ECT_REDMARKET,
-		COST_CREDIT,
-		CT_DIAMONDS,
-		CT_INSUFFICIENT_GOLD,
-		CT_HONOR,
 		CT_WARMERITS,
-		CT_BATTLEPOINTS,
 		CT_COST_CORPS,
 		CT_COST_PROBE,
 		CT_HIGHELITE_SOUL,
-		Diamond,
-		Pvpcredit,
-		ExpeditionCoin,
-		Pvpcoin,
-		ContributMoney,
 		TreasureCoin,
 		BackFlowCredit,
 		PetSoul,
-		COST_TYPE_MONEY,
-		ECONSUME_TYPE_SILVER,
-		Money = MONEY,
-		cost_silver = ECONSUME_TYPE_SILVER
+		COST_COIN = Gold, COINS = Gold, ECT_COIN = Gold, ECOST_CASH = Gold, ECT_GOLD = Gold, ECT_Coin = Gold, MONEY_GOLD = Gold,
+		ECostType_COIN = Gold, CONSUME_COIN = Gold, ECostType_CardGold = Gold, CT_INSUFFICIENT_GOLD = Gold, ECT_MONEY = Gold,
+		ECONSUME_TYPE_SILVER = Gold, cost_silver = Gold,
+		DIAMOND = Diamond, COST_DIAMOND = Diamond, ECostType_DIAMOND = Diamond, CT_DIAMOND = Diamond, CT_DIAMONDS = Diamond,
+		CostDiamond = Diamond, MONEY_DIAMOND = Diamond, ECT_YUANBAO = Diamond, MONEY = Diamond, Money = Diamond,
+		CONSUME_MONEY = Diamond, COST_TYPE_MONEY = Diamond,
+		ECT_ITEM = Item, ECT_Item = Item,
+		CT_HONOR = Pvpcredit,
+		CT_BATTLEPOINTS = Pvpcoin,
+		COST_CREDIT = BackFlowCredit, BACKFLOWSHOP_MONEY = BackFlowCredit
 	}
 
 	public enum EDisplayGetType

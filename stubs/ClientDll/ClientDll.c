@@ -1104,7 +1104,26 @@ void putPetData(const struct pet_data *pet)
         &kept->human_model_res, &kept->normal_model_res, &kept->pet_desc, &kept->pet_talk));
 }
 void *getSPetData(int a) { return findRow(pets, pet_count, pet_sid, a); }
-void *getSPetStarData(int a0, int a1) { return 0; }
+/* The core's pet star rows (by the pet's sid and star: what its next star asks, its cost items as
+ * the host points at them): none is loaded until a host puts one with putPetStarData; NULL forgets
+ * them all. */
+#pragma pack(push, 4)
+struct pet_star_data { int level_limit, next_need_frag_num; void *cost_items[10]; };
+#pragma pack(pop)
+static struct pet_star { long long key; struct pet_star_data data; } pet_stars[32];
+static int pet_star_count;
+#define PET_STAR_KEY(sid, star) ((long long)(sid) << 32 | (unsigned)(star))
+void putPetStarData(int sid, int star, const struct pet_star_data *data)
+{
+    struct pet_star row = { PET_STAR_KEY(sid, star) };
+    if (data != 0) row.data = *data;
+    putRow(pet_stars, pet_star_count, data != 0 ? &row : 0, key);
+}
+void *getSPetStarData(int a0, int a1)
+{
+    struct pet_star *kept = findRow(pet_stars, pet_star_count, key, PET_STAR_KEY(a0, a1));
+    return kept != 0 ? &kept->data : 0;
+}
 void *getSPetAwakenData(int a0, int a1) { return 0; }
 void *getSPetExpData(int a) { return 0; }
 int getGamePetMainPropIndexes(int a0, int a1, int *a2) { return 0; }

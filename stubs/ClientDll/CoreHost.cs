@@ -116,6 +116,10 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putPetData(GameClient.SPetData pet);
 
+    // A pet's star row, as getSPetStarData gives it by the pet's sid and star (its cost items as the host points at them).
+    [DllImport("ClientDll")]
+    public static extern void putPetStarData(int sid, int star, GameClient.SPetStarData data);
+
     // A star image of the player's, as getStarImageDataByGuid gives it by that guid.
     [DllImport("ClientDll")]
     public static extern void putStarImageData(int guid, GameClient.SStarImageData image);

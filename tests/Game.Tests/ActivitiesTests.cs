@@ -132,7 +132,8 @@ public class ActivitiesTests
 
     // A8: the server's holiday carnival (open, an hour left, the core's task 7 among the player's)
     // and the core's status show the lobby's button; the carnival counts the time down and lists
-    // the core's task, and its target button shows the core's point reward; its close button closes it.
+    // the core's task in progress (its go button), and its target button shows the core's point
+    // reward; its close button closes it.
     [Fact]
     public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeftAndTheCoresTasks()
     {
@@ -150,6 +151,7 @@ public class ActivitiesTests
         Boot.Click("Button_FestiCarnival", 30);
         Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
         Assert.Equal(("Bosses", "Beat two bosses", "300"), (Boot.Text("Label_Title"), Boot.Text("Label_Description"), Boot.Text("Label_ItemCount")));
+        Assert.NotNull(Boot.Find("Button_Go"));
         Boot.Click("Button_Target");
         Assert.Equal(("Feast points", "900"), (Boot.Text("Label_TipsTitle"), Boot.Text("Label_ItemCount")));
         Boot.Click("Button_Close");

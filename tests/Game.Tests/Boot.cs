@@ -70,6 +70,7 @@ public static class Boot
         putWeaponTalent(-1, null, null, null);
         putItemData(null);
         putPetData(null);
+        putPetStarData(0, 0, null);
         putStarImageData(0, null);
         putPracticedData(null);
         putDropRankItem(null, null);

@@ -364,6 +364,27 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petDecompose 70" }, Boot.Sent());
     }
 
+    // P1: the star-up asks the core's star row for its coins (200): with fewer the coin shortage
+    // opens and nothing is sent; with enough the star-up is sent.
+    [Fact]
+    public void P1_APetsStarUpIsSentWithEnoughCoinsAndOpensTheCoinShortageWithout()
+    {
+        EldaRaCore core = PetInfo();
+        var costs = new IntPtr[10];
+        costs[0] = Boot.Native(new GameClient.SCostItem { cost_type_ = (byte)GameClient.ECostType.ECT_Coin, cost_item_num_ = 200 });
+        CoreHost.putPetStarData(7, 0, new GameClient.SPetStarData { cost_items_ = costs });
+        core.player_.coin_ = 100;
+        Boot.Click("InfoStarUp");
+        Boot.Click("Btn_Up");
+        Assert.Equal("金币不足", Boot.Text("TipWindowDialog/Label_Title"));
+        Assert.Empty(Boot.Sent());
+
+        Boot.Click("TipWindowDialog/Btn_Left");
+        core.player_.coin_ = 300;
+        Boot.Click("Btn_Up");
+        Assert.Equal(new[] { "petStarUp 70" }, Boot.Sent());
+    }
+
     // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
     [Fact]
     public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
