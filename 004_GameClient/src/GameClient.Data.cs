@@ -517,6 +517,7 @@ public abstract partial class GameClient
 		public int remain_times_;
 	}
 
+	[StructLayout(LayoutKind.Sequential, Pack = 4)]
 	public class SEventData
 	{
 		public int m_count;

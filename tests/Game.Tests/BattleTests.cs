@@ -158,13 +158,26 @@ public class BattleTests : IDisposable
         Assert.Null(Active("Panel_MopUpList"));
     }
 
+    // N10: the campaign map asks for the scene events; the core's list (two games, 2 and 3 of
+    // them, after no new one) shows their count on its button, which lists each game that often.
     [Fact]
-    public void TheCampaignMapOpensOnItsChaptersAndAsksForTheSceneEvents()
+    public void TheCampaignMapOpensOnItsChaptersAndListsTheCoresSceneEvents()
     {
         Switch(new SceneSysPara(true));
         Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
         Assert.NotNull(Active("FightFieldChapterPanel"));
         Assert.Contains("sceneEventGame -1 0 0", m_sent);
+
+        var objs = new IntPtr[30];
+        objs[0] = Boot.Native(new GameClient.SIntObj { m_data = -1 });
+        objs[1] = Boot.Native(new GameClient.SIntObj { m_data = 2 });
+        objs[2] = Boot.Native(new GameClient.SEventData { m_count = 2, m_type = 1 });
+        objs[3] = Boot.Native(new GameClient.SEventData { m_count = 3, m_type = 2 });
+        Boot.Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(m_core.local_client_id_, (int)GameClient.EDll2CS.EDll2CS_GetAllSceneEvent, 4, objs);
+        Frames(5);
+        Assert.Equal("5", Active("Btn_EventList/Label").GetComponent<UILabel>().text);
+        Boot.Click("Btn_EventList");
+        Assert.Equal(5, Names("EventListPanel/Grid").Count);
     }
 
     [Fact]
