@@ -1,7 +1,8 @@
 // Stand-in for NGUI's UIPlayAnimation: plays the clip of an Animation (the target, else the first
-// one in its object) and runs onFinished (with UIPlayAnimation.current set) in the frame after the
-// animation has stopped playing. Nothing moves, so a clip plays for its length in either direction;
-// the direction only matters to onlyIfDifferent.
+// one in its object) and, for each target played, runs onFinished as it stands then (with
+// UIPlayAnimation.current set) in the frame after that target's animation has stopped playing.
+// Nothing moves, so a clip plays for its length in either direction; the direction only matters
+// to onlyIfDifferent.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ public class UIPlayAnimation : MonoBehaviour
     public string clipName;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    bool mPlaying;
+    readonly List<Animation> mPlaying = new List<Animation>();
     bool mForward;
 
     // onlyIfDifferent: a play in the direction already playing is not started again.
@@ -21,9 +22,9 @@ public class UIPlayAnimation : MonoBehaviour
     {
         if (target == null) target = GetComponentInChildren<Animation>();
         if (target == null) return;
-        if (onlyIfDifferent && mPlaying && mForward == forward) return;
+        if (onlyIfDifferent && mPlaying.Count > 0 && mForward == forward) return;
         mForward = forward;
-        mPlaying = true;
+        if (!mPlaying.Contains(target)) mPlaying.Add(target);
         enabled = true;
         if (string.IsNullOrEmpty(clipName)) target.Play();
         else target.Play(clipName);
@@ -31,11 +32,14 @@ public class UIPlayAnimation : MonoBehaviour
 
     protected void Update()
     {
-        if (!mPlaying || (target != null && target.isPlaying)) return;
-        mPlaying = false;
-        UIPlayAnimation before = current;
-        current = this;
-        EventDelegate.Execute(onFinished);
-        current = before;
+        foreach (Animation anim in mPlaying.ToArray())
+        {
+            if (anim != null && anim.isPlaying) continue;
+            mPlaying.Remove(anim);
+            UIPlayAnimation before = current;
+            current = this;
+            EventDelegate.Execute(onFinished);
+            current = before;
+        }
     }
 }

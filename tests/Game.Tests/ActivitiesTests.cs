@@ -605,9 +605,10 @@ public class ActivitiesTests
     }
 
     // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
-    // each card's reward in the draw's order, and asks for nothing.
+    // each card's reward in the draw's order, and asks for nothing; once the wash has turned the
+    // cards over and shuffled them, a card picked draws it.
     [Fact]
-    public void TheLuckyDayShowsTheCoresRewardsOnItsCards()
+    public void TheLuckyDayShowsTheCoresRewardsOnItsCardsAndDrawsOneAfterTheWash()
     {
         EldaRaCore core = Lobby();
         int luckyDay = (int)GameClient.ActivityType.ActivityType_LuckyDay;
@@ -617,6 +618,10 @@ public class ActivitiesTests
 
         Assert.DoesNotContain(WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay), c => c.StartsWith("requestLuckStatus"));
         Assert.Equal(new[] { "800", "700", "600", "500", "400", "300", "200", "100" }, Enumerable.Range(0, 8).Select(i => Boot.Find("LuckItem" + i).GetComponentInChildren<UILabel>().text));
+
+        Boot.Click("WashBtn", 10);
+        Boot.Click("LuckItem3/LuckItem3");
+        Assert.Equal(new[] { "getLuckReward 3 " + luckyDay }, Boot.Sent());
     }
 
     // The core's fight-rank status: the ranking ends in a day, the player's power (5000) and rank
