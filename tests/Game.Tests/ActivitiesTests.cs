@@ -132,7 +132,8 @@ public class ActivitiesTests
 
     // A8: the server's holiday carnival (open, an hour left, the core's task 7 among the player's)
     // and the core's status show the lobby's button; the carnival counts the time down and lists
-    // the core's task, and its target button shows the core's point reward; its close button closes it.
+    // the core's task in progress (its go button), and its target button shows the core's point
+    // reward; its close button closes it.
     [Fact]
     public void TheHolidayCarnivalButtonOpensTheCarnivalWithTheServersTimeLeftAndTheCoresTasks()
     {
@@ -150,6 +151,7 @@ public class ActivitiesTests
         Boot.Click("Button_FestiCarnival", 30);
         Assert.Equal("01:00:00", Boot.Text("Label_Countdown"));
         Assert.Equal(("Bosses", "Beat two bosses", "300"), (Boot.Text("Label_Title"), Boot.Text("Label_Description"), Boot.Text("Label_ItemCount")));
+        Assert.NotNull(Boot.Find("Button_Go"));
         Boot.Click("Button_Target");
         Assert.Equal(("Feast points", "900"), (Boot.Text("Label_TipsTitle"), Boot.Text("Label_ItemCount")));
         Boot.Click("Button_Close");
@@ -603,9 +605,10 @@ public class ActivitiesTests
     }
 
     // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
-    // each card's reward in the draw's order, and asks for nothing.
+    // each card's reward in the draw's order, and asks for nothing; once the wash has turned the
+    // cards over and shuffled them, a card picked draws it.
     [Fact]
-    public void TheLuckyDayShowsTheCoresRewardsOnItsCards()
+    public void TheLuckyDayShowsTheCoresRewardsOnItsCardsAndDrawsOneAfterTheWash()
     {
         EldaRaCore core = Lobby();
         int luckyDay = (int)GameClient.ActivityType.ActivityType_LuckyDay;
@@ -615,6 +618,10 @@ public class ActivitiesTests
 
         Assert.DoesNotContain(WelfareTab(core, GameClient.ActivityType.ActivityType_LuckyDay), c => c.StartsWith("requestLuckStatus"));
         Assert.Equal(new[] { "800", "700", "600", "500", "400", "300", "200", "100" }, Enumerable.Range(0, 8).Select(i => Boot.Find("LuckItem" + i).GetComponentInChildren<UILabel>().text));
+
+        Boot.Click("WashBtn", 10);
+        Boot.Click("LuckItem3/LuckItem3");
+        Assert.Equal(new[] { "getLuckReward 3 " + luckyDay }, Boot.Sent());
     }
 
     // The core's fight-rank status: the ranking ends in a day, the player's power (5000) and rank
