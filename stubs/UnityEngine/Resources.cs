@@ -4,7 +4,8 @@
 // same one for the same path. A path with an asset file under Data/Resources (`<path>.asset`, whose
 // m_Script line names its script class) loads as an instance of that class with the serialized fields
 // the file lists after that line, as Unity's YAML writes them (`name: value`, or `name:` and a
-// `- value` line per element of a list), then OnAfterDeserialize; the other fields keep their defaults.
+// `- value` line per element of a list; an element of a class, `- name: value` and its other fields'
+// deeper lines), then OnAfterDeserialize; the other fields keep their defaults.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,19 +43,34 @@ namespace UnityEngine
         static void ReadFields(ScriptableObject asset, IEnumerable<string> lines)
         {
             System.Reflection.FieldInfo field = null;
-            foreach (string text in lines.Select(line => line.Trim()).Where(text => text.Length > 0))
+            object element = null; // a list's element that a `- name: value` line began; its deeper lines set its fields
+            int indent = 0;
+            foreach (string line in lines.Where(line => line.Trim().Length > 0))
             {
-                int colon = text.IndexOf(':');
-                if (text.StartsWith("- ")) ((System.Collections.IList)field.GetValue(asset)).Add(Value(text.Substring(2).Trim(), field.FieldType.GetGenericArguments()[0]));
-                else
+                string text = line.Trim();
+                if (element != null && line.Length - line.TrimStart().Length > indent && !text.StartsWith("- ")) { Set(element, text); continue; }
+                element = null;
+                if (text.StartsWith("- "))
                 {
-                    string name = text.Substring(0, colon), value = text.Substring(colon + 1).Trim();
-                    for (Type t = asset.GetType(); field == null || field.Name != name; t = t.BaseType)
-                        field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                    field.SetValue(asset, value.Length > 0 ? Value(value, field.FieldType) : Activator.CreateInstance(field.FieldType));
+                    Type type = field.FieldType.GetGenericArguments()[0];
+                    string item = text.Substring(2).Trim();
+                    if (Type.GetTypeCode(type) == TypeCode.Object && item.Contains(':')) { element = Activator.CreateInstance(type); indent = line.Length - line.TrimStart().Length; Set(element, item); }
+                    ((System.Collections.IList)field.GetValue(asset)).Add(element ?? Value(item, type));
                 }
+                else field = Set(asset, text);
             }
             if (field != null) (asset as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+        }
+        // Sets the field that a `name: value` line names (declared by target's class or a base); returns it.
+        static System.Reflection.FieldInfo Set(object target, string text)
+        {
+            int colon = text.IndexOf(':');
+            string name = text.Substring(0, colon), value = text.Substring(colon + 1).Trim();
+            System.Reflection.FieldInfo field = null;
+            for (Type t = target.GetType(); field == null; t = t.BaseType)
+                field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            field.SetValue(target, value.Length > 0 ? Value(value, field.FieldType) : Activator.CreateInstance(field.FieldType));
+            return field;
         }
         static object Value(string text, Type type)
         {

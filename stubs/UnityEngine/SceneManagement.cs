@@ -2,7 +2,7 @@
 // or build index, at the start of the next frame as Unity does) destroys the objects not kept by
 // DontDestroyOnLoad (when it replaces the scene), adds a blank placeholder level of that name (a root
 // that hands out the objects the code looks up by name in it, GameObject.Find, and what is found
-// under them), and fires OnLevelWasLoaded and sceneLoaded.
+// under them, and holds the children its view counts, Views.cs), and fires OnLevelWasLoaded and sceneLoaded.
 using System.Linq;
 using UnityEngine.Events;
 
@@ -50,7 +50,7 @@ namespace UnityEngine.SceneManagement
                     foreach (GameObject root in EngineLoop.s_roots.Where(r => !r.m_dontDestroy).ToArray()) root.DestroyNow();
                     s_active = scene;
                 }
-                new GameObject(scene.name, true) { m_placeholder = true, m_level = true };
+                Views.Place(new GameObject(scene.name, true) { m_placeholder = true, m_level = true }, scene.name);
                 foreach (MonoBehaviour mb in EngineLoop.s_behaviours.ToArray())
                     if (!mb.m_destroyed && mb.m_gameObject.Live) Messages.Call(mb, "OnLevelWasLoaded", scene.buildIndex);
                 sceneLoaded?.Invoke(scene, mode);

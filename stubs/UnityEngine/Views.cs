@@ -1,9 +1,9 @@
-// Part of the engine stand-in: the views of the prefabs the repository lacks. A blank placeholder
-// hands out what the code looks up by name, but a screen that counts a node's children (childCount,
-// GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such a prefab,
-// the children of its nodes that the code counts (the format is at the top of that file), and a
-// placeholder made for that prefab gets them, as blank placeholders (real children, kept by
-// Instantiate as it copies the hierarchy).
+// Part of the engine stand-in: the views of the prefabs and levels the repository lacks. A blank
+// placeholder hands out what the code looks up by name, but a screen that counts a node's children
+// (childCount, GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such
+// a prefab or level, the children of its nodes that the code counts (the format is at the top of that
+// file), and a placeholder made for that prefab or level gets them, as blank placeholders (real
+// children, kept by Instantiate as it copies the hierarchy).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         static Dictionary<string, List<string[]>> s_views;
 
-        // Adds to a placeholder made for the prefab at path the children its view names.
+        // Adds to a placeholder made for the prefab at path (or the level of that name) the children its view names.
         internal static void Place(GameObject prefab, string path)
         {
             s_views ??= Read();

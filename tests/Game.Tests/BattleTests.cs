@@ -53,6 +53,15 @@ public class BattleTests : IDisposable
 
     static GameClient.FieldReward NoRewards() => new GameClient.FieldReward { other_reward_ = new List<GameClient.PlayerReward>(), card_exp_ = new List<GameClient.SCardExpReward>(), ex_other_rewards_ = new List<GameClient.PlayerReward>() };
 
+    // The lobby's PvE list (SpecialSysEnterConfig.csv): its entrance of that name opens its system.
+    void FromThePvEList(string entrance, int frames)
+    {
+        Boot.Click("Button_PvE");
+        UILabel box = Active("SpecialEnterSysDialog").GetComponentsInChildren<UILabel>().First(label => label.text == entrance);
+        Assert.True(UICamera.Click(box.transform.parent.gameObject));
+        Frames(frames);
+    }
+
     void Switch(ChangeSysPara para, int frames = 30)
     {
         m_core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ChangeSys, Para = para });
@@ -170,7 +179,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void TheTrainingPlatformsAskForThePlayersPlatforms()
     {
-        Switch(new ChangeSysPara(true, ESubSys.PracticedSys));
+        FromThePvEList("Training platforms", 30);
         Assert.Equal(ESubSys.PracticedSys, m_core.CurSubSys);
         Assert.Contains("getPracticedSysInfo", m_sent);
     }
@@ -180,8 +189,7 @@ public class BattleTests : IDisposable
     [Fact]
     public void TheAdventureHubShowsItsBoxesClosedAndBackGoesToTheLobby()
     {
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_EXPEDITION));
-        Frames(5);
+        FromThePvEList("Adventure hub", 5);
         Assert.Equal(ESubSys.RiskActivity, m_core.CurSubSys);
         Assert.Equal("未开启", Active("Btn_RiskBox0/Label_State").GetComponent<UILabel>().text);
         Assert.Equal("暂未开放", Active("Btn_RiskBox3/Label_State").GetComponent<UILabel>().text);
@@ -261,13 +269,12 @@ public class BattleTests : IDisposable
         Assert.Null(Active("PlotDialog"));
     }
 
-    // The hero legend, opened as its lobby NPC opens it: the sweep asks the core, and the core's
+    // The hero legend, opened from the lobby's PvE list: the sweep asks the core, and the core's
     // answer shows how many stages the sweep passed and its spoils.
     [Fact]
     public void TheHeroLegendSweepsThroughTheCoreAndShowsTheStagesPassed()
     {
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_FAIRY));
-        Frames(60);
+        FromThePvEList("Hero legend", 60);
         Assert.Equal(ESubSys.HeroFieldSys, m_core.CurSubSys);
         m_sent.Clear();
         Assert.True(UICamera.Click(Active("HeroLegendSys/Btn_MopUp")));
@@ -371,7 +378,7 @@ public class BattleTests : IDisposable
         Frames(2);
         Assert.Contains("selectExpIndex 2", m_sent);
     }
-    // The mystery valley, opened through its system's lock check as the lobby opens it: with the
+    // The mystery valley, opened from the lobby's PvE list: with the
     // core's scene 401, its activity open all day and its field, the scene's card opens the field
     // panel; the field goes through the prepare screen and the formation, whose start asks the core
     // for the field's node, and the core's field opens the battle.
@@ -383,8 +390,7 @@ public class BattleTests : IDisposable
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 401, sceneName_ = "Relic401", sceneTitle_ = "Relic" });
         CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 401, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 401, scene_node_id_ = 1, fieldName_ = "Tomb", icon_ = "Tomb1", start_play_point_ = 6, end_play_point_ = 4 });
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_MIRROR));
-        Frames(60);
+        FromThePvEList("Mystery valley", 60);
         Assert.Equal(ESubSys.MysteryValley, m_core.CurSubSys);
         UILabel card = Active("ScenesPanel").GetComponentsInChildren<UILabel>().First(label => label.text == "点击前往");
         Assert.True(UICamera.Click(card.transform.parent.gameObject));
@@ -413,7 +419,7 @@ public class BattleTests : IDisposable
         Assert.Equal(ESubSys.FIELD, m_core.CurSubSys);
     }
 
-    // The activity hunting grounds, opened through their lock check: the core's scene 301, open all
+    // The activity hunting grounds, opened from the lobby's PvE list: the core's scene 301, open all
     // day, shows its boss, the boss's introduction and its field; the field goes through the prepare screen and the
     // formation, whose start asks the core for the node, and the core's field opens the battle.
     [Fact]
@@ -423,8 +429,7 @@ public class BattleTests : IDisposable
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
         CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, open_flag_ = 1 });
         CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1", start_play_point_ = 6, end_play_point_ = 4 });
-        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_ITEM_ACTIVE));
-        Frames(60);
+        FromThePvEList("Hunting grounds", 60);
         Assert.Equal(ESubSys.ActivityScene, m_core.CurSubSys);
         Assert.True(Boot.Shows("Tiger King"));
         Assert.True(UICamera.Click(Active("Button_BossInfo"))); // the boss's introduction (BossIntroduceDataMap)

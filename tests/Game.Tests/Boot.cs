@@ -249,19 +249,4 @@ public static class Boot
         };
         SceneManager.sceneLoaded += level;
     }
-
-    // What a level that is not in the repository holds beyond what its placeholder hands out: the
-    // content its code counts (a ladder's stands, a board's squares, a farm's lands), placed as
-    // the level loads: each path ("A/B": a child B of A) looked up in the level, which hands it out.
-    public static void LevelHolds(string levelName, params string[] paths)
-    {
-        UnityAction<Scene, LoadSceneMode> make = null;
-        make = (scene, mode) =>
-        {
-            if (scene.name != levelName) return;
-            SceneManager.sceneLoaded -= make;
-            Array.ForEach(paths, path => GameObject.Find(path));
-        };
-        SceneManager.sceneLoaded += make;
-    }
 }

@@ -80,8 +80,9 @@ public class CoreTablesTests
         Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
         Assert.Equal("Zhao", Boot.Text("Label_Name"));
 
-        // short of the coins: not recruited
+        // short of the coins: not recruited; the confirmation shows the cost (CommonWindowTips.csv)
         Boot.Click("0");
+        Assert.Equal(new[] { "100", "招募武将" }, Boot.Find("Con_Comtent").GetComponentsInChildren<UILabel>().Select(label => label.text));
         Boot.Click("Btn_Right");
         Assert.Empty(Boot.Sent());
         Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, 100);
@@ -156,7 +157,7 @@ public class CoreTablesTests
     }
 
     // F15: the training platforms show from the core's table, locked, with the price that unlocks
-    // them; unlocking one goes to the core.
+    // them; short of the price, the diamond shortage's tip shows; unlocking one goes to the core.
     [Fact]
     public void F15_TheTrainingPlatformsShowAndOneIsUnlocked()
     {
@@ -169,6 +170,11 @@ public class CoreTablesTests
         Assert.Equal("100解锁", Boot.Text("Label_Price"));
 
         Boot.Core<ClientImport.ThandlePlayerLevelUp>("set_handlePlayerLevelUp")(core.local_client_id_, 0, 5, 0);
+        // short of the diamonds: the shortage's tip (CommonWindowTips.csv), which its cancel closes
+        Boot.Click("Button_Unlock");
+        Assert.Equal("钻石不足", Boot.Text("Label_Title"));
+        Boot.Click("Btn_Left");
+        Assert.Null(Boot.Find("TipWindowDialog"));
         Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, 100, 0);
         Boot.Click("Button_Unlock");
         Boot.Click("Btn_Right");
@@ -185,9 +191,6 @@ public class CoreTablesTests
         CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 1 });
         PVPNew.PVPSys.m_pvpOpenInfo = null;
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the player's figure
-        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
-        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
         EngineLoop.RunFrames(60);

@@ -90,14 +90,19 @@ public class LobbyTests
         Assert.Equal(ESubSys.Email, core.CurSubSys);
     }
 
-    // L3: a player without a name creates the role: the name typed is sent with the profession.
+    // L3: a player without a name creates the role: the name typed is sent with the profession
+    // picked; a name's CJK characters pass only as MatchName.csv lists them (traditional ones).
     [Fact]
     public void APlayerWithoutANameCreatesTheRoleWithTheNameTyped()
     {
         EldaRaCore core = Boot.ToLobby("");
-        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "Zhao", false));
+        Boot.Click("Role3/unSelected/Texture");
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "刘备", false));
         Boot.Click("Button_Submit");
-        Assert.Contains("createPlayer Zhao " + (int)GameClient.EPlayerProfession.EPP_Role2, Boot.Sent());
+        Assert.True(Boot.Shows("暫不支持簡體中文输入法取名，請輸入繁體中文"));
+        Assert.True(UIInput.Type(Boot.Find("Input_Name"), "劉備", false));
+        Boot.Click("Button_Submit");
+        Assert.Equal(new[] { "createPlayer 劉備 " + (int)GameClient.EPlayerProfession.Player_Boy02 }, Boot.Sent().Where(c => c.StartsWith("createPlayer")));
 
         UIInput.Type(Boot.Find("Input_Name"), "", false);
         Boot.Click("Button_Submit");

@@ -286,7 +286,6 @@ public class MiniGamesTests : IDisposable
     [Fact]
     public void TheDiceBoardShowsItsStateAndWalksTheThrownSquares()
     {
-        Boot.LevelHolds("Scene_DaFuWeng", Enumerable.Range(1, 8).Select(i => "Scene01/IconPoint/" + i).ToArray()); // its squares
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_TRAVEL_IN_CHINA));
         Frames();
         Assert.Equal(ESubSys.TravelChina, m_core.CurSubSys);
@@ -349,7 +348,6 @@ public class MiniGamesTests : IDisposable
     // The farm's level (not in the repository), with one land.
     void FarmScene()
     {
-        Boot.LevelHolds("Scene_HomeFarm", "LandList/Land0");
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
         Frames(60);
         Find("Main Camera").tag = "MainCamera";

@@ -53,7 +53,6 @@ public class PvpTests
     // the requests it sends (challegeInit, getChalleges): one challenger.
     static void OpenArena(EldaRaCore core)
     {
-        Boot.LevelHolds("Scene_JJCPaihangbang", "TaiParent/Scene_JJC_NO1"); // a stand of the ladder
         Open(GameClient.ELimitSystemType.ARENA, "ArenaRankSystem");
         Assert.Equal(ESubSys.Arena, core.CurSubSys);
         Assert.Equal(new[] { "challegeInit", "getChalleges" }, Boot.Sent().Where(c => c.Contains("hallege")));
@@ -231,9 +230,6 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        // art: the player's figure
-        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)GameClient.game_client_.player_.player_pro_id_);
-        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
 
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);

@@ -131,11 +131,9 @@ public class ShippedTablesTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
-        GameObject opening = new GameObject("Opening"); // art: the opening's clip and the player's figure
+        GameObject opening = new GameObject("Opening"); // art: the opening's clip
         opening.AddComponent<Animation>().clip = new AnimationClip { name = "Opening" };
         opening.transform.SetParent(Resources.Load<GameObject>("PVPSystem_HuLao_OP").transform);
-        string figure = PubMethod.GetPlayerResByProfession((GameClient.EPlayerProfession)core.player_.player_pro_id_);
-        TGLocalDataManager.GetLocalDataMap<FingureMap>().m_finfureMapDataDic[figure] = new FingureMapData { PrefabName = figure };
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
         Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
@@ -145,5 +143,48 @@ public class ShippedTablesTests
         Boot.Core<ClientImport.ThandleRandomName>("set_handleRandomName")(core.local_client_id_, "Wei");
         EngineLoop.RunFrames(30);
         Assert.True(Boot.Shows("Sun beat Wei.") || Boot.Shows("Sun lost to Wei."));
+    }
+
+    // N9: the dice board's throw asks the core with millionaire.csv's first row (where the npc's
+    // chase starts), from the board that the PvE list opens.
+    [Fact]
+    public void TheDiceBoardsThrowAsksTheCoreWithItsTablesFirstRow()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.Click("Button_PvE");
+        Assert.True(UICamera.Click(Boot.Find("SpecialEnterSysDialog").GetComponentsInChildren<UILabel>().First(label => label.text == "Dice board").transform.parent.gameObject));
+        Boot.RunUntil(() => Boot.Find("Button_ThrowDice") != null);
+        Boot.Sent();
+        Boot.Click("Button_ThrowDice");
+        Assert.Equal(new[] { "rollTravelChinaDice 1 0" }, Boot.Sent());
+    }
+
+    // G4: the warehouse (the warehouse NPC's talk opens it) shows a chest on each of its view's nodes
+    // for the core's chest values, and a chest the donations have reached is claimed.
+    [Fact]
+    public void TheWarehouseShowsTheCoresChestsAndOneIsClaimed()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        core.family_player_ = new GameClient.SFamilyPlayer_Pack { family_id_ = 7 };
+        core.family_player_active_ = new GameClient.SFamilyPlayer_Active { get_chest_reward = new int[10] };
+        FamilyWareHouseSys.GetInstance().Enter();
+        EngineLoop.RunFrames(30);
+        Boot.Core<ClientImport.ThandleDonateChestInfo>("set_handleDonateChestInfo")(core.local_client_id_, 0, 100, 30, 3,
+            new[] { 20, 50, 100, 0, 0, 0, 0, 0, 0, 0 }, 3, new[] { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0 }, 0, new System.IntPtr[20]);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "20", "50", "100" }, Enumerable.Range(0, 3).Select(i => Boot.Text("Node" + i + "/Label")));
+        Boot.Sent();
+        Boot.Click("Node0/Box");
+        Assert.Equal(new[] { "familyDonateChest 0" }, Boot.Sent());
+    }
+
+    // N1: the farm's level (its view's lands) shows on each land the sign the code puts where the
+    // core's farm holds no crop.
+    [Fact]
+    public void TheFarmShowsASignOnEachOfItsLands()
+    {
+        Boot.ToLobby();
+        Boot.Click("Button_Farm", 60);
+        Assert.All(Enumerable.Range(0, 20), i => Assert.NotNull(Boot.Find("Land" + i + "/Crop/Scene_HomeFarm_PaiZi")));
     }
 }
