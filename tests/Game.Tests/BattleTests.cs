@@ -176,6 +176,18 @@ public class BattleTests : IDisposable
         Assert.Contains("sceneEventGame -1 0 0", m_sent);
     }
 
+    // The elite campaign, from the lobby's PvE list, opens on the elite map's chapter; the normal
+    // map's button goes back to its chapter (the map the next entry remembers).
+    [Fact]
+    public void TheEliteCampaignOpensOnItsChapter()
+    {
+        FromThePvEList("Elite campaign", 30);
+        Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
+        Assert.Equal("Elite One", Active("FightFieldChapterPanel/Label_Name").GetComponent<UILabel>().text);
+        Boot.Click("Button_Normal", 30);
+        Assert.Equal("Chapter One", Active("FightFieldChapterPanel/Label_Name").GetComponent<UILabel>().text);
+    }
+
     [Fact]
     public void TheTrainingPlatformsAskForThePlayersPlatforms()
     {
