@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using UnityEngine;
@@ -238,12 +239,21 @@ static class Program
         {
             int equals = pair.IndexOf('=');
             FieldInfo field = record.GetField(pair.Substring(0, Math.Max(equals, 0)).Trim()) ?? throw new ArgumentException("no field " + pair + " in " + name);
-            field.SetValue(value, Convert(pair.Substring(equals + 1).Trim(), field.FieldType, field.GetCustomAttribute<MarshalAsAttribute>()));
+            Set(field, value, Convert(pair.Substring(equals + 1).Trim(), field.FieldType, field.GetCustomAttribute<MarshalAsAttribute>()));
         }
         if (type != typeof(IntPtr)) return value;
         IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(record));
         Marshal.StructureToPtr(value, ptr, false);
         return ptr;
+    }
+
+    // A field set as compiled code sets it: reflection's SetValue stops the process (ARM64) on a long
+    // or a double that a record packed by 4 leaves unaligned (FamilyPrayCell.person_pray_times).
+    static void Set(FieldInfo field, object record, object value)
+    {
+        ParameterExpression target = Expression.Parameter(typeof(object)), given = Expression.Parameter(typeof(object));
+        Expression.Lambda<Action<object, object>>(Expression.Assign(Expression.Field(Expression.Convert(target, field.DeclaringType), field),
+            Expression.Convert(given, field.FieldType)), target, given).Compile()(record, value);
     }
 
     // The text's parts between the marks that stand outside braces (none for an empty text).
