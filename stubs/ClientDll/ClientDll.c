@@ -5,6 +5,7 @@
  * filterSensitiveWords the text. A set_* or set* registration function keeps the callback pointer it
  * is handed, in a variable named after it, so that a later step can call it; handleTextInput keeps the
  * text commands for the host (takeTextInputs). Nothing of the game is computed. */
+#include <stddef.h>
 #include <string.h>
 
 struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
@@ -316,8 +317,23 @@ int getSmartNameList(int a0, void **a1)
 }
 void *getSmartNameData(int a) { return findRow(smart_names, smart_name_count, name_id, a); }
 void *getSQuestData(int a) { return 0; }
-void *getShopItemData(int a) { return 0; }
-void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3) { }
+/* The core's shop goods (by guid), each with its price in its shop (by the shop's type and the
+ * item): none is loaded until a host puts one with putShopItemData; NULL forgets them all. */
+struct shop_item { int item_id, item_num, item_type, guid, buy_max_time, mark; };
+static struct shop_goods { struct shop_item item; int shop_type, cost_type, price; } shop_goods[32];
+static int shop_goods_count;
+void putShopItemData(unsigned char shop_type, const struct shop_item *item, int cost_type, int price)
+{
+    struct shop_goods row = { { 0 }, shop_type, cost_type, price };
+    if (item != 0) row.item = *item;
+    putRow(shop_goods, shop_goods_count, item != 0 ? &row : 0, item.guid);
+}
+void *getShopItemData(int a) { return findRow(shop_goods, shop_goods_count, item.guid, a); }
+void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3)
+{
+    for (int i = 0; i < shop_goods_count; i++)
+        if (shop_goods[i].shop_type == a0 && shop_goods[i].item.item_id == a1) { *a2 = shop_goods[i].cost_type; *a3 = shop_goods[i].price; }
+}
 int getShopRefreshCost(int a0, int a1) { return 0; }
 int getShopRefreshCostType(int a) { return 0; }
 void *getShopRefreshSubstitudeItem(int a0, int a1) { return 0; }
@@ -421,7 +437,20 @@ int getPlayerBuyCurrencyTime(int a0, int a1) { return 0; }
 int getPlayerBuyCurrencyCost(int a0, int a1, int a2, int a3, unsigned char *a4) { return 0; }
 int getPlayerBuyCurrencyCostWithDiscount(int a0, int a1, int a2, int a3, unsigned char *a4, int a5, float a6) { return 0; }
 int getBuyCoinSerialTime(int a) { return 0; }
-int getAllBuyCurrencyTime(int a0, int a1) { return 0; }
+/* How many purchases of a kind (by its VIP function type) the player may make a day: none until a host
+ * puts it with putAllBuyCurrencyTime; a negative type forgets them all. */
+static struct buy_currency_time { int type, times; } buy_currency_times[16];
+static int buy_currency_time_count;
+void putAllBuyCurrencyTime(int type, int times)
+{
+    struct buy_currency_time row = { type, times };
+    putRow(buy_currency_times, buy_currency_time_count, type >= 0 ? &row : 0, type);
+}
+int getAllBuyCurrencyTime(int a0, int a1)
+{
+    struct buy_currency_time *kept = findRow(buy_currency_times, buy_currency_time_count, type, a1);
+    return kept != 0 ? kept->times : 0;
+}
 int getBuyCurrencySerialTime(int a0, int a1, int a2, int a3) { return 0; }
 void *getAIExData(int a) { return 0; }
 int getActivityRemainTime(int a0, int a1) { return 0; }
@@ -798,8 +827,29 @@ int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsig
 }
 int getWeaponTalentResetItems(int a0, int a1, int *a2, int *a3, int *a4, int *a5) { return 0; }
 int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
-void *getFamilyTableCell(int a) { return 0; }
-void *getFamilyPrayCell(int a) { return 0; }
+/* The core's family level tables: a level's row (its member cap, which getFamilyMaxMemberNum gives
+ * too, its building costs, warehouse caps, donation returns) and the prayer's row of a level: none is
+ * loaded until a host puts one with putFamilyTableCell or putFamilyPrayCell; NULL forgets them all. */
+#pragma pack(push, 4)
+struct family_table_cell { int daily_cost, max_members, build_lev_costs[20], lev, rest[132]; };
+struct family_pray_cell { int lev; double during; int max_pray; long long person_pray_times; int pray_cost, open_stone_cost; };
+#pragma pack(pop)
+static struct family_table_cell family_table_cells[16];
+static struct family_pray_cell family_pray_cells[16];
+static int family_table_cell_count, family_pray_cell_count;
+void putFamilyTableCell(const struct family_table_cell *cell) { putRow(family_table_cells, family_table_cell_count, cell, lev); }
+void putFamilyPrayCell(int lev, const void *cell)
+{
+    struct family_pray_cell row = { lev };
+    if (cell != 0) memcpy(&row.during, cell, sizeof row - offsetof(struct family_pray_cell, during));
+    putRow(family_pray_cells, family_pray_cell_count, cell != 0 ? &row : 0, lev);
+}
+void *getFamilyTableCell(int a) { return findRow(family_table_cells, family_table_cell_count, lev, a); }
+void *getFamilyPrayCell(int a)
+{
+    struct family_pray_cell *kept = findRow(family_pray_cells, family_pray_cell_count, lev, a);
+    return kept != 0 ? &kept->during : 0;
+}
 int getFamilyBuildMaxLev(int a) { return 0; }
 /* The core's training platforms and its treasure chests (each by its guid, counted from 1): none is
  * loaded until a host puts one with putPracticedData or putChestData; NULL forgets them all. */
@@ -994,7 +1044,22 @@ void *getConsumeGiftData(int a) { return 0; }
 int getConsumeGiftDataIds(int *a) { return 0; }
 void *getDailyVipData(int a) { return 0; }
 int getDailyVipDataIds(int *a) { return 0; }
-int getGroupPurchaseDatas(void **a) { return 0; }
+/* The core's group-buy rows (by their label id: the row a purchase names), their rewards as the host
+ * points at them: none is loaded until a host puts one with putGroupPurchaseData (its texts copied);
+ * NULL forgets them all. */
+#pragma pack(push, 4)
+struct group_purchase { int group_id; char *icon, *title; int label_id, purchase_times, purchase_price, purchase_type;
+    void *rewards[10]; int discount_numbers[10]; float discounts[10]; };
+#pragma pack(pop)
+static struct group_purchase group_purchases[16];
+static int group_purchase_count;
+static int list_rows(void *rows, int count, size_t size, void **a);
+void putGroupPurchaseData(const struct group_purchase *row)
+{
+    struct group_purchase *kept = putRow(group_purchases, group_purchase_count, row, label_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->title));
+}
+int getGroupPurchaseDatas(void **a) { return list_rows(group_purchases, group_purchase_count, sizeof group_purchases[0], a); }
 int getRedPacketRebateDatas(void **a) { return 0; }
 void *getDropRankRewardData(int a) { return 0; }
 int getDropRankRewardDataIds(int *a) { return 0; }
@@ -1028,7 +1093,19 @@ int getSeniorChestCostDataIds(int *a) { return 0; }
 void *getSeniorChestItem(int a) { return 0; }
 int getSeniorChestItemIds(int *a) { return 0; }
 int getTimeLimitDiscountDatas(void **a) { return 0; }
-int getEnhancePromotionDatas(void **a) { return 0; }
+/* The core's strengthen promotion rows (by id: their icons and the system they lead to): none is
+ * loaded until a host puts one with putEnhancePromotion (its texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct enhance_promotion { int id; char *head_icon, *child_icon, *jump_sys; };
+#pragma pack(pop)
+static struct enhance_promotion enhance_promotions[8];
+static int enhance_promotion_count;
+void putEnhancePromotion(const struct enhance_promotion *row)
+{
+    struct enhance_promotion *kept = putRow(enhance_promotions, enhance_promotion_count, row, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->head_icon, &kept->child_icon, &kept->jump_sys));
+}
+int getEnhancePromotionDatas(void **a) { return list_rows(enhance_promotions, enhance_promotion_count, sizeof enhance_promotions[0], a); }
 void *getShareAGiftData(int a) { return 0; }
 int getShareAGiftDataIds(int *a) { return 0; }
 void *getCompetitiveActivityItem(int a0, int a1) { return 0; }
@@ -1037,9 +1114,30 @@ void *getMonthCardItem(int a) { return 0; }
 int getMonthCardItemIds(int *a) { return 0; }
 void *getGatherItemTableData(int a) { return 0; }
 int getGatherItemTableDataIds(int *a) { return 0; }
-void *getSDailyDiscountDayItem(int a) { return 0; }
-int getSDailyDiscountDayItemIds(int *a) { return 0; }
-void *getSDailyDiscountDetailItem(int a) { return 0; }
+/* The core's daily discount tables: a day's offers (by the day: its texts, its normal and VIP offer)
+ * and an offer (by its id, its rewards as the host points at them): none is loaded until a host puts
+ * one with putDailyDiscountDayItem or putDailyDiscountDetailItem (texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct daily_discount_day { char *title, *desc; int day_index, normal_item_index, vip_item_index; };
+struct daily_discount_detail { int item_id, buy_times, vip_level_condition, discount; float old_price; int old_money_type;
+    float new_price; int new_money_type; void *rewards[10]; };
+#pragma pack(pop)
+static struct daily_discount_day daily_discount_days[8];
+static struct daily_discount_detail daily_discount_details[16];
+static int daily_discount_day_count, daily_discount_detail_count;
+void putDailyDiscountDayItem(const struct daily_discount_day *day)
+{
+    struct daily_discount_day *kept = putRow(daily_discount_days, daily_discount_day_count, day, day_index);
+    if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->desc));
+}
+void putDailyDiscountDetailItem(const struct daily_discount_detail *item) { putRow(daily_discount_details, daily_discount_detail_count, item, item_id); }
+void *getSDailyDiscountDayItem(int a) { return findRow(daily_discount_days, daily_discount_day_count, day_index, a); }
+int getSDailyDiscountDayItemIds(int *a)
+{
+    for (int i = 0; i < daily_discount_day_count; i++) a[i] = daily_discount_days[i].day_index;
+    return daily_discount_day_count;
+}
+void *getSDailyDiscountDetailItem(int a) { return findRow(daily_discount_details, daily_discount_detail_count, item_id, a); }
 int getSDailyDiscountDetailItemIds(int *a) { return 0; }
 int getTimeGodCardDatas(void **a) { return 0; }
 int getCollectMasterDatas(void **a) { return 0; }
@@ -1551,8 +1649,25 @@ CALLBACK(set_handleFamilyInviteJoinRsp)
 CALLBACK(set_handleFamilyObtainSalaryRsp)
 CALLBACK(set_handleFamilySetIconRsp)
 CALLBACK(set_handleFamilyDismissMembersRsp)
-int getFamilyRankMemberNum(int a0, int a1, int a2) { return 0; }
-int getFamilyMaxMemberNum(int a0, int a1) { return 0; }
+/* The core's rank caps: how many members of a rank (by the family's level) there may be: none until a
+ * host puts one with putFamilyRankMemberNum; a negative level forgets them all. */
+static struct family_rank_cap { int key[2], num; } family_rank_caps[64];
+static int family_rank_cap_count;
+void putFamilyRankMemberNum(int lev, int rank, int num)
+{
+    struct family_rank_cap row = { { lev, rank }, num };
+    putRow(family_rank_caps, family_rank_cap_count, lev >= 0 ? &row : 0, key);
+}
+int getFamilyRankMemberNum(int a0, int a1, int a2)
+{
+    struct family_rank_cap *kept = find_row(family_rank_caps, family_rank_cap_count, sizeof family_rank_caps[0], (int[2]){ a1, a2 }, KEY_OF(family_rank_caps, key));
+    return kept != 0 ? kept->num : 0;
+}
+int getFamilyMaxMemberNum(int a0, int a1)
+{
+    struct family_table_cell *kept = findRow(family_table_cells, family_table_cell_count, lev, a1);
+    return kept != 0 ? kept->max_members : 0;
+}
 CALLBACK(set_handleFamilyEnterActive)
 CALLBACK(set_handleFamilyLeaveActive)
 CALLBACK(set_handleFamilyChestReward)
@@ -1700,8 +1815,25 @@ void putFirstChargeReward(int item, const struct player_reward *reward)
 }
 void *getFirstChargeRewardActivityItemItem(int a) { return findRow(first_charges, first_charge_count, row.item_id, a); }
 int getFirstChargeRewardActivityItemIds(int *a) { return 0; }
-void *getRechargeHaveGiftItemItem(int a) { return 0; }
-int getRechargeHaveGiftItemIds(int *a) { return 0; }
+/* The core's top-up gift rows (by guid: a text, the system it leads to, its rewards as the host points
+ * at them): none is loaded until a host puts one with putRechargeHaveGiftItem (texts copied); NULL
+ * forgets them all. */
+#pragma pack(push, 4)
+struct recharge_gift { int guid; char *desc, *jump; void *rewards[10]; };
+#pragma pack(pop)
+static struct recharge_gift recharge_gifts[16];
+static int recharge_gift_count;
+void putRechargeHaveGiftItem(const struct recharge_gift *gift)
+{
+    struct recharge_gift *kept = putRow(recharge_gifts, recharge_gift_count, gift, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->desc, &kept->jump));
+}
+void *getRechargeHaveGiftItemItem(int a) { return findRow(recharge_gifts, recharge_gift_count, guid, a); }
+int getRechargeHaveGiftItemIds(int *a)
+{
+    for (int i = 0; i < recharge_gift_count; i++) a[i] = recharge_gifts[i].guid;
+    return recharge_gift_count;
+}
 void *getSpurtGiftData(int a) { return 0; }
 int getSpurtGiftDataIds(int *a) { return 0; }
 CALLBACK(set_handleResetRealNameFlag)

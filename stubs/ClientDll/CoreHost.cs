@@ -194,4 +194,45 @@ public static class CoreHost
         }
         return bytes.ToArray();
     }
+
+    // A row of the core's family level table, as getFamilyTableCell gives it by its level.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyTableCell(GameClient.FamilyTableCell cell);
+
+    // The prayer's row of a level, as getFamilyPrayCell gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyPrayCell(int lev, GameClient.FamilyPrayCell cell);
+
+    // How many members of a rank a family of that level may have, as getFamilyRankMemberNum gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyRankMemberNum(int lev, int rank, int num);
+
+    // A strengthen promotion row, as getEnhancePromotionDatas lists it (by its id).
+    [DllImport("ClientDll")]
+    public static extern void putEnhancePromotion(GameClient.SEnhancePromotion row);
+
+    // A shop's goods, as getShopItemData gives them by their guid, and their price in that shop
+    // (EShopType), as getShopItemPrice gives it: its currency and the price.
+    [DllImport("ClientDll")]
+    public static extern void putShopItemData(GameClient.EShopType shopType, GameClient.SShopItem item, GameClient.ECostType costType, int price);
+
+    // How many purchases of a kind (its VIP function type: 2 the coins) a day allows, as getAllBuyCurrencyTime gives it.
+    [DllImport("ClientDll")]
+    public static extern void putAllBuyCurrencyTime(int type, int times);
+
+    // A group-buy row, as getGroupPurchaseDatas lists it (by its label id).
+    [DllImport("ClientDll")]
+    public static extern void putGroupPurchaseData(GameClient.SGroupPurchaseConfigInfo row);
+
+    // A top-up gift row, as getRechargeHaveGiftItemItem gives it by its guid (getRechargeHaveGiftItemIds lists them).
+    [DllImport("ClientDll")]
+    public static extern void putRechargeHaveGiftItem(GameClient.SRechargeHaveGiftData gift);
+
+    // A day's daily discount, as getSDailyDiscountDayItem gives it by its day (getSDailyDiscountDayItemIds lists them).
+    [DllImport("ClientDll")]
+    public static extern void putDailyDiscountDayItem(GameClient.SDailyDiscountDayItem day);
+
+    // A daily discount offer, as getSDailyDiscountDetailItem gives it by its item id.
+    [DllImport("ClientDll")]
+    public static extern void putDailyDiscountDetailItem(GameClient.SDailyDiscountDetailItem item);
 }

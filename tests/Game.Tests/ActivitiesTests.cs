@@ -414,16 +414,23 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Beautys"));
     }
 
-    // A25: the server's strengthen promotion (open, two hours left) opens from the hub with the time left.
+    // A25: the server's strengthen promotion (open, two hours left, its row 1) opens from the hub
+    // with the time left, the index's description and the icons of the core's row (put as Player
+    // puts it); its button goes to the system the row names.
     [Fact]
     public void TheStrengthenPromotionOpensFromTheHubWithItsDescriptionAndTimeLeft()
     {
         EldaRaCore core = Lobby();
+        CoreHost.putEnhancePromotion(new GameClient.SEnhancePromotion { id_ = 1, c_headIcon_ = "rank", c_childIcon_ = "painting", c_jumpSys_ = "Friend" });
         long now = (long)GameClient.getDateSec();
         Boot.Message(core, EMsgCmdID.CMD_ENHANCE_PROMOTION_MESSAGE, 1, now - 60, now + 7200, 7200L, 1, 1);
 
-        WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion);
+        WelfareTab(core, GameClient.ActivityType.ActivityType_EnhancePromotion, "Strengthen at half cost");
         Assert.Equal("倒计时:[32ffd1]02:00:00[-]", Boot.Text("Label_TimeCountDown"));
+        Assert.Equal("Strengthen at half cost", Boot.Text("Label_Description"));
+        Assert.Equal("rank", Boot.Find("Sprite_TitleIcon").GetComponent<UISprite>().spriteName);
+        Boot.Click("Button_Go", 30);
+        Assert.Equal(ESubSys.Friend, core.CurSubSys);
     }
 
     // A12: the server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for

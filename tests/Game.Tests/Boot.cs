@@ -50,6 +50,16 @@ public static class Boot
         putFateData(0, 0, 0, null);
         putSceneData(null);
         putFamilyActivityOpen(-1, 0);
+        putFamilyTableCell(null);
+        putFamilyPrayCell(0, null);
+        putFamilyRankMemberNum(-1, 0, 0);
+        putEnhancePromotion(null);
+        putShopItemData(0, null, 0, 0);
+        putAllBuyCurrencyTime(-1, 0);
+        putGroupPurchaseData(null);
+        putRechargeHaveGiftItem(null);
+        putDailyDiscountDayItem(null);
+        putDailyDiscountDetailItem(null);
         putSignInData(0, null);
         putActivityItem(null);
         putPvpMatch(null, 0, 0);

@@ -35,6 +35,9 @@ public class FamilyTests : IDisposable
         }
         Boot.ResetSingletons();
         CoreHost.putFamilyActivityOpen(-1, 0);
+        CoreHost.putFamilyTableCell(null);
+        CoreHost.putFamilyPrayCell(0, null);
+        CoreHost.putFamilyRankMemberNum(-1, 0, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -573,5 +576,80 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "b", "Abc", "ab" }, Sorted(false, "b", "ab", "Abc"));
         Assert.Equal(new[] { 1, 2, 3 }, SortedLevels(true, 2, 3, 1));
         Assert.Equal(new[] { 3, 2, 1 }, SortedLevels(false, 2, 3, 1));
+    }
+
+    // G2: the rank caps of the family's level (put as Player puts them) show in the hall, and a
+    // member is appointed to a rank while its cap has room: the confirmation sends the appointment.
+    [Fact]
+    public void G2AMemberIsAppointedToARankWhileTheCapOfTheFamilysLevelHasRoom()
+    {
+        CoreHost.putFamilyRankMemberNum(2, (int)Family.FamilySysChamber.MemberLevel.RankAssist, 1);
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Assert.Equal("0 / 1", Find("FamilyInfo/Label_RankAssist").GetComponent<UILabel>().text);
+        var members = new IntPtr[200];
+        members[0] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 1, player_id_ = 100, name_ = "Liu" });
+        members[1] = Native(new GameClient.SFamilyPlayer_Pack { family_id_ = 7, rank_ = 5, player_id_ = 101, name_ = "Zhang" });
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 0, 1, 2, members);
+        Click("Toggle_Member");
+        Sent();
+
+        Assert.True(UICamera.Click(Active(Find("MemberScroll")).First(go => go.GetComponent<UILabel>()?.text == "Zhang").transform.parent.gameObject));
+        Frames(30);
+        Click("Button_Appoint");
+        Click("Grid/AppointBtn"); // the first rank the leader may appoint
+        Assert.Equal("Appoint Zhang as Assistant?", Find("TextDialogOfPublic/Type_Normal/Label_Content").GetComponent<UILabel>().text);
+        Click("TextDialogOfPublic/Btn_Right");
+        Assert.Equal(new[] { "familyMemberRankAppoint 101 2 1" }, Sent());
+    }
+
+    // G3: the leader raises the chamber at the costs of the level's row (put as Player puts it),
+    // shown against the family's coin and stone; the confirmation sends the level-up.
+    [Fact]
+    public void G3TheLeaderRaisesTheChamberAtTheCostsOfItsLevelsRow()
+    {
+        InFamily(1);
+        CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 2, build_lev_coin_costs = new[] { 300, 0, 0, 0, 0, 0, 0, 0, 0, 0 },
+            build_lev_stone_costs = new[] { 200, 0, 0, 0, 0, 0, 0, 0, 0, 0 }, warehouse_coin_max_ = 1000, warehouse_stone_max_ = 1000 });
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_UpLevel");
+        Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
+            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 500, stone_ = 500 }), IntPtr.Zero);
+        Frames(30);
+        Assert.Equal("500/1000", Find("WelfarePanel/Label_Coin").GetComponent<UILabel>().text);
+        Assert.Equal("300", Find("label_upLevCoin").GetComponent<UILabel>().text);
+
+        Sent();
+        Click("Button_LevelUp");
+        Assert.Equal("200", Find("Dialog/Label_HuFu").GetComponent<UILabel>().text);
+        Click("Button_Submit");
+        Assert.Equal(new[] { "familyLevUp 0" }, Sent());
+    }
+
+    // G6: the prayer's row of the prayer building's level (put as Player puts it) fills the prayer
+    // screen: the family's prayers left, the player's own, the cost against his prayer coins; its
+    // button starts a prayer.
+    [Fact]
+    public void G6ThePrayerRowOfItsBuildingsLevelFillsTheScreenAndItsButtonPrays()
+    {
+        InFamily(5);
+        FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"
+        CoreHost.putFamilyActivityOpen(0, 1);
+        CoreHost.putFamilyPrayCell(1, new GameClient.FamilyPrayCell { max_pray_ = 20, person_pray_times = 5, pray_cost_ = 10 });
+        m_core.family_active_.build_lev_[(int)GameClient.SFamily_Active.Family_Build_Def.Family_Build_FetePray] = 1;
+        m_core.family_player_active_.pray_num = 3;
+        m_core.family_player_activeset_ = new GameClient.Family_PlayerActiveSet();
+        m_core.player_.family_pray_coin_ = 50;
+        Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(m_core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
+        Frames(30);
+        Assert.Equal("本场祭祀次数 18/20", Find("Label_Title").GetComponent<UILabel>().text);
+        Assert.Equal("个人次数：3/5", Find("Label_LastTime").GetComponent<UILabel>().text);
+        Assert.Equal("[caefff]50[-]/10", Find("Label_Contr").GetComponent<UILabel>().text);
+
+        Sent();
+        Click("Button_Fete");
+        Assert.Equal(new[] { "familyStartPray 1" }, Sent());
     }
 }

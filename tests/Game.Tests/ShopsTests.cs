@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
@@ -339,5 +340,131 @@ public class ShopsTests
         Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
         Assert.Equal("120", Boot.Text("lb_flowScore"));
+    }
+
+    // A reward list as the core's tables hold it: that many coins.
+    static IntPtr[] Reward(int count)
+    {
+        var rewards = new IntPtr[10];
+        rewards[0] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = count });
+        return rewards;
+    }
+
+    static void Diamonds(EldaRaCore core, long money)
+    {
+        Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, money, money);
+    }
+
+    // S1: the core's goods (put as Player puts them) list at their price in the shop; one is
+    // bought through its dialog.
+    [Fact]
+    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOne()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
+        CoreHost.putShopItemData(GameClient.EShopType.EShopType_Common, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, GameClient.ECostType.Diamond, 40);
+        Diamonds(core, 600);
+        Stock(core, 0);
+        OpenShop(core);
+        Assert.Equal("[FFFFFF]Herb[-]", Boot.Text("ShopContentItem/RewardItem/Label_ItemName"));
+        Assert.Equal("80", Boot.Text("ShopContentItem/Label_Money"));
+
+        Boot.Sent();
+        Boot.Click("ShopContentItem");
+        Boot.Click("Btn_Buy");
+        Assert.Equal(new[] { "buy_shop_item 0 5 301" }, Boot.Sent());
+    }
+
+    // S13: the backflow shop lists the core's goods at their credit price; one is bought.
+    [Fact]
+    public void S13_TheBackflowShopListsTheCoresGoodsAtTheirCreditPriceAndBuysOne()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
+        CoreHost.putShopItemData(GameClient.EShopType.EShopType_Backflow, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, GameClient.ECostType.COST_CREDIT, 30);
+        Stock(core, (byte)GameClient.EShopType.EShopType_Backflow);
+        BackflowShopSys.GetIns().OpenUI();
+        EngineLoop.RunFrames(5);
+        Assert.Equal("[ff0000]60[-]", Boot.Text("lb_cost"));
+
+        Boot.Sent();
+        Boot.Click("FlowShopItem(Clone)");
+        Boot.Click("Btn_Buy");
+        Assert.Equal(new[] { "buy_shop_item 8 5 301" }, Boot.Sent());
+    }
+
+    // S12: the coin dialog counts the purchases a day the core allows (put as Player puts them)
+    // and buys once.
+    [Fact]
+    public void S12_TheCoinDialogCountsThePurchasesTheCoreAllowsAndBuysOnce()
+    {
+        Lobby();
+        CoreHost.putAllBuyCurrencyTime(2, 5); // the coins' VIP function
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("[85d8ff]（今日可用[-]5/5[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
+        Boot.Click("Btn_Left_P");
+        Assert.Contains("buyCoin 0", Boot.Sent());
+    }
+
+    // S6: the top-up gift tab lists the core's gift rows (put as Player puts them); a row the
+    // recharge activity reports complete is claimed.
+    [Fact]
+    public void S6_TheTopUpGiftTabListsTheCoresRowsAndClaimsACompleteOne()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putRechargeHaveGiftItem(new GameClient.SRechargeHaveGiftData { guid_ = 3, desc = "Top up 60", jump = "", rewards_ = Reward(4) });
+        CoreHost.putActivityIndexItem(new GameClient.SActivityIndexItem { title_ = "Gifts", description_ = "", item_indexs_ = "", icon_ = "", corner_mark_ = "",
+            activity_id_ = 900, activity_type_ = (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, activity_show_ = 1 });
+        Boot.Message(core, EMsgCmdID.CMD_CHARGE_ACTIVITY, (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, 1, InAnHour(), 1, 3, (int)EChargeState.Complete, 6, 6);
+        Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 900, (int)GameClient.ActivityType.ACTIVITY_RECHARGEACTIVITY, 0L, InAnHour());
+        Boot.Click("Button_Reward", 30);
+        Assert.Equal("Top up 60", Boot.Text("ChargeRewardItem/Label_Desc"));
+        Assert.Equal("4", Boot.Text("ChargeRewardItem/Grid_Award/RewardItemPrefab/Label_ItemCount"));
+
+        Boot.Sent();
+        Boot.Click("Button_Get");
+        Assert.Equal(new[] { "GetRechargeRewardByIndex 32 3" }, Boot.Sent());
+    }
+
+    // S7: the daily discount shows the core's offers of the day (put as Player puts them), the
+    // normal one and the VIP one; the normal one is bought.
+    [Fact]
+    public void S7_TheDailyDiscountShowsTheCoresOffersOfTheDayAndBuysOne()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putDailyDiscountDayItem(new GameClient.SDailyDiscountDayItem { c_title_ = "Day one", c_desc_ = "", day_index_ = 1, normal_item_index_ = 11, vip_item_index_ = 12 });
+        CoreHost.putDailyDiscountDetailItem(new GameClient.SDailyDiscountDetailItem { item_id_ = 11, buy_times_ = 2, discount_ = 50, old_price_ = 200, new_price_ = 100, rewards_ = Reward(4) });
+        CoreHost.putDailyDiscountDetailItem(new GameClient.SDailyDiscountDetailItem { item_id_ = 12, buy_times_ = 1, vip_level_condition_ = 3, discount_ = 30, old_price_ = 500, new_price_ = 150, rewards_ = Reward(9) });
+        Diamonds(core, 600);
+        Boot.Core<ClientImport.THandleDailyDiscountTotalStatus>("set_handleDailyDiscountTotalStatus")(core.local_client_id_, 1, 3600, 1, 2, 0, 1, 0);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_DailyDiscount);
+        EngineLoop.RunFrames(40);
+        Assert.Equal("Day one", Boot.Text("Label_Title"));
+        Assert.Equal(new[] { "200", "500" }, Boot.Find("Con_Items").GetComponentsInChildren<UILabel>().Where(l => l.name == "Label_PriceOld").Select(l => l.text));
+
+        Boot.Sent();
+        Boot.Click("DiscountItem/Button_Buy");
+        Assert.Equal(new[] { "dailyDiscountBuyItem 0" }, Boot.Sent());
+    }
+
+    // S9: the group-buy shows the core's row (put as Player puts it: its title, five discount
+    // tiers, its reward) with the server's record of it, and buys it.
+    [Fact]
+    public void S9_TheGroupBuyShowsTheCoresRowWithTheServersRecordAndBuysIt()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putGroupPurchaseData(new GameClient.SGroupPurchaseConfigInfo { c_icon_ = "", c_title_ = "Gems", label_id_ = 10, purchase_times_ = 2, purchase_price_ = 100,
+            rewards_ = Reward(4), discount_numbers_ = new[] { 1, 10, 20, 40, 80, 0, 0, 0, 0, 0 }, discounts_ = new[] { 9.5f, 9, 8, 7, 6, 0, 0, 0, 0, 0 } });
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
+        Boot.Click("Button_Groupon");
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_INFO, 3600L, 1, 10, 2, 80, 100, 25);
+        Assert.Equal("Gems", Boot.Text("Label_Name_Yellow"));
+        Assert.Equal("23/25", Boot.Text("buyLabel"));
+
+        Boot.Sent();
+        Boot.Click("BuyButton");
+        Assert.Equal(new[] { "buyGroupPurchaseItem 10" }, Boot.Sent());
     }
 }
