@@ -1,7 +1,10 @@
 // The host's part: it plays the engine stand-in as Unity's player would. It creates the game's start
 // object, runs frames, and reads commands, one a line (README, "Start"):
 //   show                  the active objects, as a tree, with the texts of their labels
-//   click NAME|PATH       a touch on that active object
+//   click NAME|PATH       a touch on that active object (NAME#2: the second of that name, in show's order)
+//   press NAME|PATH       a touch held on it until release; release
+//   touch NAME|PATH       a finger on that object of the 3D world (at its point on the screen)
+//   shake                 the device shaken (its accelerometer)
 //   type NAME|PATH TEXT   TEXT typed into that input
 //   login ACCOUNT         the account typed into the platform's sign-in
 //   call CALLBACK ARGS    the native core calls GameClientAdapter's CALLBACK with ARGS
@@ -37,7 +40,7 @@ static class Program
         else new GameObject("GameStart").AddComponent(start);
         RunFrames(Frames);
         ShowSent();
-        Console.WriteLine("ready: show, click, type, login, call, put, message, pause, stop-server, run, quit");
+        Console.WriteLine("ready: show, click, press, release, touch, shake, type, login, call, put, message, pause, stop-server, run, quit");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -75,6 +78,10 @@ static class Program
             case "show": foreach (GameObject root in EngineLoop.Roots) Show(root, ""); return;
             case "run": RunFrames(words.Count > 1 ? int.Parse(words[1]) : Frames); return;
             case "click": Report(UICamera.Click(Find(words[1]))); break;
+            case "press": Report(UICamera.Press(Find(words[1]))); break;
+            case "release": Report(UICamera.Release()); break;
+            case "touch": Report(UICamera.Tap(Find(words[1]))); break;
+            case "shake": Input.SetAcceleration(Vector3.up * 3); EngineLoop.Step(); Input.SetAcceleration(Vector3.zero); break;
             case "type": Report(UIInput.Type(Find(words[1]), rest, false)); break;
             case "login": Report(SignInSdk.Login(string.Join(" ", words.Skip(1)))); break;
             case "call": Call(words[1], words.Skip(2).ToList()); break;
@@ -132,12 +139,15 @@ static class Program
         return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
     }
 
-    // The first active object whose name, or whose path's end, is what was typed.
+    // The first active object whose name, or whose path's end, is what was typed; NAME#N the Nth,
+    // in the order show lists them.
     static GameObject Find(string nameOrPath)
     {
         var found = new List<GameObject>();
         foreach (GameObject root in EngineLoop.Roots) Collect(root, found);
-        return found.FirstOrDefault(go => go.name == nameOrPath || ("/" + PathOf(go)).EndsWith("/" + nameOrPath))
+        int hash = nameOrPath.LastIndexOf('#'), n = 1;
+        if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), out n)) nameOrPath = nameOrPath.Substring(0, hash);
+        return found.Where(go => go.name == nameOrPath || ("/" + PathOf(go)).EndsWith("/" + nameOrPath)).Skip(Math.Max(n, 1) - 1).FirstOrDefault()
             ?? throw new ArgumentException("no active object " + nameOrPath);
     }
 
@@ -212,7 +222,7 @@ static class Program
     // fixed-length one (MarshalAs SizeConst) is filled out to its length. A record is written
     // TYPE{field=value,...}, its fields converted alike (an array field it has not given is filled
     // out empty); 0 is none. A pointer gets the record in native memory, a GameClient.TYPE (or a
-    // class of that name).
+    // class of that name), or a plain number (int{2}).
     static object Convert(string text, Type type, MarshalAsAttribute marshal = null)
     {
         if (type == typeof(string)) return text;
@@ -228,13 +238,13 @@ static class Program
         if (text == "0") return type == typeof(IntPtr) ? IntPtr.Zero : null;
         int brace = text.IndexOf('{');
         if (brace < 0 || !text.EndsWith("}")) throw new ArgumentException("not a record: " + text);
-        string name = text.Substring(0, brace);
-        Type record = type != typeof(IntPtr) ? type
-            : typeof(GameClient).GetNestedType(name) ?? typeof(GameClient).Assembly.GetType(name) ?? throw new ArgumentException("no record " + name);
-        object value = Activator.CreateInstance(record);
+        string name = text.Substring(0, brace), inside = text.Substring(brace + 1, text.Length - brace - 2);
+        Type record = type != typeof(IntPtr) ? type : Numbers.GetValueOrDefault(name)
+            ?? typeof(GameClient).GetNestedType(name) ?? typeof(GameClient).Assembly.GetType(name) ?? throw new ArgumentException("no record " + name);
+        object value = record.IsPrimitive ? System.Convert.ChangeType(inside, record) : Activator.CreateInstance(record);
         foreach (FieldInfo field in record.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType.IsArray && f.GetValue(value) == null))
             field.SetValue(value, Convert("", field.FieldType, field.GetCustomAttribute<MarshalAsAttribute>()));
-        foreach (string pair in Parts(text.Substring(brace + 1, text.Length - brace - 2), ','))
+        foreach (string pair in record.IsPrimitive ? new List<string>() : Parts(inside, ','))
         {
             int equals = pair.IndexOf('=');
             FieldInfo field = record.GetField(pair.Substring(0, Math.Max(equals, 0)).Trim()) ?? throw new ArgumentException("no field " + pair + " in " + name);
@@ -245,6 +255,9 @@ static class Program
         Marshal.StructureToPtr(value, ptr, false);
         return ptr;
     }
+
+    // The plain numbers a pointer may point to, written as a record of their C# type: int{2}.
+    static readonly Dictionary<string, Type> Numbers = new Dictionary<string, Type> { ["int"] = typeof(int), ["long"] = typeof(long), ["float"] = typeof(float), ["byte"] = typeof(byte) };
 
     // The text's parts between the marks that stand outside braces (none for an empty text).
     static List<string> Parts(string text, char mark)

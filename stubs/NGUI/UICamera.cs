@@ -13,12 +13,18 @@
 //   UICamera.Drag(go, delta, steps)  the same touch, dragged by delta split in steps: OnPress(true),
 //                           OnDragStart, OnDrag(step) for each step (currentTouch.delta holds the step,
 //                           pos and totalDelta add up), OnDragEnd, OnPress(false); no OnClick.
-//   Both return false and send nothing when NGUI's raycast could not hit the object: it is missing
+//   UICamera.Press(go), UICamera.Release()  the click in two: the touch stays down on go (OnPress(true),
+//                           the selection) until released (OnPress(false), OnClick).
+//   UICamera.Tap(go)        a finger on an object of the world, not a widget: it goes down at the object's
+//                           point on the screen of the deepest camera that draws its layer (no UICamera's),
+//                           through Input.Tap, and lifts at the next frame; false when none draws it.
+//   They return false and send nothing when NGUI's raycast could not hit the object: it is missing
 //   or inactive, its collider is disabled, or (without a collider) its UIButton is not enabled.
 //   UICamera.Notify(go, name, arg)  NGUI's own entry: one message to an active object's components.
 // The messages go out with SendMessage, so UIButton, UIToggle, UIEventListener, UIDragScrollView ...
 // and the game's own components (its button-message component listens to OnClick and OnPress) react.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
@@ -93,14 +99,31 @@ public class UICamera : MonoBehaviour
         else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 
-    public static bool Click(GameObject go)
+    public static bool Click(GameObject go) { return Press(go) && Release(); }
+
+    public static bool Press(GameObject go)
     {
         if (!BeginTouch(go)) return false;
         Notify(go, "OnPress", true);
         selectedObject = go;
+        return true;
+    }
+
+    public static bool Release()
+    {
+        if (currentTouch == null) return false;
+        GameObject go = currentTouch.pressed;
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
         EndTouch();
+        return true;
+    }
+
+    public static bool Tap(GameObject go)
+    {
+        Camera cam = go == null || !go.activeInHierarchy ? null : Camera.allCameras.LastOrDefault(c => (c.cullingMask & (1 << go.layer)) != 0 && !s_list.Any(u => u != null && u.cachedCamera == c));
+        if (cam == null) return false;
+        Input.Tap(cam.WorldToScreenPoint(go.transform.position), go);
         return true;
     }
 

@@ -1,9 +1,10 @@
 // The host's side of the engine stand-in (not Unity API): Unity's player runs frames by itself; here the
 // host (Player, tests) drives them. Step(deltaTime) runs one frame in Unity's order: time advances,
-// finished async operations complete, pending Start calls, Update, objects destroyed so far go (after
+// finished async operations complete, pending Start calls, FixedUpdate, the trigger contacts
+// (Physics.cs), Update, objects destroyed so far go (after
 // the Update loop, as Unity destroys them), coroutines (yield null, WaitForSeconds, nested routines,
 // async operations), Invoke timers, LateUpdate, objects destroyed since go, WaitForEndOfFrame
-// coroutines, and the input's down/up edges clear. Reset() empties the scene between
+// coroutines, and the input's down/up edges clear (a tap's finger lifts). Reset() empties the scene between
 // tests. Input state is set through Input's host setters (Input.cs); the Java platform through
 // AndroidJavaHost (Android.cs). Roots and IsPlaceholder let the host show the screen.
 using System;
@@ -52,6 +53,7 @@ namespace UnityEngine
             }
             RunStarts();
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "FixedUpdate");
+            Physics.Step();
             foreach (MonoBehaviour mb in Updating()) Messages.Call(mb, "Update");
             RunDestroyQueue();   // destroyed after the Update loop: their coroutines and LateUpdate run no more
             RunCoroutines(false);
@@ -79,6 +81,7 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             s_pendingOperations.Clear();
             NavMeshAgent.s_agents.Clear();
+            Physics.Forget();
             AndroidJavaHost.Calls.Clear();
             Resources.Forget();
             GameObject.s_madeNames.Clear();

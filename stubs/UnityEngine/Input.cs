@@ -10,6 +10,8 @@ namespace UnityEngine
         static readonly HashSet<int> s_mouse = new HashSet<int>(), s_mouseDown = new HashSet<int>(), s_mouseUp = new HashSet<int>();
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_keysDown = new HashSet<KeyCode>(), s_keysUp = new HashSet<KeyCode>();
         static Touch[] s_touches = new Touch[0];
+        static bool s_tap;
+        internal static GameObject s_pointed;
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) { return s_mouse.Contains(button); }
@@ -34,6 +36,17 @@ namespace UnityEngine
         }
         public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
         public static void SetAcceleration(Vector3 value) { acceleration = value; }
+        // A finger on the screen at that point, over that object of the world (the art's shapes are not
+        // here: a ray through the point hits the object, Physics.cs): the mouse button and one touch go
+        // down there, and lift at the next frame (its touch Began, then Ended).
+        public static void Tap(Vector3 position, GameObject on)
+        {
+            mousePosition = position;
+            s_pointed = on;
+            SetMouseButton(0, true);
+            s_touches = new[] { new Touch { position = position, phase = TouchPhase.Began } };
+            s_tap = true;
+        }
 
         internal static void EndFrame()
         {
@@ -41,6 +54,14 @@ namespace UnityEngine
             s_mouseUp.Clear();
             s_keysDown.Clear();
             s_keysUp.Clear();
+            if (!s_tap) return;
+            s_tap = s_touches.Length == 1 && s_touches[0].phase == TouchPhase.Began;
+            if (s_tap)
+            {
+                SetMouseButton(0, false);
+                s_touches[0].phase = TouchPhase.Ended;
+            }
+            else s_touches = new Touch[0];
         }
 
         internal static void ResetState()
@@ -49,6 +70,8 @@ namespace UnityEngine
             s_keys.Clear();
             EndFrame();
             s_touches = new Touch[0];
+            s_tap = false;
+            s_pointed = null;
             mousePosition = acceleration = Vector3.zero;
         }
     }

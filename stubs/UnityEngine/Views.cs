@@ -3,7 +3,7 @@
 // GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such a prefab,
 // the children of its nodes that the code counts (the format is at the top of that file), and a
 // placeholder made for that prefab gets them, as blank placeholders (real children, kept by
-// Instantiate as it copies the hierarchy).
+// Instantiate as it copies the hierarchy), and a node's layer where the code checks it (@LAYER).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -24,7 +24,11 @@ namespace UnityEngine
                 foreach (string node in Expand(line[1]))
                 {
                     Transform parent = node == "." ? prefab.transform : Child(prefab.transform, node);
-                    foreach (string child in line.Skip(2).SelectMany(Expand)) Child(parent, child);
+                    foreach (string child in line.Skip(2).SelectMany(Expand))
+                    {
+                        if (child.StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(child.Substring(1));
+                        else Child(parent, child);
+                    }
                 }
         }
 

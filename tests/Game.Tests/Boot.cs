@@ -233,9 +233,9 @@ public static class Boot
     }
 
     // The lobby's level, a scene not in the repository, as the next lobby load would bring it: the
-    // given NPCs, its content, under the NPC node of its Scene_Dating (which the placeholder level
-    // hands out), and the player's profession that the core's record of a created player holds;
-    // the lobby then creates the player's figure.
+    // given NPCs (with colliders), its content, under the NPC node of its Scene_Dating (which the
+    // placeholder level hands out), and the player's profession that the core's record of a created
+    // player holds; the lobby then creates the player's figure.
     public static void PlaceLobbyLevel(params string[] npcs)
     {
         UnityAction<Scene, LoadSceneMode> level = null;
@@ -245,7 +245,7 @@ public static class Boot
             SceneManager.sceneLoaded -= level;
             GameClient.game_client_.player_.player_pro_id_ = (byte)GameClient.EPlayerProfession.Player_Boy01;
             GameObject npcNode = GameObject.Find("Scene_Dating/NPC");
-            foreach (string npc in npcs) new GameObject(npc) { layer = LayerMask.NameToLayer("NPC") }.transform.SetParent(npcNode.transform);
+            foreach (string npc in npcs) new GameObject(npc) { layer = LayerMask.NameToLayer("NPC") }.AddComponent<BoxCollider>().transform.SetParent(npcNode.transform);
         };
         SceneManager.sceneLoaded += level;
     }

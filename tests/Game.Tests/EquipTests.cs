@@ -307,10 +307,11 @@ public class EquipScreensTests
         Marshal.FreeHGlobal(rewards[0]);
         EngineLoop.RunFrames(10);
 
-        Boot.Find("RewardBox0").SendMessage("OnPress", true);
+        Assert.True(UICamera.Press(Boot.Find("RewardBox0")));
+        EngineLoop.RunFrames(3);
         Assert.Equal("Ore", Boot.Find("RewardTips").GetGameObjectByName("Label_ItemName").GetComponent<UILabel>().text);
         Assert.Equal("[85d8ff]（拥有[-]5[85d8ff]件）", Boot.Find("RewardTips").GetGameObjectByName("Label_HaveCount").GetComponent<UILabel>().text);
-        Boot.Find("RewardBox0").SendMessage("OnPress", false);
+        Assert.True(UICamera.Release());
         EngineLoop.RunFrames(3);
         Assert.Null(Boot.Find("RewardTips"));
     }

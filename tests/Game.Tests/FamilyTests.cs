@@ -182,6 +182,27 @@ public class FamilyTests : IDisposable
         Assert.NotNull(Find("FamilySalary"));
     }
 
+    // G4, G9: the hall's second gift opens the warehouse, its second activity the barbarian invasion.
+    [Fact]
+    public void G2TheHallsSecondGiftAndActivityOpenTheWarehouseAndTheInvasion()
+    {
+        InFamily(5);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_Gift");
+        Sent();
+        Assert.True(UICamera.Click(EngineLoop.Roots.SelectMany(Active).Where(go => go.name == "Button_Open").ElementAt(1)));
+        Frames(30);
+        Assert.Equal(new[] { "familyActiveData", "familyDonateChestInfo" }, Sent());
+
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_Activity");
+        Assert.True(UICamera.Click(EngineLoop.Roots.SelectMany(Active).Where(go => go.name == "Button_Open").ElementAt(1)));
+        Frames(60);
+        Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
+    }
+
     // G2: the hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
     // template (template 7: a building raised, named by the level table).
     [Fact]
@@ -333,6 +354,7 @@ public class FamilyTests : IDisposable
     // and those family activities on.
     EldaRaCore InTheLobbyInAFamily(params int[] activitiesOn)
     {
+        Boot.PlaceLobbyLevel(); // the player's figure
         EldaRaCore core = Boot.ToLobby();
         foreach (int type in activitiesOn) CoreHost.putFamilyActivityOpen(type, 1);
         Core<ClientImport.ThandleFamilyPlayerInfoRsp>("set_handleFamilyPlayerInfoRsp")(core.local_client_id_, 0, 1,
@@ -369,8 +391,7 @@ public class FamilyTests : IDisposable
         Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 1, chests);
         Core<ClientImport.ThandleFamilyBlesssPlayerInfo>("set_handleFamilyBlessPlayerInfo")(core.local_client_id_, 0, 0, new int[10], 1, 1, 1, true);
         EngineLoop.RunFrames(5);
-        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
-            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "BlessBox_9" });
+        Assert.True(UICamera.Tap(Boot.Find("BlessBox_9")));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyBlessChest 9" }, Boot.Sent());
 
@@ -401,9 +422,7 @@ public class FamilyTests : IDisposable
         robbers[0] = Native(new GameClient.SFamily_RobberInfo { node_id = 501, robber_id = 3 });
         Core<ClientImport.ThandleRobberInfo>("set_handleRobberInfo")(core.local_client_id_, 0, 1, 1, robbers);
         EngineLoop.RunFrames(5);
-        // clicked, and reached by the player's figure
-        foreach (EventMainType reach in new[] { EventMainType.ClickFuncModelEvent, EventMainType.HitLocalPlayerEvent })
-            core.GetEventMgr().SendEvent(new GameEvent { EvtType = reach, Para = "Robber3" });
+        Assert.True(UICamera.Tap(Boot.Find("Robber3"))); // touched, and reached by the player's figure
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
         // the player's own hero in the bag

@@ -317,8 +317,8 @@ public class LobbyTests
 
     // B2: the lobby's level (a scene, not in the repository: the test puts the NPC node it holds,
     // and the player's profession the core's record of a created player holds) gets the player's
-    // figure named over its head and the NPC's tag; a click on the NPC, as the 3D camera's hit
-    // reports it, shows the NPC's talk (the dialog table) for its systems (the core's limit table).
+    // figure named over its head and the NPC's tag; a touch on the NPC shows the NPC's talk (the
+    // dialog table) for its systems (the core's limit table).
     [Fact]
     public void TheLobbysLevelGetsThePlayersFigureAndTheNpcsAndAClickedNpcTalks()
     {
@@ -329,7 +329,8 @@ public class LobbyTests
         Assert.True(Boot.Shows("<竞技场>"));
 
         CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ARENA, npc_name_ = "Npc_LvBu", dialog_str_ = "Talk_System", btn_name_ = "the arena" });
-        core.GetEventMgr().SendEvent(new GameEvent { EvtType = EventMainType.ClickFuncModelEvent, Para = "Npc_LvBu" });
+        Assert.True(UICamera.Tap(Boot.Find("Npc_LvBu")));
+        EngineLoop.RunFrames(2);
         Assert.True(Boot.Shows("What brings you here?"));
     }
 

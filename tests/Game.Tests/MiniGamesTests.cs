@@ -377,17 +377,21 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("getWishingTreeInfo 0", Sent());
     }
 
-    // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond): the area's collider
-    // before the camera, the mouse pressed at the screen's middle; the camera zooms to it.
+    // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond); the camera zooms to it.
     void TapFarmArea(int area)
     {
-        var collider = Find("Collider" + area).AddComponent<BoxCollider>();
-        collider.transform.position = Find("Main Camera").transform.position + Find("Main Camera").transform.forward * 10;
-        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
-        Input.SetMouseButton(0, true);
-        Frames(1);
-        Input.SetMouseButton(0, false);
+        Assert.True(UICamera.Tap(Find("Collider" + area)));
         Frames(120);
+    }
+
+    // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own.
+    [Fact]
+    public void TheLandAreaShowsTheButtonsOfThePlayersOwnLands()
+    {
+        FarmScene();
+        Assert.Null(Boot.Find("MyBtnList/Btn_Reward"));
+        TapFarmArea(1);
+        Assert.NotNull(Find("MyBtnList/Btn_Reward"));
     }
 
     // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
