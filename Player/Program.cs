@@ -212,7 +212,7 @@ static class Program
     // fixed-length one (MarshalAs SizeConst) is filled out to its length. A record is written
     // TYPE{field=value,...}, its fields converted alike (an array field it has not given is filled
     // out empty); 0 is none. A pointer gets the record in native memory, a GameClient.TYPE (or a
-    // class of that name).
+    // class of that name), or, written as plain text, that text (a C string).
     static object Convert(string text, Type type, MarshalAsAttribute marshal = null)
     {
         if (type == typeof(string)) return text;
@@ -227,6 +227,7 @@ static class Program
         if (type.IsPrimitive && type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
         if (text == "0") return type == typeof(IntPtr) ? IntPtr.Zero : null;
         int brace = text.IndexOf('{');
+        if (brace < 0 && type == typeof(IntPtr)) return Marshal.StringToHGlobalAnsi(text);
         if (brace < 0 || !text.EndsWith("}")) throw new ArgumentException("not a record: " + text);
         string name = text.Substring(0, brace);
         Type record = type != typeof(IntPtr) ? type

@@ -36,6 +36,7 @@ static void keep_texts(char **texts[], int n)
 #define KEY_OF(table, key) (size_t)((char *)&table[0].key - (char *)table), sizeof table[0].key
 #define putRow(table, count, row, key) put_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row, KEY_OF(table, key))
 #define findRow(table, count, key, value) find_row(table, count, sizeof table[0], &(__typeof__(table[0].key)){ value }, KEY_OF(table, key))
+#define KEY2(a, b) ((long long)(a) << 32 | (unsigned)(b))
 #define TEXTS(...) (char **[]){ __VA_ARGS__ }, sizeof (char **[]){ __VA_ARGS__ } / sizeof (char **)
 
 int createGameClient(int a) { return a; }
@@ -111,7 +112,8 @@ void *getSceneDataFromName(const char *a)
 }
 int getSceneNode(const char *a0, void *a1) { return 0; }
 int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
-void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { }
+void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5);
+void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { int open, chest; getUserFieldData(a0, a1, a2, a3, &open, &chest); }
 int getFieldHistoryScore(int a) { return 0; }
 /* The core's field table (each scene's fields by node): none is loaded, so it is empty until a host
  * puts a record with putFightField (not part of ClientDll, as putGlobalVar), kept with copies of its
@@ -138,7 +140,22 @@ void *getSNodeField(const char *a0, int a1)
 void *getSFightField(int a) { return findRow(fields, field_count, field_id, a); }
 void *getSouthField(int a) { return 0; }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
-void *getSOfficialRankUp(int a0, unsigned char a1) { return 0; }
+/* The core's rank-up table (by the card and the rank it rises from: the level it needs and its coins):
+ * none is loaded until a host puts a row with putOfficialRankUp (not part of ClientDll); NULL forgets them all. */
+struct official_rank_up { int leader_level_limit, cost_coin; };
+static struct rank_up { long long key; struct official_rank_up data; } rank_ups[32];
+static int rank_up_count;
+void putOfficialRankUp(int card, unsigned char rank, const struct official_rank_up *data)
+{
+    struct rank_up row = { KEY2(card, rank) };
+    if (data != 0) row.data = *data;
+    putRow(rank_ups, rank_up_count, data != 0 ? &row : 0, key);
+}
+void *getSOfficialRankUp(int a0, unsigned char a1)
+{
+    struct rank_up *kept = findRow(rank_ups, rank_up_count, key, KEY2(a0, a1));
+    return kept != 0 ? &kept->data : 0;
+}
 void *getSOfficialRankProp(int a0, unsigned char a1) { return 0; }
 /* The core's player-level table (each level's play-point cap, experience to the next level, hero
  * level cap and seed cap): none is loaded, so it is empty until a host puts a row with
@@ -162,10 +179,43 @@ void *getSPlayerExpData(int a)
     for (int i = 0; i < player_exp_count; i++) if (player_exp_levels[i] == a) return &player_exps[i];
     return 0;
 }
-void *getSCardExpData(int a) { return 0; }
+/* The core's hero-level table (each level's experience to the next): none is loaded until a host puts a
+ * row with putCardExpData (not part of ClientDll); NULL forgets them all. */
+static struct card_exp { int level; float next_exp; } card_exps[128];
+static int card_exp_count;
+void putCardExpData(int level, const float *next_exp)
+{
+    struct card_exp row = { level, next_exp != 0 ? *next_exp : 0 };
+    putRow(card_exps, card_exp_count, next_exp != 0 ? &row : 0, level);
+}
+void *getSCardExpData(int a)
+{
+    struct card_exp *kept = findRow(card_exps, card_exp_count, level, a);
+    return kept != 0 ? &kept->next_exp : 0;
+}
 int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }
 void *getDefaultSkill(int a0, int a1) { return 0; }
-void *getSSkillData(int a0, unsigned char a1) { return 0; }
+/* The core's skill table (each skill's row by its id, a level of its raw skill): none is loaded until a
+ * host puts a row with putSkillData (not part of ClientDll), its texts copied; NULL forgets them all. A
+ * skill at level 255 is its own row, at another level its raw skill's row of that level. */
+#pragma pack(push, 4)
+struct skill_data { int skill_raw_id; char *skill_res, *skill_name; int attack_go_usec, aggression; char *skill_icon, *skill_desc;
+    int cooldown_round, skill_id, target_type, cost_angry; char *skill_icon1; int is_active, skill_show_level; char *skill_short_desc; int is_beat_back; };
+#pragma pack(pop)
+static struct skill_data skills[64];
+static int skill_count;
+void putSkillData(const struct skill_data *skill)
+{
+    struct skill_data *kept = putRow(skills, skill_count, skill, skill_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->skill_res, &kept->skill_name, &kept->skill_icon, &kept->skill_desc, &kept->skill_icon1, &kept->skill_short_desc));
+}
+void *getSSkillData(int a0, unsigned char a1)
+{
+    struct skill_data *skill = findRow(skills, skill_count, skill_id, a0);
+    for (int i = 0; skill != 0 && a1 != 255 && i < skill_count; i++)
+        if (skills[i].skill_raw_id == skill->skill_raw_id && skills[i].skill_show_level == a1) return &skills[i];
+    return a1 == 255 ? skill : 0;
+}
 int getSSkillMoudleId(int a) { return 0; }
 void *getSSkillDataByRawId(int a0, unsigned char a1) { return 0; }
 void setAddTimesActivityOpenflag(int a0, int a1) { }
@@ -233,7 +283,21 @@ int getCardPropsGrowth(int a0, int a1, double *a2, double *a3, double *a4, doubl
 int getCardPropsStarGrowth(int a0, int a1, int a2, float *a3, float *a4, float *a5) { return 0; }
 int getCardPropsStarNum(int a0, int a1, int a2, double *a3, double *a4, double *a5) { return 0; }
 int getStarImageAddProps(int a0, int *a1, double *a2) { return 0; }
-void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5) { }
+/* The player's record of each field (by its id: its stars, its count today, its open state and its chest
+ * flag), read by getUserFieldData and getUserFieldInfo: 0 until a host puts one with putUserFieldData
+ * (not part of ClientDll); a field of 0 forgets them all. */
+static struct user_field { int field; unsigned char score, daily_count; int open_flag, chest_flag; } user_fields[64];
+static int user_field_count;
+void putUserFieldData(int field, unsigned char score, unsigned char daily_count, int open_flag, int chest_flag)
+{
+    struct user_field row = { field, score, daily_count, open_flag, chest_flag };
+    putRow(user_fields, user_field_count, field != 0 ? &row : 0, field);
+}
+void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5)
+{
+    struct user_field *kept = findRow(user_fields, user_field_count, field, a1);
+    if (kept != 0) { *a2 = kept->score; *a3 = kept->daily_count; *a4 = kept->open_flag; *a5 = kept->chest_flag; }
+}
 int getChallegeReward(int a0, int a1, int a2, int *a3, int *a4) { return 0; }
 /* The core's item table (by the item's sid): none is loaded until a host puts an item with
  * putItemData, its lists (materials, effects, drop paths) as the host gives them; NULL forgets them all. */
@@ -271,10 +335,45 @@ int getUnitInitProps(int a0, int a1, int *a2, double *a3) { return 0; }
 int getUnitRankProp(int a0, int a1, int a2, const char *a3) { return 0; }
 int getFightPointRoundMax(int a) { return 0; }
 int getCardSpeed(int a) { return 0; }
-void *getSSkillLevelData(int a0, unsigned char a1) { return 0; }
+/* The core's skill-level costs (by the skill's slot and level: coins and souls to the next): none is
+ * loaded until a host puts a row with putSkillLevelData (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct skill_level_data { long long cost_coin; int cost_soul; };
+static struct skill_level { long long key; struct skill_level_data data; } skill_levels[32];
+#pragma pack(pop)
+static int skill_level_count;
+void putSkillLevelData(int slot, unsigned char level, const struct skill_level_data *data)
+{
+    struct skill_level row = { KEY2(slot, level) };
+    if (data != 0) row.data = *data;
+    putRow(skill_levels, skill_level_count, data != 0 ? &row : 0, key);
+}
+void *getSSkillLevelData(int a0, unsigned char a1)
+{
+    struct skill_level *kept = findRow(skill_levels, skill_level_count, key, KEY2(a0, a1));
+    return kept != 0 ? &kept->data : 0;
+}
 void getUserTeamSkills(int a0, void **a1) { }
 void getTeamSkills(int a0, unsigned char a1, void **a2) { }
-int getFieldUnits(int a0, int a1, int *a2, int *a3) { return 0; }
+/* The units of the core's fields (by the field's id: 32 places a side, the player's and the other, 0
+ * an empty place): none until a host puts a field's with putFieldUnits (not part of ClientDll); a
+ * field of 0 forgets them all. */
+static struct field_units { int field, own[32], other[32]; } field_units[16];
+static int field_units_count;
+void putFieldUnits(int field, const int *own, const int *other)
+{
+    struct field_units row = { field };
+    if (field != 0) { memcpy(row.own, own, sizeof row.own); memcpy(row.other, other, sizeof row.other); }
+    putRow(field_units, field_units_count, field != 0 ? &row : 0, field);
+}
+int getFieldUnits(int a0, int a1, int *a2, int *a3)
+{
+    struct field_units *kept = findRow(field_units, field_units_count, field, a1);
+    if (kept == 0) return 0;
+    memcpy(a2, kept->own, sizeof kept->own);
+    memcpy(a3, kept->other, sizeof kept->other);
+    return 1;
+}
 int getPvpFieldUnits(int a0, int a1, int *a2, int *a3) { return 0; }
 int getFieldSkills(int a0, int a1, int *a2) { return 0; }
 int getFieldUnitKingdom(int a0, int a1) { return 0; }
@@ -326,8 +425,29 @@ void *getQuestDesc(int a0, int a1) { return 0; }
 int getRuneSuitIds(int *a) { return 0; }
 void *getRuneSuitData(int a) { return 0; }
 void *getRuneStarData(int a) { return 0; }
-void *getRuneStrengthenData(int a) { return 0; }
-int getRuneStrengthenMaxLevel(void) { return 0; }
+/* The core's rune strengthening table (each level's growth, the player level it needs and its cost):
+ * none is loaded until a host puts a row with putRuneStrengthenData (not part of ClientDll); the
+ * highest level put is the most; NULL forgets them all. */
+struct rune_strengthen_data { float improve_factor; int need_level, cost_num; };
+static struct rune_strengthen { int level; struct rune_strengthen_data data; } rune_strengthens[32];
+static int rune_strengthen_count;
+void putRuneStrengthenData(int level, const struct rune_strengthen_data *data)
+{
+    struct rune_strengthen row = { level };
+    if (data != 0) row.data = *data;
+    putRow(rune_strengthens, rune_strengthen_count, data != 0 ? &row : 0, level);
+}
+void *getRuneStrengthenData(int a)
+{
+    struct rune_strengthen *kept = findRow(rune_strengthens, rune_strengthen_count, level, a);
+    return kept != 0 ? &kept->data : 0;
+}
+int getRuneStrengthenMaxLevel(void)
+{
+    int most = 0;
+    for (int i = 0; i < rune_strengthen_count; i++) if (rune_strengthens[i].level > most) most = rune_strengthens[i].level;
+    return most;
+}
 float getRuneStrengthenMainGrowth(int a0, int a1, int a2) { return 0; }
 int getRunePropRange(int a0, int a1, float *a2, float *a3) { return 0; }
 float getRuneStarPropValue(int a0, int a1, int a2, int a3) { return 0; }
@@ -458,7 +578,21 @@ int getDivinationTime(int a) { return 0; }
 int getExpeditionReward(int a0, void **a1, int *a2) { return 0; }
 unsigned char getDailyCount(int a0, int a1) { return 0; }
 unsigned char getDailyExtendCount(int a0, int a1) { return 0; }
-float getPlayerCardDeadFlag(int a0, int a1, int a2) { return 0; }
+/* The player's heroes' health in the expedition (by the card and the camp asked for, a share of their
+ * most; 0 is dead): 0 until a host puts one with putPlayerCardDeadFlag (not part of ClientDll); a card
+ * of 0 forgets them all. */
+static struct card_health { long long key; float rate; } card_healths[64];
+static int card_health_count;
+void putPlayerCardDeadFlag(int card, int crop, float rate)
+{
+    struct card_health row = { KEY2(card, crop), rate };
+    putRow(card_healths, card_health_count, card != 0 ? &row : 0, key);
+}
+float getPlayerCardDeadFlag(int a0, int a1, int a2)
+{
+    struct card_health *kept = findRow(card_healths, card_health_count, key, KEY2(a1, a2));
+    return kept != 0 ? kept->rate : 0;
+}
 int getTipsFlagNotHappened(int a0, const char *a1) { return 0; }
 /* The core's VIP table (how many times a VIP level may use a function): 0 until a host puts a count
  * with putVipFuncNum; a negative level forgets them all. */
@@ -555,26 +689,22 @@ void *getSAppearaceFuseOdds(int a0, unsigned char a1) { return 0; }
 void *getSAppearaceFuseFix(int a) { return 0; }
 void *getSAppearanceShop(int a) { return 0; }
 /* The core's fashion table (by the fashion's guid): none is loaded until a host puts one with
- * putFashionData (not part of ClientDll), its other fields empty; a guid of 0 forgets them all. */
+ * putFashionData (not part of ClientDll), its texts (each profession's icon, atlas, body and hair
+ * resources among them) copied; NULL forgets them all. */
 #pragma pack(push, 4)
 struct fashion_data { float buffer_scale; int guid, is_show, wear_limit_level; unsigned char quality; int can_fuse, locked_type;
-    const char *descript, *name; int sell_of_ticket; const char *icons[6], *atlases[6], *body_res[6], *hair_res[6];
+    char *descript, *name; int sell_of_ticket; char *icons[6], *atlases[6], *body_res[6], *hair_res[6];
     int default_body_colors[6], default_hair_colors[6]; };
 #pragma pack(pop)
 static struct fashion_data fashions[16];
 static int fashion_count;
-void putFashionData(int guid)
+void putFashionData(const struct fashion_data *fashion)
 {
-    if (guid == 0) { fashion_count = 0; return; }
-    if (fashion_count == sizeof fashions / sizeof fashions[0]) return;
-    memset(&fashions[fashion_count], 0, sizeof fashions[0]);
-    fashions[fashion_count++].guid = guid;
+    struct fashion_data *kept = putRow(fashions, fashion_count, fashion, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->descript, &kept->name));
+    for (int p = 0; kept != 0 && p < 6; p++) keep_texts(TEXTS(&kept->icons[p], &kept->atlases[p], &kept->body_res[p], &kept->hair_res[p]));
 }
-void *getSFashionData(int a)
-{
-    for (int i = 0; i < fashion_count; i++) if (fashions[i].guid == a) return &fashions[i];
-    return 0;
-}
+void *getSFashionData(int a) { return findRow(fashions, fashion_count, guid, a); }
 int getDisplayEffectsNum(int a0, int a1) { return 0; }
 /* The core's colour plans of a fashion's part (by the fashion's guid, the part, the plan from 1): none
  * is loaded until a host puts one with putColorStyleData (not part of ClientDll), costing nothing; a
@@ -836,9 +966,47 @@ void *getDungeonWarrior(int a0, int a1) { return 0; }
 int getDungeonWarriorCount(int a) { return 0; }
 void *getDungeonBoss(int a) { return 0; }
 void *getDungeonStats(int a) { return 0; }
-int getPersonalLineupCardNum(long long a0, unsigned char a1) { return 0; }
-void *getPersonalLineupCard(long long a0, unsigned char a1, int a2) { return 0; }
-void *getPersonalInfo(long long a) { return 0; }
+/* Other players as the core learned them (queryPersonalLineup): their info (by the player's id) and
+ * the cards of their line-ups (by the player and the army, in the order put): none until a host puts
+ * them with putPersonalInfo and putPersonalLineupCard (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct personal_info { char *name; int head_icon, lev, vip, fightability; char *family_name; };
+struct person_card_detail { int card_sid, hp, speed, phy_atk, magic_atk, phy_def, magic_def, skill_levels[4], fightability;
+    unsigned char level, rank, star; };
+#pragma pack(pop)
+static struct personal { long long id; struct personal_info info; } personals[16];
+static struct { long long id; unsigned char army; struct person_card_detail card; } lineup_cards[64];
+static int personal_count, lineup_card_count;
+void putPersonalInfo(long long id, const struct personal_info *info)
+{
+    struct personal row = { id };
+    if (info != 0) row.info = *info;
+    struct personal *kept = putRow(personals, personal_count, info != 0 ? &row : 0, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->info.name, &kept->info.family_name));
+}
+void putPersonalLineupCard(long long id, unsigned char army, const struct person_card_detail *card)
+{
+    if (card == 0) { lineup_card_count = 0; return; }
+    if (lineup_card_count == sizeof lineup_cards / sizeof lineup_cards[0]) return;
+    lineup_cards[lineup_card_count].id = id; lineup_cards[lineup_card_count].army = army;
+    lineup_cards[lineup_card_count++].card = *card;
+}
+int getPersonalLineupCardNum(long long a0, unsigned char a1)
+{
+    int count = 0;
+    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == a0 && lineup_cards[i].army == a1) count++;
+    return count;
+}
+void *getPersonalLineupCard(long long a0, unsigned char a1, int a2)
+{
+    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == a0 && lineup_cards[i].army == a1 && a2-- == 0) return &lineup_cards[i].card;
+    return 0;
+}
+void *getPersonalInfo(long long a)
+{
+    struct personal *kept = findRow(personals, personal_count, id, a);
+    return kept != 0 ? &kept->info : 0;
+}
 int getPersonalClass(const char *a) { return 0; }
 int getRandCardID(int a) { return 0; }
 int fightFieldPassed(int a0, int a1) { return 0; }
@@ -863,28 +1031,26 @@ int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
 int getSouthAttackRewardSize(void) { return 0; }
 void *getLoyalData(int a) { return 0; }
 /* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their
- * teams (a team's group, name and its three generals, each with its gift): no row is loaded until a
- * host puts a level row and a team row with putLoyalData (not part of ClientDll); NULL forgets them all. */
+ * teams (a team's group, name and its three generals, each with its gift item and icon): no row is
+ * loaded until a host puts a level row and a team row with putLoyalData (not part of ClientDll); NULL
+ * forgets them all. */
 #pragma pack(push, 4)
 struct loyal_level { int id, stage, level, loyalty, speed, allspeed, hp, phy_attack, mag_attack, phy_defence, mag_defence, crit, hit, dodge; };
-static struct { int group, team; const char *name; void *gifts[3]; } loyal_teams[16];
-static struct { int general, gift, icon; } loyal_gifts[16][3];
+struct loyal_gift { int general, gift, icon; };
+static struct loyal_team { int group, team; char *name; struct loyal_gift *gifts[3]; } loyal_teams[16];
+static struct loyal_gift loyal_gifts[16][3];
 #pragma pack(pop)
 static struct loyal_level loyal_levels[16];
 static int loyal_level_count, loyal_team_count;
-void putLoyalData(const struct loyal_level *level, int team, int group, const char *name, int general1, int general2, int general3)
+void putLoyalData(const struct loyal_level *level, const struct loyal_team *team)
 {
-    int generals[3] = { general1, general2, general3 };
     if (level == 0) { loyal_level_count = loyal_team_count = 0; return; }
     if (loyal_team_count == sizeof loyal_teams / sizeof loyal_teams[0]) return;
     loyal_levels[loyal_level_count++] = *level;
-    loyal_teams[loyal_team_count].group = group; loyal_teams[loyal_team_count].team = team;
-    loyal_teams[loyal_team_count].name = strdup(name);
+    loyal_teams[loyal_team_count] = *team;
+    keep_texts(TEXTS(&loyal_teams[loyal_team_count].name));
     for (int i = 0; i < 3; i++)
-    {
-        loyal_gifts[loyal_team_count][i].general = generals[i];
-        loyal_teams[loyal_team_count].gifts[i] = &loyal_gifts[loyal_team_count][i];
-    }
+        if (team->gifts[i] != 0) loyal_teams[loyal_team_count].gifts[i] = memcpy(&loyal_gifts[loyal_team_count][i], team->gifts[i], sizeof loyal_gifts[0][0]);
     loyal_team_count++;
 }
 void *getLoyalLevelData(int a)
@@ -1104,17 +1270,85 @@ void putPetData(const struct pet_data *pet)
         &kept->human_model_res, &kept->normal_model_res, &kept->pet_desc, &kept->pet_talk));
 }
 void *getSPetData(int a) { return findRow(pets, pet_count, pet_sid, a); }
-void *getSPetStarData(int a0, int a1) { return 0; }
-void *getSPetAwakenData(int a0, int a1) { return 0; }
-void *getSPetExpData(int a) { return 0; }
+/* The core's pet growth tables: a pet's star rows (the player level it needs, the fragments and the
+ * costs to the next star) and awakening rows (their costs), by the pet's sid and its star or rank, and
+ * the pet levels' experience: none is loaded until a host puts a row with putPetStarData,
+ * putPetAwakenData or putPetExpData (not part of ClientDll); NULL forgets that table. */
+#pragma pack(push, 4)
+struct pet_star_data { int level_limit, next_need_frag_num; void *cost_items[10]; };
+static struct pet_star { long long key; struct pet_star_data data; } pet_stars[32];
+static struct pet_awaken { long long key; void *cost_items[10]; } pet_awakens[32];
+#pragma pack(pop)
+static struct pet_exp { int level; float next_exp; } pet_exps[64];
+static int pet_star_count, pet_awaken_count, pet_exp_count;
+void putPetStarData(int pet, int star, const struct pet_star_data *data)
+{
+    struct pet_star row = { KEY2(pet, star) };
+    if (data != 0) row.data = *data;
+    putRow(pet_stars, pet_star_count, data != 0 ? &row : 0, key);
+}
+void putPetAwakenData(int pet, int rank, void *const *cost_items)
+{
+    struct pet_awaken row = { KEY2(pet, rank) };
+    if (cost_items != 0) memcpy(row.cost_items, cost_items, sizeof row.cost_items);
+    putRow(pet_awakens, pet_awaken_count, cost_items != 0 ? &row : 0, key);
+}
+void putPetExpData(int level, const float *next_exp)
+{
+    struct pet_exp row = { level, next_exp != 0 ? *next_exp : 0 };
+    putRow(pet_exps, pet_exp_count, next_exp != 0 ? &row : 0, level);
+}
+void *getSPetStarData(int a0, int a1)
+{
+    struct pet_star *kept = findRow(pet_stars, pet_star_count, key, KEY2(a0, a1));
+    return kept != 0 ? &kept->data : 0;
+}
+void *getSPetAwakenData(int a0, int a1)
+{
+    struct pet_awaken *kept = findRow(pet_awakens, pet_awaken_count, key, KEY2(a0, a1));
+    return kept != 0 ? kept->cost_items : 0;
+}
+void *getSPetExpData(int a)
+{
+    struct pet_exp *kept = findRow(pet_exps, pet_exp_count, level, a);
+    return kept != 0 ? &kept->next_exp : 0;
+}
 int getGamePetMainPropIndexes(int a0, int a1, int *a2) { return 0; }
 int getGamePetAllPropsByParam(int a0, int a1, int a2, int a3, int a4, int *a5, double *a6) { return 0; }
 int getGamePetSimplePropByParam(int a0, int a1, int a2, int a3, int a4, int a5, double *a6) { return 0; }
 int getPetZhanLi(int a0, int a1) { return 0; }
-int getPetCombineCardId(int a0, int a1, int *a2) { return 0; }
-int getCardCombinePets(int a0, int a1, int *a2) { return 0; }
+/* The pets bound to the player's cards (by the card: its three slots, 0 an empty one), which the core
+ * learns from the server: none until a host puts a card's with putCardCombinePets (not part of
+ * ClientDll); a card of 0 forgets them all. getPetCombineCardId finds a pet's card. */
+static struct card_pets { int card, pets[3]; } card_pets[32];
+static int card_pets_count;
+void putCardCombinePets(int card, const int *pets)
+{
+    struct card_pets row = { card };
+    if (card != 0) memcpy(row.pets, pets, sizeof row.pets);
+    putRow(card_pets, card_pets_count, card != 0 ? &row : 0, card);
+}
+int getPetCombineCardId(int a0, int a1, int *a2)
+{
+    for (int i = 0; i < card_pets_count; i++)
+        for (int slot = 0; slot < 3; slot++) if (a1 > 0 && card_pets[i].pets[slot] == a1) *a2 = card_pets[i].card;
+    return 0;
+}
+int getCardCombinePets(int a0, int a1, int *a2)
+{
+    struct card_pets *kept = findRow(card_pets, card_pets_count, card, a1);
+    if (kept == 0) return 0;
+    memcpy(a2, kept->pets, sizeof kept->pets);
+    return 3;
+}
 int getPetFateDatas(int a0, int a1, void **a2) { return 0; }
-void getPetMaxInfo(int a0, int a1, int *a2, int *a3, int *a4) { }
+/* A pet's most level, star and awakening rank: one past the highest row of the pet growth tables (putPetExpData, putPetStarData, putPetAwakenData). */
+void getPetMaxInfo(int a0, int a1, int *a2, int *a3, int *a4)
+{
+    for (int i = 0; i < pet_exp_count; i++) if (pet_exps[i].level >= *a2) *a2 = pet_exps[i].level + 1;
+    for (int i = 0; i < pet_star_count; i++) if (pet_stars[i].key >> 32 == a1 && (int)pet_stars[i].key >= *a3) *a3 = (int)pet_stars[i].key + 1;
+    for (int i = 0; i < pet_awaken_count; i++) if (pet_awakens[i].key >> 32 == a1 && (int)pet_awakens[i].key >= *a4) *a4 = (int)pet_awakens[i].key + 1;
+}
 int getAllPetFragIds(int a0, int *a1) { return 0; }
 CALLBACK(setHandleException)
 CALLBACK(setGetTimeAgent)

@@ -59,6 +59,62 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putColorStyleData(int fashion, int type, int plan, string name);
 
+    // A field's units, the player's side and the other (card sids, 0 an empty place), as getFieldUnits gives them.
+    [DllImport("ClientDll")]
+    public static extern void putFieldUnits(int field, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] own, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] other);
+
+    // The player's record of a field: its stars, its count today, its open state and its chest flag, as getUserFieldData gives them.
+    [DllImport("ClientDll")]
+    public static extern void putUserFieldData(int field, byte score, byte dailyCount, int openFlag, int chestFlag);
+
+    // A hero's health in the expedition (by the camp asked for, 1 there), a share of his most (0 dead), as getPlayerCardDeadFlag gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerCardDeadFlag(int card, int crop, float rate);
+
+    // A hero's rank-up row from that rank, as getSOfficialRankUp gives it.
+    [DllImport("ClientDll")]
+    public static extern void putOfficialRankUp(int card, byte rank, GameClient.SOfficialRankUp row);
+
+    // A skill's row by its id (a level of its raw skill), as getSSkillData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSkillData(GameClient.SSkillData skill);
+
+    // The cost of a skill slot's level, as getSSkillLevelData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSkillLevelData(int slot, byte level, GameClient.SSkillLevelData cost);
+
+    // A hero level's experience to the next, as getSCardExpData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putCardExpData(int level, GameClient.SCardExpData row);
+
+    // Another player's info, as getPersonalInfo gives it by his id.
+    [DllImport("ClientDll")]
+    public static extern void putPersonalInfo(long player, GameClient.SPersonalInfo_Pack info);
+
+    // A card of another player's line-up of that army, after those put before, as getPersonalLineupCard gives them.
+    [DllImport("ClientDll")]
+    public static extern void putPersonalLineupCard(long player, byte army, GameClient.PersonCardDetail card);
+
+    // A pet's row at that star, as getSPetStarData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPetStarData(int pet, int star, GameClient.SPetStarData row);
+
+    // A pet's row at that awakening rank, as getSPetAwakenData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPetAwakenData(int pet, int rank, GameClient.SPetAwakenData row);
+
+    // A pet level's experience to the next, as getSPetExpData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPetExpData(int level, GameClient.SPetExpData row);
+
+    // The pets bound to a card, its three slots (0 an empty one), as getCardCombinePets gives them.
+    [DllImport("ClientDll")]
+    public static extern void putCardCombinePets(int card, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] int[] pets);
+
+    // A rune strengthening level's row, as getRuneStrengthenData gives it (the highest put is the most).
+    [DllImport("ClientDll")]
+    public static extern void putRuneStrengthenData(int level, GameClient.SFuwenStrengthenData row);
+
     // A row of the core's artifact quality table, costing coins and an item; the player's weapon stands at the first row's level.
     [DllImport("ClientDll")]
     public static extern void putWeaponQuality(int level, int coin, int item, int itemCount);
@@ -84,13 +140,13 @@ public static class CoreHost
     public static extern void putEquipConf(int equip, byte level, byte star, GameClient.SEquipConf conf, GameClient.SEquipStrengthen strengthen, GameClient.SEquipAwaken awaken);
 
     // A row of the core's generals' level table, and one of their team table: a team of a group, by
-    // its name, with its three generals.
+    // its name, with its three generals and their gifts.
     [DllImport("ClientDll")]
-    public static extern void putLoyalData(GeneralLevelData level, int team, int group, string name, int general1, int general2, int general3);
+    public static extern void putLoyalData(GeneralLevelData level, GameClient.LoyalTeamField team);
 
     // A fashion of the core's fashion table, as getSFashionData gives it by its guid.
     [DllImport("ClientDll")]
-    public static extern void putFashionData(int guid);
+    public static extern void putFashionData(GameClient.SFashionData fashion);
 
     // The player's arena record, as getChallegeInfo gives it.
     [DllImport("ClientDll")]

@@ -436,4 +436,65 @@ public class BattleTests : IDisposable
         Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
         FightFromThePrepareScreen();
     }
+
+    // F4: a field other than 101, which has no opera to preload, preloads the units the core holds
+    // for it (their resources the shipped unit_depends table's), starts and ends: the field, its
+    // unit and its ready signal come as the core hands them, held back until the level has loaded.
+    [Fact]
+    public void AnotherFieldPreloadsTheUnitsTheCoreHoldsForItStartsAndEnds()
+    {
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = 102, field_type_ = (int)GameClient.ESceneType.ESCENE_NORMALFIELD });
+        CoreHost.putFieldUnits(102, new[] { 11 }, new[] { 12 });
+        LineUp();
+        Switch(new PrepareSysPara(true, new GameClient.SSceneData(), new GameClient.SFightFieldData { field_id_ = 102, scene_node_id_ = 1 }));
+        m_core.player_.play_point_ = 10;
+        Assert.True(UICamera.Click(Active("Button_Fight")));
+        Frames(30);
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        int client = m_core.local_client_id_;
+        Boot.Core<ClientImport.ThandleCreateField>("set_handleCreateField")(client, new GameClient.SFightFieldData { field_id_ = 102 }, 0, 7, 0);
+        Boot.Core<ClientImport.ThandleAddUnit>("set_handleAddUnit")(client, 1, new GameClient.SCardData { card_sid_ = 11, cardRes_ = "Card_Mine" }, 0, 1, 0, 0, 0, 0, 0, 0);
+        Boot.Core<ClientImport.ThandleFieldOK>("set_handleFieldOK")(client);
+        Frames(300);
+        Assert.Contains("start", m_sent);
+        Assert.NotNull(Active("hero_FRONT1_MY_TEAM_1_11"));
+        m_core.HandleFieldResultsCmd(3, 0, NoRewards(), 1f);
+        Frames(300);
+        Assert.NotNull(Active("ShowRewardBattleWinPanel"));
+    }
+
+    // F1: the campaign map shows a chapter's stars as the core holds the player's record of its
+    // field (101, the primary one of node 1 of the scene "1"); with all of them its chest opens to
+    // be claimed.
+    [Fact]
+    public void TheCampaignMapShowsAChaptersStarsAndItsChestOpensWithAllOfThem()
+    {
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 1, sceneName_ = "1" });
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 1, scene_node_id_ = 1, is_primary_ = 1 });
+        CoreHost.putUserFieldData(FieldId, 3, 0, (int)GameClient.EFieldOpenState.EFS_OPENED, 0);
+        Switch(new SceneSysPara(true));
+        Assert.Equal("3/3", Active("FightFieldChapterPanel/Label_Star").GetComponent<UILabel>().text);
+        Assert.True(UICamera.Click(Active("FightFieldChapterPanel/Sprite_Gift")));
+        Assert.Equal("可领取宝箱", Active("RewardBoxPanel/Label_Tips").GetComponent<UILabel>().text);
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("RewardBoxPanel/Button_Get")));
+        Frames(2);
+        Assert.Contains("getSceneChest 1", m_sent);
+    }
+
+    // F10: the expedition's line-up holds the heroes the core counts alive (their health put), and
+    // its start asks the core for the expedition's fight.
+    [Fact]
+    public void TheExpeditionsLineUpTakesTheHeroesTheCoreCountsAliveAndAsksForTheFight()
+    {
+        m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = 1001 }, game_card_ = new GameClient.SGameCard { card_sid_ = 1001, card_level_ = 1, card_star_level_ = 1 } });
+        CoreHost.putPlayerCardDeadFlag(1001, 1, 0.5f);
+        Switch(new FormationSysPara(true, FieldEnterType.EXPEDITION, "requestExpedition", 102, -1, 1));
+        Assert.True(UICamera.Click(Active("HeroInList0")));
+        Assert.True(UICamera.Click(Active("HeroInSlot0")));
+        m_sent.Clear();
+        Assert.True(UICamera.Click(Active("FormationSys_New/Button")));
+        Frames(2);
+        Assert.Contains("requestExpedition", m_sent);
+    }
 }

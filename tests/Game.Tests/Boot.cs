@@ -54,6 +54,20 @@ public static class Boot
         putActivityItem(null);
         putPvpMatch(null, 0, 0);
         putColorStyleData(0, 0, 0, null);
+        putFieldUnits(0, null, null);
+        putUserFieldData(0, 0, 0, 0, 0);
+        putPlayerCardDeadFlag(0, 0, 0);
+        putOfficialRankUp(0, 0, null);
+        putSkillData(null);
+        putSkillLevelData(0, 0, null);
+        putCardExpData(0, null);
+        putPersonalInfo(0, null);
+        putPersonalLineupCard(0, 0, null);
+        putPetStarData(0, 0, null);
+        putPetAwakenData(0, 0, null);
+        putPetExpData(0, null);
+        putCardCombinePets(0, null);
+        putRuneStrengthenData(0, null);
         putWeaponQuality(-1, 0, 0, 0);
         putFightField(null);
         putActivtyData(null);
@@ -61,8 +75,8 @@ public static class Boot
         PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         putPlayerExpData(0, null);
         putEquipConf(0, 0, 0, null, null, null);
-        putLoyalData(null, 0, 0, null, 0, 0, 0);
-        putFashionData(0);
+        putLoyalData(null, null);
+        putFashionData(null);
         putChallegeInfo(null);
         putEuipSmartName(null);
         putCardData(null);

@@ -167,6 +167,7 @@ public class EquipScreensTests
     {
         EldaRaCore core = Lobby();
         core.Fashion_bag_.addPlayerFashion(new PlayerFashion { id_ = 11, guid_ = 511, state_ = 1 });
+        Boot.LeaderCard(core); // the player's figure, which the fashions dress and the dye shop tints
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
         Assert.Equal("Liu", Boot.Text("Label_RoleName"));
         Boot.Click(tab, 20);
@@ -202,6 +203,9 @@ public class EquipScreensTests
         EldaRaCore core = PlayerScreen("Toggle0");
         core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
         core.player_.player_fashion_id_ = 11;
+        var hair = new System.IntPtr[6];
+        hair[0] = Marshal.StringToHGlobalAnsi("Hair_01");
+        CoreHost.putFashionData(new GameClient.SFashionData { guid_ = 511, icons_ = new System.IntPtr[6], atlases_ = new System.IntPtr[6], body_res_ = new System.IntPtr[6], hair_res_ = hair, default_body_colors_ = new int[6], default_hair_colors_ = new int[6] });
         CoreHost.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 1, "Black");
         CoreHost.putColorStyleData(511, (int)EColorStyleType.EST_Hair, 2, "Red");
         Boot.Click("Button_DisplayColor", 20);
@@ -212,7 +216,6 @@ public class EquipScreensTests
         Boot.Click("Btn_Color");
         Assert.Equal(new[] { "setFashionHairColor 11 2 0 0" }, Boot.Sent());
 
-        CoreHost.putFashionData(511);
         Boot.Core<ClientImport.ThandleSetFashionColor>("set_handleSetFashionColor")(core.local_client_id_, 11, 511, 1, 2, 0, 0, 0, 1);
         Boot.RunUntil(() => Boot.Shows("染色成功!"));
         Assert.Equal(2, core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_);

@@ -232,7 +232,8 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
     }
 
-    // H8: another player's line-up is asked of the core; its answer opens the dialog.
+    // H8: another player's line-up is asked of the core; its answer opens the dialog on the player
+    // and the cards of his line-up that the core learned.
     [Fact]
     public void H8_AnotherPlayersLineupOpensOnTheCoresAnswer()
     {
@@ -242,9 +243,14 @@ public class HeroScreensTests
         Assert.Equal(new[] { "queryPersonalLineup 42" }, Boot.Sent());
         Assert.Null(Boot.Find("LookLineupDialog"));
 
+        CoreHost.putCardData(new GameClient.SCardData { card_sid_ = 1001, cardName_ = "Zhao" });
+        CoreHost.putPersonalInfo(42, new GameClient.SPersonalInfo_Pack { Name_ = "Cao", lev_ = 30 });
+        CoreHost.putPersonalLineupCard(42, 0, new GameClient.PersonCardDetail { card_sid_ = 1001, level_ = 20, speed_ = 95 });
         Boot.Core<ClientImport.ThandlePersonalMsg>("set_handlePersonalMsg")(core.local_client_id_, 0, 0, 0, 0, 0, 0);
         EngineLoop.RunFrames(5);
-        Assert.NotNull(Boot.Find("LookLineupDialog"));
+        Assert.Equal("Cao", Boot.Text("LookLineupDialog/NameLabel"));
+        Assert.Equal("30", Boot.Text("LookLineupDialog/LevelLabel"));
+        Assert.Equal("95", Boot.Find("TeamCards").GetGameObjectByName("Label_Speed").GetComponent<UILabel>().text);
     }
 
     // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
@@ -277,8 +283,8 @@ public class HeroScreensTests
     }
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
-    // get, his star's row and the rows of the equipment he wears; the bag's button opens his detail screen (or its equipment tab).
-    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade")
+    // get, his star's row, the rows of the equipment he wears and those a test puts; the bag's button opens his detail screen (or its equipment tab).
+    static EldaRaCore Detail(GameCard hero, int nextFragments, int nextCoin, string button = "Button_Upgrade", Action coreTables = null)
     {
         int sid = hero.card_data_.card_sid_;
         hero.equips_ ??= new List<GameClient.Equip>();
@@ -286,6 +292,7 @@ public class HeroScreensTests
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         CoreHost.putCardStarData(hero.game_card_.card_star_level_, nextFragments, nextCoin);
+        coreTables?.Invoke();
         foreach (GameClient.Equip equip in hero.equips_)
             CoreHost.putEquipConf(equip.id_, equip.level_, equip.star_, new GameClient.SEquipConf { name_ = "Sword" },
                 new GameClient.SEquipStrengthen { display_level_ = equip.level_, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
@@ -320,14 +327,16 @@ public class HeroScreensTests
         Assert.Equal(new[] { "cardStarUp 1001" }, Boot.Sent());
     }
 
-    // H3: an experience item held down on the upgrade dialog is used on the hero.
+    // H3: the hero's experience bar shows the core's row of his level; an experience item held down
+    // on the upgrade dialog is used on him, at the leader's level short of that row's experience.
     [Fact]
     public void H3_AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
     {
-        EldaRaCore core = Detail(Hero(1001, 1), 10, 100);
-        GameCard leader = Hero(GameClient.LEADER_CARD_BEGIN, 1);
-        leader.game_card_.card_level_ = 5;
-        core.card_bag_.addGameCard(leader);
+        GameCard hero = Hero(1001, 1);
+        hero.game_card_.card_exp_ = 40;
+        EldaRaCore core = Detail(hero, 10, 100, coreTables: () => CoreHost.putCardExpData(1, new GameClient.SCardExpData { next_exp_ = 100 }));
+        Assert.Equal("40/100", Boot.Text("Label_ExpInfo"));
+        core.card_bag_.addGameCard(Hero(GameClient.LEADER_CARD_BEGIN, 1));
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 30013 });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30013, 3);
         Boot.Sent();
@@ -339,11 +348,12 @@ public class HeroScreensTests
     }
 
     // A pet the core added (with its table's record), picked in the pet bag: its info opens.
-    static EldaRaCore PetInfo()
+    static EldaRaCore PetInfo(Action coreTables = null)
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7, be_human_awaken_rank_ = 3 });
+        CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7, be_human_awaken_rank_ = 3, fragment_id_ = 20007 });
+        coreTables?.Invoke();
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 4, petName_ = "pet" });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
         EngineLoop.RunFrames(30);
@@ -424,19 +434,28 @@ public class HeroScreensTests
 
     // H7: a general of a team in the core's table is opened from the generals' screen; once the
     // core says his loyalty is full, his promotion goes to the core.
-    [Fact]
-    public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
+    // A general of a team in the core's table (his gift the item 30101, three in the bag), opened from the generals' screen.
+    static EldaRaCore General()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
-        CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, 1, 1, "TaoYuan", 1001, 1002, 1003);
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 30101, itemName_ = "Peach" });
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30101, 3);
+        var gifts = new[] { 1001, 1002, 1003 }.Select(general => Boot.Native(new GameClient.GeneralGift { m_nGeneral = general, m_nGift = general + 29100 })).ToArray();
+        CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, new GameClient.LoyalTeamField { m_nGroup = 1, m_nTeam = 1, teamName = "TaoYuan", m_sGenGift = gifts });
         Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1001, m_ucStage = 1, m_ucLevel = 1 }));
         core.card_bag_.addGameCard(Hero(1001, 1));
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
         EngineLoop.RunFrames(30);
         Boot.Click("Sprite1", 10);
         Boot.Sent();
+        return core;
+    }
 
+    [Fact]
+    public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
+    {
+        EldaRaCore core = General();
         Boot.Core<ClientImport.ThandleGeneralRst>("set_handleGeneralRst")(core.local_client_id_, 1001, 2);
         EngineLoop.RunFrames(5);
         Assert.True(Boot.Shows("武将忠诚度已满，请提升忠诚度"));
@@ -539,5 +558,103 @@ public class HeroScreensTests
         ChatDialogMgr.GetInstance().OnClickUrlInLabel("View#2|Guan_1");
         EngineLoop.RunFrames(2);
         Assert.Contains(Boot.Find("ChatRuneDialog").GetComponentsInChildren<UILabel>(), label => label.text.EndsWith("符文  +5"));
+    }
+
+    // H2: a hero's rank-up shows the coins of the core's row for his rank, and goes to the core on confirm.
+    [Fact]
+    public void H2_AHerosRankUpShowsItsCoinsAndGoesToTheCoreOnConfirm()
+    {
+        EldaRaCore core = Detail(Hero(1001, 1), 10, 100, coreTables: () => CoreHost.putOfficialRankUp(1001, 0, new GameClient.SOfficialRankUp { leader_level_limit_ = 1, cost_coin_ = 200 }));
+        Assert.Equal("200", Boot.Text("Label_Coin"));
+        core.player_.coin_ = 500;
+        Boot.Sent();
+        Boot.Click("Button_OfficialRankUp");
+        Assert.True(UICamera.Click(Boot.Find("TextDialogOfTravel").GetGameObjectByName("Btn_Right")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "cardOfficialRankUp 1001" }, Boot.Sent());
+    }
+
+    // H2: a hero's skill shows the core's row and the cost of its slot's level, and levels up through the core.
+    [Fact]
+    public void H2_AHerosSkillShowsItsCostAndLevelsUpThroughTheCore()
+    {
+        GameCard hero = Hero(1001, 1);
+        hero.defualt_skill_ = new GameClient.UnitSkill(); // as the core's HandleAddCard gives it, with no default skill
+        EldaRaCore core = Detail(hero, 10, 100, coreTables: () =>
+        {
+            CoreHost.putSkillData(new GameClient.SSkillData { skill_id_ = 11, skill_raw_id_ = 10, skill_show_level_ = 1, skillName_ = "Slash" });
+            CoreHost.putSkillData(new GameClient.SSkillData { skill_id_ = 12, skill_raw_id_ = 10, skill_show_level_ = 2, skillName_ = "Slash" });
+            CoreHost.putSkillLevelData(0, 1, new GameClient.SSkillLevelData { cost_coin_ = 300 });
+        });
+        core.player_.coin_ = 500;
+        core.player_.skill_Point_num_ = 1;
+        Boot.Click("Toggle_Skill", 10);
+        Assert.Equal("300", Boot.Text("CoinCost/Label_NeedCount"));
+        Boot.Sent();
+        Boot.Click("Button_SkillLevelUp");
+        Assert.Equal(new[] { "skillLevelUp 1001 0" }, Boot.Sent());
+    }
+
+    // H7: the general's gift, his team's in the core's table, shows with the count held and is given through the core.
+    [Fact]
+    public void H7_AGeneralsGiftShowsWithItsCountAndIsGivenThroughTheCore()
+    {
+        General();
+        GameObject gift = Boot.Find("Btn_LowGift");
+        Assert.Equal("Peach", gift.GetGameObjectByName("name").GetComponent<UILabel>().text);
+        Assert.Equal("3", gift.GetGameObjectByName("number").GetComponent<UILabel>().text);
+        Assert.True(UICamera.Click(gift.GetGameObjectByName("icon")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "useGeneralItem 1001 30101" }, Boot.Sent());
+    }
+
+    // P1: the pet's star-up tab shows what the core's star row asks: its fragments first, then its
+    // items, and its coins.
+    [Fact]
+    public void P1_APetsStarUpTabShowsTheCoresStarRow()
+    {
+        var costs = new IntPtr[10];
+        costs[0] = Boot.Native(new GameClient.SCostItem { cost_type_ = (byte)GameClient.ECostType.ECT_Item, cost_item_id_ = 30201, cost_item_num_ = 2 });
+        costs[1] = Boot.Native(new GameClient.SCostItem { cost_type_ = (byte)GameClient.ECostType.ECT_Coin, cost_item_num_ = 500 });
+        PetInfo(() => CoreHost.putPetStarData(7, 0, new GameClient.SPetStarData { level_limit_ = 1, next_need_frag_num_ = 10, cost_items_ = costs }));
+        Boot.Click("InfoStarUp");
+        Assert.EndsWith("0/10", Boot.Text("Items/Item0/Label_Count"));
+        Assert.EndsWith("0/2", Boot.Text("Items/Item1/Label_Count"));
+        Assert.EndsWith("500", Boot.Text("Coin/Label_Count"));
+    }
+
+    // P2: a pet the core holds bound to the hero shows in his slot, and is taken off through the core.
+    [Fact]
+    public void P2_APetBoundToTheHeroShowsInHisSlotAndIsTakenOffThroughTheCore()
+    {
+        Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip", () =>
+        {
+            CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7, normalIcon_ = "Cat" });
+            Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(GameClient.game_client_.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 1, petName_ = "pet" });
+            CoreHost.putCardCombinePets(1001, new[] { 70, 0, 0 });
+        });
+        Assert.Equal("Cat", Boot.Find("Pet0").GetGameObjectByName("Sprite_ItemIcon").GetComponent<UISprite>().spriteName);
+        Boot.Sent();
+        Boot.Click("Pet0");
+        Boot.Click("Btn_TakeOff");
+        Assert.Equal(new[] { "petUncombineCard 1001 0" }, Boot.Sent());
+    }
+
+    // R1: a rune picked in the workshop's strengthening shows the cost of the core's row for its
+    // level, and is strengthened through the core up to the table's highest level.
+    [Fact]
+    public void R1_ARuneIsStrengthenedFromTheWorkshopAtTheCoresCost()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        CoreHost.putRuneStrengthenData(1, new GameClient.SFuwenStrengthenData { improve_factor_ = 1.1f, cost_num_ = 50 });
+        CoreHost.putRuneStrengthenData(2, new GameClient.SFuwenStrengthenData { improve_factor_ = 1.2f, cost_num_ = 80 });
+        core.player_.coin_ = 1000;
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
+        Boot.Click("Button_Strengthen", 15);
+        Assert.True(UICamera.Click(Boot.Find("FuwenBagInfo").GetGameObjectByName("0")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal("50", Boot.Text("Label_CostValue"));
+        Boot.Click("Button_Strength");
+        Assert.Equal(new[] { "strengthenRune 30001 0 0" }, Boot.Sent());
     }
 }
