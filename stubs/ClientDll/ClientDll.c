@@ -564,7 +564,27 @@ long long getPlayerDBId(int a)
     return 0;
 }
 int getNextExpeditionFlag(int a) { return 0; }
-void *getExpeditionInfo(int a0, int a1, int *a2, void **a3) { return 0; }
+/* The expedition's rivals (by the node: the rival player, with no cards of his line-up), which the core
+ * learns from the server: none until a host puts one with putExpeditionInfo (not part of ClientDll); a
+ * node of 0 forgets them all. */
+#pragma pack(push, 4)
+struct expedition_info { long long db_player_id; int scene_node_id, player_level, player_vip_level, head_icon_id, frame_icon_id,
+    display_card_sid, fight_ability, pro_id, wing_id, fashion_id, hair_id, hair_color, body_id, body_color, weapon_level;
+    char *union_name, *player_name; unsigned char reward_state, win_flag; };
+static struct expedition { int node; struct expedition_info info; } expeditions[16];
+#pragma pack(pop)
+static int expedition_count;
+void putExpeditionInfo(int node, struct expedition_info info)
+{
+    struct expedition row = { node, info };
+    struct expedition *kept = putRow(expeditions, expedition_count, node != 0 ? &row : 0, node);
+    if (kept != 0) keep_texts(TEXTS(&kept->info.union_name, &kept->info.player_name));
+}
+void *getExpeditionInfo(int a0, int a1, int *a2, void **a3)
+{
+    struct expedition *kept = findRow(expeditions, expedition_count, node, a1);
+    return kept != 0 ? &kept->info : 0;
+}
 void *getExpeditionSelectInfo(int a0, int a1) { return 0; }
 int getSkillList(int a0, int *a1) { return 0; }
 int getExpTotalStar(int a) { return 0; }

@@ -71,6 +71,10 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putPlayerCardDeadFlag(int card, int crop, float rate);
 
+    // The expedition's rival at that node, as getExpeditionInfo gives him.
+    [DllImport("ClientDll")]
+    public static extern void putExpeditionInfo(int node, GameClient.SExpeditionInfo info);
+
     // A hero's rank-up row from that rank, as getSOfficialRankUp gives it.
     [DllImport("ClientDll")]
     public static extern void putOfficialRankUp(int card, byte rank, GameClient.SOfficialRankUp row);

@@ -482,14 +482,24 @@ public class BattleTests : IDisposable
         Assert.Contains("getSceneChest 1", m_sent);
     }
 
-    // F10: the expedition's line-up holds the heroes the core counts alive (their health put), and
-    // its start asks the core for the expedition's fight.
+    // F10: the expedition's rival the core holds for its node shows, and his challenge goes to the
+    // line-up, which holds the heroes the core counts alive (their health put); its start asks the
+    // core for the expedition's fight.
     [Fact]
-    public void TheExpeditionsLineUpTakesTheHeroesTheCoreCountsAliveAndAsksForTheFight()
+    public void TheExpeditionsChallengeTakesTheHeroesTheCoreCountsAliveAndAsksForTheFight()
     {
         m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = 1001 }, game_card_ = new GameClient.SGameCard { card_sid_ = 1001, card_level_ = 1, card_star_level_ = 1 } });
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
+        CoreHost.putExpeditionInfo(1, new GameClient.SExpeditionInfo { playerName_ = "Cao", player_level_ = 20 });
         CoreHost.putPlayerCardDeadFlag(1001, 1, 0.5f);
-        Switch(new FormationSysPara(true, FieldEnterType.EXPEDITION, "requestExpedition", 102, -1, 1));
+        Switch(new ChangeSysPara(true, ESubSys.Expedition), 60);
+        Boot.Core<ClientImport.ThandleExpedtionNode>("set_handleExpedtionNode")(m_core.local_client_id_, 1, 0);
+        Boot.Core<ClientImport.ThandleFinishCreateExpedition>("set_handleFinishCreateExpedition")(m_core.local_client_id_);
+        Frames(5);
+        Assert.Equal("Cao", Active("Label_DefenderName").GetComponent<UILabel>().text);
+        Assert.True(UICamera.Click(Active("Btn_Challenge")));
+        Assert.True(UICamera.Click(Active("EnemySquadDialog/Btn_Fight")));
+        Frames(30);
         Assert.True(UICamera.Click(Active("HeroInList0")));
         Assert.True(UICamera.Click(Active("HeroInSlot0")));
         m_sent.Clear();

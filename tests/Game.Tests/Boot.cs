@@ -57,6 +57,7 @@ public static class Boot
         putFieldUnits(0, null, null);
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);
+        putExpeditionInfo(0, default);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);
         putSkillLevelData(0, 0, null);
