@@ -223,7 +223,7 @@ static class Program
     // fixed-length one (MarshalAs SizeConst) is filled out to its length. A record is written
     // TYPE{field=value,...}, its fields converted alike (an array field it has not given is filled
     // out empty); 0 is none. A pointer gets the record in native memory, a GameClient.TYPE (or a
-    // class of that name), or a plain number (int{2}).
+    // class of that name), a plain number (int{2}), or, written as plain text, that text (a C string).
     static object Convert(string text, Type type, MarshalAsAttribute marshal = null)
     {
         if (type == typeof(string)) return text;
@@ -238,6 +238,7 @@ static class Program
         if (type.IsPrimitive && type != typeof(IntPtr)) return System.Convert.ChangeType(text, type);
         if (text == "0") return type == typeof(IntPtr) ? IntPtr.Zero : null;
         int brace = text.IndexOf('{');
+        if (brace < 0 && type == typeof(IntPtr)) return Marshal.StringToHGlobalAnsi(text);
         if (brace < 0 || !text.EndsWith("}")) throw new ArgumentException("not a record: " + text);
         string name = text.Substring(0, brace), inside = text.Substring(brace + 1, text.Length - brace - 2);
         Type record = type != typeof(IntPtr) ? type : Numbers.GetValueOrDefault(name)
