@@ -957,7 +957,25 @@ int getWeaponTalentItem(int a0, int a1, int a2, void **a3)
     return 1;
 }
 int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
-int getFarmInfo(int a0, int *a1, void **a2) { return 0; }
+/* The core's farm lands (by the player's database id and the land's id): none is loaded until a host
+ * puts one with putFarmInfo (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct farm_data_info { int plant_id, begin_time; float buff_rate; long long steal_times; int steal_vec[10]; long long muck_times; int muck_vec[10]; int id; };
+#pragma pack(pop)
+static struct farm_land { long long key; struct farm_data_info info; } farm_lands[64];
+static int farm_land_count;
+void putFarmInfo(int player, const struct farm_data_info *info)
+{
+    struct farm_land row = { 0 };
+    if (info != 0) { row.key = KEY2(player, info->id); row.info = *info; }
+    putRow(farm_lands, farm_land_count, info != 0 ? &row : 0, key);
+}
+int getFarmInfo(int a0, int *a1, void **a2)
+{
+    *a1 = 0;
+    for (int i = 0; i < farm_land_count && *a1 < 20; i++) if (farm_lands[i].key >> 32 == a0) a2[(*a1)++] = &farm_lands[i].info;
+    return *a1 > 0;
+}
 int getStealLog(int a0, int *a1, void **a2) { return 0; }
 int getMuckLog(int a0, int *a1, void **a2) { return 0; }
 int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
@@ -1080,10 +1098,37 @@ void *getPersonalInfo(long long a)
 int getPersonalClass(const char *a) { return 0; }
 int getRandCardID(int a) { return 0; }
 int fightFieldPassed(int a0, int a1) { return 0; }
-void *getFarmConfigData(int a) { return 0; }
-int getFarmConfigSize(void) { return 0; }
-void *getFarmPlantsData(int a) { return 0; }
-int getFarmPlantsSize(void) { return 0; }
+/* The core's farm tables: a locked land's opening condition (by the land's id) and the plants (by
+ * their id, counted from 1): none is loaded until a host puts one with putFarmConfigData or
+ * putFarmPlantsData (not part of ClientDll); NULL forgets them all. */
+#pragma pack(push, 4)
+struct farm_config { int condition1, condition2; };
+struct farm_data { int state_time1; char *stage_mode1, *stage_mode2, *stage_mode3; int seed_id, speed_up_cost;
+    long long max_steal_times, max_muck_times; int muck_per; float steal_per; char *plants_name;
+    int output_per_seed, seed_no, product_type, product_id, id, plant_state, user_lv; };
+#pragma pack(pop)
+static struct farm_land_config { int id; struct farm_config config; } farm_configs[20];
+static struct farm_data farm_plants[32];
+static int farm_config_count, farm_plant_count;
+void putFarmConfigData(int id, const struct farm_config *config)
+{
+    struct farm_land_config row = { id };
+    if (config != 0) row.config = *config;
+    putRow(farm_configs, farm_config_count, config != 0 ? &row : 0, id);
+}
+void *getFarmConfigData(int a)
+{
+    struct farm_land_config *kept = findRow(farm_configs, farm_config_count, id, a);
+    return kept != 0 ? &kept->config : 0;
+}
+int getFarmConfigSize(void) { return farm_config_count; }
+void putFarmPlantsData(const struct farm_data *plant)
+{
+    struct farm_data *kept = putRow(farm_plants, farm_plant_count, plant, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->stage_mode1, &kept->stage_mode2, &kept->stage_mode3, &kept->plants_name));
+}
+void *getFarmPlantsData(int a) { return findRow(farm_plants, farm_plant_count, id, a); }
+int getFarmPlantsSize(void) { return farm_plant_count; }
 int getCurFightingStatus(int a) { return 0; }
 int getSouthArmyForm(int a) { return 0; }
 float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3) { return 0; }

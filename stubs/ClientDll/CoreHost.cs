@@ -59,6 +59,18 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putColorStyleData(int fashion, int type, int plan, string name);
 
+    // A land of a player's farm (by the player's database id), as getFarmInfo gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFarmInfo(int player, GameClient.FarmDataInfo info);
+
+    // A land's opening condition (by the land's id), as getFarmConfigData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFarmConfigData(int land, GameClient.SFarmConfig config);
+
+    // A plant of the core's farm table (by its id), as getFarmPlantsData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFarmPlantsData(GameClient.FarmData plant);
+
     // A field's units, the player's side and the other (card sids, 0 an empty place), as getFieldUnits gives them.
     [DllImport("ClientDll")]
     public static extern void putFieldUnits(int field, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] own, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] other);

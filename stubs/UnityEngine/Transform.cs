@@ -175,6 +175,7 @@ namespace UnityEngine
         {
             var go = new GameObject(childName, false) { m_placeholder = true, m_invented = true };
             go.layer = m_gameObject.layer;
+            if (m_gameObject.m_level && childName == "Main Camera") go.tag = "MainCamera"; // as a scene's camera is tagged
             go.transform.SetParentQuiet(this);
             return go.transform;
         }

@@ -64,6 +64,9 @@ public static class Boot
         putActivityItem(null);
         putPvpMatch(null, 0, 0);
         putColorStyleData(0, 0, 0, null);
+        putFarmInfo(0, null);
+        putFarmConfigData(0, null);
+        putFarmPlantsData(null);
         putFieldUnits(0, null, null);
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);

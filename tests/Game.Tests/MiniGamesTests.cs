@@ -345,12 +345,11 @@ public class MiniGamesTests : IDisposable
     // Whether a label on the screen shows the text.
     static bool Shows(string text) => EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>()).Any(l => l.text == text);
 
-    // The farm's level (not in the repository), with one land.
+    // The farm, entered from the lobby, on its level (not in the repository: its lands ship as views).
     void FarmScene()
     {
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_FARM));
         Frames(60);
-        Find("Main Camera").tag = "MainCamera";
     }
 
     // N1: the farm, entered from the lobby, asks the core for the player's farm, shows the seeds
@@ -382,14 +381,30 @@ public class MiniGamesTests : IDisposable
         Frames(120);
     }
 
-    // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own.
+    // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own
+    // and the core's lands; a touch on a ripe land opens its harvest, whose confirmation asks the
+    // core to reap it, and one on a land the core holds none of tells its opening condition.
     [Fact]
-    public void TheLandAreaShowsTheButtonsOfThePlayersOwnLands()
+    public void TheLandAreaShowsThePlayersLandsAndATouchHarvestsOrTellsTheCondition()
     {
+        CoreHost.putFarmPlantsData(new FarmData { m_nID = 1, m_pPlantsName = "Wheat", m_nOutputPerSeed = 5, m_nSeedNo = 2, m_PlantState = 1 });
+        CoreHost.putFarmInfo(0, new FarmDataInfo { m_ucID = 1, m_ucPlantID = 1 });
+        CoreHost.putFarmConfigData(2, new SFarmConfig { m_nCondition1 = 1, m_nCondition2 = 30 });
         FarmScene();
         Assert.Null(Boot.Find("MyBtnList/Btn_Reward"));
         TapFarmArea(1);
         Assert.NotNull(Find("MyBtnList/Btn_Reward"));
+        Assert.True(Find("LandItem/Sprite_CropState").activeSelf);
+
+        Assert.True(UICamera.Tap(Find("Land0/Collider")));
+        Frames();
+        Assert.Equal("Wheat", Label("SeedInfoDialog/Label_RewardName"));
+        Click("Btn_Confirm");
+        Assert.Contains("reapFarm 1", Sent());
+
+        Assert.True(UICamera.Tap(Find("Land1/Collider")));
+        Frames();
+        Assert.True(Shows("主角达到30级开启"));
     }
 
     // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
