@@ -1163,7 +1163,28 @@ void *getPrayLotsHitReward(int a) { return 0; }
 int loadMsgRecord(const char *a) { return 0; }
 int playMsgRecord(int a0, int a1) { return 0; }
 int setBinaryFlag(int a) { return 0; }
-int getTravelChinaItemsInfo(int a0, void **a1) { return 0; }
+/* The core's dice board squares of a round (their type, index, description, sign and rewards as the
+ * host points at them), listed in the order put: none is loaded until a host puts one with
+ * putTravelChinaItem (its description copied); one of the same round and index replaces it; NULL
+ * forgets them all. */
+#pragma pack(push, 4)
+struct travel_china_item { int type, index; char *desc; int sign; void *rewards[10]; };
+#pragma pack(pop)
+static struct travel_china_square { long long key; struct travel_china_item item; } travel_china_squares[100];
+static int travel_china_square_count;
+void putTravelChinaItem(int round, const struct travel_china_item *item)
+{
+    struct travel_china_square row = { item != 0 ? KEY2(round, item->index) : 0 };
+    if (item != 0) row.item = *item;
+    struct travel_china_square *kept = putRow(travel_china_squares, travel_china_square_count, item != 0 ? &row : 0, key);
+    if (kept != 0) keep_texts(TEXTS(&kept->item.desc));
+}
+int getTravelChinaItemsInfo(int a0, void **a1)
+{
+    int n = 0;
+    for (int i = 0; i < travel_china_square_count; i++) if (travel_china_squares[i].key >> 32 == a0) a1[n++] = &travel_china_squares[i].item;
+    return n;
+}
 int getTravelChinaDataInfo(void **a) { return 0; }
 /* The player's zero-profit flag and its end, which the core holds for the player: 0 unless a host
  * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */

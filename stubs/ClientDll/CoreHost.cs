@@ -295,4 +295,8 @@ public static class CoreHost
     // A daily discount offer, as getSDailyDiscountDetailItem gives it by its item id.
     [DllImport("ClientDll")]
     public static extern void putDailyDiscountDetailItem(GameClient.SDailyDiscountDetailItem item);
+
+    // A square of the dice board in a round, as getTravelChinaItemsInfo lists the round's (in the order put, by its index).
+    [DllImport("ClientDll")]
+    public static extern void putTravelChinaItem(int round, GameClient.CTravelChinaItems item);
 }

@@ -60,6 +60,7 @@ public static class Boot
         putRechargeHaveGiftItem(null);
         putDailyDiscountDayItem(null);
         putDailyDiscountDetailItem(null);
+        putTravelChinaItem(0, null);
         putSignInData(0, null);
         putActivityItem(null);
         putPvpMatch(null, 0, 0);

@@ -281,11 +281,16 @@ public class MiniGamesTests : IDisposable
     }
 
     // N9: the dice board asks the core for its state when the board has loaded, shows the throws
-    // left and the rounds, and walks the player's figure the thrown number of squares; a throw
-    // the core refuses moves nothing.
+    // left and the rounds; a throw asks the core, whose answer walks the player's figure the thrown
+    // number of squares to the square's reward (the core's squares of the round); with the reward
+    // taken the npc throws and the next throw asks the core again; a throw the core refuses moves nothing.
     [Fact]
-    public void TheDiceBoardShowsItsStateAndWalksTheThrownSquares()
+    public void TheDiceBoardWalksTheThrownSquaresToTheSquaresRewardAndThrowsAgain()
     {
+        for (int i = 1; i <= 8; i++) CoreHost.putTravelChinaItem(1, new CTravelChinaItems { index_ = i, player_rewards_ = new IntPtr[10] });
+        IntPtr[] gold = new IntPtr[10];
+        gold[0] = Native(new PlayerReward { reward_type_ = 1, reward_count_ = 50 });
+        CoreHost.putTravelChinaItem(1, new CTravelChinaItems { type_ = (int)ETravelChinaItemsType.ETCIT_Lucky, index_ = 7, sign_ = 1, player_rewards_ = gold });
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_TRAVEL_IN_CHINA));
         Frames();
         Assert.Equal(ESubSys.TravelChina, m_core.CurSubSys);
@@ -296,16 +301,26 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("4", Label("Label_PlayPoint"));
         Assert.Equal("1/3", Label("Label_Round"));
 
-        // a throw of 3 from square 2: the figure walks to square 5
-        TravelAnswer(0, 3, 2, 3);
+        // a throw of 5 from square 2: the figure walks to square 7, whose reward shows
+        Click("Button_ThrowDice");
+        Assert.Contains("rollTravelChinaDice 1 0", Sent());
+        TravelAnswer(0, 5, 2, 3);
         Frames(300);
-        Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+        Assert.Equal(new Vector3(7, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+        Assert.Equal("50", Label("Label_ItemCount"));
+
+        // the reward taken, the npc (on square 1, five behind) throws, and the player throws again
+        Click("Button_Confirm");
+        Frames(300);
+        Assert.Contains(Sent(), command => command.StartsWith("npcTravelChinaDice "));
+        Click("Button_ThrowDice");
+        Assert.Contains("rollTravelChinaDice 1 0", Sent());
 
         // the core refuses a throw with none left: its reason shows, the figure stays
-        TravelAnswer(9, 2, 5, 0);
+        TravelAnswer(9, 2, 7, 0);
         Frames(300);
         Assert.True(Shows("游历次数不足"));
-        Assert.Equal(new Vector3(5, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+        Assert.Equal(new Vector3(7, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
     }
 
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
