@@ -30,6 +30,12 @@ static void *find_row(void *rows, int count, size_t size, const void *key, size_
     for (int i = 0; i < count; i++) if (memcmp((char *)rows + i * size + key_at, key, key_size) == 0) return (char *)rows + i * size;
     return 0;
 }
+/* Lists a table's rows as the core's list getters hand them out (a pointer to each), and counts them. */
+static int list_rows(void *rows, int count, size_t size, void **a)
+{
+    for (int i = 0; i < count; i++) a[i] = (char *)rows + i * size;
+    return count;
+}
 static void keep_texts(char **texts[], int n)
 {
     for (int t = 0; t < n; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
@@ -409,11 +415,7 @@ void putSmartName(const struct smart_name_data *title)
     struct smart_name_data *kept = putRow(smart_names, smart_name_count, title, name_id);
     if (kept != 0) keep_texts(TEXTS(&kept->smart_name, &kept->name_desc, &kept->name_get_desc));
 }
-int getSmartNameList(int a0, void **a1)
-{
-    for (int i = 0; i < smart_name_count; i++) a1[i] = &smart_names[i];
-    return smart_name_count;
-}
+int getSmartNameList(int a0, void **a1) { return list_rows(smart_names, smart_name_count, sizeof smart_names[0], a1); }
 void *getSmartNameData(int a) { return findRow(smart_names, smart_name_count, name_id, a); }
 void *getSQuestData(int a) { return 0; }
 /* The core's shop goods (by guid), each with its price in its shop (by the shop's type and the
@@ -645,16 +647,16 @@ float getPlayerCardDeadFlag(int a0, int a1, int a2)
 int getTipsFlagNotHappened(int a0, const char *a1) { return 0; }
 /* The core's VIP table (how many times a VIP level may use a function): 0 until a host puts a count
  * with putVipFuncNum; a negative level forgets them all. */
-static struct vip_func { int vip_level, func_type, num; } vip_funcs[64];
+static struct vip_func { long long key; int num; } vip_funcs[64];
 static int vip_func_count;
 void putVipFuncNum(int vip_level, int func_type, int num)
 {
-    struct vip_func row = { vip_level, func_type, num };
-    put_row(vip_funcs, &vip_func_count, 64, sizeof row, vip_level < 0 ? 0 : &row, 0, 2 * sizeof(int));
+    struct vip_func row = { KEY2(vip_level, func_type), num };
+    putRow(vip_funcs, vip_func_count, vip_level < 0 ? 0 : &row, key);
 }
 int getVipFuncNum(int a0, int a1, int a2)
 {
-    struct vip_func key = { a1, a2 }, *kept = find_row(vip_funcs, vip_func_count, sizeof key, &key, 0, 2 * sizeof(int));
+    struct vip_func *kept = findRow(vip_funcs, vip_func_count, key, KEY2(a1, a2));
     return kept != 0 ? kept->num : 0;
 }
 int getSVipFunc(int a0, int a1, void **a2) { return 0; }
@@ -1239,7 +1241,7 @@ int getIDIPZeroProfitEndTime(int a) { return (int)getGlobalVar("IDIPZeroProfitEn
  * ids) and their rewards (by activity type and drop id): none is loaded until a host puts one with
  * putSerialLuckActInfo or putLuckRewardInfo; a negative type, or a NULL reward, forgets them all. */
 static struct luck_act { int act_type; unsigned char is_open, get_flag, cur_step; int drop_order[8], show_list[8]; } luck_acts[8];
-static struct luck_reward { int key[2]; struct player_reward reward; } luck_rewards[64];
+static struct luck_reward { long long key; struct player_reward reward; } luck_rewards[64];
 static int luck_act_count, luck_reward_count;
 void putSerialLuckActInfo(int act_type, unsigned char is_open, unsigned char get_flag, unsigned char cur_step, const int *drop_order, const int *show_list)
 {
@@ -1251,7 +1253,7 @@ void putSerialLuckActInfo(int act_type, unsigned char is_open, unsigned char get
 }
 void putLuckRewardInfo(int act_type, int drop_id, const struct player_reward *reward)
 {
-    struct luck_reward row = { { act_type, drop_id } };
+    struct luck_reward row = { KEY2(act_type, drop_id) };
     if (reward != 0) row.reward = *reward;
     putRow(luck_rewards, luck_reward_count, reward != 0 ? &row : 0, key);
 }
@@ -1266,7 +1268,7 @@ int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, u
 }
 void *getLuckRewardInfo(int a0, int a1, int a2)
 {
-    struct luck_reward *kept = find_row(luck_rewards, luck_reward_count, sizeof luck_rewards[0], (int[2]){ a1, a2 }, KEY_OF(luck_rewards, key));
+    struct luck_reward *kept = findRow(luck_rewards, luck_reward_count, key, KEY2(a1, a2));
     return kept != 0 ? &kept->reward : 0;
 }
 int getExpeditionMaxTotalStar(int a) { return 0; }
@@ -1305,7 +1307,6 @@ struct group_purchase { int group_id; char *icon, *title; int label_id, purchase
 #pragma pack(pop)
 static struct group_purchase group_purchases[16];
 static int group_purchase_count;
-static int list_rows(void *rows, int count, size_t size, void **a);
 void putGroupPurchaseData(const struct group_purchase *row)
 {
     struct group_purchase *kept = putRow(group_purchases, group_purchase_count, row, label_id);
@@ -1426,11 +1427,6 @@ void putHolidayCarnivalConfigData(const struct holiday_carnival_config *config)
 {
     struct holiday_carnival_config *kept = putRow(holiday_carnival_configs, holiday_carnival_config_count, config, index);
     if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->desc));
-}
-static int list_rows(void *rows, int count, size_t size, void **a)
-{
-    for (int i = 0; i < count; i++) a[i] = (char *)rows + i * size;
-    return count;
 }
 int getCarnivalItemDatas(void **a) { return list_rows(carnival_items, carnival_item_count, sizeof carnival_items[0], a); }
 int getCarnivalConfigData(void **a) { return list_rows(&carnival_config, carnival_config_set, sizeof carnival_config, a); }
@@ -1971,16 +1967,16 @@ CALLBACK(set_handleFamilySetIconRsp)
 CALLBACK(set_handleFamilyDismissMembersRsp)
 /* The core's rank caps: how many members of a rank (by the family's level) there may be: none until a
  * host puts one with putFamilyRankMemberNum; a negative level forgets them all. */
-static struct family_rank_cap { int key[2], num; } family_rank_caps[64];
+static struct family_rank_cap { long long key; int num; } family_rank_caps[64];
 static int family_rank_cap_count;
 void putFamilyRankMemberNum(int lev, int rank, int num)
 {
-    struct family_rank_cap row = { { lev, rank }, num };
+    struct family_rank_cap row = { KEY2(lev, rank), num };
     putRow(family_rank_caps, family_rank_cap_count, lev >= 0 ? &row : 0, key);
 }
 int getFamilyRankMemberNum(int a0, int a1, int a2)
 {
-    struct family_rank_cap *kept = find_row(family_rank_caps, family_rank_cap_count, sizeof family_rank_caps[0], (int[2]){ a1, a2 }, KEY_OF(family_rank_caps, key));
+    struct family_rank_cap *kept = findRow(family_rank_caps, family_rank_cap_count, key, KEY2(a1, a2));
     return kept != 0 ? kept->num : 0;
 }
 int getFamilyMaxMemberNum(int a0, int a1)
