@@ -259,11 +259,12 @@ static class Program
     }
 
     // A field set as compiled code sets it: reflection's SetValue stops the process (ARM64) on a long
-    // or a double that a record packed by 4 leaves unaligned (FamilyPrayCell.person_pray_times).
+    // or a double that a record packed by 4 leaves unaligned (FamilyPrayCell.person_pray_times). A
+    // struct's field is set in its box (Unbox), not in an unboxed copy.
     static void Set(FieldInfo field, object record, object value)
     {
         ParameterExpression target = Expression.Parameter(typeof(object)), given = Expression.Parameter(typeof(object));
-        Expression.Lambda<Action<object, object>>(Expression.Assign(Expression.Field(Expression.Convert(target, field.DeclaringType), field),
+        Expression.Lambda<Action<object, object>>(Expression.Assign(Expression.Field(field.DeclaringType.IsValueType ? Expression.Unbox(target, field.DeclaringType) : Expression.Convert(target, field.DeclaringType), field),
             Expression.Convert(given, field.FieldType)), target, given).Compile()(record, value);
     }
 
