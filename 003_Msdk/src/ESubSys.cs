@@ -72,6 +72,7 @@ public enum ESubSys : byte
     // Other names the callers write for the systems above.
     Login = LOGIN,
     eLobby = LOBBY, Lobby = LOBBY, LobbySys = LOBBY, SYS_LOBBY = LOBBY,
+    ESS_HomeLand = LOBBY, KingDomLobbySys = LOBBY, MainCityUISys = LOBBY, SubSys_Main = LOBBY, // the ways back: campaign map, slots, mine, draw
     SYS_PREPARE = PREPARE,
     Formation = FORMATION,
     SHop = Shop, SHOP = Shop, ShopSys = Shop,
@@ -99,6 +100,7 @@ public enum ESubSys : byte
     ScheduleSys = Schedule,
     HEROLEGEND_SYS = HeroFieldSys, HERO_FIELD = HeroFieldSys,
     SlotsSys = Slots,
+    GOLDMINE = MineSys, // LobbySceneMgr drops the lobby's figures on entering it: the mine takes them over and its exit uninitiates them
     BACKFLOW_SYS = PracticedSys, // ELST_BACKFLOW, the partner training (PubMethod.CheckRetTips), switches here
     GENERAL_SYS = General, GeneralSys = General,
     SwearingPKSys = SwearingPkSys, SwearingPK = SwearingPkSys,
@@ -120,15 +122,15 @@ public enum ESubSys : byte
     BoJin, BonusSys, CardEquip, ChallengeSys, ChangeCharacterSys, CHAT_BUBBLE, CHAT_VOICE,
     ChooseCardSys, CircusSys, CITYINFO, ComposeEquipSys, DivineArmUpgradeSys,
     EActivityShow, EAddActionPoint, eBattleOrganizer, EChallengeField, ECorpDataRank, ECorps,
-    ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME, ESS_HomeLand,
+    ECorpSerialDataRank, ECrusadeBookPack, EExpedition, EExpeditionFree, EMarriage, ESS_CONSUME,
     ESubFamily, ESubSys_TrialValley, ESubSys_WarSoulAwaken,
     ESubSys_WarSoulCall, ESubSys_WarSoulReset, ESubSysFishMachine, ESys_RedDiamond,
     EUDEMONKING, EVIPLvUpTip, EVIPSys, FaceIconSys, FaceIconUseSys, FAMILY, FeastActivitySys,
     FIGHT_TEAM_EDIT, FirstChargeSys, FLOWLIGHT_EXCHANGE, FLOWLIGHT_SHOP, FORGE, FullScreen_Merge, GiftBagSys,
-    GIRT_CLICK_PRIZE, GOLDMINE, GuildBattle, Hall, HERO_INFO, HERO_STRENGTHEN, HookMapFBSys, HORGON_LIGHT,
-    ITEM_LIST, KingDomLobbySys, LimitBuySys, LimitShop, Loading, MainCity, MainCityUISys, MallSys, MarketSys,
+    GIRT_CLICK_PRIZE, GuildBattle, Hall, HERO_INFO, HERO_STRENGTHEN, HookMapFBSys, HORGON_LIGHT,
+    ITEM_LIST, LimitBuySys, LimitShop, Loading, MainCity, MallSys, MarketSys,
     MultiActivitySys, OFF_LINE_ARENA, OnLinePlayerInfo, ReturnRedeemSys, RiskHall,
-    RouletteSys, RUNE_TEST, SceneSys, SignSys, ssLeague, ssMystical, ssTitle, ssTrade, SubSys_Main,
+    RouletteSys, RUNE_TEST, SceneSys, SignSys, ssLeague, ssMystical, ssTitle, ssTrade,
     SuitGainSys, TEACH, TeamLeaderSys, TeamPlayerSys, TELEPORTATION, three_day, TitleSys, TOWER, WeekMemberSys,
     WEN_DOU, WORLDMAP,
 

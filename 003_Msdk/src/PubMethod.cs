@@ -3738,8 +3738,7 @@ public class PubMethod
     }
 
     /// <summary>
-    /// The RET_Money reward type is passed so the cost type alone picks the currency, unless
-    /// RET_Money equals a reward type the branches test first.
+    /// The RET_Money reward type is passed so the cost type alone picks the currency.
     /// </summary>
     public static long GetHadMoneyByType(ECostType type)
     {

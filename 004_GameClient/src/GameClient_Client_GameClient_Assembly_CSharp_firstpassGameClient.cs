@@ -756,13 +756,13 @@ public abstract partial class GameClient
 		ERewardType_Fashion_Resonance,
 		ERewardType_Wing_Forge,
 		ERewardType_Wing_Resonance,
+		RET_Money,
 		/// <summary>
 		/// The names 003_Msdk reads these values under, each the member that means the same.
 		/// </summary>
 		REWARD_TYPE_NONE = ERewardType_Invalid,
 		ERT_INVALID = ERewardType_Invalid,
 		Diamond = ERewardType_Money,
-		RET_Money = ERewardType_Money,
 		REWARD_TYPE_GOLD = ERewardType_Money,
 		REWARD_STAR = ERewardType_Money,
 		GOLDMONEY = ERewardType_Coin,

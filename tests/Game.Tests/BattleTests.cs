@@ -189,6 +189,19 @@ public class BattleTests : IDisposable
         Assert.Equal(5, Names("EventListPanel/Grid").Count);
     }
 
+    // F1: the campaign map, from the lobby's battle button, is left by its back and lobby buttons for the lobby.
+    [Theory]
+    [InlineData("Button_Back")]
+    [InlineData("Button_Lobby")]
+    public void TheCampaignMapsBackAndLobbyButtonsGoToTheLobby(string button)
+    {
+        Boot.Click("Button_Battle", 30);
+        Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
+        Boot.Click("FightFieldChapterPanel/" + button, 30);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        Assert.NotNull(Active("LobbySystem"));
+    }
+
     // The elite campaign, from the lobby's PvE list, opens on the elite map's chapter; the normal
     // map's button goes back to its chapter (the map the next entry remembers).
     [Fact]

@@ -135,7 +135,8 @@ public class MiniGamesTests : IDisposable
     }
 
     // N5: the slots screen shows the spins left; a result from the core sets them and stands on
-    // the reels until it is collected, and then a spin with spins left asks the core for one.
+    // the reels until it is collected, and then a spin with spins left asks the core for one; back
+    // goes to the lobby.
     [Fact]
     public void TheSlotsShowTheSpinsLeftAndASpinAsksTheCore()
     {
@@ -153,6 +154,9 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("rewardSlot", Sent());
         Click("Btn_Enter");
         Assert.Contains("playSlot", Sent());
+        Click("Button_Back");
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        Assert.NotNull(Boot.Find("LobbySystem"));
     }
 
     // A message the core hands on as numbers (handleCommonMessage): each one boxed in native memory.
@@ -325,7 +329,7 @@ public class MiniGamesTests : IDisposable
 
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
     // and the robbery log; the own answer shows the mine's state, the own area the player's figure
-    // under the title the core holds, and the log gets a row a robbery.
+    // under the title the core holds, and the log gets a row a robbery; back, and back again, go to the lobby.
     [Fact]
     public void TheMineAsksForTheMinersShowsTheOwnMineAndListsTheRobbers()
     {
@@ -355,6 +359,12 @@ public class MiniGamesTests : IDisposable
         Click("Button_MineRecord");
         // (a row is filled once the core names the mineral's reward; its stand-in names none)
         Assert.Equal(1, Find("ScrollView_Items").transform.childCount);
+
+        Click("Button_Back");
+        Click("Button_Back");
+        Frames(60);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        Assert.NotNull(Boot.Find("LobbySystem"));
     }
 
     // Whether a label on the screen shows the text.

@@ -355,36 +355,44 @@ public class ShopsTests
         Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, money, money);
     }
 
-    // S1: the core's goods (put as Player puts them) list at their price in the shop; one is
-    // bought through its dialog.
-    [Fact]
-    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOne()
+    // S1: the core's goods (put as Player puts them) list at their price in the shop, red when the
+    // currency they cost is short; one is bought through its dialog when that currency pays for it.
+    [Theory]
+    [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true)]
+    [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true)]
+    [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false)]
+    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought)
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
-        CoreHost.putShopItemData(GameClient.EShopType.EShopType_Common, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, GameClient.ECostType.Diamond, 40);
-        Diamonds(core, 600);
+        CoreHost.putShopItemData(GameClient.EShopType.EShopType_Common, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, cost, 40);
+        Diamonds(core, diamonds);
+        Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, gold);
         Stock(core, 0);
         OpenShop(core);
         Assert.Equal("[FFFFFF]Herb[-]", Boot.Text("ShopContentItem/RewardItem/Label_ItemName"));
-        Assert.Equal("80", Boot.Text("ShopContentItem/Label_Money"));
+        Assert.Equal(price, Boot.Text("ShopContentItem/Label_Money"));
 
         Boot.Sent();
         Boot.Click("ShopContentItem");
         Boot.Click("Btn_Buy");
-        Assert.Equal(new[] { "buy_shop_item 0 5 301" }, Boot.Sent());
+        Assert.Equal(bought ? new[] { "buy_shop_item 0 5 301" } : new string[0], Boot.Sent());
     }
 
-    // S13: the backflow shop lists the core's goods at their credit price; one is bought.
+    // S13: the backflow shop shows the credit held (not the diamonds) and lists the core's goods at
+    // their credit price, red when the credit is short; one is bought.
     [Fact]
     public void S13_TheBackflowShopListsTheCoresGoodsAtTheirCreditPriceAndBuysOne()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
         CoreHost.putShopItemData(GameClient.EShopType.EShopType_Backflow, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, GameClient.ECostType.COST_CREDIT, 30);
+        Diamonds(core, 600);
+        Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 10);
         Stock(core, (byte)GameClient.EShopType.EShopType_Backflow);
         BackflowShopSys.GetIns().OpenUI();
         EngineLoop.RunFrames(5);
+        Assert.Equal("10", Boot.Text("lb_flowScore"));
         Assert.Equal("[ff0000]60[-]", Boot.Text("lb_cost"));
 
         Boot.Sent();
