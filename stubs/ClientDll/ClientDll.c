@@ -228,7 +228,21 @@ void *getSSkillDataByRawId(int a0, unsigned char a1) { return 0; }
 void setAddTimesActivityOpenflag(int a0, int a1) { }
 void setAddTimesSubActFlag(int a0, struct fieldInfo a1) { }
 unsigned char isMaxLevelSkill(int a0, int a1, int a2) { return 0; }
-int checkNodeField(int a0, int a1, int a2) { return 0; }
+/* The entry state of a stage (by its scene and node: 0 open, 3 conquered, 5 not reached, as FieldStatus
+ * names them), which the core works out from the player's record: 0 until a host puts one with
+ * putNodeFieldState (not part of ClientDll); a scene of 0 forgets them all. */
+static struct node_field { long long key; int state; } node_fields[64];
+static int node_field_count;
+void putNodeFieldState(int scene, int node, int state)
+{
+    struct node_field row = { KEY2(scene, node), state };
+    putRow(node_fields, node_field_count, scene != 0 ? &row : 0, key);
+}
+int checkNodeField(int a0, int a1, int a2)
+{
+    struct node_field *kept = findRow(node_fields, node_field_count, key, KEY2(a1, a2));
+    return kept != 0 ? kept->state : 0;
+}
 /* The core's equipment slots of a hero (the state of the slot and the item it wants): none is
  * loaded, so each reads 0 until a host puts one with putEquipItem (not part of ClientDll); a card
  * of 0 forgets them all. */
@@ -467,9 +481,26 @@ int getRuneStrengthenMaxLevel(void)
     return most;
 }
 float getRuneStrengthenMainGrowth(int a0, int a1, int a2) { return 0; }
-int getRunePropRange(int a0, int a1, float *a2, float *a3) { return 0; }
+/* No rune property's range is held: the answer is non-zero, as its callers read 0 as "found". */
+int getRunePropRange(int a0, int a1, float *a2, float *a3) { return -1; }
 float getRuneStarPropValue(int a0, int a1, int a2, int a3) { return 0; }
-int getRuneRecastCostItem(int a0, int *a1, int *a2) { return 0; }
+/* The cost of a rune's recast (by the rune's colour: the item and how many), which the core's rune
+ * tables hold: none until a host puts one with putRuneRecastCostItem (not part of ClientDll), and 0 is
+ * "found"; a negative colour forgets them all. */
+static struct rune_recast_cost { int color, item, num; } rune_recast_costs[16];
+static int rune_recast_cost_count;
+void putRuneRecastCostItem(int color, int item, int num)
+{
+    struct rune_recast_cost row = { color, item, num };
+    putRow(rune_recast_costs, rune_recast_cost_count, color >= 0 ? &row : 0, color);
+}
+int getRuneRecastCostItem(int a0, int *a1, int *a2)
+{
+    struct rune_recast_cost *kept = findRow(rune_recast_costs, rune_recast_cost_count, color, a0);
+    if (kept == 0) return -1;
+    *a1 = kept->item; *a2 = kept->num;
+    return 0;
+}
 void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5) { }
 int getLotteryCoinCardFreeNum(int a) { return 0; }
 int getLotteryCoinCardFreeCd(int a) { return 0; }
@@ -553,10 +584,37 @@ int getChallegeMaxSortRewardAll(void **a) { return 0; }
 int getChallegeEverydayRewardAll(void **a) { return 0; }
 int getChallegeAchievedAwardNum(int a) { return 0; }
 int getChallegeAchievedGuidByIndex(int a0, int a1, int *a2, int *a3) { return 0; }
-unsigned char getSceneChestState(int a0, int a1) { return 0; }
+/* The player's state of a scene's chest (by the scene's id: 1 taken), which the core learns from the
+ * server: 0 until a host puts one with putSceneChestState (not part of ClientDll); a scene of 0 forgets them all. */
+static struct scene_chest { int scene; unsigned char state; } scene_chests[64];
+static int scene_chest_count;
+void putSceneChestState(int scene, unsigned char state)
+{
+    struct scene_chest row = { scene, state };
+    putRow(scene_chests, scene_chest_count, scene != 0 ? &row : 0, scene);
+}
+unsigned char getSceneChestState(int a0, int a1)
+{
+    struct scene_chest *kept = findRow(scene_chests, scene_chest_count, scene, a1);
+    return kept != 0 ? kept->state : 0;
+}
 unsigned char getDailyResetTimes(int a0, int a1) { return 0; }
 int getPlayerBuyCurrencyTime(int a0, int a1) { return 0; }
-int getPlayerBuyCurrencyCost(int a0, int a1, int a2, int a3, unsigned char *a4) { return 0; }
+/* The price of a purchase (by its kind, as getPlayerBuyCurrencyCost's type, and the purchase's number,
+ * its is_serial: a donation's number of the day, 0 for others): 0 until a host puts one with
+ * putPlayerBuyCurrencyCost (not part of ClientDll); a negative kind forgets them all. */
+static struct buy_currency_cost { long long key; int cost; } buy_currency_costs[32];
+static int buy_currency_cost_count;
+void putPlayerBuyCurrencyCost(int type, int times, int cost)
+{
+    struct buy_currency_cost row = { KEY2(type, times), cost };
+    putRow(buy_currency_costs, buy_currency_cost_count, type >= 0 ? &row : 0, key);
+}
+int getPlayerBuyCurrencyCost(int a0, int a1, int a2, int a3, unsigned char *a4)
+{
+    struct buy_currency_cost *kept = findRow(buy_currency_costs, buy_currency_cost_count, key, KEY2(a1, a2));
+    return kept != 0 ? kept->cost : 0;
+}
 int getPlayerBuyCurrencyCostWithDiscount(int a0, int a1, int a2, int a3, unsigned char *a4, int a5, float a6) { return 0; }
 int getBuyCoinSerialTime(int a) { return 0; }
 /* How many purchases of a kind (by its VIP function type) the player may make a day: none until a host
@@ -595,25 +653,36 @@ long long getPlayerDBId(int a)
     return 0;
 }
 int getNextExpeditionFlag(int a) { return 0; }
-/* The expedition's rivals (by the node: the rival player, with no cards of his line-up), which the core
- * learns from the server: none until a host puts one with putExpeditionInfo (not part of ClientDll); a
- * node of 0 forgets them all. */
+/* The expedition's rivals (by the node: the rival player, and the cards of his line-up, up to 8), which
+ * the core learns from the server: none until a host puts one with putExpeditionInfo and his cards with
+ * putExpeditionCard (not part of ClientDll); a node of 0, or a NULL card, forgets them all. */
 #pragma pack(push, 4)
 struct expedition_info { long long db_player_id; int scene_node_id, player_level, player_vip_level, head_icon_id, frame_icon_id,
     display_card_sid, fight_ability, pro_id, wing_id, fashion_id, hair_id, hair_color, body_id, body_color, weapon_level;
     char *union_name, *player_name; unsigned char reward_state, win_flag; };
+struct card_display_info { int card_sid, fight_ability; unsigned char level, rank; int speed; unsigned char star; };
 static struct expedition { int node; struct expedition_info info; } expeditions[16];
+static struct expedition_card { long long key; struct card_display_info card; } expedition_cards[64];
 #pragma pack(pop)
-static int expedition_count;
+static int expedition_count, expedition_card_count;
 void putExpeditionInfo(int node, struct expedition_info info)
 {
     struct expedition row = { node, info };
     struct expedition *kept = putRow(expeditions, expedition_count, node != 0 ? &row : 0, node);
     if (kept != 0) keep_texts(TEXTS(&kept->info.union_name, &kept->info.player_name));
 }
+void putExpeditionCard(int node, const struct card_display_info *card)
+{
+    struct expedition_card row = { KEY2(node, card != 0 ? card->card_sid : 0) };
+    if (card != 0) row.card = *card;
+    putRow(expedition_cards, expedition_card_count, card != 0 ? &row : 0, key);
+}
 void *getExpeditionInfo(int a0, int a1, int *a2, void **a3)
 {
     struct expedition *kept = findRow(expeditions, expedition_count, node, a1);
+    *a2 = 0;
+    for (int i = 0; kept != 0 && i < expedition_card_count && *a2 < 8; i++)
+        if (expedition_cards[i].key >> 32 == a1) a3[(*a2)++] = &expedition_cards[i].card;
     return kept != 0 ? &kept->info : 0;
 }
 void *getExpeditionSelectInfo(int a0, int a1) { return 0; }

@@ -86,6 +86,21 @@ public static class CoreHost
     // The expedition's rival at that node, as getExpeditionInfo gives him.
     [DllImport("ClientDll")]
     public static extern void putExpeditionInfo(int node, GameClient.SExpeditionInfo info);
+    // A card of the expedition's rival at that node (by its sid, up to 8), as getExpeditionInfo gives his line-up.
+    [DllImport("ClientDll")]
+    public static extern void putExpeditionCard(int node, GameClient.SCardDisplayInfo card);
+    // The player's state of a scene's chest (1 taken), as getSceneChestState gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSceneChestState(int scene, byte state);
+    // A stage's entry state (0 open, FieldStatus's 3 and 5 not), as checkNodeField gives it by its scene and node.
+    [DllImport("ClientDll")]
+    public static extern void putNodeFieldState(int scene, int node, int state);
+    // The price of a purchase by its kind and number (a donation's of the day, else 0), as getPlayerBuyCurrencyCost gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerBuyCurrencyCost(int type, int times, int cost);
+    // A rune recast's cost by the rune's colour (the item and how many), as getRuneRecastCostItem gives it.
+    [DllImport("ClientDll")]
+    public static extern void putRuneRecastCostItem(int color, int item, int num);
 
     // A hero's rank-up row from that rank, as getSOfficialRankUp gives it.
     [DllImport("ClientDll")]

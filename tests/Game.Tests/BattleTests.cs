@@ -495,7 +495,7 @@ public class BattleTests : IDisposable
 
     // F1: the campaign map shows a chapter's stars as the core holds the player's record of its
     // field (101, the primary one of node 1 of the scene "1"); with all of them its chest opens to
-    // be claimed.
+    // be claimed, and once the core holds it taken it reads taken.
     [Fact]
     public void TheCampaignMapShowsAChaptersStarsAndItsChestOpensWithAllOfThem()
     {
@@ -510,17 +510,26 @@ public class BattleTests : IDisposable
         Assert.True(UICamera.Click(Active("RewardBoxPanel/Button_Get")));
         Frames(2);
         Assert.Contains("getSceneChest 1", m_sent);
+
+        CoreHost.putSceneChestState(1, 1); // the core's record of the chest taken, then its answer
+        Boot.Core<ClientImport.ThandleGetSceneChestReward>("set_handleGetSceneChestReward")(m_core.local_client_id_, 0, new IntPtr[6]);
+        Frames(5);
+        Assert.Equal("box3_1", Active("FightFieldChapterPanel/Sprite_Gift").GetComponent<UISprite>().spriteName);
+        Assert.True(UICamera.Click(Active("FightFieldChapterPanel/Sprite_Gift")));
+        Assert.Equal("宝箱已领取", Active("RewardBoxPanel/Label_Tips").GetComponent<UILabel>().text);
     }
 
-    // F10: the expedition's rival the core holds for its node shows, and his challenge goes to the
-    // line-up, which holds the heroes the core counts alive (their health put); its start asks the
-    // core for the expedition's fight.
+    // F10: the expedition's rival the core holds for its node shows, his squad his line-up's cards,
+    // and his challenge goes to the line-up, which holds the heroes the core counts alive (their
+    // health put); its start asks the core for the expedition's fight.
     [Fact]
     public void TheExpeditionsChallengeTakesTheHeroesTheCoreCountsAliveAndAsksForTheFight()
     {
         m_core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = 1001 }, game_card_ = new GameClient.SGameCard { card_sid_ = 1001, card_level_ = 1, card_star_level_ = 1 } });
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 4001, sceneName_ = "Expedition", nodeIDMax_ = 3 });
         CoreHost.putExpeditionInfo(1, new GameClient.SExpeditionInfo { playerName_ = "Cao", player_level_ = 20 });
+        CoreHost.putCardData(new GameClient.SCardData { card_sid_ = 2001, cardName_ = "Xu" });
+        CoreHost.putExpeditionCard(1, new GameClient.SCardDisplayInfo { card_sid_ = 2001, level_ = 18 });
         CoreHost.putPlayerCardDeadFlag(1001, 1, 0.5f);
         Switch(new ChangeSysPara(true, ESubSys.Expedition), 60);
         Boot.Core<ClientImport.ThandleExpedtionNode>("set_handleExpedtionNode")(m_core.local_client_id_, 1, 0);
@@ -528,6 +537,7 @@ public class BattleTests : IDisposable
         Frames(5);
         Assert.Equal("Cao", Active("Label_DefenderName").GetComponent<UILabel>().text);
         Assert.True(UICamera.Click(Active("Btn_Challenge")));
+        Assert.True(Boot.Shows("Xu") && Boot.Shows("18")); // his line-up's card, its level
         Assert.True(UICamera.Click(Active("EnemySquadDialog/Btn_Fight")));
         Frames(30);
         Assert.True(UICamera.Click(Active("HeroInList0")));

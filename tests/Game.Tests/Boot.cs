@@ -72,6 +72,11 @@ public static class Boot
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);
         putExpeditionInfo(0, default);
+        putExpeditionCard(0, null);
+        putSceneChestState(0, 0);
+        putNodeFieldState(0, 0, 0);
+        putPlayerBuyCurrencyCost(-1, 0, 0);
+        putRuneRecastCostItem(-1, 0, 0);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);
         putSkillLevelData(0, 0, null);

@@ -319,17 +319,28 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("RewardTips"));
     }
 
-    // E4: an item to be had elsewhere shows where to get it, here nowhere the core names.
+    // E4: an item to be had elsewhere shows where to get it: the stage of its drop path, which the
+    // core holds not reached, shows locked and says so.
     [Fact]
     public void E4_AnItemsSourcesShowFromTheBag()
     {
         EldaRaCore core = Lobby();
-        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips });
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 1, sceneName_ = "1", sceneTitle_ = "Chapter" });
+        CoreHost.putNodeFieldState(1, 1, (int)FieldStatus.FIELD_STATUS_UNREALIZED);
+        var paths = new System.IntPtr[10];
+        paths[0] = Boot.Native(new GameClient.SFightFieldData { field_id_ = 101, scene_data_id_ = 1, scene_node_id_ = 1, fieldName_ = "Pass" });
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, show_type_ = (byte)BagLeftPanelData.LeftBtnType.Tips, drop_path_ = paths });
         Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         Open(GameClient.ELimitSystemType.ELST_BAG);
 
         Boot.Click("Btn_Detail");
-        Assert.Equal("[e0edf3]5[85d8ff] 件", Boot.Find("ItemGetFromDialog").GetGameObjectByName("Label_ItemCount").GetComponent<UILabel>().text);
-        Assert.NotNull(Boot.Find("Label_NoGetWay"));
+        GameObject dialog = Boot.Find("ItemGetFromDialog");
+        Assert.Equal("[e0edf3]5[85d8ff] 件", dialog.GetGameObjectByName("Label_ItemCount").GetComponent<UILabel>().text);
+        Assert.Equal("Pass", Boot.Text("Label_Info1"));
+        Assert.Equal("lock", dialog.GetGameObjectByName("Sprite_Open").GetComponent<UISprite>().spriteName);
+        Assert.True(UICamera.Click(Boot.Find("Label_Info1").transform.parent.gameObject)); // the path's box
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("Dialog_NodeNotOpen")); // its message's key (Language.csv ships its header alone)
+        Assert.Equal(ESubSys.BAG, core.CurSubSys);
     }
 }

@@ -38,6 +38,7 @@ public class FamilyTests : IDisposable
         CoreHost.putFamilyTableCell(null);
         CoreHost.putFamilyPrayCell(0, null);
         CoreHost.putFamilyRankMemberNum(-1, 0, 0);
+        CoreHost.putPlayerBuyCurrencyCost(-1, 0, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -244,10 +245,16 @@ public class FamilyTests : IDisposable
         Assert.DoesNotContain(Sent(), c => c.StartsWith("familyLevUp"));
     }
 
+    // G4: the warehouse shows its chest's progress and each donation at the core's price (one short
+    // of diamonds refused), and donates.
     [Fact]
     public void G4TheWarehouseShowsTheChestsProgressAndDonates()
     {
         InFamily(5);
+        CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 2 });
+        CoreHost.putPlayerBuyCurrencyCost((int)Reward_Type.REWARD_TYPE_DONATE_COIN_INDEX, 2, 200); // the day's second donation
+        CoreHost.putPlayerBuyCurrencyCost((int)Reward_Type.REWARD_TYPE_DONATE_DIAMOND_INDEX, 2, 50);
+        m_core.player_.coin_ = 500;
         FamilyWareHouseSys.GetInstance().Enter(); // the hall's coin button and the warehouse NPC
         Frames(30);
         Assert.Equal(new[] { "familyActiveData", "familyDonateChestInfo" }, Sent());
@@ -261,8 +268,13 @@ public class FamilyTests : IDisposable
         Assert.Equal("30/100", Find("BoxValue").GetComponent<UILabel>().text);
         Assert.Equal("[e0edf3]4[-]/5", Find("Label_DonateCount").GetComponent<UILabel>().text);
 
+        Assert.Equal("200", Find("CoinDonate_Coin/Label_Coin").GetComponent<UILabel>().text);
+        Assert.Equal("[ff3a68]50[-]", Find("CoinDonate_Money/Label_Coin").GetComponent<UILabel>().text); // short of diamonds
         Click("CoinDonate_Coin/Button_Donate");
         Assert.Equal(new[] { "familyDonate 0" }, Sent());
+        Click("CoinDonate_Money/Button_Donate");
+        Assert.Equal("钻石不足", Find("TipWindowDialog/Label_Title").GetComponent<UILabel>().text);
+        Assert.Empty(Sent());
     }
 
     [Fact]

@@ -269,6 +269,7 @@ public class HeroScreensTests
     }
 
     // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
+    // Its recast shows the essence a rune of that colour costs, and refuses while it is short.
     [Fact]
     public void R2_ARuneInTheBagIsDecomposedFromTheWorkshop()
     {
@@ -280,6 +281,16 @@ public class HeroScreensTests
         Assert.True(UICamera.Click(Boot.Find("FuwenCenterInfo").GetGameObjectByName("Button_Decompose")));
         EngineLoop.RunFrames(5);
         Assert.Equal(new[] { "explodeRune 1 30001" }, Boot.Sent());
+
+        CoreHost.putRuneRecastCostItem(2, 30101, 2);
+        Boot.Core<ClientImport.ThandleRunePropAdd>("set_handleRunePropAdd")(core.local_client_id_, 30001, 0, 1, 50f); // its main property, not at its most
+        Boot.Click("Button_Recast", 15);
+        Assert.True(UICamera.Click(Boot.Find("FuwenBagInfo").GetGameObjectByName("0")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal("0/2", Boot.Text("Recast/Label_CostValue")); // the essence held and the core's cost for its colour
+        Boot.Click("Recast/Button_Recast");
+        Assert.True(Boot.Shows("符文精华不足，可以通过分解无用符文获得符文精华"));
+        Assert.Empty(Boot.Sent());
     }
 
     // A hero with stars as the core's tables know him: each equipment slot wanting an item he can
@@ -595,7 +606,8 @@ public class HeroScreensTests
         Assert.Equal(new[] { "cardOfficialRankUp 1001" }, Boot.Sent());
     }
 
-    // H2: a hero's skill shows the core's row and the cost of its slot's level, and levels up through the core.
+    // H2: a hero's skill shows the core's row and the cost of its slot's level, and levels up through the core;
+    // the skill points it then lacks show their price and are refused when short.
     [Fact]
     public void H2_AHerosSkillShowsItsCostAndLevelsUpThroughTheCore()
     {
@@ -614,6 +626,16 @@ public class HeroScreensTests
         Boot.Sent();
         Boot.Click("Button_SkillLevelUp");
         Assert.Equal(new[] { "skillLevelUp 1001 0" }, Boot.Sent());
+
+        // with no points left the level-up offers them at the core's price, refused when short of diamonds
+        CoreHost.putPlayerBuyCurrencyCost(CurrenciesHelper.SCALE_TYPE_SKILL_POINT, 0, 20);
+        core.player_.skill_Point_num_ = 0;
+        core.player_.money_ = 10;
+        Boot.Click("Button_SkillLevelUp");
+        Assert.True(Boot.Shows("[ffdc5a]20[-]"));
+        Boot.Click("TipWindowDialog/Btn_Right");
+        Assert.Equal("钻石不足", Boot.Text("TipWindowDialog/Label_Title"));
+        Assert.Empty(Boot.Sent());
     }
 
     // H7: the general's gift, his team's in the core's table, shows with the count held and is given through the core.
