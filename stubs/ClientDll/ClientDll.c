@@ -896,8 +896,6 @@ int getFamilyActivityOpen(int a0, int a1) { return a1 >= 0 && a1 < 8 ? family_ac
 int getRoundDropRewardByType(int a0, unsigned char a1, unsigned char *a2, void **a3) { return 0; }
 int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; }
 int getQQVipAwardItem(int a0, void **a1) { return 0; }
-int getSceneGameItem(int a0, void **a1) { return 0; }
-int getSceneGameReward(int a0, int a1, int a2, void **a3) { return 0; }
 /* The core's artifact (special weapon) quality rows, each costing coins (reward type 1) and an item
  * (type 4), and the player's weapon, which stands at the first row's level with its attributes 0:
  * none until a host puts a row with putWeaponQuality (not part of ClientDll); a level of -1 forgets
@@ -958,6 +956,43 @@ int getWeaponTalentItem(int a0, int a1, int a2, void **a3)
     a3[3] = &weapon_talents[a0].rows[a1 * 5 + a2];
     return 1;
 }
+/* The core's scene games (by type: its duration, its cost's currency and amount, its name, icon,
+ * text and their images, handed out as its list of values) and their rewards (by game type, player
+ * level and result, up to six, put one at a time): none is loaded until a host puts one with
+ * putSceneGameItem or putSceneGameReward (texts copied); a negative type forgets them all. */
+static struct scene_game { int type, duration, money_type, money_count; char *name, *icon, *desc, *name_img, *desc_img; } scene_games[8];
+static struct scene_game_reward { struct { int type, level, result; } key; int count; struct player_reward rewards[6]; } scene_game_rewards[32];
+static int scene_game_count, scene_game_reward_count;
+void putSceneGameItem(int type, int duration, int money_type, int money_count, char *name, char *icon, char *desc, char *name_img, char *desc_img)
+{
+    struct scene_game row = { type, duration, money_type, money_count, name, icon, desc, name_img, desc_img };
+    struct scene_game *kept = putRow(scene_games, scene_game_count, type >= 0 ? &row : 0, type);
+    if (kept != 0) keep_texts(TEXTS(&kept->name, &kept->icon, &kept->desc, &kept->name_img, &kept->desc_img));
+}
+int getSceneGameItem(int a0, void **a1)
+{
+    struct scene_game *kept = findRow(scene_games, scene_game_count, type, a0);
+    if (kept == 0) return 0;
+    void *item[] = { (void *)(long)kept->type, (void *)(long)kept->duration, (void *)(long)kept->money_type, (void *)(long)kept->money_count,
+        kept->name, kept->icon, kept->desc, kept->name_img, kept->desc_img };
+    memcpy(a1, item, sizeof item);
+    return 1;
+}
+void putSceneGameReward(int type, int level, int result, const struct player_reward *reward)
+{
+    struct scene_game_reward row = { { type, level, result } };
+    if (type < 0) { scene_game_reward_count = 0; return; }
+    struct scene_game_reward *kept = find_row(scene_game_rewards, scene_game_reward_count, sizeof row, &row.key, KEY_OF(scene_game_rewards, key));
+    if (kept == 0) kept = putRow(scene_game_rewards, scene_game_reward_count, &row, key);
+    if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
+}
+int getSceneGameReward(int a0, int a1, int a2, void **a3)
+{
+    struct scene_game_reward row = { { a0, a1, a2 } };
+    struct scene_game_reward *kept = find_row(scene_game_rewards, scene_game_reward_count, sizeof row, &row.key, KEY_OF(scene_game_rewards, key));
+    for (int i = 0; kept != 0 && i < kept->count; i++) a3[i] = &kept->rewards[i];
+    return kept != 0;
+}
 int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
 /* The core's farm lands (by the player's database id and the land's id): none is loaded until a host
  * puts one with putFarmInfo (not part of ClientDll); NULL forgets them all. */
@@ -981,7 +1016,25 @@ int getFarmInfo(int a0, int *a1, void **a2)
 int getStealLog(int a0, int *a1, void **a2) { return 0; }
 int getMuckLog(int a0, int *a1, void **a2) { return 0; }
 int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
-void *getFarmBufferTable(int a) { return 0; }
+/* The core's farm buffs (by id: name, effect, time, cost, text and rewards as the host points at them):
+ * none is loaded until a host puts one with putFarmBufferTable (texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct farm_buffer { char *name; int effect; long long time; int cost; char *des; void *rewards[10]; };
+#pragma pack(pop)
+static struct farm_buffer_row { struct farm_buffer buffer; int id; } farm_buffers[8];
+static int farm_buffer_count;
+void putFarmBufferTable(int id, const struct farm_buffer *buffer)
+{
+    struct farm_buffer_row row = { .id = id };
+    if (buffer != 0) row.buffer = *buffer;
+    struct farm_buffer_row *kept = putRow(farm_buffers, farm_buffer_count, buffer != 0 ? &row : 0, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->buffer.name, &kept->buffer.des));
+}
+void *getFarmBufferTable(int a)
+{
+    struct farm_buffer_row *kept = findRow(farm_buffers, farm_buffer_count, id, a);
+    return kept != 0 ? &kept->buffer : 0;
+}
 float getEnhanceParama(int a0, unsigned char a1) { return 0; }
 int getWeaponTalentLevelAttr(int a0, int a1, void **a2)
 {
@@ -1134,15 +1187,68 @@ int getFarmPlantsSize(void) { return farm_plant_count; }
 int getCurFightingStatus(int a) { return 0; }
 int getSouthArmyForm(int a) { return 0; }
 float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3) { return 0; }
-float getSouthCardHPRate(int a0, int a1, int a2) { return 0; }
+/* The player's heroes' health in the barbarian invasion (by the card and the camp asked for, a share of
+ * their most; 0 is dead): 0 until a host puts one with putSouthCardHPRate; a card of 0 forgets them all. */
+static struct card_health south_card_healths[64];
+static int south_card_health_count;
+void putSouthCardHPRate(int card, int crop, float rate)
+{
+    struct card_health row = { KEY2(card, crop), rate };
+    putRow(south_card_healths, south_card_health_count, card != 0 ? &row : 0, key);
+}
+float getSouthCardHPRate(int a0, int a1, int a2)
+{
+    struct card_health *kept = findRow(south_card_healths, south_card_health_count, key, KEY2(a1, a2));
+    return kept != 0 ? kept->rate : 0;
+}
 void *getSouthSecretRandom(int a) { return 0; }
 void *getSouthArchData(int a0, int a1) { return 0; }
 void *getSouthAchmentData(int a) { return 0; }
 int getSouthAchmentSize(void) { return 0; }
-void *getSouthAttackData(int a) { return 0; }
-int getSouthAttackSize(void) { return 0; }
-void *getSouthData(int a0, int a1) { return 0; }
-void *getSouthTrunkData(int a0, int a1) { return 0; }
+/* The core's barbarian invasion: its cities (by id: their fields, model, name, texts, reward id), the
+ * state of each battle (by its field: 0 not open, 1 current, 2 passed, 3 open; its replay) and a city's
+ * first kill (by the city's id): none is loaded until a host puts one with putSouthAttackData,
+ * putSouthData or putSouthTrunkData (texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct south_attack { int field_ids[10], id; char *model_name, *name, *des, *content; int reward_id; };
+struct south_data { int state; char *replay; };
+struct south_trunk_data { char *first_blood; };
+#pragma pack(pop)
+static struct south_battle { struct south_data data; int field; } south_battles[64];
+static struct south_trunk { struct south_trunk_data data; int city; } south_trunks[16];
+static struct south_attack south_attacks[16];
+static int south_attack_count, south_battle_count, south_trunk_count;
+void putSouthAttackData(const struct south_attack *city)
+{
+    struct south_attack *kept = putRow(south_attacks, south_attack_count, city, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->model_name, &kept->name, &kept->des, &kept->content));
+}
+void *getSouthAttackData(int a) { return findRow(south_attacks, south_attack_count, id, a); }
+int getSouthAttackSize(void) { return south_attack_count; }
+void putSouthData(int field, const struct south_data *data)
+{
+    struct south_battle row = { .field = field };
+    if (data != 0) row.data = *data;
+    struct south_battle *kept = putRow(south_battles, south_battle_count, data != 0 ? &row : 0, field);
+    if (kept != 0) keep_texts(TEXTS(&kept->data.replay));
+}
+void *getSouthData(int a0, int a1)
+{
+    struct south_battle *kept = findRow(south_battles, south_battle_count, field, a1);
+    return kept != 0 ? &kept->data : 0;
+}
+void putSouthTrunkData(int city, const struct south_trunk_data *data)
+{
+    struct south_trunk row = { .city = city };
+    if (data != 0) row.data = *data;
+    struct south_trunk *kept = putRow(south_trunks, south_trunk_count, data != 0 ? &row : 0, city);
+    if (kept != 0) keep_texts(TEXTS(&kept->data.first_blood));
+}
+void *getSouthTrunkData(int a0, int a1)
+{
+    struct south_trunk *kept = findRow(south_trunks, south_trunk_count, city, a1);
+    return kept != 0 ? &kept->data : 0;
+}
 void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
 int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
 int getSouthAttackRewardSize(void) { return 0; }
@@ -1232,7 +1338,20 @@ int getTravelChinaItemsInfo(int a0, void **a1)
     for (int i = 0; i < travel_china_square_count; i++) if (travel_china_squares[i].key >> 32 == a0) a1[n++] = &travel_china_squares[i].item;
     return n;
 }
-int getTravelChinaDataInfo(void **a) { return 0; }
+/* The dice board's round record (the three-round prize's rewards, as the host points at them), which
+ * the core learns from the server: none until a host puts it with putTravelChinaDataInfo; NULL forgets it. */
+static struct travel_china_data_info { void *player_rewards[10]; } travel_china_data_info;
+static int travel_china_data_info_set;
+void putTravelChinaDataInfo(const struct travel_china_data_info *info)
+{
+    travel_china_data_info_set = info != 0;
+    if (info != 0) travel_china_data_info = *info;
+}
+int getTravelChinaDataInfo(void **a)
+{
+    a[0] = travel_china_data_info_set ? &travel_china_data_info : 0;
+    return travel_china_data_info_set;
+}
 /* The player's zero-profit flag and its end, which the core holds for the player: 0 unless a host
  * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */
 int getIDIPZeroProfitFlag(int a) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }

@@ -71,6 +71,34 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFarmPlantsData(GameClient.FarmData plant);
 
+    // A farm buff (by its id), as getFarmBufferTable gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFarmBufferTable(int id, GameClient.SFarmBuffer buffer);
+
+    // A scene game (by its type: duration, cost's currency and amount, name, icon, text and their images), as getSceneGameItem gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSceneGameItem(int type, int duration, int moneyType, int moneyCount, string name, string icon, string desc, string nameImg, string descImg);
+
+    // A reward of a scene game's result at a player level, after its others, as getSceneGameReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putSceneGameReward(int type, int level, int result, GameClient.PlayerReward reward);
+
+    // A city of the barbarian invasion (by its id), as getSouthAttackData gives it (getSouthAttackSize counts them).
+    [DllImport("ClientDll")]
+    public static extern void putSouthAttackData(GameClient.SSouthAttack city);
+
+    // The state of a battle of the invasion (by its field's id), as getSouthData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthData(int field, GameClient.SouthData data);
+
+    // The first kill of a city of the invasion (by the city's id), as getSouthTrunkData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthTrunkData(int city, GameClient.SouthTrunkData data);
+
+    // A hero's health in the invasion (by the camp asked for, 0 there), a share of his most (0 dead), as getSouthCardHPRate gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthCardHPRate(int card, int crop, float rate);
+
     // A field's units, the player's side and the other (card sids, 0 an empty place), as getFieldUnits gives them.
     [DllImport("ClientDll")]
     public static extern void putFieldUnits(int field, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] own, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] other);
@@ -307,6 +335,10 @@ public static class CoreHost
     // A daily discount offer, as getSDailyDiscountDetailItem gives it by its item id.
     [DllImport("ClientDll")]
     public static extern void putDailyDiscountDetailItem(GameClient.SDailyDiscountDetailItem item);
+
+    // The dice board's round record (the three-round prize's rewards), as getTravelChinaDataInfo gives it.
+    [DllImport("ClientDll")]
+    public static extern void putTravelChinaDataInfo(GameClient.STravelChinaDataInfo info);
 
     // A square of the dice board in a round, as getTravelChinaItemsInfo lists the round's (in the order put, by its index).
     [DllImport("ClientDll")]

@@ -35,9 +35,10 @@ namespace UnityEngine
 
         // The camera drawing at the moment: none, since nothing is drawn.
         public static Camera current { get { return null; } }
+        // The camera tagged MainCamera; on a level not in the repository, the "Main Camera" it hands out, as a scene's is tagged.
         public static Camera main
         {
-            get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); }
+            get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? EngineLoop.s_roots.LastOrDefault(r => r.m_level && r.Live)?.transform.FindPath("Main Camera", true)?.gameObject.GetComponent<Camera>(); }
         }
         public static Camera[] allCameras
         {

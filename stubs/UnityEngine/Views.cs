@@ -3,7 +3,8 @@
 // (childCount, GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such
 // a prefab or level, the children of its nodes that the code counts (the format is at the top of that
 // file), and a placeholder made for that prefab or level gets them, as blank placeholders (real
-// children, kept by Instantiate as it copies the hierarchy), and a node's layer where the code checks it (@LAYER).
+// children, kept by Instantiate as it copies the hierarchy), a node's layer where the code checks it (@LAYER),
+// and a component its art holds where the code looks up an abstract kind of it (+TYPE, a tween).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,6 +28,7 @@ namespace UnityEngine
                     foreach (string child in line.Skip(2).SelectMany(Expand))
                     {
                         if (child.StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(child.Substring(1));
+                        else if (child.StartsWith("+")) parent.gameObject.AddComponent(System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(child.Substring(1))).First(t => t != null));
                         else Child(parent, child);
                     }
                 }

@@ -168,10 +168,17 @@ public class BattleTests : IDisposable
     }
 
     // N10: the campaign map asks for the scene events; the core's list (two games, 2 and 3 of
-    // them, after no new one) shows their count on its button, which lists each game that often.
+    // them, after no new one) shows their count on its button, which lists each game that often,
+    // named by the core's table with its rewards; a guess cup's Go starts it, the chosen cup goes to
+    // the core, and its answer shows the won reward under the cup and on the reward screen.
     [Fact]
     public void TheCampaignMapOpensOnItsChaptersAndListsTheCoresSceneEvents()
     {
+        int level = m_core.player_.player_level_;
+        CoreHost.putSceneGameItem(1, 30, 0, 10, "Roshambo", "", "Rock beats scissors", "", "");
+        CoreHost.putSceneGameItem(2, 30, 0, 20, "Guess cup", "", "Find the ball", "", "");
+        foreach (int coins in new[] { 300, 200, 100 }) CoreHost.putSceneGameReward(2, level, 2, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = coins });
+        CoreHost.putSceneGameReward(2, level, 1, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 300 });
         Switch(new SceneSysPara(true));
         Assert.Equal(ESubSys.FightFieldMapSys, m_core.CurSubSys);
         Assert.NotNull(Active("FightFieldChapterPanel"));
@@ -186,7 +193,23 @@ public class BattleTests : IDisposable
         Frames(5);
         Assert.Equal("5", Active("Btn_EventList/Label").GetComponent<UILabel>().text);
         Boot.Click("Btn_EventList");
-        Assert.Equal(5, Names("EventListPanel/Grid").Count);
+        List<Transform> rows = Active("EventListPanel/Grid").transform.Cast<Transform>().ToList();
+        Assert.Equal(new[] { "Roshambo", "Roshambo", "Guess cup", "Guess cup", "Guess cup" }, rows.Select(row => row.Find("TitleLabel").GetComponent<UILabel>().text));
+        Assert.Equal("200", rows[4].Find("Items/Item1/Label_ItemCount").GetComponent<UILabel>().text);
+
+        Assert.True(UICamera.Click(rows[4].Find("Btn_GO").gameObject));
+        Frames(30);
+        Boot.Click("Cup2");
+        Boot.Click("Btn_OK");
+        Frames(1);
+        Assert.Contains("sceneEventGame 2 0 1", m_sent);
+        // the ball under the second cup (1): the first reward (0)
+        objs = new IntPtr[30];
+        for (int i = 0; i < 3; i++) objs[i] = Boot.Native(new GameClient.SIntObj { m_data = new[] { 2, 1, 0 }[i] });
+        Boot.Core<ClientImport.ThandleCommonMessage>("set_handleCommonMessage")(m_core.local_client_id_, (int)GameClient.EDll2CS.EDll2CS_SceneGameResult, 3, objs);
+        Frames(60);
+        Assert.Equal("300", Active("RewardShow/Item1/Label_ItemCount").GetComponent<UILabel>().text);
+        Assert.Equal("300", Active("MiniGameRewardUI/Grid/Item0/Label_ItemCount").GetComponent<UILabel>().text);
     }
 
     // The elite campaign, from the lobby's PvE list, opens on the elite map's chapter; the normal

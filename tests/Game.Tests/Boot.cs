@@ -61,6 +61,7 @@ public static class Boot
         putDailyDiscountDayItem(null);
         putDailyDiscountDetailItem(null);
         putTravelChinaItem(0, null);
+        putTravelChinaDataInfo(null);
         putSignInData(0, null);
         putActivityItem(null);
         putPvpMatch(null, 0, 0);
@@ -68,6 +69,13 @@ public static class Boot
         putFarmInfo(0, null);
         putFarmConfigData(0, null);
         putFarmPlantsData(null);
+        putFarmBufferTable(0, null);
+        putSceneGameItem(-1, 0, 0, 0, null, null, null, null, null);
+        putSceneGameReward(-1, 0, 0, null);
+        putSouthAttackData(null);
+        putSouthData(0, null);
+        putSouthTrunkData(0, null);
+        putSouthCardHPRate(0, 0, 0);
         putFieldUnits(0, null, null);
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);

@@ -38,6 +38,10 @@ public class FamilyTests : IDisposable
         CoreHost.putFamilyTableCell(null);
         CoreHost.putFamilyPrayCell(0, null);
         CoreHost.putFamilyRankMemberNum(-1, 0, 0);
+        CoreHost.putSouthAttackData(null);
+        CoreHost.putSouthData(0, null);
+        CoreHost.putSouthTrunkData(0, null);
+        CoreHost.putSouthCardHPRate(0, 0, 0);
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
@@ -441,20 +445,45 @@ public class FamilyTests : IDisposable
         Boot.RunUntil(() => core.CurSubSys == ESubSys.FIELD);
     }
 
+    // G9: the invasion's map shows the core's cities (the first's two battles, one passed and one open,
+    // and its first kill); a touched city shows its panel, whose dispatch leads through the line-up
+    // (the leader in health) back to the map, which sends the fight for that city.
     [Fact]
     public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
-        InFamily(5);
+        EldaRaCore core = InTheLobbyInAFamily();
+        int[] fields = new int[10];
+        fields[0] = 601;
+        fields[1] = 602;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 1, m_nFieldID = fields, m_pName = "Jianning", m_pDes = "Rebels", m_pContent = "Hold", m_pModelName = "Npc_Nanman" });
+        CoreHost.putSouthData(601, new GameClient.SouthData { m_ucState = 2 });
+        CoreHost.putSouthData(602, new GameClient.SouthData { m_ucState = 3 });
+        CoreHost.putSouthTrunkData(1, new GameClient.SouthTrunkData { m_pFirstBoold = "Zhao" });
+        int leader = core.getPlayerCardSid();
+        core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
+        CoreHost.putSouthCardHPRate(leader, 0, 1);
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH))); // the South NPC's dialog
-        Frames(60);
-        Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
+        EngineLoop.RunFrames(60);
+        Assert.Equal(ESubSys.Barbarianbreakout, core.CurSubSys);
+        Assert.Equal(new[] { "Zhao", "1 /2" }, Texts("Citys/City1"));
+        Boot.Sent();
 
-        Click("Btn_MemberPlan");
-        Assert.Equal(new[] { "southMemberRate" }, Sent());
+        Boot.Click("Btn_MemberPlan");
+        Assert.Equal(new[] { "southMemberRate" }, Boot.Sent());
         Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "RewardPanel");
-        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(m_core.local_client_id_, 0); // the members' progress
-        Frames(30);
+        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(core.local_client_id_, 0); // the members' progress
+        EngineLoop.RunFrames(30);
         Assert.NotNull(Find("BarbarianbreakoutSys/RewardPanel"));
+
+        Assert.True(UICamera.Tap(Find("CityPoint1")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Jianning", Texts("CityInfoPanel")[0]);
+        Boot.Click("Btn_Go", 30);
+        Assert.Equal(ESubSys.FORMATION, core.CurSubSys);
+        Boot.Click("Button_UpDown");
+        Boot.Click("FormationSys_New/Button", 60);
+        Assert.Equal(ESubSys.Barbarianbreakout, core.CurSubSys);
+        Assert.Contains("southAttackFight 1", Boot.Sent());
     }
 
     [Fact]

@@ -284,12 +284,18 @@ public class MiniGamesTests : IDisposable
     // left and the rounds; a throw asks the core, whose answer walks the player's figure the thrown
     // number of squares to the square's reward (the core's squares of the round); with the reward
     // taken the npc throws and the next throw asks the core again; a throw the core refuses moves nothing.
+    // A throw to the last square wins: confirmed, the three-round prize shows the core's round
+    // rewards, the board is asked for its state and the figure stands on square 1 again; a chosen
+    // prize asks the core, whose answer shows that reward.
     [Fact]
     public void TheDiceBoardWalksTheThrownSquaresToTheSquaresRewardAndThrowsAgain()
     {
         for (int i = 1; i <= 8; i++) CoreHost.putTravelChinaItem(1, new CTravelChinaItems { index_ = i, player_rewards_ = new IntPtr[10] });
         IntPtr[] gold = new IntPtr[10];
         gold[0] = Native(new PlayerReward { reward_type_ = 1, reward_count_ = 50 });
+        IntPtr[] prizes = new IntPtr[10];
+        for (int i = 0; i < 5; i++) prizes[i] = Native(new PlayerReward { reward_type_ = 1, reward_count_ = 1000 * (i + 1) });
+        CoreHost.putTravelChinaDataInfo(new STravelChinaDataInfo { player_rewards_ = prizes });
         CoreHost.putTravelChinaItem(1, new CTravelChinaItems { type_ = (int)ETravelChinaItemsType.ETCIT_Lucky, index_ = 7, sign_ = 1, player_rewards_ = gold });
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_TRAVEL_IN_CHINA));
         Frames();
@@ -321,6 +327,20 @@ public class MiniGamesTests : IDisposable
         Frames(300);
         Assert.True(Shows("游历次数不足"));
         Assert.Equal(new Vector3(7, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+
+        Click("Button_ThrowDice");
+        TravelAnswer(0, 1, 7, 2);
+        Frames(300);
+        Click("ResultWinBox/Offset/BG");
+        Frames(120);
+        Assert.Equal("5000", Label("Button_ForGift/Label"));
+        Assert.Contains("rollTravelChinaDice 0 0", Sent());
+        Assert.Equal(new Vector3(1, 0, 0), Find("TravelInChina_Player(Clone)").transform.position);
+        Click("Button_ForDiamond");
+        Assert.Contains("chooseTravelChinaRewards 1", Sent());
+        Core<ClientImport.ThandleChooseTravelChinaRewards>("set_handleChooseTravelChinaRewards")(m_core.local_client_id_, 0, 1, 1);
+        Frames();
+        Assert.Equal("2000", Label("Label_ItemCount"));
     }
 
     // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
@@ -398,10 +418,14 @@ public class MiniGamesTests : IDisposable
 
     // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own
     // and the core's lands; a touch on a ripe land opens its harvest, whose confirmation asks the
-    // core to reap it, and one on a land the core holds none of tells its opening condition.
+    // core to reap it, and one on a land the core holds none of tells its opening condition; the
+    // buff button shows the core's buff (its price and reward) and buys it.
     [Fact]
     public void TheLandAreaShowsThePlayersLandsAndATouchHarvestsOrTellsTheCondition()
     {
+        IntPtr[] coins = new IntPtr[10];
+        coins[0] = Native(new PlayerReward { reward_type_ = 1, reward_count_ = 100 });
+        CoreHost.putFarmBufferTable(1, new SFarmBuffer { m_pBufferName = "Harvest", m_nCost = 50, m_pBufferDes = "Faster", reward_ = coins });
         CoreHost.putFarmPlantsData(new FarmData { m_nID = 1, m_pPlantsName = "Wheat", m_nOutputPerSeed = 5, m_nSeedNo = 2, m_PlantState = 1 });
         CoreHost.putFarmInfo(0, new FarmDataInfo { m_ucID = 1, m_ucPlantID = 1 });
         CoreHost.putFarmConfigData(2, new SFarmConfig { m_nCondition1 = 1, m_nCondition2 = 30 });
@@ -420,6 +444,12 @@ public class MiniGamesTests : IDisposable
         Assert.True(UICamera.Tap(Find("Land1/Collider")));
         Frames();
         Assert.True(Shows("主角达到30级开启"));
+
+        Click("Button_Buff");
+        Assert.Equal("50", Label("PersonalBuffPanel/Label_Cost"));
+        Assert.Equal("100", Label("PersonalBuffPanel/ItemList/RewardItemPrefab/Label_ItemCount"));
+        Click("Btn_Open");
+        Assert.Contains("buyFarmBuff 1", Sent());
     }
 
     // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
