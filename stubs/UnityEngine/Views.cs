@@ -3,7 +3,8 @@
 // (childCount, GetChild(i), a grid's items) would get none; Data/Resources/Views.txt names, for such
 // a prefab or level, the children of its nodes that the code counts (the format is at the top of that
 // file), and a placeholder made for that prefab or level gets them, as blank placeholders (real
-// children, kept by Instantiate as it copies the hierarchy), and a node's layer where the code checks it (@LAYER).
+// children, kept by Instantiate as it copies the hierarchy, each at a place of its own), and a node's layer
+// where the code checks it (@LAYER).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -24,10 +25,11 @@ namespace UnityEngine
                 foreach (string node in Expand(line[1]))
                 {
                     Transform parent = node == "." ? prefab.transform : Child(prefab.transform, node);
-                    foreach (string child in line.Skip(2).SelectMany(Expand))
+                    string[] children = line.Skip(2).SelectMany(Expand).ToArray();
+                    for (int k = 0; k < children.Length; k++)
                     {
-                        if (child.StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(child.Substring(1));
-                        else Child(parent, child);
+                        if (children[k].StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(children[k].Substring(1));
+                        else Child(parent, children[k]).localPosition = Apart(k, children.Length);
                     }
                 }
         }
@@ -55,6 +57,18 @@ namespace UnityEngine
             int from = int.Parse(m.Groups[1].Value), to = int.Parse(m.Groups[2].Value);
             return Enumerable.Range(from, to - from + 1)
                 .SelectMany(i => Expand(token.Substring(0, m.Index) + i + token.Substring(m.Index + m.Length)));
+        }
+
+        // A line's children stand apart, each at a place of its own (their art's places are not here): in a
+        // row across, Spacing in front of their node (where a camera on the node looks), Spacing apart in
+        // their order and centred on it, so a touch, and the player's figure walking there, reaches the one
+        // named (a family chest's box is 6 wide, BoxItem.cs:31; the family level's statue, alone in its
+        // line, stands between the middle two of its chests).
+        const float Spacing = 10f;
+
+        static Vector3 Apart(int k, int n)
+        {
+            return new Vector3((k - (n - 1) / 2f) * Spacing, 0f, Spacing);
         }
 
         // The node at that path under parent, each missing part made a blank placeholder child.

@@ -255,11 +255,19 @@ public class FamilyTests : IDisposable
         Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
             Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 300 }),
             Native(new GameClient.SFamilyPlayer_Active { last_save_ = 1, get_chest_reward = new int[10], donate_times_ = 1 }));
+        var rewards = new IntPtr[20]; // the chests' rewards in turn, as many a chest as its count
+        rewards[0] = Native(new GameClient.PlayerReward { reward_type_ = (int)GameClient.ERewardType.ERewardType_Coin, reward_count_ = 100 });
+        rewards[1] = Native(new GameClient.PlayerReward { reward_type_ = (int)GameClient.ERewardType.ERewardType_Money, reward_count_ = 20 });
+        rewards[2] = Native(new GameClient.PlayerReward { reward_type_ = (int)GameClient.ERewardType.ERewardType_Coin, reward_count_ = 500 });
         Core<ClientImport.ThandleDonateChestInfo>("set_handleDonateChestInfo")(m_core.local_client_id_, 0, 100, 30, 3,
-            new[] { 20, 50, 100, 0, 0, 0, 0, 0, 0, 0 }, 3, new[] { 1, 1, 1, 0, 0, 0, 0, 0, 0, 0 }, 0, new IntPtr[20]);
+            new[] { 20, 50, 100, 0, 0, 0, 0, 0, 0, 0 }, 3, new[] { 1, 2, 0, 0, 0, 0, 0, 0, 0, 0 }, 3, rewards);
         Frames(30);
         Assert.Equal("30/100", Find("BoxValue").GetComponent<UILabel>().text);
         Assert.Equal("[e0edf3]4[-]/5", Find("Label_DonateCount").GetComponent<UILabel>().text);
+
+        Click("Node1/Box"); // the second chest, 20 short of its 50: its rewards previewed
+        Assert.Equal(new[] { "20", "500", "20积分" }, Texts("TimeGodRewardsPanel"));
+        Assert.Empty(Sent());
 
         Click("CoinDonate_Coin/Button_Donate");
         Assert.Equal(new[] { "familyDonate 0" }, Sent());
@@ -317,25 +325,24 @@ public class FamilyTests : IDisposable
     [Fact]
     public void G7TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
     {
-        InFamily(5);
-        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2); // the god's NPC dialog
-        Frames(5);
-        Assert.Contains("活动已结束", Texts());
-        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+        EldaRaCore core = InTheBlessing();
+        CoreHost.putFamilyActivityOpen(1, 0); // the blessing ends as the player walks to the statue
+        Bless(2);
+        Assert.True(Boot.Shows("活动已结束"));
+        Assert.Contains("familyGodBlessReq 2", Boot.Sent());
 
-        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(m_core.local_client_id_, 1, 10, 0, 500, 0, new IntPtr[10]);
-        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
-        Frames(5);
-        Assert.Contains("挑战战神冷却时间5秒", Texts());
-        Assert.Empty(Sent());
-        Frames(150);
-        FamilyGodBlessSys.GetInstance().onClickHandleBtn(2);
-        Frames(5);
-        Assert.Equal(new[] { "familyGodBlessReq 2" }, Sent());
+        CoreHost.putFamilyActivityOpen(1, 1);
+        Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 0, 500, 0, new IntPtr[10]);
+        Bless(2);
+        Assert.True(Boot.Shows("挑战战神冷却时间5秒"));
+        Assert.DoesNotContain("familyGodBlessReq 2", Boot.Sent());
+        EngineLoop.RunFrames(150);
+        Bless(2);
+        Assert.Contains("familyGodBlessReq 2", Boot.Sent());
 
-        Core<ClientImport.ThandleFamilyChestReward>("set_handleFamilyChestReward")(m_core.local_client_id_, (int)GameClient.EOperateBlessChestRet.FAMILY_ACTIVE_CHEST_GETED, 0, new IntPtr[10]);
-        Frames(5);
-        Assert.Contains("宝箱已经打开过，将好运留给其他团员吧。", Texts());
+        Core<ClientImport.ThandleFamilyChestReward>("set_handleFamilyChestReward")(core.local_client_id_, (int)GameClient.EOperateBlessChestRet.FAMILY_ACTIVE_CHEST_GETED, 0, new IntPtr[10]);
+        EngineLoop.RunFrames(5);
+        Assert.True(Boot.Shows("宝箱已经打开过，将好运留给其他团员吧。"));
     }
 
     [Fact]
@@ -377,30 +384,48 @@ public class FamilyTests : IDisposable
         return sent;
     }
 
-    [Fact]
-    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    // The lobby's blessing button (shown while the blessing is on) leads to the family level, where
+    // the blessing is entered when the core says it is on.
+    EldaRaCore InTheBlessing()
     {
         EldaRaCore core = InTheLobbyInAFamily(1);
-        Boot.Click("Button_FamilyGodBless"); // shown while the blessing is on
+        Boot.Click("Button_FamilyGodBless");
         Assert.Equal(LevelIdx.FAMILY, LobbySceneMgr.m_curIdx);
         Assert.DoesNotContain("familyEnterActive 2", SentUntil("familyEnterActive 1"));
         Core<ClientImport.ThandleFamilyEnterActive>("set_handleFamilyEnterActive")(core.local_client_id_, 0, 1);
         EngineLoop.RunFrames(5);
+        return core;
+    }
+
+    // The god's statue touched: the player's figure walks to it (its place reported to the core),
+    // and its dialog's button of that blessing is clicked.
+    static void Bless(int type)
+    {
+        Assert.True(UICamera.Tap(Boot.Find("Npc_Home_Statue")));
+        Boot.RunUntil(() => Boot.Find("ButtonPanel/Button" + type) != null);
+        Boot.Click("ButtonPanel/Button" + type);
+    }
+
+    [Fact]
+    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    {
+        EldaRaCore core = InTheBlessing();
         Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
 
-        // a chest on the scene's first spawn point, found by walking to it
+        // chests on the scene's first two spawn points, each opened by walking to it
         var chests = new IntPtr[10];
         chests[0] = Native(new GameClient.SFamily_ChestInfo { chest_id = 9 });
-        Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 1, chests);
+        chests[1] = Native(new GameClient.SFamily_ChestInfo { chest_id = 10, pos_id = 1 });
+        Core<ClientImport.ThandleFamilyFreshChests>("set_handleFamilyFreshChests")(core.local_client_id_, 2, chests);
         Core<ClientImport.ThandleFamilyBlesssPlayerInfo>("set_handleFamilyBlessPlayerInfo")(core.local_client_id_, 0, 0, new int[10], 1, 1, 1, true);
         EngineLoop.RunFrames(5);
+        Assert.True(UICamera.Tap(Boot.Find("BlessBox_10")));
+        Assert.DoesNotContain("familyBlessChest 9", SentUntil("familyBlessChest 10"));
         Assert.True(UICamera.Tap(Boot.Find("BlessBox_9")));
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyBlessChest 9" }, Boot.Sent());
+        Assert.DoesNotContain("familyBlessChest 10", SentUntil("familyBlessChest 9"));
 
-        FamilyGodBlessSys.GetInstance().onClickHandleBtn(1); // the god's NPC dialog
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyGodBlessReq 1" }, Boot.Sent());
+        Bless(1);
+        Assert.Contains("familyGodBlessReq 1", Boot.Sent());
         Core<ClientImport.ThandleFamilyStartBless>("set_handleFamilyStartBless")(core.local_client_id_, 1, 10, 1, 500, 0, new IntPtr[10]);
         EngineLoop.RunFrames(30);
         Assert.Equal("10", Boot.Find("Label_PlayerLevel").GetComponent<UILabel>().text);
@@ -426,8 +451,7 @@ public class FamilyTests : IDisposable
         Core<ClientImport.ThandleRobberInfo>("set_handleRobberInfo")(core.local_client_id_, 0, 1, 1, robbers);
         EngineLoop.RunFrames(5);
         Assert.True(UICamera.Tap(Boot.Find("Robber3"))); // touched, and reached by the player's figure
-        EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "familyReqFightRobber 3" }, Boot.Sent());
+        Assert.Equal(new[] { "familyReqFightRobber 3" }, SentUntil("familyReqFightRobber 3"));
         // the player's own hero in the bag
         int leader = core.getPlayerCardSid();
         core.card_bag_.addGameCard(new GameCard { card_data_ = new GameClient.SCardData { card_sid_ = leader }, game_card_ = new GameClient.SGameCard { card_sid_ = leader, card_level_ = 1, card_star_level_ = 1 } });
@@ -624,7 +648,8 @@ public class FamilyTests : IDisposable
     }
 
     // G3: the leader raises the chamber at the costs of the level's row (put as Player puts it),
-    // shown against the family's coin and stone; the confirmation sends the level-up.
+    // shown against the family's coin and stone; the confirmation sends the level-up, whose result
+    // shows when the core answers.
     [Fact]
     public void G3TheLeaderRaisesTheChamberAtTheCostsOfItsLevelsRow()
     {
@@ -645,6 +670,9 @@ public class FamilyTests : IDisposable
         Assert.Equal("200", Find("Dialog/Label_HuFu").GetComponent<UILabel>().text);
         Click("Button_Submit");
         Assert.Equal(new[] { "familyLevUp 0" }, Sent());
+        Core<ClientImport.ThandleFamilyLevUpRsp>("set_handleFamilyLevUpRsp")(m_core.local_client_id_, 0, 0, 3);
+        Frames(30);
+        Assert.Equal(new[] { "1级", "2级" }, Texts("BuildUpParticle"));
     }
 
     // G6: the prayer's row of the prayer building's level (put as Player puts it) fills the prayer
