@@ -4,6 +4,7 @@
 // a prefab or level, the children of its nodes that the code counts (the format is at the top of that
 // file), and a placeholder made for that prefab or level gets them, as blank placeholders (real
 // children, kept by Instantiate as it copies the hierarchy), and a node's layer where the code checks it (@LAYER).
+// A node's Animation gets the blank clips that its view names, where the code counts them (~CLIP).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -26,7 +27,8 @@ namespace UnityEngine
                     Transform parent = node == "." ? prefab.transform : Child(prefab.transform, node);
                     foreach (string child in line.Skip(2).SelectMany(Expand))
                     {
-                        if (child.StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(child.Substring(1));
+                        if (child.StartsWith("~")) parent.gameObject.GetComponent<Animation>().AddClip(new AnimationClip { name = child.Substring(1) }, child.Substring(1));
+                        else if (child.StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(child.Substring(1));
                         else Child(parent, child);
                     }
                 }

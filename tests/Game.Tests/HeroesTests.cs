@@ -395,6 +395,24 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petStarUp 70" }, Boot.Sent());
     }
 
+    // P1: the feeding tab's slot of a pet exp item the bag holds (with the core's row of the pet's
+    // level), held down, feeds it to the pet.
+    [Fact]
+    public void P1_APetExpItemHeldOnTheFeedingTabIsFedToThePet()
+    {
+        PetInfo(() =>
+        {
+            CoreHost.putPetExpData(4, new GameClient.SPetExpData { next_exp_ = 100 });
+            CoreHost.putItemData(new GameClient.SItemData { item_sid_ = GameClient.LOWER_PET_EXP_DAN });
+            Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(GameClient.game_client_.local_client_id_, 9, GameClient.LOWER_PET_EXP_DAN, 3);
+        });
+        Boot.Click("InfoStrengthen");
+        Assert.True(UICamera.Press(Boot.Find("PetInfo_Strengthen/Items/Item0")));
+        EngineLoop.RunFrames(2);
+        UICamera.Release();
+        Assert.Equal(new[] { "useItem 30055 1 1 70" }, Boot.Sent());
+    }
+
     // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
     [Fact]
     public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()

@@ -69,6 +69,11 @@ public class PvpTests
         Assert.Null(Boot.Find("LoadingSystem"));
         Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
         Assert.Equal("1234", Boot.Find("0").transform.Find("SpriteLabel_BattleValue").GetComponent<UILabel>().text);
+        // a list of four: one on each of the ladder's stands
+        var four = new[] { "Cao", "Sun", "Ma", "Zhang" }.Select((name, i) => new GameClient.SChallegeInfo { db_player_id_ = 9 + i, sort_index_ = 1 + i, playerName_ = name }).ToList();
+        core.handleRankedArenaChallengeList(four, four.ToDictionary(c => c.db_player_id_, c => new Dictionary<int, ChallegeCardInfo>()));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "Cao", "Sun", "Ma", "Zhang" }, new[] { "0", "1", "2", "3" }.Select(box => Boot.Find(box)?.transform.Find("Label_PlayerName").GetComponent<UILabel>().text));
 
         // the core reports no attempts left: the challenge is not sent, buying one is offered
         Boot.Click("Btn_Attack");
@@ -230,6 +235,7 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2, win_count_ = 1 }); // the player's record in it
 
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
@@ -237,6 +243,15 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
         Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
         Boot.Sent();
+        // its board: the core's rows and the player's own, each with its camp, name, wins and losses
+        Boot.Click("Btn_RankList");
+        Assert.Contains("getPvpboard 0", Boot.Sent());
+        var cao = new GameClient.SArena { sort_index_ = 1, player_id_ = 9, playerName_ = "Cao", camp_flag_ = 2, win_count_ = 12, fail_count_ = 3 };
+        Boot.Core<ClientImport.ThandleShowPvpBoardList>("set_handleShowPvpBoardList")(core.local_client_id_, 2, 0, 1, Pointers(20, Boot.Native(cao)));
+        EngineLoop.RunFrames(2);
+        string[] Columns(string row) => Boot.Find(row).transform.Find("Label_Cols").Cast<Transform>().Select(c => c.GetComponent<UILabel>().text).ToArray();
+        Assert.Equal(new[] { "吕布军", "Cao", "12", "3" }, Columns("RankingList/RankingDialogItemFor5Col"));
+        Assert.Equal(new[] { "吕布军", "Liu", "1", "0" }, Columns("MyRankingInfoPos/RankingDialogItemFor5Col"));
         Boot.Click("Btn_Match");
         Assert.Contains("startPvpMatch 0", Boot.Sent());
 

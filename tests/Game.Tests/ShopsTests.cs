@@ -394,17 +394,27 @@ public class ShopsTests
     }
 
     // S12: the coin dialog counts the purchases a day the core allows (put as Player puts them)
-    // and buys once.
+    // and buys once; the core's answer rolls the purchase's record by and keeps it at the bottom.
     [Fact]
     public void S12_TheCoinDialogCountsThePurchasesTheCoreAllowsAndBuysOnce()
     {
-        Lobby();
+        EldaRaCore core = Lobby();
         CoreHost.putAllBuyCurrencyTime(2, 5); // the coins' VIP function
         PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
         EngineLoop.RunFrames(2);
         Assert.Equal("[85d8ff]（今日可用[-]5/5[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
         Boot.Click("Btn_Left_P");
         Assert.Contains("buyCoin 0", Boot.Sent());
+
+        int[] rates = new int[60];
+        rates[0] = 500; // the coins, then the crit
+        rates[1] = 2;
+        Boot.Core<ClientImport.ThandleTrueCoinReward>("set_handleTrueCoinReward")(core.local_client_id_, 2, 20, rates);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("500", Boot.Find("BuyRecordItem").GetComponentByName<UISpriteLabel>("Label_CoinNum").text);
+        EngineLoop.RunFrames(60);
+        Assert.Null(Boot.Find("BuyRecordItem"));
+        Assert.Equal(new[] { "20", "500" }, new[] { "Label_CostGoldNum", "Label_GainCoinNum" }.Select(label => Boot.Text("BuyRecordItemOnBottom/" + label)));
     }
 
     // S6: the top-up gift tab lists the core's gift rows (put as Player puts them); a row the
