@@ -6,6 +6,7 @@
 // children, kept by Instantiate as it copies the hierarchy, each at a place of its own), a node's layer
 // where the code checks it (@LAYER), and a component its art holds where the code looks up an abstract
 // kind of it (+TYPE, a tween).
+// A node's Animation gets the blank clips that its view names, where the code counts them (~CLIP).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -29,7 +30,8 @@ namespace UnityEngine
                     string[] children = line.Skip(2).SelectMany(Expand).ToArray();
                     for (int k = 0; k < children.Length; k++)
                     {
-                        if (children[k].StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(children[k].Substring(1));
+                        if (children[k].StartsWith("~")) parent.gameObject.GetComponent<Animation>().AddClip(new AnimationClip { name = children[k].Substring(1) }, children[k].Substring(1));
+                        else if (children[k].StartsWith("@")) parent.gameObject.layer = LayerMask.NameToLayer(children[k].Substring(1));
                         else if (children[k].StartsWith("+")) parent.gameObject.AddComponent(System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(children[k].Substring(1))).First(t => t != null));
                         else Child(parent, children[k]).localPosition = Apart(k, children.Length);
                     }
