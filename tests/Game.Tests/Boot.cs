@@ -35,14 +35,9 @@ public static class Boot
         free.Stop();
     }
 
-    public static EldaRaCore Start(bool prologueSeen = true)
+    // The core stand-in's global values and tables, each emptied with its setter's null.
+    public static void EmptyCore()
     {
-        // The last start's clients end with their app: their sessions closed, the adapter updates them no more.
-        var clients = (System.Collections.IDictionary)typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("game_clients_", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
-        foreach (GameClient client in clients.Values) client.Net?.release();
-        clients.Clear();
-        EngineLoop.Reset();
-        ResetSingletons();
         putGlobalVar(null, 0);
         putActivityIndexItem(null);
         putEquipItem(0, 0, 0, 0);
@@ -100,7 +95,6 @@ public static class Boot
         putFightField(null);
         putActivtyData(null);
         putLimitSystemData(null);
-        PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         putPlayerExpData(0, null);
         putEquipConf(0, 0, 0, null, null, null);
         putLoyalData(null, null);
@@ -127,6 +121,18 @@ public static class Boot
         putCarnivalConfigData(null);
         putHolidayCarnivalItemData(null);
         putHolidayCarnivalConfigData(null);
+    }
+
+    public static EldaRaCore Start(bool prologueSeen = true)
+    {
+        // The last start's clients end with their app: their sessions closed, the adapter updates them no more.
+        var clients = (System.Collections.IDictionary)typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("game_clients_", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+        foreach (GameClient client in clients.Values) client.Net?.release();
+        clients.Clear();
+        EngineLoop.Reset();
+        ResetSingletons();
+        EmptyCore();
+        PVPNew.PVPSys.m_pvpOpenInfo = null; // the PvP match the lobby read from the core, read anew
         GameClient.game_client_ = null;
         typeof(GameClient).Assembly.GetType("GameClientAdapter").GetField("cur_local_client_id_").SetValue(null, 0);
         PlayerPrefs.SetInt("FirstMovieBattle_", prologueSeen ? 1 : 0);

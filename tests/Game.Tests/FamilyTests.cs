@@ -34,15 +34,7 @@ public class FamilyTests : IDisposable
             }
         }
         Boot.ResetSingletons();
-        CoreHost.putFamilyActivityOpen(-1, 0);
-        CoreHost.putFamilyTableCell(null);
-        CoreHost.putFamilyPrayCell(0, null);
-        CoreHost.putFamilyRankMemberNum(-1, 0, 0);
-        CoreHost.putPlayerBuyCurrencyCost(-1, 0, 0);
-        CoreHost.putSouthAttackData(null);
-        CoreHost.putSouthData(0, null);
-        CoreHost.putSouthTrunkData(0, null);
-        CoreHost.putSouthCardHPRate(0, 0, 0);
+        Boot.EmptyCore();
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         m_core = new EldaRaCore(new GameObject("GameStart").AddComponent<UIRoot>());
