@@ -625,12 +625,12 @@ public abstract partial class GameClient
 
 	public enum ITEM_CONFIG_EFFECT_TYPE
 	{
-		GIFT_WING_HONOR
+		GIFT_WING_HONOR = (int)ItemEffect.ITEM_EFFECT_EQUIP_WINGS
 	}
 
 	public enum KKE_PRIZE_ITEM_TYPE
 	{
-		KKE_PRIZE_ITEM_TYLE
+		KKE_PRIZE_ITEM_TYLE = (int)ERewardType.ERewardType_Item
 	}
 
 	public enum LIMITED_TYPE

@@ -1072,7 +1072,7 @@ public abstract partial class GameClient
 		ES_Shop_Family_Contribut = EShopType_Family,
 		EST_Explore_ShopSecret = EShopType_TreasureSys,
 		SHOP_SOURCECAVE = EShopType_Backflow,
-		EST_None = SHOP_TYPE_INVALID
+		EST_None = EShopType_Common
 	}
 
 	public enum ESkillActType

@@ -377,6 +377,31 @@ public class ActivitiesTests
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
+    // A3: a wing gift among the claimed day's rewards is used when the reward box closes; a
+    // diamond reward whose id is an item's is not.
+    [Fact]
+    public void TheLoginDaysWingGiftIsUsedWhenTheRewardBoxCloses()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putGlobalVar("GV_SignActivityAllDay", 3);
+        CoreHost.putGlobalVar("GV_ActInvalidDay", 7);
+        IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
+        Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 303, item_effect_ = (byte)ItemEffect.ITEM_EFFECT_EQUIP_WINGS });
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 304 });
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
+        Boot.Click("Btn");
+        var rewards = new IntPtr[10];
+        rewards[0] = Boot.Native(new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Money, reward_id_ = 304, reward_count_ = 5 });
+        rewards[1] = Boot.Native(new GameClient.PlayerReward { reward_type_ = (byte)GameClient.ERewardType.ERewardType_Item, reward_id_ = 303, reward_count_ = 1 });
+        Boot.Core<ClientImport.ThandleSignActReward>("set_handleSignActReward")(core.local_client_id_, 2, rewards);
+        EngineLoop.RunFrames(60);
+        Assert.DoesNotContain(Boot.Sent(), command => command.StartsWith("useItem"));
+        Boot.Click("Button_Confirm");
+        Assert.Equal(new[] { "useItem 303 1 1 1" }, Boot.Sent().Where(command => command.StartsWith("useItem")));
+    }
+
     // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
     // time; the server's answer shows its days.
     [Fact]

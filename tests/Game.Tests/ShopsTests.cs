@@ -76,6 +76,23 @@ public class ShopsTests
         Assert.DoesNotContain("enterShop", Boot.Sent());
     }
 
+    // S1 from the lobby: its Shop button opens the shop of the core's limit table on every press
+    // (the button's shop type, reset at each press, is the variety store's again).
+    [Fact]
+    public void S1_TheLobbysShopButtonOpensTheShopOnEveryPress()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ELST_SHOP, npc_name_ = "" });
+        Stock(core, 0);
+        for (int press = 0; press < 2; press++)
+        {
+            Boot.Click("Button_Shop", 30);
+            Assert.Equal(ESubSys.Shop, core.CurSubSys);
+            Boot.Click("Button_Back", 30);
+            Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+        }
+    }
+
     [Fact]
     public void S2_TheArtwareSaleIsConfirmedByTheCore()
     {
