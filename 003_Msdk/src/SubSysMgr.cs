@@ -12,7 +12,8 @@ using System.Linq;
 /// (ChangeSysReal and the CommonEvent SysChange). A target that no sub-system answers to is refused
 /// with an error and the current one stays. A forward switch remembers the system it leaves; a
 /// backward request with no target (ESubSys.Invalid, PubMethod.NormalBackToLastSysCall) returns to
-/// the last one remembered, with the para it was entered with, and a backward switch to one
+/// the last one remembered, with the para it was entered with, except from the lobby, where the way
+/// back ends (a dialog that goes back first opens over it); a backward switch to one
 /// remembered forgets it and those remembered after it (a fight ends back in the arena, whose back
 /// then goes where the arena was entered from). CommonSys is entered once and updated beside the
 /// current system.
@@ -129,6 +130,10 @@ public class SubSysMgr : IEventHandler
     {
         if (!para.m_bForward && para.m_targetSys == ESubSys.Invalid)
         {
+            if (CurSubSys == ESubSys.LOBBY)
+            {
+                return;
+            }
             if (m_history.Count == 0)
             {
                 EldaRaCore.LogError("ChangeSys: no system to go back to");

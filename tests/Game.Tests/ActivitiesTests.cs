@@ -80,6 +80,18 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
 
+    // A1 from the lobby's Activity button: the welfare panel opens over the lobby (it goes back
+    // first, and the way back ends in the lobby).
+    [Fact]
+    public void TheActivityButtonOpensTheWelfarePanelOverTheLobby()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Click("Button_Activity", 30);
+        Assert.NotNull(Boot.Find("WelfareSysPanel"));
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+        Assert.NotNull(Boot.Find("LobbySystem"));
+    }
+
     // A5: the core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
     // shows the lobby's online button; the panel shows the time, asks for the status and claims
     // the reward not yet taken.
