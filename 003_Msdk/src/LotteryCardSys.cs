@@ -10,10 +10,12 @@ using static GameClient;
 /// getSoulBoxInfo (no argument: its state; 1: one draw; 2: the five draws) and hears back through
 /// HandleLotteryActivitySoulBoxDataCmd. The coin and ingot draws' results come through
 /// HandleLotteryResultCmd; the tree holds no request for them, so their panels only turn over.
+/// The front panel's back button (LotteryCardSysUI) goes back where the screen was entered from.
 /// </summary>
 public class LotteryCardSys : SubSysBase
 {
     private LotteryCardNewUI m_mainUI;
+    private LotteryCardSysUI m_sysUI;
     private UISoulBoxPanel m_soulBoxPanel;
     private LotteryCardRewardPanel m_rewardPanel;
     private LotteryCardRewardPaneForSoulbox m_soulBoxRewardPanel;
@@ -46,6 +48,7 @@ public class LotteryCardSys : SubSysBase
     {
         base.EnterSys(time, changeSysPara);
         m_mainUI = new LotteryCardNewUI(EldaRaCore.GetIntance().GetUICameraGO(), OnMainUIEvent);
+        m_sysUI = new LotteryCardSysUI(m_mainUI.gameObject, OnUIEvent);
         // The soul box shows once the server says its activity runs.
         m_mainUI.ShowHunXiaObj(false);
         RefreshMainPanel();
@@ -181,6 +184,14 @@ public class LotteryCardSys : SubSysBase
                 m_soulBoxPanel.gameObject.SetActive(true);
                 m_soulBoxPanel.SetSoulBoxData(null, m_soulBoxCost);
                 break;
+        }
+    }
+
+    private void OnUIEvent(LotteryCardUIEvent uiEvent)
+    {
+        if (uiEvent == LotteryCardUIEvent.Back)
+        {
+            PubMethod.NormalBackToLastSysCall();
         }
     }
 

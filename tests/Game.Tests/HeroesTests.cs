@@ -268,6 +268,21 @@ public class HeroScreensTests
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
+    // H9: the lobby's recruit button opens the recruit screen, whose back button returns to the lobby.
+    [Fact]
+    public void H9_TheRecruitScreensBackButtonReturnsToTheLobby()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        Boot.Click("Button_Lottery", 30);
+        Assert.Equal(ESubSys.LotteryCardSys, core.CurSubSys);
+
+        Boot.Click("LotteryCardNewUIPanel/Button_Back", 30);
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+        Assert.Null(Boot.Find("LotteryCardNewUIPanel"));
+        Assert.NotNull(Boot.Find("LobbySystem"));
+    }
+
     // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
     // Its recast shows the essence a rune of that colour costs, and refuses while it is short.
     [Fact]
