@@ -37,6 +37,7 @@ public class LobbySceneMgr : IEventHandler
 		ESubSys.FLOWLIGHT_EXCHANGE,
 		ESubSys.ARENA,
 		ESubSys.GOLDMINE,
+		ESubSys.FARM,
 		ESubSys.FORGE,
 		ESubSys.FAMILY,
 		ESubSys.OFF_LINE_ARENA,

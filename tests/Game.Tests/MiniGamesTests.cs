@@ -419,6 +419,23 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("getWishingTreeInfo 0", Sent());
     }
 
+    // N1: the farm's back reloads the lobby's level, whose scene comes back whole: the player's
+    // figure, its path and its camera, which takes a touch.
+    [Fact]
+    public void AfterTheFarmsBackTheLobbysSceneIsWholeAndTakesATouch()
+    {
+        Click("Button_Farm");
+        Frames(60);
+        Assert.Equal(ESubSys.FarmSys, m_core.CurSubSys);
+        Click("Button_Back");
+        Frames(120);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        Assert.Equal("Liu", Label("LobbyCharLabel"));
+        Assert.NotNull(Find("Scene_Dating/PathNodes"));
+        Assert.NotNull(Find("Looby3DCamera"));
+        Assert.True(UICamera.Tap(Find("Scene_Dating/NPC")));
+    }
+
     // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond); the camera zooms to it.
     void TapFarmArea(int area)
     {
