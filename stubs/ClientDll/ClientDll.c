@@ -731,7 +731,29 @@ int getVipFuncNum(int a0, int a1, int a2)
 int getSVipFunc(int a0, int a1, void **a2) { return 0; }
 int getUserBillBoardProp(int a0, int a1) { return 0; }
 int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
-int getActivityReward(int a0, int a1, int a2, void **a3, int *a4) { return 0; }
+/* The core's login-days rewards (by day and activity type: the gift flag, 1 taken, and up to eight
+ * rewards, a player_reward's layout): none until a host puts a reward at a time with putActivityReward
+ * (a NULL reward puts the flag alone); a negative day forgets them all. */
+static struct activity_reward { long long key; int gift_flag, count; struct { unsigned char type; int id; float count; } rewards[8]; } activity_rewards[32];
+static int activity_reward_count;
+void putActivityReward(int day, int act_type, int gift_flag, const void *reward)
+{
+    struct activity_reward row = { KEY2(day, act_type) };
+    struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, row.key);
+    if (day < 0) { activity_reward_count = 0; return; }
+    if (kept == 0) kept = putRow(activity_rewards, activity_reward_count, &row, key);
+    if (kept == 0) return;
+    kept->gift_flag = gift_flag;
+    if (reward != 0 && kept->count < 8) memcpy(&kept->rewards[kept->count++], reward, sizeof kept->rewards[0]);
+}
+int getActivityReward(int a0, int a1, int a2, void **a3, int *a4)
+{
+    struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, KEY2(a1, a2));
+    if (kept == 0) return 0;
+    *a4 = kept->gift_flag;
+    for (int i = 0; i < kept->count; i++) a3[i] = &kept->rewards[i];
+    return kept->count;
+}
 int getGeneralReward(int a0, int a1, void **a2) { return 0; }
 int getGeneralStoryOpenChestCost(int a0, const char *a1, int a2, int a3) { return 0; }
 int getGeneralStoryPassedLayerCount(int a) { return 0; }
@@ -1378,10 +1400,58 @@ void *getFateData(int a0, int a1, int a2)
 }
 void *getCardAttrData(int a0, int a1) { return 0; }
 int isFieldNeedLockAccelerate(int a) { return 0; }
-int getFightRankReward(int a0, int a1, void **a2) { return 0; }
+/* The combat-power ranking's reward tiers (by type, 0 the top ten's ranks and 1 the power goals, and
+ * value: up to six rewards): none until a host puts a reward at a time with putFightRankReward; a
+ * negative type forgets them all. */
+static struct fight_rank_reward { long long key; int count; struct player_reward rewards[6]; } fight_rank_rewards[32];
+static int fight_rank_reward_count;
+void putFightRankReward(int type, int value, const struct player_reward *reward)
+{
+    struct fight_rank_reward row = { KEY2(type, value) };
+    struct fight_rank_reward *kept = findRow(fight_rank_rewards, fight_rank_reward_count, key, row.key);
+    if (type < 0) { fight_rank_reward_count = 0; return; }
+    if (kept == 0) kept = putRow(fight_rank_rewards, fight_rank_reward_count, &row, key);
+    if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
+}
+int getFightRankReward(int a0, int a1, void **a2)
+{
+    struct fight_rank_reward *kept = findRow(fight_rank_rewards, fight_rank_reward_count, key, KEY2(a0, a1));
+    for (int i = 0; kept != 0 && i < kept->count; i++) a2[i] = &kept->rewards[i];
+    return kept != 0;
+}
 int gmSetFightRandSeed(int a) { return 0; }
-int getPrayLotsRankData(int a0, void **a1) { return 0; }
-void *getPrayLotsHitReward(int a) { return 0; }
+/* The pray-lots party's rank rewards (by kind, each a tier from one rank to another and its reward,
+ * listed in the order put; one of the same kind and first rank replaces it) and its hit rewards (by
+ * the number of hits): none until a host puts one with putPrayLotsRankData or putPrayLotsHitReward;
+ * a negative kind, or a NULL reward, forgets them all. */
+#pragma pack(push, 4)
+struct pray_lots_rank_award { int rank_bgn, rank_end; unsigned char reward_type; int reward_id, reward_count; };
+#pragma pack(pop)
+static struct pray_lots_rank { long long key; int type; struct pray_lots_rank_award award; } pray_lots_ranks[32];
+static struct pray_lots_hit { int hit; struct player_reward reward; } pray_lots_hits[16];
+static int pray_lots_rank_count, pray_lots_hit_count;
+void putPrayLotsRankData(int type, struct pray_lots_rank_award award)
+{
+    struct pray_lots_rank row = { KEY2(type, award.rank_bgn), type, award };
+    putRow(pray_lots_ranks, pray_lots_rank_count, type >= 0 ? &row : 0, key);
+}
+int getPrayLotsRankData(int a0, void **a1)
+{
+    int n = 0;
+    for (int i = 0; i < pray_lots_rank_count && n < 50; i++) if (pray_lots_ranks[i].type == a0) a1[n++] = &pray_lots_ranks[i].award;
+    return n > 0;
+}
+void putPrayLotsHitReward(int hit, const struct player_reward *reward)
+{
+    struct pray_lots_hit row = { hit };
+    if (reward != 0) row.reward = *reward;
+    putRow(pray_lots_hits, pray_lots_hit_count, reward != 0 ? &row : 0, hit);
+}
+void *getPrayLotsHitReward(int a)
+{
+    struct pray_lots_hit *kept = findRow(pray_lots_hits, pray_lots_hit_count, hit, a);
+    return kept != 0 ? &kept->reward : 0;
+}
 int loadMsgRecord(const char *a) { return 0; }
 int playMsgRecord(int a0, int a1) { return 0; }
 int setBinaryFlag(int a) { return 0; }
@@ -1547,7 +1617,15 @@ void putEnhancePromotion(const struct enhance_promotion *row)
     if (kept != 0) keep_texts(TEXTS(&kept->head_icon, &kept->child_icon, &kept->jump_sys));
 }
 int getEnhancePromotionDatas(void **a) { return list_rows(enhance_promotions, enhance_promotion_count, sizeof enhance_promotions[0], a); }
-void *getShareAGiftData(int a) { return 0; }
+/* The share gift's rewards (by the gift's guid, its rewards as the host points at them): none is
+ * loaded until a host puts one with putShareAGiftData; NULL forgets them all. */
+#pragma pack(push, 4)
+struct share_gift { int guid; void *rewards[10]; };
+#pragma pack(pop)
+static struct share_gift share_gifts[8];
+static int share_gift_count;
+void putShareAGiftData(const struct share_gift *gift) { putRow(share_gifts, share_gift_count, gift, guid); }
+void *getShareAGiftData(int a) { return findRow(share_gifts, share_gift_count, guid, a); }
 int getShareAGiftDataIds(int *a) { return 0; }
 void *getCompetitiveActivityItem(int a0, int a1) { return 0; }
 int getCompetitiveActivityItemIds(int *a0, int a1) { return 0; }
@@ -1582,8 +1660,21 @@ void *getSDailyDiscountDetailItem(int a) { return findRow(daily_discount_details
 int getSDailyDiscountDetailItemIds(int *a) { return 0; }
 int getTimeGodCardDatas(void **a) { return 0; }
 int getCollectMasterDatas(void **a) { return 0; }
-void *getOnlineRewardData(int a) { return 0; }
-int getOnlineRewardDataIds(int *a) { return 0; }
+/* The online-time rewards (by id: the seconds online they wait for, their rewards as the host points
+ * at them), listed in the order put: none is loaded until a host puts one with putOnlineRewardData;
+ * NULL forgets them all. */
+#pragma pack(push, 4)
+struct online_reward { int item_id, award_seconds; void *rewards[10]; };
+#pragma pack(pop)
+static struct online_reward online_rewards[16];
+static int online_reward_count;
+void putOnlineRewardData(const struct online_reward *row) { putRow(online_rewards, online_reward_count, row, item_id); }
+void *getOnlineRewardData(int a) { return findRow(online_rewards, online_reward_count, item_id, a); }
+int getOnlineRewardDataIds(int *a)
+{
+    for (int i = 0; i < online_reward_count; i++) a[i] = online_rewards[i].item_id;
+    return online_reward_count;
+}
 /* The core's carnival and holiday carnival tables: their tasks (by id) and their point rewards (the
  * carnival's one, the holiday carnival's by index), the rewards as the host gives them: none is
  * loaded until a host puts one with putCarnivalItemData, putCarnivalConfigData,

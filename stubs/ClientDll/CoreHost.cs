@@ -293,6 +293,30 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putHolidayCarnivalConfigData(GameClient.SHolidayCarnivalConfigData config);
 
+    // A login day's reward (by the day and activity type, 0 the login days), after its others, and the day's gift flag (1 taken), as getActivityReward gives them; null puts the flag alone.
+    [DllImport("ClientDll")]
+    public static extern void putActivityReward(int day, int actType, int giftFlag, GameClient.PlayerReward reward);
+
+    // An online-time reward, as getOnlineRewardData gives it by its id (getOnlineRewardDataIds lists them in the order put).
+    [DllImport("ClientDll")]
+    public static extern void putOnlineRewardData(GameClient.SOnlineRewardActivityItem item);
+
+    // A reward of the combat-power ranking's tier (by type, 0 a rank and 1 a power goal, and value), after its others, as getFightRankReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putFightRankReward(int type, int value, GameClient.PlayerReward reward);
+
+    // The share gift's rewards, as getShareAGiftData gives them by its guid.
+    [DllImport("ClientDll")]
+    public static extern void putShareAGiftData(GameClient.SShareGiftRewards gift);
+
+    // A pray-lots rank tier of a kind (by its first rank), as getPrayLotsRankData lists the kind's in the order put.
+    [DllImport("ClientDll")]
+    public static extern void putPrayLotsRankData(int type, GameClient.SPrayLotsRankAward award);
+
+    // The pray-lots reward for a number of hits, as getPrayLotsHitReward gives it.
+    [DllImport("ClientDll")]
+    public static extern void putPrayLotsHitReward(int hit, GameClient.PlayerReward reward);
+
     // A server message's bytes as the core hands them on: line 0, a module, the command id, then the
     // fields (long, byte, uint, float, a string as a uint16 byte count and UTF-8, any other an int).
     public static byte[] Message(EMsgCmdID cmd, params object[] fields)

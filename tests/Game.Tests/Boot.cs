@@ -121,6 +121,12 @@ public static class Boot
         putCarnivalConfigData(null);
         putHolidayCarnivalItemData(null);
         putHolidayCarnivalConfigData(null);
+        putActivityReward(-1, 0, 0, null);
+        putOnlineRewardData(null);
+        putFightRankReward(-1, 0, null);
+        putShareAGiftData(null);
+        putPrayLotsRankData(-1, default);
+        putPrayLotsHitReward(0, null);
     }
 
     public static EldaRaCore Start(bool prologueSeen = true)
