@@ -81,21 +81,35 @@ public class ActivitiesTests
     }
 
     // A5: the core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
-    // shows the lobby's online button; the panel shows the time, asks for the status and claims
-    // the reward not yet taken.
+    // shows the lobby's online button; the panel shows the time and the core's reward row, asks for
+    // the status and claims the reward not yet taken; once the status has it ready, its button
+    // claims it, and the core's answer (taken) shows its rewards.
     [Fact]
     public void TheOnlineRewardButtonShowsTheTimeOnlineAndClaimsTheRewardNotYetTaken()
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_OnlineReward"));
-        Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 300, 1);
-        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 0);
-        Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
-        EngineLoop.RunFrames(5);
+        CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
+        void Status(int state)
+        {
+            Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 300, 1);
+            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, state);
+            Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
+            EngineLoop.RunFrames(5);
+        }
+        Status(0);
 
         Boot.Click("Button_OnlineReward", 60);
         Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Boot.Text("Label_TotalTime"));
+        Assert.Equal("10", Boot.Text("OnLineItem/Label_Time"));
+        Assert.Equal("5", Boot.Text("Con_Items/0/Label_ItemCount"));
         Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 600" }, Boot.Sent());
+        Status(1);
+        Boot.Click("Button_Get");
+        Assert.Equal(new[] { "onlineGetAwardItem 1", "onlineGetStatus" }, Boot.Sent());
+        Boot.Core<ClientImport.THandleSingleOnlineRewardStatus>("set_handleSingleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
     // A carnival's reward list as the core's tables hold it: that reward (money) alone.
@@ -187,12 +201,19 @@ public class ActivitiesTests
 
     // A22: the core's pray-lots window (open from yesterday to tomorrow) shows the lobby's button;
     // entering asks for the window, and once the core confirms it, for the player's lots; the
-    // core's lots open the screen (score, rank), whose draw button asks for a draw.
+    // core's lots open the screen (score, rank, the core's rank rewards: the first and 2nd to 5th
+    // places), whose draw button asks for a draw; a draw with two hits shows the core's reward for
+    // two hits.
     [Fact]
     public void ThePrayLotsPartyOpensWithTheCoresLotsAndDraws()
     {
         EldaRaCore core = Lobby();
         int now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+        CoreHost.putGlobalVar("GV_PrayLotsDaily_EndTime", 23.3);
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Jade" });
+        CoreHost.putPrayLotsRankData(1, new GameClient.SPrayLotsRankAward { m_RankBgn = 1, m_RankEnd = 1, m_RewardID = 301, m_RewardCount = 3 });
+        CoreHost.putPrayLotsRankData(1, new GameClient.SPrayLotsRankAward { m_RankBgn = 2, m_RankEnd = 5, m_RewardID = 301, m_RewardCount = 1 });
+        CoreHost.putPrayLotsHitReward(2, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 50 });
         Assert.Null(Boot.Find("Button_Sortition"));
         CommonMessage(core, GameClient.EDll2CS.EDll2CS_GetPrayLotsInfo, now - 86400, now + 86400, 1);
 
@@ -204,9 +225,14 @@ public class ActivitiesTests
         CommonMessage(core, GameClient.EDll2CS.EDll2CS_RefreshPrayLots, 2, 5, 120, 0, 1);
         Assert.Equal("120", Boot.Text("lb_currScore"));
         Assert.Equal("1", Boot.Text("lb_rankingNum"));
+        Assert.Equal("[FBE657]第一名[-] \n[DB4FF8]2-5名[-] \n", Boot.Text("lb_rewardDes"));
+        Assert.Equal("[DB4FF8]Jade[-][DB4FF8]x1[-] \n", Boot.Text("lb_reward_02"));
 
         Boot.Click("Btn_Sortition");
         Assert.Equal(new[] { "praylotsmsg 1 0" }, Boot.Sent());
+        CommonMessage(core, GameClient.EDll2CS.EDll2CS_RefreshPrayLots, 12375, 5, 150, 0, 2);
+        EngineLoop.RunFrames(30);
+        Assert.Equal("50", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
     // A18: the server's time-limited god-card event (open, the player's and the server's scores)
@@ -355,26 +381,34 @@ public class ActivitiesTests
     }
 
     // A3: the login-days reward (3 days in the core's globals; the player made today, on day 2)
-    // opens from the hub with a row a day; the first day's button asks for its reward, and the
-    // core's answer shows it.
+    // opens from the hub with a row a day, each with the core's rewards of that day; the first
+    // day's button asks for its reward, and the core's answer shows it, and the day, taken in the
+    // core, as received after the others.
     [Fact]
-    public void TheLoginDaysRewardClaimsADayReachedAndShowsTheReward()
+    public void TheLoginDaysRewardClaimsADayReachedAndShowsItReceived()
     {
         EldaRaCore core = Lobby();
         CoreHost.putGlobalVar("GV_SignActivityAllDay", 3);
         CoreHost.putGlobalVar("GV_ActInvalidDay", 7);
+        CoreHost.putActivityReward(1, 0, 0, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        CoreHost.putActivityReward(2, 0, 0, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 9 });
         IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 2 });
         Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
         Assert.True(Boot.Shows("第三天"));
+        Assert.Equal("5", Boot.Text("DailyRewardItem/ItemGrid/RewardItemPrefab/Label_ItemCount"));
+        Assert.True(Boot.Shows("9"));
         Boot.Click("Btn");
         Assert.Equal(new[] { "getSignActivityReward 1" }, Boot.Sent());
+        CoreHost.putActivityReward(1, 0, 1, null);
         var rewards = new IntPtr[10];
         rewards[0] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
         Boot.Core<ClientImport.ThandleSignActReward>("set_handleSignActReward")(core.local_client_id_, 1, rewards);
         EngineLoop.RunFrames(5);
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+        Assert.Equal("第一天", Boot.Find("Recieved").transform.parent.Find("DayText").GetComponent<UILabel>().text);
+        Assert.Equal("第二天", Boot.Text("DailyRewardItem/DayText"));
     }
 
     // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
@@ -471,9 +505,9 @@ public class ActivitiesTests
         Assert.Equal(new[] { "getActivityReward " + type + " 1" }, Boot.Sent());
     }
 
-    // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub,
-    // which asks for its state; its claim button asks for the share status, and the server's answer
-    // (received) shows the gift as taken.
+    // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub
+    // with the core's rewards of that gift, and asks for its state; its claim button asks for the
+    // share status, and the server's answer (received) shows the gift as taken and its rewards.
     [Fact]
     public void TheShareGiftClaimsItsRewardAndShowsItTaken()
     {
@@ -481,13 +515,16 @@ public class ActivitiesTests
         long now = (long)GameClient.getDateSec();
         // open, begin, end, remain, the activity, one reward (order 1: 5 of money), ready (1)
         Boot.Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_INFO, 1, now - 60, now + 86400, 86400L, 7, 1, 1, 0, 0, 5f, (int)ActivityMixRewardState.Complete);
+        CoreHost.putShareAGiftData(new GameClient.SShareGiftRewards { guid_ = 1, rewards_ = Rewards(5) });
 
         Assert.Contains("requestSharedAllInfo", WelfareTab(core, GameClient.ActivityType.ActivityType_ShareGift));
+        Assert.Equal("5", Boot.Text("Con_Item/RewardItemPrefab/Label_ItemCount"));
         Boot.Click("Button_Get");
         Assert.Equal(new[] { "requestSharedStatus" }, Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_SHARE_A_GIFT_CAN_REWARD, (int)ActivityMixRewardState.Received);
         Assert.NotNull(Boot.Find("Sprite_Complete"));
         Assert.Null(Boot.Find("Button_Get"));
+        Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
     // A11: the server's drop-item exchange (a day left; offer 2: 3 exchanges left, for 1 coin, one
@@ -648,13 +685,14 @@ public class ActivitiesTests
 
     // A15: the server's sort index running the combat-power ranking and the core's status show the
     // lobby's button; the ranking asks for the status and shows the player's power and rank, and
-    // the reward at 100 points ready to claim asks for it.
+    // the core's rewards of the tier at 100 points, ready to claim, which its button asks for and shows.
     [Fact]
     public void TheCombatPowerRankingOpensWithThePlayersPowerAndRankAndClaimsAReward()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
         Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 901, (int)GameClient.ActivityType.ActTypeFightRank, now - 60, now + 86400);
+        CoreHost.putFightRankReward(1, 100, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 30 });
         Assert.Null(Boot.Find("Button_FightRank"));
         FightRankStatus(core);
 
@@ -663,7 +701,10 @@ public class ActivitiesTests
         FightRankStatus(core);
         Assert.Equal("5000", Boot.Text("Label_MyFightNum"));
         Assert.Equal("[ffe957]3[-]", Boot.Text("Label_MyFightRank"));
+        Assert.Equal("100", Boot.Text("Label_FightNum"));
+        Assert.Equal("30", Boot.Text("RewardItem_Fight/ItemGrid/RewardItemPrefab/Label_ItemCount"));
         Boot.Click("Btn_Get");
         Assert.Equal(new[] { "fightRankReward 100" }, Boot.Sent());
+        Assert.Equal("30", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 }
