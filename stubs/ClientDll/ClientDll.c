@@ -749,8 +749,8 @@ void putActivityReward(int day, int act_type, int gift_flag, const void *reward)
 int getActivityReward(int a0, int a1, int a2, void **a3, int *a4)
 {
     struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, KEY2(a1, a2));
+    *a4 = kept != 0 ? kept->gift_flag : 0;
     if (kept == 0) return 0;
-    *a4 = kept->gift_flag;
     for (int i = 0; i < kept->count; i++) a3[i] = &kept->rewards[i];
     return kept->count;
 }
