@@ -517,7 +517,22 @@ int getMineFoodNum(int a) { return 0; }
 int getMineFoodRemainTotalSec(int a) { return 0; }
 int getMineFoodRemainSec(int a) { return 0; }
 int tickIncreaseMineFood(int a0, double a1) { return 0; }
-void *getMiningReward(int a) { return 0; }
+/* The core's mining rewards (by mineral type: the reward a mine of it yields): none is loaded until a
+ * host puts one with putMiningReward (not part of ClientDll); NULL forgets them all. */
+struct mining_reward_item { unsigned char type; int id; float count; };
+static struct mining_reward { int type; struct mining_reward_item reward; } mining_rewards[8];
+static int mining_reward_count;
+void putMiningReward(int type, const struct mining_reward_item *reward)
+{
+    struct mining_reward row = { type };
+    if (reward != 0) row.reward = *reward;
+    putRow(mining_rewards, mining_reward_count, reward != 0 ? &row : 0, type);
+}
+void *getMiningReward(int a)
+{
+    struct mining_reward *kept = findRow(mining_rewards, mining_reward_count, type, a);
+    return kept != 0 ? &kept->reward : 0;
+}
 void *getMiner(long long a) { return 0; }
 int getShopTimeCd(int a0, unsigned char a1) { return 0; }
 /* The core's global values (its configs' GV_ names): none is loaded, so each reads 0 until a host
@@ -1084,7 +1099,20 @@ int getFarmInfo(int a0, int *a1, void **a2)
 }
 int getStealLog(int a0, int *a1, void **a2) { return 0; }
 int getMuckLog(int a0, int *a1, void **a2) { return 0; }
-int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
+/* The player's bought farm buffs (the buyer's database id, the buff's id, its begin), one row a
+ * purchase, listed in the order put: none until a host puts one with putFarmBuffer; NULL forgets them all. */
+static struct farm_buff { int player, buffer, begin; } farm_buffs[20];
+static int farm_buff_count;
+void putFarmBuffer(const struct farm_buff *buff)
+{
+    if (buff == 0) farm_buff_count = 0;
+    else if (farm_buff_count < 20) farm_buffs[farm_buff_count++] = *buff;
+}
+int getFarmBuffer(int a0, int *a1, void **a2)
+{
+    *a1 = list_rows(farm_buffs, farm_buff_count, sizeof farm_buffs[0], a2);
+    return *a1 > 0;
+}
 /* The core's farm buffs (by id: name, effect, time, cost, text and rewards as the host points at them):
  * none is loaded until a host puts one with putFarmBufferTable (texts copied); NULL forgets them all. */
 #pragma pack(push, 4)

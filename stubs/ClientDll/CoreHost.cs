@@ -75,6 +75,14 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFarmBufferTable(int id, GameClient.SFarmBuffer buffer);
 
+    // A farm buff the player bought (one row a purchase, the buyer's database id first), as getFarmBuffer lists them.
+    [DllImport("ClientDll")]
+    public static extern void putFarmBuffer(GameClient.SBuffData buff);
+
+    // The reward a mine of that mineral type yields, as getMiningReward gives it.
+    [DllImport("ClientDll")]
+    public static extern void putMiningReward(int mineralType, GameClient.PlayerReward reward);
+
     // A scene game (by its type: duration, cost's currency and amount, name, icon, text and their images), as getSceneGameItem gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneGameItem(int type, int duration, int moneyType, int moneyCount, string name, string icon, string desc, string nameImg, string descImg);

@@ -65,6 +65,8 @@ public static class Boot
         putFarmConfigData(0, null);
         putFarmPlantsData(null);
         putFarmBufferTable(0, null);
+        putFarmBuffer(null);
+        putMiningReward(0, null);
         putSceneGameItem(-1, 0, 0, 0, null, null, null, null, null);
         putSceneGameReward(-1, 0, 0, null);
         putSouthAttackData(null);

@@ -374,11 +374,12 @@ public class MiniGamesTests : IDisposable
         Assert.True(Shows("矿王"));
 
         var logs = new IntPtr[20];
-        logs[0] = Native(new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40 });
+        logs[0] = Native(new SMineRobbedLog_Pack { log_id_ = 3, robber_name_ = "Cao", s_p_id = 9, s_lev_ = 40, profit_num_ = 30 });
+        CoreHost.putMiningReward(0, new PlayerReward { reward_type_ = 1, reward_count_ = 100 }); // the mineral's reward, which a row needs
         Core<ClientImport.ThandleMineGetRobLogsRsp>("set_handleMineGetRobLogsRsp")(m_core.local_client_id_, 1, logs);
         Click("Button_MineRecord");
-        // (a row is filled once the core names the mineral's reward; its stand-in names none)
         Assert.Equal(1, Find("ScrollView_Items").transform.childCount);
+        Assert.Equal(new[] { "Cao", "40", "30" }, new[] { "RecordItem/Label_PlayerName", "RecordItem/Label_PlayerLevel", "GetReward/Label_RewardCount0" }.Select(Label));
 
         Click("Button_Back");
         Click("Button_Back");
@@ -429,13 +430,16 @@ public class MiniGamesTests : IDisposable
     // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own
     // and the core's lands; a touch on a ripe land opens its harvest, whose confirmation asks the
     // core to reap it, and one on a land the core holds none of tells its opening condition; the
-    // buff button shows the core's buff (its price and reward) and buys it.
+    // buff button shows the core's buff (its price and reward), the time and the purchases left of
+    // the one bought (the core's record of it), and buys it until the day's cap is reached.
     [Fact]
     public void TheLandAreaShowsThePlayersLandsAndATouchHarvestsOrTellsTheCondition()
     {
         IntPtr[] coins = new IntPtr[10];
         coins[0] = Native(new PlayerReward { reward_type_ = 1, reward_count_ = 100 });
-        CoreHost.putFarmBufferTable(1, new SFarmBuffer { m_pBufferName = "Harvest", m_nCost = 50, m_pBufferDes = "Faster", reward_ = coins });
+        CoreHost.putFarmBufferTable(1, new SFarmBuffer { m_pBufferName = "Harvest", m_nTime = 60, m_nCost = 50, m_pBufferDes = "Faster", reward_ = coins });
+        CoreHost.putFarmBuffer(new SBuffData { m_nBufferID = 1, m_nBeginTime = (int)getDateSec() - 90 }); // bought by the player (database id 0)
+        CoreHost.putGlobalVar("GV_FarmMaxBuffer", 2);
         CoreHost.putFarmPlantsData(new FarmData { m_nID = 1, m_pPlantsName = "Wheat", m_nOutputPerSeed = 5, m_nSeedNo = 2, m_PlantState = 1 });
         CoreHost.putFarmInfo(0, new FarmDataInfo { m_ucID = 1, m_ucPlantID = 1 });
         CoreHost.putFarmConfigData(2, new SFarmConfig { m_nCondition1 = 1, m_nCondition2 = 30 });
@@ -458,8 +462,15 @@ public class MiniGamesTests : IDisposable
         Click("Button_Buff");
         Assert.Equal("50", Label("PersonalBuffPanel/Label_Cost"));
         Assert.Equal("100", Label("PersonalBuffPanel/ItemList/RewardItemPrefab/Label_ItemCount"));
+        Assert.Equal("1", Label("PersonalBuffPanel/Label_RemainTimes"));
+        Assert.StartsWith("00:5", Label("PersonalBuffPanel/Label_Time"));
+        Assert.StartsWith("00:5", Label("BuffTime/Label_BuffTime"));
         Click("Btn_Open");
         Assert.Contains("buyFarmBuff 1", Sent());
+        CoreHost.putGlobalVar("GV_FarmMaxBuffer", 1);
+        Click("Btn_Open");
+        Assert.True(Shows("购买次数已达上限"));
+        Assert.DoesNotContain("buyFarmBuff 1", Sent());
     }
 
     // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
