@@ -449,9 +449,39 @@ void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3)
     for (int i = 0; i < shop_goods_count; i++)
         if (shop_goods[i].shop_type == a0 && shop_goods[i].item.item_id == a1) { *a2 = shop_goods[i].cost_type; *a3 = shop_goods[i].price; }
 }
-int getShopRefreshCost(int a0, int a1) { return 0; }
-int getShopRefreshCostType(int a) { return 0; }
-void *getShopRefreshSubstitudeItem(int a0, int a1) { return 0; }
+/* A shop's refresh (by shop type): its cost and currency, and the item that may pay for it instead
+ * (how many, its id, its kind): 0 and none until a host puts them with putShopRefreshCost or
+ * putShopRefreshSubstitudeItem; a negative shop type, or a NULL item, forgets them all. */
+static struct shop_refresh { int shop_type, cost_type, cost; } shop_refreshes[16];
+struct shop_substitute_item { int num, id, type; };
+static struct shop_substitute { int shop_type; struct shop_substitute_item item; } shop_substitutes[16];
+static int shop_refresh_count, shop_substitute_count;
+void putShopRefreshCost(int shop_type, int cost_type, int cost)
+{
+    struct shop_refresh row = { shop_type, cost_type, cost };
+    putRow(shop_refreshes, shop_refresh_count, shop_type >= 0 ? &row : 0, shop_type);
+}
+void putShopRefreshSubstitudeItem(int shop_type, const struct shop_substitute_item *item)
+{
+    struct shop_substitute row = { shop_type };
+    if (item != 0) row.item = *item;
+    putRow(shop_substitutes, shop_substitute_count, item != 0 ? &row : 0, shop_type);
+}
+int getShopRefreshCost(int a0, int a1)
+{
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a1);
+    return kept != 0 ? kept->cost : 0;
+}
+int getShopRefreshCostType(int a)
+{
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a);
+    return kept != 0 ? kept->cost_type : 0;
+}
+void *getShopRefreshSubstitudeItem(int a0, int a1)
+{
+    struct shop_substitute *kept = findRow(shop_substitutes, shop_substitute_count, shop_type, a1);
+    return kept != 0 ? &kept->item : 0;
+}
 int getQuestReward(int a0, int a1, void **a2) { return 0; }
 void *getQuestDesc(int a0, int a1) { return 0; }
 int getRuneSuitIds(int *a) { return 0; }
@@ -803,7 +833,23 @@ void putActivityItem(const struct activity_item *item)
     keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
 }
 void *getActivityItemByItemID(int a) { return findRow(activity_items, activity_item_count, item_id, a); }
-void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
+/* A shop's discount in a discount activity (by shop type and activity id: how many purchases it
+ * discounts, and its rate in tenths): none until a host puts one with putShopDiscountActivityItem;
+ * NULL forgets them all. */
+struct shop_discount_unit { int discount_num, discount_val; };
+static struct shop_discount { long long key; struct shop_discount_unit unit; } shop_discounts[16];
+static int shop_discount_count;
+void putShopDiscountActivityItem(unsigned char shop_type, int activity, const struct shop_discount_unit *unit)
+{
+    struct shop_discount row = { KEY2(shop_type, activity) };
+    if (unit != 0) row.unit = *unit;
+    putRow(shop_discounts, shop_discount_count, unit != 0 ? &row : 0, key);
+}
+void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1)
+{
+    struct shop_discount *kept = findRow(shop_discounts, shop_discount_count, key, KEY2(a0, a1));
+    return kept != 0 ? &kept->unit : 0;
+}
 void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
 /* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
  * put it as the global value "ShopDiscountStat" (putGlobalVar). */

@@ -339,6 +339,18 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putShopItemData(GameClient.EShopType shopType, GameClient.SShopItem item, GameClient.ECostType costType, int price);
 
+    // A shop's discount in a discount activity (by its id), as getShopDiscountActivityItemByShopType gives it.
+    [DllImport("ClientDll")]
+    public static extern void putShopDiscountActivityItem(GameClient.EShopType shopType, int activity, GameClient.SShopDiscountActivityUnitData unit);
+
+    // A shop's refresh cost and its currency (by the shop's type), as getShopRefreshCost and getShopRefreshCostType give them.
+    [DllImport("ClientDll")]
+    public static extern void putShopRefreshCost(int shopType, GameClient.ECostType costType, int cost);
+
+    // The item that may pay for a shop's refresh (by the shop's type), as getShopRefreshSubstitudeItem gives it.
+    [DllImport("ClientDll")]
+    public static extern void putShopRefreshSubstitudeItem(int shopType, GameClient.SShopRefreshSubstitudeItem item);
+
     // How many purchases of a kind (its VIP function type: 2 the coins) a day allows, as getAllBuyCurrencyTime gives it.
     [DllImport("ClientDll")]
     public static extern void putAllBuyCurrencyTime(int type, int times);

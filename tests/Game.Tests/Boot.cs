@@ -50,6 +50,9 @@ public static class Boot
         putFamilyRankMemberNum(-1, 0, 0);
         putEnhancePromotion(null);
         putShopItemData(0, null, 0, 0);
+        putShopDiscountActivityItem(0, 0, null);
+        putShopRefreshCost(-1, 0, 0);
+        putShopRefreshSubstitudeItem(0, null);
         putAllBuyCurrencyTime(-1, 0);
         putGroupPurchaseData(null);
         putRechargeHaveGiftItem(null);

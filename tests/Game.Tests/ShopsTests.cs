@@ -52,16 +52,34 @@ public class ShopsTests
         EngineLoop.RunFrames(30);
     }
 
+    // S1: the stocked shop opens on its tab; while the core runs a discount for it (put as Player
+    // puts it) the tab, the count and the goods show it. A refresh shows its cost (the core's) and
+    // is asked of the core once the player holds its currency.
     [Fact]
     public void S1_TheStockedShopOpensWithItsTabAndARefreshAsksTheCore()
     {
-        EldaRaCore core = Lobby();
+        EldaRaCore core = Lobby(("ShopDiscountStat", 1));
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
+        CoreHost.putShopItemData(GameClient.EShopType.EShopType_Common, new GameClient.SShopItem { item_id_ = 301, item_num_ = 2, guid_ = 5 }, GameClient.ECostType.Diamond, 40);
+        CoreHost.putShopDiscountActivityItem(GameClient.EShopType.EShopType_Common, 0, new GameClient.SShopDiscountActivityUnitData { discount_num_ = 5, discount_val_ = 8 }); // the core's discount activity (id 0)
+        CoreHost.putShopRefreshCost(0, GameClient.ECostType.Gold, 100);
         Stock(core, 0);
         OpenShop(core);
         Assert.Equal(ESubSys.Shop, core.CurSubSys);
         Assert.Equal("杂货店", Boot.Text("Label_ShopName"));
         Assert.Contains("enterShop", Boot.Sent());
+        Assert.Equal("8折", Boot.Text("Sprite_discount/0"));
+        Assert.Equal("扣折次数：0/5", Boot.Text("Label_DiscountNum"));
+        Assert.Equal("64", Boot.Text("Money_1/Label"));
 
+        Boot.Click("Btn_Refresh");
+        Assert.Equal("100", Boot.Text("Type_ShopRefresh/Label_Cost"));
+        Boot.Click("Btn_Right");
+        Assert.Equal("金币不足", Boot.Text("TipWindowDialog/Label_Title"));
+        Boot.Click("TipWindowDialog/Btn_Left");
+        Assert.DoesNotContain("refresh_shop 0", Boot.Sent());
+
+        Boot.Core<ClientImport.ThandleCoinChange>("set_handleCoinChange")(core.local_client_id_, 100);
         Boot.Click("Btn_Refresh");
         Boot.Click("Btn_Right");
         Assert.Contains("refresh_shop 0", Boot.Sent());
@@ -330,16 +348,26 @@ public class ShopsTests
         Assert.Equal("", errors.ToString());
     }
 
+    // S13: the backflow shop asks for its state and shows the core's credit; its refresh (its
+    // cost and the item that may pay instead put as Player puts them) costs credit while the
+    // player holds no such item, and is asked of the core.
     [Fact]
     public void S13_TheBackflowShopAsksForItsStateAndShowsTheCoresCredit()
     {
         EldaRaCore core = Lobby();
+        CoreHost.putShopRefreshSubstitudeItem((int)GameClient.EShopType.EShopType_Backflow, new GameClient.SShopRefreshSubstitudeItem { substitude_num_ = 1, substitude_id_ = 700, substitude_type_ = 2 });
+        CoreHost.putShopRefreshCost((int)GameClient.EShopType.EShopType_Backflow, GameClient.ECostType.COST_CREDIT, 20);
         // as the regress pack, friend and summon screens open it
         BackflowShopSys.GetIns().OpenUI();
         EngineLoop.RunFrames(5);
         Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
         Assert.Equal("120", Boot.Text("lb_flowScore"));
+
+        Boot.Click("btn_refresh");
+        Assert.Equal("20", Boot.Text("Type_ShopRefresh/Label_Cost"));
+        Boot.Click("Btn_Right");
+        Assert.Equal(new[] { "refresh_shop 8" }, Boot.Sent());
     }
 
     // A reward list as the core's tables hold it: that many coins.
