@@ -644,7 +644,20 @@ unsigned char getSceneChestState(int a0, int a1)
     return kept != 0 ? kept->state : 0;
 }
 unsigned char getDailyResetTimes(int a0, int a1) { return 0; }
-int getPlayerBuyCurrencyTime(int a0, int a1) { return 0; }
+/* The purchases of a kind (as getPlayerBuyCurrencyCost's type) the player has made today: 0 until a
+ * host puts them with putPlayerBuyCurrencyTime; a negative kind forgets them all. */
+static struct bought_currency { int type, times; } bought_currencies[16];
+static int bought_currency_count;
+void putPlayerBuyCurrencyTime(int type, int times)
+{
+    struct bought_currency row = { type, times };
+    putRow(bought_currencies, bought_currency_count, type >= 0 ? &row : 0, type);
+}
+int getPlayerBuyCurrencyTime(int a0, int a1)
+{
+    struct bought_currency *kept = findRow(bought_currencies, bought_currency_count, type, a1);
+    return kept != 0 ? kept->times : 0;
+}
 /* The price of a purchase (by its kind, as getPlayerBuyCurrencyCost's type, and the purchase's number,
  * its is_serial: a donation's number of the day, 0 for others): 0 until a host puts one with
  * putPlayerBuyCurrencyCost (not part of ClientDll); a negative kind forgets them all. */
@@ -682,7 +695,20 @@ int getActivityRemainTime(int a0, int a1) { return 0; }
 int getFriendGiftIds(int *a) { return 0; }
 void *getFriendGiftData(int a) { return 0; }
 int checkArmyFormation(int a0, int a1, int a2) { return 0; }
-int getAllRewardCoin(int a0, int a1) { return 0; }
+/* The coins a coin purchase gives (by how many purchases in a row: 1, or the serial count): 0 until
+ * a host puts them with putAllRewardCoin; a negative count forgets them all. */
+static struct reward_coin { int serial, coin; } reward_coins[8];
+static int reward_coin_count;
+void putAllRewardCoin(int serial, int coin)
+{
+    struct reward_coin row = { serial, coin };
+    putRow(reward_coins, reward_coin_count, serial >= 0 ? &row : 0, serial);
+}
+int getAllRewardCoin(int a0, int a1)
+{
+    struct reward_coin *kept = findRow(reward_coins, reward_coin_count, serial, a1);
+    return kept != 0 ? kept->coin : 0;
+}
 /* The player's guide step, which the core holds in its record of the player: -1 (no guide to run)
  * unless a host has put it as the global value "PlayerGuideIndex" (putGlobalVar). */
 int getPlayerGuideIndex(int a)

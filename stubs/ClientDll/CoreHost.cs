@@ -134,6 +134,9 @@ public static class CoreHost
     // The price of a purchase by its kind and number (a donation's of the day, else 0), as getPlayerBuyCurrencyCost gives it.
     [DllImport("ClientDll")]
     public static extern void putPlayerBuyCurrencyCost(int type, int times, int cost);
+    // The purchases of a kind the player has made today, as getPlayerBuyCurrencyTime gives them.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerBuyCurrencyTime(int type, int times);
     // A rune recast's cost by the rune's colour (the item and how many), as getRuneRecastCostItem gives it.
     [DllImport("ClientDll")]
     public static extern void putRuneRecastCostItem(int color, int item, int num);
@@ -354,6 +357,10 @@ public static class CoreHost
     // How many purchases of a kind (its VIP function type: 2 the coins) a day allows, as getAllBuyCurrencyTime gives it.
     [DllImport("ClientDll")]
     public static extern void putAllBuyCurrencyTime(int type, int times);
+
+    // The coins a coin purchase gives (by how many purchases in a row), as getAllRewardCoin gives them.
+    [DllImport("ClientDll")]
+    public static extern void putAllRewardCoin(int serial, int coin);
 
     // A group-buy row, as getGroupPurchaseDatas lists it (by its label id).
     [DllImport("ClientDll")]

@@ -54,6 +54,7 @@ public static class Boot
         putShopRefreshCost(-1, 0, 0);
         putShopRefreshSubstitudeItem(0, null);
         putAllBuyCurrencyTime(-1, 0);
+        putAllRewardCoin(-1, 0);
         putGroupPurchaseData(null);
         putRechargeHaveGiftItem(null);
         putDailyDiscountDayItem(null);
@@ -84,6 +85,7 @@ public static class Boot
         putSceneChestState(0, 0);
         putNodeFieldState(0, 0, 0);
         putPlayerBuyCurrencyCost(-1, 0, 0);
+        putPlayerBuyCurrencyTime(-1, 0);
         putRuneRecastCostItem(-1, 0, 0);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);

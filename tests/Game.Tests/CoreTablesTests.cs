@@ -128,15 +128,25 @@ public class CoreTablesTests
         Assert.Equal(new[] { "playerImageActive 1" }, Boot.Sent());
     }
 
-    // B7: stamina is bought while the player's VIP level allows more purchases than he has made.
+    // B7: stamina is bought while the player's VIP level allows more purchases than he has made
+    // (the core's count), which its dialog shows; once he has made them all, the VIP window answers.
     [Fact]
     public void B7_StaminaIsBoughtWithinTheVipCount()
     {
         Lobby(("GV_PlayerPointOwnMax", 100));
         CoreHost.putVipFuncNum(0, (int)GameClient.EVipFuncType.EVipFuncType_BuyPointTime, 2);
+        CoreHost.putPlayerBuyCurrencyTime((int)emBuyCurrencyType.BUY_CURRENCY_TYPE_PLAYER_POINT, 1);
         Boot.Click("Btn_AddPower");
+        Assert.Equal("1/2", Boot.Text("Type_BuyPlayPoint/Label_Time"));
         Boot.Click("Btn_Right");
         Assert.Equal(new[] { "buyPlayerPoint" }, Boot.Sent());
+
+        CoreHost.putPlayerBuyCurrencyTime((int)emBuyCurrencyType.BUY_CURRENCY_TYPE_PLAYER_POINT, 2);
+        Boot.Click("Btn_AddPower");
+        Assert.Equal("2/2", Boot.Text("Type_BuyPlayPoint/Label_Time"));
+        Boot.Click("Btn_Right");
+        Assert.Empty(Boot.Sent());
+        Assert.Equal("VIP等级不足", Boot.Text("TipWindowDialog/Label_Title"));
     }
 
     // E10: a title the player holds is listed on the titles screen and equipped through the core.

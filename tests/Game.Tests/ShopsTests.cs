@@ -429,24 +429,30 @@ public class ShopsTests
         Assert.Equal(new[] { "buy_shop_item 8 5 301" }, Boot.Sent());
     }
 
-    // S12: the coin dialog counts the purchases a day the core allows (put as Player puts them)
-    // and buys once; the core's answer rolls the purchase's record by and keeps it at the bottom.
+    // S12: the coin dialog counts the purchases a day the core allows and those made (put as
+    // Player puts them), shows the coins a purchase gives and buys once; the core's answer, once
+    // it counts the purchase, leaves one fewer and rolls the purchase's record by and keeps it at the bottom.
     [Fact]
     public void S12_TheCoinDialogCountsThePurchasesTheCoreAllowsAndBuysOnce()
     {
         EldaRaCore core = Lobby();
         CoreHost.putAllBuyCurrencyTime(2, 5); // the coins' VIP function
+        CoreHost.putPlayerBuyCurrencyTime(0, 1);
+        CoreHost.putAllRewardCoin(1, 500);
         PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
         EngineLoop.RunFrames(2);
-        Assert.Equal("[85d8ff]（今日可用[-]5/5[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
+        Assert.Equal("[85d8ff]（今日可用[-]4/5[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
+        Assert.Equal("500", Boot.Text("BuyCoinDialog/Label_GainCoinNum"));
         Boot.Click("Btn_Left_P");
         Assert.Contains("buyCoin 0", Boot.Sent());
 
         int[] rates = new int[60];
         rates[0] = 500; // the coins, then the crit
         rates[1] = 2;
+        CoreHost.putPlayerBuyCurrencyTime(0, 2);
         Boot.Core<ClientImport.ThandleTrueCoinReward>("set_handleTrueCoinReward")(core.local_client_id_, 2, 20, rates);
         EngineLoop.RunFrames(30);
+        Assert.Equal("[85d8ff]（今日可用[-]3/5[85d8ff]）[-]", Boot.Text("Label_AddCoinInfo"));
         Assert.Equal("500", Boot.Find("BuyRecordItem").GetComponentByName<UISpriteLabel>("Label_CoinNum").text);
         EngineLoop.RunFrames(60);
         Assert.Null(Boot.Find("BuyRecordItem"));
