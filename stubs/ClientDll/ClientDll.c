@@ -449,9 +449,39 @@ void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3)
     for (int i = 0; i < shop_goods_count; i++)
         if (shop_goods[i].shop_type == a0 && shop_goods[i].item.item_id == a1) { *a2 = shop_goods[i].cost_type; *a3 = shop_goods[i].price; }
 }
-int getShopRefreshCost(int a0, int a1) { return 0; }
-int getShopRefreshCostType(int a) { return 0; }
-void *getShopRefreshSubstitudeItem(int a0, int a1) { return 0; }
+/* A shop's refresh (by shop type): its cost and currency, and the item that may pay for it instead
+ * (how many, its id, its kind): 0 and none until a host puts them with putShopRefreshCost or
+ * putShopRefreshSubstitudeItem; a negative shop type, or a NULL item, forgets them all. */
+static struct shop_refresh { int shop_type, cost_type, cost; } shop_refreshes[16];
+struct shop_substitute_item { int num, id, type; };
+static struct shop_substitute { int shop_type; struct shop_substitute_item item; } shop_substitutes[16];
+static int shop_refresh_count, shop_substitute_count;
+void putShopRefreshCost(int shop_type, int cost_type, int cost)
+{
+    struct shop_refresh row = { shop_type, cost_type, cost };
+    putRow(shop_refreshes, shop_refresh_count, shop_type >= 0 ? &row : 0, shop_type);
+}
+void putShopRefreshSubstitudeItem(int shop_type, const struct shop_substitute_item *item)
+{
+    struct shop_substitute row = { shop_type };
+    if (item != 0) row.item = *item;
+    putRow(shop_substitutes, shop_substitute_count, item != 0 ? &row : 0, shop_type);
+}
+int getShopRefreshCost(int a0, int a1)
+{
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a1);
+    return kept != 0 ? kept->cost : 0;
+}
+int getShopRefreshCostType(int a)
+{
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a);
+    return kept != 0 ? kept->cost_type : 0;
+}
+void *getShopRefreshSubstitudeItem(int a0, int a1)
+{
+    struct shop_substitute *kept = findRow(shop_substitutes, shop_substitute_count, shop_type, a1);
+    return kept != 0 ? &kept->item : 0;
+}
 int getQuestReward(int a0, int a1, void **a2) { return 0; }
 void *getQuestDesc(int a0, int a1) { return 0; }
 int getRuneSuitIds(int *a) { return 0; }
@@ -517,7 +547,22 @@ int getMineFoodNum(int a) { return 0; }
 int getMineFoodRemainTotalSec(int a) { return 0; }
 int getMineFoodRemainSec(int a) { return 0; }
 int tickIncreaseMineFood(int a0, double a1) { return 0; }
-void *getMiningReward(int a) { return 0; }
+/* The core's mining rewards (by mineral type: the reward a mine of it yields): none is loaded until a
+ * host puts one with putMiningReward (not part of ClientDll); NULL forgets them all. */
+struct mining_reward_item { unsigned char type; int id; float count; };
+static struct mining_reward { int type; struct mining_reward_item reward; } mining_rewards[8];
+static int mining_reward_count;
+void putMiningReward(int type, const struct mining_reward_item *reward)
+{
+    struct mining_reward row = { type };
+    if (reward != 0) row.reward = *reward;
+    putRow(mining_rewards, mining_reward_count, reward != 0 ? &row : 0, type);
+}
+void *getMiningReward(int a)
+{
+    struct mining_reward *kept = findRow(mining_rewards, mining_reward_count, type, a);
+    return kept != 0 ? &kept->reward : 0;
+}
 void *getMiner(long long a) { return 0; }
 int getShopTimeCd(int a0, unsigned char a1) { return 0; }
 /* The core's global values (its configs' GV_ names): none is loaded, so each reads 0 until a host
@@ -599,7 +644,20 @@ unsigned char getSceneChestState(int a0, int a1)
     return kept != 0 ? kept->state : 0;
 }
 unsigned char getDailyResetTimes(int a0, int a1) { return 0; }
-int getPlayerBuyCurrencyTime(int a0, int a1) { return 0; }
+/* The purchases of a kind (as getPlayerBuyCurrencyCost's type) the player has made today: 0 until a
+ * host puts them with putPlayerBuyCurrencyTime; a negative kind forgets them all. */
+static struct bought_currency { int type, times; } bought_currencies[16];
+static int bought_currency_count;
+void putPlayerBuyCurrencyTime(int type, int times)
+{
+    struct bought_currency row = { type, times };
+    putRow(bought_currencies, bought_currency_count, type >= 0 ? &row : 0, type);
+}
+int getPlayerBuyCurrencyTime(int a0, int a1)
+{
+    struct bought_currency *kept = findRow(bought_currencies, bought_currency_count, type, a1);
+    return kept != 0 ? kept->times : 0;
+}
 /* The price of a purchase (by its kind, as getPlayerBuyCurrencyCost's type, and the purchase's number,
  * its is_serial: a donation's number of the day, 0 for others): 0 until a host puts one with
  * putPlayerBuyCurrencyCost (not part of ClientDll); a negative kind forgets them all. */
@@ -637,7 +695,20 @@ int getActivityRemainTime(int a0, int a1) { return 0; }
 int getFriendGiftIds(int *a) { return 0; }
 void *getFriendGiftData(int a) { return 0; }
 int checkArmyFormation(int a0, int a1, int a2) { return 0; }
-int getAllRewardCoin(int a0, int a1) { return 0; }
+/* The coins a coin purchase gives (by how many purchases in a row: 1, or the serial count): 0 until
+ * a host puts them with putAllRewardCoin; a negative count forgets them all. */
+static struct reward_coin { int serial, coin; } reward_coins[8];
+static int reward_coin_count;
+void putAllRewardCoin(int serial, int coin)
+{
+    struct reward_coin row = { serial, coin };
+    putRow(reward_coins, reward_coin_count, serial >= 0 ? &row : 0, serial);
+}
+int getAllRewardCoin(int a0, int a1)
+{
+    struct reward_coin *kept = findRow(reward_coins, reward_coin_count, serial, a1);
+    return kept != 0 ? kept->coin : 0;
+}
 /* The player's guide step, which the core holds in its record of the player: -1 (no guide to run)
  * unless a host has put it as the global value "PlayerGuideIndex" (putGlobalVar). */
 int getPlayerGuideIndex(int a)
@@ -810,7 +881,23 @@ void putActivityItem(const struct activity_item *item)
     keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
 }
 void *getActivityItemByItemID(int a) { return findRow(activity_items, activity_item_count, item_id, a); }
-void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1) { return 0; }
+/* A shop's discount in a discount activity (by shop type and activity id: how many purchases it
+ * discounts, and its rate in tenths): none until a host puts one with putShopDiscountActivityItem;
+ * NULL forgets them all. */
+struct shop_discount_unit { int discount_num, discount_val; };
+static struct shop_discount { long long key; struct shop_discount_unit unit; } shop_discounts[16];
+static int shop_discount_count;
+void putShopDiscountActivityItem(unsigned char shop_type, int activity, const struct shop_discount_unit *unit)
+{
+    struct shop_discount row = { KEY2(shop_type, activity) };
+    if (unit != 0) row.unit = *unit;
+    putRow(shop_discounts, shop_discount_count, unit != 0 ? &row : 0, key);
+}
+void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1)
+{
+    struct shop_discount *kept = findRow(shop_discounts, shop_discount_count, key, KEY2(a0, a1));
+    return kept != 0 ? &kept->unit : 0;
+}
 void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
 /* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
  * put it as the global value "ShopDiscountStat" (putGlobalVar). */
@@ -1106,7 +1193,20 @@ int getFarmInfo(int a0, int *a1, void **a2)
 }
 int getStealLog(int a0, int *a1, void **a2) { return 0; }
 int getMuckLog(int a0, int *a1, void **a2) { return 0; }
-int getFarmBuffer(int a0, int *a1, void **a2) { return 0; }
+/* The player's bought farm buffs (the buyer's database id, the buff's id, its begin), one row a
+ * purchase, listed in the order put: none until a host puts one with putFarmBuffer; NULL forgets them all. */
+static struct farm_buff { int player, buffer, begin; } farm_buffs[20];
+static int farm_buff_count;
+void putFarmBuffer(const struct farm_buff *buff)
+{
+    if (buff == 0) farm_buff_count = 0;
+    else if (farm_buff_count < 20) farm_buffs[farm_buff_count++] = *buff;
+}
+int getFarmBuffer(int a0, int *a1, void **a2)
+{
+    *a1 = list_rows(farm_buffs, farm_buff_count, sizeof farm_buffs[0], a2);
+    return *a1 > 0;
+}
 /* The core's farm buffs (by id: name, effect, time, cost, text and rewards as the host points at them):
  * none is loaded until a host puts one with putFarmBufferTable (texts copied); NULL forgets them all. */
 #pragma pack(push, 4)

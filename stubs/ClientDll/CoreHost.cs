@@ -75,6 +75,14 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFarmBufferTable(int id, GameClient.SFarmBuffer buffer);
 
+    // A farm buff the player bought (one row a purchase, the buyer's database id first), as getFarmBuffer lists them.
+    [DllImport("ClientDll")]
+    public static extern void putFarmBuffer(GameClient.SBuffData buff);
+
+    // The reward a mine of that mineral type yields, as getMiningReward gives it.
+    [DllImport("ClientDll")]
+    public static extern void putMiningReward(int mineralType, GameClient.PlayerReward reward);
+
     // A scene game (by its type: duration, cost's currency and amount, name, icon, text and their images), as getSceneGameItem gives it.
     [DllImport("ClientDll")]
     public static extern void putSceneGameItem(int type, int duration, int moneyType, int moneyCount, string name, string icon, string desc, string nameImg, string descImg);
@@ -126,6 +134,9 @@ public static class CoreHost
     // The price of a purchase by its kind and number (a donation's of the day, else 0), as getPlayerBuyCurrencyCost gives it.
     [DllImport("ClientDll")]
     public static extern void putPlayerBuyCurrencyCost(int type, int times, int cost);
+    // The purchases of a kind the player has made today, as getPlayerBuyCurrencyTime gives them.
+    [DllImport("ClientDll")]
+    public static extern void putPlayerBuyCurrencyTime(int type, int times);
     // A rune recast's cost by the rune's colour (the item and how many), as getRuneRecastCostItem gives it.
     [DllImport("ClientDll")]
     public static extern void putRuneRecastCostItem(int color, int item, int num);
@@ -355,9 +366,25 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putShopItemData(GameClient.EShopType shopType, GameClient.SShopItem item, GameClient.ECostType costType, int price);
 
+    // A shop's discount in a discount activity (by its id), as getShopDiscountActivityItemByShopType gives it.
+    [DllImport("ClientDll")]
+    public static extern void putShopDiscountActivityItem(GameClient.EShopType shopType, int activity, GameClient.SShopDiscountActivityUnitData unit);
+
+    // A shop's refresh cost and its currency (by the shop's type), as getShopRefreshCost and getShopRefreshCostType give them.
+    [DllImport("ClientDll")]
+    public static extern void putShopRefreshCost(int shopType, GameClient.ECostType costType, int cost);
+
+    // The item that may pay for a shop's refresh (by the shop's type), as getShopRefreshSubstitudeItem gives it.
+    [DllImport("ClientDll")]
+    public static extern void putShopRefreshSubstitudeItem(int shopType, GameClient.SShopRefreshSubstitudeItem item);
+
     // How many purchases of a kind (its VIP function type: 2 the coins) a day allows, as getAllBuyCurrencyTime gives it.
     [DllImport("ClientDll")]
     public static extern void putAllBuyCurrencyTime(int type, int times);
+
+    // The coins a coin purchase gives (by how many purchases in a row), as getAllRewardCoin gives them.
+    [DllImport("ClientDll")]
+    public static extern void putAllRewardCoin(int serial, int coin);
 
     // A group-buy row, as getGroupPurchaseDatas lists it (by its label id).
     [DllImport("ClientDll")]

@@ -50,7 +50,11 @@ public static class Boot
         putFamilyRankMemberNum(-1, 0, 0);
         putEnhancePromotion(null);
         putShopItemData(0, null, 0, 0);
+        putShopDiscountActivityItem(0, 0, null);
+        putShopRefreshCost(-1, 0, 0);
+        putShopRefreshSubstitudeItem(0, null);
         putAllBuyCurrencyTime(-1, 0);
+        putAllRewardCoin(-1, 0);
         putGroupPurchaseData(null);
         putRechargeHaveGiftItem(null);
         putDailyDiscountDayItem(null);
@@ -65,6 +69,8 @@ public static class Boot
         putFarmConfigData(0, null);
         putFarmPlantsData(null);
         putFarmBufferTable(0, null);
+        putFarmBuffer(null);
+        putMiningReward(0, null);
         putSceneGameItem(-1, 0, 0, 0, null, null, null, null, null);
         putSceneGameReward(-1, 0, 0, null);
         putSouthAttackData(null);
@@ -79,6 +85,7 @@ public static class Boot
         putSceneChestState(0, 0);
         putNodeFieldState(0, 0, 0);
         putPlayerBuyCurrencyCost(-1, 0, 0);
+        putPlayerBuyCurrencyTime(-1, 0);
         putRuneRecastCostItem(-1, 0, 0);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);
