@@ -1255,7 +1255,22 @@ void *getFarmPlantsData(int a) { return findRow(farm_plants, farm_plant_count, i
 int getFarmPlantsSize(void) { return farm_plant_count; }
 int getCurFightingStatus(int a) { return 0; }
 int getSouthArmyForm(int a) { return 0; }
-float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3) { return 0; }
+/* The plot of each city of the barbarian invasion (by the city's id: the plot's id and its reward's
+ * state, 0 not reached, 1 to claim, 2 claimed): none until a host puts one with putSouthSecret; a city
+ * of 0 forgets them all. */
+static struct south_secret { int city, plot; unsigned char status; } south_secrets[16];
+static int south_secret_count;
+void putSouthSecret(int city, int plot, unsigned char status)
+{
+    struct south_secret row = { city, plot, status };
+    putRow(south_secrets, south_secret_count, city != 0 ? &row : 0, city);
+}
+float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3)
+{
+    struct south_secret *kept = findRow(south_secrets, south_secret_count, city, a1);
+    if (kept != 0) { *a2 = kept->plot; *a3 = kept->status; }
+    return 0;
+}
 /* The player's heroes' health in the barbarian invasion (by the card and the camp asked for, a share of
  * their most; 0 is dead): 0 until a host puts one with putSouthCardHPRate; a card of 0 forgets them all. */
 static struct card_health south_card_healths[64];
@@ -1270,10 +1285,50 @@ float getSouthCardHPRate(int a0, int a1, int a2)
     struct card_health *kept = findRow(south_card_healths, south_card_health_count, key, KEY2(a1, a2));
     return kept != 0 ? kept->rate : 0;
 }
-void *getSouthSecretRandom(int a) { return 0; }
-void *getSouthArchData(int a0, int a1) { return 0; }
-void *getSouthAchmentData(int a) { return 0; }
-int getSouthAchmentSize(void) { return 0; }
+/* The invasion's plots (by id: a title, two texts, its reward's id, the heroes it names), its bounties
+ * (by id: a text, the count to reach, its reward's id; getSouthAchmentSize counts them) and the
+ * player's progress on each bounty (by the bounty's id: the count, 0 not reached, 1 to claim, 2
+ * claimed): none is loaded until a host puts one with putSouthSecretRandom, putSouthAchmentData or
+ * putSouthArchData (texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct south_secret_random { char *title, *content1, *content2; int reward_id, card_ids[10]; };
+struct south_achment { char *des; int id, type_value, reward_id; };
+struct south_arch_data { int count, status; };
+#pragma pack(pop)
+static struct south_plot { struct south_secret_random data; int id; } south_plots[16];
+static struct south_achment south_achments[16];
+static struct south_arch { struct south_arch_data data; int id; } south_archs[16];
+static int south_plot_count, south_achment_count, south_arch_count;
+void putSouthSecretRandom(int id, const struct south_secret_random *plot)
+{
+    struct south_plot row = { .id = id };
+    if (plot != 0) row.data = *plot;
+    struct south_plot *kept = putRow(south_plots, south_plot_count, plot != 0 ? &row : 0, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->data.title, &kept->data.content1, &kept->data.content2));
+}
+void *getSouthSecretRandom(int a)
+{
+    struct south_plot *kept = findRow(south_plots, south_plot_count, id, a);
+    return kept != 0 ? &kept->data : 0;
+}
+void putSouthArchData(int id, const struct south_arch_data *data)
+{
+    struct south_arch row = { .id = id };
+    if (data != 0) row.data = *data;
+    putRow(south_archs, south_arch_count, data != 0 ? &row : 0, id);
+}
+void *getSouthArchData(int a0, int a1)
+{
+    struct south_arch *kept = findRow(south_archs, south_arch_count, id, a1);
+    return kept != 0 ? &kept->data : 0;
+}
+void putSouthAchmentData(const struct south_achment *bounty)
+{
+    struct south_achment *kept = putRow(south_achments, south_achment_count, bounty, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->des));
+}
+void *getSouthAchmentData(int a) { return findRow(south_achments, south_achment_count, id, a); }
+int getSouthAchmentSize(void) { return south_achment_count; }
 /* The core's barbarian invasion: its cities (by id: their fields, model, name, texts, reward id), the
  * state of each battle (by its field: 0 not open, 1 current, 2 passed, 3 open; its replay) and a city's
  * first kill (by the city's id): none is loaded until a host puts one with putSouthAttackData,
@@ -1319,7 +1374,25 @@ void *getSouthTrunkData(int a0, int a1)
     return kept != 0 ? &kept->data : 0;
 }
 void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
-int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
+/* The invasion's rewards (by id: a battle's field, a city's, a bounty's or a plot's reward id), up to
+ * ten each, put one at a time: none until a host puts one with putSouthAttackReward; a negative id
+ * forgets them all. */
+static struct south_reward { int id, count; struct player_reward rewards[10]; } south_rewards[64];
+static int south_reward_count;
+void putSouthAttackReward(int id, const struct player_reward *reward)
+{
+    struct south_reward row = { id };
+    if (id < 0) { south_reward_count = 0; return; }
+    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, id);
+    if (kept == 0) kept = putRow(south_rewards, south_reward_count, &row, id);
+    if (kept != 0 && reward != 0 && kept->count < 10) kept->rewards[kept->count++] = *reward;
+}
+int getSouthAttackReward(int a0, int *a1, int *a2, void **a3)
+{
+    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, a0);
+    for (int i = 0; kept != 0 && i < kept->count; i++) a3[i] = &kept->rewards[i];
+    return kept != 0 ? kept->count : 0;
+}
 int getSouthAttackRewardSize(void) { return 0; }
 void *getLoyalData(int a) { return 0; }
 /* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their

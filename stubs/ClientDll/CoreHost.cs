@@ -99,6 +99,26 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putSouthCardHPRate(int card, int crop, float rate);
 
+    // A reward of the invasion's of that id (a battle's field, or a city's, a bounty's or a plot's reward id), after its others, as getSouthAttackReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putSouthAttackReward(int id, GameClient.PlayerReward reward);
+
+    // A bounty of the invasion (by its id), as getSouthAchmentData gives it (getSouthAchmentSize counts them).
+    [DllImport("ClientDll")]
+    public static extern void putSouthAchmentData(GameClient.SouthAchment bounty);
+
+    // The player's progress on a bounty (by its id: the count, 1 to claim, 2 claimed), as getSouthArchData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthArchData(int id, GameClient.SouthArchData data);
+
+    // A city's plot (by the city's id): the plot's id and its reward's state (1 to claim, 2 claimed), as getSouthSecret gives them.
+    [DllImport("ClientDll")]
+    public static extern void putSouthSecret(int city, int plot, byte status);
+
+    // A plot of the invasion (by its id), as getSouthSecretRandom gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthSecretRandom(int id, GameClient.SouthSecretRandom plot);
+
     // A field's units, the player's side and the other (card sids, 0 an empty place), as getFieldUnits gives them.
     [DllImport("ClientDll")]
     public static extern void putFieldUnits(int field, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] own, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] other);

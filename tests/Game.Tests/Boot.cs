@@ -71,6 +71,11 @@ public static class Boot
         putSouthData(0, null);
         putSouthTrunkData(0, null);
         putSouthCardHPRate(0, 0, 0);
+        putSouthAttackReward(-1, null);
+        putSouthAchmentData(null);
+        putSouthArchData(0, null);
+        putSouthSecret(0, 0, 0);
+        putSouthSecretRandom(0, null);
         putFieldUnits(0, null, null);
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);

@@ -514,6 +514,57 @@ public class FamilyTests : IDisposable
         Assert.Contains("southAttackFight 1", Boot.Sent());
     }
 
+    // G9: the invasion's rewards are the core's: a city's box lists its won wave's, the bounty list
+    // and the plot theirs, and each claim, once the core answers it, opens the reward box with them.
+    [Fact]
+    public void G9TheInvasionsBoxBountiesAndPlotShowTheCoresRewardsAndEachClaimOpensTheRewardBox()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        int[] fields = new int[10];
+        fields[0] = 601;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 1, m_nFieldID = fields, m_pName = "Jianning", m_pDes = "", m_pContent = "", m_pModelName = "Npc_Nanman" });
+        CoreHost.putSouthData(601, new GameClient.SouthData { m_ucState = 1 }); // won, its box to claim
+        CoreHost.putSouthAttackReward(601, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 601 });
+        CoreHost.putSouthAchmentData(new GameClient.SouthAchment { m_pDes = "Slay", m_nID = 1, m_nTypeValue = 3, m_nRewardID = 700 });
+        CoreHost.putSouthArchData(1, new GameClient.SouthArchData { m_nCount = 3, m_status = 1 }); // reached, to claim
+        CoreHost.putSouthAttackReward(700, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 700 });
+        CoreHost.putSouthSecret(1, 5, 1); // the city's plot 5, its reward to claim
+        CoreHost.putSouthSecretRandom(5, new GameClient.SouthSecretRandom { m_pDesTitle = "Ambush", m_pDesContent1 = "", m_pDesContent2 = "Raid", m_nRewardId = 800, m_nCard_id = new int[10] });
+        CoreHost.putSouthAttackReward(800, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 800 });
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH)));
+        EngineLoop.RunFrames(60);
+        var refresh = Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth");
+        Boot.Sent();
+
+        Boot.Click("City1/RewardBox");
+        Assert.Equal(new[] { "601", "第1波奖励", "1/1" }, Texts("BoxRewardPanel/ListGrid"));
+        Boot.Click("BoxRewardItem/Btn");
+        Assert.Equal(new[] { "southGetReward 601" }, Boot.Sent());
+        refresh(core.local_client_id_, 3);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "601" }, Texts("RewardBoxDialog/RewardsList"));
+        Boot.Click("Button_Confirm");
+        Boot.Click("BoxRewardPanel/Btn_Close");
+
+        Boot.Click("Btn_Reward");
+        Assert.Equal(new[] { "700", "Slay", "3/3" }, Texts("RewardPanel/ListGrid"));
+        Boot.Click("BoxRewardItem/Btn");
+        Assert.Equal(new[] { "getAchmentReward 1" }, Boot.Sent());
+        refresh(core.local_client_id_, 2);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "700" }, Texts("RewardBoxDialog/RewardsList"));
+        Boot.Click("Button_Confirm");
+        Boot.Click("RewardPanel/Btn_Close");
+
+        Boot.Click("City1/PlotGo");
+        Assert.Equal(new[] { "800", "Raid", "领 取", "Ambush" }, Texts("PlotInfoPanel"));
+        Boot.Click("Btn_reward");
+        Assert.Equal(new[] { "southGetSecReward 1" }, Boot.Sent());
+        refresh(core.local_client_id_, 8);
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "800" }, Texts("RewardBoxDialog/RewardsList"));
+    }
+
     [Fact]
     public void G10AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
     {
