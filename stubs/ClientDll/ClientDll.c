@@ -580,8 +580,25 @@ int getMyChallegeAwardRuleDataGuid(int a) { return 0; }
 void *getChallegeMaxSortRewardByGuid(int a) { return 0; }
 int getChallegeMaxSortRewardNum(void) { return 0; }
 int getChallegeMaxSortRewardGuidByIndex(int a) { return 0; }
-int getChallegeMaxSortRewardAll(void **a) { return 0; }
-int getChallegeEverydayRewardAll(void **a) { return 0; }
+/* The arena's rank rewards (by guid: the rank to reach, its frame's art, its rewards) and its daily
+ * rewards (by guid: the reputation to reach, its rewards), each reward as the host points at it: none is
+ * loaded until a host puts one with putChallegeMaxSortReward or putChallegeEverydayReward (texts
+ * copied); the getters list them in the order put; NULL forgets them all. */
+#pragma pack(push, 4)
+struct challege_max_sort_reward { int rank, guid; char *color_atlas; void *all_awards[10]; };
+struct challege_everyday_reward { int guid, reputation; void *all_awards[10]; };
+#pragma pack(pop)
+static struct challege_max_sort_reward challege_max_sort_rewards[16];
+static struct challege_everyday_reward challege_everyday_rewards[16];
+static int challege_max_sort_reward_count, challege_everyday_reward_count;
+void putChallegeMaxSortReward(const struct challege_max_sort_reward *reward)
+{
+    struct challege_max_sort_reward *kept = putRow(challege_max_sort_rewards, challege_max_sort_reward_count, reward, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->color_atlas));
+}
+int getChallegeMaxSortRewardAll(void **a) { return list_rows(challege_max_sort_rewards, challege_max_sort_reward_count, sizeof challege_max_sort_rewards[0], a); }
+void putChallegeEverydayReward(const struct challege_everyday_reward *reward) { putRow(challege_everyday_rewards, challege_everyday_reward_count, reward, guid); }
+int getChallegeEverydayRewardAll(void **a) { return list_rows(challege_everyday_rewards, challege_everyday_reward_count, sizeof challege_everyday_rewards[0], a); }
 int getChallegeAchievedAwardNum(int a) { return 0; }
 int getChallegeAchievedGuidByIndex(int a0, int a1, int *a2, int *a3) { return 0; }
 /* The player's state of a scene's chest (by the scene's id: 1 taken), which the core learns from the

@@ -230,6 +230,12 @@ public static class CoreHost
     // The player's arena record, as getChallegeInfo gives it.
     [DllImport("ClientDll")]
     public static extern void putChallegeInfo(GameClient.SChallegePlayer player);
+    // An arena rank reward (by its guid), as getChallegeMaxSortRewardAll lists them.
+    [DllImport("ClientDll")]
+    public static extern void putChallegeMaxSortReward(GameClient.SChallegeMaxSortReward reward);
+    // An arena daily reward (by its guid), as getChallegeEverydayRewardAll lists them.
+    [DllImport("ClientDll")]
+    public static extern void putChallegeEverydayReward(GameClient.SChallegeEverydayReward reward);
     // The player's equipped title, as getEuipSmartName gives it.
     [DllImport("ClientDll")]
     public static extern void putEuipSmartName(GameClient.SSmartNameData title);

@@ -105,6 +105,8 @@ public static class Boot
         putLoyalData(null, null);
         putFashionData(null);
         putChallegeInfo(null);
+        putChallegeMaxSortReward(null);
+        putChallegeEverydayReward(null);
         putEuipSmartName(null);
         putCardData(null);
         putConquerConf(null);

@@ -36,6 +36,9 @@ public class PvpTests
         return labels.Select(label => row.Find(label).GetComponent<UILabel>().text).ToArray();
     }
 
+    // The texts of the labels under that object, in the screen's order.
+    static string[] Labels(string under) => Boot.Find(under).GetComponentsInChildren<UILabel>().Select(label => label.text).ToArray();
+
     // What a lobby NPC's or button's choice does: the limit system's switch; then the screen and
     // the requests it sends (the core takes them at its next update).
     static void Open(GameClient.ELimitSystemType limitType, string screen)
@@ -119,6 +122,23 @@ public class PvpTests
         Boot.Click("Btn_WorShip");
         Assert.True(Boot.Shows("已经膜拜过该玩家"));
         Assert.DoesNotContain("challegeWorship 9", Boot.Sent());
+    }
+
+    // V1: the arena's daily and rank rewards are the core's tiers, each titled by what it asks and
+    // showing its rewards.
+    [Fact]
+    public void TheArenasDailyAndRankRewardsListTheCoresTiersWithTheirRewards()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        CoreHost.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 40, history_best_rank_ = 40, daily_grade_ = 60 });
+        CoreHost.putChallegeEverydayReward(new GameClient.SChallegeEverydayReward { guid_ = 1, reputation_ = 50, all_awards_ = Pointers(10, Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 150 })) });
+        CoreHost.putChallegeMaxSortReward(new GameClient.SChallegeMaxSortReward { rank_ = 20, guid_ = 1, color_atlas_ = "Gold", all_awards_ = Pointers(10, Boot.Native(new GameClient.PlayerReward { reward_type_ = 2, reward_count_ = 2000 })) });
+        OpenArena(core);
+
+        Boot.Click("Button_Daily");
+        Assert.Equal(new[] { "声望达到50", "150" }, Labels("DailyRewardPanel/RewardList/0"));
+        Boot.Click("Button_Reward");
+        Assert.Equal(new[] { "排名达到20", "2000" }, Labels("RankingRewardPanel/RewardList/0"));
     }
 
     [Fact]
