@@ -908,8 +908,40 @@ void *getHuLaoPvpInfo(int a) { return hulao_pvp_info_set ? &hulao_pvp_info : 0; 
 int getHuLaoRevengeList(int a0, int *a1) { return 0; }
 float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
 void *showHuLaoSortReward(int a0, int a1) { return 0; }
-int getPvpFightRecord(int a0, void **a1) { return 0; }
-int showHuLaoExReward(int a0, unsigned char a1, void **a2) { return 0; }
+/* The player's real-time PvP records (a kind, a number, a name), which the core learns from the server:
+ * none until a host adds one with putPvpFightRecord (its name copied), listed in the order added, up
+ * to 50; NULL forgets them all. */
+#pragma pack(push, 4)
+struct pvp_record { unsigned char record_type; int record_param; char *record_str; };
+#pragma pack(pop)
+static struct pvp_record pvp_records[50];
+static int pvp_record_count;
+void putPvpFightRecord(const struct pvp_record *record)
+{
+    if (record == 0) pvp_record_count = 0;
+    else if (pvp_record_count < 50) { pvp_records[pvp_record_count] = *record; keep_texts(TEXTS(&pvp_records[pvp_record_count++].record_str)); }
+}
+int getPvpFightRecord(int a0, void **a1) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], a1); }
+/* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each, a PlayerReward laid out as
+ * struct player_reward further on): none until a host puts one with putHuLaoExReward; a NULL reward
+ * forgets them all. */
+static struct hulao_ex_reward { unsigned char drop_type; struct { unsigned char type; int id; float count; } reward; } hulao_ex_rewards[32];
+static int hulao_ex_reward_count;
+void putHuLaoExReward(unsigned char drop_type, const void *reward)
+{
+    if (reward == 0) hulao_ex_reward_count = 0;
+    else if (hulao_ex_reward_count < 32)
+    {
+        hulao_ex_rewards[hulao_ex_reward_count].drop_type = drop_type;
+        memcpy(&hulao_ex_rewards[hulao_ex_reward_count++].reward, reward, sizeof hulao_ex_rewards[0].reward);
+    }
+}
+int showHuLaoExReward(int a0, unsigned char a1, void **a2)
+{
+    int n = 0;
+    for (int i = 0; i < hulao_ex_reward_count && n < 10; i++) if (hulao_ex_rewards[i].drop_type == a1) a2[n++] = &hulao_ex_rewards[i].reward;
+    return n;
+}
 /* The PvP match open now (the core's schedule and its PvP table): none, so getNowMatchPvpData
  * answers no type and getPvpData no row, until a host puts the open match's row and its window
  * with putPvpMatch (not part of ClientDll, as putGlobalVar); NULL forgets it. */
@@ -929,7 +961,25 @@ int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3)
     if (pvp_match_set) { *a1 = (unsigned char)pvp_match.pvp_type; *a2 = pvp_match_begin; *a3 = pvp_match_end; }
     return 0;
 }
-int getNowMatchPvpRollRecord(int a0, void **a1) { return 0; }
+/* The open match's rolling records (a kind, a number, the camp, the two names), which the server
+ * hands the core: none until a host adds one with putNowMatchPvpRollRecord (names copied), listed in
+ * the order added, up to 10; NULL forgets them all. */
+#pragma pack(push, 4)
+struct pvp_roll_record { unsigned char record_type; int record_param; unsigned char camp_flag; char *src_name, *target_name; };
+#pragma pack(pop)
+static struct pvp_roll_record pvp_roll_records[10];
+static int pvp_roll_record_count;
+void putNowMatchPvpRollRecord(const struct pvp_roll_record *record)
+{
+    if (record == 0) pvp_roll_record_count = 0;
+    else if (pvp_roll_record_count < 10)
+    {
+        struct pvp_roll_record *kept = &pvp_roll_records[pvp_roll_record_count++];
+        *kept = *record;
+        keep_texts(TEXTS(&kept->src_name, &kept->target_name));
+    }
+}
+int getNowMatchPvpRollRecord(int a0, void **a1) { return list_rows(pvp_roll_records, pvp_roll_record_count, sizeof pvp_roll_records[0], a1); }
 void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
 void *getPvpTargetData(int a) { return 0; }
 void *getPveTargetData(int a) { return 0; }

@@ -277,6 +277,18 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putHuLaoPvpInfo(GameClient.SPlayerArena info);
 
+    // A reward of the real-time PvP gift of that drop type, after its others, as showHuLaoExReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putHuLaoExReward(byte dropType, GameClient.PlayerReward reward);
+
+    // A real-time PvP record of the player's, after the others, as getPvpFightRecord lists them.
+    [DllImport("ClientDll")]
+    public static extern void putPvpFightRecord(GameClient.SPvpRecord record);
+
+    // A rolling record of the open match, after the others, as getNowMatchPvpRollRecord lists them.
+    [DllImport("ClientDll")]
+    public static extern void putNowMatchPvpRollRecord(GameClient.SPvpRollRecord record);
+
     // How many times a VIP level may use a function (GameClient.EVipFuncType), as getVipFuncNum gives it.
     [DllImport("ClientDll")]
     public static extern void putVipFuncNum(int vipLevel, int funcType, int num);

@@ -118,6 +118,9 @@ public static class Boot
         putDropRankItem(null, null);
         putSmartName(null);
         putHuLaoPvpInfo(null);
+        putHuLaoExReward(0, null);
+        putPvpFightRecord(null);
+        putNowMatchPvpRollRecord(null);
         putVipFuncNum(-1, 0, 0);
         putChestData(null);
         putSeniorChestCost(null);

@@ -283,6 +283,34 @@ public class PvpTests
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
+    // V2: the real-time PvP board's gift previews the core's rewards of its drop type, and its
+    // records panel and rolling record show the core's records in their texts.
+    [Fact]
+    public void TheRealTimePvpBoardsGiftRecordsAndRollingRecordShowTheCoresRows()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3, drop_type1_ = 4 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2 }); // no win yet: the first gift is previewed
+        CoreHost.putHuLaoExReward(4, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 400 });
+        CoreHost.putPvpFightRecord(new GameClient.SPvpRecord { record_type_ = 0, record_str_ = "Cao" });
+        CoreHost.putNowMatchPvpRollRecord(new GameClient.SPvpRollRecord { record_type_ = 0, camp_flag_ = 2, src_name_ = "Zhang", target_name_ = "Ma" });
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+
+        Boot.Click("Btn_FirstBlood");
+        Assert.Equal("400", Boot.Text("Panel_Reward/Rewards/0/Label_ItemCount"));
+        Boot.Click("Btn_Record");
+        Assert.Equal("Beat Cao.", Boot.Text("Panel_Record/List/0/Label_Info"));
+        Boot.Core<ClientImport.ThandleReportPvpRollRecord>("set_handleReportPvpRollRecord")(core.local_client_id_); // the server's new rolling records
+        EngineLoop.RunFrames(30);
+        Assert.Equal("Zhang beat Ma.", Boot.Text("RollRecordInfoBox/Label"));
+    }
+
     [Fact]
     public void TheConquestTakesABetOnLastTopThreeAndTheCoreConfirmsIt()
     {
