@@ -625,8 +625,25 @@ int getMyChallegeAwardRuleDataGuid(int a) { return 0; }
 void *getChallegeMaxSortRewardByGuid(int a) { return 0; }
 int getChallegeMaxSortRewardNum(void) { return 0; }
 int getChallegeMaxSortRewardGuidByIndex(int a) { return 0; }
-int getChallegeMaxSortRewardAll(void **a) { return 0; }
-int getChallegeEverydayRewardAll(void **a) { return 0; }
+/* The arena's rank rewards (by guid: the rank to reach, its frame's art, its rewards) and its daily
+ * rewards (by guid: the reputation to reach, its rewards), each reward as the host points at it: none is
+ * loaded until a host puts one with putChallegeMaxSortReward or putChallegeEverydayReward (texts
+ * copied); the getters list them in the order put; NULL forgets them all. */
+#pragma pack(push, 4)
+struct challege_max_sort_reward { int rank, guid; char *color_atlas; void *all_awards[10]; };
+struct challege_everyday_reward { int guid, reputation; void *all_awards[10]; };
+#pragma pack(pop)
+static struct challege_max_sort_reward challege_max_sort_rewards[16];
+static struct challege_everyday_reward challege_everyday_rewards[16];
+static int challege_max_sort_reward_count, challege_everyday_reward_count;
+void putChallegeMaxSortReward(const struct challege_max_sort_reward *reward)
+{
+    struct challege_max_sort_reward *kept = putRow(challege_max_sort_rewards, challege_max_sort_reward_count, reward, guid);
+    if (kept != 0) keep_texts(TEXTS(&kept->color_atlas));
+}
+int getChallegeMaxSortRewardAll(void **a) { return list_rows(challege_max_sort_rewards, challege_max_sort_reward_count, sizeof challege_max_sort_rewards[0], a); }
+void putChallegeEverydayReward(const struct challege_everyday_reward *reward) { putRow(challege_everyday_rewards, challege_everyday_reward_count, reward, guid); }
+int getChallegeEverydayRewardAll(void **a) { return list_rows(challege_everyday_rewards, challege_everyday_reward_count, sizeof challege_everyday_rewards[0], a); }
 int getChallegeAchievedAwardNum(int a) { return 0; }
 int getChallegeAchievedGuidByIndex(int a0, int a1, int *a2, int *a3) { return 0; }
 /* The player's state of a scene's chest (by the scene's id: 1 taken), which the core learns from the
@@ -1000,8 +1017,40 @@ void *getHuLaoPvpInfo(int a) { return hulao_pvp_info_set ? &hulao_pvp_info : 0; 
 int getHuLaoRevengeList(int a0, int *a1) { return 0; }
 float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
 void *showHuLaoSortReward(int a0, int a1) { return 0; }
-int getPvpFightRecord(int a0, void **a1) { return 0; }
-int showHuLaoExReward(int a0, unsigned char a1, void **a2) { return 0; }
+/* The player's real-time PvP records (a kind, a number, a name), which the core learns from the server:
+ * none until a host adds one with putPvpFightRecord (its name copied), listed in the order added, up
+ * to 50; NULL forgets them all. */
+#pragma pack(push, 4)
+struct pvp_record { unsigned char record_type; int record_param; char *record_str; };
+#pragma pack(pop)
+static struct pvp_record pvp_records[50];
+static int pvp_record_count;
+void putPvpFightRecord(const struct pvp_record *record)
+{
+    if (record == 0) pvp_record_count = 0;
+    else if (pvp_record_count < 50) { pvp_records[pvp_record_count] = *record; keep_texts(TEXTS(&pvp_records[pvp_record_count++].record_str)); }
+}
+int getPvpFightRecord(int a0, void **a1) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], a1); }
+/* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each, a PlayerReward laid out as
+ * struct player_reward further on): none until a host puts one with putHuLaoExReward; a NULL reward
+ * forgets them all. */
+static struct hulao_ex_reward { unsigned char drop_type; struct { unsigned char type; int id; float count; } reward; } hulao_ex_rewards[32];
+static int hulao_ex_reward_count;
+void putHuLaoExReward(unsigned char drop_type, const void *reward)
+{
+    if (reward == 0) hulao_ex_reward_count = 0;
+    else if (hulao_ex_reward_count < 32)
+    {
+        hulao_ex_rewards[hulao_ex_reward_count].drop_type = drop_type;
+        memcpy(&hulao_ex_rewards[hulao_ex_reward_count++].reward, reward, sizeof hulao_ex_rewards[0].reward);
+    }
+}
+int showHuLaoExReward(int a0, unsigned char a1, void **a2)
+{
+    int n = 0;
+    for (int i = 0; i < hulao_ex_reward_count && n < 10; i++) if (hulao_ex_rewards[i].drop_type == a1) a2[n++] = &hulao_ex_rewards[i].reward;
+    return n;
+}
 /* The PvP match open now (the core's schedule and its PvP table): none, so getNowMatchPvpData
  * answers no type and getPvpData no row, until a host puts the open match's row and its window
  * with putPvpMatch (not part of ClientDll, as putGlobalVar); NULL forgets it. */
@@ -1021,7 +1070,25 @@ int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3)
     if (pvp_match_set) { *a1 = (unsigned char)pvp_match.pvp_type; *a2 = pvp_match_begin; *a3 = pvp_match_end; }
     return 0;
 }
-int getNowMatchPvpRollRecord(int a0, void **a1) { return 0; }
+/* The open match's rolling records (a kind, a number, the camp, the two names), which the server
+ * hands the core: none until a host adds one with putNowMatchPvpRollRecord (names copied), listed in
+ * the order added, up to 10; NULL forgets them all. */
+#pragma pack(push, 4)
+struct pvp_roll_record { unsigned char record_type; int record_param; unsigned char camp_flag; char *src_name, *target_name; };
+#pragma pack(pop)
+static struct pvp_roll_record pvp_roll_records[10];
+static int pvp_roll_record_count;
+void putNowMatchPvpRollRecord(const struct pvp_roll_record *record)
+{
+    if (record == 0) pvp_roll_record_count = 0;
+    else if (pvp_roll_record_count < 10)
+    {
+        struct pvp_roll_record *kept = &pvp_roll_records[pvp_roll_record_count++];
+        *kept = *record;
+        keep_texts(TEXTS(&kept->src_name, &kept->target_name));
+    }
+}
+int getNowMatchPvpRollRecord(int a0, void **a1) { return list_rows(pvp_roll_records, pvp_roll_record_count, sizeof pvp_roll_records[0], a1); }
 void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
 void *getPvpTargetData(int a) { return 0; }
 void *getPveTargetData(int a) { return 0; }
@@ -1377,7 +1444,22 @@ void *getFarmPlantsData(int a) { return findRow(farm_plants, farm_plant_count, i
 int getFarmPlantsSize(void) { return farm_plant_count; }
 int getCurFightingStatus(int a) { return 0; }
 int getSouthArmyForm(int a) { return 0; }
-float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3) { return 0; }
+/* The plot of each city of the barbarian invasion (by the city's id: the plot's id and its reward's
+ * state, 0 not reached, 1 to claim, 2 claimed): none until a host puts one with putSouthSecret; a city
+ * of 0 forgets them all. */
+static struct south_secret { int city, plot; unsigned char status; } south_secrets[16];
+static int south_secret_count;
+void putSouthSecret(int city, int plot, unsigned char status)
+{
+    struct south_secret row = { city, plot, status };
+    putRow(south_secrets, south_secret_count, city != 0 ? &row : 0, city);
+}
+float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3)
+{
+    struct south_secret *kept = findRow(south_secrets, south_secret_count, city, a1);
+    if (kept != 0) { *a2 = kept->plot; *a3 = kept->status; }
+    return 0;
+}
 /* The player's heroes' health in the barbarian invasion (by the card and the camp asked for, a share of
  * their most; 0 is dead): 0 until a host puts one with putSouthCardHPRate; a card of 0 forgets them all. */
 static struct card_health south_card_healths[64];
@@ -1392,10 +1474,50 @@ float getSouthCardHPRate(int a0, int a1, int a2)
     struct card_health *kept = findRow(south_card_healths, south_card_health_count, key, KEY2(a1, a2));
     return kept != 0 ? kept->rate : 0;
 }
-void *getSouthSecretRandom(int a) { return 0; }
-void *getSouthArchData(int a0, int a1) { return 0; }
-void *getSouthAchmentData(int a) { return 0; }
-int getSouthAchmentSize(void) { return 0; }
+/* The invasion's plots (by id: a title, two texts, its reward's id, the heroes it names), its bounties
+ * (by id: a text, the count to reach, its reward's id; getSouthAchmentSize counts them) and the
+ * player's progress on each bounty (by the bounty's id: the count, 0 not reached, 1 to claim, 2
+ * claimed): none is loaded until a host puts one with putSouthSecretRandom, putSouthAchmentData or
+ * putSouthArchData (texts copied); NULL forgets them all. */
+#pragma pack(push, 4)
+struct south_secret_random { char *title, *content1, *content2; int reward_id, card_ids[10]; };
+struct south_achment { char *des; int id, type_value, reward_id; };
+struct south_arch_data { int count, status; };
+#pragma pack(pop)
+static struct south_plot { struct south_secret_random data; int id; } south_plots[16];
+static struct south_achment south_achments[16];
+static struct south_arch { struct south_arch_data data; int id; } south_archs[16];
+static int south_plot_count, south_achment_count, south_arch_count;
+void putSouthSecretRandom(int id, const struct south_secret_random *plot)
+{
+    struct south_plot row = { .id = id };
+    if (plot != 0) row.data = *plot;
+    struct south_plot *kept = putRow(south_plots, south_plot_count, plot != 0 ? &row : 0, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->data.title, &kept->data.content1, &kept->data.content2));
+}
+void *getSouthSecretRandom(int a)
+{
+    struct south_plot *kept = findRow(south_plots, south_plot_count, id, a);
+    return kept != 0 ? &kept->data : 0;
+}
+void putSouthArchData(int id, const struct south_arch_data *data)
+{
+    struct south_arch row = { .id = id };
+    if (data != 0) row.data = *data;
+    putRow(south_archs, south_arch_count, data != 0 ? &row : 0, id);
+}
+void *getSouthArchData(int a0, int a1)
+{
+    struct south_arch *kept = findRow(south_archs, south_arch_count, id, a1);
+    return kept != 0 ? &kept->data : 0;
+}
+void putSouthAchmentData(const struct south_achment *bounty)
+{
+    struct south_achment *kept = putRow(south_achments, south_achment_count, bounty, id);
+    if (kept != 0) keep_texts(TEXTS(&kept->des));
+}
+void *getSouthAchmentData(int a) { return findRow(south_achments, south_achment_count, id, a); }
+int getSouthAchmentSize(void) { return south_achment_count; }
 /* The core's barbarian invasion: its cities (by id: their fields, model, name, texts, reward id), the
  * state of each battle (by its field: 0 not open, 1 current, 2 passed, 3 open; its replay) and a city's
  * first kill (by the city's id): none is loaded until a host puts one with putSouthAttackData,
@@ -1441,7 +1563,25 @@ void *getSouthTrunkData(int a0, int a1)
     return kept != 0 ? &kept->data : 0;
 }
 void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
-int getSouthAttackReward(int a0, int *a1, int *a2, void **a3) { return 0; }
+/* The invasion's rewards (by id: a battle's field, a city's, a bounty's or a plot's reward id), up to
+ * ten each, put one at a time: none until a host puts one with putSouthAttackReward; a negative id
+ * forgets them all. */
+static struct south_reward { int id, count; struct player_reward rewards[10]; } south_rewards[64];
+static int south_reward_count;
+void putSouthAttackReward(int id, const struct player_reward *reward)
+{
+    struct south_reward row = { id };
+    if (id < 0) { south_reward_count = 0; return; }
+    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, id);
+    if (kept == 0) kept = putRow(south_rewards, south_reward_count, &row, id);
+    if (kept != 0 && reward != 0 && kept->count < 10) kept->rewards[kept->count++] = *reward;
+}
+int getSouthAttackReward(int a0, int *a1, int *a2, void **a3)
+{
+    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, a0);
+    for (int i = 0; kept != 0 && i < kept->count; i++) a3[i] = &kept->rewards[i];
+    return kept != 0 ? kept->count : 0;
+}
 int getSouthAttackRewardSize(void) { return 0; }
 void *getLoyalData(int a) { return 0; }
 /* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their

@@ -107,6 +107,26 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putSouthCardHPRate(int card, int crop, float rate);
 
+    // A reward of the invasion's of that id (a battle's field, or a city's, a bounty's or a plot's reward id), after its others, as getSouthAttackReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putSouthAttackReward(int id, GameClient.PlayerReward reward);
+
+    // A bounty of the invasion (by its id), as getSouthAchmentData gives it (getSouthAchmentSize counts them).
+    [DllImport("ClientDll")]
+    public static extern void putSouthAchmentData(GameClient.SouthAchment bounty);
+
+    // The player's progress on a bounty (by its id: the count, 1 to claim, 2 claimed), as getSouthArchData gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthArchData(int id, GameClient.SouthArchData data);
+
+    // A city's plot (by the city's id): the plot's id and its reward's state (1 to claim, 2 claimed), as getSouthSecret gives them.
+    [DllImport("ClientDll")]
+    public static extern void putSouthSecret(int city, int plot, byte status);
+
+    // A plot of the invasion (by its id), as getSouthSecretRandom gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthSecretRandom(int id, GameClient.SouthSecretRandom plot);
+
     // A field's units, the player's side and the other (card sids, 0 an empty place), as getFieldUnits gives them.
     [DllImport("ClientDll")]
     public static extern void putFieldUnits(int field, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] own, [MarshalAs(UnmanagedType.LPArray, SizeConst = 32)] int[] other);
@@ -221,6 +241,12 @@ public static class CoreHost
     // The player's arena record, as getChallegeInfo gives it.
     [DllImport("ClientDll")]
     public static extern void putChallegeInfo(GameClient.SChallegePlayer player);
+    // An arena rank reward (by its guid), as getChallegeMaxSortRewardAll lists them.
+    [DllImport("ClientDll")]
+    public static extern void putChallegeMaxSortReward(GameClient.SChallegeMaxSortReward reward);
+    // An arena daily reward (by its guid), as getChallegeEverydayRewardAll lists them.
+    [DllImport("ClientDll")]
+    public static extern void putChallegeEverydayReward(GameClient.SChallegeEverydayReward reward);
     // The player's equipped title, as getEuipSmartName gives it.
     [DllImport("ClientDll")]
     public static extern void putEuipSmartName(GameClient.SSmartNameData title);
@@ -261,6 +287,18 @@ public static class CoreHost
     // The player's real-time PvP record (his camp, score, counts), as getHuLaoPvpInfo gives it.
     [DllImport("ClientDll")]
     public static extern void putHuLaoPvpInfo(GameClient.SPlayerArena info);
+
+    // A reward of the real-time PvP gift of that drop type, after its others, as showHuLaoExReward gives them.
+    [DllImport("ClientDll")]
+    public static extern void putHuLaoExReward(byte dropType, GameClient.PlayerReward reward);
+
+    // A real-time PvP record of the player's, after the others, as getPvpFightRecord lists them.
+    [DllImport("ClientDll")]
+    public static extern void putPvpFightRecord(GameClient.SPvpRecord record);
+
+    // A rolling record of the open match, after the others, as getNowMatchPvpRollRecord lists them.
+    [DllImport("ClientDll")]
+    public static extern void putNowMatchPvpRollRecord(GameClient.SPvpRollRecord record);
 
     // How many times a VIP level may use a function (GameClient.EVipFuncType), as getVipFuncNum gives it.
     [DllImport("ClientDll")]

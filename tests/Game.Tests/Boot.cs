@@ -77,6 +77,11 @@ public static class Boot
         putSouthData(0, null);
         putSouthTrunkData(0, null);
         putSouthCardHPRate(0, 0, 0);
+        putSouthAttackReward(-1, null);
+        putSouthAchmentData(null);
+        putSouthArchData(0, null);
+        putSouthSecret(0, 0, 0);
+        putSouthSecretRandom(0, null);
         putFieldUnits(0, null, null);
         putUserFieldData(0, 0, 0, 0, 0);
         putPlayerCardDeadFlag(0, 0, 0);
@@ -107,6 +112,8 @@ public static class Boot
         putLoyalData(null, null);
         putFashionData(null);
         putChallegeInfo(null);
+        putChallegeMaxSortReward(null);
+        putChallegeEverydayReward(null);
         putEuipSmartName(null);
         putCardData(null);
         putConquerConf(null);
@@ -118,6 +125,9 @@ public static class Boot
         putDropRankItem(null, null);
         putSmartName(null);
         putHuLaoPvpInfo(null);
+        putHuLaoExReward(0, null);
+        putPvpFightRecord(null);
+        putNowMatchPvpRollRecord(null);
         putVipFuncNum(-1, 0, 0);
         putChestData(null);
         putSeniorChestCost(null);

@@ -36,6 +36,9 @@ public class PvpTests
         return labels.Select(label => row.Find(label).GetComponent<UILabel>().text).ToArray();
     }
 
+    // The texts of the labels under that object, in the screen's order.
+    static string[] Labels(string under) => Boot.Find(under).GetComponentsInChildren<UILabel>().Select(label => label.text).ToArray();
+
     // What a lobby NPC's or button's choice does: the limit system's switch; then the screen and
     // the requests it sends (the core takes them at its next update).
     static void Open(GameClient.ELimitSystemType limitType, string screen)
@@ -119,6 +122,23 @@ public class PvpTests
         Boot.Click("Btn_WorShip");
         Assert.True(Boot.Shows("已经膜拜过该玩家"));
         Assert.DoesNotContain("challegeWorship 9", Boot.Sent());
+    }
+
+    // V1: the arena's daily and rank rewards are the core's tiers, each titled by what it asks and
+    // showing its rewards.
+    [Fact]
+    public void TheArenasDailyAndRankRewardsListTheCoresTiersWithTheirRewards()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        CoreHost.putChallegeInfo(new GameClient.SChallegePlayer { rank_ = 40, history_best_rank_ = 40, daily_grade_ = 60 });
+        CoreHost.putChallegeEverydayReward(new GameClient.SChallegeEverydayReward { guid_ = 1, reputation_ = 50, all_awards_ = Pointers(10, Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 150 })) });
+        CoreHost.putChallegeMaxSortReward(new GameClient.SChallegeMaxSortReward { rank_ = 20, guid_ = 1, color_atlas_ = "Gold", all_awards_ = Pointers(10, Boot.Native(new GameClient.PlayerReward { reward_type_ = 2, reward_count_ = 2000 })) });
+        OpenArena(core);
+
+        Boot.Click("Button_Daily");
+        Assert.Equal(new[] { "声望达到50", "150" }, Labels("DailyRewardPanel/RewardList/0"));
+        Boot.Click("Button_Reward");
+        Assert.Equal(new[] { "排名达到20", "2000" }, Labels("RankingRewardPanel/RewardList/0"));
     }
 
     [Fact]
@@ -261,6 +281,34 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleEnterPvpPick>("set_handleEnterPvpPick")(core.local_client_id_, 1);
         Boot.RunUntil(() => Boot.Sent().Contains("inPvpPick"), 600);
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
+    }
+
+    // V2: the real-time PvP board's gift previews the core's rewards of its drop type, and its
+    // records panel and rolling record show the core's records in their texts.
+    [Fact]
+    public void TheRealTimePvpBoardsGiftRecordsAndRollingRecordShowTheCoresRows()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3, drop_type1_ = 4 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2 }); // no win yet: the first gift is previewed
+        CoreHost.putHuLaoExReward(4, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 400 });
+        CoreHost.putPvpFightRecord(new GameClient.SPvpRecord { record_type_ = 0, record_str_ = "Cao" });
+        CoreHost.putNowMatchPvpRollRecord(new GameClient.SPvpRollRecord { record_type_ = 0, camp_flag_ = 2, src_name_ = "Zhang", target_name_ = "Ma" });
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+
+        Boot.Click("Btn_FirstBlood");
+        Assert.Equal("400", Boot.Text("Panel_Reward/Rewards/0/Label_ItemCount"));
+        Boot.Click("Btn_Record");
+        Assert.Equal("Beat Cao.", Boot.Text("Panel_Record/List/0/Label_Info"));
+        Boot.Core<ClientImport.ThandleReportPvpRollRecord>("set_handleReportPvpRollRecord")(core.local_client_id_); // the server's new rolling records
+        EngineLoop.RunFrames(30);
+        Assert.Equal("Zhang beat Ma.", Boot.Text("RollRecordInfoBox/Label"));
     }
 
     [Fact]
