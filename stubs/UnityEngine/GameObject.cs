@@ -102,7 +102,8 @@ namespace UnityEngine
 
         // A game script that a placeholder hands out gets what its prefab's inspector set: each
         // reference to an object or a component is a blank child named after the field, each array
-        // an empty one, as Unity loads it (the widget kit's own defaults stand).
+        // an empty one, each list those of the children that its view gives the child named after
+        // the field (none without one), as Unity loads it (the widget kit's own defaults stand).
         void SetAsPrefab(Component c)
         {
             if (c.GetType().Assembly.GetName().Name != "Game") return;
@@ -111,6 +112,15 @@ namespace UnityEngine
                 Type t = f.FieldType;
                 if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                 if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    var list = (System.Collections.IList)Activator.CreateInstance(t);
+                    Type e = t.GetGenericArguments()[0];
+                    Transform node = m_transform.FindPath(f.Name, false);
+                    if (node != null && (e == typeof(GameObject) || CanAdd(e)))
+                        foreach (Transform child in node.m_children) list.Add(e == typeof(GameObject) ? child.gameObject : child.gameObject.GetComponent(e, true));
+                    f.SetValue(c, list);
+                }
                 else if (t == typeof(GameObject) || CanAdd(t))
                 {
                     GameObject child = m_transform.FindPath(f.Name, true).gameObject;

@@ -340,6 +340,13 @@ public class ShopsTests
         Assert.Contains("commerceAct_singleoperate 57 1", Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_SYN_BACK_CREDIT, 120);
         Assert.Equal("120", Boot.Text("lb_flowScore"));
+
+        // the core's three tips: two at once in the rolling labels, rolled on after two turns of three seconds
+        Boot.Message(core, EMsgCmdID.CMD_BACK_FLOW, 3, (byte)3, "Day 1", "Day 2", "Day 3");
+        string[] Tips() => new[] { Boot.Text("lb_des/Label_Des0"), Boot.Text("lb_des/Label_Des1") };
+        Assert.Equal(new[] { "Day 1", "Day 2" }, Tips());
+        EngineLoop.RunFrames(7, 1f);
+        Assert.Equal(new[] { "Day 3", "Day 1" }, Tips());
     }
 
     // A reward list as the core's tables hold it: that many coins.
