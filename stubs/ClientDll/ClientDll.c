@@ -1,7 +1,8 @@
 /* Stand-in for ClientDll, the game's own native core (the library ClientImport*.cs bind to). It is
  * not the game: every function ClientImport declares is here with a matching C signature and returns
  * what lets its callers run: 0, NULL or false; createGameClient returns the id it is given;
- * doLoadConfig returns -1, "all configs loaded"; encode and decode leave the bytes as they are, and
+ * doLoadConfig returns -1, "all configs loaded"; getPropDictionary lists the unit properties the
+ * game's code numbers; encode and decode leave the bytes as they are, and
  * filterSensitiveWords the text. A set_* or set* registration function keeps the callback pointer it
  * is handed, in a variable named after it, so that a later step can call it; handleTextInput keeps the
  * text commands for the host (takeTextInputs). Nothing of the game is computed. */
@@ -341,7 +342,19 @@ void *getSItemData(unsigned short a) { return findRow(items, item_count, item_si
 int getSArmyFormation(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
 int getKindomRelation(int a0, int a1, int a2) { return 0; }
 int getSkillTargets(int a0, int a1, int a2, int *a3, void **a4) { return 0; }
-int getPropDictionary(int *a0, void **a1) { return 0; }
+/* The core's unit properties, by their index: those the game's own list numbers (CardInfoSystem.cs:41-58,
+ * its notes; speed_, which they leave unnumbered, is not among them), which the game's screens name a
+ * property by (GameClient.getPropName, getPropIndex). */
+static const char *const prop_names[] = { "command_", "strengh_", "intellect_", "hp_max_", "attack_[1]", "attack_[2]",
+    "defence_[1]", "defence_[2]", "critical_", "anti_critical_", "hit_", "dodge_", "anti_defence_[1]", "anti_defence_[2]",
+    "state_hit_", "state_dodge_", "vampire_", [19] = "heal_effect_" };
+int getPropDictionary(int *a0, void **a1)
+{
+    int n = 0;
+    for (int i = 0; i < (int)(sizeof prop_names / sizeof prop_names[0]); i++)
+        if (prop_names[i] != 0) { a0[n] = i; a1[n++] = (void *)prop_names[i]; }
+    return n;
+}
 int getUnitZhanLi(int a0, int a1) { return 0; }
 int getAIZhanLi(int a) { return 0; }
 int getUnitRankZhanLi(int a0, int a1, int a2) { return 0; }

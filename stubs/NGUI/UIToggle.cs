@@ -1,7 +1,8 @@
 // Stand-in for NGUI's UIToggle: an on/off value. Of the enabled toggles that share a non-zero
 // group, at most one is on: turning one on turns the others off, and one that is on is only turned
 // off by another coming on (unless optionCanBeNone). A click flips it. Every change shows or hides
-// activeSprite and runs onChange with UIToggle.current set.
+// activeSprite and runs onChange with UIToggle.current set. Until its Start a toggle only keeps the
+// value it is given (startsActive), which Start then sets, as NGUI's does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,12 +17,25 @@ public class UIToggle : UIWidgetContainer
     public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    [SerializeField] bool mIsActive;
+    public bool startsActive;
+    bool mIsActive;
+    bool mStarted;
 
     public bool value
     {
-        get { return mIsActive; }
-        set { if (group == 0 || value || optionCanBeNone) Set(value); }
+        get { return mStarted ? mIsActive : startsActive; }
+        set
+        {
+            if (!mStarted) startsActive = value;
+            else if (group == 0 || value || optionCanBeNone) Set(value);
+        }
+    }
+
+    protected void Start()
+    {
+        mIsActive = !startsActive;
+        mStarted = true;
+        Set(startsActive);
     }
 
     protected void OnEnable() { s_list.Add(this); }

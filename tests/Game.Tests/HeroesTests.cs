@@ -232,6 +232,23 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
     }
 
+    // R1: the rune screen totals the properties of the runes its hero wears (the core's rune in his
+    // first slot, its id the card's times ten, with its main property 4 at 50), each by the name the
+    // core gives it, its value and TGPropIconConfig.csv's icon.
+    [Fact]
+    public void R1_TheRuneScreenTotalsTheWornRunesPropertiesByNameAndValue()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        int worn = GameClient.LEADER_CARD_BEGIN * 10;
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, worn, 2, 1, 0, 1, 3, 100);
+        Boot.Core<ClientImport.ThandleRunePropAdd>("set_handleRunePropAdd")(core.local_client_id_, worn, 0, 4, 50f);
+        Boot.Core<ClientImport.ThandleEquipRuneInst>("set_handleEquipRuneInst")(core.local_client_id_, worn, GameClient.LEADER_CARD_BEGIN, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("[85d8ff]attack_[1]:", Boot.Text("RuneProps/FuWenPropInfo/Label_PropName"));
+        Assert.Equal("[85d8ff]+50", Boot.Text("RuneProps/FuWenPropInfo/Label_PropValue"));
+        Assert.Equal("Prop_Attack", Boot.Find("RuneProps/FuWenPropInfo/Sprite_PropIcon").GetComponent<UISprite>().spriteName);
+    }
+
     // H8: another player's line-up is asked of the core; its answer opens the dialog on the player
     // and the cards of his line-up that the core learned.
     [Fact]
