@@ -696,6 +696,8 @@ public class FamilyTests : IDisposable
             Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 500, stone_ = 500 }), IntPtr.Zero);
         Frames(30);
         Assert.Equal("500/1000", Find("WelfarePanel/Label_Coin").GetComponent<UILabel>().text);
+        // the welfare of the chamber's row in FamilyBulidWelfare.csv at the family's level (2), its fourth slot hidden
+        Assert.Equal(new[] { "More members", "Bigger warehouse", "Higher salary" }, Texts("Welfares"));
         Assert.Equal("300", Find("label_upLevCoin").GetComponent<UILabel>().text);
 
         Sent();
