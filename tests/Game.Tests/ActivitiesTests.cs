@@ -436,8 +436,9 @@ public class ActivitiesTests
     }
 
     // A12: the server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for
-    // 10 souls, one reward) opens from the hub; its button asks to exchange item 5, and the
-    // server's success (item 5, 1) counts one exchange.
+    // 10 souls, one coin) opens from the hub, the currencies named as SpecialItemInfoDataMap.csv
+    // names them; its button asks to exchange item 5, and the server's success (item 5, 1) counts
+    // one exchange.
     [Fact]
     public void TheResourceExchangeSendsTheExchangeAndCountsTheServersSuccess()
     {
@@ -446,6 +447,7 @@ public class ActivitiesTests
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_ResourceExchange);
         Assert.Equal("[5aff7d]0/3[-]", Boot.Text("Label_Num"));
+        Assert.Equal(new[] { "将魂*10 ", "金币*1 " }, new[] { Boot.Text("Label_Description_0"), Boot.Text("Label_Description_2") });
         Boot.Click("Btn");
         Assert.Equal(new[] { "exchangeItemExchangeRewards 5" }, Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_ITEM_EXCHANGE_ACTIVITY_REWARD, 5, 1);

@@ -271,7 +271,7 @@ public class FamilyTests : IDisposable
         Assert.Equal("200", Find("CoinDonate_Coin/Label_Coin").GetComponent<UILabel>().text);
         Assert.Equal("[ff3a68]50[-]", Find("CoinDonate_Money/Label_Coin").GetComponent<UILabel>().text); // short of diamonds
         Click("Node1/Box"); // the second chest, 20 short of its 50: its rewards previewed
-        Assert.Equal(new[] { "20", "500", "20积分" }, Texts("TimeGodRewardsPanel"));
+        Assert.Equal(new[] { "20", "钻石", "500", "金币", "20积分" }, Texts("TimeGodRewardsPanel"));
         Assert.Empty(Sent());
 
         Click("CoinDonate_Coin/Button_Donate");

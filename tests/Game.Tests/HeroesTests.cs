@@ -180,11 +180,13 @@ public class HeroScreensTests
     }
 
     // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
-    // and its answer reveals the new hero.
+    // and its answer reveals the new hero, speaking his figure's line of HeroSoundMap.csv.
     [Fact]
     public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
-        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        GameCard zhao = Hero(1001, 0);
+        zhao.card_data_.cardRes_ = "Player_Boy01";
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, zhao);
         Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0");
@@ -194,6 +196,8 @@ public class HeroScreensTests
         Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
         EngineLoop.RunFrames(10);
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
+        Assert.Equal("为主公而战", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_Word").GetComponent<UILabel>().text);
+        Assert.Contains(GameObject.Find("GameAudio").GetComponents<AudioSource>(), source => source.clip?.name == "Player_Boy01_1"); // its voice, Sound/Player_Boy01_1
     }
 
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.

@@ -235,6 +235,7 @@ public class PvpTests
         long now = (long)GameClient.getDateSec();
         CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
         Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        Assert.True(Boot.Shows("虎牢关之战已开启，前往参战吧！")); // PVPUiInfo.csv's welcome, once an opening
         CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2, win_count_ = 1 }); // the player's record in it
 
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
@@ -243,6 +244,7 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
         Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
         Boot.Sent();
+        Assert.Equal(new[] { "一血奖励", "连胜奖励" }, new[] { Boot.Text("Label_FirstBlood"), Boot.Text("Label_HolyShit") });
         // its board: the core's rows and the player's own, each with its camp, name, wins and losses
         Boot.Click("Btn_RankList");
         Assert.Contains("getPvpboard 0", Boot.Sent());
@@ -250,6 +252,7 @@ public class PvpTests
         Boot.Core<ClientImport.ThandleShowPvpBoardList>("set_handleShowPvpBoardList")(core.local_client_id_, 2, 0, 1, Pointers(20, Boot.Native(cao)));
         EngineLoop.RunFrames(2);
         string[] Columns(string row) => Boot.Find(row).transform.Find("Label_Cols").Cast<Transform>().Select(c => c.GetComponent<UILabel>().text).ToArray();
+        Assert.Equal(new[] { "排名", "阵营", "玩家昵称", "胜场", "败场" }, Columns("RankingDialogTitleFor5Col"));
         Assert.Equal(new[] { "吕布军", "Cao", "12", "3" }, Columns("RankingList/RankingDialogItemFor5Col"));
         Assert.Equal(new[] { "吕布军", "Liu", "1", "0" }, Columns("MyRankingInfoPos/RankingDialogItemFor5Col"));
         Boot.Click("Btn_Match");
@@ -325,7 +328,7 @@ public class PvpTests
             reward_items_ = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 3, reward_count_ = 1 }) };
         Boot.Core<ClientImport.ThandleConquerShopInfo>("set_handleConquerShopInfo")(core.local_client_id_, 0, 1, Pointers(30, Boot.Native(offer)));
         EngineLoop.RunFrames(2);
-        Assert.Equal(new[] { "*10 ", "*1 " }, new[] { Boot.Text("Label_Description_0"), Boot.Text("Label_Description_2") });
+        Assert.Equal(new[] { "金币*10 ", "金币*1 " }, new[] { Boot.Text("Label_Description_0"), Boot.Text("Label_Description_2") });
 
         Boot.Click("Btn");
         Assert.Contains("conquerShopBuy 301", Boot.Sent());

@@ -363,12 +363,13 @@ public class ShopsTests
     }
 
     // S1: the core's goods (put as Player puts them) list at their price in the shop, red when the
-    // currency they cost is short; one is bought through its dialog when that currency pays for it.
+    // currency they cost is short; one is bought through its dialog when that currency pays for it,
+    // else the currency's get-path dialog opens, naming it as SpecialItemInfoDataMap.csv does.
     [Theory]
-    [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true)]
-    [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true)]
-    [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false)]
-    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought)
+    [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true, null)]
+    [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true, null)]
+    [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false, "金币")]
+    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought, string getPath)
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
@@ -384,6 +385,7 @@ public class ShopsTests
         Boot.Click("ShopContentItem");
         Boot.Click("Btn_Buy");
         Assert.Equal(bought ? new[] { "buy_shop_item 0 5 301" } : new string[0], Boot.Sent());
+        Assert.Equal(getPath, Boot.Find("ItemGetFromDialog/HeadInfo/Label_ItemName")?.GetComponent<UILabel>().text);
     }
 
     // S13: the backflow shop shows the credit held (not the diamonds) and lists the core's goods at
