@@ -271,7 +271,7 @@ public class FamilyTests : IDisposable
         Assert.Equal("200", Find("CoinDonate_Coin/Label_Coin").GetComponent<UILabel>().text);
         Assert.Equal("[ff3a68]50[-]", Find("CoinDonate_Money/Label_Coin").GetComponent<UILabel>().text); // short of diamonds
         Click("Node1/Box"); // the second chest, 20 short of its 50: its rewards previewed
-        Assert.Equal(new[] { "20", "500", "20积分" }, Texts("TimeGodRewardsPanel"));
+        Assert.Equal(new[] { "20", "钻石", "500", "金币", "20积分" }, Texts("TimeGodRewardsPanel"));
         Assert.Empty(Sent());
 
         Click("CoinDonate_Coin/Button_Donate");
@@ -747,6 +747,8 @@ public class FamilyTests : IDisposable
             Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new int[10], coin_ = 500, stone_ = 500 }), IntPtr.Zero);
         Frames(30);
         Assert.Equal("500/1000", Find("WelfarePanel/Label_Coin").GetComponent<UILabel>().text);
+        // the welfare of the chamber's row in FamilyBulidWelfare.csv at the family's level (2), its fourth slot hidden
+        Assert.Equal(new[] { "More members", "Bigger warehouse", "Higher salary" }, Texts("Welfares"));
         Assert.Equal("300", Find("label_upLevCoin").GetComponent<UILabel>().text);
 
         Sent();

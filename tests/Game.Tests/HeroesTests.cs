@@ -180,11 +180,13 @@ public class HeroScreensTests
     }
 
     // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
-    // and its answer reveals the new hero.
+    // and its answer reveals the new hero, speaking his figure's line of HeroSoundMap.csv.
     [Fact]
     public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
-        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
+        GameCard zhao = Hero(1001, 0);
+        zhao.card_data_.cardRes_ = "Player_Boy01";
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, zhao);
         Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
 
         Boot.Click("0");
@@ -194,6 +196,8 @@ public class HeroScreensTests
         Boot.Core<ClientImport.ThandleCardAcitveOk>("set_handleCardActiveOk")(core.local_client_id_, 1001);
         EngineLoop.RunFrames(10);
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
+        Assert.Equal("为主公而战", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_Word").GetComponent<UILabel>().text);
+        Assert.Contains(GameObject.Find("GameAudio").GetComponents<AudioSource>(), source => source.clip?.name == "Player_Boy01_1"); // its voice, Sound/Player_Boy01_1
     }
 
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
@@ -230,6 +234,23 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Boot.Click("Button_OneKeyEquip");
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
+    }
+
+    // R1: the rune screen totals the properties of the runes its hero wears (the core's rune in his
+    // first slot, its id the card's times ten, with its main property 4 at 50), each by the name the
+    // core gives it, its value and TGPropIconConfig.csv's icon.
+    [Fact]
+    public void R1_TheRuneScreenTotalsTheWornRunesPropertiesByNameAndValue()
+    {
+        EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
+        int worn = GameClient.LEADER_CARD_BEGIN * 10;
+        Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, worn, 2, 1, 0, 1, 3, 100);
+        Boot.Core<ClientImport.ThandleRunePropAdd>("set_handleRunePropAdd")(core.local_client_id_, worn, 0, 4, 50f);
+        Boot.Core<ClientImport.ThandleEquipRuneInst>("set_handleEquipRuneInst")(core.local_client_id_, worn, GameClient.LEADER_CARD_BEGIN, 0);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("[85d8ff]attack_[1]:", Boot.Text("RuneProps/FuWenPropInfo/Label_PropName"));
+        Assert.Equal("[85d8ff]+50", Boot.Text("RuneProps/FuWenPropInfo/Label_PropValue"));
+        Assert.Equal("Prop_Attack", Boot.Find("RuneProps/FuWenPropInfo/Sprite_PropIcon").GetComponent<UISprite>().spriteName);
     }
 
     // H8: another player's line-up is asked of the core; its answer opens the dialog on the player

@@ -385,6 +385,12 @@ public class ShopsTests
         Assert.Equal("20", Boot.Text("Type_ShopRefresh/Label_Cost"));
         Boot.Click("Btn_Right");
         Assert.Equal(new[] { "refresh_shop 8" }, Boot.Sent());
+        // the core's three tips: two at once in the rolling labels, rolled on after two turns of three seconds
+        Boot.Message(core, EMsgCmdID.CMD_BACK_FLOW, 3, (byte)3, "Day 1", "Day 2", "Day 3");
+        string[] Tips() => new[] { Boot.Text("lb_des/Label_Des0"), Boot.Text("lb_des/Label_Des1") };
+        Assert.Equal(new[] { "Day 1", "Day 2" }, Tips());
+        EngineLoop.RunFrames(7, 1f);
+        Assert.Equal(new[] { "Day 3", "Day 1" }, Tips());
     }
 
     // A reward list as the core's tables hold it: that many coins.
@@ -401,12 +407,13 @@ public class ShopsTests
     }
 
     // S1: the core's goods (put as Player puts them) list at their price in the shop, red when the
-    // currency they cost is short; one is bought through its dialog when that currency pays for it.
+    // currency they cost is short; one is bought through its dialog when that currency pays for it,
+    // else the currency's get-path dialog opens, naming it as SpecialItemInfoDataMap.csv does.
     [Theory]
-    [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true)]
-    [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true)]
-    [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false)]
-    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought)
+    [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true, null)]
+    [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true, null)]
+    [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false, "金币")]
+    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought, string getPath)
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
@@ -422,6 +429,7 @@ public class ShopsTests
         Boot.Click("ShopContentItem");
         Boot.Click("Btn_Buy");
         Assert.Equal(bought ? new[] { "buy_shop_item 0 5 301" } : new string[0], Boot.Sent());
+        Assert.Equal(getPath, Boot.Find("ItemGetFromDialog/HeadInfo/Label_ItemName")?.GetComponent<UILabel>().text);
     }
 
     // S13: the backflow shop shows the credit held (not the diamonds) and lists the core's goods at
