@@ -542,7 +542,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "southGetReward 601" }, Boot.Sent());
         refresh(core.local_client_id_, 3);
         EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "601" }, Texts("RewardBoxDialog/RewardsList"));
+        Assert.Equal(new[] { "601", "金币" }, Texts("RewardBoxDialog/RewardsList"));
         Boot.Click("Button_Confirm");
         Boot.Click("BoxRewardPanel/Btn_Close");
 
@@ -552,7 +552,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "getAchmentReward 1" }, Boot.Sent());
         refresh(core.local_client_id_, 2);
         EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "700" }, Texts("RewardBoxDialog/RewardsList"));
+        Assert.Equal(new[] { "700", "金币" }, Texts("RewardBoxDialog/RewardsList"));
         Boot.Click("Button_Confirm");
         Boot.Click("RewardPanel/Btn_Close");
 
@@ -562,7 +562,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "southGetSecReward 1" }, Boot.Sent());
         refresh(core.local_client_id_, 8);
         EngineLoop.RunFrames(5);
-        Assert.Equal(new[] { "800" }, Texts("RewardBoxDialog/RewardsList"));
+        Assert.Equal(new[] { "800", "金币" }, Texts("RewardBoxDialog/RewardsList"));
     }
 
     [Fact]
