@@ -46,6 +46,10 @@ static void keep_texts(char **texts[], int n)
 #define findRow(table, count, key, value) find_row(table, count, sizeof table[0], &(__typeof__(table[0].key)){ value }, KEY_OF(table, key))
 #define KEY2(a, b) ((long long)(a) << 32 | (unsigned)(b))
 #define TEXTS(...) (char **[]){ __VA_ARGS__ }, sizeof (char **[]){ __VA_ARGS__ } / sizeof (char **)
+/* A reward as the core's tables hold it (GameClient.PlayerReward's layout). */
+#pragma pack(push, 4)
+struct player_reward { unsigned char type; int id; float count; };
+#pragma pack(pop)
 
 int createGameClient(int a) { return a; }
 void *getBuffInfo(int a0, int a1) { return 0; }
@@ -562,10 +566,9 @@ int getMineFoodRemainSec(int a) { return 0; }
 int tickIncreaseMineFood(int a0, double a1) { return 0; }
 /* The core's mining rewards (by mineral type: the reward a mine of it yields): none is loaded until a
  * host puts one with putMiningReward (not part of ClientDll); NULL forgets them all. */
-struct mining_reward_item { unsigned char type; int id; float count; };
-static struct mining_reward { int type; struct mining_reward_item reward; } mining_rewards[8];
+static struct mining_reward { int type; struct player_reward reward; } mining_rewards[8];
 static int mining_reward_count;
-void putMiningReward(int type, const struct mining_reward_item *reward)
+void putMiningReward(int type, const struct player_reward *reward)
 {
     struct mining_reward row = { type };
     if (reward != 0) row.reward = *reward;
@@ -833,9 +836,9 @@ int getSVipFunc(int a0, int a1, void **a2) { return 0; }
 int getUserBillBoardProp(int a0, int a1) { return 0; }
 int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
 /* The core's login-days rewards (by day and activity type: the gift flag, 1 taken, and up to eight
- * rewards, a player_reward's layout): none until a host puts a reward at a time with putActivityReward
+ * rewards): none until a host puts a reward at a time with putActivityReward
  * (a NULL reward puts the flag alone); a negative day forgets them all. */
-static struct activity_reward { long long key; int gift_flag, count; struct { unsigned char type; int id; float count; } rewards[8]; } activity_rewards[32];
+static struct activity_reward { long long key; int gift_flag, count; struct player_reward rewards[8]; } activity_rewards[32];
 static int activity_reward_count;
 void putActivityReward(int day, int act_type, int gift_flag, const void *reward)
 {
@@ -1044,10 +1047,9 @@ void putPvpFightRecord(const struct pvp_record *record)
     else if (pvp_record_count < 50) { pvp_records[pvp_record_count] = *record; keep_texts(TEXTS(&pvp_records[pvp_record_count++].record_str)); }
 }
 int getPvpFightRecord(int a0, void **a1) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], a1); }
-/* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each, a PlayerReward laid out as
- * struct player_reward further on): none until a host puts one with putHuLaoExReward; a NULL reward
- * forgets them all. */
-static struct hulao_ex_reward { unsigned char drop_type; struct { unsigned char type; int id; float count; } reward; } hulao_ex_rewards[32];
+/* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each): none until a host puts
+ * one with putHuLaoExReward; a NULL reward forgets them all. */
+static struct hulao_ex_reward { unsigned char drop_type; struct player_reward reward; } hulao_ex_rewards[32];
 static int hulao_ex_reward_count;
 void putHuLaoExReward(unsigned char drop_type, const void *reward)
 {
@@ -1159,7 +1161,6 @@ int getQQVipAwardItem(int a0, void **a1) { return 0; }
  * none until a host puts a row with putWeaponQuality (not part of ClientDll); a level of -1 forgets
  * them all. */
 #pragma pack(push, 4)
-struct player_reward { unsigned char type; int id; float count; };
 struct weapon_quality_item { const char *desc, *icon; struct player_reward *item_cost, *money_cost; void *attrs[10], *soaring_cost[10]; };
 #pragma pack(pop)
 static struct { int level; struct weapon_quality_item item; struct player_reward item_cost, money_cost; } weapon_qualities[10];
