@@ -15,8 +15,8 @@ struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
 
 /* The tables that a host fills with a put* setter (not part of ClientDll, as putGlobalVar further on)
  * keep their rows alike from here on: putRow puts a row in place of the one of the same key, else
- * adds it while there is room, and keep_texts copies its texts; NULL empties the table. findRow
- * hands out the row of that key, or NULL. */
+ * adds it while there is room (addRow adds one at the end, where the rows have no key), and
+ * keep_texts copies its texts; NULL empties the table. findRow hands out the row of that key, or NULL. */
 static void *put_row(void *rows, int *count, int max, size_t size, const void *row, size_t key_at, size_t key_size)
 {
     int i = 0;
@@ -31,6 +31,12 @@ static void *find_row(void *rows, int count, size_t size, const void *key, size_
     for (int i = 0; i < count; i++) if (memcmp((char *)rows + i * size + key_at, key, key_size) == 0) return (char *)rows + i * size;
     return 0;
 }
+static void *add_row(void *rows, int *count, int max, size_t size, const void *row)
+{
+    if (row == 0) { *count = 0; return 0; }
+    if (*count == max) return 0;
+    return memcpy((char *)rows + (*count)++ * size, row, size);
+}
 /* Lists a table's rows as the core's list getters hand them out (a pointer to each), and counts them. */
 static int list_rows(void *rows, int count, size_t size, void **a)
 {
@@ -43,6 +49,7 @@ static void keep_texts(char **texts[], int n)
 }
 #define KEY_OF(table, key) (size_t)((char *)&table[0].key - (char *)table), sizeof table[0].key
 #define putRow(table, count, row, key) put_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row, KEY_OF(table, key))
+#define addRow(table, count, row) add_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row)
 #define findRow(table, count, key, value) find_row(table, count, sizeof table[0], &(__typeof__(table[0].key)){ value }, KEY_OF(table, key))
 #define KEY2(a, b) ((long long)(a) << 32 | (unsigned)(b))
 #define TEXTS(...) (char **[]){ __VA_ARGS__ }, sizeof (char **[]){ __VA_ARGS__ } / sizeof (char **)
@@ -840,7 +847,7 @@ int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
  * (a NULL reward puts the flag alone); a negative day forgets them all. */
 static struct activity_reward { long long key; int gift_flag, count; struct player_reward rewards[8]; } activity_rewards[32];
 static int activity_reward_count;
-void putActivityReward(int day, int act_type, int gift_flag, const void *reward)
+void putActivityReward(int day, int act_type, int gift_flag, const struct player_reward *reward)
 {
     struct activity_reward row = { KEY2(day, act_type) };
     struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, row.key);
@@ -848,7 +855,7 @@ void putActivityReward(int day, int act_type, int gift_flag, const void *reward)
     if (kept == 0) kept = putRow(activity_rewards, activity_reward_count, &row, key);
     if (kept == 0) return;
     kept->gift_flag = gift_flag;
-    if (reward != 0 && kept->count < 8) memcpy(&kept->rewards[kept->count++], reward, sizeof kept->rewards[0]);
+    if (reward != 0 && kept->count < 8) kept->rewards[kept->count++] = *reward;
 }
 int getActivityReward(int a0, int a1, int a2, void **a3, int *a4)
 {
@@ -1043,22 +1050,19 @@ static struct pvp_record pvp_records[50];
 static int pvp_record_count;
 void putPvpFightRecord(const struct pvp_record *record)
 {
-    if (record == 0) pvp_record_count = 0;
-    else if (pvp_record_count < 50) { pvp_records[pvp_record_count] = *record; keep_texts(TEXTS(&pvp_records[pvp_record_count++].record_str)); }
+    struct pvp_record *kept = addRow(pvp_records, pvp_record_count, record);
+    if (kept != 0) keep_texts(TEXTS(&kept->record_str));
 }
 int getPvpFightRecord(int a0, void **a1) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], a1); }
 /* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each): none until a host puts
  * one with putHuLaoExReward; a NULL reward forgets them all. */
 static struct hulao_ex_reward { unsigned char drop_type; struct player_reward reward; } hulao_ex_rewards[32];
 static int hulao_ex_reward_count;
-void putHuLaoExReward(unsigned char drop_type, const void *reward)
+void putHuLaoExReward(unsigned char drop_type, const struct player_reward *reward)
 {
-    if (reward == 0) hulao_ex_reward_count = 0;
-    else if (hulao_ex_reward_count < 32)
-    {
-        hulao_ex_rewards[hulao_ex_reward_count].drop_type = drop_type;
-        memcpy(&hulao_ex_rewards[hulao_ex_reward_count++].reward, reward, sizeof hulao_ex_rewards[0].reward);
-    }
+    struct hulao_ex_reward row = { drop_type };
+    if (reward != 0) row.reward = *reward;
+    addRow(hulao_ex_rewards, hulao_ex_reward_count, reward != 0 ? &row : 0);
 }
 int showHuLaoExReward(int a0, unsigned char a1, void **a2)
 {
@@ -1095,13 +1099,8 @@ static struct pvp_roll_record pvp_roll_records[10];
 static int pvp_roll_record_count;
 void putNowMatchPvpRollRecord(const struct pvp_roll_record *record)
 {
-    if (record == 0) pvp_roll_record_count = 0;
-    else if (pvp_roll_record_count < 10)
-    {
-        struct pvp_roll_record *kept = &pvp_roll_records[pvp_roll_record_count++];
-        *kept = *record;
-        keep_texts(TEXTS(&kept->src_name, &kept->target_name));
-    }
+    struct pvp_roll_record *kept = addRow(pvp_roll_records, pvp_roll_record_count, record);
+    if (kept != 0) keep_texts(TEXTS(&kept->src_name, &kept->target_name));
 }
 int getNowMatchPvpRollRecord(int a0, void **a1) { return list_rows(pvp_roll_records, pvp_roll_record_count, sizeof pvp_roll_records[0], a1); }
 void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
@@ -1280,8 +1279,7 @@ static struct farm_buff { int player, buffer, begin; } farm_buffs[20];
 static int farm_buff_count;
 void putFarmBuffer(const struct farm_buff *buff)
 {
-    if (buff == 0) farm_buff_count = 0;
-    else if (farm_buff_count < 20) farm_buffs[farm_buff_count++] = *buff;
+    addRow(farm_buffs, farm_buff_count, buff);
 }
 int getFarmBuffer(int a0, int *a1, void **a2)
 {
