@@ -1799,7 +1799,22 @@ void putChallegeInfo(const struct challege_player *player)
     if (player != 0) { challege_player = *player; if (player->sign != 0) challege_player.sign = strdup(player->sign); }
 }
 void *getChallegeInfo(void) { return challege_player_set ? &challege_player : 0; }
-void *getFightRankConfig(const char *a) { return 0; }
+/* The combat-power ranking's tabs (by type, as EFightRankDialogType names them: its name and text):
+ * none until a host puts one with putFightRankConfig (its texts copied); NULL forgets them all. */
+struct fight_rank_config { char *type, *name, *info; };
+static struct fight_rank_config fight_rank_configs[8];
+static int fight_rank_config_count;
+void *getFightRankConfig(const char *a)
+{
+    for (int i = 0; i < fight_rank_config_count; i++) if (fight_rank_configs[i].type != 0 && strcmp(fight_rank_configs[i].type, a) == 0) return &fight_rank_configs[i];
+    return 0;
+}
+void putFightRankConfig(const struct fight_rank_config *row)
+{
+    struct fight_rank_config *kept = row != 0 && row->type != 0 ? getFightRankConfig(row->type) : 0;
+    kept = kept != 0 ? memcpy(kept, row, sizeof *row) : addRow(fight_rank_configs, fight_rank_config_count, row);
+    if (kept != 0) keep_texts(TEXTS(&kept->type, &kept->name, &kept->info));
+}
 void *getFortuneGiftData(int a) { return 0; }
 int getFortuneGiftDataIds(int *a) { return 0; }
 void *getSingleConsumeData(int a) { return 0; }

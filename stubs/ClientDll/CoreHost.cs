@@ -354,6 +354,10 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFightRankReward(int type, int value, GameClient.PlayerReward reward);
 
+    // A tab of the combat-power ranking (by its type, as EFightRankDialogType names it: its name and text), as getFightRankConfig gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFightRankConfig(GameClient.SFightRankConfig config);
+
     // The share gift's rewards, as getShareAGiftData gives them by its guid.
     [DllImport("ClientDll")]
     public static extern void putShareAGiftData(GameClient.SShareGiftRewards gift);

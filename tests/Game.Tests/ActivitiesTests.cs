@@ -746,4 +746,38 @@ public class ActivitiesTests
         Assert.Equal(new[] { "fightRankReward 100" }, Boot.Sent());
         Assert.Equal("30", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
+
+    // A15: the ranking's five tab buttons bear the core's tabs' names, and each opens its own page: the
+    // rank rewards with their text, the leaderboard asked of the core, the introduction of the card its
+    // text names, the rules, '#' a line break.
+    [Fact]
+    public void EachCombatPowerRankingTabOpensItsOwnPage()
+    {
+        EldaRaCore core = Lobby();
+        long now = (long)GameClient.getDateSec();
+        Boot.Message(core, EMsgCmdID.CMD_ACTIVITY_SORT_INDEX, 0, 1, 901, (int)GameClient.ActivityType.ActTypeFightRank, now - 60, now + 86400);
+        foreach (string type in new[] { "FightReward", "ActivityReward", "FightRank", "Rule" })
+            CoreHost.putFightRankConfig(new GameClient.SFightRankConfig { type_ = type, name_ = type + " tab", info_ = type + "#text" });
+        CoreHost.putFightRankConfig(new GameClient.SFightRankConfig { type_ = "Introduce", name_ = "Introduce tab", info_ = "1989" });
+        CoreHost.putCardData(new GameClient.SCardData { card_sid_ = 1989, cardDesc_ = "Lord of Shu" });
+        Boot.Core<ClientImport.ThandleAddCard>("set_handleAddCard")(core.local_client_id_, Boot.Native(new GameClient.SGameCard { card_sid_ = 1989, pskills_ = new IntPtr[4], pequips_ = new IntPtr[6] }));
+        FightRankStatus(core);
+        Boot.Click("Button_FightRank", 30);
+        Assert.Equal(new[] { "FightReward tab", "ActivityReward tab", "FightRank tab", "Introduce tab", "Rule tab" }, Enumerable.Range(0, 5).Select(i => Boot.Text("TabBtn_" + i + "/Label")));
+        Boot.Sent();
+
+        Boot.Click("TabBtn_1/Sprite");
+        Assert.Equal("ActivityReward#text", Boot.Text("Tab_Rewards/Label_Desc"));
+        Boot.Click("TabBtn_2/Sprite");
+        Assert.Equal(new[] { "getSixFightRankTop" }, Boot.Sent());
+        var top = new IntPtr[50];
+        top[0] = Boot.Native(new GameClient.SBillBoardData { sort_index = 1, playerName_ = "Cao", billboard_prop1_ = 9000 });
+        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, top);
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Cao", Boot.Text("Tab_Rank/Panel_RankInfo/RankInfoBox/Label_Name"));
+        Boot.Click("TabBtn_3/Sprite");
+        Assert.Equal("Lord of Shu", Boot.Text("Tab_Introduce/Label_SimpleInfo"));
+        Boot.Click("TabBtn_4/Sprite");
+        Assert.Equal("Rule\r\ntext", Boot.Text("Tab_Rule/Label_Desc"));
+    }
 }

@@ -141,6 +141,7 @@ public static class Boot
         putActivityReward(-1, 0, 0, null);
         putOnlineRewardData(null);
         putFightRankReward(-1, 0, null);
+        putFightRankConfig(null);
         putShareAGiftData(null);
         putPrayLotsRankData(-1, default);
         putPrayLotsHitReward(0, null);
