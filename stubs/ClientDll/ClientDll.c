@@ -157,7 +157,17 @@ void *getSNodeField(const char *a0, int a1)
     return 0;
 }
 void *getSFightField(int a) { return findRow(fields, field_count, field_id, a); }
-void *getSouthField(int a) { return 0; }
+/* The barbarian invasion's battles (by their field id: the opponent's name and combat power, its scene
+ * and node), as the field table holds a field: none is loaded until a host puts one with putSouthField
+ * (not part of ClientDll), kept with copies of its texts; NULL forgets them all. */
+static struct fight_field south_fields[64];
+static int south_field_count;
+void putSouthField(const struct fight_field *field)
+{
+    struct fight_field *kept = putRow(south_fields, south_field_count, field, field_id);
+    if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->name, &kept->res_path, &kept->desc));
+}
+void *getSouthField(int a) { return findRow(south_fields, south_field_count, field_id, a); }
 void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
 /* The core's rank-up table (by the card and the rank it rises from: the level it needs and its coins):
  * none is loaded until a host puts a row with putOfficialRankUp (not part of ClientDll); NULL forgets them all. */

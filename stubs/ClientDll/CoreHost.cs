@@ -99,6 +99,10 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putSouthData(int field, GameClient.SouthData data);
 
+    // A battle of the invasion (by its field's id: the opponent's name, combat power, scene and node), as getSouthField gives it.
+    [DllImport("ClientDll")]
+    public static extern void putSouthField(GameClient.SFightFieldData field);
+
     // The first kill of a city of the invasion (by the city's id), as getSouthTrunkData gives it.
     [DllImport("ClientDll")]
     public static extern void putSouthTrunkData(int city, GameClient.SouthTrunkData data);

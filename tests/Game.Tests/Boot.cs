@@ -75,6 +75,7 @@ public static class Boot
         putSceneGameReward(-1, 0, 0, null);
         putSouthAttackData(null);
         putSouthData(0, null);
+        putSouthField(null);
         putSouthTrunkData(0, null);
         putSouthCardHPRate(0, 0, 0);
         putSouthAttackReward(-1, null);

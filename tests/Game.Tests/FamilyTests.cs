@@ -565,6 +565,34 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "800", "金币" }, Texts("RewardBoxDialog/RewardsList"));
     }
 
+    // G9: the invasion's report has a tab per city; the first city's tab lists its battles, the newest
+    // first, each against the opponent the core holds for its field.
+    [Fact]
+    public void G9TheInvasionsReportHasATabPerCityListingItsBattlesWithTheirOpponents()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        Boot.LeaderCard(core);
+        for (int city = 1; city <= 7; city++)
+        {
+            int[] fields = new int[10];
+            fields[0] = 600 + city;
+            fields[1] = 610 + city;
+            CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = city, m_nFieldID = fields, m_pName = "", m_pModelName = "Npc_Nanman" });
+        }
+        CoreHost.putSouthData(601, new GameClient.SouthData { m_ucState = 2, m_pReplaye = "1" });
+        CoreHost.putSouthData(611, new GameClient.SouthData { m_ucState = 1, m_pReplaye = "2" });
+        CoreHost.putSouthField(new GameClient.SFightFieldData { field_id_ = 601, fieldName_ = "Menghuo", fight_ablity = 900 });
+        CoreHost.putSouthField(new GameClient.SFightFieldData { field_id_ = 611, fieldName_ = "Zhurong", fight_ablity = 1200 });
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH)));
+        EngineLoop.RunFrames(60);
+
+        Boot.Click("Btn_Report");
+        Boot.Click("Btn_City1");
+        Assert.Equal(new[] { "第2波", "第1波" }, Texts("ListGrid").Where(t => t.StartsWith("第")));
+        Assert.Equal(new[] { "0", "Zhurong", "1200" }, Texts("ListGrid/1/ThereHeroInfo"));
+        Assert.Equal(new[] { "0", "Menghuo", "900" }, Texts("ListGrid/0/ThereHeroInfo"));
+    }
+
     [Fact]
     public void G10AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
     {
