@@ -535,8 +535,23 @@ int getRuneStrengthenMaxLevel(void)
     return most;
 }
 float getRuneStrengthenMainGrowth(int a0, int a1, int a2) { return 0; }
-/* No rune property's range is held: the answer is non-zero, as its callers read 0 as "found". */
-int getRunePropRange(int a0, int a1, float *a2, float *a3) { return -1; }
+/* The range of a rune's property (by the rune's colour and the property: its least and most value),
+ * which the core's rune tables hold: none until a host puts one with putRunePropRange (not part of
+ * ClientDll), and 0 is "found"; a negative colour forgets them all. */
+static struct rune_prop_range { long long key; float min, max; } rune_prop_ranges[64];
+static int rune_prop_range_count;
+void putRunePropRange(int color, int prop, float min, float max)
+{
+    struct rune_prop_range row = { KEY2(color, prop), min, max };
+    putRow(rune_prop_ranges, rune_prop_range_count, color >= 0 ? &row : 0, key);
+}
+int getRunePropRange(int a0, int a1, float *a2, float *a3)
+{
+    struct rune_prop_range *kept = findRow(rune_prop_ranges, rune_prop_range_count, key, KEY2(a0, a1));
+    if (kept == 0) return -1;
+    *a2 = kept->min; *a3 = kept->max;
+    return 0;
+}
 float getRuneStarPropValue(int a0, int a1, int a2, int a3) { return 0; }
 /* The cost of a rune's recast (by the rune's colour: the item and how many), which the core's rune
  * tables hold: none until a host puts one with putRuneRecastCostItem (not part of ClientDll), and 0 is
@@ -555,7 +570,26 @@ int getRuneRecastCostItem(int a0, int *a1, int *a2)
     *a1 = kept->item; *a2 = kept->num;
     return 0;
 }
-void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5) { }
+/* The recruitment's costs of one draw and of ten, by the draw's kind (ELotteryCardType: 1 coins, 2
+ * ingots, 3 the activity's), which the core's tables hold: 0 until a host puts them with
+ * putLotteryCardCostNum (not part of ClientDll); kind 0 (none) forgets them all. */
+static struct lottery_cost { int kind, one, ten; } lottery_costs[3];
+static int lottery_cost_count;
+void putLotteryCardCostNum(int kind, int one, int ten)
+{
+    struct lottery_cost row = { kind, one, ten };
+    putRow(lottery_costs, lottery_cost_count, kind > 0 ? &row : 0, kind);
+}
+void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5)
+{
+    int *costs[] = { a0, a1, a2, a3, a4, a5 };
+    for (int k = 0; k < 3; k++)
+    {
+        struct lottery_cost *kept = findRow(lottery_costs, lottery_cost_count, kind, k + 1);
+        *costs[2 * k] = kept != 0 ? kept->one : 0;
+        *costs[2 * k + 1] = kept != 0 ? kept->ten : 0;
+    }
+}
 int getLotteryCoinCardFreeNum(int a) { return 0; }
 int getLotteryCoinCardFreeCd(int a) { return 0; }
 int getLotteryMoneyCardFreeCd(int a) { return 0; }
@@ -907,7 +941,8 @@ int getActivityItemSum(void) { return 0; }
 void getActivityItemIDs(int *a0, int a1) { }
 /* The core's activity items (the tasks of a commerce event's tab, which its index record lists): none
  * is loaded until a host puts one with putActivityItem (not part of ClientDll, as putGlobalVar), kept
- * with copies of its texts and without chest rewards; one of the same id replaces it; NULL forgets them all. */
+ * with copies of its texts and its chest rewards as the host points at them; one of the same id
+ * replaces it; NULL forgets them all. */
 #pragma pack(push, 4)
 struct activity_item { char *description; int item_id, show_go_btn, show_progress, complete_value, vip_level_limit; char *jump_sys, *jump_talk; void *chest_rewards[10]; };
 #pragma pack(pop)
@@ -916,9 +951,7 @@ static int activity_item_count;
 void putActivityItem(const struct activity_item *item)
 {
     struct activity_item *kept = putRow(activity_items, activity_item_count, item, item_id);
-    if (kept == 0) return;
-    memset(kept->chest_rewards, 0, sizeof kept->chest_rewards);
-    keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
+    if (kept != 0) keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
 }
 void *getActivityItemByItemID(int a) { return findRow(activity_items, activity_item_count, item_id, a); }
 /* A shop's discount in a discount activity (by shop type and activity id: how many purchases it
@@ -938,7 +971,22 @@ void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1)
     struct shop_discount *kept = findRow(shop_discounts, shop_discount_count, key, KEY2(a0, a1));
     return kept != 0 ? &kept->unit : 0;
 }
-void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3) { }
+/* A shop's state in the discount activity, which the core holds for the player (by shop type: the
+ * purchases discounted so far and the activity's state, above 0 while it runs for that shop): 0 until
+ * a host puts them with putShopDiscountActivityState; a negative shop type forgets them all. */
+static struct shop_discount_state { int shop_type, progress, stat; } shop_discount_states[16];
+static int shop_discount_state_count;
+void putShopDiscountActivityState(int shop_type, int progress, int stat)
+{
+    struct shop_discount_state row = { shop_type, progress, stat };
+    putRow(shop_discount_states, shop_discount_state_count, shop_type >= 0 ? &row : 0, shop_type);
+}
+void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3)
+{
+    struct shop_discount_state *kept = findRow(shop_discount_states, shop_discount_state_count, shop_type, a1);
+    *a2 = kept != 0 ? kept->progress : 0;
+    *a3 = kept != 0 ? kept->stat : 0;
+}
 /* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
  * put it as the global value "ShopDiscountStat" (putGlobalVar). */
 int getShopDiscountStat(int a) { return (int)getGlobalVar("ShopDiscountStat"); }

@@ -160,6 +160,12 @@ public static class CoreHost
     // A rune recast's cost by the rune's colour (the item and how many), as getRuneRecastCostItem gives it.
     [DllImport("ClientDll")]
     public static extern void putRuneRecastCostItem(int color, int item, int num);
+    // The range of a rune's property by the rune's colour and the property (its least and most value), as getRunePropRange gives it.
+    [DllImport("ClientDll")]
+    public static extern void putRunePropRange(int color, int prop, float min, float max);
+    // The recruitment's costs of one draw and of ten of a kind, as getLotteryCardCostNum gives them (none empties them).
+    [DllImport("ClientDll")]
+    public static extern void putLotteryCardCostNum(GameClient.ELotteryCardType kind, int one, int ten);
 
     // A hero's rank-up row from that rank, as getSOfficialRankUp gives it.
     [DllImport("ClientDll")]
@@ -407,6 +413,10 @@ public static class CoreHost
     // A shop's discount in a discount activity (by its id), as getShopDiscountActivityItemByShopType gives it.
     [DllImport("ClientDll")]
     public static extern void putShopDiscountActivityItem(GameClient.EShopType shopType, int activity, GameClient.SShopDiscountActivityUnitData unit);
+
+    // A shop's state in the discount activity (by the shop's type): the purchases discounted so far and the state (above 0 while it runs), as getShopDiscountActivityStateByShopType gives them.
+    [DllImport("ClientDll")]
+    public static extern void putShopDiscountActivityState(int shopType, int progress, int stat);
 
     // A shop's refresh cost and its currency (by the shop's type), as getShopRefreshCost and getShopRefreshCostType give them.
     [DllImport("ClientDll")]

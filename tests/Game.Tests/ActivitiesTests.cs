@@ -586,18 +586,19 @@ public class ActivitiesTests
 
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
     // opens its tab from the hub with the index's description and a row for each of the index's
-    // items that the core holds (item 7).
+    // items that the core holds (item 7), with its rewards.
     [Fact]
     public void ACommerceEventOpensFromTheHubWithTheIndexsDescriptionAndItems()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleConsumeTotalStatus>("set_handleConsumeTotalStatus")(core.local_client_id_,
             (int)GameClient.ActivityType.ActivityType_CombatAward, 1, (long)GameClient.getDateSec() + 86400, new IntPtr[50], 0, 0);
-        CoreHost.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = new IntPtr[10] });
+        CoreHost.putActivityItem(new GameClient.SActivityItem { description_ = "Win 3 fights", item_id_ = 7, jump_sys_ = "", jump_talk_ = "", chest_rewards_ = Rewards(3) });
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_CombatAward, "Fight on", "7#8");
         Assert.Equal("Fight on", Boot.Text("Label_Description"));
         Assert.True(Boot.Shows("Win 3 fights"));
+        Assert.Equal("3", Boot.Text("Con_Item/RewardItemPrefab/Label_ItemCount"));
     }
 
     // A13: the hub asks the core for the double drops; once the core reports them running

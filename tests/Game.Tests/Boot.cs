@@ -51,6 +51,7 @@ public static class Boot
         putEnhancePromotion(null);
         putShopItemData(0, null, 0, 0);
         putShopDiscountActivityItem(0, 0, null);
+        putShopDiscountActivityState(-1, 0, 0);
         putShopRefreshCost(-1, 0, 0);
         putShopRefreshSubstitudeItem(0, null);
         putAllBuyCurrencyTime(-1, 0);
@@ -92,6 +93,8 @@ public static class Boot
         putPlayerBuyCurrencyCost(-1, 0, 0);
         putPlayerBuyCurrencyTime(-1, 0);
         putRuneRecastCostItem(-1, 0, 0);
+        putRunePropRange(-1, 0, 0, 0);
+        putLotteryCardCostNum(GameClient.ELotteryCardType.ELotteryCardType_None, 0, 0);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);
         putSkillLevelData(0, 0, null);

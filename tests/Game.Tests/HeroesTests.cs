@@ -289,14 +289,17 @@ public class HeroScreensTests
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
-    // H9: the lobby's recruit button opens the recruit screen, whose back button returns to the lobby.
+    // H9: the lobby's recruit button opens the recruit screen, with the core's cost of ten coin
+    // draws, whose back button returns to the lobby.
     [Fact]
     public void H9_TheRecruitScreensBackButtonReturnsToTheLobby()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        CoreHost.putLotteryCardCostNum(GameClient.ELotteryCardType.ELotteryCardType_Coin, 1000, 9000);
         Boot.Click("Button_Lottery", 30);
         Assert.Equal(ESubSys.LotteryCardSys, core.CurSubSys);
+        Assert.Equal("9000", Boot.Text("Label_CoinCost"));
 
         Boot.Click("LotteryCardNewUIPanel/Button_Back", 30);
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
@@ -305,7 +308,8 @@ public class HeroScreensTests
     }
 
     // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
-    // Its recast shows the essence a rune of that colour costs, and refuses while it is short.
+    // Its recast shows the rune's property against the core's range for its colour and the essence
+    // a rune of that colour costs, and refuses while it is short.
     [Fact]
     public void R2_ARuneInTheBagIsDecomposedFromTheWorkshop()
     {
@@ -319,11 +323,13 @@ public class HeroScreensTests
         Assert.Equal(new[] { "explodeRune 1 30001" }, Boot.Sent());
 
         CoreHost.putRuneRecastCostItem(2, 30101, 2);
+        CoreHost.putRunePropRange(2, 1, 20, 100);
         Boot.Core<ClientImport.ThandleRunePropAdd>("set_handleRunePropAdd")(core.local_client_id_, 30001, 0, 1, 50f); // its main property, not at its most
         Boot.Click("Button_Recast", 15);
         Assert.True(UICamera.Click(Boot.Find("FuwenBagInfo").GetGameObjectByName("0")));
         EngineLoop.RunFrames(5);
         Assert.Equal("0/2", Boot.Text("Recast/Label_CostValue")); // the essence held and the core's cost for its colour
+        Assert.Equal("50/100", Boot.Text("RuneProps/FuWenPropInfo/Label_ProgressValue"));
         Boot.Click("Recast/Button_Recast");
         Assert.True(Boot.Shows("符文精华不足，可以通过分解无用符文获得符文精华"));
         Assert.Empty(Boot.Sent());

@@ -53,8 +53,9 @@ public class ShopsTests
     }
 
     // S1: the stocked shop opens on its tab; while the core runs a discount for it (put as Player
-    // puts it) the tab, the count and the goods show it. A refresh shows its cost (the core's) and
-    // is asked of the core once the player holds its currency.
+    // puts it) the tab, the count and the goods show it, the count as the core's state says, until
+    // the core's state says it is used up. A refresh shows its cost (the core's) and is asked of the
+    // core once the player holds its currency.
     [Fact]
     public void S1_TheStockedShopOpensWithItsTabAndARefreshAsksTheCore()
     {
@@ -71,6 +72,15 @@ public class ShopsTests
         Assert.Equal("8折", Boot.Text("Sprite_discount/0"));
         Assert.Equal("扣折次数：0/5", Boot.Text("Label_DiscountNum"));
         Assert.Equal("64", Boot.Text("Money_1/Label"));
+        var discountState = Boot.Core<ClientImport.ThandleShopDiscountActivityStat>("set_handleShopDiscountActivityStat");
+        CoreHost.putShopDiscountActivityState(0, 2, 1);
+        discountState(core.local_client_id_, 0);
+        Assert.Equal("扣折次数：2/5", Boot.Text("Label_DiscountNum"));
+        CoreHost.putShopDiscountActivityState(0, 5, 1);
+        discountState(core.local_client_id_, 0);
+        Assert.Null(Boot.Find("Label_DiscountNum"));
+        Assert.Null(Boot.Find("Sprite_discount"));
+        Assert.Null(Boot.Find("Money_1"));
 
         Boot.Click("Btn_Refresh");
         Assert.Equal("100", Boot.Text("Type_ShopRefresh/Label_Cost"));
