@@ -761,6 +761,30 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "1级", "2级" }, Texts("BuildUpParticle"));
     }
 
+    // G3: the Welfare and WorkShop tabs list the functions FamilyLevelUpDataConfig.csv counts in
+    // each (1 and 2); a function the core holds raised shows its level, the cost of its level's row
+    // (put as Player puts it) and its welfare line (FamilyBulidWelfare.csv).
+    [Fact]
+    public void G3TheWelfareAndWorkShopTabsListTheirFunctionsWithLevelAndCost()
+    {
+        InFamily(1);
+        CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 1, build_open_infos = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 0, 0 },
+            build_lev_coin_costs = new[] { 0, 0, 0, 0, 0, 0, 0, 160, 0, 0 }, build_lev_stone_costs = new int[10] });
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Click("Toggle_UpLevel");
+        Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
+            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new[] { 0, 1, 1, 1, 1, 1, 1, 1, 0, 0 } }), IntPtr.Zero);
+        Frames(30);
+        int Listed() => Find("WorkShopPanel/Table").transform.childCount;
+        Click("Button_Welfare");
+        Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",1")), Listed());
+        Click("WorkShopItem"); // the salary's
+        Assert.Equal(new[] { "1级", "GetSalary", "160", "0", "Higher salary" }, Texts("WorkShopElementPanel"));
+        Click("Button_WorkShop");
+        Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",2")), Listed());
+    }
+
     // G6: the prayer's row of the prayer building's level (put as Player puts it) fills the prayer
     // screen: the family's prayers left, the player's own, the cost against his prayer coins; its
     // button starts a prayer.

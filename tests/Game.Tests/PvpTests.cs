@@ -286,8 +286,9 @@ public class PvpTests
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
-    // V2: the real-time PvP board's gift previews the core's rewards of its drop type, and its
-    // records panel and rolling record show the core's records in their texts.
+    // V2: the real-time PvP board's gift previews the core's rewards of its drop type (under their
+    // plan, without error), and its records panel (a first blood too) and rolling record show the
+    // core's records in their texts.
     [Fact]
     public void TheRealTimePvpBoardsGiftRecordsAndRollingRecordShowTheCoresRows()
     {
@@ -299,16 +300,23 @@ public class PvpTests
         CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2 }); // no win yet: the first gift is previewed
         CoreHost.putHuLaoExReward(4, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 400 });
         CoreHost.putPvpFightRecord(new GameClient.SPvpRecord { record_type_ = 0, record_str_ = "Cao" });
+        CoreHost.putPvpFightRecord(new GameClient.SPvpRecord { record_type_ = 5, record_str_ = "Ma" }); // a first blood, one name as the panel gives
         CoreHost.putNowMatchPvpRollRecord(new GameClient.SPvpRollRecord { record_type_ = 0, camp_flag_ = 2, src_name_ = "Zhang", target_name_ = "Ma" });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
         Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
         Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
         Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
 
+        var errors = new System.IO.StringWriter(); // the plan's table ships (RewardSpeciallShowConfig.csv)
+        System.IO.TextWriter console = Console.Error;
+        Console.SetError(errors);
         Boot.Click("Btn_FirstBlood");
+        Console.SetError(console);
+        Assert.DoesNotContain("RewardSpecialShowConfigMap", errors.ToString());
         Assert.Equal("400", Boot.Text("Panel_Reward/Rewards/0/Label_ItemCount"));
         Boot.Click("Btn_Record");
         Assert.Equal("Beat Cao.", Boot.Text("Panel_Record/List/0/Label_Info"));
+        Assert.Equal("First blood: Ma.", Boot.Text("Panel_Record/List/1/Label_Info"));
         Boot.Core<ClientImport.ThandleReportPvpRollRecord>("set_handleReportPvpRollRecord")(core.local_client_id_); // the server's new rolling records
         EngineLoop.RunFrames(30);
         Assert.Equal("Zhang beat Ma.", Boot.Text("RollRecordInfoBox/Label"));
