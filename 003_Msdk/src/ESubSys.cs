@@ -72,7 +72,7 @@ public enum ESubSys : byte
     // Other names the callers write for the systems above.
     Login = LOGIN,
     eLobby = LOBBY, Lobby = LOBBY, LobbySys = LOBBY, SYS_LOBBY = LOBBY,
-    ESS_HomeLand = LOBBY, KingDomLobbySys = LOBBY, MainCityUISys = LOBBY, SubSys_Main = LOBBY, // the ways back: campaign map, slots, mine, draw
+    ESS_HomeLand = LOBBY, KingDomLobbySys = LOBBY, MainCityUISys = LOBBY, SubSys_Main = LOBBY, GeneralSys = LOBBY, // the ways back: campaign map, slots, mine, draw, generals
     SYS_PREPARE = PREPARE,
     Formation = FORMATION,
     SHop = Shop, SHOP = Shop, ShopSys = Shop,
@@ -102,7 +102,7 @@ public enum ESubSys : byte
     SlotsSys = Slots,
     GOLDMINE = MineSys, // LobbySceneMgr drops the lobby's figures on entering it: the mine takes them over and its exit uninitiates them
     BACKFLOW_SYS = PracticedSys, // ELST_BACKFLOW, the partner training (PubMethod.CheckRetTips), switches here
-    GENERAL_SYS = General, GeneralSys = General,
+    GENERAL_SYS = General,
     SwearingPKSys = SwearingPkSys, SwearingPK = SwearingPkSys,
     TravelInChinaSys = TravelChina,
     Invalid = NONESYS, ESS_MAX = NONESYS, NoFunType = NONESYS,

@@ -53,6 +53,20 @@ public class LobbyTests
         Assert.Equal("Liu", Boot.Find("Label_LeadName").GetComponent<UILabel>().text);
     }
 
+    // H7: the generals' screen, opened by the menu button the core's table of systems maps to it,
+    // goes back to the lobby once its close has played.
+    [Fact]
+    public void TheGeneralsScreensBackGoesToTheLobby()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ELST_SYS_GENERAL, npc_name_ = "Button_Player" });
+        Boot.Click("Button_Player", 30);
+        Assert.Equal(ESubSys.General, core.CurSubSys);
+        Boot.Click("GeneralSys/Button_Back", 60);
+        Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
+        Assert.NotNull(Boot.Find("LobbySystem"));
+    }
+
     [Fact]
     public void ALoginTheServerRefusesAsksForNoUserData()
     {

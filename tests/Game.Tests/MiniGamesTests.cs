@@ -437,6 +437,24 @@ public class MiniGamesTests : IDisposable
         Assert.True(UICamera.Tap(Find("Scene_Dating/NPC")));
     }
 
+    // N8, B2: the card duel, from the lobby's PvE list, loads its own level; after its Back the
+    // lobby's scene is built again: its path and its camera, which takes a touch.
+    [Fact]
+    public void AfterTheCardDuelsBackTheLobbysSceneIsWholeAndTakesATouch()
+    {
+        Click("Button_PvE");
+        UILabel entrance = Find("SpecialEnterSysDialog").GetComponentsInChildren<UILabel>().First(label => label.text == "Card duel");
+        Assert.True(UICamera.Click(entrance.transform.parent.gameObject));
+        Frames(60);
+        Assert.Equal(ESubSys.SwearingPkSys, m_core.CurSubSys);
+        Click("SwearingPKStartPanel/Button_Back");
+        Frames(120);
+        Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        Assert.NotNull(Find("Scene_Dating/PathNodes"));
+        Assert.NotNull(Find("Looby3DCamera"));
+        Assert.True(UICamera.Tap(Find("Scene_Dating/NPC")));
+    }
+
     // A tap on one of the farm's areas (0 ground, 1 land, 2 wish tree, 3 pond); the camera zooms to it.
     void TapFarmArea(int area)
     {
