@@ -432,9 +432,7 @@ public class MiniGamesTests : IDisposable
         Frames(120);
         Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
         Assert.Equal("Liu", Label("LobbyCharLabel"));
-        Assert.NotNull(Find("Scene_Dating/PathNodes"));
-        Assert.NotNull(Find("Looby3DCamera"));
-        Assert.True(UICamera.Tap(Find("Scene_Dating/NPC")));
+        AssertTheLobbysSceneIsWhole();
     }
 
     // N8, B2: the card duel, from the lobby's PvE list, loads its own level; after its Back the
@@ -450,6 +448,12 @@ public class MiniGamesTests : IDisposable
         Click("SwearingPKStartPanel/Button_Back");
         Frames(120);
         Assert.Equal(ESubSys.LOBBY, m_core.CurSubSys);
+        AssertTheLobbysSceneIsWhole();
+    }
+
+    // The lobby's level built again: its path and its camera, which takes a touch.
+    void AssertTheLobbysSceneIsWhole()
+    {
         Assert.NotNull(Find("Scene_Dating/PathNodes"));
         Assert.NotNull(Find("Looby3DCamera"));
         Assert.True(UICamera.Tap(Find("Scene_Dating/NPC")));
