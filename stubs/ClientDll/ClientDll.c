@@ -600,9 +600,24 @@ void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5)
         *costs[2 * k + 1] = kept != 0 ? kept->ten : 0;
     }
 }
-int getLotteryCoinCardFreeNum(int a) { return 0; }
-int getLotteryCoinCardFreeCd(int a) { return 0; }
-int getLotteryMoneyCardFreeCd(int a) { return 0; }
+/* The recruitment's free draws, by the draw's kind (as above): the free draws left today (the coins')
+ * and the seconds until the next is free, which the core learns from the server: 0 (free now) until a
+ * host puts them with putLotteryCardFree (not part of ClientDll); kind 0 (none) forgets them all. */
+static struct lottery_free { int kind, num, cd; } lottery_frees[3];
+static int lottery_free_count;
+void putLotteryCardFree(int kind, int num, int cd)
+{
+    struct lottery_free row = { kind, num, cd };
+    putRow(lottery_frees, lottery_free_count, kind > 0 ? &row : 0, kind);
+}
+static int lottery_free_of(int kind, int cd)
+{
+    struct lottery_free *kept = findRow(lottery_frees, lottery_free_count, kind, kind);
+    return kept == 0 ? 0 : cd ? kept->cd : kept->num;
+}
+int getLotteryCoinCardFreeNum(int a) { return lottery_free_of(1, 0); }
+int getLotteryCoinCardFreeCd(int a) { return lottery_free_of(1, 1); }
+int getLotteryMoneyCardFreeCd(int a) { return lottery_free_of(2, 1); }
 int getLotteryActivityCardFreeCd(int a) { return 0; }
 int getMineLastTime(long long a) { return 0; }
 int getMinerLottoryCost(int a) { return 0; }

@@ -170,6 +170,9 @@ public static class CoreHost
     // The recruitment's costs of one draw and of ten of a kind, as getLotteryCardCostNum gives them (none empties them).
     [DllImport("ClientDll")]
     public static extern void putLotteryCardCostNum(GameClient.ELotteryCardType kind, int one, int ten);
+    // The recruitment's free draws of a kind left today and the seconds until the next is free, as getLottery*CardFree* give them (none empties them).
+    [DllImport("ClientDll")]
+    public static extern void putLotteryCardFree(GameClient.ELotteryCardType kind, int num, int cd);
 
     // A hero's rank-up row from that rank, as getSOfficialRankUp gives it.
     [DllImport("ClientDll")]

@@ -96,6 +96,7 @@ public static class Boot
         putRuneRecastCostItem(-1, 0, 0);
         putRunePropRange(-1, 0, 0, 0);
         putLotteryCardCostNum(GameClient.ELotteryCardType.ELotteryCardType_None, 0, 0);
+        putLotteryCardFree(GameClient.ELotteryCardType.ELotteryCardType_None, 0, 0);
         putOfficialRankUp(0, 0, null);
         putSkillData(null);
         putSkillLevelData(0, 0, null);

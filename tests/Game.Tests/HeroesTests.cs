@@ -289,17 +289,24 @@ public class HeroScreensTests
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
-    // H9: the lobby's recruit button opens the recruit screen, with the core's cost of ten coin
-    // draws, whose back button returns to the lobby.
+    // H9: the lobby's recruit button opens the recruit screen, with the core's costs of ten draws
+    // while their free draws wait (the time left, and the coins' free draws left), whose back button
+    // returns to the lobby.
     [Fact]
     public void H9_TheRecruitScreensBackButtonReturnsToTheLobby()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         CoreHost.putLotteryCardCostNum(GameClient.ELotteryCardType.ELotteryCardType_Coin, 1000, 9000);
+        CoreHost.putLotteryCardCostNum(GameClient.ELotteryCardType.ELotteryCardType_Money, 280, 2680);
+        CoreHost.putLotteryCardFree(GameClient.ELotteryCardType.ELotteryCardType_Coin, 2, 300);
+        CoreHost.putLotteryCardFree(GameClient.ELotteryCardType.ELotteryCardType_Money, 0, 5400);
         Boot.Click("Button_Lottery", 30);
         Assert.Equal(ESubSys.LotteryCardSys, core.CurSubSys);
         Assert.Equal("9000", Boot.Text("Label_CoinCost"));
+        Assert.Equal("00:05:00后免费(2)", Boot.Text("LeftPanel/Label_FreeFree"));
+        Assert.Equal("2680", Boot.Text("Label_DiamondCost"));
+        Assert.Equal("01:30:00后免费", Boot.Text("RightPanel/Label_FreeFree"));
 
         Boot.Click("LotteryCardNewUIPanel/Button_Back", 30);
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
