@@ -583,6 +583,9 @@ public class FamilyTests : IDisposable
         CoreHost.putSouthData(611, new GameClient.SouthData { m_ucState = 1, m_pReplaye = "2" });
         CoreHost.putSouthField(new GameClient.SFightFieldData { field_id_ = 601, fieldName_ = "Menghuo", fight_ablity = 900 });
         CoreHost.putSouthField(new GameClient.SFightFieldData { field_id_ = 611, fieldName_ = "Zhurong", fight_ablity = 1200 });
+        CoreHost.putSouthAttackReward(611, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 611 });
+        CoreHost.putSouthData(603, new GameClient.SouthData { m_ucState = 3, m_pReplaye = "3" }); // the third city's wave, lost
+        CoreHost.putSouthField(new GameClient.SFightFieldData { field_id_ = 603, fieldName_ = "Meng", fight_ablity = 800 });
         Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH)));
         EngineLoop.RunFrames(60);
 
@@ -591,6 +594,11 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "第2波", "第1波" }, Texts("ListGrid").Where(t => t.StartsWith("第")));
         Assert.Equal(new[] { "0", "Zhurong", "1200" }, Texts("ListGrid/1/ThereHeroInfo"));
         Assert.Equal(new[] { "0", "Menghuo", "900" }, Texts("ListGrid/0/ThereHeroInfo"));
+        Assert.Equal(new[] { "611" }, Texts("ListGrid/1/RewardGO"));
+        // the same row shows the lost wave, its rewards hidden with its RewardGO
+        Boot.Click("Btn_City3");
+        Assert.Equal(new[] { "第1波", "[ff3a68]全军覆灭[-]" }, Texts("ListGrid/1").Take(2));
+        Assert.DoesNotContain("611", Texts("ListGrid"));
     }
 
     [Fact]
@@ -809,8 +817,12 @@ public class FamilyTests : IDisposable
         Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",1")), Listed());
         Click("WorkShopItem"); // the salary's
         Assert.Equal(new[] { "1级", "GetSalary", "160", "0", "Higher salary" }, Texts("WorkShopElementPanel"));
+        Click("WorkShopElementPanel/Button_Close"); // the panel's own close leaves the screen open
+        Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "WorkShopElementPanel");
         Click("Button_WorkShop");
         Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",2")), Listed());
+        Click("FamilyBuildMgrSys/Button_Close");
+        Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "FamilyBuildMgrSys");
     }
 
     // G6: the prayer's row of the prayer building's level (put as Player puts it) fills the prayer
