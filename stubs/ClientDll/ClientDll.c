@@ -1401,7 +1401,20 @@ void *getFamilyPrayCell(int a)
     struct family_pray_cell *kept = findRow(family_pray_cells, family_pray_cell_count, lev, a);
     return kept != 0 ? &kept->during : 0;
 }
-int getFamilyBuildMaxLev(int a) { return 0; }
+/* The top level of a family building (by Family_Build_Def), which the core's tables hold: 0 until a
+ * host puts it with putFamilyBuildMaxLev; a negative building forgets them all. */
+static struct family_build_max_lev { int build, lev; } family_build_max_levs[8];
+static int family_build_max_lev_count;
+void putFamilyBuildMaxLev(int build, int lev)
+{
+    struct family_build_max_lev row = { build, lev };
+    putRow(family_build_max_levs, family_build_max_lev_count, build >= 0 ? &row : 0, build);
+}
+int getFamilyBuildMaxLev(int a)
+{
+    struct family_build_max_lev *kept = findRow(family_build_max_levs, family_build_max_lev_count, build, a);
+    return kept != 0 ? kept->lev : 0;
+}
 /* The core's training platforms and its treasure chests (each by its guid, counted from 1): none is
  * loaded until a host puts one with putPracticedData or putChestData; NULL forgets them all. */
 #pragma pack(push, 4)

@@ -409,6 +409,10 @@ public static class CoreHost
     [DllImport("ClientDll")]
     public static extern void putFamilyRankMemberNum(int lev, int rank, int num);
 
+    // The top level of a family building (by Family_Build_Def), as getFamilyBuildMaxLev gives it.
+    [DllImport("ClientDll")]
+    public static extern void putFamilyBuildMaxLev(int build, int lev);
+
     // A strengthen promotion row, as getEnhancePromotionDatas lists it (by its id).
     [DllImport("ClientDll")]
     public static extern void putEnhancePromotion(GameClient.SEnhancePromotion row);

@@ -48,6 +48,7 @@ public static class Boot
         putFamilyTableCell(null);
         putFamilyPrayCell(0, null);
         putFamilyRankMemberNum(-1, 0, 0);
+        putFamilyBuildMaxLev(-1, 0);
         putEnhancePromotion(null);
         putShopItemData(0, null, 0, 0);
         putShopDiscountActivityItem(0, 0, null);

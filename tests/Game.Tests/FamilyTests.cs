@@ -791,24 +791,34 @@ public class FamilyTests : IDisposable
 
     // G3: the Welfare and WorkShop tabs list the functions FamilyLevelUpDataConfig.csv counts in
     // each (1 and 2); a function the core holds raised shows its level, the cost of its level's row
-    // (put as Player puts it) and its welfare line (FamilyBulidWelfare.csv).
+    // (put as Player puts it) and its welfare line (FamilyBulidWelfare.csv); below its building's
+    // top level (put as Player puts it) its level-up is sent, at that level it is full.
     [Fact]
     public void G3TheWelfareAndWorkShopTabsListTheirFunctionsWithLevelAndCost()
     {
         InFamily(1);
         CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 1, build_open_infos = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 0, 0 },
             build_lev_coin_costs = new[] { 0, 0, 0, 0, 0, 0, 0, 160, 0, 0 }, build_lev_stone_costs = new int[10] });
+        CoreHost.putFamilyBuildMaxLev((int)GameClient.SFamily_Active.Family_Build_Def.CaoMaJiao, 2); // the salary's
+        CoreHost.putFamilyBuildMaxLev((int)GameClient.SFamily_Active.Family_Build_Def.YaoDing, 1); // the prayer's
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
         Frames(30);
         Click("Toggle_UpLevel");
         Core<ClientImport.ThandleFamilyActiveData>("set_handleFamilyActiveData")(m_core.local_client_id_,
-            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new[] { 0, 1, 1, 1, 1, 1, 1, 1, 0, 0 } }), IntPtr.Zero);
+            Native(new GameClient.SFamily_Active { last_save_ = 1, build_lev_ = new[] { 0, 1, 1, 1, 1, 1, 1, 1, 0, 0 }, coin_ = 200 }), IntPtr.Zero);
         Frames(30);
         int Listed() => Find("WorkShopPanel/Table").transform.childCount;
         Click("Button_Welfare");
         Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",1")), Listed());
         Click("WorkShopItem"); // the salary's
         Assert.Equal(new[] { "1级", "GetSalary", "160", "0", "Higher salary" }, Texts("WorkShopElementPanel"));
+        Sent();
+        Click("GetCoin");
+        Assert.Equal(new[] { "familyLevUp 7" }, Sent());
+        Assert.True(UICamera.Click(Find("WorkShopPanel/Table").transform.GetChild(1).gameObject)); // the prayer's
+        Frames(30);
+        Click("NoGetCoin");
+        Assert.Contains("等级已满", Texts());
         Click("Button_WorkShop");
         Assert.Equal(Table("FamilyLevelUpDataConfig.csv").Count(row => row.EndsWith(",2")), Listed());
     }
