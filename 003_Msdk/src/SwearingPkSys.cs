@@ -464,9 +464,8 @@ public class SwearingPkSys : SubSysBase, IEventHandler
             }
             else
             {
-                // The result returned here is not passed to setResult or saved to lastPlayerWin,
-                // unlike the CARD_RESULT path.
-                currentPlayerIsWin();
+                // Judged and applied as after both sides discard (CARD_RESULT).
+                opreatesysyMessage(CARD_RESULT);
             }
         }
     }

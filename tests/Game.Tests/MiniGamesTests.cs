@@ -276,6 +276,33 @@ public class MiniGamesTests : IDisposable
         Assert.True(Shows("Play a card of the round's theme.\nAnger makes the next blow harder.\n"));
     }
 
+    // N8: in a started duel (its two figures, cards 1237 and 1418, in the core) the player plays the
+    // first card dealt from SwearingCard.csv each round until a round is won or lost: the loser's
+    // health bar drops by the winning card's damage, the winner's stays full.
+    [Fact]
+    public void ACardDuelsRoundIsWonOrLostAndTheLosersHealthDrops()
+    {
+        CoreHost.putCardData(new SCardData { card_sid_ = 1237, cardRes_ = "Leader" });
+        CoreHost.putCardData(new SCardData { card_sid_ = 1418, cardRes_ = "Sage" });
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(ELimitSystemType.ELST_SWEARING_PK));
+        Frames();
+        Core<ClientImport.ThandleSendLectureSysInfo>("set_handleSendLectureSysInfo")(m_core.local_client_id_, 100, 3, 0, 10);
+        Click("Button_Start");
+        Boot.RunUntil(() => Boot.Find("Con_PlayerInfo_Left") != null);
+        float Hp(string side) => Find(side + "/Slider_Hp").GetComponent<UISprite>().fillAmount;
+
+        Boot.RunUntil(() =>
+        {
+            GameObject card = Boot.Find("Con_PlayerInfo_Left/Button_Card01");
+            if (card != null) UICamera.Click(card);
+            return Hp("Con_PlayerInfo_Left") < 1 || Hp("Con_PlayerInfo_Right") < 1;
+        });
+        float[] hp = { Hp("Con_PlayerInfo_Left"), Hp("Con_PlayerInfo_Right") };
+        Assert.Contains(1f, hp);
+        var damages = TGLocalDataManager.getInstance().GetDataMap<SwearingCardDataMap>().dataList.Select(card => card.hpHurt);
+        Assert.Contains((int)Math.Round(100 * (1 - hp.Min())), damages);
+    }
+
     // The dice board's state as the core hands it (handleRollTravelChinaDice).
     void TravelAnswer(int result, int dice, int index, int travelTimes)
     {
