@@ -16,7 +16,8 @@ struct fieldInfo { int field_type_, open_flag_, mulitiple_flag_; };
 /* The tables that a host fills with a put* setter (not part of ClientDll, as putGlobalVar further on)
  * keep their rows alike from here on: putRow puts a row in place of the one of the same key, else
  * adds it while there is room (addRow adds one at the end, where the rows have no key), and
- * keep_texts copies its texts; NULL empties the table. findRow hands out the row of that key, or NULL. */
+ * keep_texts copies its texts; NULL empties the table. findRow hands out the row of that key, or NULL;
+ * keepRow the row of the given row's key, else puts the given row (where rows gather their rewards). */
 static void *put_row(void *rows, int *count, int max, size_t size, const void *row, size_t key_at, size_t key_size)
 {
     int i = 0;
@@ -30,6 +31,11 @@ static void *find_row(void *rows, int count, size_t size, const void *key, size_
 {
     for (int i = 0; i < count; i++) if (memcmp((char *)rows + i * size + key_at, key, key_size) == 0) return (char *)rows + i * size;
     return 0;
+}
+static void *keep_row(void *rows, int *count, int max, size_t size, const void *row, size_t key_at, size_t key_size)
+{
+    void *kept = row != 0 ? find_row(rows, *count, size, (const char *)row + key_at, key_at, key_size) : 0;
+    return kept != 0 ? kept : put_row(rows, count, max, size, row, key_at, key_size);
 }
 static void *add_row(void *rows, int *count, int max, size_t size, const void *row)
 {
@@ -49,6 +55,7 @@ static void keep_texts(char **texts[], int n)
 }
 #define KEY_OF(table, key) (size_t)((char *)&table[0].key - (char *)table), sizeof table[0].key
 #define putRow(table, count, row, key) put_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row, KEY_OF(table, key))
+#define keepRow(table, count, row, key) keep_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row, KEY_OF(table, key))
 #define addRow(table, count, row) add_row(table, &count, sizeof table / sizeof table[0], sizeof table[0], row)
 #define findRow(table, count, key, value) find_row(table, count, sizeof table[0], &(__typeof__(table[0].key)){ value }, KEY_OF(table, key))
 #define KEY2(a, b) ((long long)(a) << 32 | (unsigned)(b))
@@ -909,9 +916,7 @@ static int activity_reward_count;
 void putActivityReward(int day, int act_type, int gift_flag, const struct player_reward *reward)
 {
     struct activity_reward row = { KEY2(day, act_type) };
-    struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, row.key);
-    if (day < 0) { activity_reward_count = 0; return; }
-    if (kept == 0) kept = putRow(activity_rewards, activity_reward_count, &row, key);
+    struct activity_reward *kept = keepRow(activity_rewards, activity_reward_count, day >= 0 ? &row : 0, key);
     if (kept == 0) return;
     kept->gift_flag = gift_flag;
     if (reward != 0 && kept->count < 8) kept->rewards[kept->count++] = *reward;
@@ -1312,9 +1317,7 @@ int getSceneGameItem(int a0, void **a1)
 void putSceneGameReward(int type, int level, int result, const struct player_reward *reward)
 {
     struct scene_game_reward row = { { type, level, result } };
-    if (type < 0) { scene_game_reward_count = 0; return; }
-    struct scene_game_reward *kept = find_row(scene_game_rewards, scene_game_reward_count, sizeof row, &row.key, KEY_OF(scene_game_rewards, key));
-    if (kept == 0) kept = putRow(scene_game_rewards, scene_game_reward_count, &row, key);
+    struct scene_game_reward *kept = keepRow(scene_game_rewards, scene_game_reward_count, type >= 0 ? &row : 0, key);
     if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
 }
 int getSceneGameReward(int a0, int a1, int a2, void **a3)
@@ -1669,9 +1672,7 @@ static int south_reward_count;
 void putSouthAttackReward(int id, const struct player_reward *reward)
 {
     struct south_reward row = { id };
-    if (id < 0) { south_reward_count = 0; return; }
-    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, id);
-    if (kept == 0) kept = putRow(south_rewards, south_reward_count, &row, id);
+    struct south_reward *kept = keepRow(south_rewards, south_reward_count, id >= 0 ? &row : 0, id);
     if (kept != 0 && reward != 0 && kept->count < 10) kept->rewards[kept->count++] = *reward;
 }
 int getSouthAttackReward(int a0, int *a1, int *a2, void **a3)
@@ -1746,9 +1747,7 @@ static int fight_rank_reward_count;
 void putFightRankReward(int type, int value, const struct player_reward *reward)
 {
     struct fight_rank_reward row = { KEY2(type, value) };
-    struct fight_rank_reward *kept = findRow(fight_rank_rewards, fight_rank_reward_count, key, row.key);
-    if (type < 0) { fight_rank_reward_count = 0; return; }
-    if (kept == 0) kept = putRow(fight_rank_rewards, fight_rank_reward_count, &row, key);
+    struct fight_rank_reward *kept = keepRow(fight_rank_rewards, fight_rank_reward_count, type >= 0 ? &row : 0, key);
     if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
 }
 int getFightRankReward(int a0, int a1, void **a2)
@@ -2753,9 +2752,7 @@ static int first_charge_count;
 void putFirstChargeReward(int item, const struct player_reward *reward)
 {
     struct first_charge row = { { item } };
-    struct first_charge *kept = findRow(first_charges, first_charge_count, row.item_id, item);
-    if (item < 0) { first_charge_count = 0; return; }
-    if (kept == 0) kept = putRow(first_charges, first_charge_count, &row, row.item_id);
+    struct first_charge *kept = keepRow(first_charges, first_charge_count, item >= 0 ? &row : 0, row.item_id);
     if (kept == 0 || reward == 0 || kept->reward_count == 10) return;
     kept->rewards[kept->reward_count] = *reward;
     kept->row.rewards[kept->reward_count] = &kept->rewards[kept->reward_count];
