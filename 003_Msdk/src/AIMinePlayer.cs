@@ -132,6 +132,10 @@ public class AIMinePlayer : LobbyPlayerBase
             SetPlayerSkill((int)m_currentSkillID);
             m_arrive = true;
         }
+        else if ((m_pawnObj.transform.position - m_agent.destination).magnitude >= 0.2f)
+        {
+            m_arrive = false;
+        }
     }
     /// <summary>
     /// 释放资源
