@@ -327,7 +327,9 @@ public class ActivityMixSysManager : IEventHandler {
                 if (null != progressData && progressData.ContainsKey((int)curActivity)
                     && progressData[(int)curActivity].ContainsKey(data.item_id_)) {
                     progressData[(int)curActivity][data.item_id_].state = ActivityMixRewardState.Received;
-                    activityPanel.show((int)curActivity);
+                    if (null != activityPanel) {
+                        activityPanel.show((int)curActivity);
+                    }
                 }
             }
         }
