@@ -141,7 +141,10 @@ public class ActivityScenePanel
                      //非选中的item缩放关掉
                      m_activityFieldsList[i - 1].FXUActive(false);
                      m_activityFieldsList[i].FXUActive(false);
-                     m_activityFieldsList[i + 1].FXUActive(false);
+                     if (i + 1 < m_activityFieldsList.Count)
+                     {
+                         m_activityFieldsList[i + 1].FXUActive(false);
+                     }
                  }
              }
              m_activityFieldsList[i].SetInfo(field);
@@ -163,10 +166,10 @@ public class ActivityScenePanel
             m_activityBossList[i].SetActivityBossData(bossList[i]);
         }
 
-        // The description text is always cleared; its background shows only when openDes is null
-        // or empty.
-        m_openDes.text = string.Empty;
-        m_openDesBg.gameObject.SetActive(string.IsNullOrEmpty(openDes));
+        // The description text is set from openDes; its background shows only when openDes is not
+        // null or empty.
+        m_openDes.text = openDes;
+        m_openDesBg.gameObject.SetActive(!string.IsNullOrEmpty(openDes));
 
         m_remainFightCount.text = remainFightCount;
     }

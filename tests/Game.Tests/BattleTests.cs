@@ -503,6 +503,20 @@ public class BattleTests : IDisposable
         FightFromThePrepareScreen();
     }
 
+    // The hunting grounds while their scene is closed: no field list, the activity's time text
+    // (timeDesc_) shows on its background.
+    [Fact]
+    public void ClosedHuntingGroundsShowTheirActivitysTimeText()
+    {
+        CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 301, sceneName_ = "Hunt301", sceneTitle_ = "Tiger King" });
+        CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = 301, timeDesc_ = "Opens at 20:00" });
+        CoreHost.putFightField(new GameClient.SFightFieldData { field_id_ = FieldId, scene_data_id_ = 301, scene_node_id_ = 1, icon_ = "Hunt1" });
+        FromThePvEList("Hunting grounds", 60);
+        Assert.Equal(ESubSys.ActivityScene, m_core.CurSubSys);
+        Assert.Equal("Opens at 20:00", Boot.Text("ActivityScenePanel/Label_OpenDes"));
+        Assert.NotNull(Active("ActivityScenePanel/Sprite_Background"));
+    }
+
     // F4: a field other than 101, which has no opera to preload, preloads the units the core holds
     // for it (their resources the shipped unit_depends table's), starts and ends: the field, its
     // unit and its ready signal come as the core hands them, held back until the level has loaded.
