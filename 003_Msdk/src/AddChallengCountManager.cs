@@ -91,7 +91,7 @@ public class AddChallengCountManager : IEventHandler, AddCountCall
 	public void Show()
 	{
 		// Loading is asynchronous, so addChallengePanel is still null right after the request; the
-		// SetActive below relies on a panel already built by an earlier call.
+		// SetActive below only applies to a panel already built by an earlier call.
 		if (addChallengePanel == null || (addChallengePanel.gameObject == null && EldaRaCore.GetIntance().GetDataMgr().isOpenForAddtimes))
 		{
 			DateTime startTime = GameClient.getDateTime(EldaRaCore.GetIntance().GetDataMgr().GetAddTimesData().begin_time);
@@ -107,7 +107,7 @@ public class AddChallengCountManager : IEventHandler, AddCountCall
 				}
 			}
 			string beginEnd = PubMethod.GetBeginEndTime(startTime,endTime);
-			SActivityIndexItem indexData = WelfareSysManager.getInstance().GetActivityIndexDataByActivityType(ActivityType.ACTIVITY_SYSTEM_TIMES);
+			SActivityIndexItem indexData = WelfareSysManager.getInstance().GetActivityIndexDataByActivityType(GameClient.ActivityType.ACTIVITY_SYSTEM_TIMES);
 			string activityTip = string.Empty;
 			if (indexData != null)
 			{
@@ -117,7 +117,8 @@ public class AddChallengCountManager : IEventHandler, AddCountCall
 			                                                               InitUI,beginEnd,activityTip);
 		}
 
-		addChallengePanel.gameObject.SetActive(true);
+		if (addChallengePanel != null)
+			addChallengePanel.gameObject.SetActive(true);
 		EldaRaCore.GetIntance().GetDataMgr().isOpenForAddtimes = false;
 		// Marks the panel as seen; haveReward stays false from then on.
 		PlayerPrefs.SetInt("AddChallengeCount",1);
