@@ -212,12 +212,12 @@ public class AfterBattleUIMgr
     }
 
     /// <summary>
-    /// Disables the previous panel before replacing it; showing the same panel again disables it
-    /// after it was enabled.
+    /// Disables the previous panel before replacing it; showing the same panel again keeps it
+    /// enabled.
     /// </summary>
     void SetCurrentResultPanel(BattleResultBase current)
     {
-        if (m_currentUsePanel != null)
+        if (m_currentUsePanel != null && m_currentUsePanel != current)
         {
             ((IInteractedSysUiCallback)m_currentUsePanel).Enable(false);
         }
@@ -226,7 +226,7 @@ public class AfterBattleUIMgr
 
     /// <summary>
     /// Disables the current panel but keeps the reference, so a later SetCurrentResultPanel
-    /// disables it again.
+    /// with another panel disables it again.
     /// </summary>
     public void Uninitiate()
     {
