@@ -147,12 +147,13 @@ public class ArenaRankDailyRewardPanel
         if (repos)
         {
             // The scroll only resets after the grid has laid out its children; this panel sets
-            // onReposition but never sets repositionNow.
+            // onReposition and then requests a reposition.
             m_rewardItemGrid.onReposition = delegate()
             {
                 m_scrollView.ResetPosition();
                 CheckShowSpecial(false);
             };
+            m_rewardItemGrid.repositionNow = true;
         }
     }
 
