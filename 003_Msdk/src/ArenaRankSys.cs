@@ -865,10 +865,11 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 		for (int index = 0; index < logList.Count; index++)
 		{
 			ArenaRecordData data = new ArenaRecordData();
-			// A positive fight_result_ selects the green arrow, rotated 180 degrees; zero or
-			// negative selects red.
-			data.m_arrow = logList[index].fight_result_ > 0 ? "ArrowGreen" : "ArrowRed";
-			data.m_arrowPos = logList[index].fight_result_ > 0 ? new Vector3(0, 0, -180) : Vector3.zero;
+			// A win (result 1 or 4) selects the green arrow, rotated 180 degrees; a loss selects
+			// red.
+			bool arrowWin = logList[index].fight_result_ == 1 || logList[index].fight_result_ == 4;
+			data.m_arrow = arrowWin ? "ArrowGreen" : "ArrowRed";
+			data.m_arrowPos = arrowWin ? new Vector3(0, 0, -180) : Vector3.zero;
 			double curTime = GameClient.getDateSec();
 			double sendTime = logList[index].log_time_;
 			string tstr = string.Empty;
@@ -1561,9 +1562,8 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
 	/// </summary>
 	private void Share()
 	{
-		// Sharing uses formation 100, the attack line-up, while the battle value comes from
-		// formation 101, the defence line-up.
-		Dictionary<int, GameCard> armyCardList = GameClient.game_client_.getArmyFormation(100);
+		// Sharing uses formation 101, the defence line-up, matching the battle value shown.
+		Dictionary<int, GameCard> armyCardList = GameClient.game_client_.getArmyFormation(101);
 		if (armyCardList != null)
 		{
 			List<GameCard> shareCardList = new List<GameCard>(armyCardList.Values);
