@@ -27,6 +27,8 @@ public class ArenaRankSysUI
 
 	private List<ArenaPlayerBoxUI> m_playerUILsit = new List<ArenaPlayerBoxUI>();
 
+	private int m_playerActiveCount;
+
 	private UILabel m_countLabel;
 
 	private GameObject m_attackTimeBox;
@@ -209,7 +211,7 @@ public class ArenaRankSysUI
 	{
 		for (int i = 0; i < this.m_playerUILsit.Count; i++)
 		{
-			this.m_playerUILsit[i].SetActive(show);
+			this.m_playerUILsit[i].SetActive(show && i < this.m_playerActiveCount);
 		}
 		this.m_localPlayerUI.SetActive(show);
 	}
@@ -282,6 +284,7 @@ public class ArenaRankSysUI
 			}
 			this.m_playerUILsit[i].Show(playerDataList[i]);
 		}
+		this.m_playerActiveCount = playerDataList.Count;
 		for (; i < this.m_playerUILsit.Count; i++)
 		{
 			this.m_playerUILsit[i].SetActive(false);

@@ -93,6 +93,24 @@ public class PvpTests
         Assert.Contains("getChallegeTop", Boot.Sent());
     }
 
+    // The ladder's list shrinks from four to one: back from the daily rewards, only the one stands.
+    [Fact]
+    public void TheArenasLadderShowsOnlyTheCoresLastListBackFromTheDailyRewards()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        var four = new[] { "Cao", "Sun", "Ma", "Zhang" }.Select((name, i) => new GameClient.SChallegeInfo { db_player_id_ = 9 + i, sort_index_ = 1 + i, playerName_ = name }).ToList();
+        core.handleRankedArenaChallengeList(four, four.ToDictionary(c => c.db_player_id_, c => new Dictionary<int, ChallegeCardInfo>()));
+        EngineLoop.RunFrames(5);
+        core.handleRankedArenaChallengeList(new List<GameClient.SChallegeInfo> { Challenger }, new Dictionary<long, Dictionary<int, ChallegeCardInfo>> { { 9L, new Dictionary<int, ChallegeCardInfo>() } });
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_Daily");
+        Boot.Click("DailyRewardPanel/Button_Back");
+        Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
+        Assert.Equal(new string[] { null, null, null }, new[] { "1", "2", "3" }.Select(box => Boot.Find(box)?.transform.Find("Label_PlayerName")?.GetComponent<UILabel>().text));
+    }
+
     [Fact]
     public void TheArenasWorshipOfAllIsAskedOfTheCoreAndItsRewardShown()
     {
