@@ -254,9 +254,9 @@ public class ArtifactSys : IEventHandler, IArtifactSys
             var itemCost = itemCell.getItemCost();
             double hasMoney = 0;
             // Only coin and gold costs are checked. Any other reward type leaves hasMoney at 0.
-            if (itemCell.getMoneyCost().reward_type_ == (byte)AwardType_Item.ITEM_REWARD_TEMPLATE_COIN)
+            if (moneyCost != null && moneyCost.reward_type_ == (byte)AwardType_Item.ITEM_REWARD_TEMPLATE_COIN)
                 hasMoney = GameClient.game_client_.player_.coin_;
-            else if (itemCell.getMoneyCost().reward_type_ == (byte)AwardType_Item.ITEM_REWARD_TEMPLATE_GOLD)
+            else if (moneyCost != null && moneyCost.reward_type_ == (byte)AwardType_Item.ITEM_REWARD_TEMPLATE_GOLD)
                 hasMoney = GameClient.game_client_.player_.money_;
             if (moneyCost != null)
             {
@@ -648,10 +648,11 @@ public class ArtifactSys : IEventHandler, IArtifactSys
             if (isMax == 1)//等基进状态
             {
                 List<GameClient.PlayerReward> breakItems = itemCell.getSoaringCost();
+                Isenough = true;
                 for (int i = 0; i < breakItems.Count; i++)
                 {
                     int count = GameClient.game_client_.item_bag_.getItemCount((UInt16)breakItems[i].reward_id_);
-                    if (count <= breakItems[i].reward_count_)
+                    if (count < breakItems[i].reward_count_)
                     {
                         Isenough = false;
                         break;
