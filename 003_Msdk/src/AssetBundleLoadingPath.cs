@@ -16,8 +16,7 @@ public class AssetBundleLoadPathMap : ScriptableObject, LocalDataMapBase
     }
 
     /// <summary>
-    /// Every row after the two headers is parsed, including blank ones. A blank row splits to a
-    /// single item, so reading index 1 throws.
+    /// Every non-blank row after the two headers is parsed. Blank rows are skipped.
     /// </summary>
     public void SetMapCsv(string[] rows)
     {
@@ -25,6 +24,8 @@ public class AssetBundleLoadPathMap : ScriptableObject, LocalDataMapBase
         //一开始有两行是不需要的
         for (var i = 2; i < rows.Length; i++)
         {
+            if (string.IsNullOrEmpty(rows[i]) || rows[i].Trim().Length == 0)
+                continue;
             AssetBundleLoadPathNode node = new AssetBundleLoadPathNode();
             node.initWithStr(rows[i]);
             dataList.Add(node);
