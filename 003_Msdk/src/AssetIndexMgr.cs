@@ -128,9 +128,9 @@ public class AssetIndexMgr : Singleton<AssetIndexMgr> {
 				if(!m_assetsInfo.ContainsKey(datatable.assets[i].assetPath.ToLower()))
                 {
 					
-					// The search text is lower-cased but the path is not, so the match is
-					// case-sensitive against the raw path.
-					if(datatable.assets[i].assetPath.Contains("RResources/".ToLower()))
+					// Both the search text and the path are lower-cased, so the match
+					// ignores case.
+					if(datatable.assets[i].assetPath.ToLower().Contains("RResources/".ToLower()))
 					{
 						_bundleName.Add(datatable.assets[i].assetPath.ToLower());
 					}
