@@ -148,6 +148,10 @@ public class AutoFightScript:IEventHandler
             // The order of the dictionary values is the order in which scenes are walked.
             List<SSceneData> sceneList = new List<SSceneData>(ret.Values);
             
+            if (m_curSceneIndex >= sceneList.Count)
+            {
+                m_curSceneIndex = 0;
+            }
             int sceneIndex = m_curSceneIndex;
             if (m_current == null)
             {
