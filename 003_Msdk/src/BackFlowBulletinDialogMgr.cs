@@ -39,7 +39,7 @@ public class BackFlowBulletinDialogMgr : IBackFlowBulletinDialogCallback
 		if (left)
 		{
 			this.m_curBulletinIndex--;
-			if (this.m_curBulletinIndex == 0)
+			if (this.m_curBulletinIndex <= 0)
 			{
 				this.m_curBulletinIndex = 4;
 			}
