@@ -13,6 +13,9 @@ public class BackflowShopSys : IEventHandler
     private ELimitSystemType m_backType;
     private static BackflowShopSys m_instance;
     private GameObject m_dialogGO;
+    private bool m_pendingRefresh = false;
+    private int? m_pendingScore = null;
+    private List<string> m_pendingTips = null;
     private BackflowShopSys()
     { }
 
@@ -57,6 +60,21 @@ public class BackflowShopSys : IEventHandler
         {
             GameObject itemIns = GameObject.Instantiate(obj as GameObject) as GameObject;
             m_backflowShop = new BackflowShopSysUI(m_dialogGO, itemIns);
+            if (m_pendingRefresh)
+            {
+                m_pendingRefresh = false;
+                AckRefresh();
+            }
+            if (m_pendingScore.HasValue)
+            {
+                m_backflowShop.RefreshScore(m_pendingScore.Value);
+                m_pendingScore = null;
+            }
+            if (m_pendingTips != null)
+            {
+                m_backflowShop.InitRollLabel(m_pendingTips);
+                m_pendingTips = null;
+            }
         }
     }
 
@@ -129,14 +147,23 @@ public class BackflowShopSys : IEventHandler
     //响应刷新积分
     private void AckRefreshScore(int leftScore)
     {
-        // Assumes the UI exists; a credit reply before loading finishes or after exit hits a null
-        // reference.
+        // A credit reply before loading finishes is kept and applied once the UI exists.
+        if (m_backflowShop == null)
+        {
+            m_pendingScore = leftScore;
+            return;
+        }
         m_backflowShop.RefreshScore(leftScore);
     }
 
     //响应刷新
     void AckRefresh()
     {
+        if (m_backflowShop == null)
+        {
+            m_pendingRefresh = true;
+            return;
+        }
         if (m_isRefresh || m_isBought)
         {
             m_backflowShop.RefreshItems();
@@ -156,6 +183,11 @@ public class BackflowShopSys : IEventHandler
     {
         // The first parameter must be a List of strings, or the cast throws.
         List<string> paras = (List<string>)tips;
+        if (m_backflowShop == null)
+        {
+            m_pendingTips = paras;
+            return;
+        }
         m_backflowShop.InitRollLabel(paras);
     }
 
