@@ -167,15 +167,25 @@ public class BagPropBox
 
             m_propName = TGCommonFunc.GetComponentByName<UILabel>(m_propGo, "Label_PropInfo");
             m_propValue = TGCommonFunc.GetComponentByName<UILabel>(m_propGo, "Label_PropValue");
+            if (m_hasPendingData)
+            {
+                SetPropBox(m_pendingData);
+            }
         }
     }
 
     /// <summary>
-    /// Uses m_propGo and the labels set by the load callback, so it needs that callback to have
-    /// finished successfully.
+    /// Uses m_propGo and the labels set by the load callback; until that callback has finished the
+    /// data is kept and applied when it does.
     /// </summary>
     public void SetPropBox(BagPropData data)
     {
+        m_pendingData = data;
+        m_hasPendingData = true;
+        if (m_propGo == null || m_propName == null || m_propValue == null)
+        {
+            return;
+        }
         m_propGo.SetActive(data != null);
         if(data == null)
         {
@@ -188,4 +198,6 @@ public class BagPropBox
     private GameObject m_propGo;
     private UILabel m_propName;
     private UILabel m_propValue;
+    private BagPropData m_pendingData;
+    private bool m_hasPendingData = false;
 }
