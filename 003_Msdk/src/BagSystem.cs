@@ -150,7 +150,7 @@ public class BagSystem : SubSysBase
     }
     /// <summary>
     /// The UI object is destroyed and m_sysUI is set to null. Later server messages then skip
-    /// RefreshUI through its null check. ChangeSpecial has no such check.
+    /// RefreshUI through its null check. ChangeSpecial checks it as well.
     /// </summary>
     public override void ExitSys()
     {
@@ -765,7 +765,7 @@ public class BagSystem : SubSysBase
     private void ChangeSpecial(int itemId)
     {
         GameItemBag itemBag = EldaRaCore.GetIntance().GetDataMgr().GetItemBag();
-        if (itemBag != null)
+        if (itemBag != null && m_sysUI != null)
         {
             if (itemBag.items_.ContainsKey(itemId) && itemBag.items_[itemId] != null && IsNeedType(itemBag.items_[itemId].item_data_.sitem_data_))
             {
