@@ -505,6 +505,15 @@ public class BarbarianbreakoutSysUI
             // Rebuild creates at most one city UI per child of Citys, and only while data has a
             // city for that index. uiposObjs holds 7 anchors, and SceneGlows must have at least as
             // many entries as the cities built.
+            if (cityUIList != null)
+            {
+                for (int i = 0; i < cityUIList.Count; i++)
+                {
+                    cityUIList[i].Destroy();
+                }
+                cityUIList.Clear();
+            }
+            CityGoToCityUI.Clear();
             for (int i = 0; i < this.Citys.transform.childCount; i++)
             {               
                 if (data.cityDataList.Count > i)
@@ -517,9 +526,12 @@ public class BarbarianbreakoutSysUI
                     }
 
                     // This is keyed by the scene anchor, so the click raycast in OnUpdate must hit
-                    // the collider on that anchor object. Adding a key that already exists throws,
-                    // because the dictionary is never cleared here.
-                    CityGoToCityUI.Add(this.uiposObjs[i], cityui);
+                    // the collider on that anchor object. The dictionary is cleared before each
+                    // rebuild, and a missing anchor is not registered.
+                    if (this.uiposObjs[i] != null)
+                    {
+                        CityGoToCityUI.Add(this.uiposObjs[i], cityui);
+                    }
                 }
             }
         }

@@ -514,6 +514,29 @@ public class FamilyTests : IDisposable
         Assert.Contains("southAttackFight 1", Boot.Sent());
     }
 
+    // G9: a second city the core opens while the invasion is shown (its refresh of all the data)
+    // stands beside the first, and is touched there.
+    [Fact]
+    public void G9TheInvasionShowsTheCityTheCoreOpensWhileItIsShown()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        int[] fields = new int[10];
+        fields[0] = 601;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 1, m_nFieldID = fields, m_pName = "Jianning", m_pDes = "", m_pContent = "", m_pModelName = "Npc_Nanman" });
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH)));
+        EngineLoop.RunFrames(60);
+        Assert.Equal(ESubSys.Barbarianbreakout, core.CurSubSys);
+
+        int[] fields2 = new int[10];
+        fields2[0] = 602;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 2, m_nFieldID = fields2, m_pName = "Yongchang", m_pDes = "", m_pContent = "", m_pModelName = "Npc_Nanman" });
+        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+        Assert.True(UICamera.Tap(Find("CityPoint2")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Yongchang", Texts("CityInfoPanel")[0]);
+    }
+
     // G9: the invasion's rewards are the core's: a city's box lists its won wave's, the bounty list
     // and the plot theirs, and each claim, once the core answers it, opens the reward box with them.
     [Fact]
