@@ -325,6 +325,7 @@ public class BattleCharactorMgr
                 ForceRemove(heroId);
             }
         }
+        m_deadHeros.Clear();
     }
 
     //删除某一个ID的人
