@@ -265,8 +265,13 @@ public class BattleHeroSkillStateMgr
 				}
 			}
 
-			// A repeated state id replaces the recorded list. Infos added under the earlier entry
-			// stay in the per-type collections.
+			// A repeated state id keeps the infos recorded under the earlier entry in the new list,
+			// so a removal undoes them as well.
+			List<StateEffectInfoBase> earlierEffectList;
+			if ( m_skillStateEffectMap.TryGetValue( state.state_data_.state_sid_, out earlierEffectList ) )
+			{
+				stateEffectList.AddRange( earlierEffectList );
+			}
 			m_skillStateEffectMap[state.state_data_.state_sid_] = stateEffectList;
 		}
 		else if (!string.IsNullOrEmpty(state.state_data_.stateShow_))
