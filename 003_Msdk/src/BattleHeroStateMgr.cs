@@ -273,7 +273,7 @@ public class BattleHeroStateMgr : IHeroStateAgency
 
     public void RemoveClientUnitCmd()
     {
-        // After this, attack-end commands would dereference a null current state.
+        // After this, attack-end commands are ignored while the current state is null.
         if (null != m_curState)
         {
             m_curState.Exit();
@@ -283,12 +283,18 @@ public class BattleHeroStateMgr : IHeroStateAgency
 
     public void ShowAttackEndCmd(int srcID, int targetID, SSkillData skillData)
     {
-        m_curState.HandleAttackEndCmd(srcID, targetID, skillData);
+        if (m_curState != null)
+        {
+            m_curState.HandleAttackEndCmd(srcID, targetID, skillData);
+        }
     }
 
     public void ShowAttackerEndCmd(SSkillData skillData)
     {
-        m_curState.ShowAttackerEndCmd(skillData);
+        if (m_curState != null)
+        {
+            m_curState.ShowAttackerEndCmd(skillData);
+        }
     }
 
     public void Celebrate(bool isWin)
