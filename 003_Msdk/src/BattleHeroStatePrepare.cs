@@ -89,11 +89,13 @@ public class BattleHeroStatePrepare : BattleHeroStateBase
                 }
                 else
                 {
+                    m_prepareLength = -1;
                     ChangeToForward();
                 }
             }
             else
             {
+                m_prepareLength = -1;
                 ChangeToForward();
             }
         }
