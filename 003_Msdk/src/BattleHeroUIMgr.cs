@@ -830,7 +830,7 @@ public class BattleHeroUIMgr
     //速度改变
     public void SetSpeed(int speed)
     {
-        m_speedGO.SetActive(false);
+        m_speedGO.SetActive(true);
         if (m_speedSprite != null)
         {
             m_speedSprite.spriteName = "sequence_" + speed;
