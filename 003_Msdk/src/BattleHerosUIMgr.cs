@@ -331,7 +331,7 @@ public class BattleHerosUIMgr
     }
 
     /// <summary>
-    /// A boss takes the slot at index m_bosses.Count, which is the count before it is added. The
+    /// A boss takes the lowest slot index not held by a remaining boss. The
     /// position map is rebuilt before the panel is laid out because ResetBossPanel reads it.
     /// Regular units get a fresh speak dialog. A duplicate id keeps the first UI, and the new
     /// dialog stays under SpeakDialogParent.
@@ -343,7 +343,11 @@ public class BattleHerosUIMgr
             m_bossEntities.Add(entity);
             ResetBossHpMap();
 
-            int index = m_bosses.Count;
+            int index = 0;
+            while (m_bossHPIdxMap.ContainsKey(index))
+            {
+                ++index;
+            }
             BattleBossUIMgr bossUI = m_bossUI[index];
             m_bosses.Add(heroID, bossUI);
             m_bossHPIdxMap[index] = heroID;
