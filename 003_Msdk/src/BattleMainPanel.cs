@@ -634,10 +634,10 @@ public class BattleMainPanel
         {
             m_attackStartTime = time;
         }
-        // The countdown is derived from wall time and scaled by timeScale, so at 2x speed it
-        // drains twice as fast in real seconds. Example: remain 10, 3 s elapsed, timeScale 1 gives
-        // 7. This divides by zero if timeScale is 0.
-        int time2 = (int)(m_remainAttackTime + (m_attackStartTime - time) / Time.timeScale);
+        // The countdown runs on the battle's time, which timeScale already scales, so at 2x speed it
+        // drains twice as fast in real seconds, as the core's clock does. Example: remain 10, 3 s
+        // elapsed, timeScale 1 gives 7. At timeScale 0 the countdown holds.
+        int time2 = (int)(m_remainAttackTime + (m_attackStartTime - time));
         if (time2 > 0)
         {
             m_remainAttackTimeLabel.text = time2.ToString();
@@ -730,10 +730,8 @@ public class BattleMainPanel
         for (int i = 0; i < skills.Length; i ++ )
         {
             SSkillData skill = skills[i];
-            // The check i < MAX_SKILL_COUNT counts input positions, not filled slots. If the
-            // default skill is not among the first entries, a third extra skill could reach
-            // skillIdx 3 and overflow the 3-slot arrays.
-            if (i < MAX_SKILL_COUNT && skill.skill_id_ != defaultSkill.skill_id_)
+            // The check counts filled slots, so skills beyond the last slot are not shown.
+            if (skillIdx < MAX_SKILL_COUNT && skill.skill_id_ != defaultSkill.skill_id_)
             {
                 m_skillBtn[skillIdx].SetActive(true);
                 m_skillColorIconSprite[skillIdx].material = PubMethod.GetSkillIcon(skill.skillIcon_, false);
@@ -763,9 +761,10 @@ public class BattleMainPanel
 
     public void SkillAvailable(SSkillData skill, int available)
     {
-        // Add throws if availability is reported twice for the same slot before the next SetSkils,
-        // and the indexer throws for a skill id that is not mapped.
-        m_skillAvailable.Add(m_skillIDToSkillIdxMap[skill.skill_id_], available);
+        // Add throws if availability is reported twice for the same slot before the next SetSkils.
+        // A skill beyond the last slot is not mapped and has no availability to show.
+        if (m_skillIDToSkillIdxMap.ContainsKey(skill.skill_id_))
+            m_skillAvailable.Add(m_skillIDToSkillIdxMap[skill.skill_id_], available);
     }
 
     public void SkillSelected(SSkillData skill)

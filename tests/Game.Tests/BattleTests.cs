@@ -114,6 +114,25 @@ public class BattleTests : IDisposable
         Assert.Equal(1.2f, Time.timeScale);
     }
 
+    // A round the core begins with 10 s to choose, its unit added as the core adds it: the turn
+    // order shows over the hero, and at speed 2 the countdown runs on the battle's clock, as the
+    // core's does: 4 s of it in 2 s.
+    [Fact]
+    public void ARoundShowsTheTurnOrderAndCountsDownOnTheBattlesClock()
+    {
+        PreserveSetting.GetInstance().SetFightSpeedIdx(2);
+        PreserveSetting.GetInstance().SetAutoFight(false);
+        Switch(new FieldSysPara(true) { m_fieldID = FieldId, m_sceneType = GameClient.ESceneType.ESCENE_NORMALFIELD }, 60);
+        Boot.Core<ClientImport.ThandleAddUnit>("set_handleAddUnit")(m_core.local_client_id_, 1, new GameClient.SCardData { card_sid_ = 11, cardRes_ = "Card_Mine" }, m_core.GetDataMgr().m_localTeamID, 1, 0, 0, 0, 0, 0, 0);
+        m_core.HandleFieldOKCmd();
+        Frames(120);
+        Assert.Equal(2f, Time.timeScale);
+        m_core.HandleRoundBeginCmd(1, 10, new List<GameClientUnit>());
+        Frames(60);
+        Assert.Equal("sequence_1", Active("1HP/SpeedBox/Sprite_Speed").GetComponent<UISprite>().spriteName);
+        Assert.Equal("6", Active("Label_RemainAttackTime").GetComponent<UISpriteLabel>().text);
+    }
+
     [Fact]
     public void PausingStopsTheCoreAndTheClockUntilContinueAndQuittingClosesTheField()
     {
