@@ -85,7 +85,7 @@ public class BattleResourceCollect
 	{
 		for(int i=0; i<resList.Count; ++i)
 		{
-			if(!m_preloadResources.ContainsKey(resList[i].Path))
+			if(!string.IsNullOrEmpty(resList[i].Path) && !m_preloadResources.ContainsKey(resList[i].Path))
 			{
 				if(!string.IsNullOrEmpty(resList[i].Path))
 				{
