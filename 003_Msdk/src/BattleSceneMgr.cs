@@ -239,6 +239,7 @@ public class BattleSceneMgr
 	}
 	public void UpdateEntity(double time)
 	{
+		this.m_time = time;
 		if (this.m_gameObject != null)
 		{
 			// The scene clip starts once, after its delay from the team skill start; clearing
