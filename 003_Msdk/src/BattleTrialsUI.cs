@@ -50,6 +50,10 @@ public class BattleTrialsUI
             // the row can be clicked.
             ActivityMixSysManager.getInstance().ClickGetReward(localData.id);
         });
+        TGCommonFunc.AddBtnMsg(Button_Go.gameObject, delegate(GameObject btn)
+        {
+            OnClickButton(localData.jumpSys);
+        });
         TGCommonFunc.AddBtnMsg(Sprite_NotComplete.gameObject, delegate(GameObject btn)
         {
             OnClickButton(localData.jumpSys);   
