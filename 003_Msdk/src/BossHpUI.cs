@@ -120,9 +120,10 @@ public class BossHpUI
             m_preHp = m_targetHp;
             m_totalHp = totalHP;
             m_targetHp = curHP;
-            // Truncation to int can make the speed 0 for small gaps, leaving the gray bar to snap
-            // instead of slide.
+            // Truncation to int is kept to at least one point per frame, so small gaps still
+            // slide.
             m_graySpeed = (int)((m_preHp - m_targetHp) * Mathf.Max(Time.deltaTime, 0.05f));
+            if (m_graySpeed == 0 && m_preHp != m_targetHp) m_graySpeed = m_preHp > m_targetHp ? 1 : -1;
             PlayAnim();
         }
     }
