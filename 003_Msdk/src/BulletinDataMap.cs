@@ -139,9 +139,10 @@ public class BulletinDataMap : ScriptableObject, LocalDataMapBase
 
             if (level < dataList[i].level || vipLevel < dataList[i].vipLevel)
                 continue;
-            if (curTime < BulletinData.d_1970.AddSeconds(dataList[i].beginTimeSeconds))
+            double curTimeSeconds = (curTime - BulletinData.d_1970).TotalSeconds;
+            if (curTimeSeconds < dataList[i].beginTimeSeconds)
                 continue;
-            if (curTime > BulletinData.d_1970.AddSeconds(dataList[i].endTimeSeconds))
+            if (curTimeSeconds > dataList[i].endTimeSeconds)
                 continue;
             // A limit below 1 disables the account-age check.
             if (dataList[i].limit_create_day >= 1
