@@ -64,8 +64,8 @@ public class CardDestinyItemDetailUI
                     levelDesUis.Add(tempUi);
                 }
 
-                // The table repositions now, and the scroll view resets one frame later, once the
-                // destroyed rows are actually gone and the layout has settled.
+                // The table repositions one frame later, once the destroyed rows are actually gone,
+                // and the scroll view resets after the layout has settled.
                 EldaRaCore.GetIntance().StartCoroutine(Reposition());
             }
         }
@@ -73,6 +73,8 @@ public class CardDestinyItemDetailUI
 
     private IEnumerator Reposition()
     {
+        yield return 0;
+
         Table_Panel_DestinyLevelDes.Reposition();
 
         yield return 0;
