@@ -329,7 +329,7 @@ public class CardEquipIntensifyInfo
         {
             Dictionary<int, int> m_items = new Dictionary<int, int>();
             //获取级数为level强化所需要的所有经验值
-            int currentLevelExp = m_Equip.exp_;
+            int currentLevelExp = -m_Equip.exp_;
             // This loop ends only through the break. Setting i to -1 first keeps the loop
             // condition consistent with that exit.
             for (int i = m_Equip.level_; i != -1; i++)
@@ -350,12 +350,12 @@ public class CardEquipIntensifyInfo
             // Bag stacks are scanned in dictionary order. Matching materials are taken one at a
             // time until the exp budget reaches zero or below. For example, with a budget of 250
             // and items worth 100 each, three items are taken, leaving -50. The last item may
-            // therefore overshoot the budget.
+            // therefore overshoot the budget. No more kinds are taken than the four material slots.
             if (GameClient.game_client_.item_bag_.sid_items != null)
             {
                 foreach (KeyValuePair<ushort, List<GameItem>> item in GameClient.game_client_.item_bag_.sid_items)
                 {
-                    if (currentLevelExp <= 0)
+                    if (currentLevelExp <= 0 || m_items.Count >= m_AttributeItemInfoList.Count)
                     {
                         break;
                     }

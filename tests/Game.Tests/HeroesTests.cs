@@ -517,6 +517,31 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAwaken 1001 0 0" }, Boot.Sent());
     }
 
+    // E2: a piece fed with exp items (at the leader's level 23; its level wants 100, it holds 50)
+    // takes from the five kinds in the bag (30 each) by quick add only what its level still lacks;
+    // the strengthen sends them.
+    [Fact]
+    public void E2_QuickAddTakesTheExpItemsThatTheLevelStillLacks()
+    {
+        GameCard hero = Equipped(Hero(1001, 1));
+        hero.equips_[0].exp_ = 50;
+        Detail(hero, 10, 100, "Button_Equip", () =>
+        {
+            GameClient.game_client_.player_.player_level_ = 23;
+            CoreHost.putEquipConf(501, 1, 0, new GameClient.SEquipConf { name_ = "Sword", strengthen_flag_ = 1, exp_item_effect_ = 9 },
+                new GameClient.SEquipStrengthen { display_level_ = 1, exp_ = 100, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
+            for (ushort sid = 601; sid <= 605; sid++)
+            {
+                CoreHost.putItemData(new GameClient.SItemData { item_sid_ = sid, item_effect_ = 9, item_effect_param1_ = 30 });
+                Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(GameClient.game_client_.local_client_id_, sid, sid, 1);
+            }
+        });
+        Boot.Sent();
+        Boot.Click("Button_QuickAdd");
+        Boot.Click("Button_Intensify");
+        Assert.Equal(new[] { "equipFeedExp 1001 0 1 50 2 601 1 602 1" }, Boot.Sent());
+    }
+
     // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
     [Fact]
     public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
