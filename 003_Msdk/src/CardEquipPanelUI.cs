@@ -815,8 +815,7 @@ public class CardEquipPanelUI : ICardEquipInfoSystem
                 {
                     // Adds up the experience the bag could feed into the accessory. It counts only
                     // stacks whose first item has the matching item effect, and each stack is
-                    // counted as its first item times count_. The first non-matching stack ends
-                    // the scan, so the total depends on the dictionary's enumeration order.
+                    // counted as its first item times count_. Non-matching stacks are skipped.
                     using (Dictionary<ushort, List<GameItem>>.Enumerator enumerator = GameClient.game_client_.item_bag_.sid_items.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
@@ -838,7 +837,7 @@ public class CardEquipPanelUI : ICardEquipInfoSystem
                             }
                             else
                             {
-                                break;//不一样直接退出
+                                continue;//不一样跳过
                             }
                         }
                     }
