@@ -360,8 +360,9 @@ public class CardInfoSysMainUI: IInteractedSysUiCallback
     {
         // Notifies the system only when the tab actually changes, so reselecting the current tab
         // triggers no reload.
+        CardInfoSysFuncType prevFuncType = m_curFuncType;
         SetTogglesInfo(m_toggleBtnToGoDic[(int)type]);
-        if (m_curFuncType != type)
+        if (prevFuncType != type)
         {
             m_curFuncType = type;
             m_callBack.OnToggleClick();
