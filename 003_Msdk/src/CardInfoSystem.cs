@@ -454,6 +454,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         // Switching heroes selects the first rank skill.
         m_skillId = game_client_.card_bag_.getGameCard(m_cardId).official_rank_skill_[0].skill_data_.skill_id_;
         RefreshEquipmentItemDic();
+        RefreshEquipmentPetDic();
         RefreshPropDic(false);
         m_cardInfoSysUI.SetSelectHeroInfo(cardID);
         m_cardFuncHandlerDic[(int)m_cardInfoSysUI.GetFuncType()]();
@@ -1074,13 +1075,17 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         m_clipList = null;
         TimerHelper.KillTimer(m_timerID);
         m_numLerper = null;
-        m_itemDataDic.Clear();
+        if (m_itemDataDic != null)
+            m_itemDataDic.Clear();
         m_itemDataDic = null;
-        m_getPropNameToValueDic.Clear();
+        if (m_getPropNameToValueDic != null)
+            m_getPropNameToValueDic.Clear();
         m_getPropNameToValueDic = null;
-        m_recordPropNameToValueDic.Clear();
+        if (m_recordPropNameToValueDic != null)
+            m_recordPropNameToValueDic.Clear();
         m_recordPropNameToValueDic = null;
-        m_propUpList.Clear();
+        if (m_propUpList != null)
+            m_propUpList.Clear();
         m_propUpList = null;
         if (m_cardInfoSysUI != null)
         {
@@ -1094,7 +1099,8 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         }
         GameObject.Destroy(m_camera);
         m_camera = null;
-        m_player.UnInstantiate();
+        if (m_player != null)
+            m_player.UnInstantiate();
         m_player = null;
         SetCommonSysActive(true);
         m_para = null;
@@ -1648,7 +1654,6 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
             skillPanelData.m_skillLevelUpBtnBg = "button1_0";
         }
 
-        skillPanelData.m_skillLevelUpBtnBg = "button1";
         skillPanelData.m_costValue = slevelData.cost_coin_.ToString();
         skillPanelData.m_soulValue = slevelData.cost_soul_.ToString();
         skillPanelData.m_coinHaveCount = (long)game_client_.player_.coin_;
@@ -2298,6 +2303,8 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
     private void SetNumLerper()
     {
         int fightNum = game_client_.getUnitZhanLi(m_cardId);
+        if (m_numLerper == null)
+            m_numLerper = new NumLepHelper();
         m_numLerper.Start(m_recordFightNum, fightNum, 1.0f, new OnLerpHandler(m_cardInfoSysUI.SetPropFightNum));
     }
 
@@ -2407,7 +2414,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
     private void HandleCardOfficialRankUpCmd(int cardID, int oldColor, int newColor)
     {
         // The show clip plays only from idle. The rest of the rank-up feedback runs either way.
-        if (m_returnToIdle)
+        if (m_returnToIdle && m_clipList.Count > 1)
         {
             m_returnToIdle = false;
             // m_clipList[1] is the show clip only when both the idle and show clips loaded in
@@ -2442,7 +2449,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         // Only handles equip replies for a request this screen sent through HandleClickItem.
         if (m_equip == 1)
         {
-            if (m_returnToIdle)
+            if (m_returnToIdle && m_clipList.Count > 1)
             {
                 m_returnToIdle = false;
                 m_player.CrossFade(m_clipList[1].name, 0.2f);
@@ -2500,7 +2507,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
             return;
         }
 
-        if (m_returnToIdle)
+        if (m_returnToIdle && m_clipList.Count > 1)
         {
             m_cardInfoSysUI.Setbox_bb(true);
             m_returnToIdle = false;
@@ -2554,7 +2561,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
     /// <param name="skillSlot"></param>
     private void HandleSkillLevelUp(int cardID, GameClient.ESkillSlot skillSlot)
     {
-        if (m_returnToIdle)
+        if (m_returnToIdle && m_clipList.Count > 1)
         {
             m_returnToIdle = false;
             m_player.CrossFade(m_clipList[1].name, 0.2f);
@@ -2635,7 +2642,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
         // Only handles equip-all replies for a request from the one-key equip dialog.
         if (m_equip == 2)
         {
-            if (m_returnToIdle)
+            if (m_returnToIdle && m_clipList.Count > 1)
             {
                 m_returnToIdle = false;
                 m_player.CrossFade(m_clipList[1].name, 0.2f);
