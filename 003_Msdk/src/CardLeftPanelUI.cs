@@ -22,7 +22,7 @@ public class CardInfoHero
     {
         m_callBack = callBack;
         // With null data the hero GameObject is never made and m_heroGo stays null. Calling
-        // SetCardData or Destroy on that instance would then fail or do nothing useful.
+        // SetCardData or Destroy on that instance then does nothing useful.
         if (data == null)
             return;
         m_cardId = data.m_cardID;
@@ -57,6 +57,8 @@ public class CardInfoHero
 
     public void SetCardData(CardInfoHeroData data)
     {
+        if (m_heroGo == null)
+            return;
         // An inactive hero keeps its old m_cardId, so SetSelected can still match a hidden entry.
         m_heroGo.SetActive(data == null ? false : true);
         if (data == null)
