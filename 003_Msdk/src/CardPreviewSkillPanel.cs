@@ -45,8 +45,13 @@ public class CardPreviewSkillPanel
     public void RefreshSkills(List<GameClient.SSkillData> skills, int select,int cardId)
     {
 
-        // Only the first four skills get icons. Slots beyond the skill count keep their previous
-        // icon.
+        // Only the first four skills get icons. Slots beyond the skill count have their icon
+        // cleared.
+        for (int i = skills.Count; i < m_skillSprites.Count; i++)
+        {
+            if (m_skillSprites[i] != null)
+                m_skillSprites[i].material = null;
+        }
         for (int i = 0; i < skills.Count; i++)
         {
             if (i < m_skillSprites.Count)
