@@ -114,6 +114,7 @@ public class CardPreviewSys : SubSysBase,ICardPreviewSysCallback
         {
             m_cardIndex %= m_cardList.Count;
         }
+        m_skillIndex = 0;
         RefreshPlayer();
         RefreshUI();
     }
