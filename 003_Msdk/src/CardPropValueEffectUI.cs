@@ -72,11 +72,11 @@ public class CardPropValueLabel
     {
         TimerHelper.KillTimer(m_timerID);
         SetActive(false);
-        // With a null callback the End flag is never set, so the label is never reported as
+        // The End flag is set whether or not a callback was given, so the label is reported as
         // finished.
+        m_tweenEnd = true;
         if (m_callBack != null)
         {
-            m_tweenEnd = true;
             m_callBack();
         }
     }
@@ -229,8 +229,8 @@ public class CardPropValueEffectUI
             {
                 CardPropValueLabel label = m_openList[0];
                 m_openList.RemoveAt(0);
-                // Labels are played with a null callback, so their End flag stays false and they
-                // remain in the closed list until End() resets them.
+                // Labels are played with a null callback; their End flag returns them from the
+                // closed list to the open list.
                 label.Play(m_queue.Dequeue(), null);
                 m_closeList.Add(label);
             }
@@ -239,6 +239,10 @@ public class CardPropValueEffectUI
                 // Another label starts every m_repeatTime (0.2s), so five strings start over 0.8s.
                 m_timerID = TimerHelper.SetTimer(OnTimerHandler, m_repeatTime);
                 OnUILabelTweenEnd();
+            }
+            else
+            {
+                End();
             }
         }
         else
