@@ -144,9 +144,10 @@ public class CardShowDialog
         DestroyDialog();
         if (m_hideCall != null)
         {
-            m_hideCall();
+            var hideCall = m_hideCall;
             // The callback is cleared so that a later close cannot fire it twice.
             m_hideCall = null;
+            hideCall();
         }
     }
 
