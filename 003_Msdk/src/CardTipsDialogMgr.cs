@@ -237,7 +237,7 @@ public class CardTipsDialogMgr
         {
             // Skill 0 is skipped, and skills[i] pairs with skillslev[i - 1], so only skills 1 to 4
             // can be read safely.
-            if(i != 0)
+            if(i != 0 && i - 1 < skillslev.Length)
             {
                 CardTipsCardSkillData skillData = new CardTipsCardSkillData();
                 GameClient.SSkillData skillObj = EldaRaCore.GetIntance().getSkillData(skills[i], skillslev[i - 1]);               
