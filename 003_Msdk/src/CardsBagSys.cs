@@ -548,7 +548,7 @@ public class CardsBagSys : SubSysBase, ICardsBagInterface
                 }
             }
 
-            if (infoData != null)
+            if (infoData.m_activedData != null || infoData.m_unActivedData != null)
             {
                 tagerCardList.Add(infoData);
             }
@@ -852,12 +852,12 @@ public class CardsBagSys : SubSysBase, ICardsBagInterface
                     sortValue = 0;
                 }
 
-                else if (notActiveCurrent)
+                else if (notActiveCurrent && !notActiveCompared)
                 {
                     sortValue = -1;
                 }
 
-                else if (notActiveCompared)
+                else if (notActiveCompared && !notActiveCurrent)
                 {
                     sortValue = 1;
                 }
@@ -1446,8 +1446,8 @@ public class CardsBagSys : SubSysBase, ICardsBagInterface
     {
         if (evt.EvtType == EventMainType.CommonAlertWinEvent)
         {
-            // For this event Para is a bool, unlike the list read in HandleMessageImpl.
-            return (bool)evt.Para;
+            // For this event Para is the list read in HandleMessageImpl.
+            return evt.Para is List<object>;
         }
         return base.IsHasHandlerImpl(evt);
     }

@@ -200,6 +200,25 @@ public class HeroScreensTests
         Assert.Contains(GameObject.Find("GameAudio").GetComponents<AudioSource>(), source => source.clip?.name == "Player_Boy01_1"); // its voice, Sound/Player_Boy01_1
     }
 
+    // H1: a starred hero whose star row the core's table lacks is left out of the bag, which still
+    // lists the recruitable one.
+    [Fact]
+    public void H1_AHeroWhoseStarRowTheCoreLacksIsLeftOutOfTheBag()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
+        {
+            CoreHost.putItemData(new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) });
+            CoreHost.putEquipItem(1002, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
+        }
+        core.card_bag_.addGameCard(Hero(1002, 1));
+        core.card_bag_.addGameCard(Hero(1001, 0));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
+    }
+
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
     [Fact]
     public void H9_ASoulBoxDrawShowsWhatTheCoreDrew()
