@@ -170,12 +170,11 @@ public class CardsBagUI : IInteractedSysUiCallback
         m_activeIndex = activeIndex;
         m_resetFinish = resetFinish;
 
+        // This is set before any layout runs, so every layout, including the coroutine's final
+        // one, uses the current locked list.
+        m_unActiveZero = unActivedCardList.Count == 0;
         var res = SetCardInfo(activedCardList, unActivedCardList);
         SetCardSlot(activedCardList,activeIndex,resetFinish);
-
-        // This is set after the layout above has run, so it affects the next layout, including the
-        // coroutine's final one.
-        m_unActiveZero = unActivedCardList.Count == 0;
         for (int i = 0; i < m_toggles.Count; i++)
         {
             m_toggles[i].m_point.SetActive(false);
@@ -324,7 +323,7 @@ public class CardsBagUI : IInteractedSysUiCallback
         // Yielding one frame lets the NGUI grids and label sizes update before the positions are
         // computed from them.
         yield return 0;
-        SetCardSlot(m_activedCardList, 0, null);
+        SetCardSlot(m_activedCardList, m_activeIndex, m_resetFinish);
         GuideSys.GetInstance().AnsycFinish();
     }
 
@@ -340,9 +339,8 @@ public class CardsBagUI : IInteractedSysUiCallback
             attackTypeAdd++;
         }
 
-        // Whether the locked list is empty comes from the previous SetCard call. SetCard assigns
-        // it only after SetCardInfo and SetCardSlot have run, so this first layout uses the older
-        // value. The coroutine's final layout uses the new one.
+        // Whether the locked list is empty comes from the current SetCard call, which assigns it
+        // before SetCardInfo and SetCardSlot run.
         if (!m_unActiveZero)
         {
             m_tips.gameObject.SetActive(true);
