@@ -188,8 +188,7 @@ public class CatSysUI : MiniGamesSysUIBase
 
 
 
-        gameObject = obj as GameObject;
-        PubMethod.GetInstanceGobyPrefab(gameObject, UICamera);
+        gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, UICamera);
 
         m_numSprite = new UISprite[5];
         GameObject nums = TGCommonFunc.GetGameObjectByName(gameObject, "nums");
