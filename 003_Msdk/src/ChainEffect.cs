@@ -242,7 +242,7 @@ public class ChainEffect : EffectBase
         {
             if (m_chainEffectInfo.m_chainType == ChainEffectInfo.ChainType.Fly)
             {
-                if (m_gameObjectChain != null)
+                if (m_gameObjectChain != null && m_fromBone != null && m_toBone != null)
                 {
                     // Only Fly moves; it travels from the from-bone to the to-bone. Because the
                     // bones are read each frame, it follows heroes that move.
