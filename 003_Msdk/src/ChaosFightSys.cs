@@ -30,6 +30,7 @@ public class ChaosFightSys : IEventHandler, ChaosFightCall
     public List<SActivityDropItemsInfo> cellDatas = new List<SActivityDropItemsInfo>();
     int timeStamp;
     double timer = 1;
+    int cellCount;
 
     public long partyOverTime
     {
@@ -168,7 +169,7 @@ public class ChaosFightSys : IEventHandler, ChaosFightCall
 
                 if (cellDatas != null && m_UI != null)
                 {
-                    m_UI.SetBtnsState(cellDatas);
+                    m_UI.SetBtnsState(data);
                     // t_index is a position in data, which ChaosFightUI.show sorted in place, so
                     // it matches the order of the cell widgets.
                     m_UI.items[t_index].SetRemainCnt(cellDatas[index - 1].remain_counts_.ToString());
@@ -233,9 +234,15 @@ public class ChaosFightSys : IEventHandler, ChaosFightCall
         {
             return;
         }
+        if (m_UI != null && m_UI.gameObject != null && cellCount < data.Count)
+        {
+            m_UI.destroy();
+            m_UI = null;
+        }
         if (m_UI == null || m_UI.gameObject == null)
         {
             m_UI = new ChaosFightUI(data.Count, this);
+            cellCount = data.Count;
         }
         m_UI.show(data);
         m_UI.SetBtnsState(data);
@@ -271,7 +278,7 @@ public class ChaosFightSys : IEventHandler, ChaosFightCall
                 m_ResourceExchangeSysState = ResourceExchangeSysState.NotOpen;
                 // When the countdown hits zero, each one-second tick re-requests info until
                 // remainTime is replaced.
-                EldaRaCore.HandleGMCmd("getItemExchangeActivityInfo");
+                EldaRaCore.HandleGMCmd("getDropItemsExchangeActInfo");
             }
             m_UI.UpdateTime(t);
         }

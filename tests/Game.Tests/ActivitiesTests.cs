@@ -584,6 +584,21 @@ public class ActivitiesTests
         Assert.Equal("剩余次数：2", Boot.Text("Label_LastTimes"));
     }
 
+    // A12: an offer the server adds while the drop-item exchange is open (offer 4, one exchange
+    // left) shows in a cell of its own beside offer 2.
+    [Fact]
+    public void TheDropItemExchangeShowsAnOfferTheServerAddsWhileOpen()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CrossArenaActivity, "Exchange");
+
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 2, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5,
+            (byte)4, (byte)1, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+        Assert.True(Boot.Shows("剩余次数：3"));
+        Assert.True(Boot.Shows("剩余次数：1"));
+    }
+
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
     // opens its tab from the hub with the index's description and a row for each of the index's
     // items that the core holds (item 7), with its rewards.
