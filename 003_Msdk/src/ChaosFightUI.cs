@@ -291,6 +291,10 @@ public class ChaosFightCellUI
                 chaosFightItemUI.HideItemNames();
             }    
         }
+        for (int i = costItemList != null ? costItemList.Count : 0; i < costItems.Count; ++i)
+        {
+            costItems[i].SetData(null);
+        }
         
         if (rewardItemList != null)
         {
@@ -309,6 +313,10 @@ public class ChaosFightCellUI
                 chaosFightItemUI.SetData(rewardItemList[i]);    
                 chaosFightItemUI.HideItemNames();
             }    
+        }
+        for (int i = rewardItemList != null ? rewardItemList.Count : 0; i < rewardItems.Count; ++i)
+        {
+            rewardItems[i].SetData(null);
         }
         
         if (profile != null && remainCntLabel != null)
@@ -412,6 +420,12 @@ public class ChaosFightItemUI
     /// <param name="profile"></param>
     public void SetData(ItemNormalData profile)
     {
+        if (profile == null)
+        {
+            root.SetActive(false);
+            return;
+        }
+        root.SetActive(true);
         m_itemNormalUI.Show(profile, string.Empty);
     }
 
