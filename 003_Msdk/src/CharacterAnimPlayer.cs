@@ -11,6 +11,7 @@ public class CharacterAnimPlayer
     string m_rotateColliderName = string.Empty;
     Vector3 m_lastMousePos = new Vector3();
     bool m_isRect = false;
+    bool m_isReleased = false;
     /// <summary>
     /// Position, rotation and parent requested before the model exists are held here and applied
     /// once the load callback fires.
@@ -121,6 +122,14 @@ public class CharacterAnimPlayer
 		{ 
 			if (null == _object) 
 				return; 
+			
+			if (m_isReleased)
+			{
+				GameObject loadedObj = _object as GameObject;
+				if (loadedObj != null)
+					MonoBehaviour.Destroy(loadedObj);
+				return;
+			}
 			
 			m_avatar = _object as GameObject;
 			
@@ -289,6 +298,7 @@ public class CharacterAnimPlayer
     /// </summary>
     public void UnInstantiate()
     {
+        m_isReleased = true;
         if (m_animatorController != null)
         {
             m_animatorController.ReleaseAnimatorController();
