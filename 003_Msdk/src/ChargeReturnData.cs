@@ -45,8 +45,8 @@ public class ChargeItemData : LocalDataBase
         reward_start = 7, reward_end = 21, reward_step = 3;
 
         string[]arr = strData.Split(splitChar);
-        // Rows shorter than 21 fields are skipped, and the item keeps its default values.
-        if (arr.Length < reward_end)
+        // Rows shorter than 23 fields are skipped, and the item keeps its default values.
+        if (arr.Length <= award_jump)
         {
             return;
         }
