@@ -423,15 +423,15 @@ public class ChargeSys : SubSysBase,IChargeCallBack
                 int vipLevel = (int)fromData.m_paraList[0];
                 int status = (int)fromData.m_paraList[1];
                 // A status of 1 marks a successful purchase. The count goes up so RefreshPriority,
-                // and any later buy, see the pack as taken. The reward dialog below opens whatever
-                // the status is.
+                // and any later buy, see the pack as taken. The reward dialog below opens only on
+                // that status.
                 if(status == 1 && m_vipItemsStatus.ContainsKey(vipLevel))
                 {
                     m_vipItemsStatus[vipLevel]++;
                 }
                 //显示获得奖励
                 var vipGroupList = EldaRaCore.GetIntance().getVipShopItemGroupList();
-                if (vipGroupList != null)
+                if (status == 1 && vipGroupList != null)
                 {
                     for (int i = 0; i < vipGroupList.Count;i++ )
                     {
