@@ -753,7 +753,7 @@ public class ChatDialogMgr : IEventHandler, IChatDialogCallback
     {
         
         bool showTips = false;
-        Dictionary<int, bool> dic = null;
+        Dictionary<int, bool> dic = new Dictionary<int, bool>();
         foreach (var item in dic)
         {
             if (item.Value)
