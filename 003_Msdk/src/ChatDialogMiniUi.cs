@@ -57,15 +57,15 @@ public class ChatDialogMiniUI
     }
     /// <summary>
     /// Resizes the feed to the given height while keeping its top edge fixed. For example, a
-    /// 200-high panel resized to 150 gives an offset of 50, so the scroll view moves down by 25 and
-    /// the friend button moves down by 50.
+    /// 200-high panel resized to 150 gives an offset of -50, so the scroll view moves up by 25 and
+    /// the friend button moves up by 50.
     /// </summary>
     public void AdjuestSize(float height)
     {
         // Read before SetRect changes it, because the offset has to be measured from the current
         // height.
         this.oldHeight = Scroll_Panel_ChatInfo.panel.height;
-        float offset = this.oldHeight - height;
+        float offset = height - this.oldHeight;
         Sprite_Bg.GetComponent<UISprite>().height = (int)height;
         Scroll_Panel_ChatInfo.panel.SetRect(0, 0, Scroll_Panel_ChatInfo.panel.width, height);
         // The panel is centered on its transform, so moving it by half the height change keeps the
