@@ -195,6 +195,10 @@ public class ChestSysMgr : IEventHandler, IVarietyStoreCall
         {
             return false;
         }
+        if (m_chestData.chestCost == null)
+        {
+            return false;
+        }
         if (m_chestData.chestCost.rewardType == GameClient.ECostType.ECostType_DIAMOND && 
             GameClient.game_client_.player_.money_ > m_chestData.chestCost.num && 
             m_chestData.openNum > 0)
