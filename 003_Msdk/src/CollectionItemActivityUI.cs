@@ -210,6 +210,7 @@ public class CollectionItemActivitySys : IEventHandler
             m_DropRankStateData.expire_time = (long)serverData.m_paraList[3];
             m_DropRankStateData.end_time = (long)serverData.m_paraList[4];
             m_DropRankStateData.remain_time = (long)serverData.m_paraList[5];
+            timeStamp = Time.unscaledTime;
             m_DropRankStateData.gather_item_sid = (int)serverData.m_paraList[6];
             m_DropRankStateData.cur_item_num = (int)serverData.m_paraList[7];
             m_DropRankStateData.items = (List<GameClient.SDropRankItem>)serverData.m_paraList[8];
@@ -618,6 +619,10 @@ public class CollectionItemActivityUI
             return;
         if (cellCnt > 10)
             cellCnt = 10;
+        while (m_collectionRankGrid.transform.childCount > 0)
+        {
+            GameObject.DestroyImmediate(m_collectionRankGrid.transform.GetChild(0).gameObject);
+        }
         for (int i = 0; i < cellCnt; i++)
         {
             CollectRankUI collectRank = new CollectRankUI(m_collectionRankGrid.gameObject);
