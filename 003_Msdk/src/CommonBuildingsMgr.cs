@@ -388,9 +388,9 @@ public class CommonBuildingsMgr : IEventHandler,IInputEventListener,IMouseInputC
     public void addMyPlayer(TGEnum.PlayerSceneEnum type,LobbyPlayerInfo playerInfo = null)
     {
         // The server is told about the scene before the null check, so the request goes out even
-        // when playerInfo is null. Here type is formatted by its enum name rather than its number,
-        // unlike the other locatePlayerGoto calls.
-        EldaRaCore.HandleGMCmd("locatePlayerGoto " + type + " " + 0 + " " + 0);
+        // when playerInfo is null. Here type is sent as its number, like the other
+        // locatePlayerGoto calls.
+        EldaRaCore.HandleGMCmd("locatePlayerGoto " + (int)type + " " + 0 + " " + 0);
         m_hideCharLabel = true;
         currentPlayerType = type; 
         if (playerInfo == null)
@@ -959,6 +959,7 @@ public class CommonBuildingsMgr : IEventHandler,IInputEventListener,IMouseInputC
                 iter.Current.Value.Clear();
             }
         }
+        currentPlayerNum = 0;
     }
 
     public void DestroyAllPlayerInfo()
