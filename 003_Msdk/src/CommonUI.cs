@@ -39,6 +39,7 @@ public class CommonUI
 
     private GameObject m_background;
     private RenderTexture m_backgroundTexture;
+    private Camera m_backgroundCamera;
 
     private Action<CommonUIEventType> m_uiCallBack;
 
@@ -137,8 +138,9 @@ public class CommonUI
                 m_background.renderer.material.SetTexture("_MainTex", m_backgroundTexture);
             }
             // From here on the given camera renders into the texture instead of the screen; it
-            // stays redirected after Uninitiate destroys the plane.
+            // is pointed back at the screen when Uninitiate destroys the plane.
             renderCamera.targetTexture = m_backgroundTexture;
+            m_backgroundCamera = renderCamera;
             m_background.renderer.material.SetFloat("_blurSizeXY", 3.0f);
         }
     }
@@ -223,6 +225,18 @@ public class CommonUI
         {
             GameObject.Destroy(this.m_background);
             this.m_background = null;
+        }
+
+        if (m_backgroundTexture != null)
+        {
+            if (m_backgroundCamera != null && m_backgroundCamera.targetTexture == m_backgroundTexture)
+            {
+                m_backgroundCamera.targetTexture = null;
+            }
+            m_backgroundCamera = null;
+            m_backgroundTexture.Release();
+            GameObject.Destroy(m_backgroundTexture);
+            m_backgroundTexture = null;
         }
     }
 

@@ -67,6 +67,7 @@ namespace UnityEngine
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public int depth { get; set; }
+        public void Release() { }
     }
 
     public struct LayerMask
