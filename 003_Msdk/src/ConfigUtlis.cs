@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// INI-style settings: [section] headers, key=value lines, # comments; keys before any header go to
@@ -88,7 +89,7 @@ public class ConfigUtlis
                             val = bool.Parse(valueString);
                             break;
                         case ValueType.Float:
-                            val = float.Parse(valueString);
+                            val = float.Parse(valueString, CultureInfo.InvariantCulture);
                             break;
                         case ValueType.String:
                             {
@@ -143,8 +144,15 @@ public class ConfigUtlis
                 writer.WriteLine("[{0}]", sec.Key);
                 foreach (KeyValuePair<string, object> pair in sec.Value)
                 {
+                    if (pair.Value == null)
+                        continue;
                     Type vType = pair.Value.GetType();
-                    if (vType == typeof(int) || vType == typeof(bool) || vType == typeof(float))
+                    if (vType == typeof(float))
+                    {
+                        string f = ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture);
+                        writer.WriteLine("{0}={1}", pair.Key, (f.Contains(".") || f.Contains("E")) ? f : f + ".0");
+                    }
+                    else if (vType == typeof(int) || vType == typeof(bool))
                     {
                         writer.WriteLine("{0}={1}", pair.Key, pair.Value);
                     }
@@ -249,7 +257,8 @@ public class ConfigUtlis
     }
     public void SetString(string key, string value)
     {
-        Set<string>(m_defaultSection, key, value);
+        if (value != null)
+            Set<string>(m_defaultSection, key, value);
     }
     public void Delete(string key)
     {
@@ -263,6 +272,7 @@ public class ConfigUtlis
         // An emptied section is removed so Save does not write a bare header.
         if (m_content[section].Count == 0)
             m_content.Remove(section);
+        m_bDirty = true;
         Save();
     }
     public Dictionary<string, object> GetSection(string section)
