@@ -106,6 +106,7 @@ using static GameClient;
             {
                 Obj_self.SetActive(true);
                 Obj_other.SetActive(false);
+                Btn_1.SetActive(true);
                 cards = GameClient.game_client_.conquer_system_.getMyFormation().cards_;
                 Debug.Log("布阵武将数量" + cards.Count);
                 RefreshMatchTime();
