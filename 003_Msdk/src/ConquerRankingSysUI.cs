@@ -389,6 +389,8 @@ public class ConquerRankingListItem
 
         if (m_item != null)
         {
+            m_item.SetActive(false);
+            m_item.transform.parent = null;
             UnityEngine.Object.Destroy(m_item);
             m_item = null;
         }
