@@ -443,11 +443,11 @@ public class ConquerSys : SubSysBase, IConquerSys
         {
             //进行淘汰赛战报请求
             m_lockLogUI = true;
-            // The cached log is reused only when it belongs to the round just before the current
-            // one. With m_logRound 3 and round_ 4, the round-4 battle is looked up. If that battle
+            // The cached log is reused only when it belongs to the current round. With
+            // m_logRound 4 and round_ 4, the round-4 battle is looked up. If that battle
             // has ended, the tab is drawn at once. Otherwise the log is fetched again. A cache
             // value of 0 means nothing is cached, so the log is always fetched.
-            if (m_logRound != 0 && m_logRound + 1 == GameClient.game_client_.conquer_system_.round_)
+            if (m_logRound != 0 && m_logRound == GameClient.game_client_.conquer_system_.round_)
             {
                 if (GameClient.game_client_.conquer_system_.getElimBattles() != null)
                 {
