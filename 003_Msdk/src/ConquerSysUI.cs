@@ -368,7 +368,10 @@ public class ConquerSysUI
         }
 		// Only reached on success paths. Every early return above leaves both the tab state and
 		// the panel visibility unchanged.
+		int logTimerId = m_LogUI_MatchTimeTimeId_0;
+		m_LogUI_MatchTimeTimeId_0 = -1;
 		SetSelectTabBtn(id);
+		m_LogUI_MatchTimeTimeId_0 = logTimerId;
 		gameObject.SetActive(true);
 	}
     /// <summary>
@@ -1266,13 +1269,12 @@ public class ConquerSysUI
         //移除非法数据
         for (int i = 0; i < m_ConquerBetInfoList.Count; i++)
         {
-          // Rows beyond the new bet count are destroyed and set to null but stay in the list. In
-          // later calls the update loop does not visit them, but Destroy still iterates over every
-          // entry.
+          // Rows beyond the new bet count are destroyed and removed from the list.
           if (i>=GameClient.game_client_.conquer_system_.bet_infos_.Count)
             {
                 m_ConquerBetInfoList[i].Destroy();
-                m_ConquerBetInfoList[i] = null;
+                m_ConquerBetInfoList.RemoveAt(i);
+                i--;
             }  
         }
         //初始化数据

@@ -372,6 +372,25 @@ public class PvpTests
         Assert.Contains("conquerGetBetInfo", Boot.Sent());
     }
 
+    // The knockout stage opens on its log, which asks the core again every ten seconds while
+    // the round is fought.
+    [Fact]
+    public void TheKnockoutLogAsksTheCoreAgainWhileTheRoundIsFought()
+    {
+        EldaRaCore core = Conquest();
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
+
+        var log = new SConquerLogInfo { name1_ = "Ma", name2_ = "Zhang", score_ = 3 };
+        Boot.Core<ClientImport.ThandleConquerLogInfo>("set_handleConquerLogInfo")(core.local_client_id_, 0, 1, Pointers(20, Boot.Native(log)));
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+        EngineLoop.RunFrames(330);
+        Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
+    }
+
     [Fact]
     public void AKnockoutRoundsBeginningMakesAJoinedPlayerAskForThePeaksInfo()
     {
