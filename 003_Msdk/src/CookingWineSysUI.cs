@@ -30,6 +30,7 @@ public class CookingWineSysUI :MiniGamesSysUIBase
     private int subTimer;
     private bool isQuitGame = false;
     private bool isQuitGameByBackButton = false;
+    private bool isResultReported = false;
     private int m_result = -1;
     #endregion
     #region 组件
@@ -106,10 +107,13 @@ public class CookingWineSysUI :MiniGamesSysUIBase
         m_uiEventCall = uiEventCall;
         GameObject fatherGo = EldaRaCore.GetIntance().GetUICameraGO();
         this.m_sysGO = obj as GameObject;
-        // The instance created from obj is not kept. m_sysGO is then replaced by an instance
-        // loaded by path.
-        PubMethod.GetInstanceGobyPrefab(m_sysGO, fatherGo);
-        m_sysGO = PubMethod.GetInstanceGObyPath("MiniGamesSys/CookingWineGame", fatherGo);
+        // The instance created from obj is kept. An instance is loaded by path only when none
+        // was created from obj.
+        m_sysGO = PubMethod.GetInstanceGobyPrefab(m_sysGO, fatherGo);
+        if (m_sysGO == null)
+        {
+            m_sysGO = PubMethod.GetInstanceGObyPath("MiniGamesSys/CookingWineGame", fatherGo);
+        }
         maskSprite = TGCommonFunc.GetGameObjectByName(m_sysGO, "Sprite_ScrollBottom");
 
         m_targetItem = new ItemNormalUI(TGCommonFunc.GetGameObjectByName(m_sysGO, "TargeItemBox"));
@@ -194,13 +198,14 @@ public class CookingWineSysUI :MiniGamesSysUIBase
 
     public override void OnUpdate()
     {
-        if (m_sysGO == null)
+        if (m_sysGO == null || isResultReported)
         {
             return;
         }
         if (isQuitGame == true && isQuitGameByBackButton == true)
         {
             m_uiEventCall(MiniGameEventType.CookingWineItem, 0);
+            isResultReported = true;
             UIFightFieldChapterPanelScript.isStartRandomEvent = false;
             return;
         }
@@ -208,7 +213,7 @@ public class CookingWineSysUI :MiniGamesSysUIBase
         // canLoseCount. sceneCount is incremented when each round is generated, so it runs one
         // ahead of the rounds played. For example, with subCount 5, the sixth generation ends the
         // game and the label shows 5.
-        if (sceneCount == subIdentifyCount + 1 || fallIdentifyCount == canLoseCount
+        if (sceneCount >= subIdentifyCount + 1 || fallIdentifyCount >= canLoseCount
            )
         {
             GameObject targetItemBox = TGCommonFunc.GetGameObjectByName(m_sysGO, "TargeItemBox");
@@ -225,11 +230,11 @@ public class CookingWineSysUI :MiniGamesSysUIBase
                 // never played.
                 sceneLabel.text = PubMethod.ConvertNumToChinese(sceneCount-1);
             }
-            // This check runs on every OnUpdate until the panel is destroyed, so the event is
-            // raised again each frame while the end state holds. The payload is the count of quick
-            // hits.
+            // isResultReported stops OnUpdate here, so the event is raised once. The payload is
+            // the count of quick hits.
             m_uiEventCall(MiniGameEventType.CookingWineItem, greatIdetifyCount);
             isQuitGame = true;
+            isResultReported = true;
             UIFightFieldChapterPanelScript.isStartRandomEvent = false;
             return;
         }
