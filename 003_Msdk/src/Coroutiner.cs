@@ -117,7 +117,8 @@ public class Coroutiner :Singleton<Coroutiner>
         for (int i = 0; i < mRoutineList.Count; i++)
         {
             KeyValuePair<IEnumerator,System.Action>    kv;
-            if(mIEnumeratorDic.TryGetValue(mRoutineList[i], out kv))
+            int corouID = mRoutineList[i];
+            if(mIEnumeratorDic.TryGetValue(corouID, out kv))
             {
                 if (WorkOver(kv.Key))
                 {
@@ -126,9 +127,19 @@ public class Coroutiner :Singleton<Coroutiner>
                         kv.Value();
                     }
 
-                    mIEnumeratorDic.Remove(mRoutineList[i]);
-                    // i-- compensates for the removal so the next entry is not skipped.
-                    mRoutineList.RemoveAt(i--);
+                    mIEnumeratorDic.Remove(corouID);
+                    // The index is recomputed because the callback may have changed the list;
+                    // stepping back one compensates for the removal so the next entry is not skipped.
+                    int idx = mRoutineList.IndexOf(corouID);
+                    if (idx >= 0)
+                    {
+                        mRoutineList.RemoveAt(idx);
+                        i = idx - 1;
+                    }
+                    else
+                    {
+                        i--;
+                    }
                 }
             }
             else
