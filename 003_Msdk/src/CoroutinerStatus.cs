@@ -166,6 +166,13 @@ public class CoroutinerStatus : MonoBehaviour
                                 _mgr.m_ienumList.Add(this);
 
                             }
+                            else
+                            {
+                                RemoveBundle(_bundleName);
+                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
+                                if (null != _cb) _cb(this);
+                                _mgr.m_ienumList.Add(this);
+                            }
 
                             www.Dispose();
                         }
@@ -193,7 +200,7 @@ public class CoroutinerStatus : MonoBehaviour
                     {
                          if (null != _cb) _cb(this);
                         _mgr.m_ienumList.Add(this);
-                        yield return false;
+                        yield break;
                     }
                     _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
                      if (null != _cb) _cb(this);
@@ -232,6 +239,13 @@ public class CoroutinerStatus : MonoBehaviour
                                if (null != _cb) _cb(this);
                                 _mgr.m_ienumList.Add(this);
                             }
+                            else
+                            {
+                                RemoveBundle(_bundleName);
+                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
+                                if (null != _cb) _cb(this);
+                                _mgr.m_ienumList.Add(this);
+                            }
                         }
 
                         www.Dispose();
@@ -253,7 +267,7 @@ public class CoroutinerStatus : MonoBehaviour
                     {
                          if (null != _cb) _cb(this);
                         _mgr.m_ienumList.Add(this);
-                        yield return false;
+                        yield break;
                     }
                     _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
                      if (null != _cb) _cb(this);
@@ -302,7 +316,7 @@ public class CoroutinerStatus : MonoBehaviour
                             _type , BundleStatus.BS_Loaded);
                        if (null != _cb) _cb(this);
                     _mgr.m_ienumList.Add(this);
-                    yield return false;
+                    yield break;
                 }
 
                 // Recomputed because _path was re-resolved from the asset path above. The value
@@ -357,6 +371,25 @@ public class CoroutinerStatus : MonoBehaviour
                                 }
                                 _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
                                if (null != _cb) _cb(this);
+                                _mgr.m_ienumList.Add(this);
+                            }
+                            else
+                            {
+                                RemoveBundle(_bundleName);
+                                if (_mgr.m_BundlePath.ContainsKey(_assetPath))
+                                {
+                                    List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_assetPath].cb;
+
+                                    for (int i = 0; i < cb.Count; i++)
+                                    {
+                                        if (null != cb[i])
+                                            cb[i](null , _mgr.m_BundlePath[_assetPath]._params[i]);
+                                    }
+
+                                    _mgr.m_BundlePath[_assetPath].cb.Clear();
+                                }
+                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
+                                if (null != _cb) _cb(this);
                                 _mgr.m_ienumList.Add(this);
                             }
 
@@ -500,6 +533,14 @@ public class CoroutinerStatus : MonoBehaviour
                                    StopAllCorotine();
 
                                 }
+                                else
+                                {
+                                    RemoveBundle(_item.bundleName);
+                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                                    if (null != _item.cb) _item.cb(this);
+                                    www.Dispose();
+                                    StopAllCorotine();
+                                }
                             }
                         }
                         else
@@ -560,6 +601,14 @@ public class CoroutinerStatus : MonoBehaviour
                                    if (null != _item.cb) _item.cb(this);
                                     www.Dispose();
                                    StopAllCorotine();
+                                }
+                                else
+                                {
+                                    RemoveBundle(_item.bundleName);
+                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                                    if (null != _item.cb) _item.cb(this);
+                                    www.Dispose();
+                                    StopAllCorotine();
                                 }
                             }
                         }
@@ -682,6 +731,26 @@ public class CoroutinerStatus : MonoBehaviour
                                    if (null != _item.cb) _item.cb(this);
                                     www.Dispose();
                                    StopAllCorotine();
+                                }
+                                else
+                                {
+                                    RemoveBundle(_item.bundleName);
+                                    if (_mgr.m_BundlePath.ContainsKey(_item.assetPath))
+                                    {
+                                        List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
+
+                                        for (int j = 0; j < cb.Count; j++)
+                                        {
+                                            if (null != cb[j])
+                                                cb[j](null , _mgr.m_BundlePath[_item.assetPath]._params[j]);
+                                        }
+
+                                        _mgr.m_BundlePath[_item.assetPath].cb.Clear();
+                                    }
+                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                                    if (null != _item.cb) _item.cb(this);
+                                    www.Dispose();
+                                    StopAllCorotine();
                                 }
                             }
                         }
@@ -1092,6 +1161,20 @@ public class CoroutinerStatus : MonoBehaviour
                         if (null != _cb) _cb(this);
                         _mgr.m_ienumList.Add(this);
                     }
+                    else
+                    {
+                        RemoveBundle(_data.bundleName);
+
+                        for (int i = 0; i < _data.cb.Count; i++)
+                        {
+                            _data.cb[i](null , _data._params[i] != null ? _data._params[i] : null);
+                        }
+                        _data.cb.Clear();
+                        _data.status = 2;
+
+                        if (null != _cb) _cb(this);
+                        _mgr.m_ienumList.Add(this);
+                    }
 
                     www.Dispose();
                 }
@@ -1122,7 +1205,7 @@ public class CoroutinerStatus : MonoBehaviour
             {
                 if (null != _cb) _cb(this);
                 _mgr.m_ienumList.Add(this);
-                yield return false;
+                yield break;
             }
             for (int i = 0; i < _data.cb.Count; i++)
             {
@@ -1200,7 +1283,7 @@ public class CoroutinerStatus : MonoBehaviour
             {
                 if (null != _cb) _cb(this);
                 _mgr.m_ienumList.Add(this);
-                yield return false;
+                yield break;
             }
             for (int i = 0; i < _data.cb.Count; i++)
             {
