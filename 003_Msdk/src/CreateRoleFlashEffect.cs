@@ -7,6 +7,7 @@ public class CreateRoleFlashEffect : CreateRoleEffectBase
     public CreateRoleFlashEffectInfo m_effectInfo;
     public Dictionary<string, Transform> m_effectAttachPoints;
     public GameObject m_particle;
+    private bool m_ended;
 
     public CreateRoleFlashEffect(GameObject avatar, Dictionary<string, Transform> effectAttachPoints, CreateRoleEffectInfoBase effectInfo)
         : base(CreateRoleEffectMgr.CreateRoleEffectType.Flash)
@@ -22,17 +23,23 @@ public class CreateRoleFlashEffect : CreateRoleEffectBase
     }
 
     /// <summary>
-    /// Loading is asynchronous, so m_particle is set in a later callback; an EndEffect that runs
-    /// before it leaves the late particle behind.
+    /// Loading is asynchronous, so m_particle is set in a later callback; if EndEffect runs
+    /// before it, the late particle is not created.
     /// </summary>
     public override void StartEffect(double time)
     {
+        m_ended = false;
         // 异步加载
         EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(m_effectInfo.m_resourceName, AssetType.AT_Effect, delegate(Object _asset, object[] list)
         {
             if (null == _asset)
             {
                 EldaRaCore.LogError("Debug : 找不到资源 " + m_effectInfo.m_resourceName);
+                return;
+            }
+
+            if (m_ended)
+            {
                 return;
             }
 
@@ -81,6 +88,7 @@ public class CreateRoleFlashEffect : CreateRoleEffectBase
     /// </summary>
     public override void EndEffect()
     {
+        m_ended = true;
         if (m_particle != null)
         {
             GameObject.DestroyImmediate(m_particle);// 特效生命周期到点后，毁掉实例
