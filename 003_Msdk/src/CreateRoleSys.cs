@@ -67,10 +67,12 @@ public class CreateRoleSys : SubSysBase, ICreateUICallBack
             }
             // Reopens random naming in case an earlier request has no reply yet.
             m_canRandomName = true;
-            m_characterMgr = m_playerAvatar[(int)m_currentPlayer];
-            // -1 so the next GetAnimIndex call starts the new character at index 0.
-            m_playAnimCount = -1;
-            CreateRolePlayAnim();
+            if (m_playerAvatar.TryGetValue((int)m_currentPlayer, out m_characterMgr))
+            {
+                // -1 so the next GetAnimIndex call starts the new character at index 0.
+                m_playAnimCount = -1;
+                CreateRolePlayAnim();
+            }
         }
     }
 
@@ -168,14 +170,14 @@ public class CreateRoleSys : SubSysBase, ICreateUICallBack
                 {
                     _index++;
 
-                    if (null == _obj)
-                        return;
-
-                    GameObject playerGO = _obj as GameObject;
-                    CRCharacterMgr mgr = new CRCharacterMgr(_type, playerGO);
-                    m_playerAvatar.Add((int)_type, mgr);
+                    if (null != _obj)
+                    {
+                        GameObject playerGO = _obj as GameObject;
+                        CRCharacterMgr mgr = new CRCharacterMgr(_type, playerGO);
+                        m_playerAvatar.Add((int)_type, mgr);
+                    }
                     // Setup waits for every load to return; if a load failed the current
-                    // profession may have no entry and the lookup below throws.
+                    // profession may have no entry and no animation is started for it.
                     if (_index == PubMethod.m_playerInfoDic.Count)
                     {
                         m_canRandomName = true;
@@ -184,9 +186,11 @@ public class CreateRoleSys : SubSysBase, ICreateUICallBack
                         {
                             item.Value.SetCRCMgrActive(m_currentPlayer == (EPlayerProfession)item.Key);
                         }
-                        m_characterMgr = m_playerAvatar[(int)m_currentPlayer];
-                        m_playAnimCount = -1;
-                        CreateRolePlayAnim(); 
+                        if (m_playerAvatar.TryGetValue((int)m_currentPlayer, out m_characterMgr))
+                        {
+                            m_playAnimCount = -1;
+                            CreateRolePlayAnim(); 
+                        }
                     }
                 }));
             }
@@ -328,7 +332,7 @@ public class CreateRoleSys : SubSysBase, ICreateUICallBack
         float animLength = 0;
 
         string animName = string.Empty;
-        if (index >= 0 && index < m_characterMgr.AnimNameList.Count)
+        if (m_characterMgr != null && index >= 0 && index < m_characterMgr.AnimNameList.Count)
         {
             animName = m_characterMgr.AnimNameList[index];
             animLength = m_characterMgr.GetAnimLength(animName);
@@ -351,9 +355,13 @@ public class CreateRoleSys : SubSysBase, ICreateUICallBack
                 m_timerID = TimerHelper.SetTimer(CreateRolePlayAnim, animLength);
             }           
         }
+        else if (m_submit)
+        {
+            ToLobby();
+        }
         else
         {
-            // With no usable animation this calls itself again at once; if no index ever has a
+            // With no usable idle animation this calls itself again at once; if no index ever has a
             // positive length it recurses without end.
             CreateRolePlayAnim();
         }
