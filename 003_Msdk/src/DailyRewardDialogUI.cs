@@ -314,12 +314,20 @@ public class DailyRewardItemUI
             //个数
             n = yList[j];
             // The tens digit is handled on its own and skips the bookkeeping below, so "before" is
-            // not updated by it.
+            // updated by it only when it is zero.
             if (m == 1)
             {
                 // A leading 1 in the tens place is written as a bare "十", so 12 reads "十二" rather
                 // than "一十二".
-                if (before == -1 && n == 1)
+                if (n == 0)
+                {
+                    if (before != 0)
+                    {
+                        curStr += "零";
+                    }
+                    before = 0;
+                }
+                else if (before == -1 && n == 1)
                 {
                     curStr += "十";
                 }

@@ -423,6 +423,22 @@ public class ActivitiesTests
         Assert.Equal("第二天", Boot.Text("DailyRewardItem/DayText"));
     }
 
+    // A3: a hundred-day login reward names its hundredth day in numerals ("一百", the tens digit
+    // zero).
+    [Fact]
+    public void TheLoginDaysRewardNamesTheHundredthDay()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putGlobalVar("GV_SignActivityAllDay", 100);
+        CoreHost.putGlobalVar("GV_ActInvalidDay", 7);
+        CoreHost.putActivityReward(100, 0, 0, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 100 });
+        Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
+        Assert.True(Boot.Shows("第一百天"));
+    }
+
     // A3: a wing gift among the claimed day's rewards is used when the reward box closes; a
     // diamond reward whose id is an item's is not.
     [Fact]
