@@ -151,15 +151,17 @@ public class DailyTaskSysUI
         if (index >= 0)
         {
             // The scroll has to wait for onReposition, because positions are only valid after the
-            // grid has repositioned. The handler stays set and runs again on later repositions.
+            // grid has repositioned. The handler clears itself so it runs only once.
             m_grid.onReposition = () =>
             {
+                m_grid.onReposition = null;
                 m_drag.ShowSpecialOne(index);
                 reposFinishCall(index);
             };
         }
         else
         {
+            m_grid.onReposition = null;
             reposFinishCall(index);
         }
         // The grid repositions on its next update, so onReposition runs after this method returns.
