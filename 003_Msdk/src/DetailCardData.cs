@@ -97,9 +97,8 @@ public class CardEquipmentUI
         m_itemIcon.gameObject.SetActive(state == GameClient.EquipmentState.EQUIPED);
         m_noItemIcon.gameObject.SetActive(state == GameClient.EquipmentState.CAN_NOT_EQUIP);
 
-        // The empty-slot icon has its atlas cleared, so only the item icon draws from itemAtlas.
-        // greyItemAtlas is not used here.
-        m_noItemIcon.atlas = null;
+        // The empty-slot icon draws from greyItemAtlas, and the item icon draws from itemAtlas.
+        m_noItemIcon.atlas = greyItemAtlas;
         m_noItemIcon.spriteName = name;
         m_itemIcon.atlas = itemAtlas;
         m_itemIcon.spriteName = name;
