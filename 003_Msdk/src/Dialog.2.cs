@@ -52,9 +52,9 @@ public class FlyingEffectInfo : EffectInfoBase
 						m_source = (EffectAttachPoint)result;
 						m_resourceName = array[1];
 						m_type = (FlyingEffectType)result2;
-						// Offsets are read only when more than five fields are present; with three
-						// to five fields both offsets are zero.
-						if (array.Length > 4)
+						// Offsets are read only when at least ten fields are present; with three
+						// to nine fields both offsets are zero.
+						if (array.Length > 9)
 						{
 							if (!string.IsNullOrEmpty(array[3]) && !string.IsNullOrEmpty(array[4]) && !string.IsNullOrEmpty(array[5]))
 							{
