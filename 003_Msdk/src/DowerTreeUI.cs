@@ -237,7 +237,8 @@ public class DowerTreeUI
         }
 
         // Reads the sprite on the node root, so the node GameObject itself must hold a UISprite.
-        data.Icon = powerList.transform.GetChild(lineID).GetChild(attrID).GetComponent<UISprite>().spriteName;
+        if (powerList != null)
+            data.Icon = powerList.transform.GetChild(lineID).GetChild(attrID).GetComponent<UISprite>().spriteName;
 
         return data;
     }
@@ -248,6 +249,7 @@ public class DowerTreeUI
         {
             GameObject.Destroy(gameObject);
             gameObject = null;
+            powerList = null;
         }
     }
 
