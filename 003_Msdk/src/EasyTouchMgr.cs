@@ -32,8 +32,8 @@ public class EasyTouchMgr
         m_easyJoyStick.JoystickPositionOffset = new Vector2(60, -50);
         m_easyJoyStick.RestrictArea = true;
 
-        // These handlers are static events and are not removed in Uninitiate, so the old manager
-        // keeps being called after it is torn down.
+        // These handlers are static events, so Uninitiate removes them when the manager is torn
+        // down.
         EasyJoystick.On_JoystickTouchStart += TouchStart;
         EasyJoystick.On_JoystickTouchUp += TouchEnd;
     }
@@ -59,8 +59,10 @@ public class EasyTouchMgr
     public void ShowEasyTouch(bool show)
     {
         m_easyTouchGO.SetActive(show);
-        // Hiding does not send the stop vector, so the listener keeps the last direction it
-        // received.
+        // Hiding during a drag sends the stop vector, so the listener does not keep the last
+        // direction it received.
+        if (!show && m_startMove && m_eventCall != null)
+            m_eventCall(Vector2.zero);
         m_startMove = false;
     }
 
@@ -91,6 +93,8 @@ public class EasyTouchMgr
 
     public void Uninitiate()
     {
+        EasyJoystick.On_JoystickTouchStart -= TouchStart;
+        EasyJoystick.On_JoystickTouchUp -= TouchEnd;
         GameObject.DestroyImmediate(m_easyTouchGO);
         m_easyTouchGO = null;
     }
