@@ -339,7 +339,7 @@ public class EldaRaGuideDialog
 
     public void ShowDialog(bool show)
     {
-        m_dialogGO.SetActive(true);
+        m_dialogGO.SetActive(show);
     }
 
     /// <summary>
