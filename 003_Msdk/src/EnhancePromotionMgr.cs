@@ -75,11 +75,11 @@ public class EnhancePromotionMgr : IEventHandler, IEnhanceCall
             if (serverData != null && m_msgHandlerDic.ContainsKey(serverData.m_cmd))
             {
                 m_msgHandlerDic[serverData.m_cmd](serverData);
+                // timeStamp is reset only when promotion data is handled, so activityOverTime
+                // counts from the most recent promotion message.
+                timeStamp = Time.unscaledTime;
             }
         }
-        // timeStamp is reset on every event, not only promotion messages, so activityOverTime
-        // counts from the most recent event of any kind.
-        timeStamp = Time.unscaledTime;
         return false;
     }
     /// <summary>
@@ -235,9 +235,9 @@ public class EnhancePromotionMgr : IEventHandler, IEnhanceCall
         List<EEnhancePromoteType> unlockBtnNameList = new List<EEnhancePromoteType>();
         int level = GameClient.game_client_.player_.player_level_;
 
-        if (m_enhanceServerData != null && SEnhanceP != null)
+        if (m_enhanceServerData != null && SEnhanceP != null && m_enhanceServerData.subIDs != null && m_enhanceServerData.subIDs.Count > 0)
         {
-            // Only the first sub id picks the icons, and an empty subIDs list throws here.
+            // Only the first sub id picks the icons.
             if (SEnhanceP.ContainsKey(m_enhanceServerData.subIDs[0]))
             {
                 headIcon = SEnhanceP[m_enhanceServerData.subIDs[0]].c_headIcon_;
