@@ -38,11 +38,12 @@ public class UINpcDialog
 
     public void Update()
     {
-        // m_lerp is only reset in Show, so once it passes 1 it stays past the threshold until the
-        // next Show.
+        // m_lerp is reduced by one second each time it passes 1, so each step of m_time lasts a
+        // second.
         m_lerp += Time.deltaTime;
         if (m_lerp >= 1.0f)
         {
+            m_lerp -= 1.0f;
             m_time--;
             if(m_time <= 0.0f && null != gameObject)
             {
