@@ -98,8 +98,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 
 		m_uiEventCall = uiEventCall;
 		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
-		m_sysGO = (obj as GameObject);
-		PubMethod.GetInstanceGobyPrefab(m_sysGO, uicameraTrans);
+		m_sysGO = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uicameraTrans);
 
 		Btn_Back = TGCommonFunc.GetGameObjectByName(m_sysGO, "Button_Back");
 		itemList = TGCommonFunc.GetGameObjectByName(m_sysGO, "ItemList");
@@ -358,9 +357,9 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 			{
 				EldaRaCore.GetIntance().StartCoroutine(Revert(curClickItemindex, lastClickEquipItemIndex));
 			}
-			// Only the name is cleared. lastClickEquipItemIndex keeps the old index, so clicking
-			// that card first in the next turn is ignored.
+			// Both the name and the index are cleared, so any card can start the next pair.
 			lastClickEquipItemName = null;
+			lastClickEquipItemIndex = -1;
 		}
 	}
 
