@@ -194,7 +194,7 @@ public class EquipSynthesisDialog
         m_isSynth = false;
         m_dialogUI.HideSubDialog();
         m_dialogUI.HideAllTopBox();
-        m_dialogUI.ShowCenterBtn(false);
+        m_dialogUI.ShowCenterBtn(GameClient.game_client_.item_bag_.getItemCount(m_mainItemSId) > 0);
     }
 
     /// <summary>
@@ -457,9 +457,9 @@ public class EquipSynthesisDialog
                 if (sItemM == null) { return; }
                 miData = EldaRaCore.GetIntance().getItemData(sItemM.item_sid_);
                 if (miData == null) { return; }
-                // Dictionary.Add throws if the same material sid appears twice anywhere in the
-                // tree, for example one material shared by two sub-recipes.
-                m_fatherChildDic.Add(sItemM.item_sid_, itemID);
+                // If the same material sid appears twice anywhere in the tree, for example one
+                // material shared by two sub-recipes, the later parent is kept.
+                m_fatherChildDic[sItemM.item_sid_] = itemID;
                 if (GameClient.game_client_.item_bag_.getItemCount(miData.sitem_data_.item_sid_) < sItemM.count_)
                 {
                     itemFiliationData = new ItemFiliationData(itemID, sItemM.item_sid_);
@@ -957,8 +957,7 @@ public class EquipSynthesisDialog
         {
             m_oneKeySynthStack.Push(itemFiliationData);
         }
-        // Cleared before the walk because CheckFuse uses Add, which throws on keys left from an
-        // earlier run.
+        // Cleared before the walk so no keys are left from an earlier run.
         m_fatherChildDic.Clear();
         int costCoin = 0;
         CheckFuse(m_equipSynthesisSId, ref costCoin);//第一个数据是没有父节点的
