@@ -72,10 +72,8 @@ public class ExpeditionLevelRewardUI
                 itemNormalUiList[i].Show(data.itemNormalDataList[i]);
                 // The name is turned off after Show on every refresh.
                 itemNormalUiList[i].nameShow = false;
-                // The double tip is only switched on, never off, so an item reused after a
-                // double-reward call may still show it.
-                if (isDouble)
-                    itemNormalUiList[i].ShowDoubleTips(isDouble);
+                // The double tip is set on every refresh, so a reused item matches the current call.
+                itemNormalUiList[i].ShowDoubleTips(isDouble);
             }
             
             // The grid is repositioned on its next update and the scroll view reset, so newly
