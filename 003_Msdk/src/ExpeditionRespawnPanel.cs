@@ -228,11 +228,16 @@ public class ExpeditionRespawnPanel
                 UISprite star = _starGrid.transform.GetChild(i).GetComponent<UISprite>();
                 _stars.Add(star);
             }
-            // New rows start out as dead: the alive mark is hidden and the icon is greyed.
+            // New rows start out as dead: the alive mark is hidden and the icon is greyed; rows
+            // for units already alive are switched to the alive look below.
             _alive.gameObject.SetActive(false);
             // Setting the property also calls Update, which fills in the level and stars.
             Unit = unit;
             SetIcon(true);
+            if (_unit.IsAlive)
+            {
+                ReturnAlive();
+            }
         }
         void SetIcon(bool isGray)
         {
