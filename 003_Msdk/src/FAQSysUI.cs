@@ -27,6 +27,8 @@ public class FAQSysUI : MiniGamesSysUIBase
 
     private bool isLastAnswerClick = false;
 
+    private bool isResultReported = false;
+
     private int refreshId;
 
     private int rightAnswer;
@@ -127,8 +129,8 @@ public class FAQSysUI : MiniGamesSysUIBase
     }
 
     /// <summary>
-    /// This overload uses the passed object directly as m_sysGO, and the instantiated copy is
-    /// discarded. If obj is null the object is left with no UI references, so later calls would
+    /// This overload instantiates the passed object under the UI camera and uses the copy as
+    /// m_sysGO. If obj is null the object is left with no UI references, so later calls would
     /// throw.
     /// </summary>
     public FAQSysUI(UnityEngine.Object obj, Action<MiniGameEventType, object> uiEventCall) {
@@ -141,8 +143,7 @@ public class FAQSysUI : MiniGamesSysUIBase
 
         // 不使用预设体
         GameObject parent = EldaRaCore.GetIntance().GetUICameraGO();
-        m_sysGO = obj as GameObject;
-        PubMethod.GetInstanceGobyPrefab(m_sysGO, parent);
+        m_sysGO = PubMethod.GetInstanceGobyPrefab(obj as GameObject, parent);
 
         m_QuestionLabel = TGCommonFunc.GetGameObjectByName(m_sysGO, "Question_Label").GetComponent<UILabel>();
         m_QuestionCountLabel = TGCommonFunc.GetGameObjectByName(m_sysGO, "QuestionTitle").GetComponent<UILabel>();
@@ -249,19 +250,25 @@ public class FAQSysUI : MiniGamesSysUIBase
             return;
         }
 
+        if (isResultReported)
+        {
+            return;
+        }
+
         // Quitting through the back button reports a score of 0, whatever answerRightCount holds.
         if (isQuitGame && isQuitGameByBackButton)
         {
             m_uiEventCall(MiniGameEventType.AnswerBtn, 0);
+            isResultReported = true;
             UIFightFieldChapterPanelScript.isStartRandomEvent = false;
         }
         else if (QuestionCount == 6 || isLastAnswerClick)
         {
-            // This branch sets isQuitGame, so it runs once. On later frames the first branch is
-            // skipped because isQuitGameByBackButton stays false, but this branch still matches
-            // and repeats the callback every frame.
+            // This branch sets isQuitGame and isResultReported, so the callback is sent once;
+            // later frames return early above.
             m_uiEventCall(MiniGameEventType.AnswerBtn, answerRightCount);
             isQuitGame = true;
+            isResultReported = true;
             UIFightFieldChapterPanelScript.isStartRandomEvent = false;
         }
         else
@@ -369,6 +376,7 @@ public class FAQSysUI : MiniGamesSysUIBase
                 // from the final score sent later from OnUpdate.
                 m_uiEventCall(MiniGameEventType.AnswerBtn, null);
                 m_answer = i;
+                timer = subTime;
 
                 ShowResult();
 
@@ -502,10 +510,9 @@ public class FAQSysUI : MiniGamesSysUIBase
         int firstId = TGLocalDataManager.getInstance().GetDataMap<FAQGameDataMap>().FirstId;
         int lastId = TGLocalDataManager.getInstance().GetDataMap<FAQGameDataMap>().LastId;
 
-        // The question id is picked from a fresh random set of 5 on every call, so refreshIdList
-        // from the constructor is never read here. Indexing [QuestionCount] while it is 0..4 keeps
-        // the index in range of a 5-item list.
-        refreshId = (QuestionCount < 5) ? PubMethod.GetCertainNumFromRange(5, firstId, lastId)[QuestionCount] : PubMethod.GetCertainNumFromRange(5, firstId, lastId)[4];
+        // The question id is read from refreshIdList, built once in the constructor. Indexing
+        // [QuestionCount] while it is 0..4 keeps the index in range of a 5-item list.
+        refreshId = (QuestionCount < 5) ? refreshIdList[QuestionCount] : refreshIdList[4];
         FAQGameData data = TGLocalDataManager.getInstance().GetDataMap<FAQGameDataMap>().GetDataById(refreshId);
 
         // QuestionCount is incremented after the lookup, so during play it is 1-based: after the

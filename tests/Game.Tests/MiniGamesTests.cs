@@ -252,6 +252,27 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 6 0 3", Sent());
     }
 
+    // N10: an answer in a question's last second (of its 15) is marked once and the quiz goes on
+    // to the second question, not past it.
+    [Fact]
+    public void TheQuizGoesOnToTheNextQuestionAfterAnAnswerInItsLastSecond()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        for (int frame = 0; frame < 14 * 30 + 15; frame++)
+        {
+            MiniGamesSys.GetInstance().UpdateSys(0);
+            Frames(1);
+        }
+        Click("Answer_0");
+        for (int frame = 0; frame < 60; frame++)
+        {
+            MiniGamesSys.GetInstance().UpdateSys(0);
+            Frames(1);
+        }
+        Assert.Equal("二", Label("QuestionTitle"));
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused (a start with duels left: EngineInUseTests); its rules show
     // SwearingDescriptionDataMap's page.
