@@ -80,9 +80,9 @@ namespace Family.FamilySysChamber
             m_onLine = player.online_ == 1;
             //军贡
             m_now = (int)player.family_contrib_;
-            // m_week is read from the history field and m_histroy from the daily field.
-            m_week = (int)player.family_contrib_history_;
-            m_histroy = (int)player.family_contrib_daily_;
+            // m_week is read from the daily field and m_histroy from the history field.
+            m_week = (int)player.family_contrib_daily_;
+            m_histroy = (int)player.family_contrib_history_;
 
             m_vip = player.vip_;
             //军团职务
