@@ -165,6 +165,21 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
     }
 
+    // G2: a members reply that failed before any list came leaves the hall's list empty, selects
+    // no one and, as after every reply, asks for the family's info.
+    [Fact]
+    public void G2AFailedMembersReplyLeavesTheHallsListEmpty()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Sent();
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 1, 0, 0, new IntPtr[200]);
+        Frames(30);
+        Assert.Empty(Texts("OnLineMemberScroll"));
+        Assert.Equal(new[] { "familyFamilyInfoRequest 7" }, Sent());
+    }
+
     // G2, G4, G5, G9: the hall's activities and gifts are the rows of the gift table (its prayer and
     // invasion, its salary and donation); a gift's button opens its screen.
     [Fact]

@@ -550,16 +550,12 @@ namespace Family.FamilySysChamber
         }
 
         /// <summary>
-        /// Entry point of the screen. Registering the event handler comes before the open check, so
-        /// handlers stay registered even when the system is closed and the method returns early.
+        /// Entry point of the screen. The event handler is registered only after the open check
+        /// passes, so nothing is registered when the system is closed and the method returns early.
         /// time is not read here.
         /// </summary>
         public void EnterSys(double time = 0, FalimyChamberFuncType ChangeType = FalimyChamberFuncType.FamilyInfo)
         {
-            EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(m_instance,
-            EventMainType.FromServer, EventMainType.SystemMessageEvent,
-            EventMainType.ChangeSys, EventMainType.ResoucesLackSysJumpEvt, EventMainType.MSDKEvent);
-
             // A non-null result from CheckOpen means the screen is locked. A server-side close
             // message is flashed only when one exists, and nothing is loaded.
             if (NewSysOpenDialog.GetInstance().CheckOpen(ELimitSystemType.ELST_FAMILY_CHAMBER) != null)
@@ -571,6 +567,9 @@ namespace Family.FamilySysChamber
                 }
                 return;
             }
+            EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(m_instance,
+            EventMainType.FromServer, EventMainType.SystemMessageEvent,
+            EventMainType.ChangeSys, EventMainType.ResoucesLackSysJumpEvt, EventMainType.MSDKEvent);
             m_curType = ChangeType;
             // Maps each member-action button to its handler. The dictionary travels through the
             // async loader to FamilyChamberFuncBtns. Rank appointment is passed separately as
@@ -1460,10 +1459,12 @@ namespace Family.FamilySysChamber
             bool onLine = m_curType == FalimyChamberFuncType.FamilyInfo;
             m_ui.SetFamilyMembersList(GetMemberDataList(onLine), onLine);
 
-            // Selects the first member after every refresh, so the list is expected to be
-            // non-empty whenever this reply arrives.
-            FamilyMemberData memberSelectData = m_memberDataList[0];
-            m_ui.SetSelectMember(m_curType, memberSelectData.m_playerID);
+            // Selects the first member after every refresh when the list is non-empty.
+            if (m_memberDataList.Count > 0)
+            {
+                FamilyMemberData memberSelectData = m_memberDataList[0];
+                m_ui.SetSelectMember(m_curType, memberSelectData.m_playerID);
+            }
             m_ui.SetFamilySortInfo(m_familySortType, m_increaseSort, onLine);
             // Family info is re-requested after every member refresh so that the rank counts in
             // SetFamilyInfo are recomputed from the new list.
