@@ -69,7 +69,7 @@ public class FamilyActivityListUI
         if (config != null)
         {
             FamilySysInfo info = config.GetFamilySysInfo(type);
-            if (info == null)
+            if (info == null || m_list == null)
             {
                 return;
             }
