@@ -9,10 +9,12 @@ public class FamilyBadgeInfo
     UISprite m_badge;
     private Action<int> m_callBack = null;
     private int m_badgeID;
+    private FamilySysBadgeData m_data;
 
     public FamilyBadgeInfo(GameObject parent, FamilySysBadgeData data, Action<int> callBack)
     {
         m_callBack = callBack;
+        m_data = data;
         EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(
             FamilyBadgeUI.m_badgeInfoPath, AssetType.AT_Ui, OverLoadBundle, parent, data);
     }
@@ -39,11 +41,17 @@ public class FamilyBadgeInfo
 
         m_badge = TGCommonFunc.GetComponentByName<UISprite>(m_ui, FamilyBadgeUI.m_badgeSprStr);
 
-        SetBadgeData(data);
+        SetBadgeData(m_data);
     }
 
     public void SetBadgeData(FamilySysBadgeData data)
     {
+        m_data = data;
+        if (m_ui == null)
+        {
+            return;
+        }
+
         // A null data hides this entry so extra entries can stay pooled for reuse.
         SetActive((data != null));
         if (data == null)
