@@ -30,6 +30,8 @@ public class FamilyBadgeUI
 
     Action<int> m_callBack = null;
 
+    bool m_showPending = false;
+
     public FamilyBadgeUI(Action<int> callBack)
     {
         m_callBack = callBack;
@@ -59,6 +61,12 @@ public class FamilyBadgeUI
         {
             SetActive(false);
         });
+
+        if (m_showPending)
+        {
+            m_showPending = false;
+            SetBadgeList(m_badgeList);
+        }
     }
 
     public void Destroy()
@@ -77,6 +85,12 @@ public class FamilyBadgeUI
     /// </summary>
     public void SetBadgeList(List<FamilySysBadgeData> badgeList)
     {
+        if (m_ui == null)
+        {
+            m_showPending = true;
+            m_badgeList = badgeList;
+            return;
+        }
         SetActive(true);
         if (badgeList == null || badgeList.Count == 0)
         {
