@@ -455,11 +455,11 @@ public class WorkShopItemData
         {
             return;
         }
-        // rankLimitData is not null-checked here, unlike in FamilyBulidMgrData.
+        // A missing rank row is treated as having no upgrade permission.
         FamilySysRankLimitData rankLimitData = map3.GetRankLimitData(GameClient.game_client_.family_player_.rank_);
         // Every building in this tab is gated by the chamber upgrade permission, not by a
         // permission of its own.
-        if (rankLimitData.m_chamberLevUp)
+        if ((rankLimitData != null) && rankLimitData.m_chamberLevUp)
         {
             if (this.m_activate == 0)
             {
