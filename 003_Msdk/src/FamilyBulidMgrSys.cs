@@ -364,13 +364,12 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
                 WorkShopItemData data = new WorkShopItemData(this.m_elementType);
                 this.m_ui.m_workShopUI.m_elementUI.SetData(data);
                 this.m_elementType = FamilyFuncType.Max;
-                // Element replies treat a non-zero ret as success, while building replies below
-                // treat 0 as success.
-                if (ret != 0)
+                // Element replies, like building replies below, treat 0 as success.
+                if (ret == 0)
                 {
                     this.m_ui.m_workShopUI.SucShowItemUI(data);
+                    this.m_ui.ShowResult(data.m_curLev - 1, data.m_curLev);
                 }
-                this.m_ui.ShowResult(data.m_curLev - 1, data.m_curLev);
             }
             else
             {
