@@ -498,9 +498,9 @@ public class FamilyBulidMgrSysUI
                 if(family_data != null)
                 {
                     SFamily_Active.Family_Build_Def def = (SFamily_Active.Family_Build_Def)FamilyBulidMgrData.GetBuildDefIndex(data.m_type);
-                    // The chamber always shows level 0 in this panel. Other buildings read their
+                    // The chamber shows the family level in this panel. Other buildings read their
                     // level from family_active_.
-                    int lev = (def == SFamily_Active.Family_Build_Def.fbf_chamber)? 0 : family_active.GetBuildLev(def);
+                    int lev = (def == SFamily_Active.Family_Build_Def.fbf_chamber)? (int)family_data.lev_ : family_active.GetBuildLev(def);
                     m_curLev.text = lev.ToString() + "级";
                 }
                 // The slider values are passed through unchanged. UISlider expects them in the
