@@ -198,6 +198,7 @@ public class FamilyDonateUI
 
 		public void DestoryQuote()
 		{
+			if (m_root != null) Object.Destroy(m_root);
 			m_root = null;
 			m_grid = null;
 			m_actPoint = null;
