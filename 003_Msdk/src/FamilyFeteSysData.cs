@@ -47,7 +47,7 @@ public class FamilyFeteSysData
 
         int pray_time = 0;
 
-        if (GameClient.game_client_.family_player_activeset_ != null)
+        if (GameClient.game_client_.family_player_activeset_ != null && GameClient.game_client_.family_player_active_ != null)
             pray_time = GameClient.game_client_.family_player_active_.pray_num;
 
         int maxCnt = feteData.max_pray_;
