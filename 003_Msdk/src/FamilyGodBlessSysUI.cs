@@ -90,6 +90,8 @@ public class FamilyGodBlessSysUI
 
     void OverLoadMaerial(UnityEngine.Object bundle, params object[] _params)
     {
+        if (m_icon == null) { return; }
+
         // The texture is cleared so the loaded material supplies the portrait image.
         m_icon.mainTexture = null;
         m_icon.material = bundle as Material;
