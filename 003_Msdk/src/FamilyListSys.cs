@@ -286,9 +286,9 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
     public void OnSwitchPage(bool forward)
     {
         // Paging uses 20 entries per page and m_curGroup counts from 1. With m_totalFamilyNum 45,
-        // maxPageIndex is 45 / 20 = 2, so moving on is allowed while on page 1 or 2, which allows
+        // maxPageIndex is (45 + 19) / 20 = 3, so moving on is allowed while on page 1 or 2, which allows
         // page 3 (entries 40 to 59).
-        int maxPageIndex = m_totalFamilyNum / m_onGroupCount;
+        int maxPageIndex = (m_totalFamilyNum + m_onGroupCount - 1) / m_onGroupCount;
         // A true value steps back a page, and false steps forward. Page 1 is the floor because of
         // the m_curGroup > 1 check.
         if (forward)
@@ -301,7 +301,7 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
         }
         else
         {
-            if (m_curGroup <= maxPageIndex)
+            if (m_curGroup < maxPageIndex)
             {
                 m_curGroup++;
                 SetFamilyList();
