@@ -425,7 +425,7 @@ public class FamilyListSysUI
             SetBtnState(false, false, "  ");
         }
         // The list reference is kept rather than copied, and the coroutine reads it later.
-        m_dataList = familyList;
+        m_dataList = familyList ?? new List<FamilyList.FamilyData>();
         EldaRaCore.GetIntance().StartCoroutine(CreateFamilyDataList());
     }
 
@@ -582,6 +582,10 @@ public class FamilyListSysUI
     /// </summary>
     void OverLoadBudle(Object bundle, params object[] _params)
     {
+        if (m_pathObj == null || m_loadCount >= paths.Count)
+        {
+            return;
+        }
         if (!m_pathObj.ContainsKey(paths[m_loadCount]))
         {
             m_pathObj.Add(paths[m_loadCount], bundle);
