@@ -47,27 +47,26 @@ public class FamilyRoleHandleMgr : IEventHandler
 				{
 				case 5:
 					PublicDialogSys.GetInstance().ShowFlashDialog("邀请失败，目标玩家不在线！");
-					// Recognized invite codes return true right away; an unknown code breaks out
-					// and falls through to return false.
-					return true;
+					// Every code breaks out and falls through to return false.
+					break;
 				case 6:
 					PublicDialogSys.GetInstance().ShowFlashDialog("玩家已经加入其它军团，操作失败！");
-					return true;
+					break;
 				case 3:
 					PublicDialogSys.GetInstance().ShowFlashDialog("邀请失败，玩家等级不足！");
-					return true;
+					break;
 				case 4:
 					PublicDialogSys.GetInstance().ShowFlashDialog("邀请失败,军团人数已满！");
-					return true;
+					break;
 				case 11:
 					PublicDialogSys.GetInstance().ShowFlashDialog("目标玩家等级不足，无法邀请！");
-					return true;
+					break;
 				case 0:
 					PublicDialogSys.GetInstance().ShowFlashDialog("邀请发送成功，请等待玩家确认！");
-					return true;
+					break;
 				case 102:
 					PublicDialogSys.GetInstance().ShowFlashDialog("邀请失败，玩家退出军团未超过24小时！");
-					return true;
+					break;
 				default:
 					break;
 				}
