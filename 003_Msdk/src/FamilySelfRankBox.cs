@@ -38,7 +38,7 @@ public class FamilySelfRankBox
     }
 
     /// <summary>
-    /// The player name is set only here; an empty row keeps the last name it showed, but that name
+    /// The player name is set here and cleared on an empty row, since that name
     /// sits outside the info part.
     /// </summary>
     public void ShowInfo(FamilySelfRankBoxData boxData)
@@ -85,6 +85,7 @@ public class FamilySelfRankBox
         ShowBox(true);
         m_infoGO.SetActive(false);
         m_empty.SetActive(true);
+        m_playerName.text = string.Empty;
 
         SetRankNo(rankNo, Color.white);
     }
