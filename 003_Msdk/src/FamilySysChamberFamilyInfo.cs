@@ -311,12 +311,13 @@ public class FamilySysChamberFamilyInfo
         SetOperationBtnActive();
     }
     /// <summary>
-    /// Only rank 1 may rename the guild, edit the notice or set the level limit. This reads
-    /// family_player_ without a null check, unlike the constructor.
+    /// Only rank 1 may rename the guild, edit the notice or set the level limit. A null
+    /// family_player_ is treated as not rank 1.
     /// </summary>
     private void SetOperationBtnActive()
     {
-        bool active = GameClient.game_client_.family_player_.rank_ == 1;
+        SFamilyPlayer_Pack familyPlayer = GameClient.game_client_.family_player_;
+        bool active = familyPlayer != null && familyPlayer.rank_ == 1;
         if (m_modifyName)
         {
             m_modifyName.SetActive(active);
