@@ -123,6 +123,7 @@ public class FamilySysChamberMemberUI
         // Clears the previous avatar first so a reused row does not keep another member's picture;
         // with head ID 0 it stays empty.
         m_headIcon.mainTexture = null;
+        m_headIcon.material = null;
         if(memberData.m_head_id!=0)
         {
             string iconname = PubMethod.GetPlayerTextureIconById(memberData.m_head_id);
