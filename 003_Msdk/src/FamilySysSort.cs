@@ -118,7 +118,11 @@ public class FamilySortHelper : IComparable
 				return -m_sortNum * reverse;
 			}
 
-			return m_sortNum * reverse;
+			if (SortStr.Length > temp.SortStr.Length)
+			{
+				return m_sortNum * reverse;
+			}
+			return 0;
 		}
 		return 0;
 	}
