@@ -399,10 +399,14 @@ public class FamilyWareHouseSys : IEventHandler, IFamilyWareHouseSys
 
     private void handleFamilyBrowseLogRsp(int ret, int ver, List<SFamily_Log_Pack> log_list)
     {
+        if (null == m_donateUI)
+        {
+            return;
+        }
         if (ret == 0)
         {
             List<string> m_data = new List<string>();
-            // Unlike the other handlers, this one uses m_donateUI without a null check.
+            // Like the other handlers, this one does nothing once m_donateUI is null.
             m_donateUI.SetLogVar(ver);
             if (log_list.Count > 0)
             {
