@@ -433,12 +433,16 @@ public class FestiCarnivalSysManager : IEventHandler
 				str += str2;
 			}
 		}
-		string[] strs = str.Split('\n');
+		string[] strs = str.TrimEnd('\n').Split('\n');
 		carnivalConfigDataMap.SetMapCsv(strs);
 		bool checkCodition = false;
-		if (carnivalConfigDataMap != null)
+		if (carnivalConfigDataMap != null && carnivalConfigData.Count > 0)
 		{
-			checkCodition = (currentPoints >= carnivalConfigDataMap.getData(configIndex, globalWeight).checkPoint[0]);
+			var checkPoints = carnivalConfigDataMap.getData(configIndex, globalWeight).checkPoint;
+			if (checkPoints.Count > 0)
+			{
+				checkCodition = (currentPoints >= checkPoints[0]);
+			}
 		}
 		if ((currentState == GameClient.ECarnivalSystemStatus.ECARNIVALSYSTEM_END)
 			&& checkCodition
