@@ -11,7 +11,7 @@ public class FieldOperaMgr
         // and GetActive stays false.
         EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(normalPath, AssetType.AT_Opera, (UnityEngine.Object _asset, object[] _params) =>
             {
-                if (_asset == null)
+                if (_asset == null || m_destroyed)
                 {
                     return;
                 }
@@ -63,6 +63,7 @@ public class FieldOperaMgr
         }
         m_go = null;
         m_active = false;
+        m_destroyed = true;
     }
     public bool GetActive()
     {
@@ -78,6 +79,7 @@ public class FieldOperaMgr
     private GameObject m_go;
     private GameResourceMgr m_resourcesMgr;
     private bool m_active;
+    private bool m_destroyed;
 
     private TGPrefabOperaInfo m_operaInfo;
     
