@@ -37,9 +37,9 @@ public class FieldResCacheMgr : IEventHandler
 
 		m_cardInstanceResPath = new Dictionary<bool, Dictionary<int, CardInstanceInfo>>();
 
-		// Registers for ChangeSys, but HandleMessage only acts on ChangeSysReal.
+		// Registers for ChangeSysReal, the event HandleMessage acts on.
 		EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(this, new EventMainType[]{
-			EventMainType.ChangeSys
+			EventMainType.ChangeSysReal
 		});
 		
 	}
