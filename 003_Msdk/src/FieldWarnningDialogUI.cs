@@ -65,6 +65,12 @@ public class FieldWarnningDialogUI : IInteractedSysUiCallback
         {
             HandleCallBack();
         }
+        if (dialogCloseCoroutine != null)
+        {
+            EldaRaCore.GetIntance().StopCoroutine(dialogCloseCoroutine);
+            dialogCloseCoroutine = null;
+            DestroyDialogGameObject();
+        }
         this.data = data;
         this.para = para;
         this.callback = callback;
