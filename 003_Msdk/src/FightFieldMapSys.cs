@@ -707,7 +707,7 @@ public class FightFieldMapSys : SubSysBase, IEventHandler
         }
         // Coming back from a stage after entering from the lobby: if the newest chapter's first
         // stage is already starred, the previous chapter (id minus 1) is shown instead.
-        if (m_newPara.m_lastSys == ESubSys.FIELD && m_para.m_lastSys == ESubSys.LOBBY)
+        if (m_newPara != null && m_newPara.m_lastSys == ESubSys.FIELD && m_para.m_lastSys == ESubSys.LOBBY)
         {
             List<FightFieldData> fightFieldList = TGLocalDataManager.getInstance().GetDataMap<FightFieldDataMap>().getFieldsByChapterId(_data.id);
             byte bNewMedal = 0;
