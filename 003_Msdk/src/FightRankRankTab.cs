@@ -48,6 +48,7 @@ public class FightRankRankTab
             {
                 // Old rows are destroyed explicitly because the grid would otherwise keep laying
                 // them out.
+                fightRankRankInfoBoxs[i].gameObject.transform.parent = null;
                 UnityEngine.Object.Destroy(fightRankRankInfoBoxs[i].gameObject);
                 fightRankRankInfoBoxs[i].gameObject = null;
             }
