@@ -95,9 +95,10 @@ public class FightRankRewardFight
     public void SetState(byte state)
     {
         fetched = state == 2;
+        Texture_Fetch.gameObject.SetActive(!fetched);
         if (fetched)
         {
-            // Returns before setting any image, so a claimed row keeps whatever texture it had.
+            // A claimed row hides the goal/claim image instead of keeping the old one.
             return;
         }
         string imageName = state == 0 ? "mubiao" : "lingqu";
