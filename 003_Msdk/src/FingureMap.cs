@@ -29,6 +29,8 @@ public class FingureMap : SerializableDictionary<string, FingureMapData>, LocalD
         {
             FingureMapData data = new FingureMapData();
             data.initWithStr(rows[i]);
+            if (data.PrefabName == null)
+                continue;
             // On a duplicate prefab name, the first row is kept and the later row's index is
             // logged.
             if (!m_finfureMapDataDic.ContainsKey(data.PrefabName))
