@@ -287,6 +287,10 @@ public class FishingSysUI
         if (selectRodUI == null)
         {
             selectRodUI = new SelectedRodPanel(rodSelectPanel, CallBack);
+            if (fishingData != null)
+            {
+                selectRodUI.SetData(fishingData);
+            }
         }
         selectRodUI.Hide(isShow);
     }
@@ -298,7 +302,10 @@ public class FishingSysUI
         float timer = Show ? 1 : 2;
         TimerHelper.SetTimer(() =>
                {
-                   fux_ripple.SetActive(Show);
+                   if (fux_ripple != null)
+                   {
+                       fux_ripple.SetActive(Show);
+                   }
                }, timer);
 
     }
@@ -357,7 +364,7 @@ public class FishingSysUI
             ShowFuxclickGo(false);
             // A tap counts as a hit only when the ring scale is at or below 1.2. Above that, the
             // tap is ignored and the attempt keeps running.
-            if (cricleAnimation.transform.localScale.x <= 1.2f)
+            if (isPlay && cricleAnimation.transform.localScale.x <= 1.2f)
             {
                 // The result comes back through fashingOver. Clearing isPlay stops OnUpdate from
                 // also reporting a miss for this attempt.
@@ -447,6 +454,10 @@ public class FishingSysUI
             }
             TimerHelper.SetTimer(() =>
                 {
+                    if (fashingOverSprite == null)
+                    {
+                        return;
+                    }
                     if (m_player != null)
                     {
                         m_player.Play(m_clipList[0]);
@@ -465,6 +476,10 @@ public class FishingSysUI
                     }
                     TimerHelper.SetTimer(() =>
                         {
+                            if (cricleParent == null || fashingOverSprite == null)
+                            {
+                                return;
+                            }
                             cricleParent.SetActive(false);
                             fashingOverSprite.collider2D.enabled = true;
                         }, 1.0f);
@@ -489,6 +504,10 @@ public class FishingSysUI
                 }
             TimerHelper.SetTimer(() =>
                 {
+                    if (fashingOverSprite == null)
+                    {
+                        return;
+                    }
                     if (m_player != null)
                     {
                         m_player.Play(m_clipList[0]);
@@ -500,6 +519,10 @@ public class FishingSysUI
                     fashingOverSprite.collider2D.enabled = false;
                     TimerHelper.SetTimer(() =>
                         {
+                            if (cricleParent == null || fashingOverSprite == null)
+                            {
+                                return;
+                            }
                             cricleParent.SetActive(false);
                             fashingOverSprite.collider2D.enabled = true;
                         }, 1.0f);

@@ -604,6 +604,23 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("fishGuideOK", Sent());
     }
 
+    // N3: a rod the core hands out casts; the ring's clip (the placeholder's, over at once) ends
+    // unanswered, a miss the core is told of, and a tap on the ring, still shown, asks nothing more.
+    [Fact]
+    public void ACastsMissIsTheOneResultTheCoreIsAskedFor()
+    {
+        FarmScene();
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 1, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        m_core.player_.coin_ = 100;
+        Click("Btn_Reset");
+        Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
+        Assert.Equal("getFishPondFishingRewards 0", Sent().Last());
+
+        Click("cricle");
+        Assert.Empty(Sent());
+    }
+
     // Refused before the core is asked: a spin with none left today, a lucky-cat buy and a snatch
     // draw the player's diamonds do not cover.
     [Fact]
