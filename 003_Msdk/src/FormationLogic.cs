@@ -149,6 +149,11 @@ public class FormationLogic
                 m_priorAttackTypeListFront = new List<ECardAttackType> { ECardAttackType.AttackType_Rush, ECardAttackType.AttackType_Melly, ECardAttackType.AttackType_Ranged };
                 m_priorAttackTypeListBack = m_priorAttackTypeListFront;
             }
+            else
+            {
+                m_priorAttackTypeListFront = new List<ECardAttackType> { ECardAttackType.AttackType_Melly, ECardAttackType.AttackType_Rush, ECardAttackType.AttackType_Ranged };
+                m_priorAttackTypeListBack = m_priorAttackTypeListFront;
+            }
         }
         else
         {
