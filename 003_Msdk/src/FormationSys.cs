@@ -293,8 +293,7 @@ public class FormationSys : FormationSysBase
     }
 
     /// <summary>
-    /// This routes by entry type. JJC_Defend also falls into the final else, so it sends the arena
-    /// change and then also runs forward().
+    /// This routes by entry type. JJC_Defend sends only the arena change.
     /// </summary>
     private void Forward()
     {
@@ -310,7 +309,7 @@ public class FormationSys : FormationSysBase
             evt.Para = changePara;
             EldaRaCore.GetIntance().GetEventMgr().SendEvent(evt);
         }
-        if(this.m_para.m_enterType==FieldEnterType.BarbarianbreakoutTeam)
+        else if(this.m_para.m_enterType==FieldEnterType.BarbarianbreakoutTeam)
         {
             ChangeSysPara changePara = new ChangeSysPara( ESubSys.BarbarianBreakout);
             PubMethod.ChangeSysCheckOpen(changePara);
