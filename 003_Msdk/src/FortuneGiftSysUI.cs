@@ -187,6 +187,11 @@ public class FortuneGiftSysUI
 
     public void DestroyThis()
     {
+        if (m_Obj != null)
+        {
+            NGUITools.Destroy(m_Obj);
+            m_Obj = null;
+        }
         m_DesLable = null;
         m_ProgressLabel = null;
         m_GetBtn = null;
@@ -270,6 +275,7 @@ public class FortuneGiftSysUI
                         temp.Open();
                     }
                     TempList.Add(temp);
+                    fatherObj.GetComponent<UIGrid>().Reposition();
                 }
             });
         }
