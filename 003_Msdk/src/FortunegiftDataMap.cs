@@ -87,15 +87,15 @@ public class Fortunegift_rewardDataMap
     }
 
     /// <summary>
-    /// Builds a new wrapper for every id on each call. Unlike GetCount, it does not guard against a
-    /// null id list.
+    /// Builds a new wrapper for every id on each call. Like GetCount, it treats a null id list as
+    /// zero entries.
     /// </summary>
     public static List<Fortunegift_reward> GetDataListByActivityType(int tid)
     {
         List<Fortunegift_reward> datalist = new List<Fortunegift_reward>();
 
         List<int> idlist = GameClient.getFortuneGiftDataIds();
-        for (int i = 0; i < idlist.Count; i++)
+        for (int i = 0; idlist != null && i < idlist.Count; i++)
         {
             Fortunegift_reward data = GetDataById(idlist[i]);
             if (data == null)
