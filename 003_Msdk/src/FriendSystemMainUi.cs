@@ -172,6 +172,10 @@ public class FriendSystemMainUi
         _recordButton.AddBtnMsg(gg => OnOnReleaseRecordBtnEvent.Invoke(), UIButtonMsg.Trigger.OnRelease);
         _voiceButton = _root.GetGameObjectByName("Btn_Voice");
         _voiceButton.AddBtnMsg(gg => OnVoiceBtnEvent.Invoke());
+        btn_ignoreAll = _root.GetComponentByName<UIButton>("btn_ignoreAll");
+        btn_ignoreAll.AddBtnMsg(OnIgnoreAll);
+        btn_agreeAll = _root.GetComponentByName<UIButton>("btn_agreeAll");
+        btn_agreeAll.AddBtnMsg(OnAgreeAll);
         _noTargetDialog = _root.GetGameObjectByName("NoTargetDialog");
         _qqFriendDialog = _root.GetGameObjectByName("QQFriendDialog");
         _girl = _root.GetGameObjectByName("Girl");
