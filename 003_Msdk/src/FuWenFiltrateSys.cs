@@ -11,6 +11,7 @@ public class FuWenFiltrateSys : IFuwenFiltrate
     private FuwenFiltrateType m_curType;                 //当前点击类型
     private EFuWenSortType m_sortType;                  //点击排序类型
     private int m_suitID;                                //套装ID
+    private List<int> m_suitLabelIDs = new List<int>();  //套装列表项对应的套装ID
     private IFuWenHandler m_callBack;
 
     public FuWenFiltrateSys(IFuWenHandler callBack)
@@ -36,11 +37,15 @@ public class FuWenFiltrateSys : IFuwenFiltrate
             int [] suit_ids = new int [20];
             int size = GameClient.game_client_.getRuneSuitIds(suit_ids);
             list.Add("全部");
+            m_suitLabelIDs.Clear();
             for (int i = 0; i < size; ++i)
             {
                 GameClient.SFuwenSuitData suit_data = GameClient.game_client_.getRuneSuitData(suit_ids[i]);
                 if (null != suit_data)
+                {
                     list.Add(suit_data.suit_name_);
+                    m_suitLabelIDs.Add(suit_ids[i]);
+                }
             }
             m_typeUI.Init(list, this);
         }
@@ -72,8 +77,7 @@ public class FuWenFiltrateSys : IFuwenFiltrate
     void IFuwenFiltrate.SubmitFiltrateType(int index)
     {
         // Index mapping must agree with the popup list. For suits, 0 means all and index n maps to
-        // the n-th config entry. This relies on config order matching the order of the client suit
-        // list used to build the labels.
+        // the config entry whose server id is the suit id shown at label n.
         FreshID(index);
         m_filtrateUI.Show(m_sortType, m_suitID);
     }
@@ -167,7 +171,7 @@ public class FuWenFiltrateSys : IFuwenFiltrate
             {
                 foreach (var item in dicFuWenConfig)
                 {
-                    if (i == index - 1)
+                    if (index > 0 && index - 1 < m_suitLabelIDs.Count && item.Value.m_serverID == m_suitLabelIDs[index - 1])
                     {
                         m_suitID = item.Value.m_serverID;
                         return m_suitID;
