@@ -27,6 +27,8 @@ public class FuWenSysCardsUI
 
     IFuWenHandler m_callBack;
 
+    private int m_createVersion;
+
     public FuWenSysCardsUI(IFuWenHandler callBack)
     {
         // If callBack is null the constructor returns early and m_cards is never created, so
@@ -99,6 +101,7 @@ public class FuWenSysCardsUI
             m_toggles[i].m_unSelect.SetActive(m_toggles[i].m_toggle.name != cardType);
         }
 
+        ++m_createVersion;
         EldaRaCore.GetIntance().StartCoroutine(CreateCards());
     }
 
@@ -106,6 +109,7 @@ public class FuWenSysCardsUI
     {
         // The loop covers the longer of the views and the data. When there are at least as many
         // views as data items, the spare views get null.
+        int version = m_createVersion;
         int maxCount = Mathf.Max(m_cards.Count, m_datas.Count);
         for (int i = 0; i < maxCount; ++i)
         {
@@ -144,6 +148,10 @@ public class FuWenSysCardsUI
             if (i % 20 == 0)
             {
                 yield return 1;
+                if (version != m_createVersion)
+                {
+                    yield break;
+                }
             }
         }
 
