@@ -32,6 +32,10 @@ public class FuWenSysDataMgr
         {
             GetEquipedItems( pair.Key);//刷新镶嵌符文
         }
+        if (m_equipItemsToCardIDDic == null)
+        {
+            m_equipItemsToCardIDDic = new Dictionary<int, List<FuWenSysItemData>>();
+        }
 
         // After this call, every equipped rune in m_items is the same object as the one in its
         // card's slot list. That is why changing one of them also changes the other.

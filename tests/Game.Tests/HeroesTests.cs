@@ -255,6 +255,16 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
     }
 
+    // R1: the rune screen opens for a player none of whose heroes is active yet, and its one-key
+    // equip says there is no rune.
+    [Fact]
+    public void R1_TheRuneScreenOpensWithNoActiveHero()
+    {
+        Open(GameClient.ELimitSystemType.ELST_FUWEN);
+        Boot.Click("Button_OneKeyEquip");
+        Assert.True(Boot.Shows("无符文可用，请前往符文秘境获取新符文！"));
+    }
+
     // R1: the rune screen totals the properties of the runes its hero wears (the core's rune in his
     // first slot, its id the card's times ten, with its main property 4 at 50), each by the name the
     // core gives it, its value and TGPropIconConfig.csv's icon.
