@@ -127,7 +127,7 @@ public class FuWenSysStrengthUI
 		GameObject strengthTenTimesBtn = TGCommonFunc.GetGameObjectByName(m_ui, "Button_StrengthTenTimes");
 		TGCommonFunc.AddBtnMsg(strengthTenTimesBtn, (GameObject obj) =>
 			{
-				if (!m_tenTimesStrength && m_callBack != null)
+				if (!m_tenTimesStrength && m_callBack != null && m_itemData != null)
 				{
 					// The rune IDs are 0 when no guard or luck item is selected.
 					m_callBack.OnTenTimesStrength(m_itemData.m_fuWenID, m_guardItem.RuneID, m_successItem.RuneID);
@@ -267,6 +267,7 @@ public class FuWenSysStrengthUI
 		// Clearing the result state and killing the timer stops a pending OnAnimEnd from
 		// overwriting the new data.
 		m_success = 0;
+		m_faileType = 0;
 		TimerHelper.KillTimer(m_timerID);
 		m_playParticle = false;
         m_fuwenName = fuWenName;
@@ -335,7 +336,7 @@ public class FuWenSysStrengthUI
             m_animation[strAnimName].time = 0.0f;
             m_animation.Play(strAnimName);			
             string strLabelName = (m_success == 1) ? FuWenSysPredefine.m_successLabelSprStr : FuWenSysPredefine.m_faileLabelSprStr;
-            string strHaloName = (m_success == 2) ? FuWenSysPredefine.m_successtHaloSprStr : FuWenSysPredefine.m_failetHaloSprStr;
+            string strHaloName = (m_success == 1) ? FuWenSysPredefine.m_successtHaloSprStr : FuWenSysPredefine.m_failetHaloSprStr;
             m_resultLabel.spriteName = strLabelName;
 			m_resultHalo.spriteName = strHaloName;
             m_playParticle = false;
