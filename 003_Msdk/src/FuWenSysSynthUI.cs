@@ -244,7 +244,7 @@ public class FuWenSysSynthUI
 
         // Must run after m_dic and both button backgrounds exist, because ResetUI uses all of
         // them.
-        ResetUI(1);
+        ResetUI(type);
 
         m_synth = TGCommonFunc.GetGameObjectByName(m_ui, "FXU_HeCheng");
         m_synth.SetActive(false);
@@ -361,7 +361,7 @@ public class FuWenSysSynthUI
         }
 
         // flag stays true only if no checked slot is still showing its question marker. When
-        // m_type is 1 the loop stops after the first entry, so only that entry's marker is
+        // m_type is 2 the loop stops after the first two entries, so only those markers are
         // checked.
         bool flag = true;
         int i = 0;
@@ -372,7 +372,7 @@ public class FuWenSysSynthUI
                 flag = false;
             }
             i++;
-            if (m_type == 1 && i == 1)
+            if (m_type == 2 && i == 2)
             {
                 break;
             }
