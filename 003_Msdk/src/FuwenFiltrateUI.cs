@@ -109,10 +109,10 @@ public class FuWenFiltrateUI
         m_equip0 = TGCommonFunc.GetComponentByName<UIToggle>(m_ui, m_equip0ToggleStr);
         m_equip1 = TGCommonFunc.GetComponentByName<UIToggle>(m_ui, m_equip1ToggleStr);
         InitBtnMsg();
+        m_selectPropNameQueue = new List<string>();
         InitItems();
         m_curSortType = EFuWenSortType.Normal;
         m_suitID = 0;
-        m_selectPropNameQueue = new List<string>();
     }
 
     public void Destroy()
@@ -148,9 +148,16 @@ public class FuWenFiltrateUI
         {
             m_ui.SetActive(true);
         }
-        // Each time the panel opens, the property selection starts empty, while the toggles keep
+        // Each time the panel opens, the property selection is rebuilt from the toggles, which keep
         // whatever state they were left in.
         m_selectPropNameQueue.Clear();
+        for (int i = 0; i < m_items.Count; i++)
+        {
+            if (m_items[i].GetToggle())
+            {
+                m_selectPropNameQueue.Add(m_items[i].m_propName);
+            }
+        }
         SetUIData(type, suitID);
     }
 
