@@ -105,6 +105,7 @@ public class FuwenFunctionQualityUI
                     m_quality = (ERuneQuality)i;
                 }
             }
+            m_quality = (ERuneQuality)m_toggleList.IndexOf(toggle);
         }
         else
         {
