@@ -258,7 +258,7 @@ public abstract partial class GameClient
                 {
                     m_reloadPlayer = true;
                     long db = ClientImport.getPlayerDBId(game_client_.local_client_id_);
-                    EldaRaCore.HandleGMCmd("locatePlayerGoto " + TGEnum.PlayerSceneEnum.MinePlayer + " " + 0 + " " + 0);
+                    EldaRaCore.HandleGMCmd("locatePlayerGoto " + (int)TGEnum.PlayerSceneEnum.MinePlayer + " " + 0 + " " + 0);
                     EldaRaCore.EnterScene("mine_scene");
                     EldaRaCore.HandleGMCmd("mine_get_rob_logs " + db);
                     EldaRaCore.HandleGMCmd("mine_search_players 0");
@@ -1034,9 +1034,8 @@ public abstract partial class GameClient
         //服务器响应相关 //不是乱序，和服务器http请求顺序一致，先done的就先响应
         private void HandleFreshMineRobPlayerResourceCmd(List<SCardDisplayInfo> cards, SMineMiner_Pack minerInfo)
         {
-            // Returns only when both are null. If selectMiner is set but minerInfo is null, the
-            // field reads below will throw.
-            if (selectMiner == null && minerInfo == null)
+            // Returns when the reply carries no miner record to read.
+            if (minerInfo == null)
             {
                 return;
             }
