@@ -597,7 +597,10 @@ public class GameDebugger : IGameDebuggerEvent
                     _sceneRoot = GameObject.Find("Scene_Dating") ?? GameObject.Find("Scene01");//加马超时会变名字
                 }
 
-                _sceneRoot.SetActive(!_sceneRoot.activeSelf);
+                if (_sceneRoot != null)
+                {
+                    _sceneRoot.SetActive(!_sceneRoot.activeSelf);
+                }
 
             }
             else if (layzType == ELazyType.ToggleNpc)
