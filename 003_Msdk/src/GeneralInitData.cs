@@ -147,9 +147,9 @@ public class GeneralInitData
     {
         List<GeneralNextInfo> tempList = new List<GeneralNextInfo>();
 
-        // id 0 passes this check but then reads LevelList[-1] and throws; id must be at least 1
+        // id must be at least 1
         // and less than LevelList.Count.
-        if (id < 0)
+        if (id < 1 || id >= LevelList.Count)
         {
             return null;
         }
