@@ -430,22 +430,32 @@ public class GeneralTeamMgr
             {
                 playerSprite.gameObject.SetActive(true);
                 Dictionary<int, GameCard> cards = EldaRaCore.GetIntance().GetDataMgr().GetCardBag().sid_cards_;
-                // Only the last entry of sid_cards_ picks the player sprite, using the four sids
-                // from GENERAL_PLAYER to GENERAL_PLAYER + 3; any other sid leaves whatever sprite
-                // name was set before.
-                if (cards[cards.Keys.Last()].card_data_.card_sid_ == GENERAL_PLAYER)
+                // The first card in sid_cards_ with one of the four sids from GENERAL_PLAYER to
+                // GENERAL_PLAYER + 3 picks the player sprite; if none is found, the sprite name set
+                // before is kept.
+                int playerSid = 0;
+                foreach (GameCard playerCard in cards.Values)
+                {
+                    int cardSid = playerCard != null ? playerCard.card_data_.card_sid_ : 0;
+                    if (cardSid >= GENERAL_PLAYER && cardSid <= GENERAL_PLAYER + 3)
+                    {
+                        playerSid = cardSid;
+                        break;
+                    }
+                }
+                if (playerSid == GENERAL_PLAYER)
                 {
                     playerSprite.spriteName = "boy_01";
                 }
-                else if (cards[cards.Keys.Last()].card_data_.card_sid_ == GENERAL_PLAYER + 1)
+                else if (playerSid == GENERAL_PLAYER + 1)
                 {
                     playerSprite.spriteName = "girl_02";
                 }
-                else if (cards[cards.Keys.Last()].card_data_.card_sid_ == GENERAL_PLAYER + 2)
+                else if (playerSid == GENERAL_PLAYER + 2)
                 {
                     playerSprite.spriteName = "boy_02";
                 }
-                else if (cards[cards.Keys.Last()].card_data_.card_sid_ == GENERAL_PLAYER + 3)
+                else if (playerSid == GENERAL_PLAYER + 3)
                 {
                     playerSprite.spriteName = "girl_01";
                 }

@@ -616,6 +616,31 @@ public class HeroScreensTests
         Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
     }
 
+    // H7: the player's own general (1990) in a team shows his figure though a hero came into the
+    // bag after his card, and his gift goes to him.
+    [Fact]
+    public void H7_ThePlayersOwnGeneralShowsHisFigureAndTakesHisGift()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 30101, itemName_ = "Peach" });
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30101, 3);
+        var gifts = new[] { 1001, 1990, 1002 }.Select(general => Boot.Native(new GameClient.GeneralGift { m_nGeneral = general, m_nGift = general + 29100 })).ToArray();
+        CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, new GameClient.LoyalTeamField { m_nGroup = 1, m_nTeam = 1, teamName = "TaoYuan", m_sGenGift = gifts });
+        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1990, m_ucStage = 1, m_ucLevel = 1 }));
+        core.card_bag_.addGameCard(Hero(1990, 1));
+        core.card_bag_.addGameCard(Hero(1001, 1));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("boy_01", Boot.Find("Sprite_Player").GetComponent<UISprite>().spriteName);
+
+        Boot.Click("Sprite_Player", 10);
+        Boot.Sent();
+        Assert.True(UICamera.Click(Boot.Find("Btn_LowGift").GetGameObjectByName("icon")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "useGeneralItem 1990 30101" }, Boot.Sent());
+    }
+
     // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
     [Fact]
     public void H5_AHeroShortOfHisFragmentsOpensInThePreview()
