@@ -252,6 +252,7 @@ public class GeneralTeamUI
 			Fux_Evolution.OnDestroy();
 			Fux_Evolution = null;
 		}
+		isShowEvolution = false;
 		if( ps != null){
 			ps.onDestroy();
 			ps = null;
@@ -743,8 +744,8 @@ public class GeneralTeamUI
 			TeamNameLabel.text = GameClient.game_client_.player_.playerName_;
 
 			Dictionary<int , GameCard> cards = EldaRaCore.GetIntance().GetDataMgr().GetCardBag().sid_cards_;
-			// Takes the card stored under the last key, in the dictionary's enumeration order.
-			selectedCard = cards[cards.Keys.Last()]; //默认显示玲玺的第四人
+			// Takes the player's card: the first one with a sid from 1990 to 1993.
+			selectedCard = cards.Values.FirstOrDefault(c => c != null && c.card_data_.card_sid_ >= 1990 && c.card_data_.card_sid_ <= 1993); //默认显示玲玺的第四人
 
 			OneKeyBtnActive();
 			CreateShow();
@@ -998,6 +999,7 @@ public class GeneralTeamUI
 
 		// This stops every coroutine on the core, including a pending Reset from PlayAnimAndSound.
 		EldaRaCore.GetIntance().StopAllCoroutine();
+		isIdle = true;
 
 		GameCard card = GameClient.game_client_.card_bag_.getGameCard(selectedCard.card_data_.card_sid_);
 		if(card != null){
