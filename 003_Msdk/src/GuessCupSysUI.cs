@@ -74,8 +74,7 @@ public class GuessCupSysUI : MiniGamesSysUIBase
             { "Btn_OK",MiniGameEventType.BtnCupOk}, { "Btn_AllGet",MiniGameEventType.BtnCupAll}};
         this.callBack = callBack;
         GameObject root = EldaRaCore.GetIntance().GetUICameraGO();
-        gameObject = obj as GameObject;
-        PubMethod.GetInstanceGobyPrefab(gameObject, root);
+        gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, root);
 
         cups = TGCommonFunc.GetGameObjectByName(gameObject, "Cup");
         AllRewardList = TGCommonFunc.GetComponentByName<UIGrid>(gameObject, "AllReward");
