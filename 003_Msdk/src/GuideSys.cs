@@ -346,6 +346,7 @@ public class GuideSys : IDialogCallBack
                         specialInfo = autoGuideList[i];
                         CurAutoGuideId = autoGuideList[i].GuideId;
                         SetHappen(CurAutoGuideId);
+                        break;
                     }
                 }
 
@@ -983,6 +984,13 @@ public class GuideSys : IDialogCallBack
 				m_timerIndex = TimerHelper.SetTimer(
 					delegate
 					{
+						if (m_guideBtnDataMap.m_guideBtnInfos[guideBtnId].ShowType == GuideToolsShowType.ShowCenterCollider)
+						{
+							ShowGuideDialog(true);
+							ShowGuideCenterCollider(true);
+							return;
+						}
+
 						if (target == null && m_guideBtnDataMap.m_guideBtnInfos[guideBtnId].ShowType != GuideToolsShowType.ShowCenterCollider)
 						{
 							target = GetTarget(guideBtnId);
