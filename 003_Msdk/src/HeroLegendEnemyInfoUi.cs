@@ -77,7 +77,7 @@ public class HeroLegendEnemyInfoUI
 
     public void PlayKilledAnimation()
     {
-        Sprite_Killed.gameObject.SetActive(false);
+        Sprite_Killed.gameObject.SetActive(true);
     }
     public void SetPos(Vector3 pos)
     {
