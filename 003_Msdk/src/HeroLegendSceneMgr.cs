@@ -222,6 +222,11 @@ public class HeroLegendSceneMgr
             {
                 // The slot is filled only after the model loads, so a slot that is still loading
                 // reads null and a refresh can request it twice.
+                if (m_enemyList[i] != null && m_enemyList[i] != player)
+                {
+                    player.Destroy();
+                    return;
+                }
                 m_enemyList[i] = player;
                 if (OnGenerateEnemyPlayerOk != null)
                 {
@@ -274,8 +279,8 @@ public class HeroLegendSceneMgr
 
     public void SetSelectFx(int index)
     {
-        // Also returns early before the effect exists; it throws if the slot is still null.
-        if (m_enemyList.Length > index && index >= 0 && m_selectFx != null)
+        // Also returns early before the effect exists or while the slot is still null.
+        if (m_enemyList.Length > index && index >= 0 && m_selectFx != null && m_enemyList[index] != null)
         {
             m_selectFx.transform.position = m_enemyList[index].GetPos();
         }
@@ -391,6 +396,7 @@ public class HeroLegendSceneMgr
                         if (EnemyNeedShow(i) && m_enemyList[i] == null)
                         {
                             GenerateEnemyPlayer(m_storyDataList, i);
+                            continue;
                         }
                         if (!EnemyNeedShow(i) && m_enemyList[i] != null)
                         {
