@@ -114,6 +114,7 @@ public class HeroPanel
 			this.m_heroInfoList[i].Enable(false);
 			i++;
 		}
+		this.m_grid.onReposition = null;
 		if (index >= 0)
 		{
 			// Scrolling to the item must wait for the grid to reposition. Without an index the
