@@ -47,8 +47,8 @@ public class HeroSpeakMap : SerializableDictionary<string, HeroSpeakData>, Local
     #region 序列化与反序列化
 
     /// <summary>
-    /// Flattens the grouped lists into one dictionary for SerializeDictionary; the id is added once
-    /// per line, so Dictionary.Add throws as soon as any id owns two lines.
+    /// Flattens the grouped lists into one dictionary for SerializeDictionary; the first line of an
+    /// id keeps the id as its key, and later lines get a numbered suffix so every key is unique.
     /// </summary>
     public void OnBeforeSerialize()
     {
@@ -59,7 +59,12 @@ public class HeroSpeakMap : SerializableDictionary<string, HeroSpeakData>, Local
             {
                 for (int i = 0; i < enumerator.Current.Value.Count; ++i)
                 {
-                    dic.Add(enumerator.Current.Key, enumerator.Current.Value[i]);
+                    string key = enumerator.Current.Key;
+                    for (int n = i; dic.ContainsKey(key); ++n)
+                    {
+                        key = enumerator.Current.Key + "#" + n;
+                    }
+                    dic.Add(key, enumerator.Current.Value[i]);
                 }
             }
         }
