@@ -57,8 +57,7 @@ public class IndianaSys : SubSysBase
         base.EnterSys(time, changeSysPara);
 
         // A new dictionary is made on every entry. EnterCallBack runs right after the load
-        // requests, so the panel is built only if a load callback has already stored the prefab by
-        // then; otherwise EnterCallBack returns early.
+        // requests and again from the load callback, so the panel is built once the prefab is stored.
         m_ObjDic = new Dictionary<string, UnityEngine.Object>();
 
         for (int i = 0; i < paths.Count; i++)
@@ -81,11 +80,12 @@ public class IndianaSys : SubSysBase
         {
             m_ObjDic.Add(paths[index], bundle);
         }
+        EnterCallBack();
     }
 
     void EnterCallBack()
     {
-        if (!m_ObjDic.ContainsKey(m_IndianaPrefabPath))
+        if (m_IndianaUI != null || !m_ObjDic.ContainsKey(m_IndianaPrefabPath))
         {
             return;
         }
