@@ -37,8 +37,8 @@ public class InvitePKDialogUI {
 	{
 		m_gameObject.SetActive(true);
 		m_playerHead.Show(headData);
-		// Every Show starts another countdown; any earlier one still running is stopped only by
-		// Hide.
+		// Every Show starts a new countdown; any earlier one still running is stopped first.
+		m_panel.StopAllCoroutines();
 		m_panel.StartCoroutine(this.StartTimeDown(remainTime));
 	}
 	
