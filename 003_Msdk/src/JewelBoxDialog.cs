@@ -230,6 +230,11 @@ public class JewelBoxDialog
         {
             return;
         }
+        if (m_isInit)
+        {
+            Show(true);
+            return;
+        }
         GameObject parent = EldaRaCore.GetIntance().GetUICameraGO();
         m_PrefabDic = Dic;
         UnityEngine.Object go = null;
