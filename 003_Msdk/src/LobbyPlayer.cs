@@ -61,11 +61,12 @@ public abstract class LobbyPlayerBase
         {
             pandr = m_petCharacter.GetPosAndRotation();
             m_petCharacter.Destroy();
+            m_petCharacter = null;
         }
         // The pet is created only when the model exists. A null info just removes the current pet.
         if (m_pawnObj != null && petCharacterInfo != null)
         {
-            // Creation is asynchronous, so m_petCharacter stays at the destroyed pet until the
+            // Creation is asynchronous, so m_petCharacter stays null until the
             // callback runs.
             PetFactory.CreatePetGo(m_playerInfo.m_petCharacterInfo, delegate(GameObject petGo)
             {
