@@ -2915,11 +2915,16 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
 
     /// <summary>
     /// Answers the selected invite as "responseApplyPvp &lt;playerId&gt; &lt;key&gt; &lt;1|0&gt;".
-    /// It reads the entry by indexer, so the key must still be in receive_pvp_list_.
+    /// Nothing is sent when the key is no longer in receive_pvp_list_.
     /// </summary>
     private void OnPKDialogBtnClick(bool isOk)
     {
-        Locate_PlayerInfo_Pack playerInfo = game_client_.receive_pvp_list_[m_curPkIndex];
+        Locate_PlayerInfo_Pack playerInfo;
+        if (game_client_.receive_pvp_list_ == null || !game_client_.receive_pvp_list_.TryGetValue(m_curPkIndex, out playerInfo))
+        {
+            PublicDialogSys.GetInstance().ShowFlashDialog("切磋数据错误。");
+            return;
+        }
         string cmd = "responseApplyPvp " + playerInfo.id_ + " " + m_curPkIndex + " ";
         if (isOk)
         {

@@ -230,6 +230,14 @@ public class PvpTests
         Assert.True(Boot.Shows("Cao"));
         Boot.Click("Btn_OK");
         Assert.Contains("responseApplyPvp 9 " + end + " 1", Boot.Sent());
+
+        // the invitation withdrawn while its dialog is open: its answer says so and sends nothing
+        Boot.Click("Btn_PK");
+        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, new long[10], Pointers(10));
+        EngineLoop.RunFrames(2);
+        Boot.Click("Btn_OK");
+        Assert.True(Boot.Shows("切磋数据错误。"));
+        Assert.Empty(Boot.Sent());
     }
 
     [Fact]
