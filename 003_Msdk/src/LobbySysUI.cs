@@ -1123,8 +1123,8 @@ public class LobbySysUI
 	public void ShowPKBtn(int remainTime)
 	{
 		ShowLobbyBtn(LobbyBtnType.BtnPK, true);
-		// Calling this again while a countdown is running starts a second coroutine alongside the
-		// first.
+		// Calling this again while a countdown is running replaces the earlier countdown.
+		m_btnPk.StopAllCoroutines();
 		m_btnPk.StartCoroutine(StartPkTimeDown(remainTime));
 	}
 
