@@ -42,7 +42,7 @@ public class LobbyTaskDetailBox
         m_title.text = m_data.Title;
         m_content.text = m_data.Content;
 
-        m_selected.SetActive(data.Reward);
+        m_selected.SetActive(data.Selected);
         m_reward.SetActive(data.Reward);
     }
 

@@ -354,7 +354,8 @@ public class LobbyTests
     }
 
     // B1: the main and the branch quest the core adds show in the lobby's tracker (Panel_Task); a
-    // quest the core then reports done is claimed from its box.
+    // quest the core then reports done shows its reward mark (not the selection's) and is claimed
+    // from its box.
     [Fact]
     public void TheQuestsTheCoreAddsShowInTheTrackerAndTheirBoxClaimsADoneOne()
     {
@@ -369,6 +370,8 @@ public class LobbyTests
         Boot.Core<ClientImport.ThandleQuestState>("set_handleQuestState")(core.local_client_id_, 12, 2);
         EngineLoop.RunFrames(5);
         GameObject branch = Boot.Find("Panel_Task").GetComponentsInChildren<UILabel>().Single(label => label.text == "Branch").transform.parent.gameObject;
+        Assert.True(branch.GetGameObjectByName("Sprite_Reward").activeSelf);
+        Assert.False(branch.GetGameObjectByName("Sprite_Select").activeSelf);
         Assert.True(UICamera.Click(branch));
         EngineLoop.RunFrames(5);
         Assert.Contains("finishQuest 12", Boot.Sent());
