@@ -234,8 +234,8 @@ public class LoginSys : SubSysBase, ILoginSysCallback
             {
                 return;
             }
-            // With no server chosen and the enter panel open, only the select view is refreshed
-            // and the list panels are left as they are.
+            // With no server chosen and the enter panel open, nothing is refreshed and the list
+            // panels are left as they are.
             if (m_selectServer != null)
             {
                 bool foundSelect = false;
@@ -260,10 +260,12 @@ public class LoginSys : SubSysBase, ILoginSysCallback
             }
             else if (m_loginSysUI.EnterGamePanelActive())
             {
-                ShowSelectServer();
                 return;
             }
-            m_loginSysUI.SetEnterGameData(GetServerBoxData(m_selectServer), false);
+            if (m_selectServer != null)
+            {
+                m_loginSysUI.SetEnterGameData(GetServerBoxData(m_selectServer), false);
+            }
             m_loginSysUI.ShowServerRangeList(GetServerRangeData());
             m_loginSysUI.ShowServerList(GetServerBoxListData());
         }
@@ -733,6 +735,7 @@ public class LoginSys : SubSysBase, ILoginSysCallback
     private void handleLoginQueueInfo(int pos)
     {
         ShowConnectGO(false);
+        setQueue(true);
         string notice = string.Format("[85d8ff]前方有[-][ffff00] {0} [-][85d8ff]名玩家正在登录，请稍候...[-]", pos);
         PublicDialogSys.GetInstance().ShowTextDialog(notice, true, (DialogEventType type, object o) =>
         {
@@ -740,6 +743,7 @@ public class LoginSys : SubSysBase, ILoginSysCallback
             {
                 // Cancelling releases the network connection of the client.
                 game_client_.Net.release();
+                setQueue(false);
             }
         }, TextDialogType.OneBtn, 100, "取消");
     }
