@@ -212,8 +212,11 @@ public class LoginSysUI
     public void ShowPlatformPanel(bool show)
     {
         m_platformPanel.SetActive(show);
-        Btn_Rule.SetActive(!show);
-		Btn_Rule.SetActive(false);
+        if (Btn_Rule != null)
+        {
+            Btn_Rule.SetActive(!show);
+		    Btn_Rule.SetActive(false);
+        }
     }
 
     public void ShowEnterGame(bool show)
