@@ -265,6 +265,10 @@ public class LookLineupDialog : IEventHandler
 
     private void budleCall(UnityEngine.Object bundle, params object[] _params)
     {
+        if (headIcon == null)
+        {
+            return;
+        }
         // The main texture is cleared so the loaded material is used.
         headIcon.mainTexture = null;
         headIcon.material = (Material)bundle;
