@@ -136,6 +136,7 @@ public class LotteryCardRewardPaneForSoulbox
             }
             else
             {
+                m_rewardAnimation.enabled = true;
                 m_rewardAnimation.gameObject.SetActive(true);
             }
         }
@@ -206,6 +207,7 @@ public class LotteryCardRewardPaneForSoulbox
         if (rewardPanelData.RewardDic.Count > 0)
         {
             m_rewardAnimation.enabled = true;
+            m_rewardAnimation.gameObject.SetActive(true);
             if (rewardPanelData.RewardDic.Count > 1)
             {
                 m_rewardAnimation.enabled = false;
@@ -216,8 +218,8 @@ public class LotteryCardRewardPaneForSoulbox
     }
 
     /// <summary>
-    /// Fills the box slots for the current page. Slots left over from an earlier, longer page are
-    /// not hidden here.
+    /// Fills the box slots for the current page. Slots beyond the current page's rewards are
+    /// hidden.
     /// </summary>
     public void ShowRewards()
     {
@@ -232,6 +234,10 @@ public class LotteryCardRewardPaneForSoulbox
             {
                 m_tenRewardList[i].Show(rewardBoxDataList[i]);
             }
+        }
+        for (int i = rewardBoxDataList.Count; i < m_tenRewardList.Count; i++)
+        {
+            m_tenRewardList[i].Hide();
         }
     }
 
