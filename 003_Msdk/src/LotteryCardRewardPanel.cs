@@ -144,13 +144,17 @@ public class LotteryCardRewardPanel
         if (rewardPanelData.rewardBoxList.Count > 1)
         {
             m_tenRewardGO.SetActive(true);
-            // Boxes beyond the list length are not hidden here, so a shorter batch after a longer
-            // one keeps showing the earlier prizes in the unused boxes.
-            for (int i = 0; i < rewardPanelData.rewardBoxList.Count;i++)
+            // Boxes beyond the list length are hidden, so a shorter batch after a longer
+            // one shows only its own prizes.
+            for (int i = 0; i < m_tenRewardList.Count;i++)
             {
-                if (i < m_tenRewardList.Count)
+                if (i < rewardPanelData.rewardBoxList.Count)
                 {
                     m_tenRewardList[i].Show(rewardPanelData.rewardBoxList[i]);
+                }
+                else
+                {
+                    m_tenRewardList[i].Hide();
                 }
             }
         }

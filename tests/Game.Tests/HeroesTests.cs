@@ -303,7 +303,7 @@ public class HeroScreensTests
         Assert.Equal("95", Boot.Find("TeamCards").GetGameObjectByName("Label_Speed").GetComponent<UILabel>().text);
     }
 
-    // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
+    // H9: a draw's result from the core shows its boxes (and no more), and a hero drawn is revealed.
     [Fact]
     public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
     {
@@ -315,6 +315,8 @@ public class HeroScreensTests
         EngineLoop.RunFrames(10);
 
         Assert.NotNull(Boot.Find("LotteryRewardPanel"));
+        Assert.NotNull(Boot.Find("Panel_Ten_Anim/RewardBox1"));
+        Assert.Null(Boot.Find("Panel_Ten_Anim/RewardBox2"));
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
