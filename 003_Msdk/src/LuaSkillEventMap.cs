@@ -318,6 +318,11 @@ public class TGSkillTypeEventInfoContainer : ScriptableObject,
                                     }
 
 
+                                    if (tgEffectInfo == null)
+                                    {
+                                        continue;
+                                    }
+
                                     // A group and level pair can appear on several rows. Later
                                     // rows append to the same effect list instead of replacing it,
                                     // so the final order follows the order of the rows.
@@ -383,10 +388,12 @@ public class TGSkillTypeEventInfoContainer : ScriptableObject,
                         {
                             m_skillInfoMap[group] = new Dictionary<int, TGSkillTypeEventInfo>();
                         }
-                        // The level is stored with a null value, so readers of m_skillInfoMap must
-                        // allow for null entries. Dictionary.Add throws if this level already
-                        // exists in the group.
-                        m_skillInfoMap[group].Add(level, null);
+                        // The level is stored with an empty effect list. A level that already
+                        // exists in the group is kept as it is.
+                        if (!m_skillInfoMap[group].ContainsKey(level))
+                        {
+                            m_skillInfoMap[group].Add(level, new TGSkillTypeEventInfo());
+                        }
                     }
                 }
             }
