@@ -169,8 +169,8 @@ public class LuckyDayDialogUI
     }
 
     /// <summary>
-    /// complete runs when the finished count reaches the number of active cards, yet every card is
-    /// played, inactive ones too.
+    /// complete runs when the finished count reaches the number of active cards; only active cards
+    /// are played.
     /// </summary>
     private void AllItemsTurnBack(EventDelegate complete)
     {
@@ -179,10 +179,11 @@ public class LuckyDayDialogUI
         for (int i = 0; i < LuckyDayDialog.MaxNum; i++)
         {
             GameObject item = m_rewardList.transform.FindChild(@"LuckItem" + i.ToString()).GetChild(0).gameObject;
-            if(item.activeSelf)
+            if(!item.activeSelf)
             {
-                needPlayCount+=1;
+                continue;
             }
+            needPlayCount+=1;
 
             // Played in reverse (forward false) to turn cards face down.
             PlayAnim(item,
