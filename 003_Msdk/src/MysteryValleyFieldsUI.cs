@@ -172,7 +172,10 @@ public class MysteryValleyFieldsUI
                     {
                         m_fieldList[i - 1].FXUActive(false);
                         m_fieldList[i].FXUActive(false);
-                        m_fieldList[i + 1].FXUActive(false);
+                        if (i + 1 < m_fieldList.Count)
+                        {
+                            m_fieldList[i + 1].FXUActive(false);
+                        }
                     }
                 }
             }
