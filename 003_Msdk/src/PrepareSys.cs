@@ -819,9 +819,8 @@ public class PrepareSys : SubSysBase, IPrepareSysInterface
     {
         if (evt.EvtType == EventMainType.CommonAlertWinEvent)
         {
-            // For this event type the payload is cast straight to bool. HandleMessageImpl reads
-            // the same event type as a list.
-            return (bool)evt.Para;
+            // For this event type the payload is the list that HandleMessageImpl reads.
+            return evt.Para is List<object>;
         }
 
         return base.IsHasHandlerImpl(evt);
