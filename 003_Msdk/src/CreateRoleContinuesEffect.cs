@@ -7,6 +7,7 @@ public class CreateRoleContinuesEffect : CreateRoleEffectBase
     public CreateRoleContinuesEffectInfo m_effectInfo;    // 状态信息，持续特效参数
     public Dictionary<string, Transform> m_effectAttachPoints;
     public GameObject m_particle;
+    private bool m_ended;
 
     public CreateRoleContinuesEffect(GameObject avatar, Dictionary<string, Transform> effectAttachPoints, CreateRoleEffectInfoBase effectInfo)
         : base(CreateRoleEffectMgr.CreateRoleEffectType.Continuous)
@@ -22,11 +23,12 @@ public class CreateRoleContinuesEffect : CreateRoleEffectBase
     }
 
     /// <summary>
-    /// Loading is asynchronous, so m_particle is set in a later callback; an EndEffect that runs
-    /// before it leaves the late particle behind.
+    /// Loading is asynchronous, so m_particle is set in a later callback; if EndEffect runs
+    /// before it, the late particle is not created.
     /// </summary>
     public override void StartEffect(double time)
     {
+        m_ended = false;
         // 异步加载
         EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(m_effectInfo.m_resourceName, AssetType.AT_Effect,delegate(Object _asset, object[] list)
         {
@@ -34,6 +36,11 @@ public class CreateRoleContinuesEffect : CreateRoleEffectBase
             {
                 EldaRaCore.LogError("Debug : 找不到资源 " + m_effectInfo.m_resourceName);
                 return ;
+            }
+
+            if (m_ended)
+            {
+                return;
             }
 
             GameObject pfObj = _asset as GameObject;
@@ -67,6 +74,7 @@ public class CreateRoleContinuesEffect : CreateRoleEffectBase
 
     public override void EndEffect()
     {
+        m_ended = true;
         if (m_particle != null)
         {
             GameObject.DestroyImmediate(m_particle);// 特效生命周期到点后，毁掉实例
