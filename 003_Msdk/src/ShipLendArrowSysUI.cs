@@ -97,7 +97,7 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 		this.callBack = callBack;
 		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
 		gameObject = (obj as GameObject);
-		PubMethod.GetInstanceGobyPrefab(gameObject, uicameraTrans);
+		gameObject = PubMethod.GetInstanceGobyPrefab(gameObject, uicameraTrans);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
 		EnterUI = TGCommonFunc.GetGameObjectByName(gameObject, "Enter");
