@@ -89,7 +89,7 @@ public class RoshamboSysUI : MiniGamesSysUIBase
         this.callBack = callBack;
         GameObject root = EldaRaCore.GetIntance().GetUICameraGO();
         this.gameObject = obj as GameObject;
-        PubMethod.GetInstanceGobyPrefab(gameObject, root);
+        gameObject = PubMethod.GetInstanceGobyPrefab(gameObject, root);
 
         AllRewardList = TGCommonFunc.GetComponentByName<UIGrid>(gameObject, "AllRewardGrid");
         MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
