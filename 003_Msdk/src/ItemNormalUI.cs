@@ -38,6 +38,8 @@ public class ItemNormalUI
     private bool m_isCardFragment = false;
     //角标
     private UISprite m_AddNum = null;
+    //双倍角标
+    private GameObject m_doubleTipsGo = null;
 
     public ItemNormalUI(GameObject boxGO)
     {
@@ -485,19 +487,23 @@ public class ItemNormalUI
     }
 
     /// <summary>
-    /// Each call with true adds a new tips object at (28, 36). Nothing here removes an earlier one,
-    /// and false does nothing.
+    /// The first call with true adds the tips object at (28, 36); later calls show or hide that
+    /// one object, so a reused box shows it only while the current call says double.
     /// </summary>
     public void ShowDoubleTips(bool isDouble)
     {
-        if (isDouble)
+        if (isDouble && null == m_doubleTipsGo)
         {
-            GameObject doubleGo = PubMethod.GetInstanceGObyPath("DoubleRevenueSysPrefab/DoubleTips", m_boxGO);
-            if (doubleGo != null)
+            m_doubleTipsGo = PubMethod.GetInstanceGObyPath("DoubleRevenueSysPrefab/DoubleTips", m_boxGO);
+            if (m_doubleTipsGo != null)
             {
-                doubleGo.transform.localPosition = new Vector3(28, 36, 0);
-                doubleGo.transform.localScale = Vector3.one;
+                m_doubleTipsGo.transform.localPosition = new Vector3(28, 36, 0);
+                m_doubleTipsGo.transform.localScale = Vector3.one;
             }
+        }
+        if (null != m_doubleTipsGo)
+        {
+            m_doubleTipsGo.SetActive(isDouble);
         }
     }
 
