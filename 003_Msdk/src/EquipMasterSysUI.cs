@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// Card-matching game. Pairs are flipped and removed, and the game ends when time runs out, when 18
-/// cards are cleared or when the player quits. OnUpdate reports the outcome every frame once the
-/// game has ended.
+/// cards are cleared or when the player quits. OnUpdate reports the outcome once when the game
+/// has ended.
 /// </summary>
 public class EquipMasterSysUI : MiniGamesSysUIBase
 {
@@ -22,6 +22,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 	private int lastClickEquipItemIndex = -1;
 	private bool isQuitGame = false;
 	private bool isQuitGameByBackButton = false;
+	private bool isResultReported = false;
 	private int refreshID;
 
 	private float timer = 0.0f;
@@ -179,15 +180,15 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 
 	public override void OnUpdate()
 	{
-        if (m_sysGO == null)
+        if (m_sysGO == null || isResultReported)
         {
             return;
         }
-		// No flag clears after the game ends, so the chosen EquipItem event is sent again every
-		// frame until the view is destroyed.
+		// Each end sets isResultReported, so the chosen EquipItem event is sent once.
 		if (isQuitGame && isQuitGameByBackButton)
 		{
 			m_uiEventCall(MiniGameEventType.EquipItem, 0);
+			isResultReported = true;
 			UIFightFieldChapterPanelScript.isStartRandomEvent = false;
 		}
 		else
@@ -198,6 +199,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 			{
 				m_uiEventCall(MiniGameEventType.EquipItem, 18);
 				isQuitGame = true;
+				isResultReported = true;
 				UIFightFieldChapterPanelScript.isStartRandomEvent = false;
 			}
 			else
@@ -207,6 +209,7 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 				{
 					m_uiEventCall(MiniGameEventType.EquipItem, DestoryItemCount);
 					isQuitGame = true;
+					isResultReported = true;
 					UIFightFieldChapterPanelScript.isStartRandomEvent = false;
 				}
 				else if (timer > 0)
