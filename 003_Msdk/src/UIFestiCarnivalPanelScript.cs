@@ -271,11 +271,15 @@ public class UIFestiCarnivalPanelScript
 				csvStr += rowStr;
 		}
 
-		string[] strCSV = csvStr.Split (new char[]{'\n'});
+		string[] strCSV = csvStr.TrimEnd('\n').Split (new char[]{'\n'});
 		map.SetMapCsv(strCSV);
-		if (map != null)
+		if (map != null && listData.Count > 0)
 		{
 			carnivalRewardPanel.setData(map.getData(FestiCarnivalSysManager.getInstance().configIndex, FestiCarnivalSysManager.getInstance().globalWeight));
+		}
+		else
+		{
+			carnivalRewardPanel.gameObject.SetActive(false);
 		}
 	}
 	//----------------
