@@ -137,7 +137,7 @@ public class UIFestiCarnivalRewardPanelScript
         {
             // Enabled only once the first checkpoint is reached, e.g. with the steps above at
             // least a third of maxPoint.
-            bool isFulFilment = currentProgress >= (data.checkPoint[0] / data.maxPoint );
+            bool isFulFilment = data.checkPoint.Count > 0 && currentProgress >= (data.checkPoint[0] / data.maxPoint );
             if( FestiCarnivalSysManager.getInstance().globalRewardState > 0 && isFulFilment)
             {
                 Button_GetReward.gameObject.GetComponent<UIButton>().isEnabled = true;
