@@ -423,6 +423,22 @@ public class ActivitiesTests
         Assert.Equal("第二天", Boot.Text("DailyRewardItem/DayText"));
     }
 
+    // A3: a hundred-day login reward names its hundredth day in numerals ("一百", the tens digit
+    // zero).
+    [Fact]
+    public void TheLoginDaysRewardNamesTheHundredthDay()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putGlobalVar("GV_SignActivityAllDay", 100);
+        CoreHost.putGlobalVar("GV_ActInvalidDay", 7);
+        CoreHost.putActivityReward(100, 0, 0, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 5 });
+        IntPtr player = Boot.Native(new GameClient.SUserPlayer { playerID_ = 7, playerName_ = "Liu", create_time_ = (long)GameClient.getDateSec(), player_log_days_ = 100 });
+        Boot.Core<ClientImport.ThandlePlayerInit>("set_handlePlayerInit")(core.local_client_id_, player, "Liu");
+
+        WelfareTab(core, GameClient.ActivityType.ActivityType_DailyReward);
+        Assert.True(Boot.Shows("第一百天"));
+    }
+
     // A3: a wing gift among the claimed day's rewards is used when the reward box closes; a
     // diamond reward whose id is an item's is not.
     [Fact]
@@ -582,6 +598,21 @@ public class ActivitiesTests
         Assert.Equal(new[] { "getDropReward 2" }, Boot.Sent());
         Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_REWARD_INFO, 0, (byte)2, (byte)1, 1, (byte)2, (byte)2, (byte)1);
         Assert.Equal("剩余次数：2", Boot.Text("Label_LastTimes"));
+    }
+
+    // A12: an offer the server adds while the drop-item exchange is open (offer 4, one exchange
+    // left) shows in a cell of its own beside offer 2.
+    [Fact]
+    public void TheDropItemExchangeShowsAnOfferTheServerAddsWhileOpen()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 1, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+        WelfareTab(core, GameClient.ActivityType.ActivityType_CrossArenaActivity, "Exchange");
+
+        Boot.Message(core, EMsgCmdID.CMD_COMOM_DROP_ACT_INFO, 1, 1, 86400L, 2, (byte)2, (byte)3, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5,
+            (byte)4, (byte)1, (byte)1, 1, (byte)1, 0, 1, 1, (byte)1, 0, 5);
+        Assert.True(Boot.Shows("剩余次数：3"));
+        Assert.True(Boot.Shows("剩余次数：1"));
     }
 
     // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)

@@ -165,6 +165,21 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
     }
 
+    // G2: a members reply that failed before any list came leaves the hall's list empty, selects
+    // no one and, as after every reply, asks for the family's info.
+    [Fact]
+    public void G2AFailedMembersReplyLeavesTheHallsListEmpty()
+    {
+        InFamily(1);
+        Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
+        Frames(30);
+        Sent();
+        Core<ClientImport.ThandleFamilyBrowseMembersRsp>("set_handleFamilyBrowseMembersRsp")(m_core.local_client_id_, 1, 0, 0, new IntPtr[200]);
+        Frames(30);
+        Assert.Empty(Texts("OnLineMemberScroll"));
+        Assert.Equal(new[] { "familyFamilyInfoRequest 7" }, Sent());
+    }
+
     // G2, G4, G5, G9: the hall's activities and gifts are the rows of the gift table (its prayer and
     // invasion, its salary and donation); a gift's button opens its screen.
     [Fact]
@@ -512,6 +527,29 @@ public class FamilyTests : IDisposable
         Boot.Click("FormationSys_New/Button", 60);
         Assert.Equal(ESubSys.Barbarianbreakout, core.CurSubSys);
         Assert.Contains("southAttackFight 1", Boot.Sent());
+    }
+
+    // G9: a second city the core opens while the invasion is shown (its refresh of all the data)
+    // stands beside the first, and is touched there.
+    [Fact]
+    public void G9TheInvasionShowsTheCityTheCoreOpensWhileItIsShown()
+    {
+        EldaRaCore core = InTheLobbyInAFamily();
+        int[] fields = new int[10];
+        fields[0] = 601;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 1, m_nFieldID = fields, m_pName = "Jianning", m_pDes = "", m_pContent = "", m_pModelName = "Npc_Nanman" });
+        Assert.Equal("", PubMethod.ChangeSysCheckOpen(new ChangeSysPara(ESubSys.SOUTH)));
+        EngineLoop.RunFrames(60);
+        Assert.Equal(ESubSys.Barbarianbreakout, core.CurSubSys);
+
+        int[] fields2 = new int[10];
+        fields2[0] = 602;
+        CoreHost.putSouthAttackData(new GameClient.SSouthAttack { m_nID = 2, m_nFieldID = fields2, m_pName = "Yongchang", m_pDes = "", m_pContent = "", m_pModelName = "Npc_Nanman" });
+        Core<ClientImport.ThandleRefreshSouth>("set_handleRefreshSouth")(core.local_client_id_, 1);
+        EngineLoop.RunFrames(5);
+        Assert.True(UICamera.Tap(Find("CityPoint2")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal("Yongchang", Texts("CityInfoPanel")[0]);
     }
 
     // G9: the invasion's rewards are the core's: a city's box lists its won wave's, the bounty list

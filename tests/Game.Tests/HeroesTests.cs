@@ -200,6 +200,25 @@ public class HeroScreensTests
         Assert.Contains(GameObject.Find("GameAudio").GetComponents<AudioSource>(), source => source.clip?.name == "Player_Boy01_1"); // its voice, Sound/Player_Boy01_1
     }
 
+    // H1: a starred hero whose star row the core's table lacks is left out of the bag, which still
+    // lists the recruitable one.
+    [Fact]
+    public void H1_AHeroWhoseStarRowTheCoreLacksIsLeftOutOfTheBag()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        for (byte slot = 0; slot < (byte)GameClient.EEquipIndex.EEquipIndex_MAX; slot++)
+        {
+            CoreHost.putItemData(new GameClient.SItemData { item_sid_ = (ushort)(401 + slot) });
+            CoreHost.putEquipItem(1002, slot, (int)GameClient.EquipmentState.EQUIPMENT_CANGET, (ushort)(401 + slot));
+        }
+        core.card_bag_.addGameCard(Hero(1002, 1));
+        core.card_bag_.addGameCard(Hero(1001, 0));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_CARD));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
+    }
+
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
     [Fact]
     public void H9_ASoulBoxDrawShowsWhatTheCoreDrew()
@@ -234,6 +253,16 @@ public class HeroScreensTests
         EngineLoop.RunFrames(5);
         Boot.Click("Button_OneKeyEquip");
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
+    }
+
+    // R1: the rune screen opens for a player none of whose heroes is active yet, and its one-key
+    // equip says there is no rune.
+    [Fact]
+    public void R1_TheRuneScreenOpensWithNoActiveHero()
+    {
+        Open(GameClient.ELimitSystemType.ELST_FUWEN);
+        Boot.Click("Button_OneKeyEquip");
+        Assert.True(Boot.Shows("无符文可用，请前往符文秘境获取新符文！"));
     }
 
     // R1: the rune screen totals the properties of the runes its hero wears (the core's rune in his
@@ -274,7 +303,7 @@ public class HeroScreensTests
         Assert.Equal("95", Boot.Find("TeamCards").GetGameObjectByName("Label_Speed").GetComponent<UILabel>().text);
     }
 
-    // H9: a draw's result from the core shows its boxes, and a hero drawn is revealed.
+    // H9: a draw's result from the core shows its boxes (and no more), and a hero drawn is revealed.
     [Fact]
     public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
     {
@@ -286,6 +315,8 @@ public class HeroScreensTests
         EngineLoop.RunFrames(10);
 
         Assert.NotNull(Boot.Find("LotteryRewardPanel"));
+        Assert.NotNull(Boot.Find("Panel_Ten_Anim/RewardBox1"));
+        Assert.Null(Boot.Find("Panel_Ten_Anim/RewardBox2"));
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
@@ -517,6 +548,31 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAwaken 1001 0 0" }, Boot.Sent());
     }
 
+    // E2: a piece fed with exp items (at the leader's level 23; its level wants 100, it holds 50)
+    // takes from the five kinds in the bag (30 each) by quick add only what its level still lacks;
+    // the strengthen sends them.
+    [Fact]
+    public void E2_QuickAddTakesTheExpItemsThatTheLevelStillLacks()
+    {
+        GameCard hero = Equipped(Hero(1001, 1));
+        hero.equips_[0].exp_ = 50;
+        Detail(hero, 10, 100, "Button_Equip", () =>
+        {
+            GameClient.game_client_.player_.player_level_ = 23;
+            CoreHost.putEquipConf(501, 1, 0, new GameClient.SEquipConf { name_ = "Sword", strengthen_flag_ = 1, exp_item_effect_ = 9 },
+                new GameClient.SEquipStrengthen { display_level_ = 1, exp_ = 100, costs_ = new IntPtr[10] }, new GameClient.SEquipAwaken { costs_ = new IntPtr[10] });
+            for (ushort sid = 601; sid <= 605; sid++)
+            {
+                CoreHost.putItemData(new GameClient.SItemData { item_sid_ = sid, item_effect_ = 9, item_effect_param1_ = 30 });
+                Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(GameClient.game_client_.local_client_id_, sid, sid, 1);
+            }
+        });
+        Boot.Sent();
+        Boot.Click("Button_QuickAdd");
+        Boot.Click("Button_Intensify");
+        Assert.Equal(new[] { "equipFeedExp 1001 0 1 50 2 601 1 602 1" }, Boot.Sent());
+    }
+
     // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
     [Fact]
     public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
@@ -560,6 +616,31 @@ public class HeroScreensTests
         Assert.True(Boot.Shows("武将忠诚度已满，请提升忠诚度"));
         Boot.Click("Btn_Addition");
         Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
+    }
+
+    // H7: the player's own general (1990) in a team shows his figure though a hero came into the
+    // bag after his card, and his gift goes to him.
+    [Fact]
+    public void H7_ThePlayersOwnGeneralShowsHisFigureAndTakesHisGift()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 30101, itemName_ = "Peach" });
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 9, 30101, 3);
+        var gifts = new[] { 1001, 1990, 1002 }.Select(general => Boot.Native(new GameClient.GeneralGift { m_nGeneral = general, m_nGift = general + 29100 })).ToArray();
+        CoreHost.putLoyalData(new GeneralLevelData { id = 1, stage = 2, level = 10, loyalty = 100 }, new GameClient.LoyalTeamField { m_nGroup = 1, m_nTeam = 1, teamName = "TaoYuan", m_sGenGift = gifts });
+        Boot.Core<ClientImport.ThandleGeneralUpdateInfo>("set_handleGeneralUpdateInfo")(core.local_client_id_, Boot.Native(new GameClient.General { m_usGeneral = 1990, m_ucStage = 1, m_ucLevel = 1 }));
+        core.card_bag_.addGameCard(Hero(1990, 1));
+        core.card_bag_.addGameCard(Hero(1001, 1));
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_SYS_GENERAL));
+        EngineLoop.RunFrames(30);
+        Assert.Equal("boy_01", Boot.Find("Sprite_Player").GetComponent<UISprite>().spriteName);
+
+        Boot.Click("Sprite_Player", 10);
+        Boot.Sent();
+        Assert.True(UICamera.Click(Boot.Find("Btn_LowGift").GetGameObjectByName("icon")));
+        EngineLoop.RunFrames(5);
+        Assert.Equal(new[] { "useGeneralItem 1990 30101" }, Boot.Sent());
     }
 
     // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.

@@ -252,6 +252,27 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 6 0 3", Sent());
     }
 
+    // N10: an answer in a question's last second (of its 15) is marked once and the quiz goes on
+    // to the second question, not past it.
+    [Fact]
+    public void TheQuizGoesOnToTheNextQuestionAfterAnAnswerInItsLastSecond()
+    {
+        MiniGamesSys.GetInstance().EnterSys((int)ESceneObjGameType.SOGameType_Quiz, show => { });
+        Frames();
+        for (int frame = 0; frame < 14 * 30 + 15; frame++)
+        {
+            MiniGamesSys.GetInstance().UpdateSys(0);
+            Frames(1);
+        }
+        Click("Answer_0");
+        for (int frame = 0; frame < 60; frame++)
+        {
+            MiniGamesSys.GetInstance().UpdateSys(0);
+            Frames(1);
+        }
+        Assert.Equal("二", Label("QuestionTitle"));
+    }
+
     // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused (a start with duels left: EngineInUseTests); its rules show
     // SwearingDescriptionDataMap's page.
@@ -581,6 +602,23 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("getFishPondFishingRodInfo 0", Sent());
         Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
         Assert.Contains("fishGuideOK", Sent());
+    }
+
+    // N3: a rod the core hands out casts; the ring's clip (the placeholder's, over at once) ends
+    // unanswered, a miss the core is told of, and a tap on the ring, still shown, asks nothing more.
+    [Fact]
+    public void ACastsMissIsTheOneResultTheCoreIsAskedFor()
+    {
+        FarmScene();
+        Message(EMsgCmdID.CMD_FISH_POND_APPEAR, 5, 1, 100, 10, 10, 20, 50, 0);
+        TapFarmArea(3);
+        m_core.player_.coin_ = 100;
+        Click("Btn_Reset");
+        Message(EMsgCmdID.CMD_FISHING_ROD_INFO, 1, 0, 0);
+        Assert.Equal("getFishPondFishingRewards 0", Sent().Last());
+
+        Click("cricle");
+        Assert.Empty(Sent());
     }
 
     // Refused before the core is asked: a spin with none left today, a lucky-cat buy and a snatch

@@ -93,6 +93,24 @@ public class PvpTests
         Assert.Contains("getChallegeTop", Boot.Sent());
     }
 
+    // The ladder's list shrinks from four to one: back from the daily rewards, only the one stands.
+    [Fact]
+    public void TheArenasLadderShowsOnlyTheCoresLastListBackFromTheDailyRewards()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        var four = new[] { "Cao", "Sun", "Ma", "Zhang" }.Select((name, i) => new GameClient.SChallegeInfo { db_player_id_ = 9 + i, sort_index_ = 1 + i, playerName_ = name }).ToList();
+        core.handleRankedArenaChallengeList(four, four.ToDictionary(c => c.db_player_id_, c => new Dictionary<int, ChallegeCardInfo>()));
+        EngineLoop.RunFrames(5);
+        core.handleRankedArenaChallengeList(new List<GameClient.SChallegeInfo> { Challenger }, new Dictionary<long, Dictionary<int, ChallegeCardInfo>> { { 9L, new Dictionary<int, ChallegeCardInfo>() } });
+        EngineLoop.RunFrames(5);
+
+        Boot.Click("Button_Daily");
+        Boot.Click("DailyRewardPanel/Button_Back");
+        Assert.Equal("Cao", Boot.Find("0").transform.Find("Label_PlayerName").GetComponent<UILabel>().text);
+        Assert.Equal(new string[] { null, null, null }, new[] { "1", "2", "3" }.Select(box => Boot.Find(box)?.transform.Find("Label_PlayerName")?.GetComponent<UILabel>().text));
+    }
+
     [Fact]
     public void TheArenasWorshipOfAllIsAskedOfTheCoreAndItsRewardShown()
     {
@@ -212,6 +230,14 @@ public class PvpTests
         Assert.True(Boot.Shows("Cao"));
         Boot.Click("Btn_OK");
         Assert.Contains("responseApplyPvp 9 " + end + " 1", Boot.Sent());
+
+        // the invitation withdrawn while its dialog is open: its answer says so and sends nothing
+        Boot.Click("Btn_PK");
+        Boot.Core<ClientImport.ThandleUpdatePvpReceiveList>("set_handleUpdatePvpReceiveList")(core.local_client_id_, new long[10], Pointers(10));
+        EngineLoop.RunFrames(2);
+        Boot.Click("Btn_OK");
+        Assert.True(Boot.Shows("切磋数据错误。"));
+        Assert.Empty(Boot.Sent());
     }
 
     [Fact]
@@ -352,6 +378,25 @@ public class PvpTests
         EngineLoop.RunFrames(2);
         Assert.True(Boot.Shows("下注成功"));
         Assert.Contains("conquerGetBetInfo", Boot.Sent());
+    }
+
+    // The knockout stage opens on its log, which asks the core again every ten seconds while
+    // the round is fought.
+    [Fact]
+    public void TheKnockoutLogAsksTheCoreAgainWhileTheRoundIsFought()
+    {
+        EldaRaCore core = Conquest();
+        var info = new SConquerInfo { token_ = 5, stage_ = (byte)EConquerStage.EConquerStage_Elimination, joined_ = 1, round_ = 1 };
+        Boot.Core<ClientImport.ThandleConquerSyncInfo>("set_handleConquerSyncInfo")(core.local_client_id_, Boot.Native(info), IntPtr.Zero, 0);
+        EngineLoop.RunFrames(2);
+        Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
+
+        var log = new SConquerLogInfo { name1_ = "Ma", name2_ = "Zhang", score_ = 3 };
+        Boot.Core<ClientImport.ThandleConquerLogInfo>("set_handleConquerLogInfo")(core.local_client_id_, 0, 1, Pointers(20, Boot.Native(log)));
+        EngineLoop.RunFrames(2);
+        Boot.Sent();
+        EngineLoop.RunFrames(330);
+        Assert.Contains("conquerLogInfo 0 20", Boot.Sent());
     }
 
     [Fact]
