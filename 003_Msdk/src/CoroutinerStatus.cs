@@ -157,22 +157,18 @@ public class CoroutinerStatus : MonoBehaviour
                                 {
                                     _mgr.m_BaseBundles.Add(_bundleName , _bundle);
                                 }
-
-                                // BS_Loaded is set on success and on failure alike. It means the
-                                // attempt has ended, not that the bundle is usable.
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName ,
-                                            _type , BundleStatus.BS_Loaded);
-                                if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
-
                             }
                             else
                             {
                                 RemoveBundle(_bundleName);
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
-                                if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
                             }
+
+                            // BS_Loaded is set on success and on failure alike. It means the
+                            // attempt has ended, not that the bundle is usable.
+                            _mgr.ReplaceBundlePathType(_assetPath , _bundleName ,
+                                        _type , BundleStatus.BS_Loaded);
+                            if (null != _cb) _cb(this);
+                            _mgr.m_ienumList.Add(this);
 
                             www.Dispose();
                         }
@@ -235,17 +231,14 @@ public class CoroutinerStatus : MonoBehaviour
                                 {
                                     _mgr.m_NormalBundles.Add(_bundleName , _bundle);
                                 }
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
-                               if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
                             }
                             else
                             {
                                 RemoveBundle(_bundleName);
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
-                                if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
                             }
+                            _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
+                           if (null != _cb) _cb(this);
+                            _mgr.m_ienumList.Add(this);
                         }
 
                         www.Dispose();
@@ -355,43 +348,28 @@ public class CoroutinerStatus : MonoBehaviour
                                 {
                                     _mgr.m_MainBundles.Add(_assetPath , assetbundle);
                                 }
-                                if (_mgr.m_BundlePath.ContainsKey(_assetPath))
-                                {
-                                    List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_assetPath].cb;
-
-                                    for (int i = 0; i < cb.Count; i++)
-                                    {
-                                        // Each waiting caller gets the asset loaded by its full
-                                        // asset path.
-                                        if (null != cb[i])
-                                            cb[i](assetbundle.Load(_assetPath), _mgr.m_BundlePath[_assetPath]._params[i]);
-                                    }
-
-                                    _mgr.m_BundlePath[_assetPath].cb.Clear();
-                                }
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
-                               if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
                             }
                             else
                             {
                                 RemoveBundle(_bundleName);
-                                if (_mgr.m_BundlePath.ContainsKey(_assetPath))
-                                {
-                                    List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_assetPath].cb;
-
-                                    for (int i = 0; i < cb.Count; i++)
-                                    {
-                                        if (null != cb[i])
-                                            cb[i](null , _mgr.m_BundlePath[_assetPath]._params[i]);
-                                    }
-
-                                    _mgr.m_BundlePath[_assetPath].cb.Clear();
-                                }
-                                _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
-                                if (null != _cb) _cb(this);
-                                _mgr.m_ienumList.Add(this);
                             }
+                            if (_mgr.m_BundlePath.ContainsKey(_assetPath))
+                            {
+                                List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_assetPath].cb;
+
+                                for (int i = 0; i < cb.Count; i++)
+                                {
+                                    // Each waiting caller gets the asset loaded by its full
+                                    // asset path.
+                                    if (null != cb[i])
+                                        cb[i](null != assetbundle ? assetbundle.Load(_assetPath) : null, _mgr.m_BundlePath[_assetPath]._params[i]);
+                                }
+
+                                _mgr.m_BundlePath[_assetPath].cb.Clear();
+                            }
+                            _mgr.ReplaceBundlePathType(_assetPath , _bundleName , _type , BundleStatus.BS_Loaded);
+                           if (null != _cb) _cb(this);
+                            _mgr.m_ienumList.Add(this);
 
                             www.Dispose();
                         }
@@ -524,23 +502,19 @@ public class CoroutinerStatus : MonoBehaviour
                                     {
                                         _mgr.m_BaseBundles.Add(_item.bundleName , _bundle);
                                     }
-
-                                        _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                    // The item callback must run before StopAllCorotine. On the
-                                    // last item, that call stops this coroutine.
-                                    if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                   StopAllCorotine();
-
                                 }
                                 else
                                 {
                                     RemoveBundle(_item.bundleName);
-                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                    if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                    StopAllCorotine();
                                 }
+
+                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                                // The item callback must run before StopAllCorotine. On the
+                                // last item, that call stops this coroutine.
+                                if (null != _item.cb) _item.cb(this);
+                                www.Dispose();
+                               StopAllCorotine();
+
                             }
                         }
                         else
@@ -597,19 +571,15 @@ public class CoroutinerStatus : MonoBehaviour
                                     {
                                         _mgr.m_NormalBundles.Add(_item.bundleName , _bundle);
                                     }
-                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                   if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                   StopAllCorotine();
                                 }
                                 else
                                 {
                                     RemoveBundle(_item.bundleName);
-                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                    if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                    StopAllCorotine();
                                 }
+                                _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                               if (null != _item.cb) _item.cb(this);
+                                www.Dispose();
+                               StopAllCorotine();
                             }
                         }
                         else
@@ -701,57 +671,41 @@ public class CoroutinerStatus : MonoBehaviour
                                     {
                                         _mgr.m_MainBundles.Add(_item.assetPath , _assetbundle);
                                     }
-
-                                    if (_mgr.m_BundlePath.ContainsKey(_item.assetPath))
-                                    {
-                                        // Same lookup order as the single-load path: full asset
-                                        // path first, then the file name after the last "/".
-                                        Object _obj = null;
-                                        if (null != _assetbundle)
-                                        {
-                                            _obj = _assetbundle.Load(_item.assetPath);
-
-                                            if (null == _obj)
-                                            {
-                                                _obj = _assetbundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
-                                            }
-                                        }
-
-                                        List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
-
-                                        for (int j = 0; j < cb.Count; j++)
-                                        {
-                                            if (null != cb[j])
-                                                cb[j](_obj , _mgr.m_BundlePath[_item.assetPath]._params[j]);
-                                        }
-
-                                        _mgr.m_BundlePath[_item.assetPath].cb.Clear();
-                                    }
-                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                   if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                   StopAllCorotine();
                                 }
                                 else
                                 {
                                     RemoveBundle(_item.bundleName);
-                                    if (_mgr.m_BundlePath.ContainsKey(_item.assetPath))
-                                    {
-                                        List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
-
-                                        for (int j = 0; j < cb.Count; j++)
-                                        {
-                                            if (null != cb[j])
-                                                cb[j](null , _mgr.m_BundlePath[_item.assetPath]._params[j]);
-                                        }
-
-                                        _mgr.m_BundlePath[_item.assetPath].cb.Clear();
-                                    }
-                                    _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
-                                    if (null != _item.cb) _item.cb(this);
-                                    www.Dispose();
-                                    StopAllCorotine();
                                 }
+
+                                if (_mgr.m_BundlePath.ContainsKey(_item.assetPath))
+                                {
+                                    // Same lookup order as the single-load path: full asset
+                                    // path first, then the file name after the last "/".
+                                    Object _obj = null;
+                                    if (null != _assetbundle)
+                                    {
+                                        _obj = _assetbundle.Load(_item.assetPath);
+
+                                        if (null == _obj)
+                                        {
+                                            _obj = _assetbundle.Load(_item.assetPath.Substring(_item.assetPath.LastIndexOf("/") + 1));
+                                        }
+                                    }
+
+                                    List<AssetBundleManager.BundleLoadedCallback> cb = _mgr.m_BundlePath[_item.assetPath].cb;
+
+                                    for (int j = 0; j < cb.Count; j++)
+                                    {
+                                        if (null != cb[j])
+                                            cb[j](_obj , _mgr.m_BundlePath[_item.assetPath]._params[j]);
+                                    }
+
+                                    _mgr.m_BundlePath[_item.assetPath].cb.Clear();
+                                }
+                                _mgr.ReplaceBundlePathType(_item.assetPath , _item.bundleName , _item.type , BundleStatus.BS_Loaded);
+                               if (null != _item.cb) _item.cb(this);
+                                www.Dispose();
+                               StopAllCorotine();
                             }
                         }
                         else
@@ -1144,37 +1098,27 @@ public class CoroutinerStatus : MonoBehaviour
                         {
                             _mgr.m_NormalBundles.Add(_data.bundleName , _bundle);
                         }
-
-                        for (int i = 0; i < _data.cb.Count; i++)
-                        {
-                            // The expression `_params[i] != null ? _params[i] : null` passes
-                            // _params[i] unchanged. Callback i gets parameter i, so both lists
-                            // must have at least as many entries.
-                            _data.cb[i](_bundle.Load(_data.bundleName) , _data._params[i] != null ? _data._params[i] : null);
-                        }
-
-                        _data.cb.Clear();
-                        // status is set to 2 only after every callback has run and the list is
-                        // cleared. This holds on success and failure alike.
-                        _data.status = 2;
-
-                        if (null != _cb) _cb(this);
-                        _mgr.m_ienumList.Add(this);
                     }
                     else
                     {
                         RemoveBundle(_data.bundleName);
-
-                        for (int i = 0; i < _data.cb.Count; i++)
-                        {
-                            _data.cb[i](null , _data._params[i] != null ? _data._params[i] : null);
-                        }
-                        _data.cb.Clear();
-                        _data.status = 2;
-
-                        if (null != _cb) _cb(this);
-                        _mgr.m_ienumList.Add(this);
                     }
+
+                    for (int i = 0; i < _data.cb.Count; i++)
+                    {
+                        // The expression `_params[i] != null ? _params[i] : null` passes
+                        // _params[i] unchanged. Callback i gets parameter i, so both lists
+                        // must have at least as many entries.
+                        _data.cb[i](null != _bundle ? _bundle.Load(_data.bundleName) : null , _data._params[i] != null ? _data._params[i] : null);
+                    }
+
+                    _data.cb.Clear();
+                    // status is set to 2 only after every callback has run and the list is
+                    // cleared. This holds on success and failure alike.
+                    _data.status = 2;
+
+                    if (null != _cb) _cb(this);
+                    _mgr.m_ienumList.Add(this);
 
                     www.Dispose();
                 }
