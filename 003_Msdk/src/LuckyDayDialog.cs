@@ -435,14 +435,14 @@ public class LuckyDayDialog : IEventHandler,ILuckDayCall
         // single digit, enough for MaxNum of 8.
         string indexStr = cell.name.Substring(cell.name.Length - 1, 1);
         int indexInt;
-        if (int.TryParse(indexStr, out indexInt))
+        if (rewardIndex == -1 && int.TryParse(indexStr, out indexInt))
         {
             rewardIndex = indexInt;
             EldaRaCore.HandleGMCmd(string.Format("getLuckReward {0} {1}", indexStr, (int)m_curActivityType));
         }
 
-        // The request is sent on every valid click, but the first picked cell stays the one
-        // animated until the reveal clears it.
+        // The request is sent only while no pick is pending, and the first picked cell stays the
+        // one animated until the reveal clears it.
         if (currentItem != null)
         {
             return;
