@@ -108,7 +108,7 @@ public class MSDKOpenAPI : MonoBehaviour
         JsonContent content = new JsonContent();
         content.Add("appid", AppID);
         content.Add("openid", _openid);
-        content.Add("openkey", AppKey);
+        content.Add("openkey", _accessToken);
         content.Add("userip", UnityEngine.Network.player.ipAddress.ToLower());
         MethodInfo methodInfo = new MethodInfo(GetProtocol(Method_VerifyLogin), content.GenrateString(), onResult);
         StartCoroutine("PostMsg",methodInfo);
