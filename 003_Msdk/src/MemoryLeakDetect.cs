@@ -24,6 +24,7 @@ public class MemoryLeakDetect : MonoBehaviour {
     private int _MsgTime = 3;
 
     void Start() {
+        _debugLogPath = Application.persistentDataPath + "/ObjectList_";
         _isStart = true;
     }
 
@@ -231,7 +232,7 @@ public class MemoryLeakDetect : MonoBehaviour {
     /// <summary>
     /// Reports are written as ObjectList_&lt;yyyyMMddHHmmss&gt;_leak.csv under persistentDataPath.
     /// </summary>
-    static string _debugLogPath = Application.persistentDataPath + "/ObjectList_";
+    static string _debugLogPath;
 
     List<string> DebugLog(List<CObjectData> stObjList)
     {
