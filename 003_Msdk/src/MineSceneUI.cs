@@ -29,6 +29,9 @@ public class MineSceneUI
 
     private GameObject FXU_CloudOpen;
 
+    private GameObject m_totalRewardGo;
+    private GameObject m_speedRewardGo;
+
     private IMineSystem m_callBack;
 
 	/// <summary>
@@ -138,7 +141,10 @@ public class MineSceneUI
 
         PlayerReward rewardInfo = GameClient.getMiningReward((int)info.type);
 
+        if (m_totalRewardGo != null) GameObject.Destroy(m_totalRewardGo);
+        if (m_speedRewardGo != null) GameObject.Destroy(m_speedRewardGo);
         GameObject totalRewardGo = PubMethod.GetInstanceGObyPath("SharePrefab/RewardItemPrefab", Label_TotalResourceValue.transform.parent.gameObject);
+        m_totalRewardGo = totalRewardGo;
 
         totalRewardGo.transform.localPosition = new Vector3(100, 0, 0);
         totalRewardGo.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
@@ -151,6 +157,7 @@ public class MineSceneUI
         // The speed icon is cloned from the already filled total icon, so both show the same
         // reward. It is then reparented and placed the same way.
         GameObject speedRewardGo = GameObject.Instantiate(totalRewardGo) as GameObject;
+        m_speedRewardGo = speedRewardGo;
         speedRewardGo.transform.parent = Label_SpeedResourceValue.transform.parent;
         speedRewardGo.transform.localPosition = new Vector3(100, 0, 0);
         speedRewardGo.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
