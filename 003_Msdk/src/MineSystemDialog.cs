@@ -83,6 +83,7 @@ public class MineFinishUIScript
         {
             Object.Destroy(Grid.transform.GetChild(i).gameObject);
         }
+        Grid.transform.DetachChildren();
         List<string> playerIds = new List<string>();
         for (int i = 0; i < robLogs.Count; i++)
         {

@@ -123,6 +123,8 @@ namespace UnityEngine
             m_localScale = from.m_localScale;
         }
 
+        public void DetachChildren() { while (m_children.Count > 0) m_children[0].SetParent(null); }
+
         public Transform GetChild(int index)
         {
             while (m_gameObject.m_placeholder && index >= m_children.Count) AddPlaceholderChild(m_children.Count.ToString());
