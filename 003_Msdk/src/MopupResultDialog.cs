@@ -23,6 +23,7 @@ public partial class MopupResultDialog
         int m_getItemCount = 0;
 
         private bool m_showContinueBtn = false;
+        private bool m_continueBtnSet = false;
         private bool isDouble;
         private bool isShowPrivilege = false;
 
@@ -69,11 +70,13 @@ public partial class MopupResultDialog
         public void Show(GameClient.MopUpReward mopupReward, bool isDouble, bool showContinueBtn, int getItemId, int getItemCount, System.Action<DialogEventType> callBack = null, System.Action<bool> continueCall = null, bool isShowPrivilege = false)
         {
             SetShowContinueBtn(showContinueBtn);
+            m_continueBtnSet = true;
             Show(mopupReward, isDouble, getItemId, getItemCount, 1, string.Empty, string.Empty, callBack, continueCall, isShowPrivilege);
         }
         public void Show(GameClient.MopUpReward mopupReward, bool isDouble,bool showContinueBtn)
         {
             SetShowContinueBtn(showContinueBtn);
+            m_continueBtnSet = true;
             // This overload passes -1 as the item id, so MopUpEnd never looks for a wanted
             // character.
             Show(mopupReward, isDouble, -1, 1, 0, string.Empty, string.Empty, null, null);
@@ -97,6 +100,11 @@ public partial class MopupResultDialog
                 this.vcontinueCall = continueCall;
                 this.visShowPrivilege = isShowPrivilege;
                 this.visDouble = isDouble;
+                // Unless a Show overload passed its own continue-button flag, the btnNum argument
+                // decides: only btnNum == 1 shows the continue button.
+                if (!m_continueBtnSet)
+                    m_showContinueBtn = btnNum == 1;
+                m_continueBtnSet = false;
                 Init();
         }
         public GameClient.MopUpReward vmopupReward = null;
@@ -118,11 +126,6 @@ public partial class MopupResultDialog
                 m_callBack = callBack;
                 m_curIndex = 0;
                 m_skip = false;
-
-                // The btnNum argument overrides any value set earlier through SetShowContinueBtn.
-                // Only btnNum == 1 shows the continue button, so the two-argument Show, which
-                // passes 0, always hides it.
-                m_showContinueBtn = btnNum == 1;
 
                 m_dialogDataList = new List<MopupResultDialogUI.MopupResultData>();
                 m_dialogUI.SetNormalData(btnNum, leftBtnName, rightBtnName);
