@@ -460,6 +460,7 @@ public class MopupResultDialogUI
         m_dropTipsBox.Hide();
 
         m_resultBoxList = new List<MopupResultBoxUI>();
+        this.isCallback = true;
     }
 
     private void CallBack0(UnityEngine.Object obj, params System.Object[] _params)
