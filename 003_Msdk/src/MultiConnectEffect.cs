@@ -44,8 +44,8 @@ public class MultiConnectEffect : EffectBase
     {
         if (m_targets != null && m_targets.Count > 0)
         {
-            // The same attach point m_bone is used on both the source and the targets.
-            Transform fromBone = m_positiveHero.GetEffectAttachPoint(m_info.m_bone);
+            // The attach point m_attackerBone is used on the source and m_bone on the targets.
+            Transform fromBone = m_positiveHero.GetEffectAttachPoint(m_info.m_attackerBone);
             for (int i = 0; i < m_targets.Count; i++)
             {
                 Transform toBone = m_targets[i].GetEffectAttachPoint(m_info.m_bone);
