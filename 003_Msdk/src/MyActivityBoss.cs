@@ -135,11 +135,15 @@ public class ActivityFieldPanelData
          {
              return;
          }
+         TGActivityBossInfoMap activityBossInfoMap = TGLocalDataManager.GetLocalDataMap<TGActivityBossInfoMap>();
+         if (!activityBossInfoMap.m_bossInfoDic.ContainsKey(sceneID))
+         {
+             return;
+         }
          // The previous ID is kept so the panel tween can animate from the old scene to the new
          // one.
          int lastSceneID = m_currentSceneID;
          m_currentSceneID = sceneID;
-         TGActivityBossInfoMap activityBossInfoMap = TGLocalDataManager.GetLocalDataMap<TGActivityBossInfoMap>();
          // The boss is spawned with m_currentSceneID already set, because InstantiateBoss reads
          // position and scale by that field.
          InstantiateBoss(activityBossInfoMap.m_bossInfoDic[m_currentSceneID].m_prefabName);
