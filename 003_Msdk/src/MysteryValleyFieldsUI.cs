@@ -127,7 +127,7 @@ public class MysteryValleyFieldsUI
         // Text before and after the first '*' goes on separate lines, e.g. "Forest*Beware" shows
         // as "Forest" then "Beware".
         string[] strSceneDesArr = data.m_sceneDes.Split(new char[] { '*' });
-         string sceneDesStr = (strSceneDesArr[0] + "\n" + strSceneDesArr[1]);
+         string sceneDesStr = strSceneDesArr.Length > 1 ? (strSceneDesArr[0] + "\n" + strSceneDesArr[1]) : strSceneDesArr[0];
          m_sceneDes.text = sceneDesStr;
      
         //读取副本状态
