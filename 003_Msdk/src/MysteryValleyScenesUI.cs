@@ -148,7 +148,7 @@ public class MysteryValleyScenesUI
 
     /// <summary>
     /// Fills one card per frame after waiting a frame, reusing earlier cards and hiding surplus
-    /// ones. itemsGo has only three slots, so more than three new cards would index out of range.
+    /// ones. itemsGo has only three slots, so further new cards are placed under the scene info panel.
     /// It signals the guide when done.
     /// </summary>
     IEnumerator addSceneInfos()
@@ -167,7 +167,7 @@ public class MysteryValleyScenesUI
                 }
                 else//新生成
                 {
-                    GameObject obj = PubMethod.GetInstanceGObyPath("MysteryValleySys/MysteryValleySceneInfo", itemsGo[i]);
+                    GameObject obj = PubMethod.GetInstanceGObyPath("MysteryValleySys/MysteryValleySceneInfo", i < itemsGo.Count ? itemsGo[i] : sceneInfoGo);
 
                     MysterySceneInfoUI infoUI = new MysterySceneInfoUI(obj, OnEnterScene);
                     
