@@ -534,6 +534,9 @@ public class NewFriendSystem  : SubSysBase
     private int _timeToAllowAnotherSearch;
     private static int ANOTHER_SEARCH_REFRESH_TIME = 5; // seconds
     UnityEngine.MonoBehaviour _monoBehaviourForCoroutine;
+    private class CoroutineHost : UnityEngine.MonoBehaviour
+    {
+    }
     private int __anotherSearchTimerId;
 
     public NewFriendSystem() : base(ESubSys.Friend)
@@ -580,7 +583,7 @@ public class NewFriendSystem  : SubSysBase
             if (this._monoBehaviourForCoroutine == null)
             {
                 var go = new GameObject();
-                this._monoBehaviourForCoroutine = go.AddComponent<MonoBehaviour>();
+                this._monoBehaviourForCoroutine = go.AddComponent<CoroutineHost>();
             }
             // Selection waits one frame so it is applied to the player list built during this
             // entry.
