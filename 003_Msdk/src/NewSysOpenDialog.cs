@@ -122,7 +122,7 @@ public class NewSysOpenDialog
                 {
                     if (PubMethod.CheckSysOpen((ELimitSystemType)fieldShowSys[i].guid_, true))
                     {
-                        openInfo = Operate(fieldShowSys[i]);
+                        openInfo = Operate(fieldShowSys[i]) ?? openInfo;
                     }
                 }
             }
