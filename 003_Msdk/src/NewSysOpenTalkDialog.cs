@@ -14,6 +14,7 @@ public class NewSysOpenTalkDialog
     public GameObject m_camera;
     public DialogNpcHero m_player;
     private string m_prePrefabName = string.Empty;
+    private int m_loadId;
 
     private string m_npcName;
 
@@ -107,9 +108,10 @@ public class NewSysOpenTalkDialog
     private void SetNPCPrefab(string prefabName)
     {
         // The same prefab as last time is reused and just shown again instead of being reloaded.
-        if (!string.IsNullOrEmpty(prefabName) && !m_prePrefabName.Equals(prefabName))
+        if (!string.IsNullOrEmpty(prefabName) && !string.Equals(m_prePrefabName, prefabName))
         {
             DestroyPlayer();
+            int loadId = m_loadId;
 
             // Loading is asynchronous; the old model is already destroyed, so nothing is shown
             // until the callback runs.
@@ -117,6 +119,12 @@ public class NewSysOpenTalkDialog
             {
                 if (obj == null)
                 {
+                    return;
+                }
+
+                if (loadId != m_loadId)
+                {
+                    GameObject.Destroy(obj);
                     return;
                 }
 
@@ -160,6 +168,7 @@ public class NewSysOpenTalkDialog
         }
         // Clearing the name forces the next SetNPCPrefab to reload even for the same prefab.
         m_prePrefabName = string.Empty;
+        m_loadId++;
     }
 
     /// <summary>
