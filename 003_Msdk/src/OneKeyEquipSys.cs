@@ -96,7 +96,7 @@ public class OneKeyEquipSys
         for (GameClient.EEquipIndex index = 0; index < GameClient.EEquipIndex.MAX_PET_EQUIP_INDEX; ++index)
         {
             state = GameClient.game_client_.checkEquipItem(cardID, (byte)index, ref itemdata);
-            if (itemdata != null && card != null)
+            if (itemdata != null && card != null && state != GameClient.EquipmentState.Wear)
             {
                 //是否需要合成
                 bool needSynth = false;
@@ -130,7 +130,7 @@ public class OneKeyEquipSys
         if (data.sitem_data_.need_level_ <= card.game_card_.card_level_)
         {
             //bag 读取
-            if (bag.getItemCount(data.sitem_data_.item_sid_) > 0)
+            if (m_itemIDToCountDic.ContainsKey(data.sitem_data_.item_sid_) && m_itemIDToCountDic[data.sitem_data_.item_sid_] > 0)
             {
                 needSynth = false;
                 m_canFuse = true;
