@@ -74,6 +74,7 @@ public class PVPMatchingTextMap : ScriptableObject, LocalDataMapBase, ISerializa
     /// </summary>
     public void OnAfterDeserialize()
     {
+        m_matchingTextDict.Clear();
         for (int i = 0; i < _list.Count; ++i)
         {
             PVPMatchingTextData data = _list[i];
