@@ -613,8 +613,7 @@ namespace PVPNew
 
         /// <summary>
         /// The player character is created only once and reused. Later calls just move it to a new
-        /// slot and swap its controller. complete runs after the move, but usually before the
-        /// controller finishes loading.
+        /// slot and swap its controller. complete runs once the new controller has been applied.
         /// </summary>
         public void AttachPlayer(GameObject pos, string controllerName, Action complete)
         {
@@ -650,22 +649,13 @@ namespace PVPNew
                 EldaRaCore.GetIntance().GetCharacterFactory().CreateCharacter(AssetType.AT_Player, prefabName, fashion, PubMethod.GetLocalPlayerWingId(), proId, showFashion, ArtifactSys.GetMyArtifactLv(), true, true, (_obj) =>
                 {
                     m_playerGo = _obj as GameObject;
-                    AttachPlayer(m_playerGo, pos, controllerName);
-
-                    if (complete != null)
-                    {
-                        complete();
-                    }
+                    AttachPlayer(m_playerGo, pos, controllerName, complete);
 
                 });
             }
             else
             {
-                AttachPlayer(m_playerGo, pos, controllerName);
-                if (complete != null)
-                {
-                    complete();
-                }
+                AttachPlayer(m_playerGo, pos, controllerName, complete);
             }
         }
 
@@ -674,11 +664,15 @@ namespace PVPNew
         /// pose. It then loads the controller asynchronously. The Animator is left disabled after
         /// Rebind, and each caller re-enables it when its own state should start.
         /// </summary>
-        void AttachPlayer(GameObject playerGo,GameObject pos,string controllerName)
+        void AttachPlayer(GameObject playerGo,GameObject pos,string controllerName,Action loaded)
         {   
             if (pos == null || playerGo == null)
             {
                 EldaRaCore.LogError("pos or playerGo is null");
+                if (loaded != null)
+                {
+                    loaded();
+                }
                 return;
             }
             // This uses m_playerGo rather than playerGo. Both refer to the same object at every
@@ -701,6 +695,10 @@ namespace PVPNew
                 else
                 {
                     EldaRaCore.LogError("controller can't find, name is " + controllerName);
+                }
+                if (loaded != null)
+                {
+                    loaded();
                 }
             });
         }
@@ -733,6 +731,8 @@ namespace PVPNew
                 // The int overload of Random.Range excludes the upper bound, so wing ids fall in
                 // 1001–1023 and colour channels in 0–254.
                 int wingId = UnityEngine.Random.Range(1001, 1024);
+                int slot = i + 1;
+                float figureType = heroId;
 
                 PlayerFashion fashion = new PlayerFashion();
 
@@ -751,11 +751,9 @@ namespace PVPNew
                     if (null != go)
                     {
                         go.name = prefabName;
-                        // i is the for-loop variable captured by this closure. If the callback
-                        // runs after the loop, every rival reads the final value of i, which is 3,
-                        // and goes to child 4. The intended slot i+1 holds only when the factory
-                        // calls back synchronously.
-                        go.transform.SetParent(parent.transform.GetChild(i + 1).transform, false);
+                        // slot is copied per iteration, so each rival goes to child i+1 even
+                        // when the factory calls back after the loop.
+                        go.transform.SetParent(parent.transform.GetChild(slot).transform, false);
                         EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(controllerName, AssetType.AT_Controller, (rac, _params) =>
                         {
                             RuntimeAnimatorController rc = rac as RuntimeAnimatorController;
@@ -763,9 +761,9 @@ namespace PVPNew
                             {
                                 Animator goAnimator = go.GetComponent<Animator>();
                                 goAnimator.runtimeAnimatorController = rc;
-                                // heroId is also shared across callbacks, so a callback that runs
-                                // later sees the last assigned value.
-                                goAnimator.SetInteger("FigureType", (int)heroId);
+                                // figureType is copied per iteration, so each rival keeps its
+                                // own value.
+                                goAnimator.SetInteger("FigureType", (int)figureType);
                                 goAnimator.enabled = false;
                             }                            
                         });
