@@ -3,6 +3,7 @@
 // bounds of the widgets in the child), with `padding` around each child; rows go down (or up).
 // Inactive children are skipped when hideInactive is set. It lays out at Start, on Reposition, and
 // on the next Update after repositionNow, then calls onReposition.
+// Children keep the hierarchy's order whatever `sorting` says (as Sorting.None does).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,9 +12,11 @@ public class UITable : UIWidgetContainer
     public delegate void OnReposition();
 
     public enum Direction { Down, Up }
+    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
     public int columns;
     public Direction direction = Direction.Down;
+    public Sorting sorting = Sorting.None;
     public Vector2 padding = Vector2.zero;
     public bool hideInactive = true;
     public OnReposition onReposition;

@@ -23,6 +23,7 @@ namespace PVPNew
             m_rankListGo = TGCommonFunc.GetGameObjectByName(m_root, "List");
             m_scrollView = m_rankListGo.GetComponent<UIScrollView>();
             m_table = m_rankListGo.GetComponent<UITable>();
+            m_table.sorting = UITable.Sorting.None;
 
             Label_NoRecord = TGCommonFunc.GetGameObjectByName(m_root, "Label_NoRecord");
 
@@ -52,8 +53,8 @@ namespace PVPNew
             {
                 if (i >= m_recordInfoBoxs.Count)
                 {
-                    // The row is named by its index, so the table's name-based ordering stays in
-                    // list order.
+                    // The row is named by its index. The table lays rows out in the order they are
+                    // made (list order), not by name, as names compared as text put ten before two.
                     GameObject recordInfoBox = PubMethod.GetInstanceGObyPath("PVPSys_New/RecordInfoBox", m_rankListGo);
                     recordInfoBox.name = i.ToString();
                     RecordInfoBox rrrrr = new RecordInfoBox(recordInfoBox);
