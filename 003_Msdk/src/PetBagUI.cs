@@ -116,6 +116,11 @@ public class PetBagUI : UIBase
                 m_bagItemUiHolder.Add(new PetBagItemHolderUI(Pet_List));
             }
         }
+        for (var i = m_bagItemUiHolder.Count - 1; i >= showCount && i >= 0; i--)
+        {
+            m_bagItemUiHolder[i].Destroy();
+            m_bagItemUiHolder.RemoveAt(i);
+        }
     }
 
     public void ShowPetFragment(List<PetFragmentData> petFragmentDataList)
