@@ -156,12 +156,12 @@ public class PetProtectionDialogUI : UIBase
         }
 
 
-        // Layout runs in nested order: properties grid, then destiny table, then the outer table,
-        // then the scroll reset, since each outer size depends on the inner one.
+        // Layout runs in nested order: properties grid, then destiny table when shown, then the
+        // outer table, then the scroll reset, since each outer size depends on the inner one.
         BasePropertyList.repositionNow = true;
         BasePropertyList.onReposition = () =>
         {
-            DestinyList.repositionNow = true;
+            DestinyList.repositionNow = Destiny.activeSelf;
             DestinyList.onReposition = () =>
             {
                 Table_ScrollView_Info.repositionNow = true;
@@ -170,6 +170,10 @@ public class PetProtectionDialogUI : UIBase
                     ScrollView_Info.ResetPosition();
                 };
             };
+            if (!Destiny.activeSelf)
+            {
+                DestinyList.onReposition();
+            }
         };
     }
 }
