@@ -111,11 +111,18 @@ public class PetShowDialogMgr : IPetShowDialogCallback
                 // Preview always shows the human model; otherwise the model depends on the
                 // awakening rank.
                 petCharacterInfo.resName = preview ? sPetData.humanModelRes_ : PetDataHelper.GetPetResBySPetDataAndARank(sPetData, awakenRank);
-                // The model is created by callback; if the dialog closes first, this callback can
-                // still set m_pet afterwards.
+                // The model is created by callback; if the dialog closes first, the model is
+                // destroyed instead of being kept in m_pet.
+                GameObject showCamera = m_camera;
                 PetFactory.CreatePetGo(petCharacterInfo, (petGo) =>
                 {
-                    m_pet = new PetCharacter(petCharacterInfo, petGo);
+                    PetCharacter pet = new PetCharacter(petCharacterInfo, petGo);
+                    if (m_camera == null || m_camera != showCamera)
+                    {
+                        pet.Destroy();
+                        return;
+                    }
+                    m_pet = pet;
                     m_pet.SetPos(Vector3.zero, m_camera);
                 });
             }
