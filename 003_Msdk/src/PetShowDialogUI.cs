@@ -88,12 +88,12 @@ public class PetShowDialogUI : UIBase
     }
 
     /// <summary>
-    /// Icons are set only when two are given; a single icon leaves both slots as they were. More
+    /// Each given icon is set into its slot in order. More
     /// than two would overrun the two slots.
     /// </summary>
     public void SetPetIcon(List<PetCommonItemUIBaseData> iconList)
     {
-        if (iconList != null && iconList.Count >= 2)
+        if (iconList != null)
         {
             for (int i = 0; i < iconList.Count; i++)
             {
