@@ -64,7 +64,7 @@ public class PetStarUI : UIBase
     {
         // Acts on the last star shown by SetStarNum; with num 0 the index is -1, which fails the
         // bounds check.
-        if (StarArray.Length > m_fxuIndex && StarArray[m_fxuIndex] != null)
+        if (m_fxuIndex >= 0 && StarArray.Length > m_fxuIndex && StarArray[m_fxuIndex] != null)
         {
             if (FXU_SoulType_UpStars == null)
             {
