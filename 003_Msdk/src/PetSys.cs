@@ -20,6 +20,7 @@ public class PetSys : SubSysBase,
     private string m_expUseCmd;
     private PetStrengthenItemData m_expItemData;
     private int m_lastLevel;
+    private int m_petLoadId;
 
     #region init
     public PetSys()
@@ -76,6 +77,7 @@ public class PetSys : SubSysBase,
     public override void ExitSys()
     {
         m_expUse = false;
+        ++m_petLoadId;
         m_dataHolder.Clear();
         if (m_uiList != null)
         {
@@ -900,7 +902,7 @@ public class PetSys : SubSysBase,
     /// </summary>
     private void ShowPet()
     {
-        if(m_uiList.Exists(ui => typeof(PetInfoMainUI) == ui.GetType()))
+        if(m_uiList != null && m_uiList.Exists(ui => typeof(PetInfoMainUI) == ui.GetType()))
         {
             PetInfoMainUI infoUI = (PetInfoMainUI)GetUiByType(typeof(PetInfoMainUI));
             if (infoUI != null && infoUI.gameObject != null && infoUI.gameObject.activeSelf)
@@ -916,8 +918,17 @@ public class PetSys : SubSysBase,
                     {
                         resName = data.res,
                     };
+                    int loadId = ++m_petLoadId;
                     PetFactory.CreatePetGo(charInfo, (GameObject petGo) =>
                     {
+                        if (loadId != m_petLoadId)
+                        {
+                            if (petGo != null)
+                            {
+                                GameObject.Destroy(petGo);
+                            }
+                            return;
+                        }
                         m_pet = new PetCharacter(charInfo, petGo);
                         m_pet.SetPos(Vector3.zero, m_camera);
                     });
