@@ -97,10 +97,8 @@ public class PlayPointRewardItem
             ItemNormalUI goodsCell = new ItemNormalUI(gameObj);
             ItemNormalData data = PubMethod.GetItemNormalData(_itemData.AwardList[i], false, "Plan1");
             _awardCellList.Add(data);
-            // _awardCellList[i] matches the new entry only while no award has been skipped; after
-            // a null award or failed instantiate, the index points at an earlier entry or out of
-            // range.
-            goodsCell.Show(_awardCellList[i], string.Empty);
+            // Show the entry just added to _awardCellList.
+            goodsCell.Show(data, string.Empty);
             goodsCell.nameShow = false;
             // Cells are placed by hand, 100 units apart: the third award (i = 2) sits at x = 200.
             gameObj.transform.localPosition = new Vector3(100 * i, 0, 0);
