@@ -29,13 +29,14 @@ public class PlayerFormationInfoDialog
     }
 
     /// <summary>
-    /// Every call loads and instantiates a new dialog and replaces the reference without destroying
-    /// the previous one.
+    /// Every call loads and instantiates a new dialog and destroys the previous one before replacing
+    /// the reference.
     /// </summary>
     private void Init(Action finishCall)
     {
         EldaRaCore.GetIntance().GetAssetBundlePoolMgr().GetAssetBundleByPath("PlayerFormationInfoDialog/PlayerFormationInfoDialog", (obj, param) =>
         {
+            Destroy();
             GameObject goStrength = PubMethod.GetInstanceGobyPrefab(obj as GameObject, EldaRaCore.GetIntance().GetUICameraGO()); 
             m_playerInfoUI = new PlayerFormationInfoUI(goStrength,OnBtnClick);
 
@@ -50,11 +51,11 @@ public class PlayerFormationInfoDialog
         m_actionCall = actionCall;
         m_data = data;
 
-        // Showing waits for the asynchronous load; the data is cleared once shown, so a second
-        // Show before loading ends overwrites it.
+        // Showing waits for the asynchronous load; each call shows the data it was given, and the
+        // stored data is cleared once shown.
         Init(()=>
         {
-            m_playerInfoUI.ShowPlayerInfoDialog(m_data);
+            m_playerInfoUI.ShowPlayerInfoDialog(data);
 
             m_data = null;
         });
