@@ -114,9 +114,9 @@ public class PlayerSysCharacter
     {
         if (m_player != null)
         {
-            // A new Quaternion() is all zeros, not identity; Unity's localRotation setter uses it
-            // as it is.
-            m_player.GetAvatar().transform.localRotation = new Quaternion();
+            // Quaternion.identity is the default orientation with no rotation; a new Quaternion()
+            // would be all zeros.
+            m_player.GetAvatar().transform.localRotation = Quaternion.identity;
         }
     }
 
@@ -228,7 +228,7 @@ public class PlayerSysCharacter
         // Only starts from idle, so a click during the show clip does not restart it.
         if (m_curState == PlayerSysCharacterState.Idle)
         {
-            if (m_stateClips.ContainsKey((int)PlayerSysCharacterState.Show))
+            if (m_player != null && m_stateClips != null && m_stateClips.ContainsKey((int)PlayerSysCharacterState.Show))
             {
                 AnimationClip clip = m_stateClips[(int)PlayerSysCharacterState.Show];
                 m_player.CrossFade(clip.name, 0.2f);
