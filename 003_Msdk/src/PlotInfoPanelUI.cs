@@ -97,7 +97,8 @@ public class PlotInfoPanelUI
         rewards = data.PlotRewards;
         CityID = data.cityId;
         // The layout follows the reward type. With type 0 the reward grid and button text are left
-        // untouched, and RewardType keeps its value from any earlier Show.
+        // untouched.
+        RewardType = data.plotRewardType;
         if (data.plotRewardType == 0)
         {
             descLabel1.gameObject.SetActive(true);
