@@ -12,6 +12,8 @@ public class PointLotteryDialog : IEventHandler, IPointLotteryDialogCallBack
     private PointLotteryDialogUI m_pointLotteryUI = null;
     private int m_rewardIndex = 0;
     private List<GameClient.PlayerReward> m_rewardList = null;
+    private bool m_isLotteryRunning = false;
+    private bool m_isRefreshPending = false;
 
     bool IEventHandler.HandleMessage(GameEvent evt)
     {
@@ -31,6 +33,7 @@ public class PointLotteryDialog : IEventHandler, IPointLotteryDialogCallBack
                 }
                 else
                 {
+                    m_isLotteryRunning = true;
                     m_pointLotteryUI.StartLottery(m_rewardIndex-1);
                 }
             }
@@ -43,7 +46,14 @@ public class PointLotteryDialog : IEventHandler, IPointLotteryDialogCallBack
             }
             else if (data.m_cmd == "handleDungeonLotteryCoinChange")
             {
-                RefreshUI();
+                if (m_isLotteryRunning)
+                {
+                    m_isRefreshPending = true;
+                }
+                else
+                {
+                    RefreshUI();
+                }
             }
         }
         return isHandle;
@@ -81,6 +91,12 @@ public class PointLotteryDialog : IEventHandler, IPointLotteryDialogCallBack
 
     void IPointLotteryDialogCallBack.OnLotteryShowFinish()
     {
+        m_isLotteryRunning = false;
+        if (m_isRefreshPending)
+        {
+            m_isRefreshPending = false;
+            RefreshUI();
+        }
         // The reward is looked up with the same 1-based index the server sent.
         if (m_rewardList != null && m_rewardIndex >= 0 && (m_rewardIndex-1) < m_rewardList.Count)
         {
@@ -123,6 +139,8 @@ public class PointLotteryDialog : IEventHandler, IPointLotteryDialogCallBack
         m_rewardList = null;
         EldaRaCore.HandleGMCmd("dungeon_show_lottery");
         m_rewardIndex = 0;
+        m_isLotteryRunning = false;
+        m_isRefreshPending = false;
         Hide();
     }
 
