@@ -25,8 +25,10 @@ public class PrefabStateEffect : StateEffectBase {
 	/// made an instance first.
 	/// </summary>
 	public void Replay() {
-		m_gameObject.SetActive (false);
-		m_gameObject.SetActive (true);
+		if (m_gameObject != null) {
+			m_gameObject.SetActive (false);
+			m_gameObject.SetActive (true);
+		}
 	}
 	
 	/// <summary>
