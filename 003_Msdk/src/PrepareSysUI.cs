@@ -34,6 +34,7 @@ public class PrepareSysUI
 	private GameObject m_strengthCost;
 	private GameObject m_starFgParent;
 	private GameObject m_starBgParent;
+	private List<GameObject> m_doubleGOList = new List<GameObject>();
 	
 	public PrepareSysUI(GameObject sysGO, IPrepareSysInterface callBack)
 	{
@@ -285,6 +286,14 @@ public class PrepareSysUI
 	void SetRewardInfo(List<DropTipsInfoData> dropDataList, bool isDouble)
 	{		
 		m_dropDataList = dropDataList;
+		for(int i = 0; i < m_doubleGOList.Count; i++)
+		{
+			if(m_doubleGOList[i] != null)
+			{
+				UnityEngine.Object.Destroy(m_doubleGOList[i]);
+			}
+		}
+		m_doubleGOList.Clear();
 		int index = 0;
 		foreach(DropTipsInfoData data in m_dropDataList)
 		{			
@@ -295,9 +304,9 @@ public class PrepareSysUI
 				{
 					// Each press of a reward slot is handled by index, so the double-revenue
 					// marker is instantiated under the slot's BoxGO every time PrepareInfo runs
-					// with isDouble set. If the prefab cannot be loaded, the method returns here,
-					// so the remaining data entries are not shown and the trailing slots are not
-					// hidden.
+					// with isDouble set, once the last run's markers are destroyed. If the prefab
+					// cannot be loaded, the method returns here, so the remaining data entries are
+					// not shown and the trailing slots are not hidden.
 					GameObject doubleGO = PubMethod.GetInstanceGObyPath("DoubleRevenueSysPrefab/DoubleTips", m_rewardInfo[index].BoxGO);
 					if(doubleGO == null)
 					{
@@ -305,6 +314,7 @@ public class PrepareSysUI
 					}
 					doubleGO.transform.localPosition = new Vector3(78, 36, 0);
 					doubleGO.transform.localScale = Vector3.one;
+					m_doubleGOList.Add(doubleGO);
 				}
 				index++;
 			}
