@@ -15,6 +15,7 @@ public class PreserveSetting
     private const string m_middleKeyStr = "Role_Middle";
     private const string m_highKeyStr = "Role_High";
     private const string m_haveARestTimes = "haveARestTimes";
+    private const string m_haveARestMesKey = "haveARestMes";
     private const int m_highLevelPhoneRank = 15000;
     private static PreserveSetting m_instance = null;
     private string m_userName;
@@ -38,6 +39,7 @@ public class PreserveSetting
     bool m_alreadyPreLogin;
     bool m_openParticleEffect = true;
     int m_roleEffectLevel = 2;
+    bool m_roleKeywordsApplied = false;
     bool m_openCameraEffect = true;
     public int LobbyPlayerNum = 5;
     private bool m_LoginLongWait;
@@ -148,7 +150,7 @@ public class PreserveSetting
         if (tmp == -1)
         {
             // Goes through the property, which clamps to 0..2, writes the value back to
-            // PlayerPrefs and switches shader keywords only when the value changes.
+            // PlayerPrefs and switches shader keywords only when the value changes or was never applied.
             RoleEffectLevel = roleLevel;
         }
         else
@@ -254,9 +256,8 @@ public class PreserveSetting
     ///全局防沉迷单次登录10分钟提示
     public void InitHaveARestTimesRecord(string openId)
     {
-        // The int and the string are read from the same key, so one of the two writes in
-        // SetHaveARestTimesRecord overwrites the other.
-        m_haveARestMes = PlayerPrefs.GetInt(m_haveARestTimes + openId, 0) == 1;
+        // The flag and the time are kept under separate keys.
+        m_haveARestMes = PlayerPrefs.GetInt(m_haveARestMesKey + openId, 0) == 1;
         string timesstr = PlayerPrefs.GetString(m_haveARestTimes + openId, string.Empty);
         m_haveARestTime = DateTime.MinValue;
         if (!string.IsNullOrEmpty(timesstr))
@@ -269,8 +270,7 @@ public class PreserveSetting
     {
         m_haveARestMes = haveARestMes;
         m_haveARestTime = time;
-        // The flag written here is m_LoginLongWait, not the haveARestMes argument.
-        PlayerPrefs.SetInt(m_haveARestTimes + openId, m_LoginLongWait ? 1 : 0);
+        PlayerPrefs.SetInt(m_haveARestMesKey + openId, m_haveARestMes ? 1 : 0);
         PlayerPrefs.SetString(m_haveARestTimes + openId, time.ToString());
         PlayerPrefs.Save();
     }
@@ -589,10 +589,11 @@ public class PreserveSetting
             {
                 value = 0;
             }
-            // When the value has not changed nothing is saved and the shader keywords are left as
-            // they are.
-            if (m_roleEffectLevel != value)
+            // When the value has not changed since the keywords were first applied nothing is saved
+            // and the shader keywords are left as they are.
+            if (m_roleEffectLevel != value || !m_roleKeywordsApplied)
             {
+                m_roleKeywordsApplied = true;
                 m_roleEffectLevel = value;
                 PlayerPrefs.SetInt(m_roleEffectStr, m_roleEffectLevel);
                 // All three keywords are turned off first so that exactly one of them ends up
