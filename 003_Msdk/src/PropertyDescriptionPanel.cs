@@ -91,6 +91,11 @@ public class PropDesPanelUI
             propDesList = map.GetPropDesList();
         }
 
+        if (propDesList == null)
+        {
+            return;
+        }
+
         // Rows are only ever added, never removed; when the data shrinks, the extra rows are
         // blanked in the loop below instead.
         if(m_propList.Count != propDesList.Count)
