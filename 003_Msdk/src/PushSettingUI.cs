@@ -93,11 +93,11 @@ public class PushSettingUI
             GameObject labBg;
 
             lab = TGCommonFunc.GetComponentByName<UILabel>(tgs_push[m_index].gameObject, "Label_EffectMark");
-            lab.text = isOpen == false ? "开" : "关";
+            lab.text = isOpen ? "开" : "关";
 
             labBg = TGCommonFunc.GetGameObjectByName(tgs_push[m_index].gameObject, "Sprite_EffectMark");
 
-            labBg.transform.localPosition = isOpen == false ? new Vector3(262.3f, 0, 0) : new Vector3(200.2f, 0, 0);
+            labBg.transform.localPosition = isOpen ? new Vector3(262.3f, 0, 0) : new Vector3(200.2f, 0, 0);
         }
     }
 
