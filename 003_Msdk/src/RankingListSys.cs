@@ -7,6 +7,7 @@ public class RankingListSys : SubSysBase, IRankingList
 {
     RankingListSysUI m_rankingSysUI;
     private EBillBoardType m_rankingType;
+    private EBillBoardType m_requestedType; // 最近一次请求的榜单
     private Dictionary<long, SChallegeInfo> m_challegeInfoDic = new Dictionary<long, SChallegeInfo>(); // 服务器数据
     private Dictionary<int, Dictionary<long, SBillBoardData>> m_rankingDataDic = new Dictionary<int, Dictionary<long, SBillBoardData>>(); // 服务器数据
     private Dictionary<int, string> m_borardTypeToCmdDic; //获取排行榜数据命令对象
@@ -268,6 +269,7 @@ public class RankingListSys : SubSysBase, IRankingList
             // to showing whatever is cached.
             if (haveRequest && m_borardTypeToCmdDic.ContainsKey((int)m_rankingType))
             {
+                m_requestedType = m_rankingType;
                 EldaRaCore.HandleGMCmd(m_borardTypeToCmdDic[(int)m_rankingType]);
                 //显示为空
                 m_rankingSysUI.SetEmpty();
@@ -601,9 +603,8 @@ public class RankingListSys : SubSysBase, IRankingList
     //更新竞技场榜单信息
     private void handleChallegeTopCmd(List<SChallegeInfo> ch_list)
     {
-        // The reply is filed under whatever board is selected now, not the board that was
-        // requested; switching tabs before the reply arrives stores it under the wrong type.
-        m_refreshDic[(int)m_rankingType] = true;
+        // The reply always belongs to the arena board, whichever tab is selected when it arrives.
+        m_refreshDic[(int)EBillBoardType.BILLBOARD_TYPE_CHALLENGE] = true;
 
         if (null != ch_list)
         {
@@ -631,18 +632,21 @@ public class RankingListSys : SubSysBase, IRankingList
             }
         }
 
-        RefreshCurRankingList();
+        if (m_rankingType == EBillBoardType.BILLBOARD_TYPE_CHALLENGE)
+        {
+            RefreshCurRankingList();
+        }
         // The ten-second throttle starts only when a reply arrives, so a board whose reply never
         // comes keeps no entry here and is requested again on every visit.
-        m_nextTime[(int)m_rankingType] = Time.realtimeSinceStartup + m_interval;
+        m_nextTime[(int)EBillBoardType.BILLBOARD_TYPE_CHALLENGE] = Time.realtimeSinceStartup + m_interval;
     }
 
     //更新排行榜信息
     private void handleBillBoardTop(List<SBillBoardData> billboard_list)
     {
-        // Keyed by the current selection, like the arena handler, so a late reply lands on
-        // whichever tab is open when it arrives.
-        m_refreshDic[(int)m_rankingType] = true;
+        // Keyed by the board type carried in the entries, or by the last requested board when
+        // the reply has no entries.
+        int boardType = (int)m_requestedType;
         // A fresh dictionary replaces the stored board, so a null or empty reply clears that board
         // instead of keeping stale entries.
         Dictionary<long, SBillBoardData> billboardDic = new Dictionary<long, SBillBoardData>();
@@ -656,6 +660,7 @@ public class RankingListSys : SubSysBase, IRankingList
                 // Null entries inside the list are skipped rather than stored.
                 if (null != billboard_list[i])
                 {
+                    boardType = (int)billboard_list[i].billboard_type_;
                     if (!billboardDic.ContainsKey(billboard_list[i].db_player_id_))
                     {
                         billboardDic.Add(billboard_list[i].db_player_id_, billboard_list[i]);
@@ -670,9 +675,13 @@ public class RankingListSys : SubSysBase, IRankingList
         }
         // Assigned even when the list was null, so the board exists and shows empty instead of
         // re-requesting.
-        m_rankingDataDic[(int)m_rankingType] = billboardDic;
-        RefreshCurRankingList();
-        m_nextTime[(int)m_rankingType] = Time.realtimeSinceStartup + m_interval;
+        m_refreshDic[boardType] = true;
+        m_rankingDataDic[boardType] = billboardDic;
+        if (boardType == (int)m_rankingType)
+        {
+            RefreshCurRankingList();
+        }
+        m_nextTime[boardType] = Time.realtimeSinceStartup + m_interval;
     }
 
     //跨服pvp数据
