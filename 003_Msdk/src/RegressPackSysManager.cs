@@ -312,19 +312,18 @@ public class RegressPackSysManager : IEventHandler
     }
 
     /// <summary>
-    /// Starts from key 1, so key 0 is never checked, and it scans keys below the entry count. State
+    /// Key 0 is never checked; every other key present is scanned. State
     /// 1 counts as claimable.
     /// </summary>
     public bool canGetReward()
     {
-        int back_data_size = GameClient.game_client_.backflow_datas_.Count;
-        for (int i = 1; i < back_data_size; ++i)
+        foreach (var kv in GameClient.game_client_.backflow_datas_)
         {
-            if (!GameClient.game_client_.backflow_datas_.ContainsKey((byte)i))
+            if (kv.Key == 0)
             {
                 continue;
             }
-            if (GameClient.game_client_.backflow_datas_[(byte)i].state_ == 1)
+            if (kv.Value.state_ == 1)
             {
                 return true;
             }
@@ -347,6 +346,7 @@ public class RegressPackSysManager : IEventHandler
         TimeSpan t = start.Subtract(end).Duration();
 
         serverPartyOverTime = (int)t.TotalSeconds;
+        timeStamp = Time.unscaledTime;
 
         if (serverPartyOverTime < 0)
         {
