@@ -80,15 +80,19 @@ public class ReplaceContainer : MonoBehaviour {
     public void AddSlot(Transform trans)
     {
         SlotList.Add(trans);
-        m_boundList.Add(trans.gameObject.GetComponent<Collider2D>().bounds);
+        // Before Start runs there is no cache yet; Start builds it from SlotList.
+        if (m_boundList != null)
+            m_boundList.Add(trans.gameObject.GetComponent<Collider2D>().bounds);
     }
 
     public void RemoveSlot(Transform trans)
     {
-        SlotList.Remove(trans);
-        // Removes the first matching Bounds value from the current collider, so this only finds
-        // the cached entry if the slot has not moved or resized since it was added.
-        m_boundList.Remove(trans.gameObject.GetComponent<Collider2D>().bounds);
+        int index = SlotList.IndexOf(trans);
+        if (index < 0)
+            return;
+        SlotList.RemoveAt(index);
+        // Removes the cached entry at the slot's index, keeping both lists parallel.
+        m_boundList.RemoveAt(index);
     }
     
     public void OnReplaceItemClick(int num)
