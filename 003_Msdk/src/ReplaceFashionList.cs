@@ -106,7 +106,7 @@ public class ReplaceFashionList : MonoBehaviour
     private void OnPressGo(int index)
     {
         //当没有拖拽的时候，可以拖动，否则取消按下
-        if (m_dragList.Count > index && m_dragList[index].gameObject.activeInHierarchy)
+        if (m_dragList.Count > index && m_dragList[index] != null && m_dragList[index].gameObject.activeInHierarchy)
         {
             m_curTrans = m_dragList[index];
             m_lastPos = Input.mousePosition;
