@@ -25,13 +25,13 @@ public class ResourcePathStore : SerializableDictionary<string, ResourceType>, L
             string[] atoms = rows[i].Split(splitChar);
             // Only types 0 to 13 are kept. The value is narrowed to a byte before the cast to the
             // enum.
-            if (Int32.TryParse(atoms[1], out resourceType) && resourceType < 14)
+            if (atoms.Length > 1 && Int32.TryParse(atoms[1], out resourceType) && resourceType < 14)
             {
                 m_resourcePathList.Add(atoms[0], (ResourceType)(byte)resourceType);
             }
             else    //不存在类型或类型出错
             {
-                Debug.Log("atoms[1]:  " + atoms[1]);
+                Debug.Log("atoms[1]:  " + (atoms.Length > 1 ? atoms[1] : rows[i]));
             }
 
         }
