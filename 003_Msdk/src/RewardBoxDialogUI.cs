@@ -344,11 +344,11 @@ public class RewardBoxDialogUI
 
     private void SetFinalReward(bool showFinalReward)
     {
-        // The grand-prize effect goes on the first child of the list, so it marks the first merged
+        // The grand-prize effect goes on the first reward slot of the list, so it marks the first merged
         // reward. Nothing happens when showFinalReward is false or the effect cannot be created.
         if (showFinalReward)
         {
-            GameObject go = m_scrollGO.transform.GetChild(0).gameObject;
+            GameObject go = m_boxUIList[0].BoxGO;
             GameObject go_DaJiang = PubMethod.GetInstanceGObyPath("IndianaSys/FXU_DaJiang", go);
             if (go_DaJiang == null)
             {
@@ -464,9 +464,8 @@ public class RewardBoxDialogUI
             }
         }
         // The double mark comes from the current scene only when the caller did not pass
-        // doubleReward. When doubleReward is true, isDouble stays false and no item shows the
-        // mark.
-        bool isDouble = false;
+        // doubleReward. When doubleReward is true, every item shows the mark.
+        bool isDouble = doubleReward;
         if (!doubleReward)
         {
             isDouble = EldaRaCore.GetIntance().GetDataMgr().CheckSetDouble((byte)EldaRaCore.GetIntance().GetDataMgr().m_currSceneType, EldaRaCore.GetIntance().GetDataMgr().m_currSceneDataId);
