@@ -12,6 +12,7 @@ public class RewardItemTapDialog  {
 
     RewardItemsTapDialogUI m_dialogUI;
     Queue<ItemNormalData> m_itemQueue;
+    bool m_isShowing;
 
     public RewardItemTapDialog()
     {
@@ -49,6 +50,7 @@ public class RewardItemTapDialog  {
         {
             m_dialogUI.Destroy();
             m_dialogUI = null;
+            m_isShowing = false;
         }
     }
 
@@ -96,9 +98,10 @@ public class RewardItemTapDialog  {
         {
             m_itemQueue.Enqueue(itemList[i]);       
         }
-        // This shows the first queued item. Each later close of the dialog calls OnCloseDialog
+        // If no item is shown, this shows the first queued item. Each later close of the dialog calls OnCloseDialog
         // again to show the next item or hide the dialog.
-        OnCloseDialog();
+        if (!m_isShowing)
+            OnCloseDialog();
     }
 
     private void OnCloseDialog()
@@ -107,10 +110,12 @@ public class RewardItemTapDialog  {
         {
             // A copy is shown, so the queued entry is not shared with the UI.
             ItemNormalData data = new ItemNormalData(m_itemQueue.Dequeue());
+            m_isShowing = true;
             m_dialogUI.ShowRewardItemDialog(data);
         }
         else
         {
+            m_isShowing = false;
             m_dialogUI.HideDialog();
         }
 
