@@ -118,7 +118,7 @@ public class PlanListData
 
         for (int i = 0; i < PlanList.Count;i++ )
         {
-            if (PlanList[i].Plan.Equals(plan))
+            if (PlanList[i].Plan != null && PlanList[i].Plan.Equals(plan))
             {
                 list.Add(PlanList[i]);
             }
