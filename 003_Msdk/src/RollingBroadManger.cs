@@ -125,6 +125,7 @@ public class RollingBroadUI : MonoBehaviour
         {
             // Showing again resumes the current notice, or moves to the next one when its repeats
             // are used up.
+            m_isPlay = true;
             PlayContinue();
         }
     }
