@@ -52,6 +52,7 @@ public class SaleMoneyItemDialog : IEventHandler
     public void Show()
     {
         // Registered on every Show and unregistered in Destroy.
+        EldaRaCore.GetIntance().GetEventMgr().UnregisterHandler(this);
         EldaRaCore.GetIntance().GetEventMgr().RegisterHandler(this, new EventMainType[1]
         {
             EventMainType.FromServer
@@ -71,11 +72,15 @@ public class SaleMoneyItemDialog : IEventHandler
                 count += item.item_data_.sitem_data_.sell_coin_ * itemData.ItemCount;
             }
         }
-        // With nothing to sell, no dialog is built, but the handler stays registered.
+        // With nothing to sell, no dialog is built and the handler is released unless a dialog is open.
         if (normalData.Count > 0)
         {
             this.Init();
             m_dialogUI.Show(normalData, count);
+        }
+        else if (m_dialogUI == null)
+        {
+            EldaRaCore.GetIntance().GetEventMgr().UnregisterHandler(this);
         }
     }
 

@@ -125,8 +125,12 @@ public class ShopsTests
     public void S2_TheArtwareSaleIsConfirmedByTheCore()
     {
         EldaRaCore core = Lobby();
+        CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, sell_type_ = 1, sell_coin_ = 10 }); // an artware item in the bag
+        Boot.Core<ClientImport.ThandleAddItem>("set_handleAddItem")(core.local_client_id_, 7, 301, 5);
         Stock(core, 0);
         OpenShop(core);
+        Boot.Click("Sprite_BtnSale");
+        Assert.Contains("sellArtwareItem", Boot.Sent());
         Boot.Core<ClientImport.ThandleSellArtwareItem>("set_handleSellArtwareItem")(core.local_client_id_);
         Assert.Equal("出售成功", Flash());
     }
