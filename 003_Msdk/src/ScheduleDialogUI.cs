@@ -288,6 +288,7 @@ public class ScheduleDialogUI
 		}
 		else
 		{
+			this.m_grid.onReposition = null;
 			reposFinishCall(index);
 		}
 		// Setting repositionNow asks the NGUI grid to lay out its children again. ResetPosition
@@ -349,6 +350,7 @@ public class ScheduleDialogUI
 		}
 		else
 		{
+			this.m_grid.onReposition = null;
 			reposFinishCall(index);
 		}
 		this.m_grid.repositionNow = true;
