@@ -208,8 +208,12 @@ public class SelectRewardGaveYouSys : IEventHandler, ISelectRewardGaveYouSys
         }
 
         List<int> statues = new List<int>();
-        // For tomor_selected 0 no statuses are built and the panel status is 0. -1 marks all three
+        // For tomor_selected 0 all three are unpicked and the panel status is 0. -1 marks all three
         // as unpicked, and n from 1 to 3 marks choice n with 2. For example, 2 gives {-1, 2, -1}.
+        if (tomor_selected == 0)
+        {
+            statues = new List<int>{-1,-1,-1};
+        }
         if (tomor_selected != 0)
         {
             if (tomor_selected == -1)
