@@ -56,10 +56,10 @@ public class SerializableDictionary<TKey,TValue> : ScriptableObject
 
     protected void DeserializeList(ref List<TValue> list)
     {
-        // The loop counts by _keys. _keys must therefore be set and no longer than _values.
+        // The loop counts by _values, so the key list is not needed here.
         list = new List<TValue>(_values.Count);
 
-        for (int i = 0; i < _keys.Count; i++)
+        for (int i = 0; i < _values.Count; i++)
         {
             list.Add(_values[i]);
         }
