@@ -274,6 +274,10 @@ public class SettingSysDialog : SubSysBase, IEventHandler
     {
         // Both sub-dialogs are closed whether or not they are open. This is also used after
         // choosing a head icon and before relogin.
+        if (m_dialogUI == null)
+        {
+            return;
+        }
         m_dialogUI.CloseChangNameDialog();
         m_dialogUI.CloseChangeHeadIconDialog();
     }
