@@ -109,10 +109,10 @@ namespace SevenZip
                         stream.Close();
                     continue;
                 }
-                // Keys are expected to contain '\'. Without one, startIndex is -1 and Substring
-                // throws.
-                int startIndex = (pOutPath + Pair.Key).LastIndexOf('\\');
-                if (!Directory.Exists(pOutPath + Pair.Key))
+                // The last '\' or '/' ends the directory part. Without one, no directory is
+                // created.
+                int startIndex = (pOutPath + Pair.Key).LastIndexOfAny(new char[] { '\\', '/' });
+                if (startIndex > 0 && !Directory.Exists(pOutPath + Pair.Key))
                 {
                     string lastDirectory = (pOutPath + Pair.Key).Substring(0, startIndex);
                     if (!Directory.Exists(lastDirectory))
