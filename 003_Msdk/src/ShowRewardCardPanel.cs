@@ -388,7 +388,12 @@ public class ShowRewardCardPanel
                 obj = m_allItemDataList[i];
                 if (obj.reward_type_ == (byte)ERewardType.ERW_card)
                 {
-                    cardType = game_client_.getCardData(obj.reward_id_).attack_type_;
+                    var cardData = game_client_.getCardData(obj.reward_id_);
+                    if (cardData == null)
+                    {
+                        continue;
+                    }
+                    cardType = cardData.attack_type_;
                     // Skips attack types that have no caption and captions already added, which
                     // stops duplicate tabs.
                     if (m_btnAttackNameDic.ContainsKey(cardType) && !m_btnTypeNameDic.ContainsValue(m_btnAttackNameDic[cardType]))
