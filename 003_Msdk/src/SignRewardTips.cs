@@ -138,7 +138,7 @@ public class SignRewardTips
             {
                 // A hidden rule label frees its whole height. Example: with a default background
                 // of 200 and a rule of 40, the background shrinks to 160.
-                m_offset -= m_getRewardRule.height;
+                m_offset -= m_defaultRewardRuleHeight;
                 m_getRewardRule.gameObject.SetActive(false);
             }
             else
@@ -175,7 +175,7 @@ public class SignRewardTips
             m_rewardInfo.text = data.m_rewardInfo;
             if (string.IsNullOrEmpty(data.m_getRewardRule))
             {
-                m_offset -= m_getRewardRule.height;
+                m_offset -= m_defaultRewardRuleHeight;
                 m_getRewardRule.gameObject.SetActive(false);
             }
             else
@@ -201,7 +201,7 @@ public class SignRewardTips
 
             if (string.IsNullOrEmpty(data.m_getRewardRule))
             {
-                m_offset -= m_getMoneyRule.height;
+                m_offset -= m_defaultMoneyRuleHeight;
                 m_getMoneyRule.gameObject.SetActive(false);
             }
             else
