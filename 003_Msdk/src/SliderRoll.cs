@@ -25,7 +25,7 @@ public class SliderRoll : MonoBehaviour
 
     /// <summary>
     /// nums is the number of full fills before the final fill. Without isPlay the bar jumps
-    /// straight to overflow, and the stored fields are left unchanged.
+    /// straight to overflow, which is stored as the final value.
     /// </summary>
     public void Play(int nums, float overflow, bool isPlay = false)
     {
@@ -41,6 +41,7 @@ public class SliderRoll : MonoBehaviour
         }
         else
         {
+            this.overflow = overflow;
             mUIslider.value = overflow;
         }
 
