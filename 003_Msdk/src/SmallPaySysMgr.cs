@@ -78,13 +78,11 @@ public class SmallPaySysMgr : IEventHandler
         {
            
             GameObject gameObject = EldaRaCore.GetIntance().GetUICameraGO();
-            GameObject uiGo = PubMethod.GetInstanceGobyPrefab(smallPayDic[paths[0]], gameObject);
             UnityEngine.Object SmallPayPreviewPanelGo = smallPayDic[paths[1]];
             UnityEngine.Object RewardItemPrefabGo = smallPayDic[paths[2]];
-            // An existing UI is reused, so the panel instantiated just above is not used when one
-            // is already alive.
+            // An existing UI is reused; a new panel is instantiated only when none is alive.
             if (smallPayUi == null || smallPayUi.gameObject == null)
-                smallPayUi = new SmallPayUI(uiGo, SmallPayPreviewPanelGo, RewardItemPrefabGo);
+                smallPayUi = new SmallPayUI(PubMethod.GetInstanceGobyPrefab(smallPayDic[paths[0]], gameObject), SmallPayPreviewPanelGo, RewardItemPrefabGo);
             ShowUI();
            
             
@@ -101,8 +99,12 @@ public class SmallPaySysMgr : IEventHandler
 
         
 
-        // A fresh dictionary and a zeroed index on every Show, so bundleCall counts from the first
-        // path again.
+        // Loads still pending from an earlier Show will build the UI themselves.
+        if (smallPayDic != null && smallPayIndex < paths.Length)
+            return;
+
+        // A fresh dictionary and a zeroed index when no loads are pending, so bundleCall counts
+        // from the first path again.
         smallPayDic = new Dictionary<string, GameObject>();
         smallPayIndex = 0;
         for (int i=0;i<paths.Length;i++)
@@ -149,9 +151,8 @@ public class SmallPaySysMgr : IEventHandler
                     {
                         ChangeFinalButtonState(EFinalRewardState.No);
                     }
-                    // Any non-zero status on the grand reward entry counts as taken here,
-                    // including status 1.
-                    if (items[items.Count - 1].status_ != 0)
+                    // Any status other than 0 or 1 on the grand reward entry counts as taken here.
+                    if (items[items.Count - 1].status_ != 0 && items[items.Count - 1].status_ != 1)
                         IsFinalRewardGet = true;
                     else
                         IsFinalRewardGet = false;
