@@ -82,11 +82,11 @@ public static class SortMethod
         bool compareCardIsLeader = GameClient.game_client_.isLeaderCard(compareCard.card_data_.card_sid_);
 
         // A leader card on the left compares greater, so it lands at the end of an ascending sort.
-        if (curCardIsLeader)
+        if (curCardIsLeader && !compareCardIsLeader)
         {
             return 1;
         }
-        else if (compareCardIsLeader)
+        else if (compareCardIsLeader && !curCardIsLeader)
         {
             return -1;
         }
