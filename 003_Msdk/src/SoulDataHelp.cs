@@ -228,9 +228,10 @@ public class CommonalityData
                 m_upLevStonMoreMaker = m_costStone <= m_haveStone ? true : false;
                 m_upLevCoinMoreMaker = m_cost <= m_have ? true : false;
 
-                // No guard here, so a zero money or stone cost throws DivideByZeroException.
-                int cointCount = m_have / m_cost;
+                // A zero money cost leaves the stone count as the limit; a zero stone cost still
+                // throws DivideByZeroException.
                 int stonCount = m_haveStone / m_costStone;
+                int cointCount = m_cost > 0 ? m_have / m_cost : stonCount;
                 m_opertionCountMax = cointCount <= stonCount ? cointCount : stonCount;
                 m_attridata = new List<SAttriPair>();
                 m_attridata = data.getStrengthenAttri();
@@ -530,8 +531,7 @@ public class ResonanceData
         else if (type == EWarSoulAttriType.UPSTAR_RESONANCE)
         {
             SWarSoulStarResonance data = GameClient.game_client_.getWarSoulStarResonanceOnIndex(m_curSoulUpStarIndex);
-            // m_curLevCount is still -1 on this path, so star is 0 and desStar is always the first
-            // colour.
+            // star is the colour digit of the current display level, set once the row is found.
             int star = m_curLevCount / 10;
             string desStar = string.Empty;
             if (data == null)
@@ -540,6 +540,8 @@ public class ResonanceData
                 m_des = "需求：[ff3a68]已满级[-]";
                 return;
             }
+            m_curLevCount = data.display_level_;
+            star = m_curLevCount / 10;
 
             SWarSoulStarResonance data2 = GameClient.game_client_.getWarSoulStarResonanceOnIndex(m_curSoulUpStarIndex + 1);
             if (data2 != null)
@@ -548,8 +550,8 @@ public class ResonanceData
                 int ds = data2.display_level_;
                 // Display level packs colour and star as colour*10+stars, e.g. 32 gives colour
                 // index 3 with 2 stars.
-                int sid = ds % 10;
-                int sds = ds / 10;
+                int sid = ds / 10;
+                int sds = ds % 10;
                 if (sid == 0)
                     des2 = "绿色";
                 else if (sid == 1)
@@ -578,7 +580,7 @@ public class ResonanceData
                 desStar = "橙色";
             else if (star == 4)
                 desStar = "红色";
-            m_curLev = string.Format("{0}{1}星", desStar, data.display_level_);
+            m_curLev = string.Format("{0}{1}星", desStar, m_curLevCount % 10);
 
             for (int index = 1; index <= m_curSoulUpStarIndex; index++)
             {
