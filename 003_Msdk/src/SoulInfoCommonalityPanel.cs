@@ -594,7 +594,10 @@ public class SoulInfoCommonalityPanel
             // hiding the effect 3 seconds later.
             tmpId = TimerHelper.SetTimer(() =>
             {
-                m_upStarFxu.SetActive(false);
+                if (m_upStarFxu != null)
+                {
+                    m_upStarFxu.SetActive(false);
+                }
                 TimerHelper.KillTimer(tmpId);
             }, 3f);
         }
