@@ -586,6 +586,7 @@ public class SoulSys : IEventHandler
 
     private void StrengthenFxu(int id, int suc_count, int fail_count, int type)
     {
+        if (m_typeShowUI == null) return;
         //播特效
         m_typeShowUI.PlayImageEffect(id);
         //播文本;播成功失败动画;等待动画结束结束操作 
@@ -594,6 +595,11 @@ public class SoulSys : IEventHandler
         // play.
         tmpId1 = TimerHelper.SetTimer(() =>
         {
+            if (m_typeShowUI == null)
+            {
+                TimerHelper.KillTimer(tmpId1);
+                return;
+            }
             bool isSuc = suc_count > 0;
             if (isSuc)
             {
@@ -614,6 +620,7 @@ public class SoulSys : IEventHandler
 
     private void UpStarFxu(int id, int suc_count, int fail_count, int type)
     {
+        if (m_typeShowUI == null) return;
         m_typeShowUI.PlayUpStarFxu();
         int tmpId1 = -1;
         int tmpId2 = -1;
@@ -621,6 +628,11 @@ public class SoulSys : IEventHandler
         // popup 1 second after that.
         tmpId1 = TimerHelper.SetTimer(() =>
         {
+            if (m_typeShowUI == null)
+            {
+                TimerHelper.KillTimer(tmpId1);
+                return;
+            }
             bool isSuc = suc_count > 0;
             bool isMulty = suc_count + fail_count > 1;
             if (suc_count >= 1)
@@ -649,6 +661,7 @@ public class SoulSys : IEventHandler
 
     private void AwakenFxu(int id, int suc_count, int fail_count, int type)
     {
+        if (m_typeShowUI == null) return;
         m_typeShowUI.PlayBreackFxu();
         int tmpid1 = -1;
         int tmpid2 = -1;
@@ -656,6 +669,11 @@ public class SoulSys : IEventHandler
         // second later.
         tmpid1 = TimerHelper.SetTimer(() =>
         {
+            if (m_typeShowUI == null)
+            {
+                TimerHelper.KillTimer(tmpid1);
+                return;
+            }
             if (suc_count >= 1)//操作成功播特效
             {
                 m_typeShowUI.PlayStrengthenFxu();
@@ -676,6 +694,7 @@ public class SoulSys : IEventHandler
     /// </summary>
     private void playLevUp(int id, int type)
     {
+        if (m_levUp == null) return;
         m_levUp.UpLev(id, type);
         GuideSys.GetInstance().ExcuteNextGuide();
     }
