@@ -1182,14 +1182,17 @@ public class SoulTypeUI {
 			if (m_pointList == null) {
 				return;
 			}
-            // When the awaken level drops below the last one shown, the point sprites from the new
-            // level up to the old one are destroyed, not just recoloured. For example, going from
-            // 4 to 2 destroys m_pointList[2], [3] and [4]. Their list entries stay in place.
+            // When the awaken level drops below the last one shown, the activation particles on the
+            // points from the new level up to the old one are destroyed. For example, going from
+            // 4 to 2 clears those on m_pointList[2], [3] and [4]. The points themselves stay.
             if (m_lastLve > 0 && m_lastLve > AwakenLev)
             {
-                for (int f = AwakenLev; f <= m_lastLve; f++)
+                for (int f = AwakenLev; f <= m_lastLve && f < m_pointList.Count; f++)
                 {
-                    GameObject.Destroy(m_pointList[f].gameObject);
+                    if (m_pointList[f].transform.childCount > 0)
+                    {
+                        GameObject.Destroy(m_pointList[f].transform.GetChild(0).gameObject);
+                    }
                 }
             }
 
