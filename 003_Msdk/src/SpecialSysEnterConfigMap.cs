@@ -41,7 +41,7 @@ public class SpecialSysEnterConfigMap : SerializableDictionary<int, SpecailSysEn
 
         foreach (var item in m_dataDic)
         {
-            if (item.Value.Type.Equals(type))
+            if (item.Value.Type != null && item.Value.Type.Equals(type))
             {
                 dataList.Add(item.Value);
             }
