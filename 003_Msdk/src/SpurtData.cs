@@ -56,9 +56,8 @@ public class SpurtItemDataMap
             List<int> idList = GameClient.game_client_.getSpurtGiftDataIds();
             for (int ii = 0; ii < idList.Count; ii++)
             {
-                // Looks up by loop index, not by the value in idList, so this works only when the
-                // ids are 0 to n-1.
-                SpurtItemData itemData = getDataById(ii);
+                // Looks up by the id stored in idList.
+                SpurtItemData itemData = getDataById(idList[ii]);
                 if (itemData == null)
                 {
                     continue;
