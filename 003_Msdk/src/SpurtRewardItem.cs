@@ -89,8 +89,8 @@ public class SpurtRewardItem
             ItemNormalUI goodsCell = new ItemNormalUI(gameObj);
             ItemNormalData data = PubMethod.GetItemNormalData(_itemData.AwardList[i], false, "Plan1");
             _awardCellList.Add(data);
-            // Indexing assumes no award was skipped; a skipped award shifts the entries against i.
-            goodsCell.Show(_awardCellList[i], string.Empty);
+            // Each cell shows the data just added for it, so a skipped award shifts nothing.
+            goodsCell.Show(data, string.Empty);
             goodsCell.nameShow = false;
             gameObj.transform.localPosition = new Vector3(100 * i, 0, 0);
             gameObj.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
