@@ -98,7 +98,7 @@ public class Star
 				if(m_lastStar < starCount)
 				{
 					cell = "FXU_SoulType_UpStars";
-					for(int i = m_lastStar; i < starCount; i++)
+					for(int i = m_lastStar; i < starCount && i < m_stars.Count; i++)
 					{
 						GameObject ga = PubMethod.GetInstanceGObyPath(path + cell, m_stars[i].gameObject);
 						if(ga == null)
@@ -114,7 +114,7 @@ public class Star
 				else if(m_lastStar > starCount)
 				{
 					cell = "FXU_SoulType_UpStars_Fail";
-					for(int i = starCount; i < m_lastStar; i++)
+					for(int i = starCount; i < m_lastStar && i < m_stars.Count; i++)
 					{
 						GameObject ga = PubMethod.GetInstanceGObyPath(path + cell, m_stars[i].gameObject);
 						if(!ga)
