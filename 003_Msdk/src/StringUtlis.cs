@@ -24,7 +24,7 @@ public class StringUtlis {
             }
         }
 
-        while (start_index < end_index && end_index < tempStr.Length)
+        while (start_index >= 0 && start_index < end_index && end_index < tempStr.Length)
         {
             if (start_index == 0)
             {
