@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -62,21 +63,21 @@ public class TGCameraParaMap : ScriptableObject, LocalDataMapBase
                     float roty = 0;
                     float rotz = 0;
                     float fov = 0;
-                    // float.TryParse here uses the current culture, so the decimal separator
-                    // depends on the locale.
-                    if (float.TryParse(atoms[1],out x))
+                    // float.TryParse here uses the invariant culture, so the decimal separator
+                    // is always a period.
+                    if (float.TryParse(atoms[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
                     {
-                        if (float.TryParse(atoms[2], out y))
+                        if (float.TryParse(atoms[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                         {
-                            if (float.TryParse(atoms[3], out z))
+                            if (float.TryParse(atoms[3], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
                             {
-                                if (float.TryParse(atoms[4], out rotx))
+                                if (float.TryParse(atoms[4], NumberStyles.Float, CultureInfo.InvariantCulture, out rotx))
                                 {
-                                    if (float.TryParse(atoms[5], out roty))
+                                    if (float.TryParse(atoms[5], NumberStyles.Float, CultureInfo.InvariantCulture, out roty))
                                     {
-                                        if (float.TryParse(atoms[6], out rotz))
+                                        if (float.TryParse(atoms[6], NumberStyles.Float, CultureInfo.InvariantCulture, out rotz))
                                         {
-                                            if (float.TryParse(atoms[7], out fov))
+                                            if (float.TryParse(atoms[7], NumberStyles.Float, CultureInfo.InvariantCulture, out fov))
                                             {
                                                 CameraPara cp = new CameraPara(new Vector3(x,y,z),Quaternion.Euler(new Vector3(rotx,roty,rotz)),fov);
                                                 m_cameraParas.Add(cp);
