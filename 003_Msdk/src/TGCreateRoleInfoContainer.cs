@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -93,11 +94,11 @@ public class TGCreateRoleInfoContainer : SerializableDictionary<string, TGCreate
                             {
                                 if (!string.IsNullOrEmpty(strs[j*4 + 2]))
                                 {
-                                    if (float.TryParse(strs[j*4 + 2], out startTime))
+                                    if (float.TryParse(strs[j*4 + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out startTime))
                                     {
                                         if (!string.IsNullOrEmpty(strs[j*4 + 3]))
                                         {
-                                            if (float.TryParse(strs[j*4+ 3], out duration))
+                                            if (float.TryParse(strs[j*4+ 3], NumberStyles.Float, CultureInfo.InvariantCulture, out duration))
                                             {
                                                 if (!string.IsNullOrEmpty(strs[j*4 + 4]))
                                                 {
@@ -112,8 +113,8 @@ public class TGCreateRoleInfoContainer : SerializableDictionary<string, TGCreate
 
                                                         EffectAttachPoint attPoint = (EffectAttachPoint)int.Parse(pramStrs[1]);
 
-                                                        Vector3 vPos = new Vector3(float.Parse(pramStrs[2]), float.Parse(pramStrs[3]), float.Parse(pramStrs[4]));
-                                                        Vector3 vDir = new Vector3(float.Parse(pramStrs[5]), float.Parse(pramStrs[6]), float.Parse(pramStrs[7]));
+                                                        Vector3 vPos = new Vector3(float.Parse(pramStrs[2], CultureInfo.InvariantCulture), float.Parse(pramStrs[3], CultureInfo.InvariantCulture), float.Parse(pramStrs[4], CultureInfo.InvariantCulture));
+                                                        Vector3 vDir = new Vector3(float.Parse(pramStrs[5], CultureInfo.InvariantCulture), float.Parse(pramStrs[6], CultureInfo.InvariantCulture), float.Parse(pramStrs[7], CultureInfo.InvariantCulture));
 
                                                         CreateRoleFlashEffectInfo fInfo = new CreateRoleFlashEffectInfo(startTime, duration, attPoint, effectPath, vPos, vDir);
                                                         listTemp.Add(fInfo);
@@ -124,15 +125,15 @@ public class TGCreateRoleInfoContainer : SerializableDictionary<string, TGCreate
 
                                                         EffectAttachPoint attPoint = (EffectAttachPoint)int.Parse(pramStrs[1]);
 
-                                                        Vector3 vPos = new Vector3(float.Parse(pramStrs[2]), float.Parse(pramStrs[3]), float.Parse(pramStrs[4]));
-                                                        Vector3 vDir = new Vector3(float.Parse(pramStrs[5]), float.Parse(pramStrs[6]), float.Parse(pramStrs[7]));
+                                                        Vector3 vPos = new Vector3(float.Parse(pramStrs[2], CultureInfo.InvariantCulture), float.Parse(pramStrs[3], CultureInfo.InvariantCulture), float.Parse(pramStrs[4], CultureInfo.InvariantCulture));
+                                                        Vector3 vDir = new Vector3(float.Parse(pramStrs[5], CultureInfo.InvariantCulture), float.Parse(pramStrs[6], CultureInfo.InvariantCulture), float.Parse(pramStrs[7], CultureInfo.InvariantCulture));
 
                                                         CreateRoleContinuesEffectInfo cInfo = new CreateRoleContinuesEffectInfo(startTime, duration, effectPath, attPoint, vPos, vDir);
                                                         listTemp.Add(cInfo);
                                                     }
                                                     else if (type == 2)   //Camera Bone
                                                     {
-                                                        float cameraOffset = float.Parse(pramStrs[0]);
+                                                        float cameraOffset = float.Parse(pramStrs[0], CultureInfo.InvariantCulture);
 
                                                         CreateRoleCameraBoneEffectInfo cInfo = new CreateRoleCameraBoneEffectInfo(startTime, duration, cameraOffset);
 
@@ -142,7 +143,7 @@ public class TGCreateRoleInfoContainer : SerializableDictionary<string, TGCreate
                                                     {
                                                         string path = pramStrs[0];
 
-                                                        float aduioTime = float.Parse(pramStrs[1]);
+                                                        float aduioTime = float.Parse(pramStrs[1], CultureInfo.InvariantCulture);
 
                                                         CreateAduioEffectInfo aduioInfo = new CreateAduioEffectInfo(startTime,duration,path, aduioTime);
 
@@ -167,8 +168,8 @@ public class TGCreateRoleInfoContainer : SerializableDictionary<string, TGCreate
                                                         else
                                                         {
                                                             // For an unknown type listTemp is empty, and
-                                                            // listTemp[0] throws when the key already exists.
-                                                            m_animEffects[key].Add(listTemp[0]);
+                                                            // nothing is appended.
+                                                            m_animEffects[key].AddRange(listTemp);
                                                         }
                                                       
                                                     }
