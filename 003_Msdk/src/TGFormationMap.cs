@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -286,11 +287,11 @@ public class TGFormationMap : ScriptableObject, LocalDataMapBase, ISerialization
 		// m_spawnPositions unchanged.
 		if (rows.Length > 1)
 		{
-			// The existing layout is dropped before parsing, so a file whose data rows are all
-			// malformed still replaces the previous positions.
+			// The new rosters start from the existing layout, so positions the file does not
+			// give keep their previous values.
+			Dictionary<int, Vector3> csvRosterMy = new Dictionary<int, Vector3>(m_spawnPositions[0]);
+			Dictionary<int, Vector3> csvRosterObject = new Dictionary<int, Vector3>(m_spawnPositions[1]);
 			m_spawnPositions.Clear();
-			Dictionary<int, Vector3> csvRosterMy = new Dictionary<int, Vector3>();
-			Dictionary<int, Vector3> csvRosterObject = new Dictionary<int, Vector3>();
 			for (int i = 1; i < rows.Length; ++i)
 			{
 				string[] atoms = rows[i].Split(COMMA);
@@ -301,21 +302,21 @@ public class TGFormationMap : ScriptableObject, LocalDataMapBase, ISerialization
 					float px = 0, py = 0, pz = 0;
 					int rosterIllust = 0;
 					int posIdx = 0;
-					// float.TryParse uses the current culture, so a value such as "0.67" may fail
-					// where the decimal separator is a comma.
-					if (!float.TryParse(atoms[1], out px))
+					// Coordinates are parsed with the invariant culture, so "0.67" reads the same
+					// on every device.
+					if (!float.TryParse(atoms[1], NumberStyles.Float, CultureInfo.InvariantCulture, out px))
 					{
 						EldaRaCore.LogError("Debug  :atoms[1]:  " + atoms[1]);
 						continue;
 					}
 
-					if (!float.TryParse(atoms[2], out py))
+					if (!float.TryParse(atoms[2], NumberStyles.Float, CultureInfo.InvariantCulture, out py))
 					{
 						EldaRaCore.LogError("Debug  :atoms[2]:  " + atoms[2]);
 						continue;
 					}
 
-					if (!float.TryParse(atoms[3], out pz))
+					if (!float.TryParse(atoms[3], NumberStyles.Float, CultureInfo.InvariantCulture, out pz))
 					{
 						EldaRaCore.LogError("Debug  :atoms[3]:  " + atoms[3]);
 						continue;
@@ -358,8 +359,7 @@ public class TGFormationMap : ScriptableObject, LocalDataMapBase, ISerialization
 			}
 
 			// Both teams are always reassigned, even when no row was kept for one of them. In that
-			// case the team gets an empty dictionary, and the later ResetSpawnPosition call then
-			// fails on the first position lookup.
+			// case the team keeps the positions copied from the previous layout.
 			m_spawnPositions[0] = csvRosterMy;
 			m_spawnPositions[1] = csvRosterObject;
 		}
