@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class TGSkillInfoContainer : SerializableDictionary<string, TGSkillInfoContainer.SkillInfoIndexPairList>, LocalDataMapBase, ISerializationCallbackReceiver
 {
@@ -90,9 +91,13 @@ public class TGSkillInfoContainer : SerializableDictionary<string, TGSkillInfoCo
 			if (!m_skillInfoMap.ContainsKey(key))
 			{
 				// The capacity passed here only pre-sizes the list; an existing entry for the key,
-				// such as one seeded by the constructor, keeps its effects and has the stored ones
-				// appended after them.
+				// such as one seeded by the constructor, is replaced so only the stored effects
+				// remain.
 				m_skillInfoMap.Add(key, new TGSkillEventInfo(indices.list.Count));
+			}
+			else
+			{
+				m_skillInfoMap[key] = new TGSkillEventInfo(indices.list.Count);
 			}
 
 			for (int i = 0; i < indices.list.Count; i++)
@@ -341,9 +346,9 @@ public class TGSkillInfoContainer : SerializableDictionary<string, TGSkillInfoCo
 
 					if (!string.IsNullOrEmpty(atoms[effect * 5 + 1]) && int.TryParse(atoms[effect * 5 + 1], out effectType))
 					{
-						if (!string.IsNullOrEmpty(atoms[effect * 5 + 2]) && float.TryParse(atoms[effect * 5 + 2], out time))
+						if (!string.IsNullOrEmpty(atoms[effect * 5 + 2]) && float.TryParse(atoms[effect * 5 + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out time))
 						{
-							if (!string.IsNullOrEmpty(atoms[effect * 5 + 3]) && float.TryParse(atoms[effect * 5 + 3], out intervalTime))
+							if (!string.IsNullOrEmpty(atoms[effect * 5 + 3]) && float.TryParse(atoms[effect * 5 + 3], NumberStyles.Float, CultureInfo.InvariantCulture, out intervalTime))
 							{
 								// Reads the fifth column of the group; for the last group this is
 								// the final column of the row.
