@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 [Serializable]
 public class TGPresentInfo
@@ -204,13 +205,13 @@ public class TGSkillMap : SerializableDictionary<string, TGPresentInfo>, LocalDa
 																float skillWholeLength = 3.0f;
 																float rushTime = 0.0f;
 																float prepareTime = 0.0f;
-																if(!string.IsNullOrEmpty (strs[12]) && float.TryParse(strs[12], out attackLength))
+																if(!string.IsNullOrEmpty (strs[12]) && float.TryParse(strs[12], NumberStyles.Float, CultureInfo.InvariantCulture, out attackLength))
 																{
-																	if(!string.IsNullOrEmpty (strs[13]) && float.TryParse(strs[13], out skillWholeLength))
+																	if(!string.IsNullOrEmpty (strs[13]) && float.TryParse(strs[13], NumberStyles.Float, CultureInfo.InvariantCulture, out skillWholeLength))
 																	{
-																		if(!string.IsNullOrEmpty (strs[14]) && float.TryParse(strs[14], out rushTime))
+																		if(!string.IsNullOrEmpty (strs[14]) && float.TryParse(strs[14], NumberStyles.Float, CultureInfo.InvariantCulture, out rushTime))
 																		{
-																			if(!string.IsNullOrEmpty (strs[15]) && float.TryParse(strs[15], out prepareTime))
+																			if(!string.IsNullOrEmpty (strs[15]) && float.TryParse(strs[15], NumberStyles.Float, CultureInfo.InvariantCulture, out prepareTime))
 																			{
 																		        // Prepare time only applies when needPrepare is
 																		        // exactly 1; any other value forces it to 0.
