@@ -59,7 +59,10 @@ public class TeamDataMap : ScriptableObject, LocalDataMapBase {
 		for (int i=1; i<rows.Length; ++i)
 		{
 			TeamData data = new TeamData();
-			data.initWithStr(rows[i], ',');
+			if (rows[i].Trim().Length > 0)
+			{
+				data.initWithStr(rows[i], ',');
+			}
 			this.dataList.Add(data);
 		}
 	}
