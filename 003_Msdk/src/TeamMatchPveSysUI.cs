@@ -667,6 +667,7 @@ public class LabelTweenPosBox
     {
         // Toggling the tween off and on restarts it. From equals to, so the box holds still for
         // the duration, and then OnFinish hides it.
+        m_boxGO.SetActive(true);
         m_tweenPos.enabled = false;
         m_tweenPos.enabled = true;
         m_tweenPos.ResetToBeginning();
