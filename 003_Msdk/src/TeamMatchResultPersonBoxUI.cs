@@ -50,6 +50,7 @@ public class TeamMatchResultPersonBoxUI
     public void SetData(TeamMatchResultPersonData personData)
     {
         m_personData = personData;
+        m_boxGO.SetActive(true);
         m_personBox.SetData(personData.PersonData);
         m_damageCountLabel.text = personData.Damage.ToString();
         // Every slot is hidden first so entries from a previous SetData do not linger; items
