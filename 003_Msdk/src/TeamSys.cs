@@ -459,7 +459,7 @@ public class InvirationPanel
 				{
 					if(game_client_.family_members_ != null)
 					{
-						familyList = game_client_.family_members_;
+						familyList = new List<GameClient.SFamilyPlayer_Pack>(game_client_.family_members_);
 						for(int i = 0;i < familyList.Count;i++)
 						{
 							// The local player is dropped so nobody can invite themselves.
