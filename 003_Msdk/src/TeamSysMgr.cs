@@ -373,9 +373,9 @@ public class TeamSysMgr : IEventHandler
             }
             else
             {
-                // ret 0 with no team still leaves a non-null, empty team info, so FindPartner and
-                // IsLeader keep using the member list rather than returning early.
-                myTeamInfo = new KTeamInfo_Pack();
+                // ret 0 with no team leaves no team info, so FindPartner and IsLeader return
+                // early and the player is treated as not being in a team.
+                myTeamInfo = null;
 
             }
 
