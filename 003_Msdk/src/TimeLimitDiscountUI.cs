@@ -66,7 +66,7 @@ public class TimeLimitDiscountUI
 
     public void RefreshCutDown()
     {
-        Label_cutDown.text = PubMethod.GetTimeDesBySeconds(EnhancePromotionMgr.Instance().activityOverTime);
+        Label_cutDown.text = PubMethod.GetTimeDesBySeconds(TimeLimitDiscountMgr.Instance().activityOverTime);
     }
 
     /// <summary>
