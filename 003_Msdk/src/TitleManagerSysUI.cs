@@ -87,9 +87,8 @@ public class TitleManagerSysUI
         }
         else if (btn == Btn_Ok)
         {
-            // Hide path clears the name above the player; show path displays the name the client
-            // reports as equipped, which may be the previous one, before the equip command below
-            // is sent.
+            // Hide path clears the name above the player; show path sends the equip command for
+            // the picked title and displays that title's name.
             if (TitleManagerSys.GetInstance().isHideTitle)
             {
                 TitleManagerSys.GetInstance().ChangeTitleType(NameActiveType.NameType_deactive);
@@ -105,19 +104,17 @@ public class TitleManagerSysUI
             else
             {
                 TitleManagerSys.GetInstance().ChangeTitleType(NameActiveType.NameType_active);
+                TitleManagerSys.GetInstance().SelectedTitleID();
+                if (TitleManagerSys.GetInstance().data != null)
+                {
+                    EldaRaCore.HandleGMCmd("equipSmartName " + TitleManagerSys.GetInstance().data.name_id_);
+                }
                 LobbyPlayerBase myself = CommonBuildingsMgr.getInstance().getMyPlayer();
                 if (myself != null)
                 {
-                    myself.ChangeTitleLabel(game_client_.getEuipSmartName().smart_name_);
+                    myself.ChangeTitleLabel(TitleManagerSys.GetInstance().data != null ? TitleManagerSys.GetInstance().data.smart_name_ : game_client_.getEuipSmartName().smart_name_);
                     
                 }
-            }
-            // Runs after the hide or show branch; the equip command is sent whenever a title was
-            // picked, even in hide mode.
-            TitleManagerSys.GetInstance().SelectedTitleID();
-            if (TitleManagerSys.GetInstance().data != null)
-            {
-                EldaRaCore.HandleGMCmd("equipSmartName " + TitleManagerSys.GetInstance().data.name_id_);
             }
            
             OnDestroy();
