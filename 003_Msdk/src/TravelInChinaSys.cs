@@ -1087,6 +1087,21 @@ public class TravelInChinaSys : SubSysBase, IEventHandler, IDialogCallBack
 
                                 CreatPlayer(RoleType.RS_PLAYER, currentPoint == 0 ? 1 : currentPoint);
                                 CreatPlayer(RoleType.RS_NPC, currentPoint == 0 ? 1 : currentPoint);
+
+                                GameObject _startRoot = GameObject.Find("Scene01/Transform_P/TP_1");
+                                if (null != _startRoot)
+                                {
+                                    if (null != zhouYu)
+                                    {
+                                        zhouYu.transform.position = _startRoot.transform.position;
+                                        zhouYu.transform.rotation = _startRoot.transform.rotation;
+                                    }
+                                    if (null != npcObj)
+                                    {
+                                        npcObj.transform.position = _startRoot.transform.position;
+                                        npcObj.transform.rotation = _startRoot.transform.rotation;
+                                    }
+                                }
                             });
                 });
             }
@@ -1346,14 +1361,14 @@ public class TravelInChinaSys : SubSysBase, IEventHandler, IDialogCallBack
             case RoleType.RS_PLAYER:
                 if (null != m_haloEffect)
                 {
-                    m_haloEffect.SetActive(true);
+                    m_haloEffect.SetActive(_isShow);
                 }
                 break;
 
             case RoleType.RS_NPC:
                 if (null != m_npcHaloEffect)
                 {
-                    m_npcHaloEffect.SetActive(true);
+                    m_npcHaloEffect.SetActive(_isShow);
                 }
                 break;
 
