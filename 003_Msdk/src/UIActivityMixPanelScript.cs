@@ -512,7 +512,7 @@ public class UIActivityMixPanelScript
             case ActivityType.ARENA_MATCH:
                 for (int i = 0; i < battleItems.Count; i++)
                 {
-                    sportsItems[i].refreshState();
+                    battleItems[i].refreshState();
                 }
                 break;
             case ActivityType.SHANHEBAO_TIMELIMIT_REWARD:
