@@ -351,17 +351,6 @@ public class UIActivityMonthcardPanelScript
                 }
                 
                 
-                // This runs after both digit blocks, so whenever card id 2 is present, every price
-                // digit sprite on both cards ends up hidden, whatever the branches above set.
-                // Removing these lines makes the prices visible.
-                Sprite_Left_cost_money_0.gameObject.SetActive(false);
-                Sprite_Left_cost_money_1.gameObject.SetActive(false);
-                Sprite_Left_cost_money_2.gameObject.SetActive(false);
-
-                Sprite_Right_cost_money_0.gameObject.SetActive(false);
-                Sprite_Right_cost_money_1.gameObject.SetActive(false);
-                Sprite_Right_cost_money_2.gameObject.SetActive(false);
-
                 if (tempdata[index].state != 0)
                 {
                     Sprite_Right_jihuo.spriteName = "yueka_yijihuo";    //yijihuo
