@@ -183,7 +183,8 @@ public class UIDailyDiscountPanelScript
             DailyDiscountData _data = DailyDiscountSysManager.getInstance().GetDailyDiscountDataByDay(DailyDiscountSysManager.getInstance().GetDailyDiscountIdList()[i]);
 
             _btn.data = _data;
-            TGCommonFunc.AddBtnMsg(_btn.button.gameObject, buttonClick, UIButtonMsg.Trigger.OnClick, AudioType.SFX_Button);
+            Action bind = () => TGCommonFunc.AddBtnMsg(_btn.button.gameObject, buttonClick, UIButtonMsg.Trigger.OnClick, AudioType.SFX_Button);
+            if (_btn.gameObject != null) bind(); else _btn.onLoaded = bind;
 
             buttons.Add(_btn);
         }
@@ -230,9 +231,8 @@ public class UIDailyDiscountPanelScript
             if (_itemData != null)
             {
                 _itemData.m_curBuyCount = curBuyCount;
-                UIDiscountItemScript itemUI = new UIDiscountItemScript(this.Con_Items, CheckClose);
                 // Offer cards are spaced 380 units apart by index.
-                itemUI.gameObject.transform.localPosition = new Vector3(380 * i, 0, 0);
+                UIDiscountItemScript itemUI = new UIDiscountItemScript(this.Con_Items, CheckClose, new Vector3(380 * i, 0, 0));
                 itemUI.data = _itemData;
             }
         }
@@ -255,6 +255,8 @@ public class UIDayButtonItemScript
     UISprite Sprite_Light;
 
     private DailyDiscountData _data;
+    private bool? _selected;
+    public Action onLoaded;
     public DailyDiscountData data
     {
         get
@@ -264,7 +266,7 @@ public class UIDayButtonItemScript
         set
         {
             _data = value;
-            Label_Day.text = _data.day.ToString();
+            if (Label_Day != null) Label_Day.text = _data.day.ToString();
         }
     }
 
@@ -272,13 +274,15 @@ public class UIDayButtonItemScript
     {
         get
         {
-            return Sprite_Light.gameObject.activeSelf;
+            return Sprite_Light != null ? Sprite_Light.gameObject.activeSelf : _selected == true;
         }
         // The selected day also disables its button, so the current day cannot be clicked again.
         set
         {
+            _selected = value;
+            if (Sprite_Light == null) return;
             Sprite_Light.gameObject.SetActive(value);
-            button.isEnabled = value;
+            button.isEnabled = !value;
         }
     }
 
@@ -301,5 +305,8 @@ public class UIDayButtonItemScript
         button = gameObject.GetComponent<UIButton>();
         Label_Day = TGCommonFunc.GetComponentByName<UILabel>(this.gameObject, "Label_Day");
         Sprite_Light = TGCommonFunc.GetComponentByName<UISprite>(this.gameObject, "Sprite_Light");
+        if (_data != null) data = _data;
+        if (_selected.HasValue) selected = _selected.Value;
+        if (onLoaded != null) onLoaded();
     }
 }

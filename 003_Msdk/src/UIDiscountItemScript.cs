@@ -6,7 +6,7 @@ using static GameClient;
 
 /// <summary>
 /// Shows one daily discount offer. The prefab loads asynchronously, so every UI field stays null
-/// until BundleShow runs; setting data before then fails in refresh.
+/// until BundleShow runs; data set before then is drawn there.
 /// </summary>
 public class UIDiscountItemScript
 {
@@ -32,10 +32,12 @@ public class UIDiscountItemScript
     private GameObject m_redParticle;
 
     private CheckActOpenDelegate m_callBack;
+    private Vector3 m_position;
 
-    public UIDiscountItemScript(GameObject parent,CheckActOpenDelegate call)
+    public UIDiscountItemScript(GameObject parent,CheckActOpenDelegate call, Vector3 position)
     {
         m_callBack = call;
+        m_position = position;
         init(parent);
     }
 
@@ -51,6 +53,7 @@ public class UIDiscountItemScript
     void BundleShow(Object bundle, params object[] _params)
     {
         gameObject = PubMethod.GetInstanceGobyPrefab(bundle as GameObject,_params[0] as GameObject);
+        gameObject.transform.localPosition = m_position;
         bg = gameObject.GetComponent<UISprite>();
         
         Button_Buy = TGCommonFunc.GetComponentByName<UIButton>(gameObject, "Button_Buy");
@@ -63,7 +66,7 @@ public class UIDiscountItemScript
         m_blueParticle = TGCommonFunc.GetGameObjectByName(gameObject, "FXU_Effect_Blue");
         m_redParticle = TGCommonFunc.GetGameObjectByName(gameObject, "FXU_Effect_Red");
         TGCommonFunc.AddBtnMsg(Button_Buy.gameObject, buttonClick);
-
+        if (_data != null) refresh();
 
     }
 
@@ -134,7 +137,7 @@ public class UIDiscountItemScript
     public DailyDiscountItemsData data
     {
         get { return _data; }
-        set { _data = value; refresh(); }
+        set { _data = value; if (gameObject != null) refresh(); }
     }
 
     /// <summary>
