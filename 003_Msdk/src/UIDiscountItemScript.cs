@@ -141,8 +141,8 @@ public class UIDiscountItemScript
     }
 
     /// <summary>
-    /// Each call instantiates new reward icons and appends to items and itemObjs without clearing
-    /// them, so setting data twice stacks both offers' icons.
+    /// Each call destroys the previous reward icons and clears items and itemObjs before
+    /// instantiating new ones, so setting data again replaces the offer's icons.
     /// </summary>
     void refresh()
     {
@@ -157,6 +157,10 @@ public class UIDiscountItemScript
             items = new List<ItemNormalData>();
         if (itemObjs == null)
             itemObjs = new List<GameObject>();
+        for (int i = 0; i < itemObjs.Count; ++i)
+            GameObject.Destroy(itemObjs[i]);
+        itemObjs.Clear();
+        items.Clear();
 
         for (int i = 0; i < _data.items.Count; ++i )
         {
