@@ -120,6 +120,7 @@ public class UIFestiCarnivalItemScript
 		else if (state == ECarnivalTaskStatus.ECarnivalTaskStatus_Right)
 		{
 			Button_Go.gameObject.SetActive (true);
+			Button_Go.isEnabled = true;
 			if (localData.showProgress)
 			{
 				Label_Progress.gameObject.SetActive (true);
