@@ -122,8 +122,8 @@ public class UIFightFieldChapterItemScript
             {
                 glowEffect.SetActive(value);
             }
-            // This throws if the scene data was null at refresh.
-            if (m_currentSceneData.scene_type_ == 0)
+            // Missing scene data is shown with the elite marker, as in refresh.
+            if (m_currentSceneData != null && m_currentSceneData.scene_type_ == 0)
             {
                 normalBg.SetActive(!value);
             }
