@@ -539,13 +539,14 @@ public class UIFightFieldChapterPanelScript
         }
         else if (type != -1)
 		{
-			// A new prefab instance is created on every call. If a dialog already exists, that old
-			// object is kept and shown, and the new instance is not attached to it.
-			var go = PubMethod.GetInstanceGObyPath("FightFieldMapSys/RandomEvent", gameObject);
-            if (dialogUI == null)
+			// A new prefab instance is created on every call. Any existing dialog is destroyed
+			// first, and the new instance replaces it.
+            if (dialogUI != null)
 			{
-				dialogUI = new randomEventDialogUI(go, HideUI);
+				dialogUI.Destroy();
 			}
+			var go = PubMethod.GetInstanceGObyPath("FightFieldMapSys/RandomEvent", gameObject);
+			dialogUI = new randomEventDialogUI(go, HideUI);
             dialogUI.Show(type);
 		}
 	}
