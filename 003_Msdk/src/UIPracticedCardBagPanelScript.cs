@@ -124,6 +124,7 @@ public class UIPracticedCardBagPanelScript
 
         // Layout is delayed about 0.1 s so the grid repositions after the destroyed children are
         // gone and the new items exist.
+        TimerHelper.KillTimer(timerId);
         timerId = TimerHelper.SetTimer(replace, 0.1f);
     }
 
