@@ -228,6 +228,14 @@ public class UIPracticedPanelScript
 
     public void destroy()
     {
+        if (items != null)
+        {
+            for (int i = 0; i < items.Count; ++i)
+            {
+                items[i].destroy();
+            }
+            items.Clear();
+        }
         UnityEngine.Object.Destroy(gameObject);
     }
 }
