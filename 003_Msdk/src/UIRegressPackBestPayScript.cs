@@ -282,6 +282,7 @@ public class UIRegressPackBestPayScript
         {
             items = new List<ItemNormalData>();
         }
+        items.Clear();
         int length = GameClient.game_client_.backflow_datas_[id].rewards_.Count;
         if (length > 3)
         {
