@@ -215,13 +215,15 @@ public class UIRegressPackItemPanelScript
         {
             return;
         }
-        for (int i = 0; i < Grid_Items.transform.childCount; i++)
+        for (int i = Grid_Items.transform.childCount - 1; i >= 0; i--)
         {
             if (Grid_Items.transform.GetChild(i) == null)
             {
                 continue;
             }
-            GameObject.Destroy(Grid_Items.transform.GetChild(i).gameObject);
+            Transform oldChild = Grid_Items.transform.GetChild(i);
+            oldChild.parent = null;
+            GameObject.Destroy(oldChild.gameObject);
         }
 
         items.Clear();
@@ -262,13 +264,15 @@ public class UIRegressPackItemPanelScript
         {
             return;
         }
-        for (int i = 0; i < Grid_Items.transform.childCount; i++)
+        for (int i = Grid_Items.transform.childCount - 1; i >= 0; i--)
         {
             if (Grid_Items.transform.GetChild(i) == null)
             {
                 continue;
             }
-            GameObject.Destroy(Grid_Items.transform.GetChild(i).gameObject);
+            Transform oldChild = Grid_Items.transform.GetChild(i);
+            oldChild.parent = null;
+            GameObject.Destroy(oldChild.gameObject);
         }
 
         if (items != null)
