@@ -64,12 +64,12 @@ public class UIRegressPackItemScript
             for (int n = 0; n < localData.jumpSys.Count; n++)
             {
                 // back flow is not open family
-                if (GameClient.game_client_.backflow_datas_[(byte)localData.id].jumpSys == (int)GameClient.ELimitSystemType.eST_Family && GameClient.game_client_.family_active_ == null)
+                if (localData.jumpSys[n] == GameClient.ELimitSystemType.eST_Family && GameClient.game_client_.family_active_ == null)
                 {
                     PublicDialogSys.GetInstance().ShowFlashDialog("您还没有军团，请先创建军团！");
                     break;
                 }
-                errorTips = PubMethod.ChangeSysCheckOpen((GameClient.ELimitSystemType)GameClient.game_client_.backflow_datas_[(byte)localData.id].jumpSys);
+                errorTips = PubMethod.ChangeSysCheckOpen((GameClient.ELimitSystemType)localData.jumpSys[n]);
 
                 if ( String.IsNullOrEmpty(errorTips) )
                 {
