@@ -44,7 +44,7 @@ public class UIRegressPackSecondButtonScript
     {
         for (int i = 0; i < data.Count; i++)
         {
-            if (data[i].items.Count == 0)
+            if (data[i].items.Count == 0 && GameClient.game_client_.backflow_datas_.ContainsKey((byte)data[i].id))
             {
                 data[i].items = GameClient.game_client_.backflow_datas_[(byte)data[i].id].rewards_;
 
