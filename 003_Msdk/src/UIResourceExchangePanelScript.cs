@@ -165,6 +165,10 @@ public class UIResourceExchangePanelScript
 
     public void hide()
     {
+        if (gameObject == null)
+        {
+            return;
+        }
         gameObject.SetActive(false);
     }
 
