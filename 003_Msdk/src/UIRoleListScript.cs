@@ -197,7 +197,7 @@ public class UIRoleListScript : IEventHandler
             MultiplayerEventData evtData = evt.Para as MultiplayerEventData;
             // Refresh events are ignored while the list is hidden, so a hidden list does not
             // rebuild itself.
-            if (gameObject.activeSelf)
+            if (gameObject != null && gameObject.activeSelf)
             {
                 if (evtData.opreateType == OpreatePlayerEnum.RefreshList)
                 {
