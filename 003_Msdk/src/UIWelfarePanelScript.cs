@@ -109,9 +109,12 @@ public class UIWelfarePanelScript {
             return;
         }
 
-        for (int i = 0; i < Scroll_Buttons.transform.childCount; ++i)
+        for (int i = Scroll_Buttons.transform.childCount - 1; i >= 0; --i)
         {
-            UnityEngine.Object.Destroy(Scroll_Buttons.transform.GetChild(i).gameObject);
+            Transform child = Scroll_Buttons.transform.GetChild(i);
+            child.gameObject.SetActive(false);
+            child.parent = null;
+            UnityEngine.Object.Destroy(child.gameObject);
         }
 
         if (buttons == null)
@@ -217,6 +220,12 @@ public class UIWelfarePanelScript {
             {
                 continue;
             }
+
+            UIWelfareButtonItemScript item = new UIWelfareButtonItemScript(obj, Scroll_Buttons.gameObject);
+            item.data = list[i];
+            item.redPointshow = WelfareSysManager.getInstance().systemhaveReward((GameClient.ActivityType)list[i].activity_type_);
+            TGCommonFunc.AddBtnMsg(item.gameObject, buttonClick, UIButtonMsg.Trigger.OnClick, AudioType.Button_Click_1);
+            buttons.Add(item);
         }
 
         // Fewer than 7 children disables scrolling.
@@ -288,8 +297,8 @@ public class UIWelfarePanelScript {
             mCompResult1 = 1;
         else
         {
-            long dt1time = WelfareSysManager.getInstance().activitySortMap.ContainsKey(dt1.activity_id_) ? WelfareSysManager.getInstance().activitySortMap[dt1.activity_id_].activity_begin_time : 0;
-            long dt2time = WelfareSysManager.getInstance().activitySortMap.ContainsKey(dt2.activity_id_) ? WelfareSysManager.getInstance().activitySortMap[dt2.activity_id_].activity_begin_time : 0;
+            long dt1time = WelfareSysManager.getInstance().activitySortMap != null && WelfareSysManager.getInstance().activitySortMap.ContainsKey(dt1.activity_id_) ? WelfareSysManager.getInstance().activitySortMap[dt1.activity_id_].activity_begin_time : 0;
+            long dt2time = WelfareSysManager.getInstance().activitySortMap != null && WelfareSysManager.getInstance().activitySortMap.ContainsKey(dt2.activity_id_) ? WelfareSysManager.getInstance().activitySortMap[dt2.activity_id_].activity_begin_time : 0;
             mCompResult1 = -(dt1time.CompareTo(dt2time));
             if (mCompResult1 == 0)
             {
