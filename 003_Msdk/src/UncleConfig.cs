@@ -79,8 +79,8 @@ public static class UncleConfig
                 }
                 else
                 {
-                    string n = ((string)kv.Value).Split('_')[0];
-                    string s = ((string)kv.Value).Split('_')[1];
+                    string n = ((string)kv.Value).Substring(0, ((string)kv.Value).LastIndexOf('_'));
+                    string s = ((string)kv.Value).Substring(((string)kv.Value).LastIndexOf('_') + 1);
                     recentAchievement.finished.Add(kv.Key, new KeyValuePair<string, int>(n, Convert.ToInt32(s)));
                 }
             }
