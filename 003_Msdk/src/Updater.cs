@@ -18,6 +18,7 @@ public class Updater : IDisposable
     private int totalUnCompressed;
     private int curProgress;
     private Thread expand;
+    private bool expandFailed;
     private int pkgResVersion;
     private Dictionary<int, float> progressDic = new Dictionary<int, float>();
     // Variable need
@@ -308,12 +309,21 @@ public class Updater : IDisposable
         {
             
             string file = waitUncompressFiles[0];
+            expandFailed = false;
             expand = new Thread(() =>
             {
-                importer.ExpandPackage(file, UncleConfig.persistentDataPath + "/Bundle/Android/", null);
-                File.Delete(file);
-                waitUncompressFiles.Remove(file);
-                totalUnCompressed++;
+                try
+                {
+                    importer.ExpandPackage(file, UncleConfig.persistentDataPath + "/Bundle/Android/", null);
+                    File.Delete(file);
+                    waitUncompressFiles.Remove(file);
+                    totalUnCompressed++;
+                }
+                catch (Exception e)
+                {
+                    Debug.Log(e.Message);
+                    expandFailed = true;
+                }
             });
             expand.Start();
             Singleton<Coroutiner>.Instance.StartCoroutine(IsThreadEnd(), null);
@@ -333,6 +343,12 @@ public class Updater : IDisposable
         }
         expand.Abort();
         expand = null;
+        if (expandFailed)
+        {
+            m_error = ErrorType.LoadPkgInfoFileFail;
+            UpdateFail(m_error);
+            yield break;
+        }
         DoUncompressPKG();
     }
 
