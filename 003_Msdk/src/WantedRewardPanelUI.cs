@@ -295,6 +295,11 @@ public class WantedRewardPanelUI
 			// New rows are appended to wantedRewardList after any existing ones.
 			for(int i = 0;i < itemDatas.Count;i ++)
 			{
+				if(i < wantedRewardList.Count)
+				{
+					wantedRewardList[i].Show(items[i],false,cityID);
+					continue;
+				}
 				UnityEngine.GameObject go = PubMethod.GetInstanceGObyPath("BarbarianbreakoutSys/BoxRewardItem",grid.gameObject);
 				WantedRewardItemUI rewardUI = new WantedRewardItemUI(go, m_CallBack);
 				rewardUI.Show(items[i],false,cityID);
@@ -322,6 +327,7 @@ public class WantedRewardPanelUI
 	
 	private List<RewardPreviewItemData> itemDatas;
 	private List<WantedRewardItemUI> itemUIList;
+	private List<UnityEngine.GameObject> itemUIGoList = new List<UnityEngine.GameObject>();
 	public void ShowBoxRewardUI(List<RewardPreviewItemData> items,int cityId)
 	{
 		cityID = cityId;
@@ -331,8 +337,7 @@ public class WantedRewardPanelUI
 			itemUIList = new List<WantedRewardItemUI>();
 		}
 
-		// Rows are reused only when the counts match exactly. Any other count appends a fresh row
-		// for every item.
+		// Existing rows are reused, missing rows are appended, and rows past items.Count are hidden.
 		if(itemUIList.Count == items.Count)
 		{
 			for(int i=0;i<items.Count;i++)
@@ -344,11 +349,22 @@ public class WantedRewardPanelUI
 		{
 			for(int i=0;i<items.Count;i++)
 			{
+				if(i < itemUIList.Count)
+				{
+					itemUIList[i].Show(items[i],true,cityID);
+					continue;
+				}
 				UnityEngine.GameObject go = PubMethod.GetInstanceGObyPath("BarbarianbreakoutSys/BoxRewardItem", grid.gameObject);
 				WantedRewardItemUI rewardUI =  new WantedRewardItemUI(go, m_CallBack);
 				rewardUI.Show(items[i],true,cityID);
 				itemUIList.Add(rewardUI);
+				itemUIGoList.Add(go);
 			}
+		}
+		for(int i=0;i<itemUIGoList.Count;i++)
+		{
+			if(itemUIGoList[i] != null)
+				itemUIGoList[i].SetActive(i < items.Count);
 		}
 
 		// This has to run after itemDatas is set, because the one-key state is counted from it.
