@@ -320,9 +320,11 @@ public class WishTreeSys : IEventHandler
             return;
         }
         m_isDouble = false;
-        // Throws if GetTreeFxuAction was never called, because there is no null check here as
-        // there is in handleDoWishingTree.
-        m_refreshSeedUi();
+        // Skipped if GetTreeFxuAction was never called, as in handleDoWishingTree.
+        if (m_refreshSeedUi != null)
+        {
+            m_refreshSeedUi();
+        }
         //trigger_type 3 刷新红点
         if (trigger_type == 3 
             || trigger_type == 2)
@@ -330,7 +332,7 @@ public class WishTreeSys : IEventHandler
             string cmdStr = "requestFriendWishStat ";
             EldaRaCore.HandleGMCmd(cmdStr);
         }
-        if (trigger_type == 1)
+        if (trigger_type == 1 && m_showTreeFxu != null)
         {
             m_showTreeFxu();
         }
