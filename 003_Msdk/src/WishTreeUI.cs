@@ -329,16 +329,15 @@ public class WishTreeUI
 
     void SetCountDownWish()
     {
-        // Returns before killing the old timer, so a timer from an earlier refresh keeps running
-        // when the new value is 0 or less.
-        if (m_WishDownNum <= 0)
-        {
-            return;
-        }
+        // Kills any timer from an earlier refresh first, then returns when the new value is 0 or less.
         if (m_WishDownId != -1)
         {
             TimerHelper.KillTimer(m_WishDownId);
             m_WishDownId = -1;
+        }
+        if (m_WishDownNum <= 0)
+        {
+            return;
         }
 
         m_WishDownId = TimerHelper.SetRepeatTimer(CountDownWishFunc, 1.0f);
@@ -352,8 +351,11 @@ public class WishTreeUI
         {
             TimerHelper.KillTimer(m_WishDownId);
             m_WishDownId = -1;
-            m_myWishBtnBg.spriteName = "button1";
-            m_myWishBtnDes.text = "[f5f5f5]许 愿[-]";
+            if (!(m_isGetReward == 1 || m_isGetReward == 2))
+            {
+                m_myWishBtnBg.spriteName = "button1";
+                m_myWishBtnDes.text = "[f5f5f5]许 愿[-]";
+            }
         }
     }
 
