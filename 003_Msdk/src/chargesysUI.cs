@@ -388,11 +388,14 @@ public class ChargesysUI
                 m_spriteLable_Next.gameObject.SetActive(false);
                 m_nextBtn.SetActive(false);
             }
-            // Destroy is deferred until the end of the frame, so childCount is stable while this
-            // loop runs. The old rows still exist when Reposition is called below, though.
-            for (int i = 0; i < Grid.transform.childCount; i++)
+            // Destroy is deferred until the end of the frame, so the old rows are hidden and
+            // detached first; Reposition below then lays out only the new rows.
+            for (int i = Grid.transform.childCount - 1; i >= 0; i--)
             {
-                UnityEngine.Object.Destroy(Grid.transform.GetChild(i).gameObject);
+                GameObject oldRow = Grid.transform.GetChild(i).gameObject;
+                oldRow.SetActive(false);
+                oldRow.transform.parent = null;
+                UnityEngine.Object.Destroy(oldRow);
             }
             int j = 0;
             for (int i = 0; i < list.Count; i++)
