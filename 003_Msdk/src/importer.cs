@@ -10,6 +10,7 @@ public class importer
 	/// </summary>
 	public delegate void ProgressCallbackDelegate(string filename, int cur, int total); 
 	public const string PACKDLLNAME = "zalsazo_pack_lib";
+	private static ProgressCallbackDelegate s_progressCB;
 
 	[DllImport(PACKDLLNAME)]
 	public static extern int CreatePackage(IntPtr[] files, int number, string package, string root, int compress);
@@ -122,13 +123,17 @@ public class importer
 	public static int ExpandPackage(string package, string expandPath, ProgressCallbackDelegate progressCB=null)
 	{
 		IntPtr pf = new IntPtr(0);
+		ProgressCallbackDelegate cb = null;
 		if( progressCB!=null ) {
 			// Passes a null pointer when there is no callback. The wrapper delegate is held only
 			// by a local, so it has to stay reachable for as long as native code may call it.
-			pf = Marshal.GetFunctionPointerForDelegate( new ProgressCallbackDelegate(progressCB.Invoke) );
+			cb = new ProgressCallbackDelegate(progressCB.Invoke);
+			pf = Marshal.GetFunctionPointerForDelegate( cb );
 		}
 	
-		return ExpandPackage(package, expandPath, pf);
+		int ret = ExpandPackage(package, expandPath, pf);
+		GC.KeepAlive(cb);
+		return ret;
 	}
 
 	/// <summary>
@@ -140,11 +145,15 @@ public class importer
 	public static int ApplyPatchToPackage(string patch, string package, ProgressCallbackDelegate progressCB=null)
 	{
 		IntPtr pf = new IntPtr(0);
+		ProgressCallbackDelegate cb = null;
 		if( progressCB!=null ) {
-			pf = Marshal.GetFunctionPointerForDelegate( new ProgressCallbackDelegate(progressCB.Invoke) );
+			cb = new ProgressCallbackDelegate(progressCB.Invoke);
+			pf = Marshal.GetFunctionPointerForDelegate( cb );
 		}
 		
-		return ApplyPatchToPackage(patch, package, pf);        
+		int ret = ApplyPatchToPackage(patch, package, pf);
+		GC.KeepAlive(cb);
+		return ret;
 	}
 
 	/// <summary>
@@ -156,11 +165,15 @@ public class importer
 	public static int ApplyPatchToFile(string patch, string dir, ProgressCallbackDelegate progressCB=null)
 	{
 		IntPtr pf = new IntPtr(0);
+		ProgressCallbackDelegate cb = null;
 		if( progressCB!=null ) {
-			pf = Marshal.GetFunctionPointerForDelegate( new ProgressCallbackDelegate(progressCB.Invoke) );
+			cb = new ProgressCallbackDelegate(progressCB.Invoke);
+			pf = Marshal.GetFunctionPointerForDelegate( cb );
 		}
 	
-		return ApplyPatchToFile(patch, dir, pf);
+		int ret = ApplyPatchToFile(patch, dir, pf);
+		GC.KeepAlive(cb);
+		return ret;
 	}
 	/// <summary>
 	/// 更新一个目录
@@ -172,12 +185,16 @@ public class importer
 	public static int ApplyPatchToFileFromBytes(byte[] data, int dataSize, string dir, ProgressCallbackDelegate progressCB = null)
 	{
 		IntPtr pf = new IntPtr(0);
+		ProgressCallbackDelegate cb = null;
 		if (progressCB != null)
 		{
-			pf = Marshal.GetFunctionPointerForDelegate(new ProgressCallbackDelegate(progressCB.Invoke));
+			cb = new ProgressCallbackDelegate(progressCB.Invoke);
+			pf = Marshal.GetFunctionPointerForDelegate(cb);
 		}
 
-		return ApplyPatchToFileFromBytes(data, dataSize, dir, pf);
+		int ret = ApplyPatchToFileFromBytes(data, dataSize, dir, pf);
+		GC.KeepAlive(cb);
+		return ret;
 	}
 
 
@@ -185,13 +202,16 @@ public class importer
     
     public static void SetProgressCallbackFunc(ProgressCallbackDelegate progressCB) {
 		IntPtr pf = new IntPtr(0);
+		ProgressCallbackDelegate cb = null;
 		if( progressCB!=null ) {
 			// Registers a global callback; the native side keeps the pointer after the call
 			// returns, so the delegate behind it must stay alive for as long as it is used.
-			pf = Marshal.GetFunctionPointerForDelegate( new ProgressCallbackDelegate(progressCB.Invoke) );
+			cb = new ProgressCallbackDelegate(progressCB.Invoke);
+			pf = Marshal.GetFunctionPointerForDelegate( cb );
 		}
 		
 		SetProgressCallbackFunc(pf);
+		s_progressCB = cb;
 	}
 	
 }
