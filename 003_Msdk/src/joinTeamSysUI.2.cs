@@ -210,9 +210,9 @@ public class joinTeamSysUI
                         // 100 matches teams whose scene_id_ is 100 through 109, both ends
                         // included.
                         int SceneMax = data.scenesID + 9;
-                        // This indexes JoinTeamInfoList without the null check used in the branch
-                        // for all activities.
-                        for (int j = 0; j < TeamSysMgr.GetInstance().JoinTeamInfoList.Count; ++j)
+                        // This checks JoinTeamInfoList for null, as the branch for all activities
+                        // does.
+                        for (int j = 0; TeamSysMgr.GetInstance().JoinTeamInfoList != null && j < TeamSysMgr.GetInstance().JoinTeamInfoList.Count; ++j)
                         {
                             // The leader level must lie in MinLevel..MaxLevel, both ends included.
                             // After "all activities" the range is 0..90.
