@@ -626,8 +626,7 @@ public class quickPanelUI
                 normalData.ChangeCount(addNum);
                 GameClient.WeaponTalentAttr tTemp = GameClient.game_client_.getWeaponTalentCell(dowerData.Treepage, dowerData.TreeLine, dowerData.LineCount);
                 int tempAddOrSubtract = isAdd? 1:-1;
-                // The level moves one step per call, even if the change covers several levels'
-                // worth of experience.
+                // The level moves as many steps as the change covers.
                 dowerData.Level += tempAddOrSubtract;
                 if (tTemp!=null)
                 {
@@ -636,6 +635,12 @@ public class quickPanelUI
                         // Overflow carries over: 90/100 plus 30 goes up one level with 20.
                         dowerData.nowValue = dowerData.nowValue + addExpOnce - dowerData.maxValue;
                         dowerData.maxValue = tTemp.m_attr_list[dowerData.Level].m_attr_maxexp;
+                        while (dowerData.Level < 9 && dowerData.nowValue >= dowerData.maxValue)
+                        {
+                            dowerData.nowValue -= dowerData.maxValue;
+                            dowerData.Level++;
+                            dowerData.maxValue = tTemp.m_attr_list[dowerData.Level].m_attr_maxexp;
+                        }
                     }
                     else
                     {
@@ -643,6 +648,12 @@ public class quickPanelUI
                         // Underflow borrows from the lower level: 5 minus 10 becomes that level's
                         // max minus 5.
                         dowerData.nowValue = dowerData.maxValue + (dowerData.nowValue + addExpOnce);
+                        while (dowerData.Level > 0 && dowerData.nowValue < 0)
+                        {
+                            dowerData.Level--;
+                            dowerData.maxValue = tTemp.m_attr_list[dowerData.Level].m_attr_maxexp;
+                            dowerData.nowValue += dowerData.maxValue;
+                        }
                     }
                     if (tTemp.m_attr_oper == 0)
                     {
