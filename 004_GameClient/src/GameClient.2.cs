@@ -180,9 +180,8 @@ public abstract partial class GameClient
             return nMaxTimes;
         }
 
-        // The per-field check only reports true when the global open_flag is false, so while
-        // open_flag is set this stays false and the plain daily cap is returned unchanged.
-        bool bInAddTimes = GetAddTimesActivityState((int)field_data.field_type_);
+        // While the global open_flag is set, any field with its own entry takes the bonus.
+        bool bInAddTimes = m_addTimesData.field_types.ContainsKey((int)field_data.field_type_);
         if (bInAddTimes)
         {
             if (m_addTimesData.field_types[(int)field_data.field_type_].mulitiple_flag_ == 1)
