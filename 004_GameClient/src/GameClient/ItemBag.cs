@@ -150,7 +150,7 @@ public abstract partial class GameClient
                 && gi.item_data_.sitem_data_.item_effect_ != 12 && gi.item_data_.sitem_data_.item_effect_ != 11 && gi.item_data_.sitem_data_.item_effect_ != 26)
                 return false;
             int cur_count = getItemCount(item_sid);
-			return cur_count >= gi.item_data_.sitem_data_.item_effect_param2_ || true;
+			return cur_count >= gi.item_data_.sitem_data_.item_effect_param2_;
         }
     }
 }
