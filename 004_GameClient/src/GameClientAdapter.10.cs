@@ -1309,12 +1309,15 @@ internal partial class GameClientAdapter
 									if (game_client.backflow_datas_by_value_[data.main_type_].ContainsKey(data.second_type_))
 									{
 										// In the nested by-type index, an existing third-type
-										// entry is kept, so a refresh that reuses a type triple
-										// leaves the older object there while backflow_datas_
-										// holds the new one.
+										// entry is replaced, so a refresh that reuses a type triple
+										// stores the same object that backflow_datas_ holds.
 										if (!game_client.backflow_datas_by_value_[data.main_type_][data.second_type_].ContainsKey(data.third_type_))
 										{
 											game_client.backflow_datas_by_value_[data.main_type_][data.second_type_].Add(data.third_type_, data);
+										}
+										else
+										{
+											game_client.backflow_datas_by_value_[data.main_type_][data.second_type_][data.third_type_] = data;
 										}
 									}
 									else
@@ -1458,9 +1461,8 @@ internal partial class GameClientAdapter
 		{
 			// Any read past the end or duplicate key lands here; the message is logged at normal
 			// level and dropped without partial handling beyond what already ran. The exception
-			// text is itself used as the format string, so braces inside it can make Format throw
-			// here.
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString(), new object[0]));
+			// text is logged as it is.
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
 		}
 	}
 }
