@@ -27,7 +27,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, String.Format("{0}", e.ToString()));
         }
     }
 
@@ -44,7 +44,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     #endregion
@@ -72,7 +72,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -102,7 +102,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }    
 
@@ -123,7 +123,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -152,7 +152,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -171,7 +171,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -205,7 +205,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -236,7 +236,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -269,7 +269,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -308,7 +308,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -352,7 +352,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }    
     #endregion
@@ -391,7 +391,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }    
 
@@ -409,7 +409,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -426,7 +426,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -461,7 +461,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -479,7 +479,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -501,7 +501,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -522,7 +522,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -549,7 +549,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -595,7 +595,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
 
     }
@@ -614,7 +614,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -638,7 +638,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -662,7 +662,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -682,7 +682,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -717,7 +717,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -748,7 +748,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -766,7 +766,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -832,7 +832,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -850,7 +850,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -868,7 +868,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -886,7 +886,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -904,7 +904,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -922,7 +922,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -940,7 +940,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -958,7 +958,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -982,7 +982,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1003,7 +1003,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1057,7 +1057,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));            
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());            
         }
     }
 
@@ -1096,7 +1096,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));            
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());            
         }
     }
 
@@ -1124,7 +1124,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     public static void HandleBuyWarSoulSuccessCmd(int local_client_id)
@@ -1140,7 +1140,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1157,7 +1157,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, String.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 }
