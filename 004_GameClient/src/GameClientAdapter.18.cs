@@ -285,7 +285,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -327,7 +327,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -369,7 +369,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -411,7 +411,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -453,7 +453,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -508,7 +508,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -559,7 +559,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -603,7 +603,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     #endregion
@@ -631,7 +631,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -673,7 +673,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -691,7 +691,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -729,7 +729,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -747,7 +747,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -775,7 +775,7 @@ partial class GameClientAdapter
         }
         catch(Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     #endregion
