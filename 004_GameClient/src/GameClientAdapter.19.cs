@@ -91,9 +91,8 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			// The exception text is used as a format string with no arguments; a message
-			// containing braces makes string.Format throw inside the catch block.
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString(), new object[0]));
+			// The exception text is logged as is, so braces in the message are harmless.
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
 		}
 	}
 
