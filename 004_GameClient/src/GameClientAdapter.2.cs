@@ -148,7 +148,7 @@ internal partial class GameClientAdapter
 					}
 					catch (Exception e)
 					{
-						GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+						GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 					}
 				}
 			}
@@ -250,7 +250,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
             result = -1;
         }
         return result;
@@ -258,8 +258,8 @@ internal partial class GameClientAdapter
 
 	private static int LoadFileAgentCmd(string file_name, IntPtr pdata, int data_size)
 	{
-		// data_size is only checked against the 5 MiB cap, not against the file length. The copy
-		// writes bytes.Length bytes into pdata, so the buffer must hold the whole file.
+		// data_size is checked against the 5 MiB cap and against the file length. The copy
+		// writes bytes.Length bytes into pdata, so a file longer than data_size returns -1.
 		bool too_large = data_size > 5242880;
 		int result;
 		if (too_large)
@@ -276,7 +276,7 @@ internal partial class GameClientAdapter
 				{
 					return -1;
 				}
-				bool oversized = bytes.Length > 5242880;
+				bool oversized = bytes.Length > 5242880 || bytes.Length > data_size;
 				if (oversized)
 				{
 					return -1;
@@ -286,7 +286,7 @@ internal partial class GameClientAdapter
 			}
 			catch (Exception e)
 			{
-				GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+				GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 				result = -1;
 			}
 		}
@@ -311,7 +311,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -329,7 +329,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -355,7 +355,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -388,7 +388,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -407,7 +407,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -434,7 +434,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -456,7 +456,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -481,7 +481,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -509,7 +509,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -553,7 +553,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -570,7 +570,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -596,7 +596,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -621,7 +621,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -651,7 +651,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -703,7 +703,7 @@ internal partial class GameClientAdapter
 			}
 			catch (Exception e)
 			{
-				GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+				GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 			}
 		}
 	}
@@ -732,7 +732,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -750,7 +750,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -797,7 +797,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -815,7 +815,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -866,7 +866,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -884,7 +884,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -927,7 +927,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -965,7 +965,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -1002,7 +1002,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -1031,7 +1031,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -1048,7 +1048,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -1065,7 +1065,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+			GameClientAdapter.outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
