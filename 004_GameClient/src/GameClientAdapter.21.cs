@@ -21,7 +21,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   static void handleMineLockTargetRspCmd(int local_client_id, int ret)
@@ -36,7 +36,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   static void handleMineRevengeRspCmd(int local_client_id, int ret, long id)
@@ -51,7 +51,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   /// <summary>
@@ -78,7 +78,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   /// <summary>
@@ -103,7 +103,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   /// <summary>
@@ -129,7 +129,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   static void handleMinePlayerRobedCmd(int local_client_id, Int64 stop_time)
@@ -144,7 +144,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   static void handleMineUpdateFoodCmd(int local_client_id, int ret, int num)
@@ -164,7 +164,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   static void handleUpdateMiningRspCmd(int local_client_id, int ret, IntPtr ptr)
@@ -182,7 +182,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
   /// <summary>
@@ -242,7 +242,7 @@ partial class GameClientAdapter
     }
     catch (Exception exception)
     {
-      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+      outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exception.ToString());
     }
   }
 
