@@ -47,7 +47,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -67,7 +67,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -85,7 +85,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -182,7 +182,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -213,7 +213,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleLearnTeamSkillCmd(int local_client_id, GameClient.SSkillData skill_data)
@@ -228,7 +228,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleEquipTeamSkillCmd(int local_client_id, GameClient.SSkillData skill_data)
@@ -245,7 +245,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     /// <summary>
@@ -278,7 +278,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleUnitSkillBeginCmd(int local_client_id, int unit_id, float pvp_time)
@@ -295,7 +295,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     /// <summary>
@@ -326,7 +326,7 @@ partial class GameClientAdapter
             while (next_count > 0 && next_unit.unit_id_ != unit_id)
             {
                 client.round_units_.RemoveAt(0);
-                next_unit = client.round_units_[0];
+                next_unit = client.round_units_.Count > 0 ? client.round_units_[0] : next_unit;
                 next_count--;
             }
 
@@ -355,7 +355,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     
@@ -388,6 +388,7 @@ partial class GameClientAdapter
                 GameClientUnit unit = client.getGameUnit(game_unit.unit_id_);
                 if (unit == null)
                 {
+                    unit = new GameClientUnit();
                     unit.unit_id_ = game_unit.unit_id_;
                     unit.card_data_ = client.getCardData(game_unit.card_sid_);
                 }
@@ -398,7 +399,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -521,7 +522,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -566,7 +567,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -605,7 +606,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     
@@ -625,7 +626,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     
@@ -676,7 +677,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -697,7 +698,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -718,7 +719,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleAppearaceTicketChangeCmd(int local_client_id, long appearace_ticket_num)
@@ -736,7 +737,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleSetShowAppearaceCmd(int local_client_id, byte show_appearace)
@@ -754,7 +755,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleSkipLoginCmd(int local_client_id)
@@ -772,7 +773,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -792,7 +793,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -811,7 +812,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -829,7 +830,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 
@@ -847,7 +848,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleCreditChangeCmd(int local_client_id, int credit)
@@ -864,7 +865,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleHunShiChangeCmd(int local_client_id, int hunshi)
@@ -881,7 +882,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleRiskCoinChangeCmd(int local_client_id, int risk_coin)
@@ -898,7 +899,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleInspectCoinChangeCmd(int local_client_id, int inspect_coin)
@@ -915,7 +916,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         } 
     }
     static void HandleInspectSeniorCoinChangeCmd(int local_client_id, int inspect_seniorcoin)
@@ -932,7 +933,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandlePvpCoinChangeCmd(int local_client_id, int pvp_coin)
@@ -949,7 +950,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleFamilyPrayCoinChangeCmd(int local_client_id, int pray_coin)
@@ -966,7 +967,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleActPointChangeCmd(int local_client_id, int act_point)
@@ -983,7 +984,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
     static void HandleLotteryTicketChangeCmd(int local_client_id, int ticket1_num, int ticket10_num)
@@ -1004,7 +1005,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), ""));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
 }
