@@ -139,7 +139,7 @@ using System.Reflection.Emit;
             {
                 // Every handler catches all exceptions and logs them as fatal, so no managed
                 // exception leaves the native callback.
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -183,7 +183,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -201,7 +201,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -219,7 +219,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -247,7 +247,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -270,7 +270,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -291,7 +291,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -316,7 +316,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -346,7 +346,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -439,7 +439,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -459,7 +459,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -477,7 +477,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -498,7 +498,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -524,7 +524,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -547,7 +547,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -568,7 +568,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -588,7 +588,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -612,7 +612,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -634,7 +634,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -663,7 +663,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -693,7 +693,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -711,7 +711,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -749,7 +749,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -783,7 +783,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -804,7 +804,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -822,7 +822,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -854,7 +854,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -888,7 +888,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -917,7 +917,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -941,7 +941,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -967,12 +967,12 @@ using System.Reflection.Emit;
                         accept_appearace_inst_id.Add(accept_player_fashion.id_);
                     }
 
-                    if (is_array == 2)
+                    else if (is_array == 2)
                     {
                         accept_suc_appearace_inst_id.Add(accept_player_fashion.id_);
                     }
 
-                    if (is_array == 3)
+                    else if (is_array == 3)
                     {
                         accept_faile_appearace_inst_id.Add(accept_player_fashion.id_);
                     }
@@ -986,7 +986,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1010,7 +1010,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1036,7 +1036,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1063,7 +1063,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1084,7 +1084,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1106,7 +1106,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1128,7 +1128,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1169,7 +1169,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
 
@@ -1201,7 +1201,7 @@ using System.Reflection.Emit;
             }
             catch (System.Exception ex)
             {
-                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, string.Format(ex.ToString(), new object[] { }));
+                outputLog(GameClient.EGameLogLevel.EGameLogLevel_FATAL, ex.ToString());
             }
         }
     }
