@@ -54,7 +54,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -107,8 +107,8 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -191,8 +191,8 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -215,7 +215,7 @@ partial class GameClientAdapter
 			game_client.HandleAddItemCmd(item_id, item_sid, count);
 
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -246,7 +246,7 @@ partial class GameClientAdapter
 				game_client.item_bag_.removeGameItem(item_id);
 			}
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -266,7 +266,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -289,7 +289,7 @@ partial class GameClientAdapter
 			game_client.HandleDelItemCmd(item_id);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -307,7 +307,7 @@ partial class GameClientAdapter
 			game_client.HandleEquipItemCmd(item_sid, card_id, equip_slot);
 		
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -326,7 +326,7 @@ partial class GameClientAdapter
 			game_client.HandleUnequipItemCmd(card_id, equip_slot);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -344,7 +344,7 @@ partial class GameClientAdapter
 			game_client.HandleEquipAllItemsCmd();
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -366,7 +366,7 @@ partial class GameClientAdapter
 			game_client.HandlePlayerExpChangeCmd(exp);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -390,7 +390,7 @@ partial class GameClientAdapter
 			game_client.HandlePlayerLevelUpCmd( old_level,  cur_level,  added_play_point);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -416,7 +416,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -438,7 +438,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #region 奖励延时发送
@@ -465,7 +465,8 @@ partial class GameClientAdapter
                     if (rewards[0].card_exp_.Count > 0)
                     {
                         all_reward.old_level_ = rewards[0].card_exp_[0].old_level_;
-                        all_reward.new_level_ = rewards[rewards.Count - 1].card_exp_[0].new_level_;
+                        if (rewards[rewards.Count - 1].card_exp_.Count > 0)
+                            all_reward.new_level_ = rewards[rewards.Count - 1].card_exp_[0].new_level_;
                     }
                     all_reward.old_play_point_ = rewards[0].old_play_point_;
                     all_reward.new_play_point_ = rewards[rewards.Count - 1].new_play_point_;
@@ -491,7 +492,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
     #endregion
@@ -515,7 +516,7 @@ partial class GameClientAdapter
 			GameClient.player_point_cd_ = GameClient.game_client_.getGlobalVar("GV_PlayerPointGrowUpHz");
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -533,7 +534,7 @@ partial class GameClientAdapter
 			
 			game_client.HandleUpdateBuyPlayPointTimeCmd(point_buy_time);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -553,7 +554,7 @@ partial class GameClientAdapter
 
 			game_client.HandleUpdateBuySkillPointTimeCmd(point_buy_time);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -575,7 +576,7 @@ partial class GameClientAdapter
 			game_client.HandleCardExpPoolCmd(card_exp_pool);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -599,7 +600,7 @@ partial class GameClientAdapter
 			game_client.HandleCardLevelUpCmd(card_id, level);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 
@@ -626,7 +627,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -648,7 +649,7 @@ partial class GameClientAdapter
 			game_client.HandleCardStarCmd(card_id, star_level);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -669,7 +670,7 @@ partial class GameClientAdapter
 			game_client.HandleCardActiveOkCmd(card_sid);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -690,7 +691,7 @@ partial class GameClientAdapter
 			game_client.HandleCardOfficialRankUpCmd(card_id, old_rank, new_rank);
 			
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	#region expedition
@@ -706,7 +707,7 @@ partial class GameClientAdapter
 			game_client.player_.expedition_node_id_ = expedition_node_id;
 			game_client.player_.expedition_pass_times_ = expedition_pass_times;
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void HandleResetExpeditionCmd(int local_client_id)
@@ -719,7 +720,7 @@ partial class GameClientAdapter
 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(@"HandleResetExpeditionCmd"));
 			game_client.HandleResetExpeditionCmd();
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void handleExpeditionSelectInfoCmd(int local_client_id)
@@ -732,7 +733,7 @@ partial class GameClientAdapter
 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(@"handleExpeditionSelectInfoCmd"));
 			game_client.HandleExpeditionSelectInfoCmd();
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void HandleFinishCreateExpeditionCmd(int local_client_id)
@@ -744,7 +745,7 @@ partial class GameClientAdapter
 				return;
 			game_client.HandleFinishCreateExpedition();
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void handleExpeditionAddHpEndCmd(int local_client_id, int card_sid)
@@ -758,7 +759,7 @@ partial class GameClientAdapter
 			game_client.player_.expedition_add_hp_time_++;
 			game_client.handleExpeditionAddHpEnd(card_sid);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void handleExpeditionReviveCardCmd(int local_client_id, int card_sid)
@@ -770,7 +771,7 @@ partial class GameClientAdapter
 				return;
 			game_client.handleExpeditionReviveCard(card_sid);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void handleExpeditionRoundRewardCmd(int local_client_id, int pass_time)
@@ -785,7 +786,7 @@ partial class GameClientAdapter
 			game_client.player_.expedition_pass_times_ = pass_time;
 			game_client.handleExpeditionRoundReward();
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	static void handleExpeditionStarRewardCmd(int local_client_id, byte is_notice ,int count,[MarshalAs(UnmanagedType.LPArray, SizeConst = 10)] 
@@ -805,7 +806,7 @@ partial class GameClientAdapter
 			}
 			game_client.handleExpeditionStarReward(is_notice, star_reward_group);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	#endregion
@@ -831,7 +832,7 @@ partial class GameClientAdapter
 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format("HandleGetSceneChestReard"));
 			game_client.HandleGetSceneChestReward(received_rewards);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	
@@ -857,7 +858,7 @@ partial class GameClientAdapter
 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format("HandleAutoGetFightReward"));
 			game_client.HandleAutoGetFightRewardCmd(received_rewards);
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	#endregion
@@ -922,7 +923,7 @@ partial class GameClientAdapter
 		} 
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 	/// <summary>
@@ -943,7 +944,7 @@ partial class GameClientAdapter
 		} 
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	/// <summary>
@@ -964,7 +965,7 @@ partial class GameClientAdapter
 		} 
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 
@@ -999,7 +1000,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 	}
 	#endregion
@@ -1017,7 +1018,7 @@ partial class GameClientAdapter
 			game_client.HandleEnterShopCmd(is_refresh);
 
 		} catch (Exception e) {
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	/// <summary>
@@ -1057,7 +1058,7 @@ partial class GameClientAdapter
 		} 
 		catch (Exception e) 
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()) );
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString() );
 		}
 	}
 	#endregion
