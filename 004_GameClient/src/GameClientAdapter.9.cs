@@ -46,7 +46,7 @@ internal partial class GameClientAdapter {
         }
         catch (Exception e) {
             // Exceptions are logged, not rethrown, so none escapes back into the native caller.
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -91,7 +91,7 @@ internal partial class GameClientAdapter {
             pGameClient.HandleChallegeEverydayRewardCmd(pStateList);
         }
         catch (Exception e) {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
 
     }
@@ -127,7 +127,7 @@ internal partial class GameClientAdapter {
             pGameClient.HandleRewardsCmd(type, pRewardList);
         }
         catch (Exception e) {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -151,7 +151,7 @@ internal partial class GameClientAdapter {
                 normal_buy_limit, normal_buy_count, vip_buy_limit, vip_buy_count);
         }
         catch (Exception e) {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 } //GameClientAdapter
