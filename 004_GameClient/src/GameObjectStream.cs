@@ -55,7 +55,7 @@ public class GameObjectStream
 		Array.Copy(data_, rd_pos_, array, 0, 8);
 		rd_pos_ += 8;
 		GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
-		IntPtr result = gCHandle.AddrOfPinnedObject();
+		IntPtr result = new IntPtr(BitConverter.ToInt64(array, 0));
 		if (gCHandle.IsAllocated)
 		{
 			gCHandle.Free();
@@ -134,11 +134,11 @@ public class GameObjectStream
 
 	public char getChar()
 	{
-		if (!canRead(1) || 2 > data_.Length - rd_pos_)
+		if (!canRead(1))
 		{
 			return '\0';
 		}
-		char result = BitConverter.ToChar(data_, rd_pos_);
+		char result = (char)data_[rd_pos_];
 		rd_pos_++;
 		return result;
 	}
