@@ -66,11 +66,14 @@ public class SessionConnector
             return;
         }
 
-        // The timeout is checked before ended, so a connect that finishes late still reports a
-        // timeout failure.
-        if ((DateTime.Now - state.starttime).TotalMilliseconds > state.timeout)
+        // The timeout is checked only while no connect outcome is available, so a finished
+        // connect is still reported even when update runs late.
+        if (!(state.ended && state.channel != null) && (DateTime.Now - state.starttime).TotalMilliseconds > state.timeout)
         {
-            state.Abort();
+            if (!state.ended)
+            {
+                state.Abort();
+            }
             failed(string.Format("Connect timeout [{0}]", state.timeout));
             return;
         }
