@@ -157,14 +157,14 @@ public sealed class TcpSession {
     }
 
     /// <summary>
-    /// Connect catches its own exceptions, so the status ends as RE_CONNECT whether or not the
-    /// connection was made.
+    /// Connect catches its own exceptions, so the status ends as whatever Connect set, whether or
+    /// not the connection was made.
     /// </summary>
     public void ReConnect() {
         try {
             m_reconnect_count += 1;
-            Connect(m_strAddress, m_iPort);
             ChangeStatus(SESSION_STATUS.RE_CONNECT);
+            Connect(m_strAddress, m_iPort);
         } catch (System.Exception e) {
             if (m_writeLogFunc != null) {
                 m_writeLogFunc(GameClient.EGameLogLevel.EGameLogLevel_0, e.StackTrace);
@@ -184,9 +184,9 @@ public sealed class TcpSession {
                 }
             }
 
-            // Clears the reconnect delay, so later drops schedule no reconnect until
-            // SetReConnectSecond is called again.
-            m_iReConnectSecond = -1;
+            // Cancels any pending reconnect. The reconnect delay stays as set by
+            // SetReConnectSecond.
+            m_bStartReConnect = false;
             m_cSocket = null;
             ChangeStatus(SESSION_STATUS.CONNECT_EXIT);
 
@@ -298,7 +298,7 @@ public sealed class TcpSession {
         try {
             bool check = m_cSocket != null && sb.WriteIndex - sb.ReadIndex >= 6 && m_cSocket.Connected;
             if (check) {
-                m_cSocket.Send(sb.m_lstBuffer, sb.ReadIndex, sb.WriteIndex, SocketFlags.DontRoute);
+                m_cSocket.Send(sb.m_lstBuffer, sb.ReadIndex, sb.WriteIndex - sb.ReadIndex, SocketFlags.DontRoute);
             }
         } catch (System.Exception e) {
             if (m_writeLogFunc != null) {
@@ -404,7 +404,7 @@ public sealed class TcpSession {
             StreamBuffer sb;
             check = m_cSendQueue.Dequeue(out sb) && m_cSocket != null && sb.WriteIndex - sb.ReadIndex >= 6;
             if (check) {
-                m_cSocket.BeginSend(sb.m_lstBuffer, sb.ReadIndex, sb.WriteIndex, SocketFlags.DontRoute, SendCallBack, m_cSocket);
+                m_cSocket.BeginSend(sb.m_lstBuffer, sb.ReadIndex, sb.WriteIndex - sb.ReadIndex, SocketFlags.DontRoute, SendCallBack, m_cSocket);
             }
         } catch (System.Exception e) {
             if (m_writeLogFunc != null) {
