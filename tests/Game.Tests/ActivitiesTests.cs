@@ -721,7 +721,8 @@ public class ActivitiesTests
 
     // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
     // each card's reward in the draw's order, and asks for nothing; once the wash has turned the
-    // cards over and shuffled them, a card picked draws it.
+    // cards over and shuffled them, a card picked draws it; a second card picked before the core
+    // has answered the first draws nothing more.
     [Fact]
     public void TheLuckyDayShowsTheCoresRewardsOnItsCardsAndDrawsOneAfterTheWash()
     {
@@ -736,6 +737,7 @@ public class ActivitiesTests
 
         Boot.Click("WashBtn", 10);
         Boot.Click("LuckItem3/LuckItem3");
+        Boot.Click("LuckItem5/LuckItem5");
         Assert.Equal(new[] { "getLuckReward 3 " + luckyDay }, Boot.Sent());
     }
 
