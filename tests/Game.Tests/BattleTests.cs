@@ -484,6 +484,20 @@ public class BattleTests : IDisposable
         FightFromThePrepareScreen();
     }
 
+    // The mystery valley with four open scenes, one more than its three card slots, shows a card
+    // for each.
+    [Fact]
+    public void TheMysteryValleyShowsACardForEachOfFourScenes()
+    {
+        for (int scene = 401; scene <= 404; scene++)
+        {
+            CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = scene, sceneName_ = "Relic" + scene, sceneTitle_ = "Relic" });
+            CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = scene, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
+        }
+        FromThePvEList("Mystery valley", 60);
+        Assert.Equal(4, Active("ScenesPanel").GetComponentsInChildren<UILabel>().Count(label => label.text == "点击前往"));
+    }
+
     // The prepare screen's fight goes to the formation, whose start asks the core for the node;
     // the core's field opens the battle.
     void FightFromThePrepareScreen()
