@@ -441,6 +441,14 @@ public class HeroScreensTests
     // A pet the core added (with its table's record), picked in the pet bag: its info opens.
     static EldaRaCore PetInfo(Action coreTables = null)
     {
+        EldaRaCore core = PetBag(coreTables);
+        Boot.Sent();
+        Boot.Click("PetBagItem", 10);
+        return core;
+    }
+
+    static EldaRaCore PetBag(Action coreTables = null)
+    {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
         CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7, be_human_awaken_rank_ = 3, fragment_id_ = 20007 });
@@ -448,8 +456,6 @@ public class HeroScreensTests
         Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = 70, pet_level_ = 4, petName_ = "pet" });
         Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(GameClient.ELimitSystemType.ELST_PET_SYS));
         EngineLoop.RunFrames(30);
-        Boot.Sent();
-        Boot.Click("PetBagItem", 10);
         return core;
     }
 
@@ -502,6 +508,23 @@ public class HeroScreensTests
         EngineLoop.RunFrames(2);
         UICamera.Release();
         Assert.Equal(new[] { "useItem 30055 1 1 70" }, Boot.Sent());
+    }
+
+    // P1: the pet bag pads its list with empty slots up to eight: one pet and seven, then, once the
+    // core activates four more, five pets and three.
+    [Fact]
+    public void P1_ThePetBagPadsItsListToEightSlotsAsPetsAreActivated()
+    {
+        EldaRaCore core = PetBag();
+        Transform list = Boot.Find("Pet_List").transform;
+        Assert.Equal(new[] { 1, 7 }, new[] { "PetBagItem", "PetBagItem_Holder" }.Select(name => list.Cast<Transform>().Count(t => t.name == name && t.gameObject.activeSelf)));
+
+        int[] pids = { 71, 72, 73, 74 };
+        foreach (int pid in pids)
+            Boot.Core<ClientImport.ThandleAddPet>("set_handleAddPet")(core.local_client_id_, new GameClient.SGamePet { pet_sid_ = 7, pet_pid_ = pid, pet_level_ = 1, petName_ = "pet" });
+        Boot.Core<ClientImport.ThandleActivePet>("set_handleActivePet")(core.local_client_id_, pids.Length, pids);
+        EngineLoop.RunFrames(10);
+        Assert.Equal(new[] { 5, 3 }, new[] { "PetBagItem", "PetBagItem_Holder" }.Select(name => list.Cast<Transform>().Count(t => t.name == name && t.gameObject.activeSelf)));
     }
 
     // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
