@@ -438,6 +438,20 @@ public class PvpTests
         Assert.Equal("1", Boot.Find("RewardBoxDialog").transform.Find("RewardsList/RewardItemPrefab/Label_ItemCount").GetComponent<UILabel>().text);
     }
 
+    // The challenger's defence opened from his portrait, closed and opened again: one dialog
+    // stands under the UI camera, not the first one hidden beside the second.
+    [Fact]
+    public void TheArenasDefenceDialogOpenedAgainReplacesTheClosedOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        OpenArena(core);
+        Boot.Click("Btn_Player");
+        Boot.Click("Btn_Close");
+        Boot.Click("Btn_Player");
+        Transform camera = Boot.Find("PlayerFormationInfoDialog").transform.parent;
+        Assert.Equal(1, camera.Cast<Transform>().Count(t => t.name == "PlayerFormationInfoDialog"));
+    }
+
     [Fact]
     public void TheArenasRecordListsTheCoresFights()
     {
