@@ -313,6 +313,21 @@ public class ActivitiesTests
         Assert.Equal("已经选择过了~", Flash());
     }
 
+    // A19: a state with nothing to choose for tomorrow (0) shows the gift without its choice.
+    [Fact]
+    public void TheChooseARewardGiftWithNoChoiceForTomorrowHidesTheChoice()
+    {
+        EldaRaCore core = Lobby();
+        SelectGiveState(core, -1);
+        Boot.Click("SelectRewardGive", 30);
+        SelectGiveState(core, -1);
+        Assert.NotNull(Boot.Find("Container_SelectReward"));
+
+        SelectGiveState(core, 0);
+        Assert.Null(Boot.Find("Container_SelectReward"));
+        Assert.NotNull(Boot.Find("Container_ActivityOver"));
+    }
+
     // The last notice, faded or not.
     static string Flash()
     {
