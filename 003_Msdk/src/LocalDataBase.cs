@@ -17,13 +17,13 @@ public abstract class LocalDataBase
     }
 
     /// <summary>
-    /// float.Parse follows the current culture's decimal separator.
+    /// Parsed with the invariant culture, so the decimal separator is always a period.
     /// </summary>
     protected float getFloat(string str)
     {
         if (!string.IsNullOrEmpty(str))
         {
-            return float.Parse(str);
+            return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
         }
         return 0f;
     }
