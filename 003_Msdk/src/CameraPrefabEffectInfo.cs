@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 摄像机预设效果
@@ -24,13 +25,13 @@ public class CameraPrefabEffectInfo : EffectInfoBase
         {
             string[] strs = resourceName.Split('|');
             m_resourceName = strs[0];
-            float x = float.Parse(strs[1]);
-            float y = float.Parse(strs[2]);
-            float z = float.Parse(strs[3]);
+            float x = float.Parse(strs[1], CultureInfo.InvariantCulture);
+            float y = float.Parse(strs[2], CultureInfo.InvariantCulture);
+            float z = float.Parse(strs[3], CultureInfo.InvariantCulture);
             m_relativePosition = new Vector3(x,y,z);
-            x = float.Parse(strs[4]);
-            y = float.Parse(strs[5]);
-            z = float.Parse(strs[6]);
+            x = float.Parse(strs[4], CultureInfo.InvariantCulture);
+            y = float.Parse(strs[5], CultureInfo.InvariantCulture);
+            z = float.Parse(strs[6], CultureInfo.InvariantCulture);
             m_relativeRotation = new Vector3(x, y, z);
         }
         else
