@@ -1,6 +1,7 @@
 using System;
 
 using UnityEngine;
+using System.Globalization;
 
 [Serializable]
 public class ScaleStateEffectInfo : StateEffectInfoBase {
@@ -25,9 +26,9 @@ public class ScaleStateEffectInfo : StateEffectInfoBase {
 		char[] tmpArr = { '|' };
 		String[] tmpWords = para.Split(tmpArr);
 		
-		float tmpX = float.Parse(tmpWords[1]);
-		float tmpY = float.Parse(tmpWords[2]);
-		float tmpZ = float.Parse(tmpWords[3]);
+		float tmpX = float.Parse(tmpWords[1], CultureInfo.InvariantCulture);
+		float tmpY = float.Parse(tmpWords[2], CultureInfo.InvariantCulture);
+		float tmpZ = float.Parse(tmpWords[3], CultureInfo.InvariantCulture);
 		m_scale = new Vector3(tmpX, tmpY, tmpZ);
 	}
 }
