@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using static TGEnum;
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class FightFieldData : LocalDataBase
@@ -55,7 +56,7 @@ public class FightFieldData : LocalDataBase
             for (int i = 0; i < tmpDesTxts_.Length; i++)
             {
                 string[] desPos = tmpDesTxts_[i].Split('#');
-                Vector3 pos = new Vector3(float.Parse(desPos[0]), float.Parse(desPos[1]), float.Parse(desPos[2]));
+                Vector3 pos = new Vector3(float.Parse(desPos[0], CultureInfo.InvariantCulture), float.Parse(desPos[1], CultureInfo.InvariantCulture), float.Parse(desPos[2], CultureInfo.InvariantCulture));
                 path.SetValue(pos, i);
             }
         }
