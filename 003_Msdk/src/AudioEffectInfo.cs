@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class AudioEffectInfo : EffectInfoBase 
@@ -36,7 +37,7 @@ public class AudioEffectInfo : EffectInfoBase
         }
         // An empty volume field leaves m_volume at 0. On a failed parse TryParse also writes 0
         // before the error is logged.
-        if (!string.IsNullOrEmpty(strs[1]) && !float.TryParse(strs[1], out m_volume))
+        if (!string.IsNullOrEmpty(strs[1]) && !float.TryParse(strs[1], NumberStyles.Float, CultureInfo.InvariantCulture, out m_volume))
         {
             EldaRaCore.LogError("Debug  :strs[1]    " + strs[1]);
         }
