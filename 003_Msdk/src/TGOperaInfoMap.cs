@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 
@@ -32,7 +33,7 @@ public class TGOperaInfoMap : SerializableDictionary<string, TGPrefabOperaInfo>,
                 // A repeated name replaces the earlier entry, so the last row for a name wins.
                 m_prefabOperaInfo[str[0]] = new TGPrefabOperaInfo();
                 float length = 0.0f;
-                if ( float.TryParse(str[1], out length))
+                if ( float.TryParse(str[1], NumberStyles.Float, CultureInfo.InvariantCulture, out length))
                 {
                     m_prefabOperaInfo[str[0]].m_animationLength = length;
                 }
