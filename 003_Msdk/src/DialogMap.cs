@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class DialogMap : SerializableDictionary<string, Dialog>, LocalDataMapBase, ISerializationCallbackReceiver
 {
@@ -58,7 +59,7 @@ public class DialogMap : SerializableDictionary<string, Dialog>, LocalDataMapBas
             bool team = atoms[5] == "0" ? true : false;
             // The "[Enter]" marker in the table becomes a line break.
             string dialog = atoms[6].Replace("[Enter]", "\n");
-            float alpha = float.Parse(atoms[7]);
+            float alpha = float.Parse(atoms[7], CultureInfo.InvariantCulture);
 
             DialogContent content = new DialogContent(actor, name, animation, dialog, (FaceMap.FaceType)face, team, alpha);
             if (dialogTemp.ContainsKey(dialogID))
