@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class CameraHeroBoneEffectInfo : EffectInfoBase 
@@ -44,7 +45,7 @@ public class CameraHeroBoneEffectInfo : EffectInfoBase
             float fov = 0;
             // An empty or bad fov is logged and m_fov stays 0, but the three flags above are still
             // applied.
-            if (strs[3] != string.Empty && float.TryParse(strs[3], out fov))
+            if (strs[3] != string.Empty && float.TryParse(strs[3], NumberStyles.Float, CultureInfo.InvariantCulture, out fov))
             {
                 m_fov = fov;
             }
