@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Base class for state-effect settings; it stores which kind of effect it describes.
@@ -111,14 +112,14 @@ public class PrefabStateEffectInfo : StateEffectInfoBase
         m_prefabName = words[1];
         m_bone = (EffectAttachPoint)System.Enum.Parse(typeof(EffectAttachPoint), words[2]);
         
-        float x = float.Parse(words[3]);
-        float y = float.Parse(words[4]);
-        float z = float.Parse(words[5]);
+        float x = float.Parse(words[3], CultureInfo.InvariantCulture);
+        float y = float.Parse(words[4], CultureInfo.InvariantCulture);
+        float z = float.Parse(words[5], CultureInfo.InvariantCulture);
         m_relativePos = new Vector3(x, y, z);
 
-        x = float.Parse(words[6]);
-        y = float.Parse(words[7]);
-        z = float.Parse(words[8]);
+        x = float.Parse(words[6], CultureInfo.InvariantCulture);
+        y = float.Parse(words[7], CultureInfo.InvariantCulture);
+        z = float.Parse(words[8], CultureInfo.InvariantCulture);
         m_rotation = new  Vector3(x,y,z);
     }
 }
@@ -154,9 +155,9 @@ public class ColorStateEffectInfo : StateEffectInfoBase
 
         m_propertyName = words[1];
 
-        float r = float.Parse(words[2]);
-        float g = float.Parse(words[3]);
-        float b = float.Parse(words[4]);
+        float r = float.Parse(words[2], CultureInfo.InvariantCulture);
+        float g = float.Parse(words[3], CultureInfo.InvariantCulture);
+        float b = float.Parse(words[4], CultureInfo.InvariantCulture);
         m_color = new Color(r, g, b);
 
     }
