@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 [Serializable]
 public class FlyingEffectInfo : EffectInfoBase
@@ -58,15 +59,15 @@ public class FlyingEffectInfo : EffectInfoBase
 						{
 							if (!string.IsNullOrEmpty(array[3]) && !string.IsNullOrEmpty(array[4]) && !string.IsNullOrEmpty(array[5]))
 							{
-								float x = float.Parse(array[3]);
-								float y = float.Parse(array[4]);
-								float z = float.Parse(array[5]);
+								float x = float.Parse(array[3], CultureInfo.InvariantCulture);
+								float y = float.Parse(array[4], CultureInfo.InvariantCulture);
+								float z = float.Parse(array[5], CultureInfo.InvariantCulture);
 								Vector3 sourceRelative = new Vector3(x, y, z);
 								if (!string.IsNullOrEmpty(array[6]) && !string.IsNullOrEmpty(array[7]) && !string.IsNullOrEmpty(array[8]))
 								{
-									x = float.Parse(array[6]);
-									y = float.Parse(array[7]);
-									z = float.Parse(array[8]);
+									x = float.Parse(array[6], CultureInfo.InvariantCulture);
+									y = float.Parse(array[7], CultureInfo.InvariantCulture);
+									z = float.Parse(array[8], CultureInfo.InvariantCulture);
 									Vector3 targetRelative = new Vector3(x, y, z);
 									m_sourceRelative = sourceRelative;
 									m_targetRelative = targetRelative;
@@ -75,8 +76,8 @@ public class FlyingEffectInfo : EffectInfoBase
 									// Stay times need both fields present; otherwise both are 0.
 									if (array.Length > 11)
 									{
-										m_startStayTime = double.Parse(array[10]);
-										m_endStayTime = double.Parse(array[11]);
+										m_startStayTime = double.Parse(array[10], CultureInfo.InvariantCulture);
+										m_endStayTime = double.Parse(array[11], CultureInfo.InvariantCulture);
 									}
 									else
 									{
@@ -204,17 +205,17 @@ public class FlashEffectInfo : EffectInfoBase
 						float result6 = 0f;
 						float result7 = 0f;
 						float result8 = 0f;
-						if (!string.IsNullOrEmpty(array[3]) && float.TryParse(array[3], out result3))
+						if (!string.IsNullOrEmpty(array[3]) && float.TryParse(array[3], NumberStyles.Float, CultureInfo.InvariantCulture, out result3))
 						{
-							if (!string.IsNullOrEmpty(array[4]) && float.TryParse(array[4], out result4))
+							if (!string.IsNullOrEmpty(array[4]) && float.TryParse(array[4], NumberStyles.Float, CultureInfo.InvariantCulture, out result4))
 							{
-								if (!string.IsNullOrEmpty(array[5]) && float.TryParse(array[5], out result5))
+								if (!string.IsNullOrEmpty(array[5]) && float.TryParse(array[5], NumberStyles.Float, CultureInfo.InvariantCulture, out result5))
 								{
-									if (!string.IsNullOrEmpty(array[6]) && float.TryParse(array[6], out result6))
+									if (!string.IsNullOrEmpty(array[6]) && float.TryParse(array[6], NumberStyles.Float, CultureInfo.InvariantCulture, out result6))
 									{
-										if (!string.IsNullOrEmpty(array[7]) && float.TryParse(array[7], out result7))
+										if (!string.IsNullOrEmpty(array[7]) && float.TryParse(array[7], NumberStyles.Float, CultureInfo.InvariantCulture, out result7))
 										{
-											if (!string.IsNullOrEmpty(array[8]) && float.TryParse(array[8], out result8))
+											if (!string.IsNullOrEmpty(array[8]) && float.TryParse(array[8], NumberStyles.Float, CultureInfo.InvariantCulture, out result8))
 											{
 												m_resourceName = array[1];
 												m_bone = (EffectAttachPoint)result;
@@ -335,17 +336,17 @@ public class ContinuousEffectInfo : EffectInfoBase
 						float result7 = 0f;
 						float result8 = 0f;
 						int result9 = 0;
-						if (!string.IsNullOrEmpty(array[3]) && float.TryParse(array[3], out result3))
+						if (!string.IsNullOrEmpty(array[3]) && float.TryParse(array[3], NumberStyles.Float, CultureInfo.InvariantCulture, out result3))
 						{
-							if (!string.IsNullOrEmpty(array[4]) && float.TryParse(array[4], out result4))
+							if (!string.IsNullOrEmpty(array[4]) && float.TryParse(array[4], NumberStyles.Float, CultureInfo.InvariantCulture, out result4))
 							{
-								if (!string.IsNullOrEmpty(array[5]) && float.TryParse(array[5], out result5))
+								if (!string.IsNullOrEmpty(array[5]) && float.TryParse(array[5], NumberStyles.Float, CultureInfo.InvariantCulture, out result5))
 								{
-									if (!string.IsNullOrEmpty(array[6]) && float.TryParse(array[6], out result6))
+									if (!string.IsNullOrEmpty(array[6]) && float.TryParse(array[6], NumberStyles.Float, CultureInfo.InvariantCulture, out result6))
 									{
-										if (!string.IsNullOrEmpty(array[7]) && float.TryParse(array[7], out result7))
+										if (!string.IsNullOrEmpty(array[7]) && float.TryParse(array[7], NumberStyles.Float, CultureInfo.InvariantCulture, out result7))
 										{
-											if (!string.IsNullOrEmpty(array[8]) && float.TryParse(array[8], out result8))
+											if (!string.IsNullOrEmpty(array[8]) && float.TryParse(array[8], NumberStyles.Float, CultureInfo.InvariantCulture, out result8))
 											{
 												if (!string.IsNullOrEmpty(array[9]) && int.TryParse(array[9], out result9))
 												{
