@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class PositionEffectInfo : EffectInfoBase 
@@ -63,17 +64,17 @@ public class PositionEffectInfo : EffectInfoBase
             m_positiveHeroEffect = heroPositive == 1 ? true : false;
             if (int.TryParse(strs[2], out positionIdx))
             {
-                if (float.TryParse(strs[3], out relativePosX))
+                if (float.TryParse(strs[3], NumberStyles.Float, CultureInfo.InvariantCulture, out relativePosX))
                 {
-                    if (float.TryParse(strs[4], out relativePosY))
+                    if (float.TryParse(strs[4], NumberStyles.Float, CultureInfo.InvariantCulture, out relativePosY))
                     {
-                        if (float.TryParse(strs[5], out relativePosZ))
+                        if (float.TryParse(strs[5], NumberStyles.Float, CultureInfo.InvariantCulture, out relativePosZ))
                         {
-                            if (float.TryParse(strs[6], out relativeRotX))
+                            if (float.TryParse(strs[6], NumberStyles.Float, CultureInfo.InvariantCulture, out relativeRotX))
                             {
-                                if (float.TryParse(strs[7], out relativeRotY))
+                                if (float.TryParse(strs[7], NumberStyles.Float, CultureInfo.InvariantCulture, out relativeRotY))
                                 {
-                                    if (float.TryParse(strs[8], out relativeRotZ))
+                                    if (float.TryParse(strs[8], NumberStyles.Float, CultureInfo.InvariantCulture, out relativeRotZ))
                                     {
                                         // Position, offset and rotation are assigned only when all
                                         // of them parse. Otherwise they stay at their defaults
