@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class ColorChangeEffectInfo : EffectInfoBase 
@@ -35,8 +36,8 @@ public class ColorChangeEffectInfo : EffectInfoBase
         string[] strs = para.Split(type);
         // Each colour is written alpha first: fields a|r|g|b, so "1|0.5|0|0" is Color(0.5, 0, 0,
         // 1). The target colour uses fields 4 to 7 in the same order.
-        m_colorFrom = new Color(float.Parse(strs[1]),float.Parse(strs[2]),float.Parse(strs[3]),float.Parse(strs[0]));
-        m_colorTo = new Color(float.Parse(strs[5]), float.Parse(strs[6]), float.Parse(strs[7]), float.Parse(strs[4]));
+        m_colorFrom = new Color(float.Parse(strs[1], CultureInfo.InvariantCulture),float.Parse(strs[2], CultureInfo.InvariantCulture),float.Parse(strs[3], CultureInfo.InvariantCulture),float.Parse(strs[0], CultureInfo.InvariantCulture));
+        m_colorTo = new Color(float.Parse(strs[5], CultureInfo.InvariantCulture), float.Parse(strs[6], CultureInfo.InvariantCulture), float.Parse(strs[7], CultureInfo.InvariantCulture), float.Parse(strs[4], CultureInfo.InvariantCulture));
         // Needs ten fields in all; field 8 is the hero flag ("1" only) and field 9 the property
         // name.
         m_positiveHeroEffect = strs[8] == "1";
