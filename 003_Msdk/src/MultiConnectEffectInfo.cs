@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class MultiConnectEffectInfo : EffectInfoBase
@@ -32,8 +33,8 @@ public class MultiConnectEffectInfo : EffectInfoBase
         m_attackerBone = (EffectAttachPoint)(int.Parse(array[0]));
         m_bone = (EffectAttachPoint)(int.Parse(array[1]));
         m_resourceName = array[2];
-        // float.Parse follows the current culture, so the decimal separator depends on it.
-        m_relativePosition = new Vector3(float.Parse(array[3]), float.Parse(array[4]), float.Parse(array[5]));
+        // Parsed with the invariant culture, so the decimal separator is always a period.
+        m_relativePosition = new Vector3(float.Parse(array[3], CultureInfo.InvariantCulture), float.Parse(array[4], CultureInfo.InvariantCulture), float.Parse(array[5], CultureInfo.InvariantCulture));
     }
 
     /// <summary>
