@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Asset that holds skill effect timings keyed by group name and level. The nested map is used at
@@ -195,9 +196,9 @@ public class TGSkillTypeEventInfoContainer : ScriptableObject,
                         // start time stops the duration and name from being read.
                         if (!string.IsNullOrEmpty(atoms[j * 5 + 2]) && int.TryParse(atoms[j * 5 + 2], out skillType))
                         {
-                            if (!string.IsNullOrEmpty(atoms[j * 5 + 3]) && float.TryParse(atoms[j * 5 + 3], out timeStarted))
+                            if (!string.IsNullOrEmpty(atoms[j * 5 + 3]) && float.TryParse(atoms[j * 5 + 3], NumberStyles.Float, CultureInfo.InvariantCulture, out timeStarted))
                             {
-                                if (!string.IsNullOrEmpty(atoms[j * 5 + 4]) && float.TryParse(atoms[j * 5 + 4], out lastTime))
+                                if (!string.IsNullOrEmpty(atoms[j * 5 + 4]) && float.TryParse(atoms[j * 5 + 4], NumberStyles.Float, CultureInfo.InvariantCulture, out lastTime))
                                 {
                                     // Blanks are stripped from the effect name here. The team
                                     // skill loader reads its name column as it stands.
@@ -907,9 +908,9 @@ public class TGTeamSkillEventContainer : LocalDataMapBase
                     // column, with the name at offset 4.
                     if (!string.IsNullOrEmpty(cellArr[j * 5 + 1]) && (int.TryParse(cellArr[j * 5 + 1], out skillType)))
                     {
-                        if (!string.IsNullOrEmpty(cellArr[j * 5 + 2]) && float.TryParse(cellArr[j * 5 + 2], out timeStarted))
+                        if (!string.IsNullOrEmpty(cellArr[j * 5 + 2]) && float.TryParse(cellArr[j * 5 + 2], NumberStyles.Float, CultureInfo.InvariantCulture, out timeStarted))
                         {
-                            if (!string.IsNullOrEmpty(cellArr[j * 5 + 3]) && float.TryParse(cellArr[j * 5 + 3], out lastTime))
+                            if (!string.IsNullOrEmpty(cellArr[j * 5 + 3]) && float.TryParse(cellArr[j * 5 + 3], NumberStyles.Float, CultureInfo.InvariantCulture, out lastTime))
                             {
                                 // The name is used as written, without removing blanks.
                                 string fx = cellArr[j * 5 + 5];
