@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 
@@ -104,7 +105,7 @@ public class TGPassiveSkillMap : LocalDataMapBase
                 // read as float and widened to double.
                 if (!string.IsNullOrEmpty(fields[0]) && int.TryParse(fields[0], out heroType) &&
                     !string.IsNullOrEmpty(fields[1]) && int.TryParse(fields[1], out skillType) &&
-                    !string.IsNullOrEmpty(fields[2]) && float.TryParse(fields[2], out skillTime))
+                    !string.IsNullOrEmpty(fields[2]) && float.TryParse(fields[2], NumberStyles.Float, CultureInfo.InvariantCulture, out skillTime))
                 {
                     if (!m_passiveInfo.ContainsKey(heroType))
                     {
