@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class ChainEffectInfo : EffectInfoBase 
@@ -76,9 +77,9 @@ public class ChainEffectInfo : EffectInfoBase
         m_attackerBone = (EffectAttachPoint)(int.Parse(strs[0]));
         m_bone = (EffectAttachPoint)(int.Parse(strs[1]));
         m_resourceName = strs[2];
-        m_sectionTime = float.Parse(strs[3]);
+        m_sectionTime = float.Parse(strs[3], CultureInfo.InvariantCulture);
         m_chainType = (ChainType)(int.Parse(strs[4]));
-        m_relativePosition = new Vector3(float.Parse(strs[5]), float.Parse(strs[6]), float.Parse(strs[7]));
+        m_relativePosition = new Vector3(float.Parse(strs[5], CultureInfo.InvariantCulture), float.Parse(strs[6], CultureInfo.InvariantCulture), float.Parse(strs[7], CultureInfo.InvariantCulture));
         // Only the literal "1" sets m_attackerFirst.
         m_attackerFirst = strs[8] == "1";
     }
