@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// One training platform on the main screen, shown as locked, empty, or training a card, and kept
@@ -158,7 +159,7 @@ public class UIPracticedItemScript
 
         if (posTmp != null && posTmp.Length >= 3)
         {
-            Vector3 pos = new Vector3(float.Parse(posTmp[0]), float.Parse(posTmp[1]), float.Parse(posTmp[2]));
+            Vector3 pos = new Vector3(float.Parse(posTmp[0], CultureInfo.InvariantCulture), float.Parse(posTmp[1], CultureInfo.InvariantCulture), float.Parse(posTmp[2], CultureInfo.InvariantCulture));
             followParent.transform.position = pos;
         }
 
