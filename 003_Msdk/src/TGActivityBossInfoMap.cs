@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
+using System.Globalization;
 
 [Serializable]
 public class TGTGActivityBossInfo
@@ -60,17 +61,17 @@ public class TGActivityBossInfoMap : SerializableDictionary<int, TGTGActivityBos
 
             string[] posStr = atoms[4].Split(splitOr);
 
-            float x = float.Parse(posStr[0]);
-            float y = float.Parse(posStr[1]);
-            float z = float.Parse(posStr[2]);
+            float x = float.Parse(posStr[0], CultureInfo.InvariantCulture);
+            float y = float.Parse(posStr[1], CultureInfo.InvariantCulture);
+            float z = float.Parse(posStr[2], CultureInfo.InvariantCulture);
 
             Vector3 pos = new Vector3(x, y, z);
 
             string[] scaleStr = atoms[5].Split(splitOr);
 
-            x = float.Parse(scaleStr[0]);
-            y = float.Parse(scaleStr[1]);
-            z = float.Parse(scaleStr[2]);
+            x = float.Parse(scaleStr[0], CultureInfo.InvariantCulture);
+            y = float.Parse(scaleStr[1], CultureInfo.InvariantCulture);
+            z = float.Parse(scaleStr[2], CultureInfo.InvariantCulture);
 
             Vector3 scale = new Vector3(x, y, z);
 
