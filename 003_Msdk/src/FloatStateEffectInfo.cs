@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 [Serializable]
 public class FloatStateEffectInfo : StateEffectInfoBase {
@@ -30,7 +31,7 @@ public class FloatStateEffectInfo : StateEffectInfoBase {
 		String[] tmpWords = para.Split (tmpArr);
 		
 		m_propertyName = tmpWords [1];
-		float tmpColor = float.Parse (tmpWords [2]);
+		float tmpColor = float.Parse (tmpWords [2], CultureInfo.InvariantCulture);
 		m_color = tmpColor;
 	}
 }
