@@ -1,6 +1,7 @@
 using System;
 
 using UnityEngine;
+using System.Globalization;
 
 [Serializable]
 public class LayerWeightStateEffectInfo : StateEffectInfoBase {
@@ -33,7 +34,7 @@ public class LayerWeightStateEffectInfo : StateEffectInfoBase {
 		: base(TGStateEffectType.LayerWeight) {
 		String[] tmpWords = para.Split('|');
 		
-		m_layerWeight = Mathf.Clamp (float.Parse(tmpWords[1]),0, 1);
+		m_layerWeight = Mathf.Clamp (float.Parse(tmpWords[1], CultureInfo.InvariantCulture),0, 1);
 		m_layerIdx    = tmpWords.Length > 2 ? m_layerIdx = int.Parse (tmpWords [2]) : 0;
 	}
 }
