@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 [System.Serializable]
 public class ScaleEffectInfo : EffectInfoBase 
@@ -32,8 +33,8 @@ public class ScaleEffectInfo : EffectInfoBase
     {
         char[] type = { '|' };
         string[] strs = para.Split(type);
-        m_scaleFrom = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
-        m_scaleTo = new Vector3(float.Parse(strs[3]), float.Parse(strs[4]), float.Parse(strs[5]));
+        m_scaleFrom = new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
+        m_scaleTo = new Vector3(float.Parse(strs[3], CultureInfo.InvariantCulture), float.Parse(strs[4], CultureInfo.InvariantCulture), float.Parse(strs[5], CultureInfo.InvariantCulture));
         m_positiveHeroEffect = strs[6] == "1";
     }
 
