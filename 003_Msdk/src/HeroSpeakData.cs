@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class HeroSpeakData : LocalDataBase
@@ -23,6 +24,6 @@ public class HeroSpeakData : LocalDataBase
         Contents = infos[2];
         // Column 3 is not read. The time comes from column 4, and Parse throws on a malformed
         // cell.
-        Time =  float.Parse(infos[4]);
+        Time =  float.Parse(infos[4], CultureInfo.InvariantCulture);
 	}
 }
