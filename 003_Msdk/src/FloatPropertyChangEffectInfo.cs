@@ -1,3 +1,5 @@
+using System.Globalization;
+
 [System.Serializable]
 public class FloatPropertyChangEffectInfo : EffectInfoBase 
 {
@@ -44,8 +46,8 @@ public class FloatPropertyChangEffectInfo : EffectInfoBase
     {
         char[] type = { '|' };
         string[] strs = para.Split(type);
-        m_valueFrom = float.Parse(strs[0]);
-        m_valueTo = float.Parse(strs[1]);
+        m_valueFrom = float.Parse(strs[0], CultureInfo.InvariantCulture);
+        m_valueTo = float.Parse(strs[1], CultureInfo.InvariantCulture);
 
         // Only the literal "1" counts as true; "true" or " 1" give false.
         m_positiveHeroEffect = strs[2] == "1"?true:false;
