@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 [System.Serializable]
 public class GuideBtnInfoData : LocalDataBase
@@ -25,7 +26,7 @@ public class GuideBtnInfoData : LocalDataBase
 		FindChildName = TGCommonFunc.RemoveBlankChar(cols[2]);
 		ForbidenParentComponent = TGCommonFunc.RemoveBlankChar(cols[3]);
 		ShowType = (GuideToolsShowType)int.Parse(TGCommonFunc.RemoveBlankChar(cols[4]));
-		DelayTime = float.Parse(TGCommonFunc.RemoveBlankChar(cols[5]));
+		DelayTime = float.Parse(TGCommonFunc.RemoveBlankChar(cols[5]), CultureInfo.InvariantCulture);
 		TipsShowType = (GuideBtnTipShow)int.Parse(TGCommonFunc.RemoveBlankChar(cols[6]));
 		TipsShowContent = TGCommonFunc.RemoveBlankChar(cols[7]);
 	}
