@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Builds one TGTeamSkillInfo per table row keyed by column 0; row 0 is a header and is always
@@ -41,7 +42,7 @@ public class TGTeamSkillMap : LocalDataMapBase
                 float time = 0f;
                 // A row whose time length does not parse is logged and dropped entirely rather
                 // than stored with a zero length.
-                if (float.TryParse(st[1], out time))
+                if (float.TryParse(st[1], NumberStyles.Float, CultureInfo.InvariantCulture, out time))
                 {
                     //解析TGTeamSkillCharInfo
                     float x = 0f;
@@ -53,14 +54,14 @@ public class TGTeamSkillMap : LocalDataMapBase
                     int animName = 0;
                     //解析TGTeamCameraInfo
                     string[] cmrInfo = st[2].Split(charSplit);
-                    float fov = float.Parse(cmrInfo[0]);
+                    float fov = float.Parse(cmrInfo[0], CultureInfo.InvariantCulture);
                     // Only the exact text "1" turns the flag on; anything else, including "true",
                     // reads as false.
                     var positiveHero = cmrInfo[1] == "1";
                     TGTeamCameraInfo teamCamera = new TGTeamCameraInfo(fov, positiveHero);
                     //解析TGTeamSceneInfo
                     string[] scnInfo = st[3].Split(charSplit);
-                    TGTeamSceneInfo sceneInfo = new TGTeamSceneInfo(scnInfo[0], float.Parse(scnInfo[1]));
+                    TGTeamSceneInfo sceneInfo = new TGTeamSceneInfo(scnInfo[0], float.Parse(scnInfo[1], CultureInfo.InvariantCulture));
                     List<TGTeamSkillCharInfo> charInfo = new List<TGTeamSkillCharInfo>();
                     for (int j = 4; j < (sKillItemNum + 4); j++)
                     {
@@ -70,15 +71,15 @@ public class TGTeamSkillMap : LocalDataMapBase
                         {
                             string[] tmp = st[j].Split(charSplit);
                             //解析TGTeamSkillCharInfo
-                            if (!float.TryParse(tmp[0], out x))
+                            if (!float.TryParse(tmp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
                             {
                                 EldaRaCore.LogError("Debug  :skillInfos[0] :" + tmp[0]);
                             }
-                            if (!float.TryParse(tmp[1], out y))
+                            if (!float.TryParse(tmp[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                             {
                                 EldaRaCore.LogError("Debug  :skillInfos[1] :" + tmp[1]);
                             }
-                            if (!float.TryParse(tmp[2], out rot))
+                            if (!float.TryParse(tmp[2], NumberStyles.Float, CultureInfo.InvariantCulture, out rot))
                             {
                                 EldaRaCore.LogError("Debug  :skillInfos[2] :" + tmp[2]);
                             }
@@ -92,7 +93,7 @@ public class TGTeamSkillMap : LocalDataMapBase
                                     EldaRaCore.LogError("Debug  :skillInfos[3] :" + tmp[3]);
                                 }
                             }
-                            if (!float.TryParse(tmp[4], out stTime))
+                            if (!float.TryParse(tmp[4], NumberStyles.Float, CultureInfo.InvariantCulture, out stTime))
                             {
                                 EldaRaCore.LogError("Debug  :skillInfos[4] :" + tmp[4]);
                             }
