@@ -205,6 +205,21 @@ public class ShopsTests
         Assert.Contains("getMonthCardRewards 1", Boot.Sent());
     }
 
+    // S5: with both cards from the core, each card shows its price in digits.
+    [Fact]
+    public void S5_TheMonthCardTabShowsBothCardsPrices()
+    {
+        EldaRaCore core = Lobby();
+        Boot.Core<ClientImport.ThandleMonthCardSysInfo>("set_handleMonthCardSysInfo")(core.local_client_id_, (int)ActivityMonthcardSysState.Open, 1);
+        Boot.Core<ClientImport.ThandleMonthCardInfo>("set_handleMonthCardInfo")(core.local_client_id_, 1, 0, 0, 0, 30, 30, 100);
+        Boot.Core<ClientImport.ThandleMonthCardInfo>("set_handleMonthCardInfo")(core.local_client_id_, 2, 0, 0, 0, 128, 30, 400);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.ActivityType_LimitMonthcard);
+        EngineLoop.RunFrames(5);
+        string[] digits = { "Sprite_Left_cost_money_1", "Sprite_Left_cost_money_0", "Sprite_Right_cost_money_2", "Sprite_Right_cost_money_1", "Sprite_Right_cost_money_0" };
+        Assert.Equal(new[] { "yueka_shuzi1_3", "yueka_shuzi1_0", "yueka_shuzi2_1", "yueka_shuzi2_2", "yueka_shuzi2_8" }, digits.Select(name => Boot.Find(name)?.GetComponent<UISprite>().spriteName));
+    }
+
     [Fact]
     public void S6_TheRechargeGiftReadsTheCoresRechargeActivityAndClaimsAnItem()
     {
