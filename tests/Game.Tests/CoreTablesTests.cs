@@ -166,6 +166,21 @@ public class CoreTablesTests
         Assert.Equal(new[] { "equipSmartName 5" }, Boot.Sent());
     }
 
+    // E10: a held title picked and then hidden is only hidden through the core, not equipped.
+    [Fact]
+    public void E10_APickedTitleThatIsThenHiddenIsNotEquipped()
+    {
+        Lobby();
+        CoreHost.putSmartName(new GameClient.SSmartNameData { name_id_ = 5, smart_name_ = "Hero of Changban", name_desc_ = "Speed +5", name_get_desc_ = "Win at Changban" });
+        Boot.Click("Sprite_HeadIcon", 20);
+        Boot.Click("Btn_TitleManager");
+        Boot.Sent();
+        Click("TitleBtn", "TitleBtn");
+        Click("TitleManagerSys", "HideTitle");
+        Click("TitleManagerSys", "Btn_OK");
+        Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
+    }
+
     // F15: the training platforms show from the core's table, locked, with the price that unlocks
     // them; short of the price, the diamond shortage's tip shows; unlocking one goes to the core.
     [Fact]
