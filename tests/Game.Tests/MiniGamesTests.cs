@@ -581,6 +581,21 @@ public class MiniGamesTests : IDisposable
         Assert.DoesNotContain("doWishingTreeReward 0", Sent());
     }
 
+    // N2: the core's next answer for the player's own tree, ripe now (state 1) and its wish no
+    // longer waiting, stops the wish countdown of the answer before: its button stays a harvest.
+    [Fact]
+    public void ARipeOwnTreeKeepsItsHarvestButtonPastAnEarlierWishCountdown()
+    {
+        FarmScene();
+        TapFarmArea(2);
+        var info = Core<ClientImport.ThandleWishingTreeInfo>("set_handleWishingTreeInfo");
+        info(m_core.local_client_id_, 0, 3, 2, 0, 0, 10, 0, 0, (long)GameClient.getDateSec() + 2, 0, new long[20], new long[20]);
+        Frames();
+        info(m_core.local_client_id_, 0, 3, 2, 1, 0, 10, 0, 0, 0, 0, new long[20], new long[20]);
+        Frames(120);
+        Assert.Equal("[f5f5f5]收 获[-]", Find("Button_MyWish").GetComponentByName<UILabel>("Label").text);
+    }
+
     // N3: the farm asks the core for the pond's settings; a tap on the pond opens the fishing
     // screen with the vitality and the costs, a rod refresh the player can pay for asks the core,
     // and the first rod it hands out shows the guide and tells the core it was seen.
