@@ -1179,9 +1179,8 @@ public abstract partial class GameClient
         }
         catch (Exception e)
         {
-            // The exception text is passed as a format string. Braces inside it can make
-            // string.Format throw again, and that throw is not caught here.
-            writeLineLog(EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), ""));
+            // The exception text is logged as it is, so braces inside it are harmless.
+            writeLineLog(EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
 
     }
