@@ -56,7 +56,7 @@ public abstract partial class GameClient {
 			}
 			catch(System.Exception exception) {
 				need_reconnection = true;
-				writeLineLog(EGameLogLevel.EGameLogLevel_0, string.Format(exception.ToString()));
+				writeLineLog(EGameLogLevel.EGameLogLevel_0, exception.ToString());
 			}
 		}
 		// The stream is closed in both branches; only a running client gets a retry, while a
