@@ -120,7 +120,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -145,7 +145,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -198,7 +198,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -247,7 +247,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -270,7 +270,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -296,7 +296,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -337,7 +337,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -356,7 +356,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -381,7 +381,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -408,7 +408,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -447,7 +447,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -465,7 +465,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -494,7 +494,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -515,7 +515,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -532,7 +532,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -552,7 +552,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -587,7 +587,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -610,7 +610,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -628,7 +628,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -647,7 +647,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -662,7 +662,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -722,7 +722,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -755,7 +755,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -776,7 +776,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -797,7 +797,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -825,7 +825,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -851,7 +851,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         
         }	
     }
@@ -877,7 +877,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 
         }
     }
@@ -896,7 +896,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -921,7 +921,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -937,7 +937,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -953,7 +953,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -978,7 +978,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
           
         }
     }
@@ -1007,7 +1007,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1036,7 +1036,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1062,7 +1062,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1106,7 +1106,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -1144,7 +1144,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
