@@ -19,7 +19,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -38,7 +38,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -66,7 +66,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -83,7 +83,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -104,7 +104,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -122,7 +122,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -158,7 +158,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -297,7 +297,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -392,7 +392,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -416,7 +416,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -444,7 +444,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -486,7 +486,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -508,7 +508,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -527,7 +527,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -546,7 +546,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -565,7 +565,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -583,7 +583,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -602,7 +602,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -620,7 +620,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -641,7 +641,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -659,7 +659,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -678,7 +678,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -697,7 +697,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -724,7 +724,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -765,7 +765,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -796,7 +796,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -826,7 +826,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -844,7 +844,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -876,7 +876,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -910,7 +910,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -930,7 +930,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -950,7 +950,7 @@ partial class GameClientAdapter
 		}
 		catch (System.Exception exp)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
 		}
 	}
 
@@ -964,7 +964,7 @@ partial class GameClientAdapter
 		}
 		catch (System.Exception exp)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
 		}
 	}
 
@@ -982,7 +982,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
@@ -1000,7 +1000,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception exp)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(exp.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, exp.ToString());
         }
     }
 
