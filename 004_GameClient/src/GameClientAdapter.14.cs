@@ -40,7 +40,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -122,7 +122,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -139,7 +139,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -180,7 +180,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -195,7 +195,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -210,7 +210,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -226,7 +226,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -242,7 +242,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -258,7 +258,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -282,7 +282,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
 
     }
@@ -300,7 +300,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
@@ -333,7 +333,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion 
@@ -359,7 +359,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -380,7 +380,7 @@ partial class GameClientAdapter
         }
         catch(Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -416,7 +416,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
@@ -438,7 +438,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -459,7 +459,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -476,7 +476,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -513,7 +513,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -590,7 +590,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -624,7 +624,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -660,7 +660,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -678,7 +678,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -713,7 +713,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
@@ -752,7 +752,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -785,7 +785,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -809,7 +809,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -832,7 +832,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -855,7 +855,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -877,7 +877,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -901,7 +901,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -920,7 +920,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
      }
 
@@ -939,7 +939,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -972,7 +972,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -1000,7 +1000,7 @@ partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -1023,7 +1023,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -1051,7 +1051,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -1069,7 +1069,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -1090,7 +1090,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
@@ -1112,7 +1112,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
