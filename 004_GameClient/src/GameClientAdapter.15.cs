@@ -30,7 +30,7 @@ partial class GameClientAdapter
         catch (Exception e)
         {
             // Exceptions must not escape back into native code, so every failure is only logged.
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -54,7 +54,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -68,7 +68,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 };
