@@ -257,7 +257,7 @@ internal partial class GameClientAdapter
 		{
 			// This stops a stale client from staying the context after a failed frame.
 			context_client_ = null;
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 		return true;
 	}
@@ -288,7 +288,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 	private static int GetInt(IntPtr pdata)
@@ -532,7 +532,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -552,7 +552,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -590,7 +590,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -633,7 +633,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -651,7 +651,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -680,7 +680,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -707,7 +707,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -736,7 +736,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -762,7 +762,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -784,7 +784,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -809,7 +809,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -836,7 +836,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -875,7 +875,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -902,7 +902,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 
@@ -938,7 +938,7 @@ internal partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_debug, e.ToString());
 		}
 	}
 }
