@@ -783,7 +783,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -809,7 +809,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
 
@@ -842,7 +842,7 @@ partial class GameClientAdapter
         }
         catch (System.Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(ex.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, ex.ToString());
         }
     }
     #endregion
