@@ -25,7 +25,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -49,7 +49,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -72,7 +72,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -105,7 +105,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -147,7 +147,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -387,7 +387,7 @@ partial class GameClientAdapter
 		}
         catch (Exception e)
 		{
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
 
     }
@@ -417,7 +417,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -495,7 +495,7 @@ partial class GameClientAdapter
         }
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -550,7 +550,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -612,7 +612,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 			return;
 		}
     }
@@ -704,7 +704,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 
@@ -740,7 +740,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
             return;
 		}
 	}
@@ -824,7 +824,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
             return;
         }
     }
@@ -863,7 +863,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
             return;
         }
     }
@@ -920,7 +920,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -1008,7 +1008,7 @@ partial class GameClientAdapter
         }
 		catch (Exception e)
 		{
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -1056,7 +1056,7 @@ partial class GameClientAdapter
 		}
 		catch (Exception e)
 		{
- 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+ 			outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
 		}
     }
 
@@ -1095,7 +1095,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 }
