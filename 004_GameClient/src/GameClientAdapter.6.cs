@@ -43,7 +43,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -111,7 +111,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -149,7 +149,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -176,7 +176,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -202,7 +202,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -228,7 +228,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -255,7 +255,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -311,7 +311,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -335,7 +335,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -386,7 +386,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -439,7 +439,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -481,7 +481,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -526,7 +526,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -551,7 +551,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -576,7 +576,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    static void HandleAddFashionArrayCmd(int client_id)
@@ -597,7 +597,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    static void HandleBuyWingsArrayCmd(int client_id)
@@ -618,7 +618,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -640,7 +640,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -690,7 +690,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -720,7 +720,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    static void HandleFuseAppearaceStoneCmd(int client_id, int fuse_id, int fuse_num, int old_id, int num, int suc)
@@ -740,7 +740,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -782,7 +782,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -823,7 +823,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -875,7 +875,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -900,7 +900,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    static void handleSetWarSoulState(int client_id, int id, byte leader_level_can, byte card_quality_can, byte scene_star_all_num_can, byte card_num_can, byte the_sence_can)
@@ -918,7 +918,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    static void handleAllWarSoulStateClose(int client_id)
@@ -935,7 +935,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -958,7 +958,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -989,7 +989,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1016,7 +1016,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1045,7 +1045,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1070,7 +1070,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1096,7 +1096,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1122,7 +1122,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception ex)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(ex.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, ex.ToString());
         }
     }
    /// <summary>
@@ -1145,7 +1145,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
    /// <summary>
@@ -1167,7 +1167,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, string.Format(e.ToString(), new object[0]));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_0, e.ToString());
         }
     }
 }
