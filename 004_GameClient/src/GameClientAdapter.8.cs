@@ -41,7 +41,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //十次必出初始化
@@ -62,7 +62,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     
@@ -110,7 +110,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     
@@ -129,7 +129,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -176,7 +176,7 @@ partial class GameClientAdapter
 
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //宝箱钥匙集齐
@@ -194,7 +194,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -211,7 +211,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //演武台
@@ -229,7 +229,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -269,7 +269,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -291,7 +291,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -309,7 +309,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -327,7 +327,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -345,7 +345,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -363,7 +363,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //玩家查找
@@ -399,7 +399,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //嘉年华
@@ -417,7 +417,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -437,7 +437,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
     //周一福利
@@ -478,7 +478,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -507,7 +507,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     //节日嘉年华
@@ -525,7 +525,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -545,7 +545,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -563,7 +563,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Error, e.ToString());
         }
     }
 
@@ -586,7 +586,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -606,7 +606,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -624,7 +624,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -642,7 +642,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -660,7 +660,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -678,7 +678,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -701,7 +701,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -723,7 +723,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -745,7 +745,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -768,7 +768,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -790,7 +790,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -811,7 +811,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -829,7 +829,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -847,7 +847,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -886,7 +886,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -915,7 +915,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -937,7 +937,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     private static void HandleSingleOnlineRewardStatusCmd(int client_id, int item_id,
@@ -982,7 +982,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -1043,7 +1043,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     private static void HandleGatherCardRewardCmd(int client_id, int card_id, int result)
@@ -1067,7 +1067,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     private static void handleTimeLimitedLoginStatusCmd(int client_id, int open,
@@ -1117,7 +1117,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -1144,7 +1144,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
     private static void handleFightRankStatusCmd(int client_id, IntPtr data,
@@ -1197,7 +1197,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
@@ -1223,7 +1223,7 @@ partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 }
