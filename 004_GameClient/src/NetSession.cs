@@ -452,7 +452,7 @@ public sealed class NetSession
         {
             shouldDrop = true;
             dropErr = (byte)GameClient.ENetClientCloseReason.CloseReason_IOExcept;
-            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, String.Format(e.ToString()));
+            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, e.ToString());
         }
 
         if (shouldDrop)
@@ -516,7 +516,7 @@ public sealed class NetSession
         }
         catch (Exception e)
         {
-            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, String.Format(e.ToString()));
+            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, e.ToString());
             DropNetwork((byte)GameClient.ENetClientCloseReason.CloseReason_SendMsg);
         }
     }
@@ -570,7 +570,7 @@ public sealed class NetSession
         }
         catch (Exception e)
         {
-            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, String.Format(e.ToString()));
+            Log(GameClient.EGameLogLevel.EGameLogLevel_ERR, e.ToString());
             DropNetwork((byte)GameClient.ENetClientCloseReason.CloseReason_SendMsg);
         }
     }
