@@ -38,4 +38,17 @@ public class GameClientTests
         Assert.Equal(5, item.count_);
         Assert.Equal(new object[] { 7, 301, 5 }, Assert.Single(TestClient.CallsOf(client, "HandleAddItemCmd")));
     }
+
+    [Fact]
+    public void AUnitMissingFromTheTurnOrderStillBeginsItsTurn()
+    {
+        var client = TestClient.Start();
+        client.round_units_.Add(new GameClientUnit { unit_id_ = 5 });
+        var unitBegin = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleUnitBegin>(TestClient.CoreCallback("set_handleUnitBegin"));
+
+        unitBegin(client.local_client_id_, 9);
+
+        Assert.Equal(9, client.round_unit_id_);
+        Assert.Equal(new object[] { 9 }, Assert.Single(TestClient.CallsOf(client, "HandleUnitBeginCmd")));
+    }
 }
