@@ -51,4 +51,30 @@ public class GameClientTests
         Assert.Equal(9, client.round_unit_id_);
         Assert.Equal(new object[] { 9 }, Assert.Single(TestClient.CallsOf(client, "HandleUnitBeginCmd")));
     }
+
+    [Fact]
+    public void TheCoreReadsNoFileLongerThanItsBuffer()
+    {
+        TestClient.Start();
+        var readFile = Marshal.GetDelegateForFunctionPointer<ClientImport.ReadFileAgent>(TestClient.CoreCallback("setReadFileAgent"));
+        string path = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(path, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+        System.IntPtr buffer = Marshal.AllocHGlobal(8);
+        Marshal.Copy(new byte[8], 0, buffer, 8);
+        var read = new byte[8];
+        try
+        {
+            Assert.Equal(-1, readFile(path, buffer, 4));
+            Marshal.Copy(buffer, read, 0, 8);
+            Assert.Equal(new byte[8], read);
+            Assert.Equal(8, readFile(path, buffer, 8));
+            Marshal.Copy(buffer, read, 0, 8);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, read);
+        }
+        finally
+        {
+            Marshal.FreeHGlobal(buffer);
+            System.IO.File.Delete(path);
+        }
+    }
 }
