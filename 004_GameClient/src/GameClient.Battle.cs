@@ -88,7 +88,7 @@ public abstract partial class GameClient
 			byte daily_count = 0;
 			getUserFieldInfo(field.field_id_, ref score, ref daily_count);
 			challenge_count = daily_count;
-			finish_count = add_times_open(field.field_type_) ? GetAddTimesDailyMax(field) : field.daily_count_max_;
+			finish_count = add_times_open(field.field_type_) || (m_addTimesData != null && m_addTimesData.open_flag) ? GetAddTimesDailyMax(field) : field.daily_count_max_;
 			return;
 		}
 	}
