@@ -166,9 +166,9 @@ public class UIRegressPackPanelScript
             allregressPack = new RegressPackItemsDataMap();
 
             finalSortData.Clear();
-            // Keys are looked up from 1 to the dictionary's Count as bytes, so an entry whose key
-            // is above Count is never reached, and a gap in the keys skips a value.
-            for (int n = 1; n <= GameClient.game_client_.backflow_datas_.Count; n++)
+            // Keys are looked up in order over every byte value from 1, so a gap in the keys
+            // does not hide an entry whose key is above Count.
+            for (int n = 1; n <= byte.MaxValue; n++)
             {
                 if (!GameClient.game_client_.backflow_datas_.ContainsKey((byte)n))
                 {
