@@ -179,6 +179,29 @@ public class PvpTests
         Assert.Equal(new[] { "Wu", "Sun", "5000" }, Row(0, "Lable_PlayerName", "Label_Level", "Label_Score"));
     }
 
+    // A board's answer that comes after another tab was chosen is kept for its own board: it is
+    // not shown on the tab chosen since, and its tab shows it without asking again.
+    [Fact]
+    public void ABoardsLateAnswerIsKeptForItsOwnBoardNotTheTabChosenSince()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        Open(GameClient.ELimitSystemType.ELIMITSYSTEM_RANK, "RankingSys");
+        Boot.Click("Btn_Ability");
+        Assert.Contains("getAbilityTop", Boot.Sent());
+        Boot.Click("Btn_Fanily");
+        Assert.Contains("getSortTop 9", Boot.Sent());
+
+        // the heroes' power board (1) answers while the guilds' tab is open
+        var hero = new GameClient.SBillBoardData { sort_index = 1, playerName_ = "Ma", player_level = 40, billboard_prop1_ = 777, billboard_type_ = 1, db_player_id_ = 5 };
+        Boot.Core<ClientImport.ThandleBillBoardTop>("set_handleBillBoardTop")(core.local_client_id_, 1, Pointers(50, Boot.Native(hero)));
+        EngineLoop.RunFrames(5);
+        Assert.False(Boot.Shows("Ma"));
+
+        Boot.Click("Btn_Ability");
+        Assert.DoesNotContain("getAbilityTop", Boot.Sent());
+        Assert.Equal("Ma", Row(0, "Lable_PlayerName")[0]);
+    }
+
     [Fact]
     public void TheConquestSyncsWithTheCoreTakesAJoinAndShowsItsRanking()
     {
