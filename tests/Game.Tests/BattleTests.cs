@@ -331,6 +331,30 @@ public class BattleTests : IDisposable
         Assert.Contains("dungeon_fight_monster 3 2", m_sent);
     }
 
+    // The team dungeon's point lottery: a draw the core grants runs its animation to the end though
+    // the points change meanwhile; then its buttons come back and its prize is shown.
+    [Fact]
+    public void APointLotteryDrawEndsOnItsPrizeThoughThePointsChangeMeanwhile()
+    {
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.PointLottery);
+        Frames(2);
+        Assert.Contains("dungeon_show_lottery", m_sent);
+        var rewards = new List<GameClient.PlayerReward> { new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 100 }, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 7 } };
+        m_core.handleDungeonShowLotteryRsp(2, rewards);
+        Frames(2);
+        Boot.Click("Btn_LotteryOne");
+        Frames(1);
+        Assert.Contains("dungeon_lottery", m_sent);
+
+        m_core.handleDungeonLotteryRsp(2, rewards[1]);
+        Frames(2);
+        Assert.Null(Active("Btn_LotteryOne"));
+        m_core.handleDungeonLotteryCoinChange(0);
+        Frames(900);
+        Assert.NotNull(Active("Btn_LotteryOne"));
+        Assert.Equal("7", Active("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
     // A story dialogue the core opens in a battle: its lines show one by one on the plot panel,
     // and past the last one the battle answers the core.
     [Fact]
