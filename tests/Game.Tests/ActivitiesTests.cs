@@ -313,6 +313,21 @@ public class ActivitiesTests
         Assert.Equal("已经选择过了~", Flash());
     }
 
+    // A19: a state with nothing to choose for tomorrow (0) shows the gift without its choice.
+    [Fact]
+    public void TheChooseARewardGiftWithNoChoiceForTomorrowHidesTheChoice()
+    {
+        EldaRaCore core = Lobby();
+        SelectGiveState(core, -1);
+        Boot.Click("SelectRewardGive", 30);
+        SelectGiveState(core, -1);
+        Assert.NotNull(Boot.Find("Container_SelectReward"));
+
+        SelectGiveState(core, 0);
+        Assert.Null(Boot.Find("Container_SelectReward"));
+        Assert.NotNull(Boot.Find("Container_ActivityOver"));
+    }
+
     // The last notice, faded or not.
     static string Flash()
     {
@@ -721,7 +736,8 @@ public class ActivitiesTests
 
     // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
     // each card's reward in the draw's order, and asks for nothing; once the wash has turned the
-    // cards over and shuffled them, a card picked draws it.
+    // cards over and shuffled them, a card picked draws it; a second card picked before the core
+    // has answered the first draws nothing more.
     [Fact]
     public void TheLuckyDayShowsTheCoresRewardsOnItsCardsAndDrawsOneAfterTheWash()
     {
@@ -736,6 +752,7 @@ public class ActivitiesTests
 
         Boot.Click("WashBtn", 10);
         Boot.Click("LuckItem3/LuckItem3");
+        Boot.Click("LuckItem5/LuckItem5");
         Assert.Equal(new[] { "getLuckReward 3 " + luckyDay }, Boot.Sent());
     }
 

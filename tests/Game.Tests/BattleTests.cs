@@ -331,6 +331,30 @@ public class BattleTests : IDisposable
         Assert.Contains("dungeon_fight_monster 3 2", m_sent);
     }
 
+    // The team dungeon's point lottery: a draw the core grants runs its animation to the end though
+    // the points change meanwhile; then its buttons come back and its prize is shown.
+    [Fact]
+    public void APointLotteryDrawEndsOnItsPrizeThoughThePointsChangeMeanwhile()
+    {
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.PointLottery);
+        Frames(2);
+        Assert.Contains("dungeon_show_lottery", m_sent);
+        var rewards = new List<GameClient.PlayerReward> { new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 100 }, new GameClient.PlayerReward { reward_type_ = 1, reward_count_ = 7 } };
+        m_core.handleDungeonShowLotteryRsp(2, rewards);
+        Frames(2);
+        Boot.Click("Btn_LotteryOne");
+        Frames(1);
+        Assert.Contains("dungeon_lottery", m_sent);
+
+        m_core.handleDungeonLotteryRsp(2, rewards[1]);
+        Frames(2);
+        Assert.Null(Active("Btn_LotteryOne"));
+        m_core.handleDungeonLotteryCoinChange(0);
+        Frames(900);
+        Assert.NotNull(Active("Btn_LotteryOne"));
+        Assert.Equal("7", Active("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
     // A story dialogue the core opens in a battle: its lines show one by one on the plot panel,
     // and past the last one the battle answers the core.
     [Fact]
@@ -482,6 +506,20 @@ public class BattleTests : IDisposable
         Assert.Equal(ESubSys.PREPARE, m_core.CurSubSys);
         m_core.player_.play_point_ = 10;
         FightFromThePrepareScreen();
+    }
+
+    // The mystery valley with four open scenes, one more than its three card slots, shows a card
+    // for each.
+    [Fact]
+    public void TheMysteryValleyShowsACardForEachOfFourScenes()
+    {
+        for (int scene = 401; scene <= 404; scene++)
+        {
+            CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = scene, sceneName_ = "Relic" + scene, sceneTitle_ = "Relic" });
+            CoreHost.putActivtyData(new GameClient.SActivtyData { scene_data_id_ = scene, act_type_ = (int)GameClient.ESkillActType.JiaXu, open_flag_ = 1, adviceDesc_ = "Bring archers*Mind the traps" });
+        }
+        FromThePvEList("Mystery valley", 60);
+        Assert.Equal(4, Active("ScenesPanel").GetComponentsInChildren<UILabel>().Count(label => label.text == "点击前往"));
     }
 
     // The prepare screen's fight goes to the formation, whose start asks the core for the node;

@@ -38,4 +38,43 @@ public class GameClientTests
         Assert.Equal(5, item.count_);
         Assert.Equal(new object[] { 7, 301, 5 }, Assert.Single(TestClient.CallsOf(client, "HandleAddItemCmd")));
     }
+
+    [Fact]
+    public void AUnitMissingFromTheTurnOrderStillBeginsItsTurn()
+    {
+        var client = TestClient.Start();
+        client.round_units_.Add(new GameClientUnit { unit_id_ = 5 });
+        var unitBegin = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleUnitBegin>(TestClient.CoreCallback("set_handleUnitBegin"));
+
+        unitBegin(client.local_client_id_, 9);
+
+        Assert.Equal(9, client.round_unit_id_);
+        Assert.Equal(new object[] { 9 }, Assert.Single(TestClient.CallsOf(client, "HandleUnitBeginCmd")));
+    }
+
+    [Fact]
+    public void TheCoreReadsNoFileLongerThanItsBuffer()
+    {
+        TestClient.Start();
+        var readFile = Marshal.GetDelegateForFunctionPointer<ClientImport.ReadFileAgent>(TestClient.CoreCallback("setReadFileAgent"));
+        string path = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(path, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+        System.IntPtr buffer = Marshal.AllocHGlobal(8);
+        Marshal.Copy(new byte[8], 0, buffer, 8);
+        var read = new byte[8];
+        try
+        {
+            Assert.Equal(-1, readFile(path, buffer, 4));
+            Marshal.Copy(buffer, read, 0, 8);
+            Assert.Equal(new byte[8], read);
+            Assert.Equal(8, readFile(path, buffer, 8));
+            Marshal.Copy(buffer, read, 0, 8);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, read);
+        }
+        finally
+        {
+            Marshal.FreeHGlobal(buffer);
+            System.IO.File.Delete(path);
+        }
+    }
 }
