@@ -221,9 +221,7 @@ public class UIRegressPackItemPanelScript
             {
                 continue;
             }
-            Transform oldChild = Grid_Items.transform.GetChild(i);
-            oldChild.parent = null;
-            GameObject.Destroy(oldChild.gameObject);
+            NGUITools.Destroy(Grid_Items.transform.GetChild(i).gameObject);
         }
 
         items.Clear();
@@ -270,9 +268,7 @@ public class UIRegressPackItemPanelScript
             {
                 continue;
             }
-            Transform oldChild = Grid_Items.transform.GetChild(i);
-            oldChild.parent = null;
-            GameObject.Destroy(oldChild.gameObject);
+            NGUITools.Destroy(Grid_Items.transform.GetChild(i).gameObject);
         }
 
         if (items != null)

@@ -111,10 +111,9 @@ public class UIWelfarePanelScript {
 
         for (int i = Scroll_Buttons.transform.childCount - 1; i >= 0; --i)
         {
-            Transform child = Scroll_Buttons.transform.GetChild(i);
-            child.gameObject.SetActive(false);
-            child.parent = null;
-            UnityEngine.Object.Destroy(child.gameObject);
+            GameObject child = Scroll_Buttons.transform.GetChild(i).gameObject;
+            child.SetActive(false);
+            NGUITools.Destroy(child);
         }
 
         if (buttons == null)

@@ -394,8 +394,7 @@ public class ChargesysUI
             {
                 GameObject oldRow = Grid.transform.GetChild(i).gameObject;
                 oldRow.SetActive(false);
-                oldRow.transform.parent = null;
-                UnityEngine.Object.Destroy(oldRow);
+                NGUITools.Destroy(oldRow);
             }
             int j = 0;
             for (int i = 0; i < list.Count; i++)
