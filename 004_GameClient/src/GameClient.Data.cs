@@ -161,9 +161,9 @@ public abstract partial class GameClient
 	}
 
 	/// <summary>
-	/// Array sizes of the unused delegates in GameClientAdapter.12.cs; the first three are the sizes
-	/// the registered callbacks of the same shape declare (ThandleChallegeInfo, ThandleChallegeLogs,
-	/// ThandleChallegeTop).
+	/// Array sizes of the unused delegates in GameClientAdapter.QuestsChallengeBillboard.cs; the
+	/// first three are the sizes the registered callbacks of the same shape declare
+	/// (ThandleChallegeInfo, ThandleChallegeLogs, ThandleChallegeTop).
 	/// </summary>
 	public static class Data
 	{
