@@ -27,7 +27,7 @@ internal partial class GameClientAdapter
         }
         catch (Exception e)
         {
-            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, String.Format("{0}", e.ToString()));
+            outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, e.ToString());
         }
     }
 
