@@ -32,7 +32,7 @@ public abstract partial class GameClient
 	/// </summary>
 	public int getGlobalRewards(string key_str, out List<PlayerReward> rewards)
 	{
-		IntPtr[] reward_ptrs = new IntPtr[5];
+		IntPtr[] reward_ptrs = new IntPtr[MAX_REWARD];
 		int ret = ClientImport.getGlobalRewards(key_str, reward_ptrs);
 		rewards = readRecords<PlayerReward>(reward_ptrs);
 		return ret;
