@@ -1335,8 +1335,8 @@ public abstract partial class GameClient
 
     public static int getGamePetAllPropsByParam(int local_client_id, int pet_pid, int pet_level, int pet_star, int pet_awaken_rank, out List<DisplayPropInfo> props)
     {
-        int[] prop_indexes = new int[100];
-        double[] prop_values = new double[100];
+        int[] prop_indexes = new int[UNIT_PROP_MAX];
+        double[] prop_values = new double[UNIT_PROP_MAX];
         int count = ClientImport.getGamePetAllPropsByParam(local_client_id, pet_pid, pet_level, pet_star, pet_awaken_rank, prop_indexes, prop_values);
         props = new List<DisplayPropInfo>();
         for (int i = 0; i < count && i < prop_indexes.Length; i++)
