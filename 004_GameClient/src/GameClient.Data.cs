@@ -45,7 +45,7 @@ public abstract partial class GameClient
 	}
 
 	/// <summary>
-	/// The receive buffer's size, the same 10240 * 10 bytes that initNetWork allocates.
+	/// The receive buffer's size, 10240 * 10 bytes: what initNetWork allocates and each read asks for.
 	/// </summary>
 	public static class C
 	{

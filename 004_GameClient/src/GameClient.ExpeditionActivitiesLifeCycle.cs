@@ -1011,7 +1011,7 @@ public abstract partial class GameClient
         next_try_connect_time_ = 0.0;	
 		reconnect_count_ = 0;
 
-        recv_msg_buff_ = new byte[10240*10];
+        recv_msg_buff_ = new byte[C.PACKET_MAX_SIZE];
 		
 		client_connect_ = new TcpClient();
 		ip_str_ = ip_str;
@@ -1042,7 +1042,7 @@ public abstract partial class GameClient
 				NetworkStream theStreamP = client_connect_.GetStream();
 				// Receiving is asynchronous into a 102400-byte buffer (10240*10). begin_read_flag_
 				// tells the reader that recv_result_ is pending.
-				recv_result_ = theStreamP.BeginRead(recv_msg_buff_, 0, 10240*10, null, null);
+				recv_result_ = theStreamP.BeginRead(recv_msg_buff_, 0, C.PACKET_MAX_SIZE, null, null);
 				begin_read_flag_ = true;
 			}
 		}
@@ -1090,7 +1090,7 @@ public abstract partial class GameClient
             // This reuses the buffer allocated in initNetWork. If that first connect failed, the
             // buffer was set to null and BeginRead throws, which the catch treats as a failed
             // reconnect.
-            recv_result_ = theStreamP.BeginRead(recv_msg_buff_, 0, 10240*10, null, null);
+            recv_result_ = theStreamP.BeginRead(recv_msg_buff_, 0, C.PACKET_MAX_SIZE, null, null);
             begin_read_flag_ = true;
             // The counter and timer are cleared only after the read has started. A failure
             // anywhere earlier keeps the count and so moves toward the close threshold.

@@ -47,7 +47,7 @@ public abstract partial class GameClient {
 						// The next read is queued only after a successful handle, so at most one
 						// BeginRead is ever outstanding; the 102400 length assumes recv_msg_buff_
 						// is at least that large.
-						recv_result_ = net_stream.BeginRead(recv_msg_buff_, 0, 102400, null, null);
+						recv_result_ = net_stream.BeginRead(recv_msg_buff_, 0, C.PACKET_MAX_SIZE, null, null);
 						begin_read_flag_ = true;
 					}
 				} else {
