@@ -401,8 +401,8 @@ public abstract partial class GameClient {
 	/// 512 bound, so it relies on the engine count.
 	/// </summary>
 	public List<int> getSpurtGiftDataIds() {
-		int[] datas = new int[512];
-		for(int i = 0; i < 512; ++ i) 
+		int[] datas = new int[TABLE_MAX_NUM];
+		for(int i = 0; i < TABLE_MAX_NUM; ++ i) 
 		     datas[i] = 0;
 		
 		List<int> ids = new List<int>();
