@@ -146,7 +146,7 @@ partial class GameClientAdapter
             // act_point_index values 1001, 1002 and 1003 map to treasure_box_ slots 0, 1 and 2.
             // For example, 1002 gives tips_id 1. Any other index leaves treasure_box_ unchanged,
             // but the rewards are still passed on.
-            int tips_id = act_point_index - 1001;
+            int tips_id = act_point_index - GameClient.ACT_POINT_ID_MAIN;
             if (tips_id >= 0 && tips_id <= 2)
             {
                 // This flag is set before handleActPointReward runs, so that handler already sees
