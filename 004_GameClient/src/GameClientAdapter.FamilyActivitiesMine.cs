@@ -825,7 +825,7 @@ partial class GameClientAdapter
 
             // ptr is read without a zero check, so the native side must always supply a miner
             // here.
-            GameClient.SMineMiner_Pack m_temp = ((GameClient.SMineMiner_Pack)Marshal.PtrToStructure(ptr, typeof(GameClient.SMineMiner_Pack)));
+            GameClient.SMineMiner_Pack miner = ((GameClient.SMineMiner_Pack)Marshal.PtrToStructure(ptr, typeof(GameClient.SMineMiner_Pack)));
 
             List<GameClient.SCardDisplayInfo> rob_card_infos = new List<GameClient.SCardDisplayInfo>();
 
@@ -838,7 +838,7 @@ partial class GameClientAdapter
                 GameClient.SCardDisplayInfo temp = ((GameClient.SCardDisplayInfo)Marshal.PtrToStructure(pcard_infos[i], typeof(GameClient.SCardDisplayInfo)));
                 rob_card_infos.Add(temp);
             }
-            game_clinet.handleMineRobTargetFreshRspCmd(ret, (GameClient.SMineMiner_Pack)m_temp, rob_card_infos);
+            game_clinet.handleMineRobTargetFreshRspCmd(ret, miner, rob_card_infos);
         }
         catch (System.Exception ex)
         {
