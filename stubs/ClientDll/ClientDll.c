@@ -65,38 +65,38 @@ static void keep_texts(char **texts[], int n)
 struct player_reward { unsigned char type; int id; float count; };
 #pragma pack(pop)
 
-int createGameClient(int a) { return a; }
-void *getBuffInfo(int a0, int a1) { return 0; }
-void *getGeneralStory(int a0, int a1) { return 0; }
-void closeGameClient(int a) { }
+int createGameClient(int local_client_id) { return local_client_id; }
+void *getBuffInfo(int local_cleint_id, int uint_id) { return 0; }
+void *getGeneralStory(int local_cleint_id, int scene_type) { return 0; }
+void closeGameClient(int local_client_id) { }
 int loadConfigs(void) { return 0; }
-int doLoadConfig(int a) { return -1; }
-void initGameWork(const char *a0, const char *a1, const char *a2) { }
+int doLoadConfig(int index) { return -1; }
+void initGameWork(const char *rd_path, const char *wr_path, const char *rd_pre_path) { }
 void closeGameWork(void) { }
-void reloadFileDataRes(const char *a0, const char *a1) { }
-void reloadActivityConfigFile(const char *a0, const char *a1) { }
-void startReconnect(int a) { }
-void sendCSConnect(int a) { }
-void saveNativeSaves(int a0, int a1, char **a2, char **a3) { }
-void gameWorkUpdate(int a0, double a1) { }
-int checkResponseProtocol(const char *a) { return 0; }
-void adjustTime(int a) { }
-void beginStopGame(int a0, double a1) { }
-void endStopGame(int a0, double a1) { }
-int handleGameMessage(int a0, unsigned char *a1, int a2) { return 0; }
-int loginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
-int tloginPlayer(int a0, const char *a1, const char *a2, int a3) { return 0; }
-int getRandName(int a0, unsigned char *a1) { return 0; }
+void reloadFileDataRes(const char *rd_path, const char *filename) { }
+void reloadActivityConfigFile(const char *rd_path, const char *filename) { }
+void startReconnect(int local_client_id) { }
+void sendCSConnect(int local_client_id) { }
+void saveNativeSaves(int local_client_id, int count, char **names, char **values) { }
+void gameWorkUpdate(int local_client_id, double absolute_sec) { }
+int checkResponseProtocol(const char *constext_str) { return 0; }
+void adjustTime(int local_client_id) { }
+void beginStopGame(int local_client_id, double m_second) { }
+void endStopGame(int local_client_id, double m_second) { }
+int handleGameMessage(int local_client_id, unsigned char *msg_data, int msg_len) { return 0; }
+int loginPlayer(int local_client_id, const char *account, const char *pwd, int online_flag) { return 0; }
+int tloginPlayer(int local_client_id, const char *account, const char *login_data, int online_flag) { return 0; }
+int getRandName(int sex_type, unsigned char *name_bs) { return 0; }
 /* The text commands handed to handleTextInput are kept, one a line, until a host takes them with
  * takeTextInputs (not part of ClientDll: the host's window on what the game sent). */
 static char text_inputs[65536];
 static size_t text_inputs_len;
-int handleTextInput(int a0, const char *a1)
+int handleTextInput(int local_client_id, const char *pstr)
 {
-    size_t n = strlen(a1);
+    size_t n = strlen(pstr);
     if (text_inputs_len + n + 2 < sizeof text_inputs)
     {
-        memcpy(text_inputs + text_inputs_len, a1, n);
+        memcpy(text_inputs + text_inputs_len, pstr, n);
         text_inputs_len += n;
         text_inputs[text_inputs_len++] = '\n';
         text_inputs[text_inputs_len] = 0;
@@ -111,12 +111,12 @@ const char *takeTextInputs(void)
     text_inputs[0] = 0;
     return taken;
 }
-int isSkipUnitRound(int a0, int a1) { return 0; }
-int getProtocolID(const char *a) { return 0; }
-int encode(unsigned char *a0, int a1, int a2) { return 0; }
-int decode(unsigned char *a0, int a1, int a2) { return 0; }
-int canCastSkill(int a0, int a1, int a2) { return 0; }
-void skillAttack(int a0, int a1, int a2, int a3, unsigned char a4) { }
+int isSkipUnitRound(int local_client_id, int unit_id) { return 0; }
+int getProtocolID(const char *protocol_str) { return 0; }
+int encode(unsigned char *data, int start_index, int data_len) { return 0; }
+int decode(unsigned char *data, int start_index, int data_len) { return 0; }
+int canCastSkill(int local_client_id, int unit_id, int skill_raw_id) { return 0; }
+void skillAttack(int local_client_id, int unit_id, int skill_id, int target_id, unsigned char slot_id) { }
 /* The core's scene table: none is loaded, so it is empty until a host puts a record with
  * putSceneData (not part of ClientDll, as putGlobalVar), kept with copies of its texts; one of the
  * same id replaces it; NULL forgets them all. */
@@ -130,17 +130,17 @@ void putSceneData(const struct scene_data *scene)
     struct scene_data *kept = putRow(scenes, scene_count, scene, id);
     if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->name));
 }
-void *getSceneData(int a) { return findRow(scenes, scene_count, id, a); }
-void *getSceneDataFromName(const char *a)
+void *getSceneData(int scene_sid) { return findRow(scenes, scene_count, id, scene_sid); }
+void *getSceneDataFromName(const char *scene_name)
 {
-    for (int i = 0; i < scene_count; i++) if (scenes[i].name != 0 && strcmp(scenes[i].name, a) == 0) return &scenes[i];
+    for (int i = 0; i < scene_count; i++) if (scenes[i].name != 0 && strcmp(scenes[i].name, scene_name) == 0) return &scenes[i];
     return 0;
 }
-int getSceneNode(const char *a0, void *a1) { return 0; }
-int getUnitProp(int a0, int a1, const char *a2, double *a3) { return 0; }
-void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5);
-void getUserFieldInfo(int a0, int a1, unsigned char *a2, unsigned char *a3) { int open, chest; getUserFieldData(a0, a1, a2, a3, &open, &chest); }
-int getFieldHistoryScore(int a) { return 0; }
+int getSceneNode(const char *scene_name, void *node) { return 0; }
+int getUnitProp(int local_client_id, int unit_id, const char *prop_name, double *prop_val) { return 0; }
+void getUserFieldData(int local_client_id, int field_sid, unsigned char *field_score, unsigned char *daily_count, int *open_flag, int *chest_flag);
+void getUserFieldInfo(int local_client_id, int field_sid, unsigned char *field_score, unsigned char *daily_count) { int open, chest; getUserFieldData(local_client_id, field_sid, field_score, daily_count, &open, &chest); }
+int getFieldHistoryScore(int local_client_id) { return 0; }
 /* The core's field table (each scene's fields by node): none is loaded, so it is empty until a host
  * puts a record with putFightField (not part of ClientDll, as putGlobalVar), kept with copies of its
  * texts; one of the same field id replaces it; NULL forgets them all. A node's field is the one of
@@ -157,13 +157,13 @@ void putFightField(const struct fight_field *field)
     struct fight_field *kept = putRow(fields, field_count, field, field_id);
     if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->name, &kept->res_path, &kept->desc));
 }
-void *getSNodeField(const char *a0, int a1)
+void *getSNodeField(const char *scene_name, int node_id)
 {
-    struct scene_data *scene = getSceneDataFromName(a0);
-    for (int i = 0; scene != 0 && i < field_count; i++) if (fields[i].scene_data_id == scene->id && fields[i].scene_node_id == a1) return &fields[i];
+    struct scene_data *scene = getSceneDataFromName(scene_name);
+    for (int i = 0; scene != 0 && i < field_count; i++) if (fields[i].scene_data_id == scene->id && fields[i].scene_node_id == node_id) return &fields[i];
     return 0;
 }
-void *getSFightField(int a) { return findRow(fields, field_count, field_id, a); }
+void *getSFightField(int field_sid) { return findRow(fields, field_count, field_id, field_sid); }
 /* The barbarian invasion's battles (by their field id: the opponent's name and combat power, its scene
  * and node), as the field table holds a field: none is loaded until a host puts one with putSouthField
  * (not part of ClientDll), kept with copies of its texts; NULL forgets them all. */
@@ -174,8 +174,8 @@ void putSouthField(const struct fight_field *field)
     struct fight_field *kept = putRow(south_fields, south_field_count, field, field_id);
     if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->name, &kept->res_path, &kept->desc));
 }
-void *getSouthField(int a) { return findRow(south_fields, south_field_count, field_id, a); }
-void *getSOfficialRankData(int a0, unsigned char a1) { return 0; }
+void *getSouthField(int field_sid) { return findRow(south_fields, south_field_count, field_id, field_sid); }
+void *getSOfficialRankData(int card_sid, unsigned char official_rank) { return 0; }
 /* The core's rank-up table (by the card and the rank it rises from: the level it needs and its coins):
  * none is loaded until a host puts a row with putOfficialRankUp (not part of ClientDll); NULL forgets them all. */
 struct official_rank_up { int leader_level_limit, cost_coin; };
@@ -187,12 +187,12 @@ void putOfficialRankUp(int card, unsigned char rank, const struct official_rank_
     if (data != 0) row.data = *data;
     putRow(rank_ups, rank_up_count, data != 0 ? &row : 0, key);
 }
-void *getSOfficialRankUp(int a0, unsigned char a1)
+void *getSOfficialRankUp(int card_sid, unsigned char official_rank)
 {
-    struct rank_up *kept = findRow(rank_ups, rank_up_count, key, KEY2(a0, a1));
+    struct rank_up *kept = findRow(rank_ups, rank_up_count, key, KEY2(card_sid, official_rank));
     return kept != 0 ? &kept->data : 0;
 }
-void *getSOfficialRankProp(int a0, unsigned char a1) { return 0; }
+void *getSOfficialRankProp(int card_sid, unsigned char official_rank) { return 0; }
 /* The core's player-level table (each level's play-point cap, experience to the next level, hero
  * level cap and seed cap): none is loaded, so it is empty until a host puts a row with
  * putPlayerExpData (not part of ClientDll, as putGlobalVar); one of the same level replaces it;
@@ -210,9 +210,9 @@ void putPlayerExpData(int level, const struct player_exp_data *data)
     player_exp_levels[i] = level;
     player_exps[i] = *data;
 }
-void *getSPlayerExpData(int a)
+void *getSPlayerExpData(int level)
 {
-    for (int i = 0; i < player_exp_count; i++) if (player_exp_levels[i] == a) return &player_exps[i];
+    for (int i = 0; i < player_exp_count; i++) if (player_exp_levels[i] == level) return &player_exps[i];
     return 0;
 }
 /* The core's hero-level table (each level's experience to the next): none is loaded until a host puts a
@@ -224,13 +224,13 @@ void putCardExpData(int level, const float *next_exp)
     struct card_exp row = { level, next_exp != 0 ? *next_exp : 0 };
     putRow(card_exps, card_exp_count, next_exp != 0 ? &row : 0, level);
 }
-void *getSCardExpData(int a)
+void *getSCardExpData(int level)
 {
-    struct card_exp *kept = findRow(card_exps, card_exp_count, level, a);
+    struct card_exp *kept = findRow(card_exps, card_exp_count, level, level);
     return kept != 0 ? &kept->next_exp : 0;
 }
-int getCardCanLevelUpMaxNum(int a0, int a1) { return 0; }
-void *getDefaultSkill(int a0, int a1) { return 0; }
+int getCardCanLevelUpMaxNum(int local_client_id, int card_sid) { return 0; }
+void *getDefaultSkill(int local_client_id, int unit_id) { return 0; }
 /* The core's skill table (each skill's row by its id, a level of its raw skill): none is loaded until a
  * host puts a row with putSkillData (not part of ClientDll), its texts copied; NULL forgets them all. A
  * skill at level 255 is its own row, at another level its raw skill's row of that level. */
@@ -245,18 +245,18 @@ void putSkillData(const struct skill_data *skill)
     struct skill_data *kept = putRow(skills, skill_count, skill, skill_id);
     if (kept != 0) keep_texts(TEXTS(&kept->skill_res, &kept->skill_name, &kept->skill_icon, &kept->skill_desc, &kept->skill_icon1, &kept->skill_short_desc));
 }
-void *getSSkillData(int a0, unsigned char a1)
+void *getSSkillData(int skill_id, unsigned char level)
 {
-    struct skill_data *skill = findRow(skills, skill_count, skill_id, a0);
-    for (int i = 0; skill != 0 && a1 != 255 && i < skill_count; i++)
-        if (skills[i].skill_raw_id == skill->skill_raw_id && skills[i].skill_show_level == a1) return &skills[i];
-    return a1 == 255 ? skill : 0;
+    struct skill_data *skill = findRow(skills, skill_count, skill_id, skill_id);
+    for (int i = 0; skill != 0 && level != 255 && i < skill_count; i++)
+        if (skills[i].skill_raw_id == skill->skill_raw_id && skills[i].skill_show_level == level) return &skills[i];
+    return level == 255 ? skill : 0;
 }
-int getSSkillMoudleId(int a) { return 0; }
-void *getSSkillDataByRawId(int a0, unsigned char a1) { return 0; }
-void setAddTimesActivityOpenflag(int a0, int a1) { }
-void setAddTimesSubActFlag(int a0, struct fieldInfo a1) { }
-unsigned char isMaxLevelSkill(int a0, int a1, int a2) { return 0; }
+int getSSkillMoudleId(int skill_id) { return 0; }
+void *getSSkillDataByRawId(int skill_raw_id, unsigned char level) { return 0; }
+void setAddTimesActivityOpenflag(int local_client_id, int open_flag) { }
+void setAddTimesSubActFlag(int local_client_id, struct fieldInfo m_filed_info) { }
+unsigned char isMaxLevelSkill(int local_client_id, int card_sid, int skill_slot) { return 0; }
 /* The entry state of a stage (by its scene and node: 0 open, 3 conquered, 5 not reached, as FieldStatus
  * names them), which the core works out from the player's record: 0 until a host puts one with
  * putNodeFieldState (not part of ClientDll); a scene of 0 forgets them all. */
@@ -267,9 +267,9 @@ void putNodeFieldState(int scene, int node, int state)
     struct node_field row = { KEY2(scene, node), state };
     putRow(node_fields, node_field_count, scene != 0 ? &row : 0, key);
 }
-int checkNodeField(int a0, int a1, int a2)
+int checkNodeField(int local_client_id, int scene_id, int node_id)
 {
-    struct node_field *kept = findRow(node_fields, node_field_count, key, KEY2(a1, a2));
+    struct node_field *kept = findRow(node_fields, node_field_count, key, KEY2(scene_id, node_id));
     return kept != 0 ? kept->state : 0;
 }
 /* The core's equipment slots of a hero (the state of the slot and the item it wants): none is
@@ -286,14 +286,14 @@ void putEquipItem(int card, unsigned char slot, int state, unsigned short item)
     if (i == equip_item_count) equip_item_count++;
     equip_items[i].card = card; equip_items[i].slot = slot; equip_items[i].state = state; equip_items[i].item = item;
 }
-int checkEquipItem(int a0, int a1, unsigned char a2, unsigned short *a3)
+int checkEquipItem(int local_client_id, int card_sid, unsigned char equip_slot, unsigned short *item_sid)
 {
     for (int i = 0; i < equip_item_count; i++)
-        if (equip_items[i].card == a1 && equip_items[i].slot == a2) { *a3 = equip_items[i].item; return equip_items[i].state; }
+        if (equip_items[i].card == card_sid && equip_items[i].slot == equip_slot) { *item_sid = equip_items[i].item; return equip_items[i].state; }
     return 0;
 }
-int getEquipItemMaxNum(int a0, int a1, unsigned char a2) { return 0; }
-int getUseExpItemMaxNum(int a0, int a1, int a2) { return 0; }
+int getEquipItemMaxNum(int local_client_id, int card_sid, unsigned char equip_slot) { return 0; }
+int getUseExpItemMaxNum(int local_client_id, int card_sid, int item_sid) { return 0; }
 /* The core's star table (fragments and coins to the next star, from star 0: a hero's recruitment): no
  * row is loaded until a host puts one with putCardStarData (not part of ClientDll); a star of 255
  * forgets them all. */
@@ -305,10 +305,10 @@ void putCardStarData(unsigned char star, int next_fragment_num, int next_coin)
     if (star >= sizeof card_star_set) return;
     card_stars[star].next_fragment_num = next_fragment_num; card_stars[star].next_coin = next_coin; card_star_set[star] = 1;
 }
-void *getSCardStarData(unsigned char a) { return a < sizeof card_star_set && card_star_set[a] ? &card_stars[a] : 0; }
-int getCardStarStatus(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
-int getCurStarImageNum(int a) { return 0; }
-void *getStarImageData(int a0, int a1) { return 0; }
+void *getSCardStarData(unsigned char star_level) { return star_level < sizeof card_star_set && card_star_set[star_level] ? &card_stars[star_level] : 0; }
+int getCardStarStatus(int card_sid, unsigned char cur_star_level, int *next_star_fragment, int *next_star_coin) { return 0; }
+int getCurStarImageNum(int local_client_id) { return 0; }
+void *getStarImageData(int local_client_id, int image_index) { return 0; }
 /* The core's star images (by their guid: what each next star of the player's asks): none is loaded
  * until a host puts one with putStarImageData; NULL forgets them all. */
 #pragma pack(push, 4)
@@ -323,16 +323,16 @@ void putStarImageData(int guid, const struct star_image_data *data)
     struct star_image *kept = putRow(star_images, star_image_count, data != 0 ? &row : 0, guid);
     if (kept != 0) keep_texts(TEXTS(&kept->data.image_name));
 }
-void *getStarImageDataByGuid(int a)
+void *getStarImageDataByGuid(int image_guid)
 {
-    struct star_image *kept = findRow(star_images, star_image_count, guid, a);
+    struct star_image *kept = findRow(star_images, star_image_count, guid, image_guid);
     return kept != 0 ? &kept->data : 0;
 }
-void getStarImageCurProgress(int a0, int *a1, int *a2) { }
-int getCardPropsGrowth(int a0, int a1, double *a2, double *a3, double *a4, double *a5, double *a6) { return 0; }
-int getCardPropsStarGrowth(int a0, int a1, int a2, float *a3, float *a4, float *a5) { return 0; }
-int getCardPropsStarNum(int a0, int a1, int a2, double *a3, double *a4, double *a5) { return 0; }
-int getStarImageAddProps(int a0, int *a1, double *a2) { return 0; }
+void getStarImageCurProgress(int local_client_id, int *curNum, int *totalNum) { }
+int getCardPropsGrowth(int local_client_id, int card_sid, double *hp, double *attack_phy, double *attack_mag, double *defence_phy, double *defence_mag) { return 0; }
+int getCardPropsStarGrowth(int local_client_id, int card_sid, int star, float *command, float *strengh, float *intellect) { return 0; }
+int getCardPropsStarNum(int local_client_id, int card_sid, int star, double *command, double *strengh, double *intellect) { return 0; }
+int getStarImageAddProps(int local_client_id, int *prop_types, double *prop_values) { return 0; }
 /* The player's record of each field (by its id: its stars, its count today, its open state and its chest
  * flag), read by getUserFieldData and getUserFieldInfo: 0 until a host puts one with putUserFieldData
  * (not part of ClientDll); a field of 0 forgets them all. */
@@ -343,12 +343,12 @@ void putUserFieldData(int field, unsigned char score, unsigned char daily_count,
     struct user_field row = { field, score, daily_count, open_flag, chest_flag };
     putRow(user_fields, user_field_count, field != 0 ? &row : 0, field);
 }
-void getUserFieldData(int a0, int a1, unsigned char *a2, unsigned char *a3, int *a4, int *a5)
+void getUserFieldData(int local_client_id, int field_sid, unsigned char *field_score, unsigned char *daily_count, int *open_flag, int *chest_flag)
 {
-    struct user_field *kept = findRow(user_fields, user_field_count, field, a1);
-    if (kept != 0) { *a2 = kept->score; *a3 = kept->daily_count; *a4 = kept->open_flag; *a5 = kept->chest_flag; }
+    struct user_field *kept = findRow(user_fields, user_field_count, field, field_sid);
+    if (kept != 0) { *field_score = kept->score; *daily_count = kept->daily_count; *open_flag = kept->open_flag; *chest_flag = kept->chest_flag; }
 }
-int getChallegeReward(int a0, int a1, int a2, int *a3, int *a4) { return 0; }
+int getChallegeReward(int local_client_id, int self_sort, int target_sort, int *win_grade, int *fail_grade) { return 0; }
 /* The core's item table (by the item's sid): none is loaded until a host puts an item with
  * putItemData, its lists (materials, effects, drop paths) as the host gives them; NULL forgets them all. */
 #pragma pack(push, 4)
@@ -366,37 +366,37 @@ void putItemData(const struct item_data *item)
     if (kept != 0) keep_texts(TEXTS(&kept->item_name, &kept->item_desc, &kept->show_box_tips_desc, &kept->item_other_desc,
         &kept->drop_desc, &kept->item_icon, &kept->item_icon_left, &kept->item_atlas));
 }
-void *getSItemData(unsigned short a) { return findRow(items, item_count, item_sid, a); }
-int getSArmyFormation(int a0, unsigned char a1, int *a2, int *a3) { return 0; }
-int getKindomRelation(int a0, int a1, int a2) { return 0; }
-int getSkillTargets(int a0, int a1, int a2, int *a3, void **a4) { return 0; }
+void *getSItemData(unsigned short item_sid) { return findRow(items, item_count, item_sid, item_sid); }
+int getSArmyFormation(int local_client_id, unsigned char army_formation_id, int *slots, int *sids) { return 0; }
+int getKindomRelation(int local_client_id, int unit_id, int target_id) { return 0; }
+int getSkillTargets(int local_client_id, int unit_id, int skill_id, int *count, void **targets) { return 0; }
 /* The core's unit properties, by their index: those the game's own list numbers (CardInfoSystem.cs:41-58,
  * its notes; speed_, which they leave unnumbered, is not among them), which the game's screens name a
  * property by (GameClient.getPropName, getPropIndex). */
 static const char *const prop_names[] = { "command_", "strengh_", "intellect_", "hp_max_", "attack_[1]", "attack_[2]",
     "defence_[1]", "defence_[2]", "critical_", "anti_critical_", "hit_", "dodge_", "anti_defence_[1]", "anti_defence_[2]",
     "state_hit_", "state_dodge_", "vampire_", [19] = "heal_effect_" };
-int getPropDictionary(int *a0, void **a1)
+int getPropDictionary(int *prop_indexes, void **props)
 {
     int n = 0;
     for (int i = 0; i < (int)(sizeof prop_names / sizeof prop_names[0]); i++)
-        if (prop_names[i] != 0) { a0[n] = i; a1[n++] = (void *)prop_names[i]; }
+        if (prop_names[i] != 0) { prop_indexes[n] = i; props[n++] = (void *)prop_names[i]; }
     return n;
 }
-int getUnitZhanLi(int a0, int a1) { return 0; }
-int getAIZhanLi(int a) { return 0; }
-int getUnitRankZhanLi(int a0, int a1, int a2) { return 0; }
-int getSkillDescParams(int a0, int a1, int a2, int *a3, double *a4) { return 0; }
-int getSkillDescParams2(int a0, int a1, int a2, int *a3, double *a4) { return 0; }
-int getSkillAddOnAppearace(int a0, int a1, int a2) { return 0; }
-int getWarSoulAddOnAppearace(int a) { return 0; }
-int getCardSkills(int a0, int *a1) { return 0; }
-int getFieldUnitProps(int a0, int a1, double *a2, double *a3, double *a4, double *a5) { return 0; }
-int getUnitProps(int a0, int a1, double *a2, double *a3) { return 0; }
-int getUnitInitProps(int a0, int a1, int *a2, double *a3) { return 0; }
-int getUnitRankProp(int a0, int a1, int a2, const char *a3) { return 0; }
-int getFightPointRoundMax(int a) { return 0; }
-int getCardSpeed(int a) { return 0; }
+int getUnitZhanLi(int local_client_id, int card_sid) { return 0; }
+int getAIZhanLi(int card_sid) { return 0; }
+int getUnitRankZhanLi(int local_client_id, int card_sid, int rank) { return 0; }
+int getSkillDescParams(int local_client_id, int card_sid, int skill_id, int *skill_animation, double *show_skill_params) { return 0; }
+int getSkillDescParams2(int card_sid, int lev, int skill_id, int *skill_animation, double *show_skill_params) { return 0; }
+int getSkillAddOnAppearace(int local_client_id, int card_sid, int skill_id) { return 0; }
+int getWarSoulAddOnAppearace(int local_client_id) { return 0; }
+int getCardSkills(int card_sid, int *skills) { return 0; }
+int getFieldUnitProps(int local_client_id, int unit_id, double *base_props, double *diff_props, double *per_props, double *cur_props) { return 0; }
+int getUnitProps(int local_client_id, int card_sid, double *base_props, double *cur_props) { return 0; }
+int getUnitInitProps(int local_client_id, int card_sid, int *nZhanli, double *base_props) { return 0; }
+int getUnitRankProp(int local_client_id, int card_sid, int rnak, const char *prop_name) { return 0; }
+int getFightPointRoundMax(int local_client_id) { return 0; }
+int getCardSpeed(int card_sid) { return 0; }
 /* The core's skill-level costs (by the skill's slot and level: coins and souls to the next): none is
  * loaded until a host puts a row with putSkillLevelData (not part of ClientDll); NULL forgets them all. */
 #pragma pack(push, 4)
@@ -410,13 +410,13 @@ void putSkillLevelData(int slot, unsigned char level, const struct skill_level_d
     if (data != 0) row.data = *data;
     putRow(skill_levels, skill_level_count, data != 0 ? &row : 0, key);
 }
-void *getSSkillLevelData(int a0, unsigned char a1)
+void *getSSkillLevelData(int suit_id, unsigned char level)
 {
-    struct skill_level *kept = findRow(skill_levels, skill_level_count, key, KEY2(a0, a1));
+    struct skill_level *kept = findRow(skill_levels, skill_level_count, key, KEY2(suit_id, level));
     return kept != 0 ? &kept->data : 0;
 }
-void getUserTeamSkills(int a0, void **a1) { }
-void getTeamSkills(int a0, unsigned char a1, void **a2) { }
+void getUserTeamSkills(int local_client_id, void **pteamskills) { }
+void getTeamSkills(int local_client_id, unsigned char army_formation_id, void **pteamskills) { }
 /* The units of the core's fields (by the field's id: 32 places a side, the player's and the other, 0
  * an empty place): none until a host puts a field's with putFieldUnits (not part of ClientDll); a
  * field of 0 forgets them all. */
@@ -428,21 +428,21 @@ void putFieldUnits(int field, const int *own, const int *other)
     if (field != 0) { memcpy(row.own, own, sizeof row.own); memcpy(row.other, other, sizeof row.other); }
     putRow(field_units, field_units_count, field != 0 ? &row : 0, field);
 }
-int getFieldUnits(int a0, int a1, int *a2, int *a3)
+int getFieldUnits(int local_client_id, int field_sid, int *src_units, int *tar_units)
 {
-    struct field_units *kept = findRow(field_units, field_units_count, field, a1);
+    struct field_units *kept = findRow(field_units, field_units_count, field, field_sid);
     if (kept == 0) return 0;
-    memcpy(a2, kept->own, sizeof kept->own);
-    memcpy(a3, kept->other, sizeof kept->other);
+    memcpy(src_units, kept->own, sizeof kept->own);
+    memcpy(tar_units, kept->other, sizeof kept->other);
     return 1;
 }
-int getPvpFieldUnits(int a0, int a1, int *a2, int *a3) { return 0; }
-int getFieldSkills(int a0, int a1, int *a2) { return 0; }
-int getFieldUnitKingdom(int a0, int a1) { return 0; }
-int getFieldBossId(int a0, int *a1, int *a2) { return 0; }
-int getFieldBossSkills(int a0, int a1, int *a2) { return 0; }
-void *getActivityFieldAward(int a) { return 0; }
-int getFightFieldDropItems(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
+int getPvpFieldUnits(int local_client_id, int field_sid, int *src_units, int *tar_units) { return 0; }
+int getFieldSkills(int local_client_id, int field_sid, int *skills) { return 0; }
+int getFieldUnitKingdom(int field_sid, int card_sid) { return 0; }
+int getFieldBossId(int field_sid, int *boss_id, int *stage_num) { return 0; }
+int getFieldBossSkills(int field_sid, int stage, int *skills) { return 0; }
+void *getActivityFieldAward(int field_sid) { return 0; }
+int getFightFieldDropItems(int local_client_id, int field_sid, int *size, int *types, int *ids) { return 0; }
 /* The player's equipped title (its name and texts), which the core learns from the server: none until a
  * host puts one with putEuipSmartName (not part of ClientDll, as putGlobalVar), kept with copies of its
  * texts; NULL forgets it. */
@@ -459,8 +459,8 @@ void putEuipSmartName(const struct smart_name_data *data)
     char **texts[] = { &euip_smart_name.smart_name, &euip_smart_name.name_desc, &euip_smart_name.name_get_desc };
     for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
 }
-void *getEuipSmartName(int a) { return euip_smart_name_set ? &euip_smart_name : 0; }
-unsigned char getSmartNameActiveType(int a0, int a1) { return 0; }
+void *getEuipSmartName(int local_client_id) { return euip_smart_name_set ? &euip_smart_name : 0; }
+unsigned char getSmartNameActiveType(int local_client_id, int name_id) { return 0; }
 /* The player's titles, which the core learns from the server: none until a host puts one with
  * putSmartName (its texts copied); NULL forgets them all. */
 static struct smart_name_data smart_names[50];
@@ -470,9 +470,9 @@ void putSmartName(const struct smart_name_data *title)
     struct smart_name_data *kept = putRow(smart_names, smart_name_count, title, name_id);
     if (kept != 0) keep_texts(TEXTS(&kept->smart_name, &kept->name_desc, &kept->name_get_desc));
 }
-int getSmartNameList(int a0, void **a1) { return list_rows(smart_names, smart_name_count, sizeof smart_names[0], a1); }
-void *getSmartNameData(int a) { return findRow(smart_names, smart_name_count, name_id, a); }
-void *getSQuestData(int a) { return 0; }
+int getSmartNameList(int local_client_id, void **name_list) { return list_rows(smart_names, smart_name_count, sizeof smart_names[0], name_list); }
+void *getSmartNameData(int name_id) { return findRow(smart_names, smart_name_count, name_id, name_id); }
+void *getSQuestData(int quest_sid) { return 0; }
 /* The core's shop goods (by guid), each with its price in its shop (by the shop's type and the
  * item): none is loaded until a host puts one with putShopItemData; NULL forgets them all. */
 struct shop_item { int item_id, item_num, item_type, guid, buy_max_time, mark; };
@@ -484,11 +484,11 @@ void putShopItemData(unsigned char shop_type, const struct shop_item *item, int 
     if (item != 0) row.item = *item;
     putRow(shop_goods, shop_goods_count, item != 0 ? &row : 0, item.guid);
 }
-void *getShopItemData(int a) { return findRow(shop_goods, shop_goods_count, item.guid, a); }
-void getShopItemPrice(unsigned char a0, int a1, int *a2, int *a3)
+void *getShopItemData(int guid) { return findRow(shop_goods, shop_goods_count, item.guid, guid); }
+void getShopItemPrice(unsigned char shop_type, int item_id, int *cost_type, int *price)
 {
     for (int i = 0; i < shop_goods_count; i++)
-        if (shop_goods[i].shop_type == a0 && shop_goods[i].item.item_id == a1) { *a2 = shop_goods[i].cost_type; *a3 = shop_goods[i].price; }
+        if (shop_goods[i].shop_type == shop_type && shop_goods[i].item.item_id == item_id) { *cost_type = shop_goods[i].cost_type; *price = shop_goods[i].price; }
 }
 /* A shop's refresh (by shop type): its cost and currency, and the item that may pay for it instead
  * (how many, its id, its kind): 0 and none until a host puts them with putShopRefreshCost or
@@ -508,26 +508,26 @@ void putShopRefreshSubstitudeItem(int shop_type, const struct shop_substitute_it
     if (item != 0) row.item = *item;
     putRow(shop_substitutes, shop_substitute_count, item != 0 ? &row : 0, shop_type);
 }
-int getShopRefreshCost(int a0, int a1)
+int getShopRefreshCost(int local_client_id, int shop_type)
 {
-    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a1);
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, shop_type);
     return kept != 0 ? kept->cost : 0;
 }
-int getShopRefreshCostType(int a)
+int getShopRefreshCostType(int shop_type)
 {
-    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, a);
+    struct shop_refresh *kept = findRow(shop_refreshes, shop_refresh_count, shop_type, shop_type);
     return kept != 0 ? kept->cost_type : 0;
 }
-void *getShopRefreshSubstitudeItem(int a0, int a1)
+void *getShopRefreshSubstitudeItem(int local_client_id, int shop_type)
 {
-    struct shop_substitute *kept = findRow(shop_substitutes, shop_substitute_count, shop_type, a1);
+    struct shop_substitute *kept = findRow(shop_substitutes, shop_substitute_count, shop_type, shop_type);
     return kept != 0 ? &kept->item : 0;
 }
-int getQuestReward(int a0, int a1, void **a2) { return 0; }
-void *getQuestDesc(int a0, int a1) { return 0; }
-int getRuneSuitIds(int *a) { return 0; }
-void *getRuneSuitData(int a) { return 0; }
-void *getRuneStarData(int a) { return 0; }
+int getQuestReward(int local_client_id, int quest_sid, void **rewards) { return 0; }
+void *getQuestDesc(int local_client_id, int quest_sid) { return 0; }
+int getRuneSuitIds(int *suit_ids) { return 0; }
+void *getRuneSuitData(int suit_id) { return 0; }
+void *getRuneStarData(int star) { return 0; }
 /* The core's rune strengthening table (each level's growth, the player level it needs and its cost):
  * none is loaded until a host puts a row with putRuneStrengthenData (not part of ClientDll); the
  * highest level put is the most; NULL forgets them all. */
@@ -540,9 +540,9 @@ void putRuneStrengthenData(int level, const struct rune_strengthen_data *data)
     if (data != 0) row.data = *data;
     putRow(rune_strengthens, rune_strengthen_count, data != 0 ? &row : 0, level);
 }
-void *getRuneStrengthenData(int a)
+void *getRuneStrengthenData(int level)
 {
-    struct rune_strengthen *kept = findRow(rune_strengthens, rune_strengthen_count, level, a);
+    struct rune_strengthen *kept = findRow(rune_strengthens, rune_strengthen_count, level, level);
     return kept != 0 ? &kept->data : 0;
 }
 int getRuneStrengthenMaxLevel(void)
@@ -551,7 +551,7 @@ int getRuneStrengthenMaxLevel(void)
     for (int i = 0; i < rune_strengthen_count; i++) if (rune_strengthens[i].level > most) most = rune_strengthens[i].level;
     return most;
 }
-float getRuneStrengthenMainGrowth(int a0, int a1, int a2) { return 0; }
+float getRuneStrengthenMainGrowth(int local_client_id, int rune_id, int prop_index) { return 0; }
 /* The range of a rune's property (by the rune's colour and the property: its least and most value),
  * which the core's rune tables hold: none until a host puts one with putRunePropRange (not part of
  * ClientDll), and 0 is "found"; a negative colour forgets them all. */
@@ -562,14 +562,14 @@ void putRunePropRange(int color, int prop, float min, float max)
     struct rune_prop_range row = { KEY2(color, prop), min, max };
     putRow(rune_prop_ranges, rune_prop_range_count, color >= 0 ? &row : 0, key);
 }
-int getRunePropRange(int a0, int a1, float *a2, float *a3)
+int getRunePropRange(int color, int prop_index, float *min, float *max)
 {
-    struct rune_prop_range *kept = findRow(rune_prop_ranges, rune_prop_range_count, key, KEY2(a0, a1));
+    struct rune_prop_range *kept = findRow(rune_prop_ranges, rune_prop_range_count, key, KEY2(color, prop_index));
     if (kept == 0) return -1;
-    *a2 = kept->min; *a3 = kept->max;
+    *min = kept->min; *max = kept->max;
     return 0;
 }
-float getRuneStarPropValue(int a0, int a1, int a2, int a3) { return 0; }
+float getRuneStarPropValue(int star, int type, int prop_index, int op_type) { return 0; }
 /* The cost of a rune's recast (by the rune's colour: the item and how many), which the core's rune
  * tables hold: none until a host puts one with putRuneRecastCostItem (not part of ClientDll), and 0 is
  * "found"; a negative colour forgets them all. */
@@ -580,11 +580,11 @@ void putRuneRecastCostItem(int color, int item, int num)
     struct rune_recast_cost row = { color, item, num };
     putRow(rune_recast_costs, rune_recast_cost_count, color >= 0 ? &row : 0, color);
 }
-int getRuneRecastCostItem(int a0, int *a1, int *a2)
+int getRuneRecastCostItem(int color, int *item_id, int *item_num)
 {
-    struct rune_recast_cost *kept = findRow(rune_recast_costs, rune_recast_cost_count, color, a0);
+    struct rune_recast_cost *kept = findRow(rune_recast_costs, rune_recast_cost_count, color, color);
     if (kept == 0) return -1;
-    *a1 = kept->item; *a2 = kept->num;
+    *item_id = kept->item; *item_num = kept->num;
     return 0;
 }
 /* The recruitment's costs of one draw and of ten, by the draw's kind (ELotteryCardType: 1 coins, 2
@@ -597,9 +597,9 @@ void putLotteryCardCostNum(int kind, int one, int ten)
     struct lottery_cost row = { kind, one, ten };
     putRow(lottery_costs, lottery_cost_count, kind > 0 ? &row : 0, kind);
 }
-void getLotteryCardCostNum(int *a0, int *a1, int *a2, int *a3, int *a4, int *a5)
+void getLotteryCardCostNum(int *coin_num1, int *coin_num10, int *money_num1, int *money_num10, int *activity_num1, int *activity_num10)
 {
-    int *costs[] = { a0, a1, a2, a3, a4, a5 };
+    int *costs[] = { coin_num1, coin_num10, money_num1, money_num10, activity_num1, activity_num10 };
     for (int k = 0; k < 3; k++)
     {
         struct lottery_cost *kept = findRow(lottery_costs, lottery_cost_count, kind, k + 1);
@@ -622,21 +622,21 @@ static int lottery_free_of(int kind, int cd)
     struct lottery_free *kept = findRow(lottery_frees, lottery_free_count, kind, kind);
     return kept == 0 ? 0 : cd ? kept->cd : kept->num;
 }
-int getLotteryCoinCardFreeNum(int a) { return lottery_free_of(1, 0); }
-int getLotteryCoinCardFreeCd(int a) { return lottery_free_of(1, 1); }
-int getLotteryMoneyCardFreeCd(int a) { return lottery_free_of(2, 1); }
-int getLotteryActivityCardFreeCd(int a) { return 0; }
-int getMineLastTime(long long a) { return 0; }
-int getMinerLottoryCost(int a) { return 0; }
-int getMinePastTime(long long a) { return 0; }
-int getMineCurState(long long a) { return 0; }
-void getMineCurAward(long long a0, int *a1, int *a2, int *a3) { }
-int getMineAwardSpeed(long long a) { return 0; }
-int getMineRobResNum(int a0, long long a1) { return 0; }
-int getMineFoodNum(int a) { return 0; }
-int getMineFoodRemainTotalSec(int a) { return 0; }
-int getMineFoodRemainSec(int a) { return 0; }
-int tickIncreaseMineFood(int a0, double a1) { return 0; }
+int getLotteryCoinCardFreeNum(int local_client_id) { return lottery_free_of(1, 0); }
+int getLotteryCoinCardFreeCd(int local_client_id) { return lottery_free_of(1, 1); }
+int getLotteryMoneyCardFreeCd(int local_client_id) { return lottery_free_of(2, 1); }
+int getLotteryActivityCardFreeCd(int local_client_id) { return 0; }
+int getMineLastTime(long long p_id) { return 0; }
+int getMinerLottoryCost(int id) { return 0; }
+int getMinePastTime(long long p_id) { return 0; }
+int getMineCurState(long long p_id) { return 0; }
+void getMineCurAward(long long p_id, int *is_coin, int *id, int *num) { }
+int getMineAwardSpeed(long long p_id) { return 0; }
+int getMineRobResNum(int local_client_id, long long p_id) { return 0; }
+int getMineFoodNum(int local_client_id) { return 0; }
+int getMineFoodRemainTotalSec(int local_client_id) { return 0; }
+int getMineFoodRemainSec(int local_client_id) { return 0; }
+int tickIncreaseMineFood(int local_client_id, double delta) { return 0; }
 /* The core's mining rewards (by mineral type: the reward a mine of it yields): none is loaded until a
  * host puts one with putMiningReward (not part of ClientDll); NULL forgets them all. */
 static struct mining_reward { int type; struct player_reward reward; } mining_rewards[8];
@@ -647,13 +647,13 @@ void putMiningReward(int type, const struct player_reward *reward)
     if (reward != 0) row.reward = *reward;
     putRow(mining_rewards, mining_reward_count, reward != 0 ? &row : 0, type);
 }
-void *getMiningReward(int a)
+void *getMiningReward(int mineral_type)
 {
-    struct mining_reward *kept = findRow(mining_rewards, mining_reward_count, type, a);
+    struct mining_reward *kept = findRow(mining_rewards, mining_reward_count, type, mineral_type);
     return kept != 0 ? &kept->reward : 0;
 }
-void *getMiner(long long a) { return 0; }
-int getShopTimeCd(int a0, unsigned char a1) { return 0; }
+void *getMiner(long long p_id) { return 0; }
+int getShopTimeCd(int local_client_id, unsigned char shop_type) { return 0; }
 /* The core's global values (its configs' GV_ names): none is loaded, so each reads 0 until a host
  * puts one with putGlobalVar (not part of ClientDll, as takeTextInputs); a NULL name forgets them all. */
 static struct { char name[64]; double value; } global_vars[64];
@@ -667,12 +667,12 @@ void putGlobalVar(const char *name, double value)
     if (i == global_var_count) strncpy(global_vars[global_var_count++].name, name, sizeof global_vars[0].name - 1);
     global_vars[i].value = value;
 }
-double getGlobalVar(const char *a)
+double getGlobalVar(const char *key_str)
 {
-    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, a) == 0) return global_vars[i].value;
+    for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, key_str) == 0) return global_vars[i].value;
     return 0;
 }
-int getGlobalRewards(const char *a0, void **a1) { return 0; }
+int getGlobalRewards(const char *key_str, void **rewards) { return 0; }
 int getVersionBuildID(void) { return 0; }
 void *getVersionBuildStr(void) { return 0; }
 /* The core's sign-in table (a day's reward of the month): no row is loaded until a host puts one with
@@ -688,7 +688,7 @@ void putSignInData(int num, const struct sign_in_data *data)
     if (num < 0 || num >= (int)sizeof sign_in_set) return;
     sign_ins[num] = *data; sign_in_set[num] = 1;
 }
-void *getSignInData(int a0, int a1) { return a1 >= 0 && a1 < (int)sizeof sign_in_set && sign_in_set[a1] ? &sign_ins[a1] : 0; }
+void *getSignInData(int local_client_id, int num) { return num >= 0 && num < (int)sizeof sign_in_set && sign_in_set[num] ? &sign_ins[num] : 0; }
 /* The core's activity table (a scene's activity: its kind, all-day flag, texts and icons): none is
  * loaded, so it is empty until a host puts a record with putActivtyData (not part of ClientDll, as
  * putGlobalVar), kept with copies of its texts; one of the same scene replaces it; NULL forgets them all. */
@@ -702,18 +702,18 @@ void putActivtyData(const struct activity_data *data)
     struct activity_data *kept = putRow(activities, activity_count, data, scene_data_id);
     if (kept != 0) keep_texts(TEXTS(&kept->time_desc, &kept->advice_desc));
 }
-void *getSActiviryData(int a) { return findRow(activities, activity_count, scene_data_id, a); }
-int getCurVipNeedMoney(int a) { return 0; }
-void *getRechargeData(int a) { return 0; }
-int getRechargeItems(int *a) { return 0; }
-int getRechargeItemHadBuy(int a0, int a1) { return 0; }
+void *getSActiviryData(int scene_data_id) { return findRow(activities, activity_count, scene_data_id, scene_data_id); }
+int getCurVipNeedMoney(int local_client_id) { return 0; }
+void *getRechargeData(int guid) { return 0; }
+int getRechargeItems(int *items) { return 0; }
+int getRechargeItemHadBuy(int local_client_id, int guid) { return 0; }
 int getChallegeAwardRuleDataBeginGuid(void) { return 0; }
 int getChallegeAwardRuleDataNum(void) { return 0; }
-void *getChallegeAwardRuleDataByGuid(int a) { return 0; }
-int getMyChallegeAwardRuleDataGuid(int a) { return 0; }
-void *getChallegeMaxSortRewardByGuid(int a) { return 0; }
+void *getChallegeAwardRuleDataByGuid(int guid) { return 0; }
+int getMyChallegeAwardRuleDataGuid(int local_client_id) { return 0; }
+void *getChallegeMaxSortRewardByGuid(int guid) { return 0; }
 int getChallegeMaxSortRewardNum(void) { return 0; }
-int getChallegeMaxSortRewardGuidByIndex(int a) { return 0; }
+int getChallegeMaxSortRewardGuidByIndex(int index) { return 0; }
 /* The arena's rank rewards (by guid: the rank to reach, its frame's art, its rewards) and its daily
  * rewards (by guid: the reputation to reach, its rewards), each reward as the host points at it: none is
  * loaded until a host puts one with putChallegeMaxSortReward or putChallegeEverydayReward (texts
@@ -730,11 +730,11 @@ void putChallegeMaxSortReward(const struct challege_max_sort_reward *reward)
     struct challege_max_sort_reward *kept = putRow(challege_max_sort_rewards, challege_max_sort_reward_count, reward, guid);
     if (kept != 0) keep_texts(TEXTS(&kept->color_atlas));
 }
-int getChallegeMaxSortRewardAll(void **a) { return list_rows(challege_max_sort_rewards, challege_max_sort_reward_count, sizeof challege_max_sort_rewards[0], a); }
+int getChallegeMaxSortRewardAll(void **rewards) { return list_rows(challege_max_sort_rewards, challege_max_sort_reward_count, sizeof challege_max_sort_rewards[0], rewards); }
 void putChallegeEverydayReward(const struct challege_everyday_reward *reward) { putRow(challege_everyday_rewards, challege_everyday_reward_count, reward, guid); }
-int getChallegeEverydayRewardAll(void **a) { return list_rows(challege_everyday_rewards, challege_everyday_reward_count, sizeof challege_everyday_rewards[0], a); }
-int getChallegeAchievedAwardNum(int a) { return 0; }
-int getChallegeAchievedGuidByIndex(int a0, int a1, int *a2, int *a3) { return 0; }
+int getChallegeEverydayRewardAll(void **rewards) { return list_rows(challege_everyday_rewards, challege_everyday_reward_count, sizeof challege_everyday_rewards[0], rewards); }
+int getChallegeAchievedAwardNum(int local_client_id) { return 0; }
+int getChallegeAchievedGuidByIndex(int local_client_id, int index, int *guid, int *flag) { return 0; }
 /* The player's state of a scene's chest (by the scene's id: 1 taken), which the core learns from the
  * server: 0 until a host puts one with putSceneChestState (not part of ClientDll); a scene of 0 forgets them all. */
 static struct scene_chest { int scene; unsigned char state; } scene_chests[64];
@@ -744,12 +744,12 @@ void putSceneChestState(int scene, unsigned char state)
     struct scene_chest row = { scene, state };
     putRow(scene_chests, scene_chest_count, scene != 0 ? &row : 0, scene);
 }
-unsigned char getSceneChestState(int a0, int a1)
+unsigned char getSceneChestState(int local_client_id, int scene_data_id)
 {
-    struct scene_chest *kept = findRow(scene_chests, scene_chest_count, scene, a1);
+    struct scene_chest *kept = findRow(scene_chests, scene_chest_count, scene, scene_data_id);
     return kept != 0 ? kept->state : 0;
 }
-unsigned char getDailyResetTimes(int a0, int a1) { return 0; }
+unsigned char getDailyResetTimes(int local_client_id, int field_id) { return 0; }
 /* The purchases of a kind (as getPlayerBuyCurrencyCost's type) the player has made today: 0 until a
  * host puts them with putPlayerBuyCurrencyTime; a negative kind forgets them all. */
 static struct bought_currency { int type, times; } bought_currencies[16];
@@ -759,9 +759,9 @@ void putPlayerBuyCurrencyTime(int type, int times)
     struct bought_currency row = { type, times };
     putRow(bought_currencies, bought_currency_count, type >= 0 ? &row : 0, type);
 }
-int getPlayerBuyCurrencyTime(int a0, int a1)
+int getPlayerBuyCurrencyTime(int local_client_id, int buy_currency_type)
 {
-    struct bought_currency *kept = findRow(bought_currencies, bought_currency_count, type, a1);
+    struct bought_currency *kept = findRow(bought_currencies, bought_currency_count, type, buy_currency_type);
     return kept != 0 ? kept->times : 0;
 }
 /* The price of a purchase (by its kind, as getPlayerBuyCurrencyCost's type, and the purchase's number,
@@ -774,13 +774,13 @@ void putPlayerBuyCurrencyCost(int type, int times, int cost)
     struct buy_currency_cost row = { KEY2(type, times), cost };
     putRow(buy_currency_costs, buy_currency_cost_count, type >= 0 ? &row : 0, key);
 }
-int getPlayerBuyCurrencyCost(int a0, int a1, int a2, int a3, unsigned char *a4)
+int getPlayerBuyCurrencyCost(int local_client_id, int buy_currency_type, int is_serial, int field_id, unsigned char *type)
 {
-    struct buy_currency_cost *kept = findRow(buy_currency_costs, buy_currency_cost_count, key, KEY2(a1, a2));
+    struct buy_currency_cost *kept = findRow(buy_currency_costs, buy_currency_cost_count, key, KEY2(buy_currency_type, is_serial));
     return kept != 0 ? kept->cost : 0;
 }
-int getPlayerBuyCurrencyCostWithDiscount(int a0, int a1, int a2, int a3, unsigned char *a4, int a5, float a6) { return 0; }
-int getBuyCoinSerialTime(int a) { return 0; }
+int getPlayerBuyCurrencyCostWithDiscount(int local_client_id, int buy_currency_type, int is_serial, int field_id, unsigned char *type, int discount_time, float discount_rate) { return 0; }
+int getBuyCoinSerialTime(int local_client_id) { return 0; }
 /* How many purchases of a kind (by its VIP function type) the player may make a day: none until a host
  * puts it with putAllBuyCurrencyTime; a negative type forgets them all. */
 static struct buy_currency_time { int type, times; } buy_currency_times[16];
@@ -790,17 +790,17 @@ void putAllBuyCurrencyTime(int type, int times)
     struct buy_currency_time row = { type, times };
     putRow(buy_currency_times, buy_currency_time_count, type >= 0 ? &row : 0, type);
 }
-int getAllBuyCurrencyTime(int a0, int a1)
+int getAllBuyCurrencyTime(int local_client_id, int vip_func_type)
 {
-    struct buy_currency_time *kept = findRow(buy_currency_times, buy_currency_time_count, type, a1);
+    struct buy_currency_time *kept = findRow(buy_currency_times, buy_currency_time_count, type, vip_func_type);
     return kept != 0 ? kept->times : 0;
 }
-int getBuyCurrencySerialTime(int a0, int a1, int a2, int a3) { return 0; }
-void *getAIExData(int a) { return 0; }
-int getActivityRemainTime(int a0, int a1) { return 0; }
-int getFriendGiftIds(int *a) { return 0; }
-void *getFriendGiftData(int a) { return 0; }
-int checkArmyFormation(int a0, int a1, int a2) { return 0; }
+int getBuyCurrencySerialTime(int local_client_id, int buy_time, int serial_time, int buy_type) { return 0; }
+void *getAIExData(int card_sid) { return 0; }
+int getActivityRemainTime(int local_client_id, int scene_data_id) { return 0; }
+int getFriendGiftIds(int *ids) { return 0; }
+void *getFriendGiftData(int guid) { return 0; }
+int checkArmyFormation(int local_client_id, int army_formation_id, int card_sid) { return 0; }
 /* The coins a coin purchase gives (by how many purchases in a row: 1, or the serial count): 0 until
  * a host puts them with putAllRewardCoin; a negative count forgets them all. */
 static struct reward_coin { int serial, coin; } reward_coins[8];
@@ -810,26 +810,26 @@ void putAllRewardCoin(int serial, int coin)
     struct reward_coin row = { serial, coin };
     putRow(reward_coins, reward_coin_count, serial >= 0 ? &row : 0, serial);
 }
-int getAllRewardCoin(int a0, int a1)
+int getAllRewardCoin(int local_client_id, int serial_time)
 {
-    struct reward_coin *kept = findRow(reward_coins, reward_coin_count, serial, a1);
+    struct reward_coin *kept = findRow(reward_coins, reward_coin_count, serial, serial_time);
     return kept != 0 ? kept->coin : 0;
 }
 /* The player's guide step, which the core holds in its record of the player: -1 (no guide to run)
  * unless a host has put it as the global value "PlayerGuideIndex" (putGlobalVar). */
-int getPlayerGuideIndex(int a)
+int getPlayerGuideIndex(int local_client_id)
 {
     for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerGuideIndex") == 0) return (int)global_vars[i].value;
     return -1;
 }
 /* The player's database id, which the core holds in its record of the player: 0 unless a host has
  * put it as the global value "PlayerDBId" (putGlobalVar). */
-long long getPlayerDBId(int a)
+long long getPlayerDBId(int local_client_id)
 {
     for (int i = 0; i < global_var_count; i++) if (strcmp(global_vars[i].name, "PlayerDBId") == 0) return (long long)global_vars[i].value;
     return 0;
 }
-int getNextExpeditionFlag(int a) { return 0; }
+int getNextExpeditionFlag(int local_client_id) { return 0; }
 /* The expedition's rivals (by the node: the rival player, and the cards of his line-up, up to 8), which
  * the core learns from the server: none until a host puts one with putExpeditionInfo and his cards with
  * putExpeditionCard (not part of ClientDll); a node of 0, or a NULL card, forgets them all. */
@@ -854,27 +854,27 @@ void putExpeditionCard(int node, const struct card_display_info *card)
     if (card != 0) row.card = *card;
     putRow(expedition_cards, expedition_card_count, card != 0 ? &row : 0, key);
 }
-void *getExpeditionInfo(int a0, int a1, int *a2, void **a3)
+void *getExpeditionInfo(int local_client_id, int node_id, int *count, void **card_display_info)
 {
-    struct expedition *kept = findRow(expeditions, expedition_count, node, a1);
-    *a2 = 0;
-    for (int i = 0; kept != 0 && i < expedition_card_count && *a2 < 8; i++)
-        if (expedition_cards[i].key >> 32 == a1) a3[(*a2)++] = &expedition_cards[i].card;
+    struct expedition *kept = findRow(expeditions, expedition_count, node, node_id);
+    *count = 0;
+    for (int i = 0; kept != 0 && i < expedition_card_count && *count < 8; i++)
+        if (expedition_cards[i].key >> 32 == node_id) card_display_info[(*count)++] = &expedition_cards[i].card;
     return kept != 0 ? &kept->info : 0;
 }
-void *getExpeditionSelectInfo(int a0, int a1) { return 0; }
-int getSkillList(int a0, int *a1) { return 0; }
-int getExpTotalStar(int a) { return 0; }
-int getMopupNode(int a) { return 0; }
-int getMopupEndNode(int a) { return 0; }
-void *getExpeditionSkillTable(int a0, int a1) { return 0; }
-void *getExpeditionBoxTable(int a0, int a1, int a2) { return 0; }
-void *getExpeditionDropTable(int a0, int a1) { return 0; }
-int getExpSkillSelID(int a0, int a1) { return 0; }
-int getDivinationTime(int a) { return 0; }
-int getExpeditionReward(int a0, void **a1, int *a2) { return 0; }
-unsigned char getDailyCount(int a0, int a1) { return 0; }
-unsigned char getDailyExtendCount(int a0, int a1) { return 0; }
+void *getExpeditionSelectInfo(int local_client_id, int nIndex) { return 0; }
+int getSkillList(int local_client_id, int *skills) { return 0; }
+int getExpTotalStar(int local_client_id) { return 0; }
+int getMopupNode(int local_client_id) { return 0; }
+int getMopupEndNode(int local_client_id) { return 0; }
+void *getExpeditionSkillTable(int local_client_id, int nIndex) { return 0; }
+void *getExpeditionBoxTable(int local_client_id, int nIndex, int nLv) { return 0; }
+void *getExpeditionDropTable(int local_client_id, int nIndex) { return 0; }
+int getExpSkillSelID(int local_client_id, int nIndex) { return 0; }
+int getDivinationTime(int local_client_id) { return 0; }
+int getExpeditionReward(int node_id, void **rewards, int *gift_flag) { return 0; }
+unsigned char getDailyCount(int local_client_id, int count_id) { return 0; }
+unsigned char getDailyExtendCount(int local_client_id, int count_id) { return 0; }
 /* The player's heroes' health in the expedition (by the card and the camp asked for, a share of their
  * most; 0 is dead): 0 until a host puts one with putPlayerCardDeadFlag (not part of ClientDll); a card
  * of 0 forgets them all. */
@@ -885,12 +885,12 @@ void putPlayerCardDeadFlag(int card, int crop, float rate)
     struct card_health row = { KEY2(card, crop), rate };
     putRow(card_healths, card_health_count, card != 0 ? &row : 0, key);
 }
-float getPlayerCardDeadFlag(int a0, int a1, int a2)
+float getPlayerCardDeadFlag(int local_client_id, int card_sid, int crop)
 {
-    struct card_health *kept = findRow(card_healths, card_health_count, key, KEY2(a1, a2));
+    struct card_health *kept = findRow(card_healths, card_health_count, key, KEY2(card_sid, crop));
     return kept != 0 ? kept->rate : 0;
 }
-int getTipsFlagNotHappened(int a0, const char *a1) { return 0; }
+int getTipsFlagNotHappened(int local_client_id, const char *tip_str) { return 0; }
 /* The core's VIP table (how many times a VIP level may use a function): 0 until a host puts a count
  * with putVipFuncNum; a negative level forgets them all. */
 static struct vip_func { long long key; int num; } vip_funcs[64];
@@ -900,14 +900,14 @@ void putVipFuncNum(int vip_level, int func_type, int num)
     struct vip_func row = { KEY2(vip_level, func_type), num };
     putRow(vip_funcs, vip_func_count, vip_level < 0 ? 0 : &row, key);
 }
-int getVipFuncNum(int a0, int a1, int a2)
+int getVipFuncNum(int local_client_id, int vip_level, int func_type)
 {
-    struct vip_func *kept = findRow(vip_funcs, vip_func_count, key, KEY2(a1, a2));
+    struct vip_func *kept = findRow(vip_funcs, vip_func_count, key, KEY2(vip_level, func_type));
     return kept != 0 ? kept->num : 0;
 }
-int getSVipFunc(int a0, int a1, void **a2) { return 0; }
-int getUserBillBoardProp(int a0, int a1) { return 0; }
-int getUserPVPBillBoardProp(int a0, int a1, int *a2, int *a3) { return 0; }
+int getSVipFunc(int local_client_id, int vip_level, void **svip_func_list) { return 0; }
+int getUserBillBoardProp(int local_client_id, int billboard_type) { return 0; }
+int getUserPVPBillBoardProp(int local_client_id, int pvp_type, int *value1, int *value2) { return 0; }
 /* The core's login-days rewards (by day and activity type: the gift flag, 1 taken, and up to eight
  * rewards): none until a host puts a reward at a time with putActivityReward
  * (a NULL reward puts the flag alone); a negative day forgets them all. */
@@ -921,19 +921,19 @@ void putActivityReward(int day, int act_type, int gift_flag, const struct player
     kept->gift_flag = gift_flag;
     if (reward != 0 && kept->count < 8) kept->rewards[kept->count++] = *reward;
 }
-int getActivityReward(int a0, int a1, int a2, void **a3, int *a4)
+int getActivityReward(int local_client_id, int day, int act_type, void **rewards, int *gift_flag)
 {
-    struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, KEY2(a1, a2));
-    *a4 = kept != 0 ? kept->gift_flag : 0;
+    struct activity_reward *kept = findRow(activity_rewards, activity_reward_count, key, KEY2(day, act_type));
+    *gift_flag = kept != 0 ? kept->gift_flag : 0;
     if (kept == 0) return 0;
-    for (int i = 0; i < kept->count; i++) a3[i] = &kept->rewards[i];
+    for (int i = 0; i < kept->count; i++) rewards[i] = &kept->rewards[i];
     return kept->count;
 }
-int getGeneralReward(int a0, int a1, void **a2) { return 0; }
-int getGeneralStoryOpenChestCost(int a0, const char *a1, int a2, int a3) { return 0; }
-int getGeneralStoryPassedLayerCount(int a) { return 0; }
-int getDisplayRewards(int a0, int a1, void **a2) { return 0; }
-int getDecomposeRewards(int a0, int a1, void **a2) { return 0; }
+int getGeneralReward(int local_client_id, int field_id, void **rewards) { return 0; }
+int getGeneralStoryOpenChestCost(int local_client_id, const char *scene_name, int field_id, int times) { return 0; }
+int getGeneralStoryPassedLayerCount(int local_client_id) { return 0; }
+int getDisplayRewards(int local_client_id, int field_id, void **rewards) { return 0; }
+int getDecomposeRewards(int local_client_id, int pet_pid, void **rewards) { return 0; }
 /* The core's limit-system table (which level, server day and field open each system, and its
  * texts): none is loaded, so it is empty until a host puts a record with putLimitSystemData (not
  * part of ClientDll, as putGlobalVar), kept with copies of its texts; one of the same guid replaces
@@ -948,9 +948,9 @@ void putLimitSystemData(const struct limit_system_data *data)
     struct limit_system_data *kept = putRow(limit_systems, limit_system_count, data, guid);
     if (kept != 0) keep_texts(TEXTS(&kept->npc_name, &kept->system_name, &kept->dialog_str, &kept->icon_name, &kept->btn_name));
 }
-void *getLimitSystemData(int a) { return findRow(limit_systems, limit_system_count, guid, a); }
-void *getTopListData(int a0, int a1) { return 0; }
-void *getGodCardOneScoreReward(int a0, int a1) { return 0; }
+void *getLimitSystemData(int guid) { return findRow(limit_systems, limit_system_count, guid, guid); }
+void *getTopListData(int activity_id, int guid) { return 0; }
+void *getGodCardOneScoreReward(int activity_id, int guid) { return 0; }
 /* The core's activity index (its config's records of the welfare hub's activities): none is loaded,
  * so it is empty until a host puts a record with putActivityIndexItem (not part of ClientDll, as
  * putGlobalVar), kept with copies of its texts; one of the same id replaces it; NULL forgets them all. */
@@ -965,10 +965,10 @@ void putActivityIndexItem(const struct activity_index_item *item)
     if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->description, &kept->item_indexs, &kept->icon, &kept->corner_mark));
 }
 int getActivityIndexItemSum(void) { return activity_index_count; }
-void getActivityIndexIDs(int *a0, int a1) { for (int i = 0; i < a1 && i < activity_index_count; i++) a0[i] = activity_index[i].id; }
-void *getActivityIndexItemByActivityID(int a) { return findRow(activity_index, activity_index_count, id, a); }
+void getActivityIndexIDs(int *activity_ids, int activity_id_length) { for (int i = 0; i < activity_id_length && i < activity_index_count; i++) activity_ids[i] = activity_index[i].id; }
+void *getActivityIndexItemByActivityID(int activity_id) { return findRow(activity_index, activity_index_count, id, activity_id); }
 int getActivityItemSum(void) { return 0; }
-void getActivityItemIDs(int *a0, int a1) { }
+void getActivityItemIDs(int *item_ids, int item_id_length) { }
 /* The core's activity items (the tasks of a commerce event's tab, which its index record lists): none
  * is loaded until a host puts one with putActivityItem (not part of ClientDll, as putGlobalVar), kept
  * with copies of its texts and its chest rewards as the host points at them; one of the same id
@@ -983,7 +983,7 @@ void putActivityItem(const struct activity_item *item)
     struct activity_item *kept = putRow(activity_items, activity_item_count, item, item_id);
     if (kept != 0) keep_texts(TEXTS(&kept->description, &kept->jump_sys, &kept->jump_talk));
 }
-void *getActivityItemByItemID(int a) { return findRow(activity_items, activity_item_count, item_id, a); }
+void *getActivityItemByItemID(int item_id) { return findRow(activity_items, activity_item_count, item_id, item_id); }
 /* A shop's discount in a discount activity (by shop type and activity id: how many purchases it
  * discounts, and its rate in tenths): none until a host puts one with putShopDiscountActivityItem;
  * NULL forgets them all. */
@@ -996,9 +996,9 @@ void putShopDiscountActivityItem(unsigned char shop_type, int activity, const st
     if (unit != 0) row.unit = *unit;
     putRow(shop_discounts, shop_discount_count, unit != 0 ? &row : 0, key);
 }
-void *getShopDiscountActivityItemByShopType(unsigned char a0, int a1)
+void *getShopDiscountActivityItemByShopType(unsigned char shoptype, int activityID)
 {
-    struct shop_discount *kept = findRow(shop_discounts, shop_discount_count, key, KEY2(a0, a1));
+    struct shop_discount *kept = findRow(shop_discounts, shop_discount_count, key, KEY2(shoptype, activityID));
     return kept != 0 ? &kept->unit : 0;
 }
 /* A shop's state in the discount activity, which the core holds for the player (by shop type: the
@@ -1011,30 +1011,30 @@ void putShopDiscountActivityState(int shop_type, int progress, int stat)
     struct shop_discount_state row = { shop_type, progress, stat };
     putRow(shop_discount_states, shop_discount_state_count, shop_type >= 0 ? &row : 0, shop_type);
 }
-void getShopDiscountActivityStateByShopType(int a0, unsigned char a1, int *a2, int *a3)
+void getShopDiscountActivityStateByShopType(int local_client_id, unsigned char shoptype, int *progress, int *stat)
 {
-    struct shop_discount_state *kept = findRow(shop_discount_states, shop_discount_state_count, shop_type, a1);
-    *a2 = kept != 0 ? kept->progress : 0;
-    *a3 = kept != 0 ? kept->stat : 0;
+    struct shop_discount_state *kept = findRow(shop_discount_states, shop_discount_state_count, shop_type, shoptype);
+    *progress = kept != 0 ? kept->progress : 0;
+    *stat = kept != 0 ? kept->stat : 0;
 }
 /* The player's shop-discount state, which the core holds for the player: 0 (none) unless a host has
  * put it as the global value "ShopDiscountStat" (putGlobalVar). */
-int getShopDiscountStat(int a) { return (int)getGlobalVar("ShopDiscountStat"); }
-long long getShopDiscountEndTime(int a) { return 0; }
-int getShopDiscountActivityID(int a) { return 0; }
-void *getTowardsPlayerName(int a) { return 0; }
-int getAllLimitSystemDataIds(int *a)
+int getShopDiscountStat(int local_client_id) { return (int)getGlobalVar("ShopDiscountStat"); }
+long long getShopDiscountEndTime(int local_client_id) { return 0; }
+int getShopDiscountActivityID(int local_client_id) { return 0; }
+void *getTowardsPlayerName(int local_client_id) { return 0; }
+int getAllLimitSystemDataIds(int *ids)
 {
-    for (int i = 0; i < limit_system_count; i++) a[i] = limit_systems[i].guid;
+    for (int i = 0; i < limit_system_count; i++) ids[i] = limit_systems[i].guid;
     return limit_system_count;
 }
-int getAllOneScoreOfGodActivity(int a0, int *a1) { return 0; }
-int getAllGodCardOneScoreIds(int a0, int *a1, int a2) { return 0; }
-int getAllGodCardTopListActivitys(int a) { return 0; }
-int isPassTheFieldNode(int a0, int a1) { return 0; }
-void *getSAppearaceFuseOdds(int a0, unsigned char a1) { return 0; }
-void *getSAppearaceFuseFix(int a) { return 0; }
-void *getSAppearanceShop(int a) { return 0; }
+int getAllOneScoreOfGodActivity(int activity_id, int *ids) { return 0; }
+int getAllGodCardOneScoreIds(int activity_id, int *ids, int score) { return 0; }
+int getAllGodCardTopListActivitys(int activity_id) { return 0; }
+int isPassTheFieldNode(int local_client_id, int field_sid) { return 0; }
+void *getSAppearaceFuseOdds(int guid, unsigned char type) { return 0; }
+void *getSAppearaceFuseFix(int guid) { return 0; }
+void *getSAppearanceShop(int guid) { return 0; }
 /* The core's fashion table (by the fashion's guid): none is loaded until a host puts one with
  * putFashionData (not part of ClientDll), its texts (each profession's icon, atlas, body and hair
  * resources among them) copied; NULL forgets them all. */
@@ -1051,8 +1051,8 @@ void putFashionData(const struct fashion_data *fashion)
     if (kept != 0) keep_texts(TEXTS(&kept->descript, &kept->name));
     for (int p = 0; kept != 0 && p < 6; p++) keep_texts(TEXTS(&kept->icons[p], &kept->atlases[p], &kept->body_res[p], &kept->hair_res[p]));
 }
-void *getSFashionData(int a) { return findRow(fashions, fashion_count, guid, a); }
-int getDisplayEffectsNum(int a0, int a1) { return 0; }
+void *getSFashionData(int guid) { return findRow(fashions, fashion_count, guid, guid); }
+int getDisplayEffectsNum(int app_type, int quality) { return 0; }
 /* The core's colour plans of a fashion's part (by the fashion's guid, the part, the plan from 1): none
  * is loaded until a host puts one with putColorStyleData (not part of ClientDll), costing nothing; a
  * fashion of 0 forgets them all. */
@@ -1070,35 +1070,35 @@ void putColorStyleData(int fashion, int type, int plan, const char *name)
     color_styles[color_style_count].plan = plan; color_styles[color_style_count].data.name = strdup(name);
     color_style_count++;
 }
-void *getSColorStyleData(int a0, int a1, int a2)
+void *getSColorStyleData(int Fashion_id, int style_type, int plan_id)
 {
     for (int i = 0; i < color_style_count; i++)
-        if (color_styles[i].fashion == a0 && color_styles[i].type == a1 && color_styles[i].plan == a2) return &color_styles[i].data;
+        if (color_styles[i].fashion == Fashion_id && color_styles[i].type == style_type && color_styles[i].plan == plan_id) return &color_styles[i].data;
     return 0;
 }
-void *getSAppearanceAttriValue(int a0, int a1, int a2) { return 0; }
-void *getSAppearanceItems(int a0, int *a1, void **a2, int *a3, int *a4, double *a5) { return 0; }
-int getSAppearaceFuseStoneAll(void **a) { return 0; }
-int getSWarSoulActiveAll(void **a) { return 0; }
-int getSAllWarSoulAttri(int a0, int *a1, int *a2) { return 0; }
-void *getSWarSoulActive(int a) { return 0; }
-void *getSAppearanceLockEffect(int a) { return 0; }
-void *getSAppearaceBaptizeRefine(int a0, int a1) { return 0; }
-void *getSAppearaceFuseStone(int a) { return 0; }
-void *getSAppearaceEffects(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
-void *getSWarSoulAwaken(int a0, int a1) { return 0; }
-void *getSWarSoulStar(int a0, int a1) { return 0; }
-void *getSWarSoulStarResonance(int a) { return 0; }
-void *getSWarSoulStarResonanceOnIndex(int a) { return 0; }
-void *getSWarSoulStrengthenResonance(int a) { return 0; }
-void *getSWarSoulStrengthenResonanceOnLevel(int a) { return 0; }
-void *getSWarSoulStrengthen(int a0, int a1) { return 0; }
-int getWingsProps(int a0, int *a1, double *a2) { return 0; }
-int getFashionProps(int a0, int *a1, double *a2) { return 0; }
-int getColorStyleDataNumOnProf(int a0, int a1, int a2)
+void *getSAppearanceAttriValue(int type, int quality, int attri_type) { return 0; }
+void *getSAppearanceItems(int guid, int *num, void **effect_data, int *prop_num, int *prop_types, double *prop_values) { return 0; }
+int getSAppearaceFuseStoneAll(void **item) { return 0; }
+int getSWarSoulActiveAll(void **items) { return 0; }
+int getSAllWarSoulAttri(int local_client_id, int *index, int *value) { return 0; }
+void *getSWarSoulActive(int id) { return 0; }
+void *getSAppearanceLockEffect(int num) { return 0; }
+void *getSAppearaceBaptizeRefine(int quality, int type) { return 0; }
+void *getSAppearaceFuseStone(int guid) { return 0; }
+void *getSAppearaceEffects(int guid, int *quality_num, int *quality, int *param_x, int *param_i) { return 0; }
+void *getSWarSoulAwaken(int id, int rank) { return 0; }
+void *getSWarSoulStar(int id, int star_level) { return 0; }
+void *getSWarSoulStarResonance(int star_level) { return 0; }
+void *getSWarSoulStarResonanceOnIndex(int index) { return 0; }
+void *getSWarSoulStrengthenResonance(int id) { return 0; }
+void *getSWarSoulStrengthenResonanceOnLevel(int level) { return 0; }
+void *getSWarSoulStrengthen(int id, int level) { return 0; }
+int getWingsProps(int guid, int *types, double *values) { return 0; }
+int getFashionProps(int guid, int *types, double *values) { return 0; }
+int getColorStyleDataNumOnProf(int Fashion_id, int style_type, int prof)
 {
     int count = 0;
-    for (int i = 0; i < color_style_count; i++) if (color_styles[i].fashion == a0 && color_styles[i].type == a1) count++;
+    for (int i = 0; i < color_style_count; i++) if (color_styles[i].fashion == Fashion_id && color_styles[i].type == style_type) count++;
     return count;
 }
 /* The player's record in the real-time PvP (his camp, score and counts), which the core learns from
@@ -1114,10 +1114,10 @@ void putHuLaoPvpInfo(const struct player_arena *info)
     hulao_pvp_info_set = info != 0;
     if (info != 0) hulao_pvp_info = *info;
 }
-void *getHuLaoPvpInfo(int a) { return hulao_pvp_info_set ? &hulao_pvp_info : 0; }
-int getHuLaoRevengeList(int a0, int *a1) { return 0; }
-float getHuLaoCardDeadFlag(int a0, int a1) { return 0; }
-void *showHuLaoSortReward(int a0, int a1) { return 0; }
+void *getHuLaoPvpInfo(int local_client_id) { return hulao_pvp_info_set ? &hulao_pvp_info : 0; }
+int getHuLaoRevengeList(int local_client_id, int *revenge_list) { return 0; }
+float getHuLaoCardDeadFlag(int local_client_id, int card_sid) { return 0; }
+void *showHuLaoSortReward(int local_client_id, int guid) { return 0; }
 /* The player's real-time PvP records (a kind, a number, a name), which the core learns from the server:
  * none until a host adds one with putPvpFightRecord (its name copied), listed in the order added, up
  * to 50; NULL forgets them all. */
@@ -1131,7 +1131,7 @@ void putPvpFightRecord(const struct pvp_record *record)
     struct pvp_record *kept = addRow(pvp_records, pvp_record_count, record);
     if (kept != 0) keep_texts(TEXTS(&kept->record_str));
 }
-int getPvpFightRecord(int a0, void **a1) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], a1); }
+int getPvpFightRecord(int local_client_id, void **record_list) { return list_rows(pvp_records, pvp_record_count, sizeof pvp_records[0], record_list); }
 /* The real-time PvP gifts' rewards (by the gift's drop type, up to 10 each): none until a host puts
  * one with putHuLaoExReward; a NULL reward forgets them all. */
 static struct hulao_ex_reward { unsigned char drop_type; struct player_reward reward; } hulao_ex_rewards[32];
@@ -1142,10 +1142,10 @@ void putHuLaoExReward(unsigned char drop_type, const struct player_reward *rewar
     if (reward != 0) row.reward = *reward;
     addRow(hulao_ex_rewards, hulao_ex_reward_count, reward != 0 ? &row : 0);
 }
-int showHuLaoExReward(int a0, unsigned char a1, void **a2)
+int showHuLaoExReward(int local_client_id, unsigned char type, void **reward_list)
 {
     int n = 0;
-    for (int i = 0; i < hulao_ex_reward_count && n < 10; i++) if (hulao_ex_rewards[i].drop_type == a1) a2[n++] = &hulao_ex_rewards[i].reward;
+    for (int i = 0; i < hulao_ex_reward_count && n < 10; i++) if (hulao_ex_rewards[i].drop_type == type) reward_list[n++] = &hulao_ex_rewards[i].reward;
     return n;
 }
 /* The PvP match open now (the core's schedule and its PvP table): none, so getNowMatchPvpData
@@ -1162,9 +1162,9 @@ void putPvpMatch(const struct pvp_data *row, long long begin, long long end)
     pvp_match_set = row != 0;
     if (row != 0) { pvp_match = *row; pvp_match_begin = begin; pvp_match_end = end; }
 }
-int getNowMatchPvpData(int a0, unsigned char *a1, long long *a2, long long *a3)
+int getNowMatchPvpData(int local_client_id, unsigned char *pvp_type, long long *begin_time, long long *end_time)
 {
-    if (pvp_match_set) { *a1 = (unsigned char)pvp_match.pvp_type; *a2 = pvp_match_begin; *a3 = pvp_match_end; }
+    if (pvp_match_set) { *pvp_type = (unsigned char)pvp_match.pvp_type; *begin_time = pvp_match_begin; *end_time = pvp_match_end; }
     return 0;
 }
 /* The open match's rolling records (a kind, a number, the camp, the two names), which the server
@@ -1180,46 +1180,46 @@ void putNowMatchPvpRollRecord(const struct pvp_roll_record *record)
     struct pvp_roll_record *kept = addRow(pvp_roll_records, pvp_roll_record_count, record);
     if (kept != 0) keep_texts(TEXTS(&kept->src_name, &kept->target_name));
 }
-int getNowMatchPvpRollRecord(int a0, void **a1) { return list_rows(pvp_roll_records, pvp_roll_record_count, sizeof pvp_roll_records[0], a1); }
-void *getPvpData(int a0, unsigned char a1, int a2) { return pvp_match_set && pvp_match.pvp_type == a1 ? &pvp_match : 0; }
-void *getPvpTargetData(int a) { return 0; }
-void *getPveTargetData(int a) { return 0; }
-void *getSWingsData(int a) { return 0; }
-void *getSWarSoulLevelData(int a) { return 0; }
-int getWarSoulProps(int a0, int *a1, double *a2) { return 0; }
-int getWarSoulFightAbility(int a) { return 0; }
+int getNowMatchPvpRollRecord(int local_client_id, void **roll_list) { return list_rows(pvp_roll_records, pvp_roll_record_count, sizeof pvp_roll_records[0], roll_list); }
+void *getPvpData(int local_client_id, unsigned char type, int opend_day) { return pvp_match_set && pvp_match.pvp_type == type ? &pvp_match : 0; }
+void *getPvpTargetData(int local_client_id) { return 0; }
+void *getPveTargetData(int local_client_id) { return 0; }
+void *getSWingsData(int guid) { return 0; }
+void *getSWarSoulLevelData(int level) { return 0; }
+int getWarSoulProps(int level, int *types, double *values) { return 0; }
+int getWarSoulFightAbility(int level) { return 0; }
 int getWarSoulMaxLevel(void) { return 0; }
 int getSCountOfAppearaceFuseOdds(void) { return 0; }
-void *getSOneOfAppearaceFuseOdds(int a) { return 0; }
+void *getSOneOfAppearaceFuseOdds(int index) { return 0; }
 int getSCountOfAppearaceFuseFix(void) { return 0; }
-void *getSOneOfAppearaceFuseFix(int a) { return 0; }
-int getSWingsAbility(int a) { return 0; }
-int getSWarSoulAbility(int a0, int a1) { return 0; }
-int getSFashionAbility(int a) { return 0; }
+void *getSOneOfAppearaceFuseFix(int index) { return 0; }
+int getSWingsAbility(int guid) { return 0; }
+int getSWarSoulAbility(int local_client_id, int id) { return 0; }
+int getSFashionAbility(int guid) { return 0; }
 int getSCountOfWingsData(void) { return 0; }
-void *getSOneOfWingsData(int a) { return 0; }
+void *getSOneOfWingsData(int index) { return 0; }
 int getSCountOfFashionData(void) { return 0; }
-void *getSOneOfFashionData(int a) { return 0; }
+void *getSOneOfFashionData(int index) { return 0; }
 int getSCountOfFashionShop(void) { return 0; }
-void *getSOneOfFashionShop(int a) { return 0; }
+void *getSOneOfFashionShop(int id) { return 0; }
 int getSCountOfWingsShop(void) { return 0; }
-void *getSOneOfWingsShop(int a) { return 0; }
-void *getSForceLimitData(int a0, int a1) { return 0; }
+void *getSOneOfWingsShop(int id) { return 0; }
+void *getSForceLimitData(int scene_id, int node_id) { return 0; }
 int getVipShopItemGroupCount(void) { return 0; }
-int getVipShopItemGroupInfo(int a0, int *a1, float *a2, float *a3, int *a4) { return 0; }
-int getVipShopItemInfo(int a0, int a1, int *a2, int *a3, int *a4) { return 0; }
+int getVipShopItemGroupInfo(int group_index, int *vip_level, float *original_price, float *present_price, int *limit_times) { return 0; }
+int getVipShopItemInfo(int group_index, int item_index, int *item_type, int *item_id, int *item_count) { return 0; }
 /* The word filter filters nothing: it hands back a copy of the text it is given. */
 static char filtered_words[1024];
-void *filterSensitiveWords(const char *a)
+void *filterSensitiveWords(const char *content)
 {
     int i = 0;
-    for (; a && a[i] && i < (int)sizeof(filtered_words) - 1; i++) filtered_words[i] = a[i];
+    for (; content && content[i] && i < (int)sizeof(filtered_words) - 1; i++) filtered_words[i] = content[i];
     filtered_words[i] = 0;
     return filtered_words;
 }
-void *getSlotReward(int a0, int a1) { return 0; }
-int getSlotNum(int a0, int *a1, int *a2) { return 0; }
-int getSlotMaxNum(int a0, int a1, int *a2, int *a3) { return 0; }
+void *getSlotReward(int num, int index) { return 0; }
+int getSlotNum(int local_client_id, int *play_num, int *reset_num) { return 0; }
+int getSlotMaxNum(int local_client_id, int level, int *play_num, int *reset_num) { return 0; }
 /* Whether the family's activities are on (0 the prayer, 1 the god blessing, 2 the robbers), which the
  * core learns from the server: 1 is on, none is until a host puts it with putFamilyActivityOpen (not
  * part of ClientDll, as putGlobalVar); a negative type puts them all off. */
@@ -1229,10 +1229,10 @@ void putFamilyActivityOpen(int type, int open)
     if (type < 0) memset(family_activity_open, 0, sizeof family_activity_open);
     else if (type < 8) family_activity_open[type] = open;
 }
-int getFamilyActivityOpen(int a0, int a1) { return a1 >= 0 && a1 < 8 ? family_activity_open[a1] : 0; }
-int getRoundDropRewardByType(int a0, unsigned char a1, unsigned char *a2, void **a3) { return 0; }
-int getChallegeEverydayReward(unsigned char a0, int *a1, void **a2) { return 0; }
-int getQQVipAwardItem(int a0, void **a1) { return 0; }
+int getFamilyActivityOpen(int local_client_id, int activity_type) { return activity_type >= 0 && activity_type < 8 ? family_activity_open[activity_type] : 0; }
+int getRoundDropRewardByType(int local_client_id, unsigned char type, unsigned char *ex_para, void **rewards) { return 0; }
+int getChallegeEverydayReward(unsigned char guid, int *reputation, void **rewards) { return 0; }
+int getQQVipAwardItem(int type, void **objs) { return 0; }
 /* The core's artifact (special weapon) quality rows, each costing coins (reward type 1) and an item
  * (type 4), and the player's weapon, which stands at the first row's level with its attributes 0:
  * none until a host puts a row with putWeaponQuality (not part of ClientDll); a level of -1 forgets
@@ -1254,14 +1254,14 @@ void putWeaponQuality(int level, int coin, int item, int item_count)
     weapon_qualities[weapon_quality_count].item_cost.count = item_count;
     weapon_quality_count++;
 }
-int getWeaponQualityItem(int a0, void **a1)
+int getWeaponQualityItem(int level, void **objs)
 {
     for (int i = 0; i < weapon_quality_count; i++)
-        if (weapon_qualities[i].level == a0)
+        if (weapon_qualities[i].level == level)
         {
             weapon_qualities[i].item.item_cost = &weapon_qualities[i].item_cost;
             weapon_qualities[i].item.money_cost = &weapon_qualities[i].money_cost;
-            a1[0] = &weapon_qualities[i].item;
+            objs[0] = &weapon_qualities[i].item;
             return 1;
         }
     return 0;
@@ -1285,11 +1285,11 @@ void putWeaponTalent(int page, const struct weapon_talent_level *talent, const c
     int i = talent->line * 5 + talent->attr;
     weapon_talents[page].levels[i] = *talent; weapon_talents[page].descs[i] = strdup(desc); weapon_talents[page].rows[i] = *row;
 }
-int getWeaponTalentItem(int a0, int a1, int a2, void **a3)
+int getWeaponTalentItem(int type, int line, int attr, void **objs)
 {
-    if (a0 < 0 || a0 >= 5 || !weapon_talents[a0].held || a1 < 0 || a1 >= 5 || a2 < 0 || a2 >= 5) return 0;
-    a3[0] = a3[2] = (void *)weapon_talents[a0].descs[a1 * 5 + a2];
-    a3[3] = &weapon_talents[a0].rows[a1 * 5 + a2];
+    if (type < 0 || type >= 5 || !weapon_talents[type].held || line < 0 || line >= 5 || attr < 0 || attr >= 5) return 0;
+    objs[0] = objs[2] = (void *)weapon_talents[type].descs[line * 5 + attr];
+    objs[3] = &weapon_talents[type].rows[line * 5 + attr];
     return 1;
 }
 /* The core's scene games (by type: its duration, its cost's currency and amount, its name, icon,
@@ -1305,13 +1305,13 @@ void putSceneGameItem(int type, int duration, int money_type, int money_count, c
     struct scene_game *kept = putRow(scene_games, scene_game_count, type >= 0 ? &row : 0, type);
     if (kept != 0) keep_texts(TEXTS(&kept->name, &kept->icon, &kept->desc, &kept->name_img, &kept->desc_img));
 }
-int getSceneGameItem(int a0, void **a1)
+int getSceneGameItem(int type, void **objs)
 {
-    struct scene_game *kept = findRow(scene_games, scene_game_count, type, a0);
+    struct scene_game *kept = findRow(scene_games, scene_game_count, type, type);
     if (kept == 0) return 0;
     void *item[] = { (void *)(long)kept->type, (void *)(long)kept->duration, (void *)(long)kept->money_type, (void *)(long)kept->money_count,
         kept->name, kept->icon, kept->desc, kept->name_img, kept->desc_img };
-    memcpy(a1, item, sizeof item);
+    memcpy(objs, item, sizeof item);
     return 1;
 }
 void putSceneGameReward(int type, int level, int result, const struct player_reward *reward)
@@ -1320,14 +1320,14 @@ void putSceneGameReward(int type, int level, int result, const struct player_rew
     struct scene_game_reward *kept = keepRow(scene_game_rewards, scene_game_reward_count, type >= 0 ? &row : 0, key);
     if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
 }
-int getSceneGameReward(int a0, int a1, int a2, void **a3)
+int getSceneGameReward(int type, int level, int result, void **objs)
 {
-    struct scene_game_reward row = { { a0, a1, a2 } };
+    struct scene_game_reward row = { { type, level, result } };
     struct scene_game_reward *kept = find_row(scene_game_rewards, scene_game_reward_count, sizeof row, &row.key, KEY_OF(scene_game_rewards, key));
-    for (int i = 0; kept != 0 && i < kept->count; i++) a3[i] = &kept->rewards[i];
+    for (int i = 0; kept != 0 && i < kept->count; i++) objs[i] = &kept->rewards[i];
     return kept != 0;
 }
-int getDropItem(int a0, int *a1, int *a2, int *a3, int *a4) { return 0; }
+int getDropItem(int dropID, int *count, int *reward_type, int *reward_id, int *reward_count) { return 0; }
 /* The core's farm lands (by the player's database id and the land's id): none is loaded until a host
  * puts one with putFarmInfo (not part of ClientDll); NULL forgets them all. */
 #pragma pack(push, 4)
@@ -1341,14 +1341,14 @@ void putFarmInfo(int player, const struct farm_data_info *info)
     if (info != 0) { row.key = KEY2(player, info->id); row.info = *info; }
     putRow(farm_lands, farm_land_count, info != 0 ? &row : 0, key);
 }
-int getFarmInfo(int a0, int *a1, void **a2)
+int getFarmInfo(int player_db_id, int *count, void **objs)
 {
-    *a1 = 0;
-    for (int i = 0; i < farm_land_count && *a1 < 20; i++) if (farm_lands[i].key >> 32 == a0) a2[(*a1)++] = &farm_lands[i].info;
-    return *a1 > 0;
+    *count = 0;
+    for (int i = 0; i < farm_land_count && *count < 20; i++) if (farm_lands[i].key >> 32 == player_db_id) objs[(*count)++] = &farm_lands[i].info;
+    return *count > 0;
 }
-int getStealLog(int a0, int *a1, void **a2) { return 0; }
-int getMuckLog(int a0, int *a1, void **a2) { return 0; }
+int getStealLog(int local_client_id, int *count, void **objs) { return 0; }
+int getMuckLog(int local_client_id, int *count, void **objs) { return 0; }
 /* The player's bought farm buffs (the buyer's database id, the buff's id, its begin), one row a
  * purchase, listed in the order put: none until a host puts one with putFarmBuffer; NULL forgets them all. */
 static struct farm_buff { int player, buffer, begin; } farm_buffs[20];
@@ -1357,10 +1357,10 @@ void putFarmBuffer(const struct farm_buff *buff)
 {
     addRow(farm_buffs, farm_buff_count, buff);
 }
-int getFarmBuffer(int a0, int *a1, void **a2)
+int getFarmBuffer(int local_client_id, int *count, void **objs)
 {
-    *a1 = list_rows(farm_buffs, farm_buff_count, sizeof farm_buffs[0], a2);
-    return *a1 > 0;
+    *count = list_rows(farm_buffs, farm_buff_count, sizeof farm_buffs[0], objs);
+    return *count > 0;
 }
 /* The core's farm buffs (by id: name, effect, time, cost, text and rewards as the host points at them):
  * none is loaded until a host puts one with putFarmBufferTable (texts copied); NULL forgets them all. */
@@ -1376,26 +1376,26 @@ void putFarmBufferTable(int id, const struct farm_buffer *buffer)
     struct farm_buffer_row *kept = putRow(farm_buffers, farm_buffer_count, buffer != 0 ? &row : 0, id);
     if (kept != 0) keep_texts(TEXTS(&kept->buffer.name, &kept->buffer.des));
 }
-void *getFarmBufferTable(int a)
+void *getFarmBufferTable(int nBufferID)
 {
-    struct farm_buffer_row *kept = findRow(farm_buffers, farm_buffer_count, id, a);
+    struct farm_buffer_row *kept = findRow(farm_buffers, farm_buffer_count, id, nBufferID);
     return kept != 0 ? &kept->buffer : 0;
 }
-float getEnhanceParama(int a0, unsigned char a1) { return 0; }
-int getWeaponTalentLevelAttr(int a0, int a1, void **a2)
+float getEnhanceParama(int local_client_id, unsigned char scene_type) { return 0; }
+int getWeaponTalentLevelAttr(int local_client_id, int type, void **objs)
 {
-    if (a1 < 0 || a1 >= 5 || !weapon_talents[a1].held) return 0;
-    for (int i = 0; i < 25; i++) a2[i] = &weapon_talents[a1].levels[i];
+    if (type < 0 || type >= 5 || !weapon_talents[type].held) return 0;
+    for (int i = 0; i < 25; i++) objs[i] = &weapon_talents[type].levels[i];
     return 1;
 }
-int getWeaponQualityLevelAttr(int a0, int *a1, int *a2, unsigned char *a3, unsigned char *a4, int *a5)
+int getWeaponQualityLevelAttr(int local_client_id, int *level, int *fight, unsigned char *visible, unsigned char *is_max, int *attr)
 {
     if (weapon_quality_count == 0) return 0;
-    *a1 = weapon_qualities[0].level;
+    *level = weapon_qualities[0].level;
     return 1;
 }
-int getWeaponTalentResetItems(int a0, int a1, int *a2, int *a3, int *a4, int *a5) { return 0; }
-int getFamilyDonateRet(int a0, int a1, int a2) { return 0; }
+int getWeaponTalentResetItems(int local_client_id, int page, int *item_id, int *item_cnt, int *money, int *coin) { return 0; }
+int getFamilyDonateRet(int lev, int count, int diamond_flag) { return 0; }
 /* The core's family level tables: a level's row (its member cap, which getFamilyMaxMemberNum gives
  * too, its building costs, warehouse caps, donation returns) and the prayer's row of a level: none is
  * loaded until a host puts one with putFamilyTableCell or putFamilyPrayCell; NULL forgets them all. */
@@ -1413,10 +1413,10 @@ void putFamilyPrayCell(int lev, const void *cell)
     if (cell != 0) memcpy(&row.during, cell, sizeof row - offsetof(struct family_pray_cell, during));
     putRow(family_pray_cells, family_pray_cell_count, cell != 0 ? &row : 0, lev);
 }
-void *getFamilyTableCell(int a) { return findRow(family_table_cells, family_table_cell_count, lev, a); }
-void *getFamilyPrayCell(int a)
+void *getFamilyTableCell(int lev) { return findRow(family_table_cells, family_table_cell_count, lev, lev); }
+void *getFamilyPrayCell(int lev)
 {
-    struct family_pray_cell *kept = findRow(family_pray_cells, family_pray_cell_count, lev, a);
+    struct family_pray_cell *kept = findRow(family_pray_cells, family_pray_cell_count, lev, lev);
     return kept != 0 ? &kept->during : 0;
 }
 /* The top level of a family building (by Family_Build_Def), which the core's tables hold: 0 until a
@@ -1428,9 +1428,9 @@ void putFamilyBuildMaxLev(int build, int lev)
     struct family_build_max_lev row = { build, lev };
     putRow(family_build_max_levs, family_build_max_lev_count, build >= 0 ? &row : 0, build);
 }
-int getFamilyBuildMaxLev(int a)
+int getFamilyBuildMaxLev(int build)
 {
-    struct family_build_max_lev *kept = findRow(family_build_max_levs, family_build_max_lev_count, build, a);
+    struct family_build_max_lev *kept = findRow(family_build_max_levs, family_build_max_lev_count, build, build);
     return kept != 0 ? kept->lev : 0;
 }
 /* The core's training platforms and its treasure chests (each by its guid, counted from 1): none is
@@ -1454,20 +1454,20 @@ void putChestData(const struct chest_data *chest)
 }
 int getPracticedDataCount(void) { return practiced_count; }
 int getChestDataCount(void) { return chest_count; }
-void *getPracticedData(int a) { return findRow(practiced, practiced_count, guid, a); }
-void *getChestData(int a) { return findRow(chests, chest_count, guid, a); }
-void *getTeamMatchCell(int a) { return 0; }
-void *getTeamPartner(int a0, int a1) { return 0; }
-void *getTeamInfo(int a) { return 0; }
-int getTeamPartnerCount(int a) { return 0; }
-void *getActiveOpenAtCell(int a) { return 0; }
-void *getDungeonInfo(int a) { return 0; }
-void *getDungeonMonster(int a0, int a1) { return 0; }
-int getDungeonMonsterCount(int a) { return 0; }
-void *getDungeonWarrior(int a0, int a1) { return 0; }
-int getDungeonWarriorCount(int a) { return 0; }
-void *getDungeonBoss(int a) { return 0; }
-void *getDungeonStats(int a) { return 0; }
+void *getPracticedData(int index) { return findRow(practiced, practiced_count, guid, index); }
+void *getChestData(int index) { return findRow(chests, chest_count, guid, index); }
+void *getTeamMatchCell(int id) { return 0; }
+void *getTeamPartner(int id, int index) { return 0; }
+void *getTeamInfo(int id) { return 0; }
+int getTeamPartnerCount(int id) { return 0; }
+void *getActiveOpenAtCell(int id) { return 0; }
+void *getDungeonInfo(int id) { return 0; }
+void *getDungeonMonster(int dungeonId, int index) { return 0; }
+int getDungeonMonsterCount(int dungeonId) { return 0; }
+void *getDungeonWarrior(int dungeonId, int index) { return 0; }
+int getDungeonWarriorCount(int dungeonId) { return 0; }
+void *getDungeonBoss(int dungeonId) { return 0; }
+void *getDungeonStats(int dungeonId) { return 0; }
 /* Other players as the core learned them (queryPersonalLineup): their info (by the player's id) and
  * the cards of their line-ups (by the player and the army, in the order put): none until a host puts
  * them with putPersonalInfo and putPersonalLineupCard (not part of ClientDll); NULL forgets them all. */
@@ -1493,25 +1493,25 @@ void putPersonalLineupCard(long long id, unsigned char army, const struct person
     lineup_cards[lineup_card_count].id = id; lineup_cards[lineup_card_count].army = army;
     lineup_cards[lineup_card_count++].card = *card;
 }
-int getPersonalLineupCardNum(long long a0, unsigned char a1)
+int getPersonalLineupCardNum(long long p_id, unsigned char army)
 {
     int count = 0;
-    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == a0 && lineup_cards[i].army == a1) count++;
+    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == p_id && lineup_cards[i].army == army) count++;
     return count;
 }
-void *getPersonalLineupCard(long long a0, unsigned char a1, int a2)
+void *getPersonalLineupCard(long long p_id, unsigned char army, int index)
 {
-    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == a0 && lineup_cards[i].army == a1 && a2-- == 0) return &lineup_cards[i].card;
+    for (int i = 0; i < lineup_card_count; i++) if (lineup_cards[i].id == p_id && lineup_cards[i].army == army && index-- == 0) return &lineup_cards[i].card;
     return 0;
 }
-void *getPersonalInfo(long long a)
+void *getPersonalInfo(long long id)
 {
-    struct personal *kept = findRow(personals, personal_count, id, a);
+    struct personal *kept = findRow(personals, personal_count, id, id);
     return kept != 0 ? &kept->info : 0;
 }
-int getPersonalClass(const char *a) { return 0; }
-int getRandCardID(int a) { return 0; }
-int fightFieldPassed(int a0, int a1) { return 0; }
+int getPersonalClass(const char *constext_str) { return 0; }
+int getRandCardID(int type) { return 0; }
+int fightFieldPassed(int client_id, int field_id) { return 0; }
 /* The core's farm tables: a locked land's opening condition (by the land's id) and the plants (by
  * their id, counted from 1): none is loaded until a host puts one with putFarmConfigData or
  * putFarmPlantsData (not part of ClientDll); NULL forgets them all. */
@@ -1530,9 +1530,9 @@ void putFarmConfigData(int id, const struct farm_config *config)
     if (config != 0) row.config = *config;
     putRow(farm_configs, farm_config_count, config != 0 ? &row : 0, id);
 }
-void *getFarmConfigData(int a)
+void *getFarmConfigData(int nID)
 {
-    struct farm_land_config *kept = findRow(farm_configs, farm_config_count, id, a);
+    struct farm_land_config *kept = findRow(farm_configs, farm_config_count, id, nID);
     return kept != 0 ? &kept->config : 0;
 }
 int getFarmConfigSize(void) { return farm_config_count; }
@@ -1541,10 +1541,10 @@ void putFarmPlantsData(const struct farm_data *plant)
     struct farm_data *kept = putRow(farm_plants, farm_plant_count, plant, id);
     if (kept != 0) keep_texts(TEXTS(&kept->stage_mode1, &kept->stage_mode2, &kept->stage_mode3, &kept->plants_name));
 }
-void *getFarmPlantsData(int a) { return findRow(farm_plants, farm_plant_count, id, a); }
+void *getFarmPlantsData(int nID) { return findRow(farm_plants, farm_plant_count, id, nID); }
 int getFarmPlantsSize(void) { return farm_plant_count; }
-int getCurFightingStatus(int a) { return 0; }
-int getSouthArmyForm(int a) { return 0; }
+int getCurFightingStatus(int local_client_id) { return 0; }
+int getSouthArmyForm(int local_client_id) { return 0; }
 /* The plot of each city of the barbarian invasion (by the city's id: the plot's id and its reward's
  * state, 0 not reached, 1 to claim, 2 claimed): none until a host puts one with putSouthSecret; a city
  * of 0 forgets them all. */
@@ -1555,10 +1555,10 @@ void putSouthSecret(int city, int plot, unsigned char status)
     struct south_secret row = { city, plot, status };
     putRow(south_secrets, south_secret_count, city != 0 ? &row : 0, city);
 }
-float getSouthSecret(int a0, int a1, int *a2, unsigned char *a3)
+float getSouthSecret(int local_client_id, int nBattleIndex, int *nSecectRandom, unsigned char *status)
 {
-    struct south_secret *kept = findRow(south_secrets, south_secret_count, city, a1);
-    if (kept != 0) { *a2 = kept->plot; *a3 = kept->status; }
+    struct south_secret *kept = findRow(south_secrets, south_secret_count, city, nBattleIndex);
+    if (kept != 0) { *nSecectRandom = kept->plot; *status = kept->status; }
     return 0;
 }
 /* The player's heroes' health in the barbarian invasion (by the card and the camp asked for, a share of
@@ -1570,9 +1570,9 @@ void putSouthCardHPRate(int card, int crop, float rate)
     struct card_health row = { KEY2(card, crop), rate };
     putRow(south_card_healths, south_card_health_count, card != 0 ? &row : 0, key);
 }
-float getSouthCardHPRate(int a0, int a1, int a2)
+float getSouthCardHPRate(int local_client_id, int card_sid, int crop)
 {
-    struct card_health *kept = findRow(south_card_healths, south_card_health_count, key, KEY2(a1, a2));
+    struct card_health *kept = findRow(south_card_healths, south_card_health_count, key, KEY2(card_sid, crop));
     return kept != 0 ? kept->rate : 0;
 }
 /* The invasion's plots (by id: a title, two texts, its reward's id, the heroes it names), its bounties
@@ -1596,9 +1596,9 @@ void putSouthSecretRandom(int id, const struct south_secret_random *plot)
     struct south_plot *kept = putRow(south_plots, south_plot_count, plot != 0 ? &row : 0, id);
     if (kept != 0) keep_texts(TEXTS(&kept->data.title, &kept->data.content1, &kept->data.content2));
 }
-void *getSouthSecretRandom(int a)
+void *getSouthSecretRandom(int nID)
 {
-    struct south_plot *kept = findRow(south_plots, south_plot_count, id, a);
+    struct south_plot *kept = findRow(south_plots, south_plot_count, id, nID);
     return kept != 0 ? &kept->data : 0;
 }
 void putSouthArchData(int id, const struct south_arch_data *data)
@@ -1607,9 +1607,9 @@ void putSouthArchData(int id, const struct south_arch_data *data)
     if (data != 0) row.data = *data;
     putRow(south_archs, south_arch_count, data != 0 ? &row : 0, id);
 }
-void *getSouthArchData(int a0, int a1)
+void *getSouthArchData(int local_client_id, int nID)
 {
-    struct south_arch *kept = findRow(south_archs, south_arch_count, id, a1);
+    struct south_arch *kept = findRow(south_archs, south_arch_count, id, nID);
     return kept != 0 ? &kept->data : 0;
 }
 void putSouthAchmentData(const struct south_achment *bounty)
@@ -1617,7 +1617,7 @@ void putSouthAchmentData(const struct south_achment *bounty)
     struct south_achment *kept = putRow(south_achments, south_achment_count, bounty, id);
     if (kept != 0) keep_texts(TEXTS(&kept->des));
 }
-void *getSouthAchmentData(int a) { return findRow(south_achments, south_achment_count, id, a); }
+void *getSouthAchmentData(int nID) { return findRow(south_achments, south_achment_count, id, nID); }
 int getSouthAchmentSize(void) { return south_achment_count; }
 /* The core's barbarian invasion: its cities (by id: their fields, model, name, texts, reward id), the
  * state of each battle (by its field: 0 not open, 1 current, 2 passed, 3 open; its replay) and a city's
@@ -1637,7 +1637,7 @@ void putSouthAttackData(const struct south_attack *city)
     struct south_attack *kept = putRow(south_attacks, south_attack_count, city, id);
     if (kept != 0) keep_texts(TEXTS(&kept->model_name, &kept->name, &kept->des, &kept->content));
 }
-void *getSouthAttackData(int a) { return findRow(south_attacks, south_attack_count, id, a); }
+void *getSouthAttackData(int nID) { return findRow(south_attacks, south_attack_count, id, nID); }
 int getSouthAttackSize(void) { return south_attack_count; }
 void putSouthData(int field, const struct south_data *data)
 {
@@ -1646,9 +1646,9 @@ void putSouthData(int field, const struct south_data *data)
     struct south_battle *kept = putRow(south_battles, south_battle_count, data != 0 ? &row : 0, field);
     if (kept != 0) keep_texts(TEXTS(&kept->data.replay));
 }
-void *getSouthData(int a0, int a1)
+void *getSouthData(int client_id, int nBattleId)
 {
-    struct south_battle *kept = findRow(south_battles, south_battle_count, field, a1);
+    struct south_battle *kept = findRow(south_battles, south_battle_count, field, nBattleId);
     return kept != 0 ? &kept->data : 0;
 }
 void putSouthTrunkData(int city, const struct south_trunk_data *data)
@@ -1658,12 +1658,12 @@ void putSouthTrunkData(int city, const struct south_trunk_data *data)
     struct south_trunk *kept = putRow(south_trunks, south_trunk_count, data != 0 ? &row : 0, city);
     if (kept != 0) keep_texts(TEXTS(&kept->data.first_blood));
 }
-void *getSouthTrunkData(int a0, int a1)
+void *getSouthTrunkData(int client_id, int nBattleId)
 {
-    struct south_trunk *kept = findRow(south_trunks, south_trunk_count, city, a1);
+    struct south_trunk *kept = findRow(south_trunks, south_trunk_count, city, nBattleId);
     return kept != 0 ? &kept->data : 0;
 }
-void *getFamilyProcess(int a0, int *a1, void **a2) { return 0; }
+void *getFamilyProcess(int client_id, int *count, void **objs) { return 0; }
 /* The invasion's rewards (by id: a battle's field, a city's, a bounty's or a plot's reward id), up to
  * ten each, put one at a time: none until a host puts one with putSouthAttackReward; a negative id
  * forgets them all. */
@@ -1675,14 +1675,14 @@ void putSouthAttackReward(int id, const struct player_reward *reward)
     struct south_reward *kept = keepRow(south_rewards, south_reward_count, id >= 0 ? &row : 0, id);
     if (kept != 0 && reward != 0 && kept->count < 10) kept->rewards[kept->count++] = *reward;
 }
-int getSouthAttackReward(int a0, int *a1, int *a2, void **a3)
+int getSouthAttackReward(int field_id, int *reward_time, int *once_flag, void **objs)
 {
-    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, a0);
-    for (int i = 0; kept != 0 && i < kept->count; i++) a3[i] = &kept->rewards[i];
+    struct south_reward *kept = findRow(south_rewards, south_reward_count, id, field_id);
+    for (int i = 0; kept != 0 && i < kept->count; i++) objs[i] = &kept->rewards[i];
     return kept != 0 ? kept->count : 0;
 }
 int getSouthAttackRewardSize(void) { return 0; }
-void *getLoyalData(int a) { return 0; }
+void *getLoyalData(int nID) { return 0; }
 /* The core's generals' tables, their levels (the stage, level and loyalty of each row) and their
  * teams (a team's group, name and its three generals, each with its gift item and icon): no row is
  * loaded until a host puts a level row and a team row with putLoyalData (not part of ClientDll); NULL
@@ -1706,14 +1706,14 @@ void putLoyalData(const struct loyal_level *level, const struct loyal_team *team
         if (team->gifts[i] != 0) loyal_teams[loyal_team_count].gifts[i] = memcpy(&loyal_gifts[loyal_team_count][i], team->gifts[i], sizeof loyal_gifts[0][0]);
     loyal_team_count++;
 }
-void *getLoyalLevelData(int a)
+void *getLoyalLevelData(int nID)
 {
-    for (int i = 0; i < loyal_level_count; i++) if (loyal_levels[i].id == a) return &loyal_levels[i];
+    for (int i = 0; i < loyal_level_count; i++) if (loyal_levels[i].id == nID) return &loyal_levels[i];
     return 0;
 }
-void *getLoyalTeamData(int a)
+void *getLoyalTeamData(int nID)
 {
-    for (int i = 0; i < loyal_team_count; i++) if (loyal_teams[i].team == a) return &loyal_teams[i];
+    for (int i = 0; i < loyal_team_count; i++) if (loyal_teams[i].team == nID) return &loyal_teams[i];
     return 0;
 }
 int getLoyalLevelDataCount(void) { return loyal_level_count; }
@@ -1732,13 +1732,13 @@ void putFateData(int card, int index, int level, const char *name)
     fates[fate_count].name = strdup(name); fates[fate_count].des = ""; fates[fate_count].effect = "";
     fate_count++;
 }
-void *getFateData(int a0, int a1, int a2)
+void *getFateData(int card_id, int index, int level)
 {
-    for (int i = 0; i < fate_count; i++) if (fates[i].card_id == a0 && fates[i].index == a1 && fates[i].level == a2) return &fates[i];
+    for (int i = 0; i < fate_count; i++) if (fates[i].card_id == card_id && fates[i].index == index && fates[i].level == level) return &fates[i];
     return 0;
 }
-void *getCardAttrData(int a0, int a1) { return 0; }
-int isFieldNeedLockAccelerate(int a) { return 0; }
+void *getCardAttrData(int guid, int star) { return 0; }
+int isFieldNeedLockAccelerate(int field_type) { return 0; }
 /* The combat-power ranking's reward tiers (by type, 0 the top ten's ranks and 1 the power goals, and
  * value: up to six rewards): none until a host puts a reward at a time with putFightRankReward; a
  * negative type forgets them all. */
@@ -1750,13 +1750,13 @@ void putFightRankReward(int type, int value, const struct player_reward *reward)
     struct fight_rank_reward *kept = keepRow(fight_rank_rewards, fight_rank_reward_count, type >= 0 ? &row : 0, key);
     if (kept != 0 && reward != 0 && kept->count < 6) kept->rewards[kept->count++] = *reward;
 }
-int getFightRankReward(int a0, int a1, void **a2)
+int getFightRankReward(int type, int value, void **rewards)
 {
-    struct fight_rank_reward *kept = findRow(fight_rank_rewards, fight_rank_reward_count, key, KEY2(a0, a1));
-    for (int i = 0; kept != 0 && i < kept->count; i++) a2[i] = &kept->rewards[i];
+    struct fight_rank_reward *kept = findRow(fight_rank_rewards, fight_rank_reward_count, key, KEY2(type, value));
+    for (int i = 0; kept != 0 && i < kept->count; i++) rewards[i] = &kept->rewards[i];
     return kept != 0;
 }
-int gmSetFightRandSeed(int a) { return 0; }
+int gmSetFightRandSeed(int client_id) { return 0; }
 /* The pray-lots party's rank rewards (by kind, each a tier from one rank to another and its reward,
  * listed in the order put; one of the same kind and first rank replaces it) and its hit rewards (by
  * the number of hits): none until a host puts one with putPrayLotsRankData or putPrayLotsHitReward;
@@ -1772,10 +1772,10 @@ void putPrayLotsRankData(int type, struct pray_lots_rank_award award)
     struct pray_lots_rank row = { KEY2(type, award.rank_bgn), type, award };
     putRow(pray_lots_ranks, pray_lots_rank_count, type >= 0 ? &row : 0, key);
 }
-int getPrayLotsRankData(int a0, void **a1)
+int getPrayLotsRankData(int type, void **rewards)
 {
     int n = 0;
-    for (int i = 0; i < pray_lots_rank_count && n < 50; i++) if (pray_lots_ranks[i].type == a0) a1[n++] = &pray_lots_ranks[i].award;
+    for (int i = 0; i < pray_lots_rank_count && n < 50; i++) if (pray_lots_ranks[i].type == type) rewards[n++] = &pray_lots_ranks[i].award;
     return n > 0;
 }
 void putPrayLotsHitReward(int hit, const struct player_reward *reward)
@@ -1784,14 +1784,14 @@ void putPrayLotsHitReward(int hit, const struct player_reward *reward)
     if (reward != 0) row.reward = *reward;
     putRow(pray_lots_hits, pray_lots_hit_count, reward != 0 ? &row : 0, hit);
 }
-void *getPrayLotsHitReward(int a)
+void *getPrayLotsHitReward(int hit_cnt)
 {
-    struct pray_lots_hit *kept = findRow(pray_lots_hits, pray_lots_hit_count, hit, a);
+    struct pray_lots_hit *kept = findRow(pray_lots_hits, pray_lots_hit_count, hit, hit_cnt);
     return kept != 0 ? &kept->reward : 0;
 }
-int loadMsgRecord(const char *a) { return 0; }
-int playMsgRecord(int a0, int a1) { return 0; }
-int setBinaryFlag(int a) { return 0; }
+int loadMsgRecord(const char *filename) { return 0; }
+int playMsgRecord(int client_id, int step) { return 0; }
+int setBinaryFlag(int val) { return 0; }
 /* The core's dice board squares of a round (their type, index, description, sign and rewards as the
  * host points at them), listed in the order put: none is loaded until a host puts one with
  * putTravelChinaItem (its description copied); one of the same round and index replaces it; NULL
@@ -1808,10 +1808,10 @@ void putTravelChinaItem(int round, const struct travel_china_item *item)
     struct travel_china_square *kept = putRow(travel_china_squares, travel_china_square_count, item != 0 ? &row : 0, key);
     if (kept != 0) keep_texts(TEXTS(&kept->item.desc));
 }
-int getTravelChinaItemsInfo(int a0, void **a1)
+int getTravelChinaItemsInfo(int round, void **items)
 {
     int n = 0;
-    for (int i = 0; i < travel_china_square_count; i++) if (travel_china_squares[i].key >> 32 == a0) a1[n++] = &travel_china_squares[i].item;
+    for (int i = 0; i < travel_china_square_count; i++) if (travel_china_squares[i].key >> 32 == round) items[n++] = &travel_china_squares[i].item;
     return n;
 }
 /* The dice board's round record (the three-round prize's rewards, as the host points at them), which
@@ -1823,15 +1823,15 @@ void putTravelChinaDataInfo(const struct travel_china_data_info *info)
     travel_china_data_info_set = info != 0;
     if (info != 0) travel_china_data_info = *info;
 }
-int getTravelChinaDataInfo(void **a)
+int getTravelChinaDataInfo(void **info)
 {
-    a[0] = travel_china_data_info_set ? &travel_china_data_info : 0;
+    info[0] = travel_china_data_info_set ? &travel_china_data_info : 0;
     return travel_china_data_info_set;
 }
 /* The player's zero-profit flag and its end, which the core holds for the player: 0 unless a host
  * has put them as the global values "IDIPZeroProfitFlag" and "IDIPZeroProfitEndTime" (putGlobalVar). */
-int getIDIPZeroProfitFlag(int a) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }
-int getIDIPZeroProfitEndTime(int a) { return (int)getGlobalVar("IDIPZeroProfitEndTime"); }
+int getIDIPZeroProfitFlag(int client_id) { return (int)getGlobalVar("IDIPZeroProfitFlag"); }
+int getIDIPZeroProfitEndTime(int client_id) { return (int)getGlobalVar("IDIPZeroProfitEndTime"); }
 /* The core's lucky-day draws (by activity type: its flags, its step and its two lists of eight drop
  * ids) and their rewards (by activity type and drop id): none is loaded until a host puts one with
  * putSerialLuckActInfo or putLuckRewardInfo; a negative type, or a NULL reward, forgets them all. */
@@ -1852,23 +1852,23 @@ void putLuckRewardInfo(int act_type, int drop_id, const struct player_reward *re
     if (reward != 0) row.reward = *reward;
     putRow(luck_rewards, luck_reward_count, reward != 0 ? &row : 0, key);
 }
-int getSerialLuckActInfo(int a0, int a1, unsigned char *a2, unsigned char *a3, unsigned char *a4, int *a5, int *a6)
+int getSerialLuckActInfo(int local_client_id, int act_type, unsigned char *is_open, unsigned char *get_flag, unsigned char *cur_step, int *drop_order, int *show_list)
 {
-    struct luck_act *kept = findRow(luck_acts, luck_act_count, act_type, a1);
+    struct luck_act *kept = findRow(luck_acts, luck_act_count, act_type, act_type);
     if (kept == 0) return 0;
-    *a2 = kept->is_open; *a3 = kept->get_flag; *a4 = kept->cur_step;
-    memcpy(a5, kept->drop_order, sizeof kept->drop_order);
-    memcpy(a6, kept->show_list, sizeof kept->show_list);
+    *is_open = kept->is_open; *get_flag = kept->get_flag; *cur_step = kept->cur_step;
+    memcpy(drop_order, kept->drop_order, sizeof kept->drop_order);
+    memcpy(show_list, kept->show_list, sizeof kept->show_list);
     return 1;
 }
-void *getLuckRewardInfo(int a0, int a1, int a2)
+void *getLuckRewardInfo(int local_client_id, int act_type, int drop_id)
 {
-    struct luck_reward *kept = findRow(luck_rewards, luck_reward_count, key, KEY2(a1, a2));
+    struct luck_reward *kept = findRow(luck_rewards, luck_reward_count, key, KEY2(act_type, drop_id));
     return kept != 0 ? &kept->reward : 0;
 }
-int getExpeditionMaxTotalStar(int a) { return 0; }
-void getExpeditionRewardedStar(int a0, int *a1) { }
-int showExpeditionStarRewardByGuid(int a0, int *a1, void **a2) { return 0; }
+int getExpeditionMaxTotalStar(int local_client_id) { return 0; }
+void getExpeditionRewardedStar(int local_client_id, int *stars) { }
+int showExpeditionStarRewardByGuid(int guid, int *cost_star, void **rewards) { return 0; }
 /* The player's arena record, which the core holds for the player: none until a host puts it with
  * putChallegeInfo (not part of ClientDll, as putGlobalVar), kept with a copy of its signature; NULL
  * forgets it. */
@@ -1889,9 +1889,9 @@ void *getChallegeInfo(void) { return challege_player_set ? &challege_player : 0;
 struct fight_rank_config { char *type, *name, *info; };
 static struct fight_rank_config fight_rank_configs[8];
 static int fight_rank_config_count;
-void *getFightRankConfig(const char *a)
+void *getFightRankConfig(const char *type)
 {
-    for (int i = 0; i < fight_rank_config_count; i++) if (fight_rank_configs[i].type != 0 && strcmp(fight_rank_configs[i].type, a) == 0) return &fight_rank_configs[i];
+    for (int i = 0; i < fight_rank_config_count; i++) if (fight_rank_configs[i].type != 0 && strcmp(fight_rank_configs[i].type, type) == 0) return &fight_rank_configs[i];
     return 0;
 }
 void putFightRankConfig(const struct fight_rank_config *row)
@@ -1900,14 +1900,14 @@ void putFightRankConfig(const struct fight_rank_config *row)
     kept = kept != 0 ? memcpy(kept, row, sizeof *row) : addRow(fight_rank_configs, fight_rank_config_count, row);
     if (kept != 0) keep_texts(TEXTS(&kept->type, &kept->name, &kept->info));
 }
-void *getFortuneGiftData(int a) { return 0; }
-int getFortuneGiftDataIds(int *a) { return 0; }
-void *getSingleConsumeData(int a) { return 0; }
-int getSingleConsumeDataIds(int *a) { return 0; }
-void *getConsumeGiftData(int a) { return 0; }
-int getConsumeGiftDataIds(int *a) { return 0; }
-void *getDailyVipData(int a) { return 0; }
-int getDailyVipDataIds(int *a) { return 0; }
+void *getFortuneGiftData(int guid) { return 0; }
+int getFortuneGiftDataIds(int *guids) { return 0; }
+void *getSingleConsumeData(int guid) { return 0; }
+int getSingleConsumeDataIds(int *guids) { return 0; }
+void *getConsumeGiftData(int guid) { return 0; }
+int getConsumeGiftDataIds(int *guids) { return 0; }
+void *getDailyVipData(int guid) { return 0; }
+int getDailyVipDataIds(int *guids) { return 0; }
 /* The core's group-buy rows (by their label id: the row a purchase names), their rewards as the host
  * points at them: none is loaded until a host puts one with putGroupPurchaseData (its texts copied);
  * NULL forgets them all. */
@@ -1922,10 +1922,10 @@ void putGroupPurchaseData(const struct group_purchase *row)
     struct group_purchase *kept = putRow(group_purchases, group_purchase_count, row, label_id);
     if (kept != 0) keep_texts(TEXTS(&kept->icon, &kept->title));
 }
-int getGroupPurchaseDatas(void **a) { return list_rows(group_purchases, group_purchase_count, sizeof group_purchases[0], a); }
-int getRedPacketRebateDatas(void **a) { return 0; }
-void *getDropRankRewardData(int a) { return 0; }
-int getDropRankRewardDataIds(int *a) { return 0; }
+int getGroupPurchaseDatas(void **datas) { return list_rows(group_purchases, group_purchase_count, sizeof group_purchases[0], datas); }
+int getRedPacketRebateDatas(void **datas) { return 0; }
+void *getDropRankRewardData(int guid) { return 0; }
+int getDropRankRewardDataIds(int *guids) { return 0; }
 /* The core's drop-ranking exchange items (by guid), each with the one reward its host puts with it
  * by putDropRankItem (the record's own reward pointers are not kept); NULL forgets them all. */
 #pragma pack(push, 4)
@@ -1943,19 +1943,19 @@ void putDropRankItem(const struct drop_rank_item *item, const struct player_rewa
     memset(kept->item.rewards, 0, sizeof kept->item.rewards);
     if (reward != 0) kept->item.rewards[0] = &kept->reward;
 }
-void *getDropRankItem(int a) { return findRow(drop_ranks, drop_rank_count, item.guid, a); }
-int getDropRankItemIds(int *a) { return 0; }
+void *getDropRankItem(int guid) { return findRow(drop_ranks, drop_rank_count, item.guid, guid); }
+int getDropRankItemIds(int *guids) { return 0; }
 /* The core's premium chest cost rows (by id): none until a host puts one with putSeniorChestCost;
  * NULL forgets them all. */
 struct senior_chest_cost { int id, cost_type, cost_count, base_buy_count; };
 static struct senior_chest_cost senior_chest_costs[16];
 static int senior_chest_cost_count;
 void putSeniorChestCost(const struct senior_chest_cost *cost) { putRow(senior_chest_costs, senior_chest_cost_count, cost, id); }
-void *getSeniorChestCostData(int a) { return findRow(senior_chest_costs, senior_chest_cost_count, id, a); }
-int getSeniorChestCostDataIds(int *a) { return 0; }
-void *getSeniorChestItem(int a) { return 0; }
-int getSeniorChestItemIds(int *a) { return 0; }
-int getTimeLimitDiscountDatas(void **a) { return 0; }
+void *getSeniorChestCostData(int guid) { return findRow(senior_chest_costs, senior_chest_cost_count, id, guid); }
+int getSeniorChestCostDataIds(int *guids) { return 0; }
+void *getSeniorChestItem(int guid) { return 0; }
+int getSeniorChestItemIds(int *guids) { return 0; }
+int getTimeLimitDiscountDatas(void **datas) { return 0; }
 /* The core's strengthen promotion rows (by id: their icons and the system they lead to): none is
  * loaded until a host puts one with putEnhancePromotion (its texts copied); NULL forgets them all. */
 #pragma pack(push, 4)
@@ -1968,7 +1968,7 @@ void putEnhancePromotion(const struct enhance_promotion *row)
     struct enhance_promotion *kept = putRow(enhance_promotions, enhance_promotion_count, row, id);
     if (kept != 0) keep_texts(TEXTS(&kept->head_icon, &kept->child_icon, &kept->jump_sys));
 }
-int getEnhancePromotionDatas(void **a) { return list_rows(enhance_promotions, enhance_promotion_count, sizeof enhance_promotions[0], a); }
+int getEnhancePromotionDatas(void **datas) { return list_rows(enhance_promotions, enhance_promotion_count, sizeof enhance_promotions[0], datas); }
 /* The share gift's rewards (by the gift's guid, its rewards as the host points at them): none is
  * loaded until a host puts one with putShareAGiftData; NULL forgets them all. */
 #pragma pack(push, 4)
@@ -1977,14 +1977,14 @@ struct share_gift { int guid; void *rewards[10]; };
 static struct share_gift share_gifts[8];
 static int share_gift_count;
 void putShareAGiftData(const struct share_gift *gift) { putRow(share_gifts, share_gift_count, gift, guid); }
-void *getShareAGiftData(int a) { return findRow(share_gifts, share_gift_count, guid, a); }
-int getShareAGiftDataIds(int *a) { return 0; }
-void *getCompetitiveActivityItem(int a0, int a1) { return 0; }
-int getCompetitiveActivityItemIds(int *a0, int a1) { return 0; }
-void *getMonthCardItem(int a) { return 0; }
-int getMonthCardItemIds(int *a) { return 0; }
-void *getGatherItemTableData(int a) { return 0; }
-int getGatherItemTableDataIds(int *a) { return 0; }
+void *getShareAGiftData(int guid) { return findRow(share_gifts, share_gift_count, guid, guid); }
+int getShareAGiftDataIds(int *guids) { return 0; }
+void *getCompetitiveActivityItem(int guid, int actType) { return 0; }
+int getCompetitiveActivityItemIds(int *guids, int actType) { return 0; }
+void *getMonthCardItem(int guid) { return 0; }
+int getMonthCardItemIds(int *guids) { return 0; }
+void *getGatherItemTableData(int guid) { return 0; }
+int getGatherItemTableDataIds(int *guids) { return 0; }
 /* The core's daily discount tables: a day's offers (by the day: its texts, its normal and VIP offer)
  * and an offer (by its id, its rewards as the host points at them): none is loaded until a host puts
  * one with putDailyDiscountDayItem or putDailyDiscountDetailItem (texts copied); NULL forgets them all. */
@@ -2002,16 +2002,16 @@ void putDailyDiscountDayItem(const struct daily_discount_day *day)
     if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->desc));
 }
 void putDailyDiscountDetailItem(const struct daily_discount_detail *item) { putRow(daily_discount_details, daily_discount_detail_count, item, item_id); }
-void *getSDailyDiscountDayItem(int a) { return findRow(daily_discount_days, daily_discount_day_count, day_index, a); }
-int getSDailyDiscountDayItemIds(int *a)
+void *getSDailyDiscountDayItem(int guid) { return findRow(daily_discount_days, daily_discount_day_count, day_index, guid); }
+int getSDailyDiscountDayItemIds(int *guids)
 {
-    for (int i = 0; i < daily_discount_day_count; i++) a[i] = daily_discount_days[i].day_index;
+    for (int i = 0; i < daily_discount_day_count; i++) guids[i] = daily_discount_days[i].day_index;
     return daily_discount_day_count;
 }
-void *getSDailyDiscountDetailItem(int a) { return findRow(daily_discount_details, daily_discount_detail_count, item_id, a); }
-int getSDailyDiscountDetailItemIds(int *a) { return 0; }
-int getTimeGodCardDatas(void **a) { return 0; }
-int getCollectMasterDatas(void **a) { return 0; }
+void *getSDailyDiscountDetailItem(int guid) { return findRow(daily_discount_details, daily_discount_detail_count, item_id, guid); }
+int getSDailyDiscountDetailItemIds(int *guids) { return 0; }
+int getTimeGodCardDatas(void **datas) { return 0; }
+int getCollectMasterDatas(void **datas) { return 0; }
 /* The online-time rewards (by id: the seconds online they wait for, their rewards as the host points
  * at them), listed in the order put: none is loaded until a host puts one with putOnlineRewardData;
  * NULL forgets them all. */
@@ -2021,10 +2021,10 @@ struct online_reward { int item_id, award_seconds; void *rewards[10]; };
 static struct online_reward online_rewards[16];
 static int online_reward_count;
 void putOnlineRewardData(const struct online_reward *row) { putRow(online_rewards, online_reward_count, row, item_id); }
-void *getOnlineRewardData(int a) { return findRow(online_rewards, online_reward_count, item_id, a); }
-int getOnlineRewardDataIds(int *a)
+void *getOnlineRewardData(int guid) { return findRow(online_rewards, online_reward_count, item_id, guid); }
+int getOnlineRewardDataIds(int *guids)
 {
-    for (int i = 0; i < online_reward_count; i++) a[i] = online_rewards[i].item_id;
+    for (int i = 0; i < online_reward_count; i++) guids[i] = online_rewards[i].item_id;
     return online_reward_count;
 }
 /* The core's carnival and holiday carnival tables: their tasks (by id) and their point rewards (the
@@ -2059,12 +2059,12 @@ void putHolidayCarnivalConfigData(const struct holiday_carnival_config *config)
     struct holiday_carnival_config *kept = putRow(holiday_carnival_configs, holiday_carnival_config_count, config, index);
     if (kept != 0) keep_texts(TEXTS(&kept->title, &kept->desc));
 }
-int getCarnivalItemDatas(void **a) { return list_rows(carnival_items, carnival_item_count, sizeof carnival_items[0], a); }
-int getCarnivalConfigData(void **a) { return list_rows(&carnival_config, carnival_config_set, sizeof carnival_config, a); }
-int getHolidayCarnivalItemDatas(void **a) { return list_rows(holiday_carnival_items, holiday_carnival_item_count, sizeof holiday_carnival_items[0], a); }
-int getHolidayCarnivalConfigData(void **a) { return list_rows(holiday_carnival_configs, holiday_carnival_config_count, sizeof holiday_carnival_configs[0], a); }
-int getCheckLotteryLimitMax(int a) { return 0; }
-int getCheckLotteryLimitCurCnt(int a0, int a1) { return 0; }
+int getCarnivalItemDatas(void **datas) { return list_rows(carnival_items, carnival_item_count, sizeof carnival_items[0], datas); }
+int getCarnivalConfigData(void **datas) { return list_rows(&carnival_config, carnival_config_set, sizeof carnival_config, datas); }
+int getHolidayCarnivalItemDatas(void **datas) { return list_rows(holiday_carnival_items, holiday_carnival_item_count, sizeof holiday_carnival_items[0], datas); }
+int getHolidayCarnivalConfigData(void **datas) { return list_rows(holiday_carnival_configs, holiday_carnival_config_count, sizeof holiday_carnival_configs[0], datas); }
+int getCheckLotteryLimitMax(int systype) { return 0; }
+int getCheckLotteryLimitCurCnt(int local_client_id, int systype) { return 0; }
 /* The core's pet table (by the pet's sid): none is loaded until a host puts a pet with putPetData;
  * NULL forgets them all. */
 #pragma pack(push, 4)
@@ -2080,7 +2080,7 @@ void putPetData(const struct pet_data *pet)
     if (kept != 0) keep_texts(TEXTS(&kept->pet_name, &kept->normal_icon, &kept->human_icon, &kept->normal_atlas, &kept->human_atlas,
         &kept->human_model_res, &kept->normal_model_res, &kept->pet_desc, &kept->pet_talk));
 }
-void *getSPetData(int a) { return findRow(pets, pet_count, pet_sid, a); }
+void *getSPetData(int pet_sid) { return findRow(pets, pet_count, pet_sid, pet_sid); }
 /* The core's pet growth tables: a pet's star rows (the player level it needs, the fragments and the
  * costs to the next star) and awakening rows (their costs), by the pet's sid and its star or rank, and
  * the pet levels' experience: none is loaded until a host puts a row with putPetStarData,
@@ -2109,25 +2109,25 @@ void putPetExpData(int level, const float *next_exp)
     struct pet_exp row = { level, next_exp != 0 ? *next_exp : 0 };
     putRow(pet_exps, pet_exp_count, next_exp != 0 ? &row : 0, level);
 }
-void *getSPetStarData(int a0, int a1)
+void *getSPetStarData(int pet_sid, int pet_star)
 {
-    struct pet_star *kept = findRow(pet_stars, pet_star_count, key, KEY2(a0, a1));
+    struct pet_star *kept = findRow(pet_stars, pet_star_count, key, KEY2(pet_sid, pet_star));
     return kept != 0 ? &kept->data : 0;
 }
-void *getSPetAwakenData(int a0, int a1)
+void *getSPetAwakenData(int pet_sid, int pet_awaken_rank)
 {
-    struct pet_awaken *kept = findRow(pet_awakens, pet_awaken_count, key, KEY2(a0, a1));
+    struct pet_awaken *kept = findRow(pet_awakens, pet_awaken_count, key, KEY2(pet_sid, pet_awaken_rank));
     return kept != 0 ? kept->cost_items : 0;
 }
-void *getSPetExpData(int a)
+void *getSPetExpData(int pet_level)
 {
-    struct pet_exp *kept = findRow(pet_exps, pet_exp_count, level, a);
+    struct pet_exp *kept = findRow(pet_exps, pet_exp_count, level, pet_level);
     return kept != 0 ? &kept->next_exp : 0;
 }
-int getGamePetMainPropIndexes(int a0, int a1, int *a2) { return 0; }
-int getGamePetAllPropsByParam(int a0, int a1, int a2, int a3, int a4, int *a5, double *a6) { return 0; }
-int getGamePetSimplePropByParam(int a0, int a1, int a2, int a3, int a4, int a5, double *a6) { return 0; }
-int getPetZhanLi(int a0, int a1) { return 0; }
+int getGamePetMainPropIndexes(int local_client_id, int pet_pid, int *prop_indexes) { return 0; }
+int getGamePetAllPropsByParam(int local_client_id, int pet_pid, int pet_level, int pet_star, int pet_awaken_rank, int *prop_indexes, double *prop_values) { return 0; }
+int getGamePetSimplePropByParam(int local_client_id, int pet_pid, int pet_level, int pet_star, int pet_awaken_rank, int prop_index, double *prop_value) { return 0; }
+int getPetZhanLi(int local_client_id, int pet_pid) { return 0; }
 /* The pets bound to the player's cards (by the card: its three slots, 0 an empty one), which the core
  * learns from the server: none until a host puts a card's with putCardCombinePets (not part of
  * ClientDll); a card of 0 forgets them all. getPetCombineCardId finds a pet's card. */
@@ -2139,28 +2139,28 @@ void putCardCombinePets(int card, const int *pets)
     if (card != 0) memcpy(row.pets, pets, sizeof row.pets);
     putRow(card_pets, card_pets_count, card != 0 ? &row : 0, card);
 }
-int getPetCombineCardId(int a0, int a1, int *a2)
+int getPetCombineCardId(int local_client_id, int pet_pid, int *card_sid)
 {
     for (int i = 0; i < card_pets_count; i++)
-        for (int slot = 0; slot < 3; slot++) if (a1 > 0 && card_pets[i].pets[slot] == a1) *a2 = card_pets[i].card;
+        for (int slot = 0; slot < 3; slot++) if (pet_pid > 0 && card_pets[i].pets[slot] == pet_pid) *card_sid = card_pets[i].card;
     return 0;
 }
-int getCardCombinePets(int a0, int a1, int *a2)
+int getCardCombinePets(int local_client_id, int card_pid, int *combine_pets)
 {
-    struct card_pets *kept = findRow(card_pets, card_pets_count, card, a1);
+    struct card_pets *kept = findRow(card_pets, card_pets_count, card, card_pid);
     if (kept == 0) return 0;
-    memcpy(a2, kept->pets, sizeof kept->pets);
+    memcpy(combine_pets, kept->pets, sizeof kept->pets);
     return 3;
 }
-int getPetFateDatas(int a0, int a1, void **a2) { return 0; }
+int getPetFateDatas(int local_client_id, int pet_sid, void **fate_datas) { return 0; }
 /* A pet's most level, star and awakening rank: one past the highest row of the pet growth tables (putPetExpData, putPetStarData, putPetAwakenData). */
-void getPetMaxInfo(int a0, int a1, int *a2, int *a3, int *a4)
+void getPetMaxInfo(int local_client_id, int pet_sid, int *pet_level_max, int *pet_star_max, int *pet_awaken_rank_max)
 {
-    for (int i = 0; i < pet_exp_count; i++) if (pet_exps[i].level >= *a2) *a2 = pet_exps[i].level + 1;
-    for (int i = 0; i < pet_star_count; i++) if (pet_stars[i].key >> 32 == a1 && (int)pet_stars[i].key >= *a3) *a3 = (int)pet_stars[i].key + 1;
-    for (int i = 0; i < pet_awaken_count; i++) if (pet_awakens[i].key >> 32 == a1 && (int)pet_awakens[i].key >= *a4) *a4 = (int)pet_awakens[i].key + 1;
+    for (int i = 0; i < pet_exp_count; i++) if (pet_exps[i].level >= *pet_level_max) *pet_level_max = pet_exps[i].level + 1;
+    for (int i = 0; i < pet_star_count; i++) if (pet_stars[i].key >> 32 == pet_sid && (int)pet_stars[i].key >= *pet_star_max) *pet_star_max = (int)pet_stars[i].key + 1;
+    for (int i = 0; i < pet_awaken_count; i++) if (pet_awakens[i].key >> 32 == pet_sid && (int)pet_awakens[i].key >= *pet_awaken_rank_max) *pet_awaken_rank_max = (int)pet_awakens[i].key + 1;
 }
-int getAllPetFragIds(int a0, int *a1) { return 0; }
+int getAllPetFragIds(int local_client_id, int *frag_ids) { return 0; }
 CALLBACK(setHandleException)
 CALLBACK(setGetTimeAgent)
 CALLBACK(setReadFileAgent)
@@ -2605,14 +2605,14 @@ void putFamilyRankMemberNum(int lev, int rank, int num)
     struct family_rank_cap row = { KEY2(lev, rank), num };
     putRow(family_rank_caps, family_rank_cap_count, lev >= 0 ? &row : 0, key);
 }
-int getFamilyRankMemberNum(int a0, int a1, int a2)
+int getFamilyRankMemberNum(int local_client_id, int family_lev, int rank)
 {
-    struct family_rank_cap *kept = findRow(family_rank_caps, family_rank_cap_count, key, KEY2(a1, a2));
+    struct family_rank_cap *kept = findRow(family_rank_caps, family_rank_cap_count, key, KEY2(family_lev, rank));
     return kept != 0 ? kept->num : 0;
 }
-int getFamilyMaxMemberNum(int a0, int a1)
+int getFamilyMaxMemberNum(int local_client_id, int family_lev)
 {
-    struct family_table_cell *kept = findRow(family_table_cells, family_table_cell_count, lev, a1);
+    struct family_table_cell *kept = findRow(family_table_cells, family_table_cell_count, lev, family_lev);
     return kept != 0 ? kept->max_members : 0;
 }
 CALLBACK(set_handleFamilyEnterActive)
@@ -2705,26 +2705,26 @@ void putEquipConf(int equip, unsigned char level, unsigned char star, const stru
     for (int i = 0; i < 4; i++) *texts[i] = strdup(*texts[i] != 0 ? *texts[i] : "");
     equip_conf_count++;
 }
-void *getSEquipConf(int a)
+void *getSEquipConf(int equip_id)
 {
-    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a) return &equip_confs[i].conf;
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == equip_id) return &equip_confs[i].conf;
     return 0;
 }
-void *getSEquipStrengthen(int a0, int a1) { return 0; }
-void *getSEquipAwaken(int a0, int a1) { return 0; }
-void *getSEquipStrengthenByID(int a0, int a1)
+void *getSEquipStrengthen(int strengthen_id, int level) { return 0; }
+void *getSEquipAwaken(int awaken_id, int star) { return 0; }
+void *getSEquipStrengthenByID(int equip_id, int level)
 {
-    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].level == a1) return &equip_confs[i].strengthen;
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == equip_id && equip_confs[i].level == level) return &equip_confs[i].strengthen;
     return 0;
 }
-void *getSEquipStrengthenBreakByID(int a0, int a1) { return 0; }
-void *getSEquipAwakenByID(int a0, int a1)
+void *getSEquipStrengthenBreakByID(int equip_id, int level) { return 0; }
+void *getSEquipAwakenByID(int equip_id, int star)
 {
-    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == a0 && equip_confs[i].star == a1) return &equip_confs[i].awaken;
+    for (int i = 0; i < equip_conf_count; i++) if (equip_confs[i].equip == equip_id && equip_confs[i].star == star) return &equip_confs[i].awaken;
     return 0;
 }
-float calcSEquipAttr(int a0, unsigned char a1, unsigned char a2, int a3) { return 0; }
-int getFuwenCurSlotsLimit(int a0, int a1, int a2) { return 0; }
+float calcSEquipAttr(int equip_id, unsigned char level, unsigned char star, int attr_index) { return 0; }
+int getFuwenCurSlotsLimit(int local_client_id, int card_sid, int slot_pos) { return 0; }
 CALLBACK(set_handleEquipStrengthen)
 CALLBACK(set_handleEquipStrengthenBreak)
 CALLBACK(set_handleEquipFeedExp)
@@ -2737,11 +2737,11 @@ CALLBACK(set_handleShopDiscountActivityStat)
 CALLBACK(set_handleCommerceConfigHotUpdate)
 CALLBACK(set_handlePlayerLotteryLimitUpdate)
 CALLBACK(set_handleLoginQueueInfo)
-int getServerOpenDays(int a) { return 0; }
-int getServerOpenDaysByTime(int a0, long long a1) { return 0; }
-long long getServerOpenTime(int a) { return 0; }
-void *getLittleRechargeItem(int a) { return 0; }
-int getSLittleRechargeIds(int *a) { return 0; }
+int getServerOpenDays(int local_client_id) { return 0; }
+int getServerOpenDaysByTime(int local_client_id, long long time) { return 0; }
+long long getServerOpenTime(int local_client_id) { return 0; }
+void *getLittleRechargeItem(int guid) { return 0; }
+int getSLittleRechargeIds(int *guids) { return 0; }
 /* The core's first top-up rows (by id), each with the rewards a host puts one at a time with
  * putFirstChargeReward (a NULL reward: the row with none more); a negative id forgets them all. */
 #pragma pack(push, 4)
@@ -2758,8 +2758,8 @@ void putFirstChargeReward(int item, const struct player_reward *reward)
     kept->row.rewards[kept->reward_count] = &kept->rewards[kept->reward_count];
     kept->reward_count++;
 }
-void *getFirstChargeRewardActivityItemItem(int a) { return findRow(first_charges, first_charge_count, row.item_id, a); }
-int getFirstChargeRewardActivityItemIds(int *a) { return 0; }
+void *getFirstChargeRewardActivityItemItem(int guid) { return findRow(first_charges, first_charge_count, row.item_id, guid); }
+int getFirstChargeRewardActivityItemIds(int *guids) { return 0; }
 /* The core's top-up gift rows (by guid: a text, the system it leads to, its rewards as the host points
  * at them): none is loaded until a host puts one with putRechargeHaveGiftItem (texts copied); NULL
  * forgets them all. */
@@ -2773,14 +2773,14 @@ void putRechargeHaveGiftItem(const struct recharge_gift *gift)
     struct recharge_gift *kept = putRow(recharge_gifts, recharge_gift_count, gift, guid);
     if (kept != 0) keep_texts(TEXTS(&kept->desc, &kept->jump));
 }
-void *getRechargeHaveGiftItemItem(int a) { return findRow(recharge_gifts, recharge_gift_count, guid, a); }
-int getRechargeHaveGiftItemIds(int *a)
+void *getRechargeHaveGiftItemItem(int guid) { return findRow(recharge_gifts, recharge_gift_count, guid, guid); }
+int getRechargeHaveGiftItemIds(int *guids)
 {
-    for (int i = 0; i < recharge_gift_count; i++) a[i] = recharge_gifts[i].guid;
+    for (int i = 0; i < recharge_gift_count; i++) guids[i] = recharge_gifts[i].guid;
     return recharge_gift_count;
 }
-void *getSpurtGiftData(int a) { return 0; }
-int getSpurtGiftDataIds(int *a) { return 0; }
+void *getSpurtGiftData(int guid) { return 0; }
+int getSpurtGiftDataIds(int *guids) { return 0; }
 CALLBACK(set_handleResetRealNameFlag)
 CALLBACK(set_handleRealNameRewards)
 CALLBACK(set_handleXGRequestSwitchRsp)
@@ -2836,4 +2836,4 @@ void putCardData(const struct card_data *card)
     if (kept != 0) keep_texts(TEXTS(&kept->card_name, &kept->card_icon, &kept->ai_card_icon, &kept->atlas_name, &kept->card_res,
         &kept->card_short_desc, &kept->card_desc));
 }
-void *getSCardData(int a) { return findRow(cards, card_count, card_sid, a); }
+void *getSCardData(int card_sid) { return findRow(cards, card_count, card_sid, card_sid); }
