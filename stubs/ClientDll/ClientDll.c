@@ -4,7 +4,7 @@
  * doLoadConfig returns -1, "all configs loaded"; getPropDictionary lists the unit properties the
  * game's code numbers; encode and decode leave the bytes as they are, and
  * filterSensitiveWords the text. A set_* or set* registration function keeps the callback pointer it
- * is handed, in a variable named after it, so that a later step can call it; handleTextInput keeps the
+ * is handed, in a variable named after it; handleTextInput keeps the
  * text commands for the host (takeTextInputs). Nothing of the game is computed. */
 #include <stddef.h>
 #include <string.h>
