@@ -456,8 +456,7 @@ void putEuipSmartName(const struct smart_name_data *data)
     euip_smart_name_set = data != 0;
     if (data == 0) return;
     euip_smart_name = *data;
-    char **texts[] = { &euip_smart_name.smart_name, &euip_smart_name.name_desc, &euip_smart_name.name_get_desc };
-    for (int t = 0; t < 3; t++) if (*texts[t] != 0) *texts[t] = strdup(*texts[t]);
+    keep_texts(TEXTS(&euip_smart_name.smart_name, &euip_smart_name.name_desc, &euip_smart_name.name_get_desc));
 }
 void *getEuipSmartName(int local_client_id) { return euip_smart_name_set ? &euip_smart_name : 0; }
 unsigned char getSmartNameActiveType(int local_client_id, int name_id) { return 0; }
