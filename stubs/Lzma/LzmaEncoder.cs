@@ -33,7 +33,7 @@ namespace SevenZip.Compression.LZMA
                             throw new ArgumentOutOfRangeException("DictionarySize");
                         m_dictionarySize = (uint)size;
                         break;
-                    case CoderPropID.PosStateBits: m_pb = Check((int)value, 4, "PosStateBits"); break;
+                    case CoderPropID.PosStateBits: m_pb = Check((int)value, Base.kNumPosBitsMax, "PosStateBits"); break;
                     case CoderPropID.LitContextBits: m_lc = Check((int)value, 8, "LitContextBits"); break;
                     case CoderPropID.LitPosBits: m_lp = Check((int)value, 4, "LitPosBits"); break;
                     case CoderPropID.NumFastBytes: m_numFastBytes = Math.Max(5, Check((int)value, Base.kMatchMaxLen, "NumFastBytes")); break;
@@ -136,7 +136,7 @@ namespace SevenZip.Compression.LZMA
                 }
 
                 int step;
-                if (repLen >= 2 && repLen >= bestLen)
+                if (repLen >= Base.kMatchMinLen && repLen >= bestLen)
                 {
                     m_isMatch[(state << Base.kNumPosBitsMax) + posState].Encode(m_rc, 1);
                     m_isRep[state].Encode(m_rc, 1);
@@ -226,7 +226,7 @@ namespace SevenZip.Compression.LZMA
 
         static uint PosSlot(uint distance)
         {
-            if (distance < 4)
+            if (distance < Base.kStartPosModelIndex)
                 return distance;
             int top = 31 - System.Numerics.BitOperations.LeadingZeroCount(distance);
             return (uint)(top << 1) | ((distance >> (top - 1)) & 1);
