@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 // Generated from GameClient's abstract methods: each native callback goes to the sub-systems as a
 // FromServer event named after the method, with its arguments in order. Where the listeners read
-// another name or another order (core.md 1.6.3), the event carries what they read.
+// another name or another order, the event carries what they read.
 public partial class EldaRaCore
 {
     public override void HandleGameExceptionCmd(string func_api) => Pump("HandleGameExceptionCmd", func_api);
