@@ -55,7 +55,7 @@ public class FamilyBulidMgrData
         {
             return;
         }
-        int num = 0;
+        int buildLevel = 0;
         this.m_des = familyLevelUpData.m_des;
         if (GameClient.game_client_.family_data_ == null)
         {
@@ -64,14 +64,14 @@ public class FamilyBulidMgrData
         int lev_ = GameClient.game_client_.family_data_.lev_;
         // A limit level of -1 marks the building as never opening, whatever the guild level is.
         this.m_open = (familyLevelUpData.m_limitLevel <= lev_) && (familyLevelUpData.m_limitLevel != -1);
-        FamilyLevelUpData familyLevelUpData2 = familyLevelUpDataMap.GetFamilyLevelUpData(FamilyFuncType.Chamber);
-        if (familyLevelUpData2 == null)
+        FamilyLevelUpData chamberLevelUpData = familyLevelUpDataMap.GetFamilyLevelUpData(FamilyFuncType.Chamber);
+        if (chamberLevelUpData == null)
         {
             EldaRaCore.Log("chamberLevData is null", 0);
         }
         else
         {
-            string m_sysName = familyLevelUpData2.m_sysName;
+            string m_sysName = chamberLevelUpData.m_sysName;
             GameClient.SFamily_Active family_active_ = GameClient.game_client_.family_active_;
             if (family_active_ == null)
             {
@@ -80,7 +80,7 @@ public class FamilyBulidMgrData
             else
             {
                 GameClient.FamilyTableCell cell = GameClient.game_client_.getFamilyTableCell(lev_);
-                GameClient.FamilyTableCell cell2 = null;
+                GameClient.FamilyTableCell chamberCell = null;
                 if (cell == null)
                 {
                     object[] args = new object[] { "cellData is null    lev:", GameClient.game_client_.family_data_.lev_ };
@@ -88,11 +88,11 @@ public class FamilyBulidMgrData
                 }
                 else
                 {
-                    int num3 = cell.lev_;
+                    int levelCap = cell.lev_;
                     this.m_coinCost = "0";
                     this.m_hufuCost = "0";
-                    int num4 = 0;
-                    int num5 = 0;
+                    int coinCost = 0;
+                    int stoneCost = 0;
                     this.m_upLevWelfareList.Clear();
                     // Welfare rows for Chamber are keyed by the current guild level. Every other
                     // type always reads row 0.
@@ -130,78 +130,79 @@ public class FamilyBulidMgrData
                     if (type == FamilyFuncType.Chamber)
                     {
                         // Above the top table level the next-level row is missing, so the current
-                        // row supplies the member cap. If both rows are missing, cell3 is null
-                        // here.
-                        GameClient.FamilyTableCell cell3 = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_ + 1);
-                        if (cell3 == null)
+                        // row supplies the member cap. If both rows are missing, memberCapCell is
+                        // null here.
+                        GameClient.FamilyTableCell memberCapCell = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_ + 1);
+                        if (memberCapCell == null)
                         {
-                            cell3 = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_);
+                            memberCapCell = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_);
                         }
-                        this.m_des = this.m_des.Replace("{0}", cell3.max_members_.ToString());
-                        // At guild level 0 the costs stay "0" and 0. cell2 also stays null, so the
-                        // warehouse fill fields are never set.
+                        this.m_des = this.m_des.Replace("{0}", memberCapCell.max_members_.ToString());
+                        // At guild level 0 the costs stay "0" and 0. chamberCell also stays null, so
+                        // the warehouse fill fields are never set.
                         if (GameClient.game_client_.family_data_.lev_ != 0)
                         {
-                            cell2 = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_);
-                            if (cell2 != null)
+                            chamberCell = GameClient.game_client_.getFamilyTableCell(GameClient.game_client_.family_data_.lev_);
+                            if (chamberCell != null)
                             {
-                                this.m_coinCost = cell2.build_lev_coin_costs[0].ToString();
-                                this.m_hufuCost = cell2.build_lev_stone_costs[0].ToString();
-                                num4 = (int) cell2.build_lev_coin_costs[0];
-                                num5 = (int) cell2.build_lev_stone_costs[0];
+                                this.m_coinCost = chamberCell.build_lev_coin_costs[0].ToString();
+                                this.m_hufuCost = chamberCell.build_lev_stone_costs[0].ToString();
+                                coinCost = chamberCell.build_lev_coin_costs[0];
+                                stoneCost = chamberCell.build_lev_stone_costs[0];
                             }
                         }
-                        // Only Chamber sets num to the guild level. For other types num stays 0,
-                        // so the name reads level 0 and num >= num3 needs num3 to be 0 or less.
-                        num = GameClient.game_client_.family_data_.lev_;
+                        // Only Chamber sets buildLevel to the guild level. For other types buildLevel
+                        // stays 0, so the name reads level 0 and buildLevel >= levelCap needs levelCap
+                        // to be 0 or less.
+                        buildLevel = GameClient.game_client_.family_data_.lev_;
                         // Chamber upgrades are capped at level 10. The same cap appears in
                         // BuildLevelUp's max-level message.
-                        num3 = 10;
+                        levelCap = 10;
                     }
-                    // flag is true while the guild is still below the level that opens this
-                    // building.
-                    bool flag = lev_ < familyLevelUpData.m_limitLevel;
-                    int num8 = 0;
+                    // belowOpenLevel is true while the guild is still below the level that opens
+                    // this building.
+                    bool belowOpenLevel = lev_ < familyLevelUpData.m_limitLevel;
+                    int needLevel = 0;
                     string str = string.Empty;
                     this.m_canLevelUp = true;
                     if (type != FamilyFuncType.Chamber)
                     {
-                        if (!flag)
+                        if (!belowOpenLevel)
                         {
-                            bool flag3 = false;
-                            // num8 is the guild level the next upgrade needs. Example: cell level
-                            // 3 at guild level 3 gives num8 = 4 and flag3 true.
-                            if (num3 < GameClient.game_client_.family_data_.lev_)
+                            bool showNeedLevel = false;
+                            // needLevel is the guild level the next upgrade needs. Example: cell level
+                            // 3 at guild level 3 gives needLevel = 4 and showNeedLevel true.
+                            if (levelCap < GameClient.game_client_.family_data_.lev_)
                             {
-                                num8 = cell.lev_;
-                                flag3 = true;
+                                needLevel = cell.lev_;
+                                showNeedLevel = true;
                             }
-                            else if (num3 == GameClient.game_client_.family_data_.lev_)
+                            else if (levelCap == GameClient.game_client_.family_data_.lev_)
                             {
-                                num8 = GameClient.game_client_.family_data_.lev_ + 1;
-                                flag3 = true;
+                                needLevel = GameClient.game_client_.family_data_.lev_ + 1;
+                                showNeedLevel = true;
                             }
                             else
                             {
-                                num8 = GameClient.game_client_.family_data_.lev_ + 1;
-                                flag3 = false;
+                                needLevel = GameClient.game_client_.family_data_.lev_ + 1;
+                                showNeedLevel = false;
                             }
-                            if (!flag3)
+                            if (!showNeedLevel)
                             {
                                 str = string.Empty;
                             }
                             else if (familyLevelUpData.m_showBtn)
                             {
-                                // Because num is 0 for these types, this is false only at guild
+                                // Because buildLevel is 0 for these types, this is false only at guild
                                 // level 0.
-                                this.m_canLevelUp = GameClient.game_client_.family_data_.lev_ != num;
+                                this.m_canLevelUp = GameClient.game_client_.family_data_.lev_ != buildLevel;
                                 if (!this.m_canLevelUp)
                                 {
-                                    str = string.Format("[ff3a68]需要[ffe957]{0}[-]等级达到{1}级才可升级", m_sysName, num8.ToString());
+                                    str = string.Format("[ff3a68]需要[ffe957]{0}[-]等级达到{1}级才可升级", m_sysName, needLevel.ToString());
                                 }
                                 else
                                 {
-                                    str = string.Format("[85d8ff]需要[ffe957]{0}[-]等级达到{1}级才可升级", m_sysName, (num + 1).ToString());
+                                    str = string.Format("[85d8ff]需要[ffe957]{0}[-]等级达到{1}级才可升级", m_sysName, (buildLevel + 1).ToString());
                                 }
                             }
                             else
@@ -212,23 +213,23 @@ public class FamilyBulidMgrData
                         }
                         else
                         {
-                            num8 = familyLevelUpData.m_limitLevel;
+                            needLevel = familyLevelUpData.m_limitLevel;
                             str = string.Format("[ff3a68]需要[ffe957]{0}[-]等级达到{1}级才可开启", m_sysName, familyLevelUpData.m_limitLevel.ToString());
                             this.m_canLevelUp = false;
                         }
                     }
                     // Any cost above the stored coin or stone, or reaching the level cap, blocks
                     // the upgrade no matter what the text checks above decided.
-                    if ((num4 > family_active_.coin_) || ((num5 > family_active_.stone_) || (num >= num3)))
+                    if ((coinCost > family_active_.coin_) || ((stoneCost > family_active_.stone_) || (buildLevel >= levelCap)))
                     {
                         this.m_canLevelUp = false;
                     }
                     this.m_limit = str;
-                    this.m_name = string.Format("{0}级{1}", num.ToString(), familyLevelUpData.m_sysName);
+                    this.m_name = string.Format("{0}级{1}", buildLevel.ToString(), familyLevelUpData.m_sysName);
                     int rank_ = GameClient.game_client_.family_player_.rank_;
                     // Both this rank check and the one in BuildLevelUp must be updated when a
                     // building type is added. Types not listed stay allowed.
-                    FamilySysRankLimitData rankLimitData = TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData((int) rank_);
+                    FamilySysRankLimitData rankLimitData = TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData(rank_);
                     // With no rank row the method returns before m_showBtn, the costs and the
                     // warehouse fill are set, but m_canLevelUp may still be true from the checks
                     // above.
@@ -236,45 +237,45 @@ public class FamilyBulidMgrData
                     {
                         return;
                     }
-                    bool flag4 = true;
+                    bool rankAllowed = true;
                     if (type == FamilyFuncType.Chamber)
                     {
-                        flag4 = rankLimitData.m_chamberLevUp;
+                        rankAllowed = rankLimitData.m_chamberLevUp;
                     }
                     else if (type == FamilyFuncType.Warehouse)
                     {
-                        flag4 = rankLimitData.m_warehouseLevUp;
+                        rankAllowed = rankLimitData.m_warehouseLevUp;
                     }
                     else if (type == FamilyFuncType.WorkShop)
                     {
-                        flag4 = rankLimitData.m_workShopLevUp;
+                        rankAllowed = rankLimitData.m_workShopLevUp;
                     }
                     else if (type == FamilyFuncType.Beastiary)
                     {
-                        flag4 = rankLimitData.m_beastiaryLevUp;
+                        rankAllowed = rankLimitData.m_beastiaryLevUp;
                     }
                     else if (type == FamilyFuncType.Shop)
                     {
-                        flag4 = rankLimitData.m_shopLevUp;
+                        rankAllowed = rankLimitData.m_shopLevUp;
                     }
                     this.m_showBtn = familyLevelUpData.m_showBtn;
-                    if (!flag4)
+                    if (!rankAllowed)
                     {
                         this.m_canLevelUp = false;
                     }
-                    if (flag)
+                    if (belowOpenLevel)
                     {
                         this.m_canLevelUp = false;
                     }
                     // This stops non-Chamber types when the required level does not exceed the
-                    // current num.
-                    if ((type != FamilyFuncType.Chamber) && (num8 <= num))
+                    // current buildLevel.
+                    if ((type != FamilyFuncType.Chamber) && (needLevel <= buildLevel))
                     {
                         this.m_canLevelUp = false;
                     }
-                    this.m_costCoin = num4;
-                    this.m_costStone = num5;
-                    if (cell2 != null)
+                    this.m_costCoin = coinCost;
+                    this.m_costStone = stoneCost;
+                    if (chamberCell != null)
                     {
                         // Fill ratio for the slider. Example: 300 coin out of a 1200 cap gives
                         // 0.25. A cap of 0 gives Infinity or NaN, not an exception.
@@ -378,21 +379,21 @@ public class WorkShopItemData
         this.m_curLev = family_active_.GetBuildLev(this.m_defType);
         // The guild table is indexed by this building's own level to find its activation flag and
         // its costs.
-        GameClient.FamilyTableCell cell2 = GameClient.game_client_.getFamilyTableCell(this.m_curLev);
+        GameClient.FamilyTableCell buildLevelCell = GameClient.game_client_.getFamilyTableCell(this.m_curLev);
         if (this.m_curLev == 0)
         {
             this.m_activate = 0;
         }
         else
         {
-            if (cell2 == null)
+            if (buildLevelCell == null)
             {
                 return;
             }
             // The building's server id is the column index into the level row arrays.
-            this.m_activate = cell2.build_open_infos[(int) this.m_defType];
-            this.m_costCoin = (int) cell2.build_lev_coin_costs[(int) this.m_defType];
-            this.m_costHuf = (int) cell2.build_lev_stone_costs[(int) this.m_defType];
+            this.m_activate = buildLevelCell.build_open_infos[(int) this.m_defType];
+            this.m_costCoin = buildLevelCell.build_lev_coin_costs[(int) this.m_defType];
+            this.m_costHuf = buildLevelCell.build_lev_stone_costs[(int) this.m_defType];
         }
         if (this.m_iconDic.ContainsKey((int) this.m_giftType))
         {
