@@ -57,31 +57,31 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
         else
         {
             int rank_ = GameClient.game_client_.family_player_.rank_;
-            FamilySysRankLimitData rankLimitData = TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData((int) rank_);
+            FamilySysRankLimitData rankLimitData = TGLocalDataManager.GetLocalDataMap<FamilySysRankLimitDataMap>().GetRankLimitData(rank_);
             if (rankLimitData != null)
             {
-                bool flag = true;
+                bool rankAllowed = true;
                 if (this.m_type == FamilyFuncType.Chamber)
                 {
-                    flag = rankLimitData.m_chamberLevUp;
+                    rankAllowed = rankLimitData.m_chamberLevUp;
                 }
                 else if (this.m_type == FamilyFuncType.Warehouse)
                 {
-                    flag = rankLimitData.m_warehouseLevUp;
+                    rankAllowed = rankLimitData.m_warehouseLevUp;
                 }
                 else if (this.m_type == FamilyFuncType.WorkShop)
                 {
-                    flag = rankLimitData.m_workShopLevUp;
+                    rankAllowed = rankLimitData.m_workShopLevUp;
                 }
                 else if (this.m_type == FamilyFuncType.Beastiary)
                 {
-                    flag = rankLimitData.m_beastiaryLevUp;
+                    rankAllowed = rankLimitData.m_beastiaryLevUp;
                 }
                 else if (this.m_type == FamilyFuncType.Shop)
                 {
-                    flag = rankLimitData.m_shopLevUp;
+                    rankAllowed = rankLimitData.m_shopLevUp;
                 }
-                if (!flag)
+                if (!rankAllowed)
                 {
                     PublicDialogSys.GetInstance().ShowFlashDialog("权限不足，无法升级");
                 }
@@ -253,14 +253,14 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
         // upgradable item lights the chamber hint.
         FamilySysChamberUI.m_isUpBulidingPoint = false;
         List<WorkShopItemData> itemDates = this.GetItemDates(FamilyFuncType.WorkShop);
-        bool flag = false;
+        bool anyRedActive = false;
         if ((itemDates != null) && (itemDates.Count > 0))
         {
             for (int i = 0; i < itemDates.Count; i++)
             {
                 if (itemDates[i].m_redActive)
                 {
-                    flag = true;
+                    anyRedActive = true;
                 }
                 if (this.m_ui != null)
                 {
@@ -269,14 +269,14 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
             }
             if (this.m_ui != null)
             {
-                this.m_ui.SetRetPoint(FamilyFuncType.WorkShop, flag);
+                this.m_ui.SetRetPoint(FamilyFuncType.WorkShop, anyRedActive);
             }
-            if (flag)
+            if (anyRedActive)
             {
-                FamilySysChamberUI.m_isUpBulidingPoint = flag;
+                FamilySysChamberUI.m_isUpBulidingPoint = anyRedActive;
             }
-            // The flag is reset so the Welfare section starts fresh.
-            flag = false;
+            // anyRedActive is reset so the Welfare section starts fresh.
+            anyRedActive = false;
         }
         itemDates = this.GetItemDates(FamilyFuncType.Welfare);
         if ((itemDates != null) && (itemDates.Count > 0))
@@ -285,7 +285,7 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
             {
                 if (itemDates[j].m_redActive)
                 {
-                    flag = true;
+                    anyRedActive = true;
                 }
                 if (this.m_ui != null)
                 {
@@ -295,11 +295,11 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
         }
         if (this.m_ui != null)
         {
-            this.m_ui.SetRetPoint(FamilyFuncType.Welfare, flag);
+            this.m_ui.SetRetPoint(FamilyFuncType.Welfare, anyRedActive);
         }
-        if (flag)
+        if (anyRedActive)
         {
-            FamilySysChamberUI.m_isUpBulidingPoint = flag;
+            FamilySysChamberUI.m_isUpBulidingPoint = anyRedActive;
         }
         // This builds the data again only to find out whether the Chamber itself can be upgraded.
         FamilyBulidMgrData family = new FamilyBulidMgrData(FamilyFuncType.Chamber, FamilyGiftType.MaxType, GameClient.SFamily_Active.Family_Build_Def.Max);
@@ -329,28 +329,28 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
             return new List<WorkShopItemData>();
         }
         Dictionary<int, FamilyLevelUpData> m_dic = localDataMap.m_dic;
-        int num = 0;
+        int tabId = 0;
         if (type == FamilyFuncType.Welfare)
         {
             // The m_count column in the config sorts rows into tabs: 1 for Welfare, 2 for WorkShop
             // and 0 for anything else. The order follows the order of the dictionary entries.
-            num = 1;
+            tabId = 1;
         }
         else if (type == FamilyFuncType.WorkShop)
         {
-            num = 2;
+            tabId = 2;
         }
-        List<WorkShopItemData> list2 = new List<WorkShopItemData>();
+        List<WorkShopItemData> itemList = new List<WorkShopItemData>();
         foreach (KeyValuePair<int, FamilyLevelUpData> pair in m_dic)
         {
-            if (pair.Value.m_count == num)
+            if (pair.Value.m_count == tabId)
             {
                 FamilyFuncType funcType = pair.Value.m_funcType;
                 WorkShopItemData item = new WorkShopItemData(funcType);
-                list2.Add(item);
+                itemList.Add(item);
             }
         }
-        return list2;
+        return itemList;
     }
 
     private void handleFamilyLevUpRsp(int ret, int build, int cost)
