@@ -126,7 +126,7 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 			{
 				for (int i = 0; i < dataList.Count; i++)
 				{
-					bool flag = EldaRaCore.GetIntance().isPassTheFieldNode(dataList[i].fieldSid);
+					bool slotOpen = EldaRaCore.GetIntance().isPassTheFieldNode(dataList[i].fieldSid);
 					// slotId is cast to byte, so table ids must stay within 0–255 to keep slots
 					// apart.
 					byte key = (byte)dataList[i].slotId;
@@ -137,11 +137,11 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 					{
 						if (!this.m_slotOpenInit.ContainsKey(key))
 						{
-							this.m_slotOpenInit.Add(key, flag);
+							this.m_slotOpenInit.Add(key, slotOpen);
 						}
 						else
 						{
-							this.m_slotOpenInit[key] = flag;
+							this.m_slotOpenInit[key] = slotOpen;
 						}
 						if (!this.m_slotOpenHasShow.ContainsKey(key))
 						{
@@ -154,11 +154,11 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 					}
 					if (!this.m_slotOpenCur.ContainsKey(key))
 					{
-						this.m_slotOpenCur.Add(key, flag);
+						this.m_slotOpenCur.Add(key, slotOpen);
 					}
 					else
 					{
-						this.m_slotOpenCur[key] = flag;
+						this.m_slotOpenCur[key] = slotOpen;
 					}
 				}
 			}
@@ -234,17 +234,17 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 			{
 				for (int i = 0; i < dataList.Count; i++)
 				{
-					bool flag = EldaRaCore.GetIntance().isPassTheFieldNode(dataList[i].fieldSid);
+					bool slotOpen = EldaRaCore.GetIntance().isPassTheFieldNode(dataList[i].fieldSid);
 					byte key = (byte)dataList[i].slotId;
 					if (this.m_isFirstOpen)
 					{
 						if (!this.m_slotOpenInit.ContainsKey(key))
 						{
-							this.m_slotOpenInit.Add(key, flag);
+							this.m_slotOpenInit.Add(key, slotOpen);
 						}
 						else
 						{
-							this.m_slotOpenInit[key] = flag;
+							this.m_slotOpenInit[key] = slotOpen;
 						}
 						if (!this.m_slotOpenHasShow.ContainsKey(key))
 						{
@@ -257,11 +257,11 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 					}
 					if (!this.m_slotOpenCur.ContainsKey(key))
 					{
-						this.m_slotOpenCur.Add(key, flag);
+						this.m_slotOpenCur.Add(key, slotOpen);
 					}
 					else
 					{
-						this.m_slotOpenCur[key] = flag;
+						this.m_slotOpenCur[key] = slotOpen;
 					}
 				}
 			}
@@ -334,8 +334,8 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		if (this.m_cardAutoFormation == null)
 		{
 			this.m_cardAutoFormation = new List<int>();
-			int num = (int)EldaRaCore.GetIntance().getGlobalVar("GV_CardAutoFormationNum");
-			for (int i = 0; i < num; i++)
+			int autoFormationCount = (int)EldaRaCore.GetIntance().getGlobalVar("GV_CardAutoFormationNum");
+			for (int i = 0; i < autoFormationCount; i++)
 			{
 				int item = (int)EldaRaCore.GetIntance().getGlobalVar("GV_CardAutoFormation" + i);
 				// Cards already auto-placed on an earlier visit have a PlayerPrefs flag for this
@@ -352,8 +352,8 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		{
 			if (!PlayerPrefs.HasKey(FightFieldMapSys.getOnlyStr() + "CardAutoFormation" + this.m_cardAutoFormation[j]) && PubMethod.CheckCardActived(this.m_cardAutoFormation[j]))
 			{
-				bool flag = this.m_formationLogic.EquipCard(this.m_cardAutoFormation[j], true);
-				if (flag)
+				bool equipped = this.m_formationLogic.EquipCard(this.m_cardAutoFormation[j], true);
+				if (equipped)
 				{
 					// The flag is written only after EquipCard succeeds, so a card that could not
 					// be placed, or was not yet activated, is tried again on the next entry.
@@ -405,16 +405,16 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 	}
 	protected void SetBattleCard()
 	{
-		int num;
-		List<FormationHeroInfoData> heroInSlotDataList = FormationUiDataHelper.GetHeroInSlotDataList(this.m_formationLogic, out num);
+		int fightNum;
+		List<FormationHeroInfoData> heroInSlotDataList = FormationUiDataHelper.GetHeroInSlotDataList(this.m_formationLogic, out fightNum);
 		if (this.m_uiType == EFormationUiType.PVE && this.m_formationSysUI != null)
 		{
 			this.SetSlotOpenInfo(heroInSlotDataList);
-			this.m_formationSysUI.SetFormationPanelInfo(heroInSlotDataList, num);
+			this.m_formationSysUI.SetFormationPanelInfo(heroInSlotDataList, fightNum);
 		}
 		else if (this.m_uiType == EFormationUiType.PVP && this.m_pvpHeroChooseSysUI != null)
 		{
-			this.m_pvpHeroChooseSysUI.SetMineHeroInfo(heroInSlotDataList, num);
+			this.m_pvpHeroChooseSysUI.SetMineHeroInfo(heroInSlotDataList, fightNum);
 		}
 	}
 	private void SetSlotOpenInfo(List<FormationHeroInfoData> data)
@@ -456,7 +456,7 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 			LazyUpChecker.SortCard(this.heroSortList, false);
 		}
 		List<FormationHeroInfoData> list = new List<FormationHeroInfoData>();
-		List<FormationHeroInfoData> list2 = new List<FormationHeroInfoData>();
+		List<FormationHeroInfoData> deadHeroList = new List<FormationHeroInfoData>();
 		for (int j = 0; j < this.heroSortList.Count; j++)
 		{
 			// Ids that were sorted earlier but are no longer in the hero dictionary are skipped
@@ -477,27 +477,27 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 					formationHeroInListData.hero = heroDict[this.heroSortList[j]];
 					formationHeroInListData.enough = this.m_formationLogic.SelectedEnough();
 					formationHeroInListData.attriStr = ((ECardArrtibuteType)gameCard.card_data_.attribute_id_).ToString();
-					bool flag = false;
-					float num = 0f;
+					bool isDead = false;
+					float healthPercent = 0f;
 					// In Expedition and CampBattle the health comes from the dead flag; a value of
 					// 0 or less marks the hero as dead, and dead heroes are listed after the
 					// living ones.
 					if (this.m_enterType == FieldEnterType.Expedition || this.m_enterType == FieldEnterType.CampBattle)
 					{
-						num = game_client_.getPlayerCardDeadFlag(this.heroSortList[j], 1);
-						flag = (num <= 0f);
+						healthPercent = game_client_.getPlayerCardDeadFlag(this.heroSortList[j], 1);
+						isDead = (healthPercent <= 0f);
 					}
-					// In other modes num stays 0 but flag stays false, so heroes are never moved
-					// down the list there.
+					// In other modes healthPercent stays 0 but isDead stays false, so heroes are
+					// never moved down the list there.
 					if (this.m_enterType == FieldEnterType.BarbarianbreakoutTeam)
 					{
-						num = game_client_.getSouthCardHPRate(this.heroSortList[j], 0);
-						flag = (num <= 0f);
+						healthPercent = game_client_.getSouthCardHPRate(this.heroSortList[j], 0);
+						isDead = (healthPercent <= 0f);
 					}
-					formationHeroInListData.healthPercent = num;
-					if (flag)
+					formationHeroInListData.healthPercent = healthPercent;
+					if (isDead)
 					{
-						list2.Add(formationHeroInListData);
+						deadHeroList.Add(formationHeroInListData);
 					}
 					else
 					{
@@ -521,7 +521,7 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 			}
 		}
 		// Dead heroes go after living ones, and each group keeps its sorted order.
-		list.AddRange(list2);
+		list.AddRange(deadHeroList);
 		// index stays -1 when moveToSpecialId is negative or the card is not in the filtered list,
 		// and then the panel does not scroll to it.
 		int index = -1;
@@ -529,8 +529,8 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		{
 			for (int l = 0; l < list.Count; l++)
 			{
-				FormationHeroInListData formationHeroInListData2 = (FormationHeroInListData)list[l];
-				if (formationHeroInListData2.hero.cardId == moveToSpecialId)
+				FormationHeroInListData shownHeroData = (FormationHeroInListData)list[l];
+				if (shownHeroData.hero.cardId == moveToSpecialId)
 				{
 					index = l;
 					break;
@@ -624,9 +624,9 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 	{
 		if (this.m_uiType == EFormationUiType.PVE)
 		{
-			bool flag = !EldaRaCore.GetIntance().GetDataMgr().GetSkipHeroOp();
-			EldaRaCore.GetIntance().GetDataMgr().SetSkipHeroOp(flag, this.m_enterType);
-			this.m_formationSysUI.SetHeroSkipCheckState(flag);
+			bool skipHeroOp = !EldaRaCore.GetIntance().GetDataMgr().GetSkipHeroOp();
+			EldaRaCore.GetIntance().GetDataMgr().SetSkipHeroOp(skipHeroOp, this.m_enterType);
+			this.m_formationSysUI.SetHeroSkipCheckState(skipHeroOp);
 		}
 		else if (this.m_uiType == EFormationUiType.PVP)
 		{
