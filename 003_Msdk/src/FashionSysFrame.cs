@@ -27,14 +27,14 @@ public class FashionShopDialog {
 	{
 		m_dialog = dialog;
 		m_adaptiveWindow = m_dialog.GetComponent<AdaptiveWindow>();
-		GameObject go = TGCommonFunc.GetGameObjectByName(m_dialog, "FashionItemHeader");
-		m_itemHeader = new FashionItemHeader(go);
+		GameObject headerGo = TGCommonFunc.GetGameObjectByName(m_dialog, "FashionItemHeader");
+		m_itemHeader = new FashionItemHeader(headerGo);
 		// The shop preview never shows the time on the header.
 		m_itemHeader.ShowTime(false);
-		GameObject go2 = TGCommonFunc.GetGameObjectByName(m_dialog, "BasePropertyList");
-		m_basePropertyList = new FashionBasePropertyList(go2, false, callback);
-		GameObject go3 = TGCommonFunc.GetGameObjectByName(m_dialog, "CardPropertyList");
-		m_cardPropertyList = new FashionCardPropertyList(go3, false);
+		GameObject basePropertyGo = TGCommonFunc.GetGameObjectByName(m_dialog, "BasePropertyList");
+		m_basePropertyList = new FashionBasePropertyList(basePropertyGo, false, callback);
+		GameObject cardPropertyGo = TGCommonFunc.GetGameObjectByName(m_dialog, "CardPropertyList");
+		m_cardPropertyList = new FashionCardPropertyList(cardPropertyGo, false);
 		m_table = TGCommonFunc.GetComponentByName<UITable>(m_dialog, "Panel_Content");
 		// The table is initialised up front so that Reposition works on the first Refresh.
 		m_table.ManuallyInit();
@@ -81,14 +81,14 @@ public class FashionShopDialog {
 		// laid-out content height.
 		m_table.Reposition();
 		m_adaptiveWindow.ReSize();
-		int value;
+		int moneyCost;
 		// A missing cost key leaves the value at 0, so the label shows "0". Key 1 feeds the money
 		// label and key 2 feeds the ticket label.
-		data.CostDatas.TryGetValue(1, out value);
-		int value2;
-		data.CostDatas.TryGetValue(2, out value2);
-		m_moneyLabel.text = value.ToString();
-		m_ticketLabel.text = value2.ToString();
+		data.CostDatas.TryGetValue(1, out moneyCost);
+		int ticketCost;
+		data.CostDatas.TryGetValue(2, out ticketCost);
+		m_moneyLabel.text = moneyCost.ToString();
+		m_ticketLabel.text = ticketCost.ToString();
 	}
 
 	public void SetCostType(EBuyType type)
@@ -299,14 +299,14 @@ public class PlayerFashionBagPanel {
 		m_panel = panel;
 		m_callback = callback;
 		m_fashionInfo = TGCommonFunc.GetGameObjectByName(m_panel, "FashionInfo");
-		GameObject go = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "FashionItemHeader");
-		m_itemHeader = new FashionItemHeader(go);
-		GameObject go2 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "BasePropertyList");
-		m_basePropertyList = new FashionBasePropertyList(go2, false, callback);
-		GameObject go3 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "CardPropertyList");
-		m_cardPropertyList = new FashionCardPropertyList(go3, false);
-		GameObject go4 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "EffectList");
-		m_effectList = new FashionEffectList(go4, false, callback);
+		GameObject headerGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "FashionItemHeader");
+		m_itemHeader = new FashionItemHeader(headerGo);
+		GameObject basePropertyGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "BasePropertyList");
+		m_basePropertyList = new FashionBasePropertyList(basePropertyGo, false, callback);
+		GameObject cardPropertyGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "CardPropertyList");
+		m_cardPropertyList = new FashionCardPropertyList(cardPropertyGo, false);
+		GameObject effectGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "EffectList");
+		m_effectList = new FashionEffectList(effectGo, false, callback);
 		m_infoTable = TGCommonFunc.GetComponentByName<UITable>(m_panel, "FashionProperty");
 		m_infoTable.ManuallyInit();
 		m_infoScrollView = TGCommonFunc.GetComponentByName<UIScrollView>(m_panel, "FashionProperty");
@@ -371,12 +371,12 @@ public class PlayerFashionBagPanel {
 	{
 		// The grid always shows at least 25 cells, padding past the data with empty slots. For
 		// example, 10 items give 25 cells (15 empty), and 40 items give 40 cells.
-		int num = Mathf.Max(datas.Count, 25);
-		if (m_bagItems.Count < num)
+		int cellCount = Mathf.Max(datas.Count, 25);
+		if (m_bagItems.Count < cellCount)
 		{
 			// Cells are only ever created, never destroyed. The list grows to the largest count
 			// ever requested, and surplus cells are just hidden.
-			for (int i = m_bagItems.Count; i < num; i++)
+			for (int i = m_bagItems.Count; i < cellCount; i++)
 			{
 				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
 				// Appending the index makes each instance's name unique under the grid, and
@@ -394,12 +394,12 @@ public class PlayerFashionBagPanel {
 		}
 		else
 		{
-			for (int j = num; j < m_bagItems.Count; j++)
+			for (int j = cellCount; j < m_bagItems.Count; j++)
 			{
 				m_bagItems[j].Show(false);
 			}
 		}
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < cellCount; k++)
 		{
 			m_bagItems[k].Show(true);
 			if (datas.Count > k)
@@ -627,19 +627,19 @@ public class PlayerFashionFusePanel {
 		m_fashionItem = TGCommonFunc.GetGameObjectByName(m_panel, "FashionItem");
 		m_fashionItemTween = m_fashionItem.GetComponent<TweenPosition>();
 		m_fashionInfo = TGCommonFunc.GetGameObjectByName(m_fashionItem, "FashionInfo");
-		GameObject go = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "FashionItemHeader");
-		m_itemHeader = new FashionItemHeader(go);
-		GameObject go2 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "BasePropertyList");
-		m_basePropertyList = new FashionBasePropertyList(go2, true, callback);
-		GameObject go3 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "CardPropertyList");
-		m_cardPropertyList = new FashionCardPropertyList(go3, true);
-		GameObject go4 = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "EffectList");
-		m_effectList = new FashionEffectList(go4, true, callback);
+		GameObject headerGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "FashionItemHeader");
+		m_itemHeader = new FashionItemHeader(headerGo);
+		GameObject basePropertyGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "BasePropertyList");
+		m_basePropertyList = new FashionBasePropertyList(basePropertyGo, true, callback);
+		GameObject cardPropertyGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "CardPropertyList");
+		m_cardPropertyList = new FashionCardPropertyList(cardPropertyGo, true);
+		GameObject effectGo = TGCommonFunc.GetGameObjectByName(m_fashionInfo, "EffectList");
+		m_effectList = new FashionEffectList(effectGo, true, callback);
 		m_infoTable = TGCommonFunc.GetComponentByName<UITable>(m_fashionInfo, "FashionProperty");
 		m_infoTable.ManuallyInit();
 		m_infoScrollView = TGCommonFunc.GetComponentByName<UIScrollView>(m_fashionInfo, "FashionProperty");
-		GameObject go5 = TGCommonFunc.GetGameObjectByName(m_panel, "Fashion_Fuse");
-		m_fuseItem = new PlayerFashionEquipItem(go5);
+		GameObject fuseGo = TGCommonFunc.GetGameObjectByName(m_panel, "Fashion_Fuse");
+		m_fuseItem = new PlayerFashionEquipItem(fuseGo);
 		// Capacity 2 matches the fixed number of fusion input slots.
 		m_addItems = new List<PlayerFashionEquipItem>(2);
 		m_addColliders = new List<Collider2D>(2);
@@ -824,10 +824,10 @@ public class PlayerFashionFusePanel {
 	{
 		// This is the same padding rule as the bag panel, with a 15-cell minimum. For example, 4
 		// candidates give 15 cells, 11 of them empty.
-		int num = Mathf.Max(datas.Count, m_minCount);
-		if (num > m_bagItems.Count)
+		int cellCount = Mathf.Max(datas.Count, m_minCount);
+		if (cellCount > m_bagItems.Count)
 		{
-			for (int i = m_bagItems.Count; i < num; i++)
+			for (int i = m_bagItems.Count; i < cellCount; i++)
 			{
 				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
 				m_bagItems.Add(new PlayerFashionBagItem(instanceGObyPath));
@@ -841,12 +841,12 @@ public class PlayerFashionFusePanel {
 		}
 		else
 		{
-			for (int j = num; j < m_bagItems.Count; j++)
+			for (int j = cellCount; j < m_bagItems.Count; j++)
 			{
 				m_bagItems[j].Show(false);
 			}
 		}
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < cellCount; k++)
 		{
 			m_bagItems[k].Show(true);
 			if (datas.Count > k)
