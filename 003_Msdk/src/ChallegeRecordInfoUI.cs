@@ -81,12 +81,12 @@ public class ChallegeRecordInfoUI
 		this.m_revengeLabel = TGCommonFunc.GetComponentByName<UILabel>(revengeGo, "Label_Revenge");
 		this.m_revengeSprite = TGCommonFunc.GetComponentByName<UISprite>(revengeGo, "Sprite_Revenge");
 		TGCommonFunc.AddBtnMsg(revengeGo, new UIMsgDelegate(this.OnRevengeBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Button_Replay");
-		TGCommonFunc.AddBtnMsg(btn, new UIMsgDelegate(this.OnReplayBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn2 = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Sprite_Background");
-		TGCommonFunc.AddBtnMsg(btn2, new UIMsgDelegate(this.OnRecordInfoBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject replayBtn = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Button_Replay");
+		TGCommonFunc.AddBtnMsg(replayBtn, new UIMsgDelegate(this.OnReplayBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject backgroundBtn = TGCommonFunc.GetGameObjectByName(this.m_recordInfoGo, "Sprite_Background");
+		TGCommonFunc.AddBtnMsg(backgroundBtn, new UIMsgDelegate(this.OnRecordInfoBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		// The replay button is hidden when the row is built, and nothing here shows it again.
-		btn.SetActive(false);
+		replayBtn.SetActive(false);
 	}
 
 	/// <summary>
