@@ -637,10 +637,10 @@ public class BattleMainPanel
         // The countdown runs on the battle's time, which timeScale already scales, so at 2x speed it
         // drains twice as fast in real seconds, as the core's clock does. Example: remain 10, 3 s
         // elapsed, timeScale 1 gives 7. At timeScale 0 the countdown holds.
-        int time2 = (int)(m_remainAttackTime + (m_attackStartTime - time));
-        if (time2 > 0)
+        int remainSeconds = (int)(m_remainAttackTime + (m_attackStartTime - time));
+        if (remainSeconds > 0)
         {
-            m_remainAttackTimeLabel.text = time2.ToString();
+            m_remainAttackTimeLabel.text = remainSeconds.ToString();
         }
         else
         {

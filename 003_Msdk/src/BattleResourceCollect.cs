@@ -272,11 +272,11 @@ public class BattleResourceCollect
 
                                 // Face 0 is always added beside the changed face, so the default
                                 // face can be put back afterwards.
-                                string str2 = prefabName + "_Face" + FaceMap.m_faceMap[0];
-                                info = new ResTypeInfo(); info.Type = AssetType.AT_Material; info.Path = str2;
+                                string defaultFacePath = prefabName + "_Face" + FaceMap.m_faceMap[0];
+                                info = new ResTypeInfo(); info.Type = AssetType.AT_Material; info.Path = defaultFacePath;
                                 preloadSkillIcon.Add(info);
 
-                                FieldResCacheMgr.getInstance().AddCachePath(id, str2);
+                                FieldResCacheMgr.getInstance().AddCachePath(id, defaultFacePath);
                             }
                         }
                     }

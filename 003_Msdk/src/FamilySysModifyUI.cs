@@ -103,12 +103,12 @@ public class FamilySysModifyUI
         {
 	        // The label shows cost/money: yellow when affordable, red otherwise. Example: cost 500
 	        // with money 300 shows a red "500/300".
-	        double hp = GameClient.game_client_.player_.money_;
-	        var colorStr = hp >= costCount ? "ffe957" : "ff3a68";
-	        var text2 = string.Format("[{0}]{1}/{2}[-]", colorStr, costCount, hp);
+	        double money = GameClient.game_client_.player_.money_;
+	        var colorStr = money >= costCount ? "ffe957" : "ff3a68";
+	        var costText = string.Format("[{0}]{1}/{2}[-]", colorStr, costCount, money);
 	        if (m_costLabel != null)
 	        {
-	            m_costLabel.text = text2;
+	            m_costLabel.text = costText;
 	        }
 	        
             m_inputName.characterLimit = 12;

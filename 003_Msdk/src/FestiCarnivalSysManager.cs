@@ -404,36 +404,36 @@ public class FestiCarnivalSysManager : IEventHandler
 		///活动结束领取奖励在奖励界面的积分奖励
 		FestiCarnivalConfigDataMap carnivalConfigDataMap = new FestiCarnivalConfigDataMap();
 		List<SHolidayCarnivalConfigData> carnivalConfigData = GameClient.getHolidayCarnivalConfigData();
-		string str = "TableTitle" + '\n';
+		string csvText = "TableTitle" + '\n';
 		for (int i = 0; i < carnivalConfigData.Count; ++i)
 		{
-			string str2 = carnivalConfigData[i].maxPoint_.ToString() + ",";
-			str2 += carnivalConfigData[i].c_title_.ToString() + ",";
-			str2 += carnivalConfigData[i].c_desc_.ToString() + ",";
+			string rowText = carnivalConfigData[i].maxPoint_.ToString() + ",";
+			rowText += carnivalConfigData[i].c_title_.ToString() + ",";
+			rowText += carnivalConfigData[i].c_desc_.ToString() + ",";
 			for (int j = 0; j < carnivalConfigData[i].getRewards().Count; ++j)
 			{
 				List<int> _checkPoints = carnivalConfigData[i].getCheckPoints();
 				List<PlayerReward> _rewards = carnivalConfigData[i].getRewards();
 				if ((_checkPoints.Count == _rewards.Count))
 				{
-					str2 += _checkPoints[j].ToString() + ",";
-					str2 += _rewards[j].reward_type_.ToString() + ",";
-					str2 += _rewards[j].reward_count_.ToString() + ",";
-					str2 += _rewards[j].reward_id_.ToString() + ",";
+					rowText += _checkPoints[j].ToString() + ",";
+					rowText += _rewards[j].reward_type_.ToString() + ",";
+					rowText += _rewards[j].reward_count_.ToString() + ",";
+					rowText += _rewards[j].reward_id_.ToString() + ",";
 				}
 			}
-			str2 += carnivalConfigData[i].index_.ToString();
+			rowText += carnivalConfigData[i].index_.ToString();
 
 			if (i != carnivalConfigData.Count - 1)
 			{
-				str = str + str2 + '\n';
+				csvText = csvText + rowText + '\n';
 			}
 			else
 			{
-				str += str2;
+				csvText += rowText;
 			}
 		}
-		string[] strs = str.TrimEnd('\n').Split('\n');
+		string[] strs = csvText.TrimEnd('\n').Split('\n');
 		carnivalConfigDataMap.SetMapCsv(strs);
 		bool checkCodition = false;
 		if (carnivalConfigDataMap != null && carnivalConfigData.Count > 0)
