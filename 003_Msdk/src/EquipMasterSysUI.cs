@@ -48,8 +48,8 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 	public EquipMasterSysUI(Action<MiniGameEventType, object> uiEventCall)
 	{
 		m_uiEventCall = uiEventCall;
-		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
-		m_sysGO = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/EquipMasterGame"] as GameObject, uicameraTrans);
+		GameObject uiCameraGo = EldaRaCore.GetIntance().GetUICameraGO();
+		m_sysGO = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/EquipMasterGame"] as GameObject, uiCameraGo);
 
 		Btn_Back = TGCommonFunc.GetGameObjectByName(m_sysGO, "Button_Back");
 		itemList = TGCommonFunc.GetGameObjectByName(m_sysGO, "ItemList");
@@ -98,8 +98,8 @@ public class EquipMasterSysUI : MiniGamesSysUIBase
 		}
 
 		m_uiEventCall = uiEventCall;
-		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
-		m_sysGO = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uicameraTrans);
+		GameObject uiCameraGo = EldaRaCore.GetIntance().GetUICameraGO();
+		m_sysGO = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uiCameraGo);
 
 		Btn_Back = TGCommonFunc.GetGameObjectByName(m_sysGO, "Button_Back");
 		itemList = TGCommonFunc.GetGameObjectByName(m_sysGO, "ItemList");
