@@ -381,7 +381,7 @@ public class FormationLogic
                     // When the team is already full, the leader takes the slot of the
                     // lowest-ranked picked hero. If that lookup fails, the leader goes to the
                     // first front slot.
-                    slot = (byte)(m_heroDict.ContainsKey(lowCardId) ? m_heroDict[lowCardId].slotId : (byte)slotIds[0]);
+                    slot = m_heroDict.ContainsKey(lowCardId) ? m_heroDict[lowCardId].slotId : (byte)slotIds[0];
                 }
                 else
                 {

@@ -49,7 +49,7 @@ public class FortuneGiftSysUI
         // The handlers read m_Data when clicked, so they use whatever SetData stored last.
         TGCommonFunc.AddBtnMsg(m_GetBtn.gameObject, (GameObject btn) =>
         {
-            ActivityMixSysManager.getInstance().ClickGetReward((int)m_Data.id);
+            ActivityMixSysManager.getInstance().ClickGetReward(m_Data.id);
         }, UIButtonMsg.Trigger.OnClick);
         TGCommonFunc.AddBtnMsg(m_GOBtn.gameObject, (GameObject btn) =>
         {
@@ -77,7 +77,7 @@ public class FortuneGiftSysUI
     {
         m_DesLable.text = m_Data.describe;
 
-        ActivityMixServerData dataByID = ActivityMixSysManager.getInstance().GetActivityData((int)m_Data.id);
+        ActivityMixServerData dataByID = ActivityMixSysManager.getInstance().GetActivityData(m_Data.id);
         // If the server has no entry, only the description is updated and the state widgets are
         // left as they were.
         if (dataByID == null)
@@ -257,7 +257,7 @@ public class FortuneGiftSysUI
                 continue;
             }
 
-            ActivityMixServerData dataByID = ActivityMixSysManager.getInstance().GetActivityData((int)itemData.id);
+            ActivityMixServerData dataByID = ActivityMixSysManager.getInstance().GetActivityData(itemData.id);
             if (dataByID == null)
             {
                 continue;
