@@ -81,13 +81,13 @@ public class CarnivalSysManager : IEventHandler
 
     public bool HotUpdate()
     {
-        bool flag = false;
+        bool refreshed = false;
         if (carnivalUI != null)
         {
             carnivalUI.initMainButtons();
-            flag = true;
+            refreshed = true;
         }
-        return flag;
+        return refreshed;
     }
 
     /// <summary>

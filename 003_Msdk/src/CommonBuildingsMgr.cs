@@ -364,20 +364,20 @@ public class CommonBuildingsMgr : IEventHandler,IInputEventListener,IMouseInputC
 
     public void SetPlayerHeadUIActive(bool active)
     {
-        var array = m_AllPlayers.GetEnumerator();
+        var sceneEnumerator = m_AllPlayers.GetEnumerator();
 
-        while (array.MoveNext())
+        while (sceneEnumerator.MoveNext())
         {
-            if(array.Current.Value != null)
+            if(sceneEnumerator.Current.Value != null)
             {
-                if(array.Current.Value.Count > 0)
+                if(sceneEnumerator.Current.Value.Count > 0)
                 {
-                    var enumerator2 = array.Current.Value.GetEnumerator();
-                    while (enumerator2.MoveNext())
+                    var playerEnumerator = sceneEnumerator.Current.Value.GetEnumerator();
+                    while (playerEnumerator.MoveNext())
                     {
                         // Only SetHeadUIActive is called while enumerating, and it leaves the
                         // dictionary unchanged, so the enumeration stays valid.
-                        array.Current.Value[enumerator2.Current.Key].SetHeadUIActive(active);
+                        sceneEnumerator.Current.Value[playerEnumerator.Current.Key].SetHeadUIActive(active);
                     }
                 }
             }

@@ -116,7 +116,7 @@ public class DailyTaskSys : SubSysBase
     /// </summary>
     void OnSpecialGuide(GuideStep step)
     {
-        bool flag = true;
+        bool wrongGuide = true;
         if(step.SpecialId > 0)
         {
             int taskId = step.SpecialId;
@@ -124,9 +124,9 @@ public class DailyTaskSys : SubSysBase
             m_guideStep = step;
             RefreshUI();
 
-            flag = false;
+            wrongGuide = false;
         }
-        if(flag)
+        if(wrongGuide)
             GuideSys.GetInstance().WrongGuide();
     }
 

@@ -882,13 +882,13 @@ public class EquipSynthesisDialog
             return;
         }
 
-        bool flag = true;
+        bool fieldOpen = true;
         // The field-system unlock check applies only to path entries that have a node type.
         if (!string.IsNullOrEmpty(pathBoxData.m_nodeType))
         {
-            flag = PubMethod.CheckSysOpen(GameClient.ELimitSystemType.ELST_FIELD, true);
+            fieldOpen = PubMethod.CheckSysOpen(GameClient.ELimitSystemType.ELST_FIELD, true);
         }
-        if (flag)
+        if (fieldOpen)
         {
             GameClient.SSceneData sceneData = GameClient.game_client_.getSceneData(pathBoxData.SceneId);
             if (sceneData == null)

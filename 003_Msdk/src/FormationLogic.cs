@@ -509,7 +509,7 @@ public class FormationLogic
 
     public bool EquipCard(int cardId, byte slotId, bool sendFormation)
     {
-        bool flag = false;
+        bool equipped = false;
         if (m_heroDict.ContainsKey(cardId) && m_slotDict.ContainsKey(slotId))
         {
             FormationHero hero = m_heroDict[cardId];
@@ -520,7 +520,7 @@ public class FormationLogic
                 {
                     HeroToSlot(hero.cardId, slot.slotId);
                     m_heroOnSlotId = byte.MaxValue;
-                    flag = true;
+                    equipped = true;
                 }
                 else
                 {
@@ -528,11 +528,11 @@ public class FormationLogic
                 }
             }
         }
-        if (flag)
+        if (equipped)
         {
             EquipCardToCardFormation(sendFormation);
         }
-        return flag;
+        return equipped;
     }
 
     public void EquipCardToCardFormation(bool sendFormation)

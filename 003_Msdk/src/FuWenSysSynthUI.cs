@@ -360,16 +360,16 @@ public class FuWenSysSynthUI
             m_synthPropsInfo.SetActive(false);
         }
 
-        // flag stays true only if no checked slot is still showing its question marker. When
+        // canClick stays true only if no checked slot is still showing its question marker. When
         // m_type is 2 the loop stops after the first two entries, so only those markers are
         // checked.
-        bool flag = true;
+        bool canClick = true;
         int i = 0;
         foreach (KeyValuePair<int, FuWenSynthItemUI> de in m_dic)
         {
             if (de.Value.m_synthFlag.activeSelf)
             {
-                flag = false;
+                canClick = false;
             }
             i++;
             if (m_type == 2 && i == 2)
@@ -391,7 +391,7 @@ public class FuWenSysSynthUI
 
         if (m_type == 1)
         {
-            if (flag)
+            if (canClick)
             {
                 m_synthBtnBg.spriteName = FuWenSysPredefine.m_synthBtnCanClick;
             }
@@ -402,7 +402,7 @@ public class FuWenSysSynthUI
         }
         else
         {
-            if (flag)
+            if (canClick)
             {
                 m_smeltBtnBg.spriteName = FuWenSysPredefine.m_synthBtnCanClick;
             }

@@ -98,9 +98,9 @@ public class FuwenFunctionQualityUI
         {
             for (int i = 0; i < m_toggleList.Count; i++)
             {
-                bool flag = (m_toggleList[i] == toggle);
-                m_toggleList[i].value = flag;
-                if (flag)
+                bool isChosen = (m_toggleList[i] == toggle);
+                m_toggleList[i].value = isChosen;
+                if (isChosen)
                 {
                     m_quality = (ERuneQuality)i;
                 }
