@@ -334,14 +334,14 @@ public class CatSysUI : MiniGamesSysUIBase
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    int num = 0;
+                    int digit = 0;
                     // Each digit i spins freely until time i + 2. Until time i + 2.5 it only
                     // changes every 20th frame, which slows it down. After that it locks to its
                     // digit of desNum. Digits lock from the lowest place up; the highest (i = 4)
                     // locks at 6.5 seconds.
                     if (m_numEffectTime - 1 < ( i + 1))
                     {
-                        num = random.Next(0, 10);
+                        digit = random.Next(0, 10);
                     }
                     else
                     {
@@ -349,7 +349,7 @@ public class CatSysUI : MiniGamesSysUIBase
                         {
                             if (m_gameIndex % 20 == 0)
                             {
-                                num = random.Next(0, 10);
+                                digit = random.Next(0, 10);
                             }
                             else
                             {
@@ -363,10 +363,10 @@ public class CatSysUI : MiniGamesSysUIBase
                         {
                             // For example, desNum 12345 gives 5 for i = 0 and 1 for i = 4. Places
                             // above the fifth digit are not shown.
-                            num = desNum / (int)Math.Pow(10, i) % 10;
+                            digit = desNum / (int)Math.Pow(10, i) % 10;
                         }
                     }
-                    m_numSprite[i].spriteName = "cat_txt_" + num;
+                    m_numSprite[i].spriteName = "cat_txt_" + digit;
                 }
             }
             else

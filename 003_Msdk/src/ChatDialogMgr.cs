@@ -468,7 +468,7 @@ public class ChatDialogMgr : IEventHandler, IChatDialogCallback
 
     private int GetMsgNum()
     {
-        int num = 0;
+        int msgCount = 0;
         List<ChatMessage> msgs = EldaRaCore.GetIntance().chat_system_.getAllMessage();
         if (msgs != null)
         {
@@ -476,7 +476,7 @@ public class ChatDialogMgr : IEventHandler, IChatDialogCallback
             {
                 if (ShowInChannel(msgs[i], curChatType, curModel))
                 {
-                    num++;
+                    msgCount++;
                 }
             }
         }
@@ -488,11 +488,11 @@ public class ChatDialogMgr : IEventHandler, IChatDialogCallback
             {
                 if (ShowInChannel(noticeMsgs[i], curChatType, curModel))
                 {
-                    num++;
+                    msgCount++;
                 }
             }
         }
-        return num;
+        return msgCount;
     }
 
     private void HandleAddChatMessage(ChatMessage msg)

@@ -13,23 +13,23 @@ public class DialogNpcHero : BattleEntity
 	public DialogNpcHero(GameObject gameObject, string actorName)
 		: base(gameObject)
 	{
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(m_gameObject, "WeaponBone_L");
-		GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(m_gameObject, "WeaponBone_R");
-		int num = 0;
-		if (gameObjectByName != null)
+		GameObject leftWeaponBone = TGCommonFunc.GetGameObjectByName(m_gameObject, "WeaponBone_L");
+		GameObject rightWeaponBone = TGCommonFunc.GetGameObjectByName(m_gameObject, "WeaponBone_R");
+		int childCount = 0;
+		if (leftWeaponBone != null)
 		{
-			num = gameObjectByName.transform.childCount;
-			for (int i = 0; i < num; i++)
+			childCount = leftWeaponBone.transform.childCount;
+			for (int i = 0; i < childCount; i++)
 			{
-				gameObjectByName.transform.GetChild(i).gameObject.SetActive(false);
+				leftWeaponBone.transform.GetChild(i).gameObject.SetActive(false);
 			}
 		}
-		if (gameObjectByName2 != null)
+		if (rightWeaponBone != null)
 		{
-			num = gameObjectByName2.transform.childCount;
-			for (int j = 0; j < num; j++)
+			childCount = rightWeaponBone.transform.childCount;
+			for (int j = 0; j < childCount; j++)
 			{
-				gameObjectByName2.transform.GetChild(j).gameObject.SetActive(false);
+				rightWeaponBone.transform.GetChild(j).gameObject.SetActive(false);
 			}
 		}
 	}

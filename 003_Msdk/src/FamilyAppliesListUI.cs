@@ -118,8 +118,8 @@ public class FamilyAppliesListUI
         // rows 1 and 2 receive null.
         if (dataList.Count > m_list.Count)
         {
-            int num = dataList.Count - m_list.Count;
-            for (int i = 0; i < num; i++)
+            int addCount = dataList.Count - m_list.Count;
+            for (int i = 0; i < addCount; i++)
             {
                 FamilySysChamberApplyInfoUI applyInfo = new FamilySysChamberApplyInfoUI(m_item, m_scroll.gameObject, m_callBack);
                 m_list.Add(applyInfo);

@@ -68,10 +68,10 @@ public class FamilyBattleRecordBox {
         m_battleInfoBox.SetActive(true);
         m_timeBox.WordBox.SetActive(false);
         // Extra words past the two word boxes are dropped.
-        int num = Mathf.Min(recordData.Words.Count, m_wordList.Count);
+        int wordCount = Mathf.Min(recordData.Words.Count, m_wordList.Count);
         for (int i = 0; i < m_wordList.Count; i++)
         {
-            if (i < num)
+            if (i < wordCount)
             {
                 m_wordList[i].WordBox.SetActive(true);
                 m_wordList[i].WordLabel.text = recordData.Words[i];
@@ -83,7 +83,7 @@ public class FamilyBattleRecordBox {
         }
 
         // Each shown word line pushes the VS list down 60. Example: two lines move it 120 down.
-        int textHeight = 60 * num;
+        int textHeight = 60 * wordCount;
         m_vsParentTrans.localPosition = new Vector3(0, m_vsParentDefaultPos - textHeight);
         int i1 = 0;
         for (; i1 < recordData.VsDataList.Count; i1++)

@@ -71,17 +71,17 @@ public class FamilyListInfoUI
 		this.m_leaderNameLabel.text = data.m_leaderName;
 		this.m_applied.SetActive(data.m_applie);
 		// With no player, the level counts as 0, so every positive limit gets the second colour.
-		int num = 0;
+		int playerLevel = 0;
 		if (GameClient.game_client_.player_ != null)
 		{
-			num = GameClient.game_client_.player_.player_level_;
+			playerLevel = GameClient.game_client_.player_.player_level_;
 		}
 		// Limits of 0 or -1 both show the no-limit text in the first colour.
 		if (data.m_limit > 0)
 		{
 			string text = data.m_limit.ToString();
 			// A player level equal to the limit counts as meeting it.
-			if (data.m_limit <= num)
+			if (data.m_limit <= playerLevel)
 			{
 				this.m_limitColor = new Color(90f / 255f, 255f / 255f, 125f / 255f);
 			}

@@ -970,23 +970,23 @@ public class FuWenSysDataMgr
             // reverses that order through m_sortTypeToNumDic.
             itemList.Sort((beyond, compare) =>
             {
-                int num = 1;
+                int sortSign = 1;
                 if (m_sortTypeToNumDic.ContainsKey((int)type))
                 {
-                    num = m_sortTypeToNumDic[(int)type];
+                    sortSign = m_sortTypeToNumDic[(int)type];
                 }
                 if (type == EFuWenSortType.QualityHightToLow ||
                     type == EFuWenSortType.QualityLowToHight)
                 {
                     if (beyond.m_quality > compare.m_quality)
                     {
-                        return -1 * num;
+                        return -1 * sortSign;
                     }
                     else if (beyond.m_quality == compare.m_quality)
                     {
-                        return 0 * num;
+                        return 0 * sortSign;
                     }
-                    return 1 * num;
+                    return 1 * sortSign;
                 }
                 else if (type == EFuWenSortType.GetTime)
                 {

@@ -215,9 +215,9 @@ public class FuwenFunctionSys : IFuwenFunctionSys
             string gmCmd = "explodeRune ";
             // At most 100 runes are sent in one decompose request; any beyond the first 100 stay
             // in m_synthList until it is cleared by the result handler.
-            int num = m_synthList.Count > 100 ? 100 : m_synthList.Count;
-            gmCmd += num.ToString();
-            for( int i = 0; i < num; ++i )
+            int sendCount = m_synthList.Count > 100 ? 100 : m_synthList.Count;
+            gmCmd += sendCount.ToString();
+            for( int i = 0; i < sendCount; ++i )
             {
                 gmCmd += " " + m_synthList[i].ToString();
             }
@@ -538,17 +538,17 @@ public class FuwenFunctionSys : IFuwenFunctionSys
         // The batch size is capped by a server-side global variable; if the selection exceeds it,
         // only the first spcialValue ids are considered before rounding down.
         int spcialValue = (int)GameClient.game_client_.getGlobalVar("GV_RuneExplodeNumMax");
-        int num = m_synthList.Count > spcialValue ? spcialValue : m_synthList.Count;
-        // Keeps only a whole number of four-rune groups: with 11 selected and a cap of 20, num is
-        // 11, mod is 3, and 8 ids are sent.
-        int mod = num % 4;
+        int sendCount = m_synthList.Count > spcialValue ? spcialValue : m_synthList.Count;
+        // Keeps only a whole number of four-rune groups: with 11 selected and a cap of 20,
+        // sendCount is 11, mod is 3, and 8 ids are sent.
+        int mod = sendCount % 4;
         if( mod != 0 )
         {
-            num -= mod;
+            sendCount -= mod;
         }
 
-        gmCmd += num.ToString();
-        for( int i = 0; i < num; ++i )
+        gmCmd += sendCount.ToString();
+        for( int i = 0; i < sendCount; ++i )
         {
             gmCmd += " " + m_synthList[i].ToString();
         }
@@ -785,9 +785,9 @@ public class FuwenFunctionSys : IFuwenFunctionSys
 
         // Shows the new runes ten at a time: with 23 runes the dialogs show 10, 10, then 3, each
         // close callback opening the next page.
-        int num = (m_newRunes.Count - m_curIndex) >= 10 ? 10 : (m_newRunes.Count - m_curIndex);
+        int showCount = (m_newRunes.Count - m_curIndex) >= 10 ? 10 : (m_newRunes.Count - m_curIndex);
         int index = m_curIndex;
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < showCount; ++i)
         {
             if (index + i >= m_newRunes.Count)
                 break;
