@@ -91,8 +91,8 @@ public class ArenaRankSysUI
 		TGCommonFunc.AddBtnMsg(backBtn, new UIMsgDelegate(this.OnBackBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		// The local player's box is a separate instance from the pooled opponent boxes and is
 		// never put in m_playerUILsit.
-		GameObject gameObject2 = PubMethod.GetInstanceGObyPath("ArenaRankSys/ArenaPlayerUIBox", EldaRaCore.GetIntance().GetUICameraGO());
-		this.m_localPlayerUI = new ArenaPlayerBoxUI(gameObject2, this.m_callBack);
+		GameObject localPlayerGo = PubMethod.GetInstanceGObyPath("ArenaRankSys/ArenaPlayerUIBox", EldaRaCore.GetIntance().GetUICameraGO());
+		this.m_localPlayerUI = new ArenaPlayerBoxUI(localPlayerGo, this.m_callBack);
 	}
 
 	public void SetRemainCount(string countStr)

@@ -966,8 +966,7 @@ public class CardsBagSys : SubSysBase, ICardsBagInterface
     {
         ECardAttackType cardType = (ECardAttackType)type;
 
-        string type2 = cardType.ToString();
-        return type2;
+        return cardType.ToString();
     }
 
     /// <summary>

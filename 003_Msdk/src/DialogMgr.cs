@@ -142,9 +142,9 @@ public class DialogMgr
 				{
 					CharacterAnimPlayer characterAnimPlayer = _obj[0] as CharacterAnimPlayer;
 					PlayerModelInfoData playerModelInfoData = _obj[1] as PlayerModelInfoData;
-					List<string> list2 = _obj[2] as List<string>;
+					List<string> animationList = _obj[2] as List<string>;
 					characterAnimPlayer.SetAvatarPos(Vector3.zero, Vector3.zero, m_actorCamera);
-					DialogHero dialogHero = new DialogHero(characterAnimPlayer, playerModelInfoData.PlayerRes, playerModelInfoData.PlayerFashionData, playerModelInfoData.WingId, playerModelInfoData.ProfId, (byte)(playerModelInfoData.ShowFashion ? 1 : 0), list2);
+					DialogHero dialogHero = new DialogHero(characterAnimPlayer, playerModelInfoData.PlayerRes, playerModelInfoData.PlayerFashionData, playerModelInfoData.WingId, playerModelInfoData.ProfId, (byte)(playerModelInfoData.ShowFashion ? 1 : 0), animationList);
 					dialogHero.Appear(false);
 					// Add throws if the same actor name is listed twice in one dialog.
 					m_actors.Add(actorName, dialogHero);

@@ -217,14 +217,14 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		GameObject uICameraGO = EldaRaCore.GetIntance().GetUICameraGO();
 		if (this.m_uiType == EFormationUiType.PVP)
 		{
-			GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/PVPHeroChooseSys_New", uICameraGO);
-			this.m_pvpHeroChooseSysUI = new PVPHeroChooseSysUI(instanceGObyPath, this);
+			GameObject pvpHeroChooseGo = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/PVPHeroChooseSys_New", uICameraGO);
+			this.m_pvpHeroChooseSysUI = new PVPHeroChooseSysUI(pvpHeroChooseGo, this);
 			this.m_pvpHeroChooseSysUI.EnableUpDownBtn(this.m_enterType != FieldEnterType.PK && this.m_enterType != FieldEnterType.PVP_Player);
 		}
 		else
 		{
-			GameObject instanceGObyPath2 = PubMethod.GetInstanceGObyPath("FormationSys/FormationSys_New", uICameraGO);
-			this.m_formationSysUI = new FormationSysUI(instanceGObyPath2, this);
+			GameObject formationGo = PubMethod.GetInstanceGObyPath("FormationSys/FormationSys_New", uICameraGO);
+			this.m_formationSysUI = new FormationSysUI(formationGo, this);
 		}
 		FormationSlotOpenMap dataMap = TGLocalDataManager.getInstance().GetDataMap<FormationSlotOpenMap>();
 		if (dataMap != null)
@@ -312,12 +312,12 @@ public class FormationSysBase : SubSysBase, IFormationBaseInterface
 		this.m_formationLogic = new FormationLogic(this.m_armyForm, this.m_enterType, formationSpecialLimit, this.PlotCardIdList);
 		if (changeSysPara != null && changeSysPara is FormationSysPara)
 		{
-			FormationSysPara formationSysPara2 = (FormationSysPara)changeSysPara;
+			FormationSysPara formationSysPara = (FormationSysPara)changeSysPara;
 			// Extra formations are added only when both southTeam2 and southTeam3 are set.
-			if (formationSysPara2.m_enterType == FieldEnterType.BarbarianbreakoutTeam && formationSysPara2.southTeam2 != EArmyForm.EArmyForm_None && formationSysPara2.southTeam3 != EArmyForm.EArmyForm_None)
+			if (formationSysPara.m_enterType == FieldEnterType.BarbarianbreakoutTeam && formationSysPara.southTeam2 != EArmyForm.EArmyForm_None && formationSysPara.southTeam3 != EArmyForm.EArmyForm_None)
 			{
-				this.m_formationLogic.AddExtraFormationId(formationSysPara2.southTeam2);
-				this.m_formationLogic.AddExtraFormationId(formationSysPara2.southTeam3);
+				this.m_formationLogic.AddExtraFormationId(formationSysPara.southTeam2);
+				this.m_formationLogic.AddExtraFormationId(formationSysPara.southTeam3);
 			}
 		}
 		if (this.m_enterType == FieldEnterType.CampBattle)
