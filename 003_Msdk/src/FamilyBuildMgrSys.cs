@@ -83,8 +83,7 @@ public class FamilyBulidMgrData
                 GameClient.FamilyTableCell chamberCell = null;
                 if (cell == null)
                 {
-                    object[] args = new object[] { "cellData is null    lev:", GameClient.game_client_.family_data_.lev_ };
-                    EldaRaCore.Log(string.Concat(args), 0);
+                    EldaRaCore.Log("cellData is null    lev:" + GameClient.game_client_.family_data_.lev_, 0);
                 }
                 else
                 {
@@ -207,7 +206,7 @@ public class FamilyBulidMgrData
                             }
                             else
                             {
-                                str = string.Format("[ff3a68]当前建筑不可升级", new object[0]);
+                                str = "[ff3a68]当前建筑不可升级";
                                 this.m_canLevelUp = false;
                             }
                         }
