@@ -661,9 +661,9 @@ public class ArtifactSys : IEventHandler, IArtifactSys
             }
             else
             {
-                int count22 = GameClient.game_client_.item_bag_.getItemCount((UInt16)itemCell.getItemCost().reward_id_);
+                int itemCount = GameClient.game_client_.item_bag_.getItemCount((UInt16)itemCell.getItemCost().reward_id_);
                 if (GameClient.game_client_.player_.coin_ >= itemCell.getMoneyCost().reward_count_
-                    && count22 >= itemCell.getItemCost().reward_count_)
+                    && itemCount >= itemCell.getItemCost().reward_count_)
                     return true;
             }
         }

@@ -169,16 +169,16 @@ public class AutoFightScript:IEventHandler
                 needEnter = true;
             }
 
-            Dictionary<int, SFightFieldData> ret2 = game_client_.getFieldDatasOfScene(m_current.scene_data_id_);
-            List<SFightFieldData>fieldList = new List<SFightFieldData>(ret2.Values);
+            Dictionary<int, SFightFieldData> fieldDatas = game_client_.getFieldDatasOfScene(m_current.scene_data_id_);
+            List<SFightFieldData>fieldList = new List<SFightFieldData>(fieldDatas.Values);
             // A nonzero check restarts the walk at scene 0 and field 0. If field 0 of the current
             // scene passes, the recursion picks scene 0. If it does not, field 0 is used anyway.
             if (game_client_.checkNodeField(fieldList[m_fieldIndex].scene_data_id_, fieldList[m_fieldIndex].scene_node_id_) != 0)
             {
                 m_curSceneIndex = 0;
                 m_fieldIndex = 0;
-                ret2 = game_client_.getFieldDatasOfScene(m_current.scene_data_id_);
-                fieldList = new List<SFightFieldData>(ret2.Values);
+                fieldDatas = game_client_.getFieldDatasOfScene(m_current.scene_data_id_);
+                fieldList = new List<SFightFieldData>(fieldDatas.Values);
                 if (game_client_.checkNodeField(fieldList[m_fieldIndex].scene_data_id_, fieldList[m_fieldIndex].scene_node_id_) == 0)
                 {
                     EnterFight(true);

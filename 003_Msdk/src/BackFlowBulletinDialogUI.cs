@@ -33,11 +33,11 @@ public class BackFlowBulletinDialogUI : UIBase
 		this.Btn_Right = TGCommonFunc.GetGameObjectByName(this.m_root, "Btn_Right");
 		for (int i = 0; i < this.GoContentBtnParent.transform.childCount; i++)
 		{
-			GameObject go2 = (this.GoContentBtnParent.transform.GetChild(i) as Transform).gameObject;
+			GameObject contentBtn = this.GoContentBtnParent.transform.GetChild(i).gameObject;
 			// Copies i so that each closure keeps its own button index instead of the final loop
 			// value.
 			int tempIndex = i;
-			TGCommonFunc.AddBtnMsg(go2, delegate(GameObject gg)
+			TGCommonFunc.AddBtnMsg(contentBtn, delegate(GameObject gg)
 			{
 				callback.OnGoContent(tempIndex);
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);

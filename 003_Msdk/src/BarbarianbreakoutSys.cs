@@ -665,9 +665,9 @@ public partial class BarbarianbreakoutSys : SubSysBase , IBarbarianbreakout
 
                 }
 
-                List<GameClient.PlayerReward> List2 = new List<GameClient.PlayerReward>();
-                GameClient.getSouthAttackReward(southAttack.m_nRewardID, ref List2);
-                bcd.CityInfoRewards = List2;
+                List<GameClient.PlayerReward> rewardList = new List<GameClient.PlayerReward>();
+                GameClient.getSouthAttackReward(southAttack.m_nRewardID, ref rewardList);
+                bcd.CityInfoRewards = rewardList;
                 GameClient.SouthTrunkData st = GameClient.game_client_.getSouthTrunkData(southAttack.m_nID);
                 if (st != null)
                 {
