@@ -785,25 +785,25 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
         BattleResourceCollect.InitResList(m_fieldSysPara.m_fieldID, selfList, otherList, preLoadOP, m_fieldSysPara.m_sceneType);
         DoPreLoad();
     }
-    int i1 = 0;
-    int i2 = 0;
+    int m_preloadRequestCount = 0;
+    int m_preloadLoadedCount = 0;
     /// <summary>
-    /// Starts an asynchronous load for every collected resource. i1 counts the requests and i2
-    /// counts the completions. The lambda captures resInfo from the loop body, so each callback
-    /// reports its own path.
+    /// Starts an asynchronous load for every collected resource. m_preloadRequestCount counts
+    /// the requests and m_preloadLoadedCount counts the completions. The lambda captures resInfo
+    /// from the loop body, so each callback reports its own path.
     /// </summary>
     void DoPreLoad()
     {
         EldaRaCore.Log("LoadBuff");
-        i1 = 0; i2 = 0;
+        m_preloadRequestCount = 0; m_preloadLoadedCount = 0;
         foreach (var s in BattleResourceCollect.m_preloadResources)
         {
-            i1++;
+            m_preloadRequestCount++;
             ResTypeInfo resInfo = s.Value;
             EldaRaCore.GetIntance().GetResourceMgr().AnsycGetResourceByPath(resInfo.Path, resInfo.Type,
                 (_asset, _params) =>
                 {
-                    i2++;
+                    m_preloadLoadedCount++;
                     EldaRaCore.Log("loadProgress:" + resInfo.Path + " " + resInfo.Type);
                     OnResourcesPreloaded(resInfo.Path);
                 }, new object[0]);
@@ -2314,12 +2314,12 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
             Material playerFullTex = PubMethod.GetPlayerFullTexture(pro);
             int count;
             List<ItemNormalData> rewardList = GetAndOprFieldRewards(ERewardType.ERT_PVP_HONOR, out count);
-            NormalBattleWinData rri = new NormalBattleWinData();
-            rri.Reward.reward_type_ = (byte)ERewardType.ERT_PVP_HONOR;
-            rri.FieldScore = m_fieldScore;
-            rri.HeroDataList = heroList;
-            rri.LeadLevelUp = leaderLevelUp;
-            rri.MainHeroBaseData = leaderData;
+            NormalBattleWinData winData = new NormalBattleWinData();
+            winData.Reward.reward_type_ = (byte)ERewardType.ERT_PVP_HONOR;
+            winData.FieldScore = m_fieldScore;
+            winData.HeroDataList = heroList;
+            winData.LeadLevelUp = leaderLevelUp;
+            winData.MainHeroBaseData = leaderData;
             string pName = string.Empty;
             int headIcon = 0;
             if (game_client_.player_ != null)
@@ -2327,16 +2327,16 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
                 pName = game_client_.player_.playerName_;
                 headIcon = game_client_.player_.headIcon_id_;
             }
-            rri.PlayerName = string.Empty;
-            rri.HeadIcon = PubMethod.GetPlayerIconMaterialById(0);
-            rri.Reward.reward_count_ = count;
-            rri.RewardDataList = rewardList;
+            winData.PlayerName = string.Empty;
+            winData.HeadIcon = PubMethod.GetPlayerIconMaterialById(0);
+            winData.Reward.reward_count_ = count;
+            winData.RewardDataList = rewardList;
             SFightFieldData fData = game_client_.getFieldData(m_fieldSysPara.m_fieldID);
-            rri.ShowStar = true;
+            winData.ShowStar = true;
             if (m_fieldSysPara.m_sceneType == ESceneType.ESCENE_MULTPVP||m_fieldSysPara.m_sceneType == ESceneType.ESCENA_ACTIVITY || m_fieldSysPara.m_sceneType == ESceneType.ESCENE_EUDEMONKING
                 || m_fieldSysPara.m_sceneType == ESceneType.ESCENE_ACTIBATTLE)
             {
-                rri.ShowStar =false;
+                winData.ShowStar =false;
             }
             else if (fData != null)
             {
@@ -2347,13 +2347,13 @@ public class FieldSys : SubSysBase, IBattleSceneCallBack, IBattleUICallBack, IDi
                 {
                     if (fData.is_primary_ == 0 && fData.boss_flag_ == 0)
                     {
-                        rri.ShowStar = false;
+                        winData.ShowStar = false;
                     }
                 }
             }
             bool showHeroLegendDialog = m_fieldSysPara.m_sceneType == ESceneType.ESCENE_ACTIVITY;
             
-            m_afterBattleUIMgr.ShowNormalFieldWin(rri, FinishBattleEndShow, showHeroLegendDialog);
+            m_afterBattleUIMgr.ShowNormalFieldWin(winData, FinishBattleEndShow, showHeroLegendDialog);
             }
         }
         #endregion normalField
