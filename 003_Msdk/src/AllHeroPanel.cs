@@ -30,8 +30,8 @@ public class AllHeroPanel
 		{
 			if (i >= this.m_heroInfoList.Count)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInList", this.m_grid.gameObject);
-				FormationHeroInListUI item = new FormationHeroInListUI(instanceGObyPath, new System.Action<int>(this.m_callBack.ClickHero));
+				GameObject heroGo = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInList", this.m_grid.gameObject);
+				FormationHeroInListUI item = new FormationHeroInListUI(heroGo, new System.Action<int>(this.m_callBack.ClickHero));
 				this.m_heroInfoList.Add(item);
 			}
 			this.m_heroInfoList[i].SetData(dataList[i]);

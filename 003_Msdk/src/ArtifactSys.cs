@@ -700,19 +700,19 @@ public class ArtifactSys : IEventHandler, IArtifactSys
                     page = level / 2;
                 for (int i = 0; i < page; i++)
                 {
-                    List<GameClient.SSpeWeaponTalentLevel> list1 = GameClient.game_client_.getWeaponTalentLevelAttr(i);
+                    List<GameClient.SSpeWeaponTalentLevel> talentLevels = GameClient.game_client_.getWeaponTalentLevelAttr(i);
                     for (int j = 0; j < 5; j++)
                     {
                         for (int k = 0; k < 5; k++)
                         {
                             GameClient.WeaponTalentAttr itemcell = GameClient.game_client_.getWeaponTalentCell(i, j, k);
-                            for (int l = 0; l < list1.Count; l++)
+                            for (int l = 0; l < talentLevels.Count; l++)
                             {
                                 // A talent can still be upgraded when its level is below 9 and its
                                 // current exp is below the max exp of the last entry in its
                                 // attribute list.
-                                if (list1[l].m_lineIdx == j && list1[l].m_attrIdx == k && list1[l].m_level < 9 && 
-                                    itemcell.m_attr_list[itemcell.m_attr_list.Count - 1].m_attr_maxexp > list1[l].m_curexp)
+                                if (talentLevels[l].m_lineIdx == j && talentLevels[l].m_attrIdx == k && talentLevels[l].m_level < 9 && 
+                                    itemcell.m_attr_list[itemcell.m_attr_list.Count - 1].m_attr_maxexp > talentLevels[l].m_curexp)
                                 {
                                     Isenough = true;
                                     break;

@@ -19,9 +19,9 @@ public class EnemyHeroPanel
 		// Always builds six rows, so SetEnemyHeroInfo throws if given more than six entries.
 		for (int i = 0; i < 6; i++)
 		{
-			GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/PVPHeroChooseSys_HeroInfo", this.m_root);
-			instanceGObyPath.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-			FormationHeroInfoUI item = new FormationHeroInfoUI(instanceGObyPath);
+			GameObject heroInfoGo = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/PVPHeroChooseSys_HeroInfo", this.m_root);
+			heroInfoGo.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+			FormationHeroInfoUI item = new FormationHeroInfoUI(heroInfoGo);
 			this.m_selectHeroInfoList.Add(item);
 		}
 		this.m_grid = this.m_root.GetComponent<UIGrid>();

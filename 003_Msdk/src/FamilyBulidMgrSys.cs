@@ -328,7 +328,7 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
         {
             return new List<WorkShopItemData>();
         }
-        Dictionary<int, FamilyLevelUpData> m_dic = localDataMap.m_dic;
+        Dictionary<int, FamilyLevelUpData> levelUpDataDic = localDataMap.m_dic;
         int tabId = 0;
         if (type == FamilyFuncType.Welfare)
         {
@@ -341,7 +341,7 @@ public class FamilyBulidMgrSys : IEventHandler, IFamilyBuildMgr
             tabId = 2;
         }
         List<WorkShopItemData> itemList = new List<WorkShopItemData>();
-        foreach (KeyValuePair<int, FamilyLevelUpData> pair in m_dic)
+        foreach (KeyValuePair<int, FamilyLevelUpData> pair in levelUpDataDic)
         {
             if (pair.Value.m_count == tabId)
             {

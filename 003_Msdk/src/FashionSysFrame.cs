@@ -378,15 +378,15 @@ public class PlayerFashionBagPanel {
 			// ever requested, and surplus cells are just hidden.
 			for (int i = m_bagItems.Count; i < cellCount; i++)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
+				GameObject bagItemGo = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
 				// Appending the index makes each instance's name unique under the grid, and
 				// numeric suffixes keep a stable order.
-				instanceGObyPath.name += i;
-				m_bagItems.Add(new PlayerFashionBagItem(instanceGObyPath));
+				bagItemGo.name += i;
+				m_bagItems.Add(new PlayerFashionBagItem(bagItemGo));
 				// Each click handler needs its own copy of the loop index. Capturing i directly
 				// would give every closure the same final value.
 				int index = i;
-				TGCommonFunc.AddBtnMsg(instanceGObyPath, delegate
+				TGCommonFunc.AddBtnMsg(bagItemGo, delegate
 				{
 					m_callback.OnClickFashionItems(index);
 				}, UIButtonMsg.Trigger.OnClick, AudioType.Click);
@@ -647,10 +647,10 @@ public class PlayerFashionFusePanel {
 		// triggers the same add callback.
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(m_panel, "Fashion_Add" + i);
-			m_addItems.Add(new PlayerFashionEquipItem(gameObjectByName));
-			m_addColliders.Add(gameObjectByName.GetComponent<Collider2D>());
-			TGCommonFunc.AddBtnMsg(gameObjectByName, delegate
+			GameObject addItemGo = TGCommonFunc.GetGameObjectByName(m_panel, "Fashion_Add" + i);
+			m_addItems.Add(new PlayerFashionEquipItem(addItemGo));
+			m_addColliders.Add(addItemGo.GetComponent<Collider2D>());
+			TGCommonFunc.AddBtnMsg(addItemGo, delegate
 			{
 				callback.OnAddFuseFashion();
 			}, UIButtonMsg.Trigger.OnClick, AudioType.Click);
@@ -660,15 +660,15 @@ public class PlayerFashionFusePanel {
 		m_qualityToggles = new Dictionary<int, UIToggle>(m_qualitys.Count);
 		for (int j = 0; j < m_qualitys.Count; j++)
 		{
-			UIToggle componentByName = TGCommonFunc.GetComponentByName<UIToggle>(m_fashionList, "Toggle" + j);
+			UIToggle qualityToggle = TGCommonFunc.GetComponentByName<UIToggle>(m_fashionList, "Toggle" + j);
 			// Allowing no option lets every quality filter be toggled off together, and
 			// SetSelectQuality may set all of them to false.
-			componentByName.optionCanBeNone = true;
+			qualityToggle.optionCanBeNone = true;
 			// Toggles are keyed by quality value (2, 4, 7), not by their position. Toggle0 maps to
 			// quality 2, Toggle1 to 4, and Toggle2 to 7.
-			m_qualityToggles.Add(m_qualitys[j], componentByName);
+			m_qualityToggles.Add(m_qualitys[j], qualityToggle);
 			int index = j;
-			TGCommonFunc.AddBtnMsg(componentByName.gameObject, delegate
+			TGCommonFunc.AddBtnMsg(qualityToggle.gameObject, delegate
 			{
 				// The callback receives the quality value, not the toggle index.
 				callback.OnSelectQuailtyFashion(m_qualitys[index]);
@@ -829,11 +829,11 @@ public class PlayerFashionFusePanel {
 		{
 			for (int i = m_bagItems.Count; i < cellCount; i++)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
-				m_bagItems.Add(new PlayerFashionBagItem(instanceGObyPath));
+				GameObject bagItemGo = PubMethod.GetInstanceGObyPath("PlayerSys/PlayerFashionSys/FashionBagItem", m_fashionGrid.gameObject);
+				m_bagItems.Add(new PlayerFashionBagItem(bagItemGo));
 				// Copy the index per iteration so each cell reports its own slot.
 				int index = i;
-				TGCommonFunc.AddBtnMsg(instanceGObyPath, delegate
+				TGCommonFunc.AddBtnMsg(bagItemGo, delegate
 				{
 					m_callback.OnClickFashionItems(index);
 				}, UIButtonMsg.Trigger.OnClick, AudioType.Click);

@@ -17,8 +17,8 @@ public class FirstBattleUI
 		this.m_panel.transform.parent = uiCamera.transform;
 		this.m_panel.transform.localScale = Vector3.one;
 		this.m_panel.transform.localPosition = Vector3.zero;
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_panel, "Sprite");
-		TGCommonFunc.AddBtnMsg(gameObjectByName, new UIMsgDelegate(this.OnClose), UIButtonMsg.Trigger.OnClick, AudioType.BTN_CLICK);
+		GameObject closeGo = TGCommonFunc.GetGameObjectByName(this.m_panel, "Sprite");
+		TGCommonFunc.AddBtnMsg(closeGo, new UIMsgDelegate(this.OnClose), UIButtonMsg.Trigger.OnClick, AudioType.BTN_CLICK);
 	}
 	private void OnClose(GameObject go)
 	{

@@ -371,8 +371,8 @@ public class ChargesysUI
                 m_spriteLable_Last.text = (vip - 1).ToString();
             }
 
-            List<SVipFunc> list2;
-            int nextCount = EldaRaCore.GetIntance().getSVipFunc(vip + 1, out list2);
+            List<SVipFunc> nextVipFuncs;
+            int nextCount = EldaRaCore.GetIntance().getSVipFunc(vip + 1, out nextVipFuncs);
             // The next button appears only when level vip + 1 has at least one privilege. The last
             // button is hidden only at level 0 or below.
             if (nextCount > 0)
