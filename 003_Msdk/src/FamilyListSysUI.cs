@@ -691,7 +691,7 @@ public class FamilyListSysUI
             m_createFamilyBtn.SetActive(false);
             m_enterFamilyBtn.SetActive(false);
             // The chat-with-leader group is shown only when the player's family rank is not 1.
-            m_chatWithLeader.SetActive(GameClient.game_client_.family_player_.rank_ != 1);
+            m_chatWithLeader.SetActive(GameClient.game_client_.family_player_.rank_ != (int)Family.FamilySysChamber.MemberLevel.RankLeader);
         }
     }
 

@@ -317,7 +317,7 @@ public class FamilySysChamberFamilyInfo
     private void SetOperationBtnActive()
     {
         SFamilyPlayer_Pack familyPlayer = GameClient.game_client_.family_player_;
-        bool active = familyPlayer != null && familyPlayer.rank_ == 1;
+        bool active = familyPlayer != null && familyPlayer.rank_ == (int)MemberLevel.RankLeader;
         if (m_modifyName)
         {
             m_modifyName.SetActive(active);
