@@ -89,7 +89,7 @@ public class ActivityMonthcardSysManager : IEventHandler, MonthcardCall
     {
         // Index 0 holds the system state, and index 1 holds the first-visit flag as a byte.
         m_ActivityMonthcardSysState = (ActivityMonthcardSysState)(int)serverData.m_paraList[0];
-        ism_FirstTime = (int)(byte)serverData.m_paraList[1];
+        ism_FirstTime = (byte)serverData.m_paraList[1];
         // 领取后 服务器返回月卡信息的时候
         if (activityMonthcardPanel != null && activityMonthcardPanel.gameObject != null && activityMonthcardPanel.gameObject.activeInHierarchy)
         {

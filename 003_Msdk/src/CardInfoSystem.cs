@@ -2460,7 +2460,7 @@ public class CardInfoSystem : SubSysBase, ICardInfoSystem
             m_timerID = TimerHelper.SetTimer(OnEndEquipParticle, 0.75f);
             RefreshEquipmentItemDic();
             SetLeftPanelData();
-            m_cardFuncHandlerDic[(int)(byte)m_cardInfoSysUI.GetFuncType()]();
+            m_cardFuncHandlerDic[(int)m_cardInfoSysUI.GetFuncType()]();
             SetUpPropInfo();
             SetNumLerper();
             int fightNum = game_client_.getUnitZhanLi(m_cardId);
