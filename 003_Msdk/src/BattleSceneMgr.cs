@@ -123,7 +123,7 @@ public class BattleSceneMgr
 			spawnPositions.Add((int)teamIdx, teamSpawn);
 			oddPositions.Add((int)teamIdx, teamOdd);
 			bossPositions.Add((int)teamIdx, teamBoss);
-			if (!(localDataMap == null))
+			if (localDataMap != null)
 			{
 				for (int i = 0; i < localDataMap.m_allPosition.Count; i++)
 				{

@@ -153,7 +153,7 @@ public class FarmSysUI
 	/// </summary>
 	public void OnUpdate()
 	{
-		if (!(m_parent == null))
+		if (m_parent != null)
 		{
 			UpdateHintPos(FishingPoint, FishingHintGo);
 			UpdateHintPos(WishingPoint, WishingHintGo);
