@@ -50,11 +50,11 @@ public class ChatInfoComplexUI : ChatInfoSimpleUI
         if(data != null)
         {
             base.SetData(data);
-            ChatInfoComplexData data2 = (ChatInfoComplexData)data;
-            Texture_Icon.material = PubMethod.GetPlayerIconMaterialById(data2.headIconid, false);
-            Label_Name.text = data2.name;
-            VipNum.text = data2.vip;
-            Label_Time.text = data2.timeStr;
+            ChatInfoComplexData complexData = (ChatInfoComplexData)data;
+            Texture_Icon.material = PubMethod.GetPlayerIconMaterialById(complexData.headIconid, false);
+            Label_Name.text = complexData.name;
+            VipNum.text = complexData.vip;
+            Label_Time.text = complexData.timeStr;
         }
 
     }

@@ -344,19 +344,19 @@ public class ConfigUtlis
 		document.LoadXml(fileDoc);
 		XmlElement root = document.DocumentElement;
 
-		for (var i10 = 0; i10 < root.ChildNodes.Count; i10++)
+		for (var i = 0; i < root.ChildNodes.Count; i++)
 		{
-			XmlNode ie2 = root.ChildNodes[i10];
-			if (!(ie2 is XmlElement))
+			XmlNode childNode = root.ChildNodes[i];
+			if (!(childNode is XmlElement))
 			{
 				continue;
 			}
-			var ie1 = ie2 as XmlElement;
-			var t1 = ie1.GetAttribute("name");
+			var element = childNode as XmlElement;
+			var assetPath = element.GetAttribute("name");
 			
-			if (t1 != string.Empty)
+			if (assetPath != string.Empty)
 			{
-				_assPathlist.Add(t1);
+				_assPathlist.Add(assetPath);
 			}
 		}
 		root = null;

@@ -337,16 +337,16 @@ public class FamilyDonateUI
 			}
 		});
 		m_dic = new Dictionary<byte, FamilyDonateItem>();
-		GameObject item = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Coin");
+		GameObject coinDonateGo = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Coin");
 		// Keys must equal (byte)m_type of the matching data, because SetData looks items up by
 		// that cast.
-		m_dic.Add(0, new FamilyDonateItem(item, m_callBack, FamilyDonateItemType.CoinCost, RefreshCurClick));
+		m_dic.Add(0, new FamilyDonateItem(coinDonateGo, m_callBack, FamilyDonateItemType.CoinCost, RefreshCurClick));
 
-		GameObject item1 = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Money");
-		m_dic.Add(1, new FamilyDonateItem(item1, m_callBack, FamilyDonateItemType.MoneyCost, RefreshCurClick));
+		GameObject moneyDonateGo = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Money");
+		m_dic.Add(1, new FamilyDonateItem(moneyDonateGo, m_callBack, FamilyDonateItemType.MoneyCost, RefreshCurClick));
 
-		GameObject item2 = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Super");
-		m_dic.Add(2, new FamilyDonateItem(item2, m_callBack, FamilyDonateItemType.SuperCost, RefreshCurClick));
+		GameObject superDonateGo = TGCommonFunc.GetGameObjectByName(m_ui, "CoinDonate_Super");
+		m_dic.Add(2, new FamilyDonateItem(superDonateGo, m_callBack, FamilyDonateItemType.SuperCost, RefreshCurClick));
 		//----------------------------------//
 		//帮贡
 		m_contr = TGCommonFunc.GetComponentByName<UILabel>(m_ui, "Label_HaveMoney");

@@ -40,16 +40,16 @@ public class FuwenRecastResultUI
         recastBtnDisable = false;
 
         m_originalRune = TGCommonFunc.GetGameObjectByName(m_ui, "OriginalRune");
-        GameObject go1 = TGCommonFunc.GetGameObjectByName(m_originalRune, m_fuwenFuncItemStr);
-        m_originalItemUI = new FuwenFunctionItemUI(go1, null);
-        GameObject go2 = TGCommonFunc.GetGameObjectByName(m_originalRune, m_selectFuwenInfoStr);
-        m_originalPropListUI = new FuWenPropsListUI(go2, false);
+        GameObject itemGo = TGCommonFunc.GetGameObjectByName(m_originalRune, m_fuwenFuncItemStr);
+        m_originalItemUI = new FuwenFunctionItemUI(itemGo, null);
+        GameObject propListGo = TGCommonFunc.GetGameObjectByName(m_originalRune, m_selectFuwenInfoStr);
+        m_originalPropListUI = new FuWenPropsListUI(propListGo, false);
 
         m_recastRune = TGCommonFunc.GetGameObjectByName(m_ui, "RecastRune");
-        go1 = TGCommonFunc.GetGameObjectByName(m_recastRune, m_fuwenFuncItemStr);
-        m_recastItemUI = new FuwenFunctionItemUI(go1, null);
-        go2 = TGCommonFunc.GetGameObjectByName(m_recastRune, m_selectFuwenInfoStr);
-        m_recastPropListUI = new FuWenPropsListUI(go2, false);
+        itemGo = TGCommonFunc.GetGameObjectByName(m_recastRune, m_fuwenFuncItemStr);
+        m_recastItemUI = new FuwenFunctionItemUI(itemGo, null);
+        propListGo = TGCommonFunc.GetGameObjectByName(m_recastRune, m_selectFuwenInfoStr);
+        m_recastPropListUI = new FuWenPropsListUI(propListGo, false);
         GameObject selectBtn = TGCommonFunc.GetGameObjectByName(m_ui, "Button_Select");
         TGCommonFunc.AddBtnMsg(selectBtn, OnClickSelectBtn, UIButtonMsg.Trigger.OnClick, AudioType.AT_BUTTON_High);
         GameObject recastBtn = TGCommonFunc.GetGameObjectByName(m_ui, "Button_Recast");
