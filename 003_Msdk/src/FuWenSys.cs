@@ -538,7 +538,7 @@ public class FuWenSys : SubSysBase, IFuWenHandler
         }
         else
         {
-            string tips2 = string.Empty;
+            string levelTips = string.Empty;
             int minLv = gameItem.item_data_.sitem_data_.need_level_;
             int maxLv = gameItem.item_data_.sitem_data_.rune_star_exp_;
 
@@ -546,14 +546,14 @@ public class FuWenSys : SubSysBase, IFuWenHandler
             // formatted with "N0" grouping.
             if (minLv != 0)
             {
-                tips2 = string.Format("[85d8ff]强化等级必须[-][5aff7d]大于等于[-][e0edf3]{0}[-][5aff7d]小于等于[-][e0edf3]{1}[-][85d8ff]才可添加该道具。[-]", minLv.ToString("N0"), maxLv.ToString("N0"));
+                levelTips = string.Format("[85d8ff]强化等级必须[-][5aff7d]大于等于[-][e0edf3]{0}[-][5aff7d]小于等于[-][e0edf3]{1}[-][85d8ff]才可添加该道具。[-]", minLv.ToString("N0"), maxLv.ToString("N0"));
             }
             else if(minLv == 0)
             {
-                tips2 = string.Format("[85d8ff]强化等级必须[-][5aff7d]小于等于[-][e0edf3]{0}[-][85d8ff]才可添加该道具。[-]", maxLv.ToString("N0"));
+                levelTips = string.Format("[85d8ff]强化等级必须[-][5aff7d]小于等于[-][e0edf3]{0}[-][85d8ff]才可添加该道具。[-]", maxLv.ToString("N0"));
             }
 
-            PublicDialogSys.GetInstance().ShowFlashDialog(tips2);
+            PublicDialogSys.GetInstance().ShowFlashDialog(levelTips);
         }
     }
 

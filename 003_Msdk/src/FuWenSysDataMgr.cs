@@ -771,22 +771,22 @@ public class FuWenSysDataMgr
         int cpLen = 0;
         // Suit counts use the card from the last GetFuWenCardData call, not the card either rune
         // belongs to.
-        List<FuWenSysItemData> dataList2 = GetEquipedItems(m_cardData.m_cardID);
-        if (dataList2 == null)
+        List<FuWenSysItemData> equipedList = GetEquipedItems(m_cardData.m_cardID);
+        if (equipedList == null)
         {
             return dataList;
         }
-        for (int i = 0; i < dataList2.Count; i++)
+        for (int i = 0; i < equipedList.Count; i++)
         {
-            if (dataList2[i] == null)
+            if (equipedList[i] == null)
             {
                 continue;
             }
-            if (select.m_suitID == dataList2[i].m_suitID)
+            if (select.m_suitID == equipedList[i].m_suitID)
             {
                 seLen++;
             }
-            if (compare.m_suitID == dataList2[i].m_suitID)
+            if (compare.m_suitID == equipedList[i].m_suitID)
             {
                 cpLen++;
             }

@@ -758,13 +758,13 @@ public class FuwenFunctionSys : IFuwenFunctionSys
         m_dataMgr.FreshFuWenBag();
 
         ERuneQuality quality = m_funcUI.QualityUI.Quality;
-        List<FuWenSysItemData> itemList2 = m_dataMgr.GetItemDataList((int)EItemType.ItemType_NormalRune, ERuneSlot.RS_LENGTH);
-        if (itemList2 != null)
+        List<FuWenSysItemData> runeList = m_dataMgr.GetItemDataList((int)EItemType.ItemType_NormalRune, ERuneSlot.RS_LENGTH);
+        if (runeList != null)
         {
-            itemList2 = m_dataMgr.GetQualityDataList(itemList2, quality);
-            if (itemList2 != null)
+            runeList = m_dataMgr.GetQualityDataList(runeList, quality);
+            if (runeList != null)
             {
-                m_itemList = ExchangeItemData(itemList2, quality != ERuneQuality.RQ_MAX);
+                m_itemList = ExchangeItemData(runeList, quality != ERuneQuality.RQ_MAX);
             }
 
             FreshBagAndInfoUI();
