@@ -82,7 +82,6 @@ namespace ClientServiceShare { }
 namespace Cross { }
 namespace GameData { }
 namespace ClientServiceSystem { }
-namespace PDP { }
 namespace table { }
 namespace GamePlayer.Account { }
 namespace ClientServiceGM.Proto { }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using static GameClient;
 using static TGEnum;
 using UnityEngine;
-using static GameClient;
 
 /// <summary>
 /// Hub screen subsystem: routes lobby button and NPC clicks to feature screens, keeps red dots, new

@@ -1,4 +1,3 @@
-using static GameClient;
 using System.Collections.Generic;
 using UnityEngine;
 using static GameClient;

@@ -1,4 +1,3 @@
-using static GameClient;
 using UnityEngine;
 using static GameClient;
 
