@@ -88,8 +88,7 @@ public class RoshamboSysUI : MiniGamesSysUIBase
         }
         this.callBack = callBack;
         GameObject root = EldaRaCore.GetIntance().GetUICameraGO();
-        this.gameObject = obj as GameObject;
-        gameObject = PubMethod.GetInstanceGobyPrefab(gameObject, root);
+        gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, root);
 
         AllRewardList = TGCommonFunc.GetComponentByName<UIGrid>(gameObject, "AllRewardGrid");
         MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");

@@ -45,8 +45,8 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 	public ShipLendArrowSysUI(Action<MiniGameEventType, object> callBack)
 	{
 		this.callBack = callBack;
-		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
-		gameObject = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/ShipLendArrowGame"] as GameObject, uicameraTrans);
+		GameObject uicameraGO = EldaRaCore.GetIntance().GetUICameraGO();
+		gameObject = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/ShipLendArrowGame"] as GameObject, uicameraGO);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
 		EnterUI = TGCommonFunc.GetGameObjectByName(gameObject, "Enter");
@@ -95,9 +95,8 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 			return;
 		}
 		this.callBack = callBack;
-		GameObject uicameraTrans = EldaRaCore.GetIntance().GetUICameraGO();
-		gameObject = (obj as GameObject);
-		gameObject = PubMethod.GetInstanceGobyPrefab(gameObject, uicameraTrans);
+		GameObject uicameraGO = EldaRaCore.GetIntance().GetUICameraGO();
+		gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uicameraGO);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
 		EnterUI = TGCommonFunc.GetGameObjectByName(gameObject, "Enter");

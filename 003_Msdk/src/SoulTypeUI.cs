@@ -280,7 +280,7 @@ public class SoulTypeUI {
 			for (int i = 0; i < count; i++) {
 				SWarSoulActive data = souls[i];
 
-				GameObject temp = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/SoulSys_Panel_ItemBox"], grid.gameObject);
+				GameObject temp = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/SoulSys_Panel_ItemBox"], grid.gameObject);
 				// SoulItem gets a 1-based index, the list position plus one.
 				SoulItem soul = new SoulItem(temp.transform, i + 1);
 				TGCommonFunc.AddBtnMsg(temp, (id) => {
@@ -713,7 +713,7 @@ public class SoulTypeUI {
 		private Animation m_ani;
 
 		public ResonancePanel(GameObject parent) {
-			m_go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonancePanel"], parent);
+			m_go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonancePanel"], parent);
 			m_BG = TGCommonFunc.GetComponentByName<UISprite>(m_go, "BG");
 			m_originalPos = m_BG.transform.localPosition;
 			m_originalHight = m_BG.height;
@@ -824,7 +824,7 @@ public class SoulTypeUI {
 
         public AllAttriPanel(GameObject parent)
         {
-            m_go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonancePanel"], parent);
+            m_go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonancePanel"], parent);
 			m_BG = TGCommonFunc.GetComponentByName<UISprite>(m_go, "BG");
 			m_originalPos = m_BG.transform.localPosition;
 			m_originalHight = m_BG.height;
@@ -889,7 +889,7 @@ public class SoulTypeUI {
 				int count = tableDatas1.Count >= tableDatas2.Count? tableDatas1.Count :tableDatas2.Count;
 				for (int i = 0; i < count; i++) {
 					num++;
-					GameObject temp = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriBig"], m_tabel.gameObject);
+					GameObject temp = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriBig"], m_tabel.gameObject);
 					GameObject bg = TGCommonFunc.GetGameObjectByName(temp, "Sprite_BG");
 					if (bg != null)
 					{
@@ -908,7 +908,7 @@ public class SoulTypeUI {
 					{
 						if (i < tableDatas1.Count)
 						{
-							GameObject go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriItem"], grid.gameObject);
+							GameObject go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriItem"], grid.gameObject);
 							if (go == null) {
 								// A failed instantiate or a missing property name stops filling,
 								// and the background resize at the end is skipped too.
@@ -931,7 +931,7 @@ public class SoulTypeUI {
 						}
 						if (i < tableDatas2.Count)
 						{
-							GameObject go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriItem"], grid.gameObject);
+							GameObject go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/AttriItem"], grid.gameObject);
 							if (go == null)
 							{
 								return;
@@ -996,7 +996,7 @@ public class SoulTypeUI {
 		/// The parent argument is not used; the block is placed under the tabel transform.
 		/// </summary>
 		public ResonanceItemUI(GameObject parent, Transform tabel) {
-			m_go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic[path], tabel.gameObject).GetComponent<UISprite>();
+			m_go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic[path], tabel.gameObject).GetComponent<UISprite>();
 			m_name = TGCommonFunc.GetComponentByName<UILabel>(m_go.gameObject, "name");
 			m_grid = TGCommonFunc.GetComponentByName<UIGrid>(m_go.gameObject, "Grid_items");
 			languageMap = TGLocalDataManager.GetLocalDataMap<LanguageMap>();
@@ -1086,7 +1086,7 @@ public class SoulTypeUI {
 
         public ResonanceItem(GameObject parent)
         {
-			m_go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonanceItem"], parent);
+			m_go = PubMethod.GetInstanceGobyPrefab(SoulSys.m_ObjDic["PlayerSys/SoulSys/ResonanceItem"], parent);
 			m_attri = m_go.GetComponent<UILabel>();
             m_value = TGCommonFunc.GetComponentByName<UILabel>(m_go, "Label_Value");
             m_cur = TGCommonFunc.GetComponentByName<UILabel>(m_go, "Label_Cur");
