@@ -166,25 +166,25 @@ public class LobbySysUI
 		InitBtnAndRedTip();
 		InitScrollBtnList(4, "AnimationOprV_", m_lobbySysGO, out m_verticalGoList, out m_verticalBtnGoList);
 		InitScrollBtnList(7, "AnimationOprH_", m_lobbySysGO, out m_horizontalGoList, out m_horizontalBtnGoList);
-		Transform componentByName = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "Panel_Top");
+		Transform topPanel = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "Panel_Top");
 		// Slot counts for these rows come from the number of children under each container. The
 		// vertical, horizontal and lower-left rows use fixed counts.
-		InitScrollBtnList(componentByName.childCount, "TopPos1_", m_lobbySysGO, out m_topGoList, out m_topBtnGoList);
+		InitScrollBtnList(topPanel.childCount, "TopPos1_", m_lobbySysGO, out m_topGoList, out m_topBtnGoList);
 		m_top2GoParent = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "ButtonBox_Top2");
 		InitScrollBtnList(m_top2GoParent.childCount, "TopPos2_", m_lobbySysGO, out m_top2GoList, out m_top2BtnGoList);
-		Transform componentByName2 = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "ButtonBox_Bottom1");
-		InitScrollBtnList(componentByName2.childCount, "BottomPos_", m_lobbySysGO, out m_bottom1GoList, out m_bottom1BtnGoList);
-		Transform componentByName3 = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "Buttons_Left1");
-		InitScrollBtnList(componentByName3.childCount, "ButtonsLeft1_", m_lobbySysGO, out m_leftTopGoList, out m_leftTopBtnGoList);
+		Transform bottomBox1 = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "ButtonBox_Bottom1");
+		InitScrollBtnList(bottomBox1.childCount, "BottomPos_", m_lobbySysGO, out m_bottom1GoList, out m_bottom1BtnGoList);
+		Transform leftButtons1 = TGCommonFunc.GetComponentByName<Transform>(m_lobbySysGO, "Buttons_Left1");
+		InitScrollBtnList(leftButtons1.childCount, "ButtonsLeft1_", m_lobbySysGO, out m_leftTopGoList, out m_leftTopBtnGoList);
 		InitScrollBtnList(3, "_ButtonsLeft2_", m_lobbySysGO, out m_leftBom1GoList, out m_leftBom1BtnGoList);
 		InitScrollBtnList(3, "_ButtonsLeft3_", m_lobbySysGO, out m_leftBom2GoList, out m_leftBom2BtnGoList);
 		ShowPopupBtnBox(false);
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Panel_HeroHeadInfo");
-		GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(gameObjectByName, "Sprite_HeadIcon");
-		m_playerHead = new NormalPlayerHeadUI(gameObjectByName);
+		GameObject headInfoGO = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Panel_HeroHeadInfo");
+		GameObject headIconGO = TGCommonFunc.GetGameObjectByName(headInfoGO, "Sprite_HeadIcon");
+		m_playerHead = new NormalPlayerHeadUI(headInfoGO);
 		StartCenterIcon1 = TGCommonFunc.GetComponentByName<UISprite>(m_lobbySysGO, "StartCenter1");
 		StartCenterIcon2 = TGCommonFunc.GetComponentByName<UISprite>(m_lobbySysGO, "StartCenter2");
-		TGCommonFunc.AddBtnMsg(gameObjectByName2, delegate
+		TGCommonFunc.AddBtnMsg(headIconGO, delegate
 		{
 			m_callBack.OnShowSetting();
 		});
@@ -201,9 +201,9 @@ public class LobbySysUI
 		UILobbyTeamPanel.GetInstance().InitData(m_lobbySysGO);
 		// Type 19 must already be registered by InitBtnAndRedTip, or this indexer throws.
 		m_onlineRewerdRemainTime = TGCommonFunc.GetComponentByName<UILabel>(m_lobbyBtnDic[19], "Label_RemainTime");
-		GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Btn_PK");
-		m_pkRemainTime = TGCommonFunc.GetComponentByName<UILabel>(gameObjectByName3, "Label_RemainTime");
-		m_btnPk = gameObjectByName3.GetComponent<UIWidget>();
+		GameObject pkBtnGO = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Btn_PK");
+		m_pkRemainTime = TGCommonFunc.GetComponentByName<UILabel>(pkBtnGO, "Label_RemainTime");
+		m_btnPk = pkBtnGO.GetComponent<UIWidget>();
 		m_clickPlayerBtn = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Btn_ClickPlayer");
 		m_battleBtn = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Button_Battle");
 		m_battleTips = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "FightWarning");
@@ -225,7 +225,7 @@ public class LobbySysUI
 		m_playerHeadSprite = TGCommonFunc.GetComponentByName<UITexture>(m_clickPlayerBtn, "Sprite_HeadIcon");
 		m_bulletinPanel = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "BulletinPanel");
 		m_bulletinTexture = TGCommonFunc.GetComponentByName<UITexture>(m_bulletinPanel, "Texture_Bulletin");
-		GameObject gameObjectByName4 = TGCommonFunc.GetGameObjectByName(m_bulletinPanel, "Btn_Bulletin");
+		GameObject bulletinBtnGO = TGCommonFunc.GetGameObjectByName(m_bulletinPanel, "Btn_Bulletin");
 		if (Btn_BtnsHideShow != null)
 		{
 			Btn_BtnsHideShow.SetActive(false);
@@ -240,7 +240,7 @@ public class LobbySysUI
 		ShowLobbyBtn(LobbyBtnType.Community, false);
 		ShowLobbyBtn(LobbyBtnType.BtnWXCenter, false);
 		ShowLobbyBtn(LobbyBtnType.QQVip, false);
-		TGCommonFunc.AddBtnMsg(gameObjectByName4, delegate
+		TGCommonFunc.AddBtnMsg(bulletinBtnGO, delegate
 		{
 			m_callBack.OnNextBulletin();
 		});
@@ -296,7 +296,7 @@ public class LobbySysUI
 	/// </summary>
 	public void BtnsShowOrHide(bool IsbtnsShow, bool fast = false)
 	{
-		string text = (IsbtnsShow ? "FXU_LobbyNewButton_Open" : "FXU_LobbyNewButton_Close");
+		string animName = (IsbtnsShow ? "FXU_LobbyNewButton_Open" : "FXU_LobbyNewButton_Close");
 		if ((bool)btnShowGo)
 		{
 			btnShowGo.SetActive(IsbtnsShow);
@@ -305,16 +305,16 @@ public class LobbySysUI
 		{
 			btnHideGo.SetActive(!IsbtnsShow);
 		}
-		BtnsShowAnimatoin[text].normalizedTime = (fast ? 1 : 0);
-		BtnsShowAnimatoin.Play(text);
+		BtnsShowAnimatoin[animName].normalizedTime = (fast ? 1 : 0);
+		BtnsShowAnimatoin.Play(animName);
 	}
 
 	private void InitBtnAndRedTip()
 	{
 		m_uiRedTips = new Dictionary<int, GameObject>();
 		m_uiNewTips = new Dictionary<int, GameObject>();
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Sprite_HeadIcon");
-		TGCommonFunc.AddBtnMsg(gameObjectByName, OnHeadBtn);
+		GameObject headIconGO = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Sprite_HeadIcon");
+		TGCommonFunc.AddBtnMsg(headIconGO, OnHeadBtn);
 		m_toggleBtnsCollider = new List<BoxCollider2D>();
 		m_btnDic = new Dictionary<string, GameObject>();
 		m_lobbyBtnDic = new Dictionary<int, GameObject>();
@@ -420,14 +420,14 @@ public class LobbySysUI
 		childList = new List<Transform>();
 		for (int i = 0; i < count; i++)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(parent, namePre + i);
-			if (gameObjectByName != null)
+			GameObject slotGO = TGCommonFunc.GetGameObjectByName(parent, namePre + i);
+			if (slotGO != null)
 			{
-				Transform child = gameObjectByName.transform.GetChild(0);
+				Transform child = slotGO.transform.GetChild(0);
 				if (child != null)
 				{
-					parentList.Add(gameObjectByName.transform);
-					childList.Add(gameObjectByName.transform.GetChild(0));
+					parentList.Add(slotGO.transform);
+					childList.Add(slotGO.transform.GetChild(0));
 				}
 			}
 		}
@@ -440,35 +440,35 @@ public class LobbySysUI
 	/// </summary>
 	private GameObject InitSameBtn(LobbyBtnType type, UIMsgDelegate msgDelegate, string btnName, bool toggleBtn = false)
 	{
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, btnName);
-		if (gameObjectByName == null)
+		GameObject btnGO = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, btnName);
+		if (btnGO == null)
 		{
 			Debug.LogError("btn == null ,       btnName =" + btnName);
 			return null;
 		}
-		TGCommonFunc.AddBtnMsg(gameObjectByName, msgDelegate);
-		GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(gameObjectByName, "Sprite_RedTip");
-		if (gameObjectByName2 != null)
+		TGCommonFunc.AddBtnMsg(btnGO, msgDelegate);
+		GameObject redTipGO = TGCommonFunc.GetGameObjectByName(btnGO, "Sprite_RedTip");
+		if (redTipGO != null)
 		{
-			gameObjectByName2.SetActive(false);
+			redTipGO.SetActive(false);
 			// Red badges start hidden. New badges keep whatever state the prefab gives them.
-			m_uiRedTips.Add((int)type, gameObjectByName2);
+			m_uiRedTips.Add((int)type, redTipGO);
 		}
-		GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(gameObjectByName, "Sprite_New");
-		if (gameObjectByName3 != null)
+		GameObject newTipGO = TGCommonFunc.GetGameObjectByName(btnGO, "Sprite_New");
+		if (newTipGO != null)
 		{
-			m_uiNewTips.Add((int)type, gameObjectByName3);
+			m_uiNewTips.Add((int)type, newTipGO);
 		}
-		m_btnDic.Add(btnName, gameObjectByName);
-		m_lobbyBtnDic.Add((int)type, gameObjectByName);
-		BoxCollider2D component = gameObjectByName.GetComponent<BoxCollider2D>();
+		m_btnDic.Add(btnName, btnGO);
+		m_lobbyBtnDic.Add((int)type, btnGO);
+		BoxCollider2D btnCollider = btnGO.GetComponent<BoxCollider2D>();
 		// Only the main menu buttons are collected here, so ShowMenuBtn can switch their clicks on
 		// and off along with the panel animation.
-		if (toggleBtn && component != null)
+		if (toggleBtn && btnCollider != null)
 		{
-			m_toggleBtnsCollider.Add(component);
+			m_toggleBtnsCollider.Add(btnCollider);
 		}
-		return gameObjectByName;
+		return btnGO;
 	}
 
 	public void SetTipsStrList(List<string> tipsList)
@@ -893,7 +893,7 @@ public class LobbySysUI
 	/// </summary>
 	private void SortNeedRePosBtn(List<Transform> btnGOList, List<Transform> parentGOList, bool stopTween = false, bool hideParent = true)
 	{
-		int num = 0;
+		int slotIndex = 0;
 		for (int i = 0; i < btnGOList.Count; i++)
 		{
 			if (btnGOList[i].gameObject.activeSelf)
@@ -902,10 +902,10 @@ public class LobbySysUI
 				// moving a button away from the slot it was just put in.
 				if (stopTween)
 				{
-					TweenPosition component = btnGOList[i].GetComponent<TweenPosition>();
-					if (component != null)
+					TweenPosition tween = btnGOList[i].GetComponent<TweenPosition>();
+					if (tween != null)
 					{
-						component.enabled = false;
+						tween.enabled = false;
 					}
 				}
 				// With hideParent false, slots used by active buttons are switched on and unused
@@ -913,23 +913,23 @@ public class LobbySysUI
 				// and every slot past the last active button is hidden.
 				if (!hideParent)
 				{
-					parentGOList[num].gameObject.SetActive(true);
+					parentGOList[slotIndex].gameObject.SetActive(true);
 				}
 				// Re-parenting moves the button, so its local position and scale are reset to sit
 				// exactly on the new slot.
-				btnGOList[i].parent = parentGOList[num];
+				btnGOList[i].parent = parentGOList[slotIndex];
 				btnGOList[i].localPosition = Vector3.zero;
 				btnGOList[i].localScale = Vector3.one;
-				num++;
+				slotIndex++;
 			}
 		}
 		if (!hideParent)
 		{
 			return;
 		}
-		for (; num < parentGOList.Count; num++)
+		for (; slotIndex < parentGOList.Count; slotIndex++)
 		{
-			parentGOList[num].gameObject.SetActive(false);
+			parentGOList[slotIndex].gameObject.SetActive(false);
 		}
 	}
 
@@ -940,31 +940,31 @@ public class LobbySysUI
 	/// </summary>
 	public void PlayOpen(GameClient.SLimitSystemData limitData, Action finishCall)
 	{
-		string text = limitData.npc_name_;
+		string btnName = limitData.npc_name_;
 		if (m_npcAndBtnList.ContainsKey(limitData.guid_))
 		{
-			text = m_npcAndBtnList[limitData.guid_];
+			btnName = m_npcAndBtnList[limitData.guid_];
 		}
-		if (m_btnDic.ContainsKey(text))
+		if (m_btnDic.ContainsKey(btnName))
 		{
 			m_finishCall = finishCall;
-			m_oprBtnName = text;
+			m_oprBtnName = btnName;
 			// A button found in neither the vertical nor the horizontal row has no reflow
 			// animation; the icon flies straight to the button's own position.
-			int num = m_verticalBtnGoList.IndexOf(m_btnDic[text].transform);
-			int num2 = m_horizontalBtnGoList.IndexOf(m_btnDic[text].transform);
+			int verticalIndex = m_verticalBtnGoList.IndexOf(m_btnDic[btnName].transform);
+			int horizontalIndex = m_horizontalBtnGoList.IndexOf(m_btnDic[btnName].transform);
 			string sysIcon = PubMethod.GetSysIcon(limitData);
-			if (num >= 0)
+			if (verticalIndex >= 0)
 			{
-				PlayVOrHOpen(m_verticalGoList, m_verticalBtnGoList, sysIcon, num);
+				PlayVOrHOpen(m_verticalGoList, m_verticalBtnGoList, sysIcon, verticalIndex);
 			}
-			else if (num2 >= 0)
+			else if (horizontalIndex >= 0)
 			{
-				PlayVOrHOpen(m_horizontalGoList, m_horizontalBtnGoList, sysIcon, num2);
+				PlayVOrHOpen(m_horizontalGoList, m_horizontalBtnGoList, sysIcon, horizontalIndex);
 			}
 			else
 			{
-				PlayCenterTo(m_btnDic[text].transform, sysIcon);
+				PlayCenterTo(m_btnDic[btnName].transform, sysIcon);
 			}
 		}
 		else
@@ -980,24 +980,24 @@ public class LobbySysUI
 	/// </summary>
 	private void PlayVOrHOpen(List<Transform> parentList, List<Transform> btnList, string iconName, int index)
 	{
-		int num = 0;
+		int slotIndex = 0;
 		for (int i = 0; i < btnList.Count; i++)
 		{
 			if (i == index)
 			{
-				parentList[num].gameObject.SetActive(true);
-				PlayCenterTo(parentList[num], iconName);
-				num++;
+				parentList[slotIndex].gameObject.SetActive(true);
+				PlayCenterTo(parentList[slotIndex], iconName);
+				slotIndex++;
 			}
 			else if (btnList[i].gameObject.activeSelf)
 			{
 				// The tween target is the new slot's position relative to the old slot, because
 				// the button stays a child of its old slot during the animation.
-				if (btnList[i].parent != parentList[num])
+				if (btnList[i].parent != parentList[slotIndex])
 				{
-					PlayMoveToNextPos(btnList[i].parent, parentList[num], btnList[i].gameObject);
+					PlayMoveToNextPos(btnList[i].parent, parentList[slotIndex], btnList[i].gameObject);
 				}
-				num++;
+				slotIndex++;
 			}
 		}
 	}
@@ -1012,19 +1012,19 @@ public class LobbySysUI
 		PlayOpen01Particle(m_funcSpr.gameObject);
 		m_funcSpr.transform.localPosition = Vector3.zero;
 		m_funcSpr.spriteName = iconName;
-		TweenPosition component = m_funcSpr.gameObject.GetComponent<TweenPosition>();
+		TweenPosition tween = m_funcSpr.gameObject.GetComponent<TweenPosition>();
 		// Disabling and re-enabling before ResetToBeginning restarts the tween cleanly even if an
 		// earlier unlock left it running or finished.
-		component.enabled = false;
-		component.enabled = true;
-		component.ResetToBeginning();
-		component.delay = 1.2f;
-		component.duration = 0.85f;
-		component.SetOnFinished(OpenBtnFinish);
+		tween.enabled = false;
+		tween.enabled = true;
+		tween.ResetToBeginning();
+		tween.delay = 1.2f;
+		tween.duration = 0.85f;
+		tween.SetOnFinished(OpenBtnFinish);
 		// The target is the slot's local position copied directly, which relies on the icon
 		// sitting in the same coordinate space as the slot transforms.
-		component.to = Totrans.localPosition;
-		component.PlayForward();
+		tween.to = Totrans.localPosition;
+		tween.PlayForward();
 	}
 
 	/// <summary>
@@ -1206,18 +1206,18 @@ public class LobbySysUI
 			m_toggleBtnsCollider[i].enabled = show;
 		}
 		AnimationClip animationClip = null;
-		string text = "FXU_Anim_LobbySystem_Right_Close";
+		string clipName = "FXU_Anim_LobbySystem_Right_Close";
 		if (show)
 		{
-			text = "FXU_Anim_LobbySystem_Right_Open";
+			clipName = "FXU_Anim_LobbySystem_Right_Open";
 		}
-		animationClip = m_animation.GetClip(text);
+		animationClip = m_animation.GetClip(clipName);
 		if (animationClip != null)
 		{
 			result = (fast ? 0.1f : animationClip.length);
-			m_animation[text].normalizedTime = (fast ? 1 : 0);
+			m_animation[clipName].normalizedTime = (fast ? 1 : 0);
 		}
-		m_animation.Play(text);
+		m_animation.Play(clipName);
 		return result + 0.5f;
 	}
 
@@ -1299,8 +1299,8 @@ public class LobbySysUI
 			// Only the value at index 1 decides the bless button, and only while the current scene
 			// is the lobby.
 			int familyActiveOpen = GameClient.game_client_.GetFamilyActiveOpen(0);
-			int familyActiveOpen2 = GameClient.game_client_.GetFamilyActiveOpen(1);
-			ShowLobbyBtn(LobbyBtnType.FamilyGodBless, familyActiveOpen2 == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
+			int blessOpen = GameClient.game_client_.GetFamilyActiveOpen(1);
+			ShowLobbyBtn(LobbyBtnType.FamilyGodBless, blessOpen == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
 		}
 	}
 
