@@ -901,13 +901,12 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
             this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.RealTimePvp, PubMethod.CheckSysOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType, true));
         }
         this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.TeamPvE, PubMethod.CheckSysOpen(ELimitSystemType.MATCH_PVE, true));
-        SFamilyPlayer_Pack family_player_ = game_client_.family_player_;
-        if (family_player_ != null && game_client_.family_player_.family_id_ != 0L)
+        if (game_client_.family_player_ != null && game_client_.family_player_.family_id_ != 0L)
         {
             int familyActiveOpen = game_client_.GetFamilyActiveOpen(2);
-            int familyActiveOpen2 = game_client_.GetFamilyActiveOpen(1);
+            int blessOpen = game_client_.GetFamilyActiveOpen(1);
             int familyActiveOpen3 = game_client_.GetFamilyActiveOpen(0);
-            this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.FamilyGodBless, familyActiveOpen2 == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
+            this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.FamilyGodBless, blessOpen == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
         }
 
         // The VIP privilege button hides once level or VIP reaches its global limit, and also
@@ -1086,28 +1085,27 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
     private void CheckShowPkBtn()
     {
         m_lobbySysUi.HidePKBtn();
-        int num = 0;
+        int remainTime = 0;
         m_curPkIndex = -1L;
-        Dictionary<long, Locate_PlayerInfo_Pack> receive_pvp_list_ = game_client_.receive_pvp_list_;
-        if (receive_pvp_list_ != null)
+        if (game_client_.receive_pvp_list_ != null)
         {
-            foreach (KeyValuePair<long, Locate_PlayerInfo_Pack> current in receive_pvp_list_)
+            foreach (KeyValuePair<long, Locate_PlayerInfo_Pack> invite in game_client_.receive_pvp_list_)
             {
-                DateTime dateTime = getDateTime(current.Key);
+                DateTime dateTime = getDateTime(invite.Key);
                 if (dateTime > server_time)
                 {
-                    int num2 = (int)((dateTime - server_time).TotalSeconds);
-                    if (num < num2)
+                    int inviteRemainTime = (int)((dateTime - server_time).TotalSeconds);
+                    if (remainTime < inviteRemainTime)
                     {
-                        m_curPkIndex = current.Key;
-                        num = num2;
+                        m_curPkIndex = invite.Key;
+                        remainTime = inviteRemainTime;
                     }
                 }
             }
         }
-        if (num > 0)
+        if (remainTime > 0)
         {
-            m_lobbySysUi.ShowPKBtn(num);
+            m_lobbySysUi.ShowPKBtn(remainTime);
         }
     }
 
@@ -1193,16 +1191,16 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
     /// </summary>
     private void OnSpecialGuide(GuideStep step)
     {
-        bool flag = true;
+        bool wrongGuide = true;
         if (step.SpecialId > 0)
         {
             int specialId = step.SpecialId;
             m_moveToSpecialId = specialId;
             m_guideStep = step;
             ShowTask();
-            flag = false;
+            wrongGuide = false;
         }
-        if (flag)
+        if (wrongGuide)
         {
             GuideSys.GetInstance().WrongGuide();
         }
@@ -1373,83 +1371,83 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
             return;
         }
         bool show = false;
-        bool flag = false;
-        flag = PubMethod.CheckRetTips(ELimitSystemType.CARD);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.CardTip, flag);
-        show = (flag || show);
-        flag = PubMethod.CheckRetTips(ELimitSystemType.BACK_PACK);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BagTip, flag);
-        show = (flag || show);
-        flag = PubMethod.CheckRetTips(ELimitSystemType.PLAYER_INFO);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.PlayerSysTip, flag);
-        show = (flag || show);
+        bool redTip = false;
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.CARD);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.CardTip, redTip);
+        show = (redTip || show);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.BACK_PACK);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BagTip, redTip);
+        show = (redTip || show);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.PLAYER_INFO);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.PlayerSysTip, redTip);
+        show = (redTip || show);
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.TASK);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.TaskTip, flag);
-        show = (flag || show);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.TASK);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.TaskTip, redTip);
+        show = (redTip || show);
 
-        flag = WelfareSysManager.getInstance().haveRedPoint();
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.RewardTip, flag);
+        redTip = WelfareSysManager.getInstance().haveRedPoint();
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.RewardTip, redTip);
 
-        flag = RedPacketRebateSysManager.getInstance().haveRedPoint();
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.RedPacketRebate, flag);
+        redTip = RedPacketRebateSysManager.getInstance().haveRedPoint();
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.RedPacketRebate, redTip);
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.EMBEDDED_ACTIVITY_WELFARE);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.ActivityTip, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.EMBEDDED_ACTIVITY_WELFARE);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.ActivityTip, redTip);
 
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.OpenActivity, CarnivalSysManager.getInstance().canGetReward());
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.OpenFestiActivity, FestiCarnivalSysManager.getInstance().canGetReward());
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnRegressPack, RegressPackSysManager.getInstance().canGetReward());
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.EMBEDDED_LOTTERY);
-        int key = game_client_.player_.inspect_coin_;
-        int value = game_client_.player_.inspect_seniorcoin_;
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.EMBEDDED_LOTTERY);
+        int inspectCoin = game_client_.player_.inspect_coin_;
+        int inspectSeniorCoin = game_client_.player_.inspect_seniorcoin_;
         // Lottery also shows a dot whenever either coin balance is above zero.
-        if (key > 0 || value > 0)
+        if (inspectCoin > 0 || inspectSeniorCoin > 0)
         {
-            flag = true;
+            redTip = true;
         }
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Lottery, flag);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Lottery, redTip);
 
-        bool show2 = false;
+        bool socialRedTip = false;
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.FRIEND);
-        show2 = flag;
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.FriendTip, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.FRIEND);
+        socialRedTip = redTip;
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.FriendTip, redTip);
 
-        show2 = (show2 || EMailDialogSys.CheckMailShow());
+        socialRedTip = (socialRedTip || EMailDialogSys.CheckMailShow());
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.FARM);
-        show2 = (flag || show2);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Farm, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.FARM);
+        socialRedTip = (redTip || socialRedTip);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Farm, redTip);
 
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnSocial, show2);
-        show = (show || show2);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnSocial, socialRedTip);
+        show = (show || socialRedTip);
 
         ShowToggleRedTips(show);
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.SHOP);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnShop, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.SHOP);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnShop, redTip);
 
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.FirstCharge, FirstChargeSysManager.getInstance().CheckShowRedTips());
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnPvE, SpecialEnterSysDialog.GetInstance().CheckShowRedTips("pve"));
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnPvP, SpecialEnterSysDialog.GetInstance().CheckShowRedTips("pvp"));
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.CHARGE);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnVipPrivelege, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.CHARGE);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.BtnVipPrivelege, redTip);
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.Upgrade, false);
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.FightRank, FightRankDialogMgr.GetInstance().CheckShowRedTips());
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.FORGE);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Rune, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.FORGE);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Rune, redTip);
 
         ShowFamilyBtnRedPoint(Family.FamilySysChamber.FamilySysChamber.Getinstance().m_familyRed);
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.JEWELRY_BOX);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.LotteryBox, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.JEWELRY_BOX);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.LotteryBox, redTip);
 
-        flag = PubMethod.CheckRetTips(ELimitSystemType.PET_SYSTEM);
-        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Pet, flag);
+        redTip = PubMethod.CheckRetTips(ELimitSystemType.PET_SYSTEM);
+        m_lobbySysUi.SetRedTipActived(LobbyBtnType.Pet, redTip);
 
         m_lobbySysUi.SetRedTipActived(LobbyBtnType.WelcomeBack, BackFlowBulletinDialogMgr.GetInstance().ShowRedTips());
     }
@@ -1460,19 +1458,19 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
         {
             return;
         }
-        bool flag = false;
-        flag = WelfareSysManager.getInstance().haveNew();
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.RewardTip, flag);
-        flag = showNew(ActivityType.RED_PACKET_REBATE);
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.RedPacketRebate, flag);
-        flag = showNew(ActivityType.GROUP_PURCHASE);
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.Groupon, flag);
-        flag = showNew(ActivityType.SNATCH);
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.Indiana, flag);
-        flag = showNew(ActivityType.FORTUNE_CAT);
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.LuckyCat, flag);
-        flag = showNew(ActivityType.DROP_RANK);
-        m_lobbySysUi.SetNewTipActived(LobbyBtnType.DropItemRanking, flag);
+        bool newTip = false;
+        newTip = WelfareSysManager.getInstance().haveNew();
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.RewardTip, newTip);
+        newTip = showNew(ActivityType.RED_PACKET_REBATE);
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.RedPacketRebate, newTip);
+        newTip = showNew(ActivityType.GROUP_PURCHASE);
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.Groupon, newTip);
+        newTip = showNew(ActivityType.SNATCH);
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.Indiana, newTip);
+        newTip = showNew(ActivityType.FORTUNE_CAT);
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.LuckyCat, newTip);
+        newTip = showNew(ActivityType.DROP_RANK);
+        m_lobbySysUi.SetNewTipActived(LobbyBtnType.DropItemRanking, newTip);
     }
 
     /// <summary>
@@ -2680,8 +2678,8 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
                     }
                     else if (serverData.m_cmd == "handleAllWarSoulState")
                     {
-                        bool flag = PubMethod.CheckRetTips(ELimitSystemType.PLAYER_INFO);
-                        m_lobbySysUi.SetRedTipActived(LobbyBtnType.PlayerSysTip, flag);
+                        bool redTip = PubMethod.CheckRetTips(ELimitSystemType.PLAYER_INFO);
+                        m_lobbySysUi.SetRedTipActived(LobbyBtnType.PlayerSysTip, redTip);
                     }
                     else if (serverData.m_cmd == "handleResetRealNameFlag")
                     {

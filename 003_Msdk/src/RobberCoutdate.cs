@@ -58,15 +58,15 @@ public class RobberCoutdate : IEventHandler
 			if (fromServerData.m_cmd == "handleRobberDetailsRsp")
 			{
 				// The reply carries the used count first and the daily total second.
-				int num = (int)fromServerData.m_paraList[0];
-				int num2 = (int)fromServerData.m_paraList[1];
-				RobberCoutdate.GetInstance().m_player_count = num;
-				RobberCoutdate.GetInstance().m_guid_count = num2;
+				int usedCount = (int)fromServerData.m_paraList[0];
+				int totalCount = (int)fromServerData.m_paraList[1];
+				RobberCoutdate.GetInstance().m_player_count = usedCount;
+				RobberCoutdate.GetInstance().m_guid_count = totalCount;
 				if (this.m_exitfighted && this.m_RobberEnter)
 				{
 					// Remaining = total − used; for example, total 5 and used 2 shows 3/5.
-					int num3 = RobberCoutdate.GetInstance().m_guid_count - RobberCoutdate.GetInstance().m_player_count;
-					PublicDialogSys.GetInstance().ShowFlashDialog(string.Format("今日强盗剩余次数：{0}/{1}", num3, RobberCoutdate.GetInstance().m_guid_count));
+					int remainCount = RobberCoutdate.GetInstance().m_guid_count - RobberCoutdate.GetInstance().m_player_count;
+					PublicDialogSys.GetInstance().ShowFlashDialog(string.Format("今日强盗剩余次数：{0}/{1}", remainCount, RobberCoutdate.GetInstance().m_guid_count));
 					// Both flags are reset so the next bandit entry can request and show the
 					// counts again.
 					this.m_exitfighted = false;
