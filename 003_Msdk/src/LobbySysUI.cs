@@ -271,22 +271,22 @@ public class LobbySysUI
 		if (m_holidayScreenGo == null)
 		{
 			m_holidayScreenGo = PubMethod.GetInstanceGObyPath("LobbySys/HolidayScreenFxu", EldaRaCore.GetIntance().GetUICameraGO());
-			UISprite component = m_holidayScreenGo.GetComponent<UISprite>();
-			if (component != null)
+			UISprite holidaySprite = m_holidayScreenGo.GetComponent<UISprite>();
+			if (holidaySprite != null)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath(string.Format("ParticleUIPrefab/{0}", festivalResByKey), component.gameObject);
-				if (instanceGObyPath == null)
+				GameObject particleGO = PubMethod.GetInstanceGObyPath(string.Format("ParticleUIPrefab/{0}", festivalResByKey), holidaySprite.gameObject);
+				if (particleGO == null)
 				{
 					return;
 				}
-				ParticleRenderQSetter component2 = instanceGObyPath.GetComponent<ParticleRenderQSetter>();
-				if (component2 == null)
+				ParticleRenderQSetter renderQSetter = particleGO.GetComponent<ParticleRenderQSetter>();
+				if (renderQSetter == null)
 				{
 					return;
 				}
-				component2.m_useSprite = component;
-				instanceGObyPath.transform.localScale = Vector3.one;
-				instanceGObyPath.transform.localPosition = Vector3.zero;
+				renderQSetter.m_useSprite = holidaySprite;
+				particleGO.transform.localScale = Vector3.one;
+				particleGO.transform.localPosition = Vector3.zero;
 			}
 		}
 	}
@@ -297,11 +297,11 @@ public class LobbySysUI
 	public void BtnsShowOrHide(bool IsbtnsShow, bool fast = false)
 	{
 		string animName = (IsbtnsShow ? "FXU_LobbyNewButton_Open" : "FXU_LobbyNewButton_Close");
-		if ((bool)btnShowGo)
+		if (btnShowGo)
 		{
 			btnShowGo.SetActive(IsbtnsShow);
 		}
-		if ((bool)btnHideGo)
+		if (btnHideGo)
 		{
 			btnHideGo.SetActive(!IsbtnsShow);
 		}
@@ -713,10 +713,10 @@ public class LobbySysUI
 			{
 				gameObject = TGCommonFunc.GetGameObjectByName(m_detailBoxList[index].BoxGO, btnName);
 			}
-			BoxCollider2D component = gameObject.GetComponent<BoxCollider2D>();
-			if (component != null && component.enabled)
+			BoxCollider2D btnCollider = gameObject.GetComponent<BoxCollider2D>();
+			if (btnCollider != null && btnCollider.enabled)
 			{
-				result = component;
+				result = btnCollider;
 			}
 		}
 		return result;

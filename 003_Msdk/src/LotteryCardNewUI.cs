@@ -149,15 +149,15 @@ public class LotteryCardNewUI
 		// rightObj to pick the right one.
 		this.lab_FreeCoinTimes = TGCommonFunc.GetComponentByName<UILabel>(this.leftObj, "Label_FreeFree");
 		this.lab_FreeMoneyTimes = TGCommonFunc.GetComponentByName<UILabel>(this.rightObj, "Label_FreeFree");
-		foreach (string current in LotteryCardNewUI.m_btnNameToEventDic.Keys)
+		foreach (string btnName in LotteryCardNewUI.m_btnNameToEventDic.Keys)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.gameObject, current);
-			TGCommonFunc.AddBtnMsg(gameObjectByName, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, AudioType.ConfirmClick);
+			GameObject btnGO = TGCommonFunc.GetGameObjectByName(this.gameObject, btnName);
+			TGCommonFunc.AddBtnMsg(btnGO, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, AudioType.ConfirmClick);
 		}
 		this.m_coinFreeGO = TGCommonFunc.GetGameObjectByName(this.leftObj, "Label_FreeCost");
 		this.m_moneyFreeGO = TGCommonFunc.GetGameObjectByName(this.rightObj, "Label_FreeCost");
-		GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_HunXia");
-		this.m_hunXiaSprite = TGCommonFunc.GetComponentByName<UISprite>(gameObjectByName2, "Sprite");
+		GameObject hunXiaBtn = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_HunXia");
+		this.m_hunXiaSprite = TGCommonFunc.GetComponentByName<UISprite>(hunXiaBtn, "Sprite");
 	}
 
 	public void SetLimitInfo(string coinStr, string moneyStr, string soulStr)

@@ -144,17 +144,17 @@ public class ScheduleDialogUI
                 ScheduleDialogEventType.GetAll
             }
         };
-        foreach (string current in this.m_btnToTypDic.Keys)
+        foreach (string btnName in this.m_btnToTypDic.Keys)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_root, current);
+			GameObject btnGO = TGCommonFunc.GetGameObjectByName(this.m_root, btnName);
 			AudioType audioType = AudioType.BtnClick;
 			// The back button plays the normal click sound. Every other mapped control, including
 			// Btn_GetAll, plays the tab-change sound.
-			if (!current.Equals("Button_Back"))
+			if (!btnName.Equals("Button_Back"))
 			{
 				audioType = AudioType.TabChange;
 			}
-			TGCommonFunc.AddBtnMsg(gameObjectByName, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, audioType);
+			TGCommonFunc.AddBtnMsg(btnGO, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, audioType);
 		}
 		this.m_actPointPanel = new ScheduleDialogUI.ActPointPanel(TGCommonFunc.GetGameObjectByName(this.m_root, "Panel_ActPoint"), this.m_uiEventCall);
 	}
@@ -207,15 +207,15 @@ public class ScheduleDialogUI
                 ScheduleDialogEventType.GetAll
             }
         };
-        foreach (string current in this.m_btnToTypDic.Keys)
+        foreach (string btnName in this.m_btnToTypDic.Keys)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_root, current);
+			GameObject btnGO = TGCommonFunc.GetGameObjectByName(this.m_root, btnName);
 			AudioType audioType = AudioType.BtnClick;
-			if (!current.Equals("Button_Back"))
+			if (!btnName.Equals("Button_Back"))
 			{
 				audioType = AudioType.TabChange;
 			}
-			TGCommonFunc.AddBtnMsg(gameObjectByName, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, audioType);
+			TGCommonFunc.AddBtnMsg(btnGO, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, audioType);
 		}
 		this.m_actPointPanel = new ScheduleDialogUI.ActPointPanel(TGCommonFunc.GetGameObjectByName(this.m_root, "Panel_ActPoint"), this.m_uiEventCall);
 	}
@@ -307,13 +307,13 @@ public class ScheduleDialogUI
 		// callback. A caller must pack them in exactly this order and with these types, or the
 		// casts throw.
 		List<ScheduleDialogUI.ScheduleBoxData> list = _params[0] as List<ScheduleDialogUI.ScheduleBoxData>;
-		bool value = (bool)_params[1];
-		bool value2 = (bool)_params[2];
+		bool showTaskHint = (bool)_params[1];
+		bool showTimeLimitHint = (bool)_params[2];
 		int index = (int)_params[3];
 		Action<int> reposFinishCall = _params[4] as Action<int>;
 		this.m_haveTaskBoxGO.SetActive(true);
-		this.m_taskHintGO.SetActive(value);
-		this.m_timeLimitHintGO.SetActive(value2);
+		this.m_taskHintGO.SetActive(showTaskHint);
+		this.m_timeLimitHintGO.SetActive(showTimeLimitHint);
 		// This uses the same HOLDCOUNT rule as ShowScheduleBox. Here, new boxes are cloned from
 		// the loaded object instead of being loaded by path.
 		bool enable = list.Count > this.HOLDCOUNT;
@@ -370,10 +370,10 @@ public class ScheduleDialogUI
 			{
 				gameObject = TGCommonFunc.GetGameObjectByName(this.m_scheduleBoxList[index].BoxGO, btnName);
 			}
-			BoxCollider2D component = gameObject.GetComponent<BoxCollider2D>();
-			if (component != null && component.enabled)
+			BoxCollider2D btnCollider = gameObject.GetComponent<BoxCollider2D>();
+			if (btnCollider != null && btnCollider.enabled)
 			{
-				boxCollider2D = component;
+				boxCollider2D = btnCollider;
 			}
 		}
 		return boxCollider2D;
@@ -663,13 +663,13 @@ public class ScheduleDialogUI
 		{
 			this.m_detailGO = PubMethod.GetInstanceGObyPath("ScheduleDialog/ScheduleDetaliPanel", parent);
 			this.m_onDetaiEvent = detailEvent;
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_Close");
-			TGCommonFunc.AddBtnMsg(gameObjectByName, delegate(GameObject btnGo)
+			GameObject closeBtn = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_Close");
+			TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject btnGo)
 			{
 				detailEvent(ScheduleDialogEventType.CloseDetail, null);
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
-			GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_CloseBg");
-			TGCommonFunc.AddBtnMsg(gameObjectByName2, delegate(GameObject btnGo)
+			GameObject closeBgBtn = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_CloseBg");
+			TGCommonFunc.AddBtnMsg(closeBgBtn, delegate(GameObject btnGo)
 			{
 				detailEvent(ScheduleDialogEventType.CloseDetail, null);
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
@@ -683,12 +683,12 @@ public class ScheduleDialogUI
 			this.m_taskContent = TGCommonFunc.GetComponentByName<UILabel>(this.m_detailGO, "Label_TaskContent");
 			this.m_actPoint = TGCommonFunc.GetComponentByName<UILabel>(this.m_detailGO, "Label_ActPoint");
 			this.rewardBoxList = new List<ItemNormalUI>();
-			GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "RewardsGrid");
+			GameObject rewardsGrid = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "RewardsGrid");
 			// Reward slots are the children already placed under RewardsGrid. Their number fixes
 			// how many rewards can ever be shown.
-			for (int i = 0; i < gameObjectByName3.transform.childCount; i++)
+			for (int i = 0; i < rewardsGrid.transform.childCount; i++)
 			{
-				GameObject gameObject = gameObjectByName3.transform.GetChild(i).gameObject;
+				GameObject gameObject = rewardsGrid.transform.GetChild(i).gameObject;
 				TGCommonFunc.AddBtnMsg(gameObject, new UIMsgDelegate(this.ShowTips), UIButtonMsg.Trigger.OnPress, AudioType.ShowTaskDetail);
 				TGCommonFunc.AddBtnMsg(gameObject, new UIMsgDelegate(this.HideTips), UIButtonMsg.Trigger.OnRelease, AudioType.ShowTaskDetail);
 				ItemNormalUI item = new ItemNormalUI(gameObject);
@@ -750,13 +750,13 @@ public class ScheduleDialogUI
 			this.m_detailGO = (UnityEngine.Object.Instantiate(obj) as GameObject);
 			PubMethod.DefineChildPosition(this.m_detailGO, parent);
 			this.m_onDetaiEvent = detailEvent;
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_Close");
-			TGCommonFunc.AddBtnMsg(gameObjectByName, delegate(GameObject btnGo)
+			GameObject closeBtn = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_Close");
+			TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject btnGo)
 			{
 				detailEvent(ScheduleDialogEventType.CloseDetail, null);
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
-			GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_CloseBg");
-			TGCommonFunc.AddBtnMsg(gameObjectByName2, delegate(GameObject btnGo)
+			GameObject closeBgBtn = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "Btn_CloseBg");
+			TGCommonFunc.AddBtnMsg(closeBgBtn, delegate(GameObject btnGo)
 			{
 				detailEvent(ScheduleDialogEventType.CloseDetail, null);
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
@@ -770,10 +770,10 @@ public class ScheduleDialogUI
 			this.m_taskContent = TGCommonFunc.GetComponentByName<UILabel>(this.m_detailGO, "Label_TaskContent");
 			this.m_actPoint = TGCommonFunc.GetComponentByName<UILabel>(this.m_detailGO, "Label_ActPoint");
 			this.rewardBoxList = new List<ItemNormalUI>();
-			GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "RewardsGrid");
-			for (int i = 0; i < gameObjectByName3.transform.childCount; i++)
+			GameObject rewardsGrid = TGCommonFunc.GetGameObjectByName(this.m_detailGO, "RewardsGrid");
+			for (int i = 0; i < rewardsGrid.transform.childCount; i++)
 			{
-				GameObject gameObject = gameObjectByName3.transform.GetChild(i).gameObject;
+				GameObject gameObject = rewardsGrid.transform.GetChild(i).gameObject;
 				TGCommonFunc.AddBtnMsg(gameObject, new UIMsgDelegate(this.ShowTips), UIButtonMsg.Trigger.OnPress, AudioType.ShowTaskDetail);
 				TGCommonFunc.AddBtnMsg(gameObject, new UIMsgDelegate(this.HideTips), UIButtonMsg.Trigger.OnRelease, AudioType.ShowTaskDetail);
 				ItemNormalUI item = new ItemNormalUI(gameObject);
@@ -1093,16 +1093,16 @@ public class ScheduleDialogUI
 			this.m_root = root;
 			this.m_slider = TGCommonFunc.GetComponentByName<UISlider>(this.m_root, "Progress_ActPoint");
 			this.m_curActPoint = TGCommonFunc.GetComponentByName<UILabel>(this.m_root, "Label_CurActPoint");
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_root, "Gifts");
+			GameObject giftsGO = TGCommonFunc.GetGameObjectByName(this.m_root, "Gifts");
 			// The number of chests comes from the children of "Gifts". Every child needs a
 			// UISprite, a TweenScale and an FXU_LIGHT02 child.
-			this.m_giftNum = gameObjectByName.transform.childCount;
+			this.m_giftNum = giftsGO.transform.childCount;
 			this.m_gifts = new UISprite[this.m_giftNum];
 			this.m_giftsTween = new TweenScale[this.m_giftNum];
 			this.m_giftsFx = new GameObject[this.m_giftNum];
 			for (int i = 0; i < this.m_giftNum; i++)
 			{
-				this.m_gifts[i] = gameObjectByName.transform.GetChild(i).GetComponent<UISprite>();
+				this.m_gifts[i] = giftsGO.transform.GetChild(i).GetComponent<UISprite>();
 				this.m_giftsTween[i] = this.m_gifts[i].GetComponent<TweenScale>();
 				this.m_giftsFx[i] = TGCommonFunc.GetGameObjectByName(this.m_gifts[i].gameObject, "FXU_LIGHT02");
 				TGCommonFunc.AddBtnMsg(this.m_gifts[i].gameObject, new UIMsgDelegate(this.OnClickGift), UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
@@ -1205,13 +1205,13 @@ public class ScheduleDialogUI
 			this.m_grid = TGCommonFunc.GetComponentByName<UIGrid>(this.m_root, "RewardsList");
 			this.m_actPoint = TGCommonFunc.GetComponentByName<UILabel>(this.m_root, "Label_ActPoint");
 			this.m_rewards = new List<ItemNormalUI>();
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_root, "Btn_Close");
-			TGCommonFunc.AddBtnMsg(gameObjectByName, delegate(GameObject g)
+			GameObject closeBtn = TGCommonFunc.GetGameObjectByName(this.m_root, "Btn_Close");
+			TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject g)
 			{
 				this.Hide();
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
-			GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.m_root, "BlackMask");
-			TGCommonFunc.AddBtnMsg(gameObjectByName2, delegate(GameObject g)
+			GameObject blackMask = TGCommonFunc.GetGameObjectByName(this.m_root, "BlackMask");
+			TGCommonFunc.AddBtnMsg(blackMask, delegate(GameObject g)
 			{
 				this.Hide();
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
@@ -1229,13 +1229,13 @@ public class ScheduleDialogUI
 			this.m_grid = TGCommonFunc.GetComponentByName<UIGrid>(this.m_root, "RewardsList");
 			this.m_actPoint = TGCommonFunc.GetComponentByName<UILabel>(this.m_root, "Label_ActPoint");
 			this.m_rewards = new List<ItemNormalUI>();
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_root, "Btn_Close");
-			TGCommonFunc.AddBtnMsg(gameObjectByName, delegate(GameObject g)
+			GameObject closeBtn = TGCommonFunc.GetGameObjectByName(this.m_root, "Btn_Close");
+			TGCommonFunc.AddBtnMsg(closeBtn, delegate(GameObject g)
 			{
 				this.Hide();
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
-			GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.m_root, "BlackMask");
-			TGCommonFunc.AddBtnMsg(gameObjectByName2, delegate(GameObject g)
+			GameObject blackMask = TGCommonFunc.GetGameObjectByName(this.m_root, "BlackMask");
+			TGCommonFunc.AddBtnMsg(blackMask, delegate(GameObject g)
 			{
 				this.Hide();
 			}, UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);

@@ -88,18 +88,18 @@ public class UISoulBoxPanel
 		this.activityIcon = TGCommonFunc.GetComponentByName<UISprite>(this.gameObject, "Sprite_SoulBoxIcon");
 		this.m_fiveCost = TGCommonFunc.GetComponentByName<UILabel>(this.gameObject, "Label_MoneyFiveCost");
 		this.m_fiveCostIcon = TGCommonFunc.GetComponentByName<UISprite>(this.gameObject, "Sprite_CostFiveType");
-		foreach (string current in UISoulBoxPanel.m_btnNameToEventDic.Keys)
+		foreach (string btnName in UISoulBoxPanel.m_btnNameToEventDic.Keys)
 		{
-			GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.gameObject, current);
-			TGCommonFunc.AddBtnMsg(gameObjectByName, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, AudioType.ConfirmClick);
+			GameObject btnGO = TGCommonFunc.GetGameObjectByName(this.gameObject, btnName);
+			TGCommonFunc.AddBtnMsg(btnGO, new UIMsgDelegate(this.OnBtnClick), UIButtonMsg.Trigger.OnClick, AudioType.ConfirmClick);
 		}
 		// The reward button object carries the sprite itself, while the one and five buttons keep
 		// theirs on a child named "Sprite".
 		this.m_showRewardSprite = TGCommonFunc.GetComponentByName<UISprite>(this.gameObject, "Btn_CardReward");
-		GameObject gameObjectByName2 = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_MoneyOne");
-		this.m_btnOneSprite = TGCommonFunc.GetComponentByName<UISprite>(gameObjectByName2, "Sprite");
-		GameObject gameObjectByName3 = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_MoneyFive");
-		this.m_btnFiveSprite = TGCommonFunc.GetComponentByName<UISprite>(gameObjectByName3, "Sprite");
+		GameObject moneyOneBtn = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_MoneyOne");
+		this.m_btnOneSprite = TGCommonFunc.GetComponentByName<UISprite>(moneyOneBtn, "Sprite");
+		GameObject moneyFiveBtn = TGCommonFunc.GetGameObjectByName(this.gameObject, "Btn_MoneyFive");
+		this.m_btnFiveSprite = TGCommonFunc.GetComponentByName<UISprite>(moneyFiveBtn, "Sprite");
 		this.m_btnBgSprite = TGCommonFunc.GetComponentByName<UISprite>(this.gameObject, "Sprite_SoulBox");
 	}
 
