@@ -56,8 +56,8 @@ public class HeroPanel
 		this.m_scrollView = this.m_panel.GetComponent<UIScrollView>();
 		this.m_grid = this.m_panel.GetComponent<UIGrid>();
 		this.m_heroInfoList = new List<FormationHeroInListUI>();
-		GameObject gameObjectByName = TGCommonFunc.GetGameObjectByName(this.m_heroPanel, "Buttons");
-		int childCount = gameObjectByName.transform.childCount;
+		GameObject buttonsGO = TGCommonFunc.GetGameObjectByName(this.m_heroPanel, "Buttons");
+		int childCount = buttonsGO.transform.childCount;
 		this.m_heroTypeBtn = new HeroTypeBtn[childCount];
 		LanguageMap localDataMap = TGLocalDataManager.GetLocalDataMap<LanguageMap>();
 		// If the language table is missing, the buttons are not created and the array stays filled
@@ -66,7 +66,7 @@ public class HeroPanel
 		{
 			for (int i = 0; i < childCount; i++)
 			{
-				GameObject gameObject = gameObjectByName.transform.GetChild(i).gameObject;
+				GameObject gameObject = buttonsGO.transform.GetChild(i).gameObject;
 				string content = localDataMap.Translate(HeroPanel.m_btnsNameDic[gameObject.name], true);
 				this.m_heroTypeBtn[i] = new HeroTypeBtn(gameObject, content, new Action<string>(callBack.SelectCardType));
 			}
@@ -101,9 +101,9 @@ public class HeroPanel
 			// Items are created only when the list grows, and their names get the index added.
 			if (i >= this.m_heroInfoList.Count)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInList", this.m_grid.gameObject);
-				instanceGObyPath.name += i;
-				FormationHeroInListUI formationHeroInListUI = new FormationHeroInListUI(instanceGObyPath, new Action<int>(this.m_callBack.ClickHero));
+				GameObject heroGO = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInList", this.m_grid.gameObject);
+				heroGO.name += i;
+				FormationHeroInListUI formationHeroInListUI = new FormationHeroInListUI(heroGO, new Action<int>(this.m_callBack.ClickHero));
 				this.m_heroInfoList.Add(formationHeroInListUI);
 			}
 			this.m_heroInfoList[i].SetData(dataList[i]);

@@ -652,9 +652,9 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
         GameObject cameraObj = EldaRaCore.GetIntance().GetUICameraGO();
         if (m_lobbySysUi == null)
         {
-            GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath(m_lobbySystem, cameraObj);
-            GameObject resourceByPath = EldaRaCore.GetIntance().GetResourceMgr().GetResourceByPath<GameObject>(m_LobbyTaskBox);
-            m_lobbySysUi = new LobbySysUI(this, instanceGObyPath, resourceByPath);
+            GameObject lobbyGO = PubMethod.GetInstanceGObyPath(m_lobbySystem, cameraObj);
+            GameObject taskBoxPrefab = EldaRaCore.GetIntance().GetResourceMgr().GetResourceByPath<GameObject>(m_LobbyTaskBox);
+            m_lobbySysUi = new LobbySysUI(this, lobbyGO, taskBoxPrefab);
         }
         m_lobbySysUi.Show(true);
         if (!IsbtnsShow)
@@ -1524,15 +1524,15 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
         LobbyTaskDetailData mainTask = null;
         if (quests_ != null)
         {
-            foreach (KeyValuePair<int, PlayerQuest> current in quests_)
+            foreach (KeyValuePair<int, PlayerQuest> quest in quests_)
             {
-                if (current.Value.quest_data_.quest_type_ == 0)
+                if (quest.Value.quest_data_.quest_type_ == 0)
                 {
-                    mainTask = GetShowTaskDetail(current.Value);
+                    mainTask = GetShowTaskDetail(quest.Value);
                 }
-                else if (current.Value.quest_data_.quest_type_ == 3)
+                else if (quest.Value.quest_data_.quest_type_ == 3)
                 {
-                    LobbyTaskDetailData branchTask = GetShowTaskDetail(current.Value);
+                    LobbyTaskDetailData branchTask = GetShowTaskDetail(quest.Value);
                     taskList.Add(branchTask);
                 }
             }

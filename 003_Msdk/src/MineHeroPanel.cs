@@ -20,8 +20,8 @@ public class MineHeroPanel
 		for (int i = 0; i < childCount; i++)
 		{
 			GameObject gameObject = this.m_root.transform.GetChild(i).gameObject;
-			GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInSlot", gameObject);
-			FormationHeroInSlotUI item = new FormationHeroInSlotUI(instanceGObyPath, new System.Action<byte>(callBack.ClickSlot), new System.Action<byte>(callBack.ClickOut));
+			GameObject heroSlotGO = PubMethod.GetInstanceGObyPath("PVPHeroChooseSys/HeroInSlot", gameObject);
+			FormationHeroInSlotUI item = new FormationHeroInSlotUI(heroSlotGO, new System.Action<byte>(callBack.ClickSlot), new System.Action<byte>(callBack.ClickOut));
 			this.m_selectHeroInfoList.Add(item);
 		}
 	}

@@ -254,12 +254,12 @@ public class ScheduleDialogUI
 			// shown before. Later refreshes reuse the same objects in index order.
 			if (i >= this.m_scheduleBoxList.Count)
 			{
-				GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("ScheduleDialog/ScheduleBox", this.m_taskListPanel);
+				GameObject boxGO = PubMethod.GetInstanceGObyPath("ScheduleDialog/ScheduleBox", this.m_taskListPanel);
 				// The box object is named after its pool index, so box "3" always sits at pool
 				// slot 3, whatever task it shows.
-				instanceGObyPath.name = i.ToString();
-				TGCommonFunc.AddBtnMsg(instanceGObyPath, new UIMsgDelegate(this.OnCheckDetail), UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
-				ScheduleDialogUI.SchedulekBoxUI item = new ScheduleDialogUI.SchedulekBoxUI(instanceGObyPath, new Action<ScheduleDialogUI.ScheduleBoxData>(this.OnGetRewardClick), new Action<int>(this.OnGoTaskClick), new Action<ScheduleDialogUI.ScheduleBoxData>(this.OnReGetRewardClick));
+				boxGO.name = i.ToString();
+				TGCommonFunc.AddBtnMsg(boxGO, new UIMsgDelegate(this.OnCheckDetail), UIButtonMsg.Trigger.OnClick, AudioType.ShowTaskDetail);
+				ScheduleDialogUI.SchedulekBoxUI item = new ScheduleDialogUI.SchedulekBoxUI(boxGO, new Action<ScheduleDialogUI.ScheduleBoxData>(this.OnGetRewardClick), new Action<int>(this.OnGoTaskClick), new Action<ScheduleDialogUI.ScheduleBoxData>(this.OnReGetRewardClick));
 				this.m_scheduleBoxList.Add(item);
 			}
 			this.m_scheduleBoxList[i].SetData(dailyTaskDataList[i]);
@@ -1253,10 +1253,10 @@ public class ScheduleDialogUI
 				// grows one item at a time and is reused across previews.
 				if (this.m_rewards.Count == i)
 				{
-					GameObject instanceGObyPath = PubMethod.GetInstanceGObyPath("SharePrefab/RewardItemPrefab", this.m_grid.gameObject);
-					TGCommonFunc.AddBtnMsg(instanceGObyPath, new UIMsgDelegate(this.ShowTips), UIButtonMsg.Trigger.OnPress, AudioType.ShowTaskDetail);
-					TGCommonFunc.AddBtnMsg(instanceGObyPath, new UIMsgDelegate(this.HideTips), UIButtonMsg.Trigger.OnRelease, AudioType.ShowTaskDetail);
-					ItemNormalUI item = new ItemNormalUI(instanceGObyPath);
+					GameObject rewardGO = PubMethod.GetInstanceGObyPath("SharePrefab/RewardItemPrefab", this.m_grid.gameObject);
+					TGCommonFunc.AddBtnMsg(rewardGO, new UIMsgDelegate(this.ShowTips), UIButtonMsg.Trigger.OnPress, AudioType.ShowTaskDetail);
+					TGCommonFunc.AddBtnMsg(rewardGO, new UIMsgDelegate(this.HideTips), UIButtonMsg.Trigger.OnRelease, AudioType.ShowTaskDetail);
+					ItemNormalUI item = new ItemNormalUI(rewardGO);
 					this.m_rewards.Add(item);
 				}
 				this.m_rewards[i].Show(data.rewards[i], string.Empty);

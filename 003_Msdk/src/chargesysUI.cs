@@ -409,7 +409,7 @@ public class ChargesysUI
                         continue;
                     }
                     GameObject gameObject = PubMethod.GetInstanceGObyPath("ChargeSystem/VipPriorityItem", Grid.gameObject);
-                    UILabel component = TGCommonFunc.GetComponentByName<UILabel>(gameObject, "Label");
+                    UILabel label = TGCommonFunc.GetComponentByName<UILabel>(gameObject, "Label");
                     string text = list[i].func_desc_;
                     // "##" is checked first because it also contains "#". "##" marks a percentage:
                     // 0.15 is shown as 15%. A single "#" is replaced by the raw value. The NGUI
@@ -426,7 +426,7 @@ public class ChargesysUI
                             text = text.Replace("#", "[-][ffe957]" + list[i].vip_func_num + "[-][e0edf3]");
                         }
                     }
-                    component.text = "[e0edf3]" + (j + 1) + "," + text;
+                    label.text = "[e0edf3]" + (j + 1) + "," + text;
                     j++;
                 }
             }
@@ -513,7 +513,7 @@ public class ChargesysUI
                     }
                     GameObject gameObject = (GameObject)GameObject.Instantiate(obj);
                     PubMethod.DefineChildPosition(gameObject, Grid.gameObject);
-                    UILabel component = TGCommonFunc.GetComponentByName<UILabel>(gameObject, "Label");
+                    UILabel label = TGCommonFunc.GetComponentByName<UILabel>(gameObject, "Label");
                     string text = list[i].func_desc_;
                     if (text.Contains("##"))
                     {
@@ -526,7 +526,7 @@ public class ChargesysUI
                             text = text.Replace("#", "[-][ffe957]" + list[i].vip_func_num + "[-][e0edf3]");
                         }
                     }
-                    component.text = "[e0edf3]" + (j + 1) + "," + text;
+                    label.text = "[e0edf3]" + (j + 1) + "," + text;
                     j++;
                 }
             }
