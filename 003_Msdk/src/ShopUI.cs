@@ -468,13 +468,13 @@ public class UIContentItem
             // and "50", and the part after the bracket is used. Without a bracket the whole string
             // is used.
             string[] tempStr = itemData.m_moneyCount.Split(']');
-            int num0 = -1;
+            int price = -1;
             int indexVal = tempStr.Length > 1 ? 1 : 0;
-            if (int.TryParse(tempStr[indexVal], out num0))
+            if (int.TryParse(tempStr[indexVal], out price))
             {
                 // The discount is in tenths and the price never drops below 1: price 50 at 8 gives
                 // 40, and price 1 at 5 gives 0.5, shown as 1.
-                desLable1.text = (num0 * m_nDiscount * 0.1f < 1 ? 1 : (int)(num0 * m_nDiscount * 0.1f)).ToString();
+                desLable1.text = (price * m_nDiscount * 0.1f < 1 ? 1 : (int)(price * m_nDiscount * 0.1f)).ToString();
             }
 
         }

@@ -150,43 +150,43 @@ public class UIFestiCarnivalPanelScript
 			GameObject go = PubMethod.GetInstanceGobyPrefab(FestiCarnivalSysManager.getInstance().prefabGoDict["FestiCarnivalSys/FestiCarnivalMainButton"], Grid_MainButton.gameObject);
 			UIFestiCarnivalMainButtonScript btn = new UIFestiCarnivalMainButtonScript (go);
 			Dictionary<int,List<FestiCarnivalItemsData>> dicData = new Dictionary<int,List<FestiCarnivalItemsData>>();
-			foreach (var item1 in item.Value)
+			foreach (var subCategory in item.Value)
 			{
-				int order = item1.Value.Count;
+				int order = subCategory.Value.Count;
 				List<FestiCarnivalItemsData> datas =  new List<FestiCarnivalItemsData>();
 				for (int i = 0; i < order; ++i)
 				{
 					FestiCarnivalItemsData data = new FestiCarnivalItemsData();
-					data.completeValue = item1.Value[i].completeValue_;
-					data.description = item1.Value[i].c_desc_;
-					data.id = item1.Value[i].id_;
-					data.items = item1.Value[i].getRewards();
+					data.completeValue = subCategory.Value[i].completeValue_;
+					data.description = subCategory.Value[i].c_desc_;
+					data.id = subCategory.Value[i].id_;
+					data.items = subCategory.Value[i].getRewards();
 
 					data.jumpSys = new List<ELimitSystemType>();
 					// An empty jump name maps to the None system; a name not in the enum makes
 					// Enum.Parse throw, as does an unknown target type below.
-					if (item1.Value[i].c_jumpSys_ == string.Empty)
+					if (subCategory.Value[i].c_jumpSys_ == string.Empty)
 					{
-						data.jumpSys.Add((ELimitSystemType)(int)Enum.Parse(typeof(ELimitSystemType), "ELimitSystemType_None", true));
+						data.jumpSys.Add((ELimitSystemType)Enum.Parse(typeof(ELimitSystemType), "ELimitSystemType_None", true));
 					}
 					else
 					{
-						data.jumpSys.Add((ELimitSystemType)(int)Enum.Parse(typeof(ELimitSystemType), item1.Value[i].c_jumpSys_, true));
+						data.jumpSys.Add((ELimitSystemType)Enum.Parse(typeof(ELimitSystemType), subCategory.Value[i].c_jumpSys_, true));
 					}
 
-					data.mainType = item1.Value[i].mainType_;
-					data.MainTypeIcon = item1.Value[i].c_mainIcon_;
-					data.mainTypeTitle = item1.Value[i].c_mainTitle_;
-					data.point = item1.Value[i].point_;
-					data.scecondTypeTitle = item1.Value[i].c_secondTitle_;
-					data.secondType = item1.Value[i].secondType_;
-					data.showProgress = item1.Value[i].showProgress_>0;
-					data.startDay = item1.Value[i].startDay_;
-					data.targetType = (ECarnivalTaskType)(int)Enum.Parse (typeof(ECarnivalTaskType), item1.Value[i].c_targetType_, true);
-					data.targetValue = item1.Value[i].targetValue_;
+					data.mainType = subCategory.Value[i].mainType_;
+					data.MainTypeIcon = subCategory.Value[i].c_mainIcon_;
+					data.mainTypeTitle = subCategory.Value[i].c_mainTitle_;
+					data.point = subCategory.Value[i].point_;
+					data.scecondTypeTitle = subCategory.Value[i].c_secondTitle_;
+					data.secondType = subCategory.Value[i].secondType_;
+					data.showProgress = subCategory.Value[i].showProgress_>0;
+					data.startDay = subCategory.Value[i].startDay_;
+					data.targetType = (ECarnivalTaskType)Enum.Parse (typeof(ECarnivalTaskType), subCategory.Value[i].c_targetType_, true);
+					data.targetValue = subCategory.Value[i].targetValue_;
 					datas.Add(data);
 				}
-				dicData.Add(item1.Key, datas);
+				dicData.Add(subCategory.Key, datas);
 			}
 			btn.setData (dicData);
 			mainButtons.Add (btn);

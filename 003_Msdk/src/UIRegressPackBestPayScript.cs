@@ -324,19 +324,19 @@ public class UIRegressPackBestPayScript
             TGCommonFunc.AddBtnMsg(item, showTips, UIButtonMsg.Trigger.OnPress, AudioType.CUSTOM_3);
             TGCommonFunc.AddBtnMsg(item, hideTips, UIButtonMsg.Trigger.OnRelease, AudioType.CUSTOM_3);
         }
-        GameObject item1 = PubMethod.GetInstanceGobyPrefab(RegressPackSysManager.getInstance().prefabGoDict["SharePrefab/RewardItemPrefab"], FinalReward);
-        item1.GetComponent<UIDragScrollView>().enabled = false;
-        ItemNormalUI itemUI1 = new ItemNormalUI(item1);
+        GameObject finalItem = PubMethod.GetInstanceGobyPrefab(RegressPackSysManager.getInstance().prefabGoDict["SharePrefab/RewardItemPrefab"], FinalReward);
+        finalItem.GetComponent<UIDragScrollView>().enabled = false;
+        ItemNormalUI finalItemUI = new ItemNormalUI(finalItem);
         // The final reward is read from the entry whose key equals the number of entries, so keys
         // must run up to that count.
-        int id1 = GameClient.game_client_.backflow_datas_.Count;
-        ItemNormalData data1 = PubMethod.GetItemNormalData(GameClient.game_client_.backflow_datas_[(byte)id1].rewards_[0]);
-        items.Add(data1);
+        int finalId = GameClient.game_client_.backflow_datas_.Count;
+        ItemNormalData finalData = PubMethod.GetItemNormalData(GameClient.game_client_.backflow_datas_[(byte)finalId].rewards_[0]);
+        items.Add(finalData);
 
-        itemUI1.Show(data1);
-        itemUI1.nameShow = false;
+        finalItemUI.Show(finalData);
+        finalItemUI.nameShow = false;
 
-        TGCommonFunc.AddBtnMsg(item1, showTips, UIButtonMsg.Trigger.OnPress, AudioType.CUSTOM_3);
-        TGCommonFunc.AddBtnMsg(item1, hideTips, UIButtonMsg.Trigger.OnRelease, AudioType.CUSTOM_3);
+        TGCommonFunc.AddBtnMsg(finalItem, showTips, UIButtonMsg.Trigger.OnPress, AudioType.CUSTOM_3);
+        TGCommonFunc.AddBtnMsg(finalItem, hideTips, UIButtonMsg.Trigger.OnRelease, AudioType.CUSTOM_3);
     }
 }

@@ -802,8 +802,8 @@ namespace PVPNew
                         // gives "12" and "3". The third field is a random 20% to 39%.
                         f = (m_pvpInfo.arena_score_ / 100).ToString();
                         w = (m_pvpInfo.arena_score_ % 100).ToString();
-                        int s1 = UnityEngine.Random.Range(20, 40);
-                        s = s1 + "%";
+                        int percent = UnityEngine.Random.Range(20, 40);
+                        s = percent + "%";
                     }
                     else
                     {
