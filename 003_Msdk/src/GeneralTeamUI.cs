@@ -476,7 +476,7 @@ public class GeneralTeamUI
 				switch(btnType){
 				case BtnAdditionType.NotGet:
 					if(selectedCard != null){
-						PublicDialogSys.GetInstance().ShowGetPathDialog((ushort)selectedCard.card_data_.fragment_id_);
+						PublicDialogSys.GetInstance().ShowGetPathDialog(selectedCard.card_data_.fragment_id_);
 					}
 					break;
 				case BtnAdditionType.Addition:

@@ -69,7 +69,7 @@ public class UIRegressPackItemScript
                     PublicDialogSys.GetInstance().ShowFlashDialog("您还没有军团，请先创建军团！");
                     break;
                 }
-                errorTips = PubMethod.ChangeSysCheckOpen((GameClient.ELimitSystemType)localData.jumpSys[n]);
+                errorTips = PubMethod.ChangeSysCheckOpen(localData.jumpSys[n]);
 
                 if ( String.IsNullOrEmpty(errorTips) )
                 {
