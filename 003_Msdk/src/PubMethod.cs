@@ -2544,8 +2544,8 @@ public class PubMethod
         _itemData.Costype = (int)specialItemInfo.CostType;
         _itemData.ItemIcon = specialItemInfo.Icon;
         _itemData.UseAtlas = GetAtlasByAtlasName(specialItemInfo.Atlas, false, isGray);
-        _itemData.QualityBgName = GetQualityBGName((byte)(int)specialItemInfo.quality, 0, false);
-        _itemData.QualityColor = GetQualityColor((byte)(int)specialItemInfo.quality);
+        _itemData.QualityBgName = GetQualityBGName((byte)specialItemInfo.quality, 0, false);
+        _itemData.QualityColor = GetQualityColor((byte)specialItemInfo.quality);
         _itemData.ItemName = string.Empty;
         _itemData.IsDebris = false;
         // Shows the player's current balance of that currency as the count.
