@@ -154,7 +154,7 @@ public class TGSkillTypeEventInfoContainer : ScriptableObject,
                 // considered.
                 if (atoms.Length <= 2)
                 {
-                    EldaRaCore.LogError((object)rows.Length);
+                    EldaRaCore.LogError(rows.Length);
                     continue;
                 }
 

@@ -75,7 +75,7 @@ public class ShowRewardCardPanel
     {
         // Runs when the asynchronous load finishes, so every field set below is still null until
         // then.
-        m_go = PubMethod.GetInstanceGobyPrefab((GameObject)(object)bundle, EldaRaCore.GetIntance().GetUICameraGO());
+        m_go = PubMethod.GetInstanceGobyPrefab((GameObject)bundle, EldaRaCore.GetIntance().GetUICameraGO());
 
         m_grid = TGCommonFunc.GetComponentByName<UIGrid>(m_go, m_rewardItemParentStr);
         m_toggerGrid = TGCommonFunc.GetComponentByName<UIGrid>(m_go, "Btn_Toggers");
