@@ -230,14 +230,14 @@ public class MysteryValleyScenesUI
         bool left = go.name == "Button_Left" ? true: false;
         Vector2 clipOffset =sceneInfoPanel.GetComponent<UIPanel>().clipOffset;
         Vector3 localPos = sceneInfoPanel.transform.localPosition;
-        float vector = left ? -315 : 315;
+        float shiftX = left ? -315 : 315;
 
         if (left && localPos.x > -500) { return; }
         if (!left && localPos.x < -1100) { return; }
 
 
-        sceneInfoPanel.GetComponent<UIPanel>().clipOffset = new Vector2(clipOffset.x + vector, clipOffset.y);
-        sceneInfoPanel.transform.localPosition = new Vector3(localPos.x - vector, localPos.y, localPos.z);
+        sceneInfoPanel.GetComponent<UIPanel>().clipOffset = new Vector2(clipOffset.x + shiftX, clipOffset.y);
+        sceneInfoPanel.transform.localPosition = new Vector3(localPos.x - shiftX, localPos.y, localPos.z);
     }
 
    #endregion

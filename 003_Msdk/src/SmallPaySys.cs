@@ -34,8 +34,8 @@ public class SmallPayTipsUI
     }
     void Init()
     {
-        GameObject gameObject = EldaRaCore.GetIntance().GetUICameraGO();
-        this.gameObject = PubMethod.GetInstanceGObyPath("SmallPaySys/SmallPayTips", gameObject);
+        GameObject uiCameraGO = EldaRaCore.GetIntance().GetUICameraGO();
+        this.gameObject = PubMethod.GetInstanceGObyPath("SmallPaySys/SmallPayTips", uiCameraGO);
 
         TipsLabel = TGCommonFunc.GetComponentByName<UILabel>(this.gameObject, "Label_RewardInfo");
 

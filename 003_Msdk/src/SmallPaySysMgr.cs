@@ -77,12 +77,12 @@ public class SmallPaySysMgr : IEventHandler
         if(smallPayIndex==paths.Length)
         {
            
-            GameObject gameObject = EldaRaCore.GetIntance().GetUICameraGO();
+            GameObject uiCameraGO = EldaRaCore.GetIntance().GetUICameraGO();
             UnityEngine.Object SmallPayPreviewPanelGo = smallPayDic[paths[1]];
             UnityEngine.Object RewardItemPrefabGo = smallPayDic[paths[2]];
             // An existing UI is reused; a new panel is instantiated only when none is alive.
             if (smallPayUi == null || smallPayUi.gameObject == null)
-                smallPayUi = new SmallPayUI(PubMethod.GetInstanceGobyPrefab(smallPayDic[paths[0]], gameObject), SmallPayPreviewPanelGo, RewardItemPrefabGo);
+                smallPayUi = new SmallPayUI(PubMethod.GetInstanceGobyPrefab(smallPayDic[paths[0]], uiCameraGO), SmallPayPreviewPanelGo, RewardItemPrefabGo);
             ShowUI();
            
             
