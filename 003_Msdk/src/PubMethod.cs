@@ -1805,15 +1805,15 @@ public class PubMethod
         }
     }
 
-    /// <summary>
-    /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
-    /// non-null.
-    /// </summary>
     public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
     {
         return GetInstanceGobyPrefab(prefab as GameObject, parent);
     }
 
+    /// <summary>
+    /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
+    /// non-null.
+    /// </summary>
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;
