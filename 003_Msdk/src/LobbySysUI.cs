@@ -199,8 +199,8 @@ public class LobbySysUI
 		m_detailBoxList = new List<LobbyTaskDetailBox>();
 		m_taskPanel = new LobbyTaskPanel(TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "LobbyTaskPanel"), OnTaskStateClick);
 		UILobbyTeamPanel.GetInstance().InitData(m_lobbySysGO);
-		// Type 19 must already be registered by InitBtnAndRedTip, or this indexer throws.
-		m_onlineRewerdRemainTime = TGCommonFunc.GetComponentByName<UILabel>(m_lobbyBtnDic[19], "Label_RemainTime");
+		// OnLineReward must already be registered by InitBtnAndRedTip, or this indexer throws.
+		m_onlineRewerdRemainTime = TGCommonFunc.GetComponentByName<UILabel>(m_lobbyBtnDic[(int)LobbyBtnType.OnLineReward], "Label_RemainTime");
 		GameObject pkBtnGO = TGCommonFunc.GetGameObjectByName(m_lobbySysGO, "Btn_PK");
 		m_pkRemainTime = TGCommonFunc.GetComponentByName<UILabel>(pkBtnGO, "Label_RemainTime");
 		m_btnPk = pkBtnGO.GetComponent<UIWidget>();
@@ -345,7 +345,7 @@ public class LobbySysUI
 		InitSameBtn(LobbyBtnType.BtnRegressPack, m_callBack.OnClickRegressPack, "Button_RegressionPack");
 		InitSameBtn(LobbyBtnType.TencentJoyClubBtn, delegate(GameObject go)
 		{
-			m_lobbyBtnDic[40].transform.GetChild(0).gameObject.SetActive(false);
+			m_lobbyBtnDic[(int)LobbyBtnType.TencentJoyClubBtn].transform.GetChild(0).gameObject.SetActive(false);
 			m_callBack.OnTencentJoyClub(go);
 		}, "Btn_TencentJoyClub");
 		InitSameBtn(LobbyBtnType.QQVip, m_callBack.OnQQVip, "Btn_QQVip");
@@ -380,9 +380,9 @@ public class LobbySysUI
 		InitSameBtn(LobbyBtnType.Pet, OnMenuBtnClick, "Button_Pet", true);
 		InitSameBtn(LobbyBtnType.ZeroBtn, m_callBack.OnZeroBtn, "Button_ZeroReward");
 		InitSameBtn(LobbyBtnType.Beauty, m_callBack.OnBeautyClick, "Button_Beauty");
-		if (m_lobbyBtnDic.ContainsKey(23))
+		if (m_lobbyBtnDic.ContainsKey((int)LobbyBtnType.FightRank))
 		{
-			GameObject gameObject = m_lobbyBtnDic[23];
+			GameObject gameObject = m_lobbyBtnDic[(int)LobbyBtnType.FightRank];
 			UITexture Background = TGCommonFunc.GetComponentByName<UITexture>(gameObject, "Background");
 			EldaRaCore.GetIntance().GetResourceMgr().LoadResCheckUpdate("icon_zhanlipaihang.mat", "LobbySysIcon/icon_zhanlipaihang", AssetType.AT_Material, delegate(UnityEngine.Object texture)
 			{
@@ -639,9 +639,9 @@ public class LobbySysUI
 	public bool OnlineRewardBtnActive()
 	{
 		bool result = false;
-		if (m_lobbyBtnDic[19] != null)
+		if (m_lobbyBtnDic[(int)LobbyBtnType.OnLineReward] != null)
 		{
-			result = m_lobbyBtnDic[19].activeSelf;
+			result = m_lobbyBtnDic[(int)LobbyBtnType.OnLineReward].activeSelf;
 		}
 		return result;
 	}
@@ -664,7 +664,7 @@ public class LobbySysUI
 			}
 			// The red badge is shown only while the remaining-time label is hidden, and it is
 			// touched only when it does not already match that.
-			if (m_uiRedTips[19].gameObject.activeSelf == active)
+			if (m_uiRedTips[(int)LobbyBtnType.OnLineReward].gameObject.activeSelf == active)
 			{
 				SetRedTipActived(LobbyBtnType.OnLineReward, !active);
 			}
@@ -798,7 +798,7 @@ public class LobbySysUI
 
 	public void SetToggleRedTips(bool show)
 	{
-		m_uiRedTips[11].SetActive(show);
+		m_uiRedTips[(int)LobbyBtnType.OpenToggle].SetActive(show);
 	}
 
 	/// <summary>
