@@ -336,9 +336,7 @@ public class PubMethod
     //获取职业对应的资源字符串
     public static string GetPlayerResByProfession(EPlayerProfession profession)
     {
-        // Key 1 is used directly here, not the enum value used by the sibling methods. It gives
-        // the same fallback only while Player_Boy01 equals 1.
-        string res = m_playerInfoDic[1].PrefabName;
+        string res = m_playerInfoDic[(int)EPlayerProfession.Player_Boy01].PrefabName;
         if (m_playerInfoDic.ContainsKey((int)profession))
         {
             res = m_playerInfoDic[(int)profession].PrefabName;
