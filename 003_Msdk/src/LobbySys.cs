@@ -904,7 +904,7 @@ public class LobbySys : SubSysBase, IBulletinBoardUICallback, LobbySysCallBack
         if (game_client_.family_player_ != null && game_client_.family_player_.family_id_ != 0L)
         {
             int familyActiveOpen = game_client_.GetFamilyActiveOpen(2);
-            int blessOpen = game_client_.GetFamilyActiveOpen(1);
+            int blessOpen = game_client_.GetFamilyActiveOpen((int)FamilyActivityType.BLESS);
             int familyActiveOpen3 = game_client_.GetFamilyActiveOpen(0);
             this.m_lobbySysUi.ShowLobbyBtn(LobbyBtnType.FamilyGodBless, blessOpen == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
         }

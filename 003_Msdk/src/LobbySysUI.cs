@@ -1296,10 +1296,10 @@ public class LobbySysUI
 			{
 				m_exitFamilyBtn.SetActive(true);
 			}
-			// Only the value at index 1 decides the bless button, and only while the current scene
+			// Only the bless activity's value decides the bless button, and only while the current scene
 			// is the lobby.
 			int familyActiveOpen = GameClient.game_client_.GetFamilyActiveOpen(0);
-			int blessOpen = GameClient.game_client_.GetFamilyActiveOpen(1);
+			int blessOpen = GameClient.game_client_.GetFamilyActiveOpen((int)GameClient.FamilyActivityType.BLESS);
 			ShowLobbyBtn(LobbyBtnType.FamilyGodBless, blessOpen == 1 && LobbySceneMgr.m_curIdx == LevelIdx.LOBBY);
 		}
 	}

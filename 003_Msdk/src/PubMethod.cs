@@ -3126,7 +3126,7 @@ public class PubMethod
             {
                 // The plunder and bless events are checked by family-active ids 2 and 1. When
                 // open, this leaves for the family level and returns, skipping the later checks.
-                bool open = limitType == ELimitSystemType.ELIMITSYSTEM_FAMILY_PLUNDER ? GameClient.game_client_.GetFamilyActiveOpen(2) == 1 : GameClient.game_client_.GetFamilyActiveOpen(1) == 1;
+                bool open = limitType == ELimitSystemType.ELIMITSYSTEM_FAMILY_PLUNDER ? GameClient.game_client_.GetFamilyActiveOpen(2) == 1 : GameClient.game_client_.GetFamilyActiveOpen((int)GameClient.FamilyActivityType.BLESS) == 1;
                 if (open)
                 {
                     Family.FamilySysChamber.FamilySysChamber.Getinstance().ExitToLobby(LevelIdx.FAMILY);

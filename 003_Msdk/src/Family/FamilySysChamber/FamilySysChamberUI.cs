@@ -399,7 +399,7 @@ namespace Family.FamilySysChamber
             // GodRobber counts only while the activity is open and the guild count exceeds the
             // player count, e.g. 3 and 1 leave 2, so it shows.
             bool open1 = (GameClient.game_client_.GetFamilyActiveOpen(2) == 1) && (RobberCoutdate.GetInstance().m_guid_count - RobberCoutdate.GetInstance().m_player_count) > 0;
-            bool open2 = GameClient.game_client_.GetFamilyActiveOpen(1) == 1;
+            bool open2 = GameClient.game_client_.GetFamilyActiveOpen((int)GameClient.FamilyActivityType.BLESS) == 1;
 
             m_activityInfo.ShowRedPoint(open1, FamilyFuncType.GodRobber);
             m_activityInfo.ShowRedPoint(open2, FamilyFuncType.GodBless);
