@@ -51,7 +51,7 @@ public class CoreTablesTests
 
     // E1: an item the core adds shows in the bag with its name, its texts and its price.
     [Fact]
-    public void E1_AnItemTheCoreAddsShowsInTheBagWithItsNameAndDetail()
+    public void AnItemTheCoreAddsShowsInTheBagWithItsNameAndDetail()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Ore", itemDesc_ = "A lump of ore", itemOtherDesc_ = "Smelted into swords", sell_coin_ = 40 });
@@ -67,7 +67,7 @@ public class CoreTablesTests
     // H1, H6: a hero of the core's card table, all his initial star's fragments held, is listed by
     // his name; his recruitment costs his initial star's coins, and the core's answer reveals him.
     [Fact]
-    public void H1_AHeroOfTheCardTableIsRecruitedForHisInitialStarsCoins()
+    public void AHeroOfTheCardTableIsRecruitedForHisInitialStarsCoins()
     {
         EldaRaCore core = Lobby();
         CoreHost.putCardData(new GameClient.SCardData { card_sid_ = 1001, cardName_ = "Zhao", cardRes_ = "Hero_1001", init_star_ = 1, fragment_id_ = 20001 });
@@ -97,7 +97,7 @@ public class CoreTablesTests
     // H1: a hero with stars, his equipment's slots each wanting an item of the core's table, is
     // listed by his name and opens his detail screen.
     [Fact]
-    public void H1_AHeroWithStarsIsListedAndOpensHisDetail()
+    public void AHeroWithStarsIsListedAndOpensHisDetail()
     {
         EldaRaCore core = Lobby();
         CoreHost.putCardData(new GameClient.SCardData { card_sid_ = 1002, cardName_ = "Guan", cardRes_ = "Hero_1002", init_star_ = 1 });
@@ -117,7 +117,7 @@ public class CoreTablesTests
 
     // H10: the player's next star image, as the core's table holds it, is activated through the core.
     [Fact]
-    public void H10_TheNextStarImageIsActivatedThroughTheCore()
+    public void TheNextStarImageIsActivatedThroughTheCore()
     {
         Lobby();
         CoreHost.putStarImageData(1, new GameClient.SStarImageData { image_name_ = "Tianji" });
@@ -131,7 +131,7 @@ public class CoreTablesTests
     // B7: stamina is bought while the player's VIP level allows more purchases than he has made
     // (the core's count), which its dialog shows; once he has made them all, the VIP window answers.
     [Fact]
-    public void B7_StaminaIsBoughtWithinTheVipCount()
+    public void StaminaIsBoughtWithinTheVipCount()
     {
         Lobby(("GV_PlayerPointOwnMax", 100));
         CoreHost.putVipFuncNum(0, (int)GameClient.EVipFuncType.EVipFuncType_BuyPointTime, 2);
@@ -151,7 +151,7 @@ public class CoreTablesTests
 
     // E10: a title the player holds is listed on the titles screen and equipped through the core.
     [Fact]
-    public void E10_AHeldTitleIsListedAndEquipped()
+    public void AHeldTitleIsListedAndEquipped()
     {
         Lobby();
         CoreHost.putSmartName(new GameClient.SSmartNameData { name_id_ = 5, smart_name_ = "Hero of Changban", name_desc_ = "Speed +5", name_get_desc_ = "Win at Changban" });
@@ -168,7 +168,7 @@ public class CoreTablesTests
 
     // E10: a held title picked and then hidden is only hidden through the core, not equipped.
     [Fact]
-    public void E10_APickedTitleThatIsThenHiddenIsNotEquipped()
+    public void APickedTitleThatIsThenHiddenIsNotEquipped()
     {
         Lobby();
         CoreHost.putSmartName(new GameClient.SSmartNameData { name_id_ = 5, smart_name_ = "Hero of Changban", name_desc_ = "Speed +5", name_get_desc_ = "Win at Changban" });
@@ -184,7 +184,7 @@ public class CoreTablesTests
     // F15: the training platforms show from the core's table, locked, with the price that unlocks
     // them; short of the price, the diamond shortage's tip shows; unlocking one goes to the core.
     [Fact]
-    public void F15_TheTrainingPlatformsShowAndOneIsUnlocked()
+    public void TheTrainingPlatformsShowAndOneIsUnlocked()
     {
         EldaRaCore core = Lobby();
         CoreHost.putPracticedData(new GameClient.SPracticedData { page_ = 1, guid_ = 1, unlcok_money_ = 100, unlcok_level_ = 5, p_model_ = 1, p_pos_ = "0#0#0" });
@@ -208,7 +208,7 @@ public class CoreTablesTests
 
     // V2: the real-time PvP, with the player's camp in the core's record, asks for the camps' scores.
     [Fact]
-    public void V2_RealTimePvpWithACampAsksForTheCampsScores()
+    public void RealTimePvpWithACampAsksForTheCampsScores()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
@@ -225,7 +225,7 @@ public class CoreTablesTests
     // A10: the drop ranking's exchange rows, as the core's table holds their items, show their
     // counts left, and an exchange goes to the core.
     [Fact]
-    public void A10_TheDropRankingsExchangeRowsShowAndExchangeThroughTheCore()
+    public void TheDropRankingsExchangeRowsShowAndExchangeThroughTheCore()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Token" });
@@ -247,7 +247,7 @@ public class CoreTablesTests
 
     // S11: the treasure hunt lists the core's chests by their titles.
     [Fact]
-    public void S11_TheTreasureHuntListsTheCoresChests()
+    public void TheTreasureHuntListsTheCoresChests()
     {
         EldaRaCore core = Lobby();
         CoreHost.putChestData(new GameClient.SChestData { guid_ = 1, p_title_ = "Silver chest", p_reward_type_ = "ERewardType_SilverKey", cost_num_ = 1 });
@@ -260,7 +260,7 @@ public class CoreTablesTests
     // S11: the premium chest shows the cost of the core's cost row that the server names, and the
     // opens left.
     [Fact]
-    public void S11_ThePremiumChestShowsItsCostRowsPrice()
+    public void ThePremiumChestShowsItsCostRowsPrice()
     {
         EldaRaCore core = Lobby();
         CoreHost.putSeniorChestCost(new GameClient.SSeniorChestCostItem { id_ = 1, cost_type_ = (int)GameClient.ECostType.ECostType_DIAMOND, cost_count_ = 200 });
@@ -277,7 +277,7 @@ public class CoreTablesTests
     // S4: the first top-up panel shows the rewards of the core's row, and while the activity runs,
     // its recharge button.
     [Fact]
-    public void S4_TheFirstTopUpPanelShowsItsRowAndTheRechargeButton()
+    public void TheFirstTopUpPanelShowsItsRowAndTheRechargeButton()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 302, itemName_ = "Sword" });

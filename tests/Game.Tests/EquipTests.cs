@@ -144,7 +144,7 @@ public class EquipScreensTests
 
     // E1: the bag lists what the core added; all of it is sold, and the core's answer empties the bag.
     [Fact]
-    public void E1_AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
+    public void AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301 });
@@ -177,7 +177,7 @@ public class EquipScreensTests
 
     // E6: a fashion in the bag is put on through the core.
     [Fact]
-    public void E6_AFashionInTheBagIsEquippedThroughTheCore()
+    public void AFashionInTheBagIsEquippedThroughTheCore()
     {
         PlayerScreen("Toggle0");
         Boot.Click("Button_Bag", 20);
@@ -188,7 +188,7 @@ public class EquipScreensTests
 
     // E6: the bag of a player who holds no wings opens empty, with no wings to describe.
     [Fact]
-    public void E6_AnEmptyWingsBagOpensWithNothingToEquip()
+    public void AnEmptyWingsBagOpensWithNothingToEquip()
     {
         PlayerScreen("Toggle1");
         Boot.Click("Button_Bag", 20);
@@ -198,7 +198,7 @@ public class EquipScreensTests
 
     // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
     [Fact]
-    public void E7_TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
+    public void TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
     {
         EldaRaCore core = PlayerScreen("Toggle0");
         core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
@@ -223,7 +223,7 @@ public class EquipScreensTests
 
     // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
     [Fact]
-    public void E9_TheArtifactTabShowsTheForgeCostsAndForgesOnce()
+    public void TheArtifactTabShowsTheForgeCostsAndForgesOnce()
     {
         EldaRaCore core = Lobby();
         CoreHost.putWeaponQuality(0, 100, 301, 2);
@@ -241,7 +241,7 @@ public class EquipScreensTests
 
     // E9: on the talent tab the core's talent is picked and upgraded with money.
     [Fact]
-    public void E9_ATalentIsUpgradedWithMoneyFromTheTalentTab()
+    public void ATalentIsUpgradedWithMoneyFromTheTalentTab()
     {
         Lobby();
         CoreHost.putWeaponTalent(0, new GameClient.SSpeWeaponTalentLevel { m_level = 0 }, "+{0}", new GameClient.WeaponTalentAttrLevel { m_attr_maxexp = 10, m_attr_value = 5 });
@@ -257,7 +257,7 @@ public class EquipScreensTests
 
     // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
     [Fact]
-    public void E10_TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
+    public void TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
     {
         Lobby();
         Boot.Click("Sprite_HeadIcon", 20);
@@ -272,7 +272,7 @@ public class EquipScreensTests
 
     // E8: the war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
-    public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
+    public void TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
     {
         EldaRaCore core = Lobby();
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
@@ -287,7 +287,7 @@ public class EquipScreensTests
 
     // H10: the star image's activation asks nothing while the core's table holds no next star.
     [Fact]
-    public void H10_WithNoNextStarTheStarImageSaysAllAreActive()
+    public void WithNoNextStarTheStarImageSaysAllAreActive()
     {
         PlayerScreen("Toggle2");
         Boot.Click("Btn_Activate");
@@ -296,7 +296,7 @@ public class EquipScreensTests
     }
     // E11: a reward the core hands the schedule shows its item's tip while held, and hides it when let go.
     [Fact]
-    public void E11_AHeldRewardShowsTheItemsTipUntilLetGo()
+    public void AHeldRewardShowsTheItemsTipUntilLetGo()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Ore" });
@@ -322,7 +322,7 @@ public class EquipScreensTests
     // E4: an item to be had elsewhere shows where to get it: the stage of its drop path, which the
     // core holds not reached, shows locked and says so.
     [Fact]
-    public void E4_AnItemsSourcesShowFromTheBag()
+    public void AnItemsSourcesShowFromTheBag()
     {
         EldaRaCore core = Lobby();
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 1, sceneName_ = "1", sceneTitle_ = "Chapter" });

@@ -114,7 +114,7 @@ public class FamilyTests : IDisposable
         File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/StreamingAssets/sharedata", file)).TrimEnd('\n').Split('\n');
 
     [Fact]
-    public void G1TheFamilyListBrowsesShowsTheFamiliesAndCreatesOne()
+    public void TheFamilyListBrowsesShowsTheFamiliesAndCreatesOne()
     {
         m_core.family_player_ = new GameClient.SFamilyPlayer_Pack();
         FamilyListSys.GetInstance().SetActive(true, 1); // the lobby's Family button without a family
@@ -139,7 +139,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G2TheHallListsItsMembersAndExpelsOneAfterAsking()
+    public void TheHallListsItsMembersAndExpelsOneAfterAsking()
     {
         InFamily(1);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo); // the Family button in a family
@@ -168,7 +168,7 @@ public class FamilyTests : IDisposable
     // G2: a members reply that failed before any list came leaves the hall's list empty, selects
     // no one and, as after every reply, asks for the family's info.
     [Fact]
-    public void G2AFailedMembersReplyLeavesTheHallsListEmpty()
+    public void AFailedMembersReplyLeavesTheHallsListEmpty()
     {
         InFamily(1);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
@@ -183,7 +183,7 @@ public class FamilyTests : IDisposable
     // G2, G4, G5, G9: the hall's activities and gifts are the rows of the gift table (its prayer and
     // invasion, its salary and donation); a gift's button opens its screen.
     [Fact]
-    public void G2TheHallListsTheActivitiesAndGiftsOfItsTable()
+    public void TheHallListsTheActivitiesAndGiftsOfItsTable()
     {
         InFamily(5);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
@@ -199,7 +199,7 @@ public class FamilyTests : IDisposable
 
     // G4, G9: the hall's second gift opens the warehouse, its second activity the barbarian invasion.
     [Fact]
-    public void G2TheHallsSecondGiftAndActivityOpenTheWarehouseAndTheInvasion()
+    public void TheHallsSecondGiftAndActivityOpenTheWarehouseAndTheInvasion()
     {
         InFamily(5);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
@@ -221,7 +221,7 @@ public class FamilyTests : IDisposable
     // G2: the hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
     // template (template 7: a building raised, named by the level table).
     [Fact]
-    public void G2TheHallsEventsAreTheCoresLogLinesInTheirTemplates()
+    public void TheHallsEventsAreTheCoresLogLinesInTheirTemplates()
     {
         InFamily(5);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
@@ -239,7 +239,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G3ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
+    public void ABuildingIsRaisedOnlyByARankThatMayAndWhenTheTablesAllowIt()
     {
         InFamily(5);
         Family.FamilySysChamber.FamilySysChamber.Getinstance().EnterSys(0, Family.FamilySysChamber.FalimyChamberFuncType.FamilyInfo);
@@ -259,7 +259,7 @@ public class FamilyTests : IDisposable
     // G4: the warehouse shows its chest's progress and each donation at the core's price (one short
     // of diamonds refused), and donates.
     [Fact]
-    public void G4TheWarehouseShowsTheChestsProgressAndDonates()
+    public void TheWarehouseShowsTheChestsProgressAndDonates()
     {
         InFamily(5);
         CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 2 });
@@ -297,7 +297,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G5TheSalaryIsClaimedOnce()
+    public void TheSalaryIsClaimedOnce()
     {
         InFamily(5);
         FamilySalaryUI.GetInstance().openUI(); // the salary NPC's dialog
@@ -309,7 +309,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G6ThePrayerOpensOnlyWhileTheCoreSaysItIsOn()
+    public void ThePrayerOpensOnlyWhileTheCoreSaysItIsOn()
     {
         InFamily(5);
         FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"
@@ -332,7 +332,7 @@ public class FamilyTests : IDisposable
     // sends. The prayer's level (not in the repository) hands out its figure ZuoCi, which the
     // screen waits for; the table of its texts ships (FamilyFeteConfigMap.csv).
     [Fact]
-    public void G6ThePrayerShowsItsScreenWithTheLogsTheCoreSends()
+    public void ThePrayerShowsItsScreenWithTheLogsTheCoreSends()
     {
         EldaRaCore core = InTheLobbyInAFamily(0);
         Core<ClientImport.ThandleFamilyEnterPrayRsp>("set_handleFamilyEnterPrayRsp")(core.local_client_id_, 0, Native(new GameClient.FamilyPray_Active { pray_num_ = 2 }));
@@ -346,7 +346,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G7TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
+    public void TheGodIsChallengedOnceEveryFiveSecondsAndAnOpenedChestIsRefused()
     {
         EldaRaCore core = InTheBlessing();
         CoreHost.putFamilyActivityOpen(1, 0); // the blessing ends as the player walks to the statue
@@ -369,7 +369,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G8RobbersWaitForTheActivityAndAFightOverTheLimitIsRefused()
+    public void RobbersWaitForTheActivityAndAFightOverTheLimitIsRefused()
     {
         InFamily(5);
         FamilyRobberSys.getinstance().Enter(true); // the lobby on the family level
@@ -430,7 +430,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G7TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
+    public void TheBlessingsLobbyButtonLeadsToTheFamilyLevelWhereTheEventIsEnteredAndTheGodChallenged()
     {
         EldaRaCore core = InTheBlessing();
         Assert.Equal(new[] { "familyBlessPlayerInfo" }, Boot.Sent());
@@ -456,7 +456,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G8TheHallsEnterButtonLeadsToTheFamilyLevelWhereAClickedRobberIsChallengedWhileTheirActivityIsOn()
+    public void TheHallsEnterButtonLeadsToTheFamilyLevelWhereAClickedRobberIsChallengedWhileTheirActivityIsOn()
     {
         EldaRaCore core = InTheLobbyInAFamily(2);
         Boot.Click("Button_Family");
@@ -492,7 +492,7 @@ public class FamilyTests : IDisposable
     // and its first kill); a touched city shows its panel, whose dispatch leads through the line-up
     // (the leader in health) back to the map, which sends the fight for that city.
     [Fact]
-    public void G9TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
+    public void TheFamilysSouthNpcOpensTheBarbarianInvasionWhoseMemberPlanAsksTheCore()
     {
         EldaRaCore core = InTheLobbyInAFamily();
         int[] fields = new int[10];
@@ -532,7 +532,7 @@ public class FamilyTests : IDisposable
     // G9: a second city the core opens while the invasion is shown (its refresh of all the data)
     // stands beside the first, and is touched there.
     [Fact]
-    public void G9TheInvasionShowsTheCityTheCoreOpensWhileItIsShown()
+    public void TheInvasionShowsTheCityTheCoreOpensWhileItIsShown()
     {
         EldaRaCore core = InTheLobbyInAFamily();
         int[] fields = new int[10];
@@ -555,7 +555,7 @@ public class FamilyTests : IDisposable
     // G9: the invasion's rewards are the core's: a city's box lists its won wave's, the bounty list
     // and the plot theirs, and each claim, once the core answers it, opens the reward box with them.
     [Fact]
-    public void G9TheInvasionsBoxBountiesAndPlotShowTheCoresRewardsAndEachClaimOpensTheRewardBox()
+    public void TheInvasionsBoxBountiesAndPlotShowTheCoresRewardsAndEachClaimOpensTheRewardBox()
     {
         EldaRaCore core = InTheLobbyInAFamily();
         int[] fields = new int[10];
@@ -606,7 +606,7 @@ public class FamilyTests : IDisposable
     // G9: the invasion's report has a tab per city; the first city's tab lists its battles, the newest
     // first, each against the opponent the core holds for its field.
     [Fact]
-    public void G9TheInvasionsReportHasATabPerCityListingItsBattlesWithTheirOpponents()
+    public void TheInvasionsReportHasATabPerCityListingItsBattlesWithTheirOpponents()
     {
         EldaRaCore core = InTheLobbyInAFamily();
         Boot.LeaderCard(core);
@@ -640,7 +640,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G10AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
+    public void AnInvitationIsAskedAboutAndAcceptedAndTheQueueKeepsTheNewestThree()
     {
         RoleClickManager.getInstance(); // the lobby's player menu, which hands invitations on
         var invite = Core<ClientImport.ThandleFamilyInviteJoinRequest>("set_handleFamilyInviteJoinRequest");
@@ -658,7 +658,7 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
-    public void G10APlayerExpelledOnTheFamilyLevelIsSentBackToTheLobby()
+    public void APlayerExpelledOnTheFamilyLevelIsSentBackToTheLobby()
     {
         EldaRaCore core = InTheLobbyInAFamily();
         Boot.Click("Button_Family");
@@ -782,7 +782,7 @@ public class FamilyTests : IDisposable
     // G2: the rank caps of the family's level (put as Player puts them) show in the hall, and a
     // member is appointed to a rank while its cap has room: the confirmation sends the appointment.
     [Fact]
-    public void G2AMemberIsAppointedToARankWhileTheCapOfTheFamilysLevelHasRoom()
+    public void AMemberIsAppointedToARankWhileTheCapOfTheFamilysLevelHasRoom()
     {
         CoreHost.putFamilyRankMemberNum(2, (int)Family.FamilySysChamber.MemberLevel.RankAssist, 1);
         InFamily(1);
@@ -809,7 +809,7 @@ public class FamilyTests : IDisposable
     // shown against the family's coin and stone; the confirmation sends the level-up, whose result
     // shows when the core answers.
     [Fact]
-    public void G3TheLeaderRaisesTheChamberAtTheCostsOfItsLevelsRow()
+    public void TheLeaderRaisesTheChamberAtTheCostsOfItsLevelsRow()
     {
         InFamily(1);
         CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 2, build_lev_coin_costs = new[] { 300, 0, 0, 0, 0, 0, 0, 0, 0, 0 },
@@ -840,7 +840,7 @@ public class FamilyTests : IDisposable
     // (put as Player puts it) and its welfare line (FamilyBulidWelfare.csv); below its building's
     // top level (put as Player puts it) its level-up is sent, at that level it is full.
     [Fact]
-    public void G3TheWelfareAndWorkShopTabsListTheirFunctionsWithLevelAndCost()
+    public void TheWelfareAndWorkShopTabsListTheirFunctionsWithLevelAndCost()
     {
         InFamily(1);
         CoreHost.putFamilyTableCell(new GameClient.FamilyTableCell { lev_ = 1, build_open_infos = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 0, 0 },
@@ -877,7 +877,7 @@ public class FamilyTests : IDisposable
     // screen: the family's prayers left, the player's own, the cost against his prayer coins; its
     // button starts a prayer.
     [Fact]
-    public void G6ThePrayerRowOfItsBuildingsLevelFillsTheScreenAndItsButtonPrays()
+    public void ThePrayerRowOfItsBuildingsLevelFillsTheScreenAndItsButtonPrays()
     {
         InFamily(5);
         FamilyExpelHandleMgr.GetInstance(); // the lobby creates it; it answers "familyEnterPray"

@@ -182,7 +182,7 @@ public class HeroScreensTests
     // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
     // and its answer reveals the new hero, speaking his figure's line of HeroSoundMap.csv.
     [Fact]
-    public void H1_ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
+    public void ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
     {
         GameCard zhao = Hero(1001, 0);
         zhao.card_data_.cardRes_ = "Player_Boy01";
@@ -203,7 +203,7 @@ public class HeroScreensTests
     // H1: a starred hero whose star row the core's table lacks is left out of the bag, which still
     // lists the recruitable one.
     [Fact]
-    public void H1_AHeroWhoseStarRowTheCoreLacksIsLeftOutOfTheBag()
+    public void AHeroWhoseStarRowTheCoreLacksIsLeftOutOfTheBag()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -221,7 +221,7 @@ public class HeroScreensTests
 
     // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
     [Fact]
-    public void H9_ASoulBoxDrawShowsWhatTheCoreDrew()
+    public void ASoulBoxDrawShowsWhatTheCoreDrew()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY);
         Boot.Click("Btn_HunXia");
@@ -242,7 +242,7 @@ public class HeroScreensTests
     // R1: one-key equip finds no rune to put on the player's own hero until the core adds one,
     // then asks the core.
     [Fact]
-    public void R1_OneKeyEquipWaitsForARuneThenAsksTheCore()
+    public void OneKeyEquipWaitsForARuneThenAsksTheCore()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
         Boot.Click("Button_OneKeyEquip");
@@ -258,7 +258,7 @@ public class HeroScreensTests
     // R1: the rune screen opens for a player none of whose heroes is active yet, and its one-key
     // equip says there is no rune.
     [Fact]
-    public void R1_TheRuneScreenOpensWithNoActiveHero()
+    public void TheRuneScreenOpensWithNoActiveHero()
     {
         Open(GameClient.ELimitSystemType.ELST_FUWEN);
         Boot.Click("Button_OneKeyEquip");
@@ -269,7 +269,7 @@ public class HeroScreensTests
     // first slot, its id the card's times ten, with its main property 4 at 50), each by the name the
     // core gives it, its value and TGPropIconConfig.csv's icon.
     [Fact]
-    public void R1_TheRuneScreenTotalsTheWornRunesPropertiesByNameAndValue()
+    public void TheRuneScreenTotalsTheWornRunesPropertiesByNameAndValue()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
         int worn = GameClient.LEADER_CARD_BEGIN * 10;
@@ -285,7 +285,7 @@ public class HeroScreensTests
     // H8: another player's line-up is asked of the core; its answer opens the dialog on the player
     // and the cards of his line-up that the core learned.
     [Fact]
-    public void H8_AnotherPlayersLineupOpensOnTheCoresAnswer()
+    public void AnotherPlayersLineupOpensOnTheCoresAnswer()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD);
         PublicDialogSys.GetInstance().ShowLineupDialog(42);
@@ -305,7 +305,7 @@ public class HeroScreensTests
 
     // H9: a draw's result from the core shows its boxes (and no more), and a hero drawn is revealed.
     [Fact]
-    public void H9_ADrawnHeroIsShownAmongTheBoxesAndRevealed()
+    public void ADrawnHeroIsShownAmongTheBoxesAndRevealed()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.EMBEDDED_LOTTERY, Hero(1004, 1));
         var items = new IntPtr[10];
@@ -324,7 +324,7 @@ public class HeroScreensTests
     // while their free draws wait (the time left, and the coins' free draws left), whose back button
     // returns to the lobby.
     [Fact]
-    public void H9_TheRecruitScreensBackButtonReturnsToTheLobby()
+    public void TheRecruitScreensBackButtonReturnsToTheLobby()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -349,7 +349,7 @@ public class HeroScreensTests
     // Its recast shows the rune's property against the core's range for its colour and the essence
     // a rune of that colour costs, and refuses while it is short.
     [Fact]
-    public void R2_ARuneInTheBagIsDecomposedFromTheWorkshop()
+    public void ARuneInTheBagIsDecomposedFromTheWorkshop()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
         Boot.Core<ClientImport.ThandleAddRuneInst>("set_handleAddRuneInst")(core.local_client_id_, 30001, 2, 1, 0, 1, 3, 100);
@@ -402,7 +402,7 @@ public class HeroScreensTests
 
     // H2: a hero with the fragments and coins of his next star is starred up on confirm.
     [Fact]
-    public void H2_AHeroWithHisFragmentsIsStarredUpFromHisDetailScreen()
+    public void AHeroWithHisFragmentsIsStarredUpFromHisDetailScreen()
     {
         GameCard hero = Hero(1001, 1);
         hero.card_data_.fragment_id_ = 20001;
@@ -421,7 +421,7 @@ public class HeroScreensTests
     // H3: the hero's experience bar shows the core's row of his level; an experience item held down
     // on the upgrade dialog is used on him, at the leader's level short of that row's experience.
     [Fact]
-    public void H3_AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
+    public void AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
     {
         GameCard hero = Hero(1001, 1);
         hero.game_card_.card_exp_ = 40;
@@ -461,7 +461,7 @@ public class HeroScreensTests
 
     // P1: a pet picked in the pet bag shows its level, and is decomposed on confirm.
     [Fact]
-    public void P1_APetPickedInThePetBagIsDecomposedOnConfirm()
+    public void APetPickedInThePetBagIsDecomposedOnConfirm()
     {
         PetInfo();
         Assert.Equal("4", Boot.Text("Label_Level"));
@@ -474,7 +474,7 @@ public class HeroScreensTests
     // P1: the star-up asks the core's star row for its coins (200): with fewer the coin shortage
     // opens and nothing is sent; with enough the star-up is sent.
     [Fact]
-    public void P1_APetsStarUpIsSentWithEnoughCoinsAndOpensTheCoinShortageWithout()
+    public void APetsStarUpIsSentWithEnoughCoinsAndOpensTheCoinShortageWithout()
     {
         EldaRaCore core = PetInfo();
         var costs = new IntPtr[10];
@@ -495,7 +495,7 @@ public class HeroScreensTests
     // P1: the feeding tab's slot of a pet exp item the bag holds (with the core's row of the pet's
     // level), held down, feeds it to the pet.
     [Fact]
-    public void P1_APetExpItemHeldOnTheFeedingTabIsFedToThePet()
+    public void APetExpItemHeldOnTheFeedingTabIsFedToThePet()
     {
         PetInfo(() =>
         {
@@ -513,7 +513,7 @@ public class HeroScreensTests
     // P1: the pet bag pads its list with empty slots up to eight: one pet and seven, then, once the
     // core activates four more, five pets and three.
     [Fact]
-    public void P1_ThePetBagPadsItsListToEightSlotsAsPetsAreActivated()
+    public void ThePetBagPadsItsListToEightSlotsAsPetsAreActivated()
     {
         EldaRaCore core = PetBag();
         Transform list = Boot.Find("Pet_List").transform;
@@ -529,7 +529,7 @@ public class HeroScreensTests
 
     // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
     [Fact]
-    public void H4_ABondActivatedWithANewHeroShowsAfterHisReveal()
+    public void ABondActivatedWithANewHeroShowsAfterHisReveal()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_CARD, Hero(1001, 0));
         CoreHost.putFateData(1001, 1, 1, "TaoYuan");
@@ -554,7 +554,7 @@ public class HeroScreensTests
     // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
     // The awaken tab opens from level 30 and awakens it.
     [Fact]
-    public void E2_AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
+    public void AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
     {
         Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
         Boot.Sent();
@@ -575,7 +575,7 @@ public class HeroScreensTests
     // takes from the five kinds in the bag (30 each) by quick add only what its level still lacks;
     // the strengthen sends them.
     [Fact]
-    public void E2_QuickAddTakesTheExpItemsThatTheLevelStillLacks()
+    public void QuickAddTakesTheExpItemsThatTheLevelStillLacks()
     {
         GameCard hero = Equipped(Hero(1001, 1));
         hero.equips_[0].exp_ = 50;
@@ -598,7 +598,7 @@ public class HeroScreensTests
 
     // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
     [Fact]
-    public void P2_APetIsBoundToTheHeroFromHisEquipmentTab()
+    public void APetIsBoundToTheHeroFromHisEquipmentTab()
     {
         EldaRaCore core = Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip");
         CoreHost.putPetData(new GameClient.SPetData { pet_sid_ = 7 });
@@ -631,7 +631,7 @@ public class HeroScreensTests
     }
 
     [Fact]
-    public void H7_AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
+    public void AGeneralWithFullLoyaltyIsPromotedFromHisTeam()
     {
         EldaRaCore core = General();
         Boot.Core<ClientImport.ThandleGeneralRst>("set_handleGeneralRst")(core.local_client_id_, 1001, 2);
@@ -644,7 +644,7 @@ public class HeroScreensTests
     // H7: the player's own general (1990) in a team shows his figure though a hero came into the
     // bag after his card, and his gift goes to him.
     [Fact]
-    public void H7_ThePlayersOwnGeneralShowsHisFigureAndTakesHisGift()
+    public void ThePlayersOwnGeneralShowsHisFigureAndTakesHisGift()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -668,7 +668,7 @@ public class HeroScreensTests
 
     // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
     [Fact]
-    public void H5_AHeroShortOfHisFragmentsOpensInThePreview()
+    public void AHeroShortOfHisFragmentsOpensInThePreview()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -689,7 +689,7 @@ public class HeroScreensTests
 
     // P3: the awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
     [Fact]
-    public void P3_APetsAwakeningTabPreviewsHimInThePetReveal()
+    public void APetsAwakeningTabPreviewsHimInThePetReveal()
     {
         PetInfo();
         Boot.Click("InfoAwakening");
@@ -700,7 +700,7 @@ public class HeroScreensTests
     // P4: the pet set to follow on its info screen comes to the lobby's player figure (its level placed
     // as the scene would hold it), following him with its name shown.
     [Fact]
-    public void P4_APetSetToFollowFollowsThePlayersFigureInTheLobbyWithItsName()
+    public void APetSetToFollowFollowsThePlayersFigureInTheLobbyWithItsName()
     {
         Boot.PlaceLobbyLevel();
         EldaRaCore core = PetInfo();
@@ -715,7 +715,7 @@ public class HeroScreensTests
     // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
     // it and shows the first (no hero wears it).
     [Fact]
-    public void R3_TheWorkshopsFilterListsTheRunesThatMatch()
+    public void TheWorkshopsFilterListsTheRunesThatMatch()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
         Boot.Click("Button_Decompose", 15);
@@ -733,7 +733,7 @@ public class HeroScreensTests
 
     // R4: runes won in a fight show one after the other in the reward dialog, which closes after the last.
     [Fact]
-    public void R4_RunesWonShowOneAfterTheOtherInTheRewardDialog()
+    public void RunesWonShowOneAfterTheOtherInTheRewardDialog()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -753,7 +753,7 @@ public class HeroScreensTests
 
     // R4: a rune another player shows in chat opens, from its link, in the chat's rune dialog.
     [Fact]
-    public void R4_ARuneShownInChatOpensFromItsLink()
+    public void ARuneShownInChatOpensFromItsLink()
     {
         EldaRaCore core = Boot.ToLobby();
         Boot.RunUntil(() => Boot.Find("LoadingSystem") == null);
@@ -765,7 +765,7 @@ public class HeroScreensTests
 
     // H2: a hero's rank-up shows the coins of the core's row for his rank, and goes to the core on confirm.
     [Fact]
-    public void H2_AHerosRankUpShowsItsCoinsAndGoesToTheCoreOnConfirm()
+    public void AHerosRankUpShowsItsCoinsAndGoesToTheCoreOnConfirm()
     {
         EldaRaCore core = Detail(Hero(1001, 1), 10, 100, coreTables: () => CoreHost.putOfficialRankUp(1001, 0, new GameClient.SOfficialRankUp { leader_level_limit_ = 1, cost_coin_ = 200 }));
         Assert.Equal("200", Boot.Text("Label_Coin"));
@@ -780,7 +780,7 @@ public class HeroScreensTests
     // H2: a hero's skill shows the core's row and the cost of its slot's level, and levels up through the core;
     // the skill points it then lacks show their price and are refused when short.
     [Fact]
-    public void H2_AHerosSkillShowsItsCostAndLevelsUpThroughTheCore()
+    public void AHerosSkillShowsItsCostAndLevelsUpThroughTheCore()
     {
         GameCard hero = Hero(1001, 1);
         hero.defualt_skill_ = new GameClient.UnitSkill(); // as the core's HandleAddCard gives it, with no default skill
@@ -811,7 +811,7 @@ public class HeroScreensTests
 
     // H7: the general's gift, his team's in the core's table, shows with the count held and is given through the core.
     [Fact]
-    public void H7_AGeneralsGiftShowsWithItsCountAndIsGivenThroughTheCore()
+    public void AGeneralsGiftShowsWithItsCountAndIsGivenThroughTheCore()
     {
         General();
         GameObject gift = Boot.Find("Btn_LowGift");
@@ -825,7 +825,7 @@ public class HeroScreensTests
     // P1: the pet's star-up tab shows what the core's star row asks: its fragments first, then its
     // items, and its coins.
     [Fact]
-    public void P1_APetsStarUpTabShowsTheCoresStarRow()
+    public void APetsStarUpTabShowsTheCoresStarRow()
     {
         var costs = new IntPtr[10];
         costs[0] = Boot.Native(new GameClient.SCostItem { cost_type_ = (byte)GameClient.ECostType.ECT_Item, cost_item_id_ = 30201, cost_item_num_ = 2 });
@@ -839,7 +839,7 @@ public class HeroScreensTests
 
     // P2: a pet the core holds bound to the hero shows in his slot, and is taken off through the core.
     [Fact]
-    public void P2_APetBoundToTheHeroShowsInHisSlotAndIsTakenOffThroughTheCore()
+    public void APetBoundToTheHeroShowsInHisSlotAndIsTakenOffThroughTheCore()
     {
         Detail(Equipped(Hero(1001, 1)), 10, 100, "Button_Equip", () =>
         {
@@ -857,7 +857,7 @@ public class HeroScreensTests
     // R1: a rune picked in the workshop's strengthening shows the cost of the core's row for its
     // level, and is strengthened through the core up to the table's highest level.
     [Fact]
-    public void R1_ARuneIsStrengthenedFromTheWorkshopAtTheCoresCost()
+    public void ARuneIsStrengthenedFromTheWorkshopAtTheCoresCost()
     {
         EldaRaCore core = Open(GameClient.ELimitSystemType.ELST_FUWEN, Hero(GameClient.LEADER_CARD_BEGIN, 1));
         CoreHost.putRuneStrengthenData(1, new GameClient.SFuwenStrengthenData { improve_factor_ = 1.1f, cost_num_ = 50 });

@@ -57,7 +57,7 @@ public class ShopsTests
     // the core's state says it is used up. A refresh shows its cost (the core's) and is asked of the
     // core once the player holds its currency.
     [Fact]
-    public void S1_TheStockedShopOpensWithItsTabAndARefreshAsksTheCore()
+    public void TheStockedShopOpensWithItsTabAndARefreshAsksTheCore()
     {
         EldaRaCore core = Lobby(("ShopDiscountStat", 1));
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
@@ -96,7 +96,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S1_WithNoShopStockedTheShopSaysSoAndIsNotEntered()
+    public void WithNoShopStockedTheShopSaysSoAndIsNotEntered()
     {
         EldaRaCore core = Lobby();
         OpenShop(core);
@@ -107,7 +107,7 @@ public class ShopsTests
     // S1 from the lobby: its Shop button opens the shop of the core's limit table on every press
     // (the button's shop type, reset at each press, is the variety store's again).
     [Fact]
-    public void S1_TheLobbysShopButtonOpensTheShopOnEveryPress()
+    public void TheLobbysShopButtonOpensTheShopOnEveryPress()
     {
         EldaRaCore core = Lobby();
         CoreHost.putLimitSystemData(new GameClient.SLimitSystemData { guid_ = (int)GameClient.ELimitSystemType.ELST_SHOP, npc_name_ = "" });
@@ -122,7 +122,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S2_TheArtwareSaleIsConfirmedByTheCore()
+    public void TheArtwareSaleIsConfirmedByTheCore()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, sell_type_ = 1, sell_coin_ = 10 }); // an artware item in the bag
@@ -136,7 +136,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S3_TheVipButtonOpensTheRechargeAndOnlyTheCoresAnswerCreditsIt()
+    public void TheVipButtonOpensTheRechargeAndOnlyTheCoresAnswerCreditsIt()
     {
         EldaRaCore core = Lobby(VipButtonShown);
         Boot.Click("Button_vipPrivelege", 30);
@@ -155,7 +155,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S3_AVipPackThePlayerCannotPayForIsNotAskedFor()
+    public void AVipPackThePlayerCannotPayForIsNotAskedFor()
     {
         EldaRaCore core = Lobby(VipButtonShown);
         Boot.Click("Button_vipPrivelege", 30);
@@ -166,7 +166,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S4_TheFirstTopUpPanelClaimsThroughTheCore()
+    public void TheFirstTopUpPanelClaimsThroughTheCore()
     {
         EldaRaCore core = Lobby();
         // the core: a first top-up activity runs, so the lobby shows its button
@@ -189,7 +189,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S5_TheMonthCardTabShowsTheCardAndClaimsItsDiamonds()
+    public void TheMonthCardTabShowsTheCardAndClaimsItsDiamonds()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleMonthCardSysInfo>("set_handleMonthCardSysInfo")(core.local_client_id_, (int)ActivityMonthcardSysState.Open, 1);
@@ -207,7 +207,7 @@ public class ShopsTests
 
     // S5: with both cards from the core, each card shows its price in digits.
     [Fact]
-    public void S5_TheMonthCardTabShowsBothCardsPrices()
+    public void TheMonthCardTabShowsBothCardsPrices()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.ThandleMonthCardSysInfo>("set_handleMonthCardSysInfo")(core.local_client_id_, (int)ActivityMonthcardSysState.Open, 1);
@@ -221,7 +221,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S6_TheRechargeGiftReadsTheCoresRechargeActivityAndClaimsAnItem()
+    public void TheRechargeGiftReadsTheCoresRechargeActivityAndClaimsAnItem()
     {
         EldaRaCore core = Lobby();
         // the recharge activity: open for an hour, item 3 complete (1: claimable)
@@ -238,7 +238,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S6_TheRechargeSprintFollowsTheCoresItemUpdates()
+    public void TheRechargeSprintFollowsTheCoresItemUpdates()
     {
         EldaRaCore core = Lobby();
         // the sprint: open for an hour, item 7 at 2 of 10
@@ -250,7 +250,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S6_TheDailyVipAndSingleConsumeActivitiesComeWithTheCommerceActivities()
+    public void TheDailyVipAndSingleConsumeActivitiesComeWithTheCommerceActivities()
     {
         EldaRaCore core = Lobby();
         Boot.Sent();
@@ -268,7 +268,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S7_TheDailyDiscountTabCountsDownTheCoresOffer()
+    public void TheDailyDiscountTabCountsDownTheCoresOffer()
     {
         EldaRaCore core = Lobby();
         Boot.Core<ClientImport.THandleDailyDiscountTotalStatus>("set_handleDailyDiscountTotalStatus")(core.local_client_id_, 1, 3600, 1, 2, 0, 1, 0);
@@ -283,7 +283,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S8_TheTimeLimitedDiscountShowsThePeriodTheCoreSends()
+    public void TheTimeLimitedDiscountShowsThePeriodTheCoreSends()
     {
         EldaRaCore core = Lobby();
         long begin = (long)GameClient.getDateSec();
@@ -296,7 +296,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S9_TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
+    public void TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
     {
         EldaRaCore core = Lobby();
         Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
@@ -313,7 +313,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S10_TheRedPacketRebateDrawsASavedDayThroughTheCore()
+    public void TheRedPacketRebateDrawsASavedDayThroughTheCore()
     {
         EldaRaCore core = Lobby();
         // the claiming stage (2), day 3, two days saved: 100 not drawn, 50 drawn
@@ -336,7 +336,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S11_TheLobbysTreasureHuntOpensAndShowsTheCoresTreasureCoins()
+    public void TheLobbysTreasureHuntOpensAndShowsTheCoresTreasureCoins()
     {
         EldaRaCore core = Lobby();
         Boot.Click("Button_LotteryBox", 30);
@@ -349,7 +349,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S11_ThePremiumChestsRewardComesWithTheCoresAnswer()
+    public void ThePremiumChestsRewardComesWithTheCoresAnswer()
     {
         EldaRaCore core = Lobby();
         IntPtr reward = Marshal.AllocHGlobal(Marshal.SizeOf<GameClient.PlayerReward>());
@@ -362,7 +362,7 @@ public class ShopsTests
     }
 
     [Fact]
-    public void S12_WithNoPurchasesLeftTheCoinDialogOffersNoneAndBuysNothing()
+    public void WithNoPurchasesLeftTheCoinDialogOffersNoneAndBuysNothing()
     {
         EldaRaCore core = Lobby();
         PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
@@ -381,7 +381,7 @@ public class ShopsTests
     [Theory]
     [InlineData(ETipWindownType.GoldMoneyLack, "BuyCoinDialog")]
     [InlineData(ETipWindownType.PointLack, "TextDialogOfPublic")]
-    public void S12_AShortagesGoButtonOpensTheDialogThatBuysIt(ETipWindownType shortage, string dialog)
+    public void AShortagesGoButtonOpensTheDialogThatBuysIt(ETipWindownType shortage, string dialog)
     {
         Lobby();
         ResourcesLackSys.GetInstance().ShowJumpOrTipWindow(shortage, string.Empty, "取 消", "前 往"); // as the shops and the bag show it
@@ -398,7 +398,7 @@ public class ShopsTests
     // cost and the item that may pay instead put as Player puts them) costs credit while the
     // player holds no such item, and is asked of the core.
     [Fact]
-    public void S13_TheBackflowShopAsksForItsStateAndShowsTheCoresCredit()
+    public void TheBackflowShopAsksForItsStateAndShowsTheCoresCredit()
     {
         EldaRaCore core = Lobby();
         CoreHost.putShopRefreshSubstitudeItem((int)GameClient.EShopType.EShopType_Backflow, new GameClient.SShopRefreshSubstitudeItem { substitude_num_ = 1, substitude_id_ = 700, substitude_type_ = 2 });
@@ -442,7 +442,7 @@ public class ShopsTests
     [InlineData(GameClient.ECostType.Diamond, 0, 600, "80", true, null)]
     [InlineData(GameClient.ECostType.Gold, 600, 0, "80", true, null)]
     [InlineData(GameClient.ECostType.Gold, 10, 600, "[ff0000]80", false, "金币")]
-    public void S1_TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought, string getPath)
+    public void TheShopListsTheCoresGoodsAtTheirPriceAndBuysOneItsCurrencyPays(GameClient.ECostType cost, long gold, long diamonds, string price, bool bought, string getPath)
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
@@ -464,7 +464,7 @@ public class ShopsTests
     // S13: the backflow shop shows the credit held (not the diamonds) and lists the core's goods at
     // their credit price, red when the credit is short; one is bought.
     [Fact]
-    public void S13_TheBackflowShopListsTheCoresGoodsAtTheirCreditPriceAndBuysOne()
+    public void TheBackflowShopListsTheCoresGoodsAtTheirCreditPriceAndBuysOne()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Herb" });
@@ -487,7 +487,7 @@ public class ShopsTests
     // Player puts them), shows the coins a purchase gives and buys once; the core's answer, once
     // it counts the purchase, leaves one fewer and rolls the purchase's record by and keeps it at the bottom.
     [Fact]
-    public void S12_TheCoinDialogCountsThePurchasesTheCoreAllowsAndBuysOnce()
+    public void TheCoinDialogCountsThePurchasesTheCoreAllowsAndBuysOnce()
     {
         EldaRaCore core = Lobby();
         CoreHost.putAllBuyCurrencyTime(2, 5); // the coins' VIP function
@@ -516,7 +516,7 @@ public class ShopsTests
     // S6: the top-up gift tab lists the core's gift rows (put as Player puts them); a row the
     // recharge activity reports complete is claimed.
     [Fact]
-    public void S6_TheTopUpGiftTabListsTheCoresRowsAndClaimsACompleteOne()
+    public void TheTopUpGiftTabListsTheCoresRowsAndClaimsACompleteOne()
     {
         EldaRaCore core = Lobby();
         CoreHost.putRechargeHaveGiftItem(new GameClient.SRechargeHaveGiftData { guid_ = 3, desc = "Top up 60", jump = "", rewards_ = Reward(4) });
@@ -536,7 +536,7 @@ public class ShopsTests
     // S7: the daily discount shows the core's offers of the day (put as Player puts them), the
     // normal one and the VIP one; the normal one is bought.
     [Fact]
-    public void S7_TheDailyDiscountShowsTheCoresOffersOfTheDayAndBuysOne()
+    public void TheDailyDiscountShowsTheCoresOffersOfTheDayAndBuysOne()
     {
         EldaRaCore core = Lobby();
         CoreHost.putDailyDiscountDayItem(new GameClient.SDailyDiscountDayItem { c_title_ = "Day one", c_desc_ = "", day_index_ = 1, normal_item_index_ = 11, vip_item_index_ = 12 });
@@ -558,7 +558,7 @@ public class ShopsTests
     // S9: the group-buy shows the core's row (put as Player puts it: its title, five discount
     // tiers, its reward) with the server's record of it, and buys it.
     [Fact]
-    public void S9_TheGroupBuyShowsTheCoresRowWithTheServersRecordAndBuysIt()
+    public void TheGroupBuyShowsTheCoresRowWithTheServersRecordAndBuysIt()
     {
         EldaRaCore core = Lobby();
         CoreHost.putGroupPurchaseData(new GameClient.SGroupPurchaseConfigInfo { c_icon_ = "", c_title_ = "Gems", label_id_ = 10, purchase_times_ = 2, purchase_price_ = 100,
