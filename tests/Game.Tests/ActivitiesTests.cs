@@ -5,11 +5,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Activities and welfare (A1-A27): the lobby's buttons, the screens, the commands that reach the
+// Activities and welfare: the lobby's buttons, the screens, the commands that reach the
 // core and the core's answers. The welfare hub's tabs come from the core's activity index, which a
 // test puts in the stand-in (putActivityIndexItem); most events' tables come from the core's tables
-// (the stand-in holds none), so A7, A8, A16 are also checked where the core's answers reach those
-// screens: under the names and in the order they read.
+// (the stand-in holds none), so the carnival, the holiday carnival and the activity points are also
+// checked where the core's answers reach those screens: under the names and in the order they read.
 [Collection("GameClient")]
 public class ActivitiesTests
 {
@@ -66,7 +66,7 @@ public class ActivitiesTests
         return core;
     }
 
-    // A1: the lobby's reward button asks the core for the competitive activities and opens the
+    // The lobby's reward button asks the core for the competitive activities and opens the
     // welfare hub; its back button closes it.
     [Fact]
     public void TheRewardButtonOpensTheWelfareHubAndItsBackButtonClosesIt()
@@ -80,7 +80,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
 
-    // A1 from the lobby's Activity button: the welfare panel opens over the lobby (it goes back
+    // From the lobby's Activity button: the welfare panel opens over the lobby (it goes back
     // first, and the way back ends in the lobby).
     [Fact]
     public void TheActivityButtonOpensTheWelfarePanelOverTheLobby()
@@ -92,7 +92,7 @@ public class ActivitiesTests
         Assert.NotNull(Boot.Find("LobbySystem"));
     }
 
-    // A5: the core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
+    // The core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
     // shows the lobby's online button; the panel shows the time and the core's reward row, asks for
     // the status and claims the reward not yet taken; once the status has it ready, its button
     // claims it, and the core's answer (taken) shows its rewards.
@@ -132,7 +132,7 @@ public class ActivitiesTests
         return rewards;
     }
 
-    // A7: the core's carnival status (in its bonus phase, 25 hours left) shows the lobby's
+    // The core's carnival status (in its bonus phase, 25 hours left) shows the lobby's
     // carnival button; the panel counts the time down and lists the core's task (the server's
     // progress on it), and its target button shows the core's point reward; its close button closes it.
     [Fact]
@@ -156,7 +156,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("CarnivalPanel"));
     }
 
-    // A8: the server's holiday carnival (open, an hour left, the core's task 7 among the player's)
+    // The server's holiday carnival (open, an hour left, the core's task 7 among the player's)
     // and the core's status show the lobby's button; the carnival counts the time down and lists
     // the core's task in progress (its go button), and its target button shows the core's point
     // reward; its close button closes it.
@@ -184,7 +184,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Label_Countdown"));
     }
 
-    // A23: the core's zero-profit flag (ending in an hour) shows the lobby's zero-reward button,
+    // The core's zero-profit flag (ending in an hour) shows the lobby's zero-reward button,
     // whose prompt counts the hour down; its background closes it.
     [Fact]
     public void TheZeroRewardPromptCountsDownToTheCoresEndTime()
@@ -211,7 +211,7 @@ public class ActivitiesTests
         Array.ForEach(objs, Marshal.FreeHGlobal);
     }
 
-    // A22: the core's pray-lots window (open from yesterday to tomorrow) shows the lobby's button;
+    // The core's pray-lots window (open from yesterday to tomorrow) shows the lobby's button;
     // entering asks for the window, and once the core confirms it, for the player's lots; the
     // core's lots open the screen (score, rank, the core's rank rewards: the first and 2nd to 5th
     // places), whose draw button asks for a draw; a draw with two hits shows the core's reward for
@@ -247,7 +247,7 @@ public class ActivitiesTests
         Assert.Equal("50", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
-    // A18: the server's time-limited god-card event (open, the player's and the server's scores)
+    // The server's time-limited god-card event (open, the player's and the server's scores)
     // shows the lobby's button, which opens the event with those scores; the event's end closes it.
     [Fact]
     public void TheTimeGodEventShowsTheServersScoresAndClosesWhenItEnds()
@@ -266,7 +266,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Button_TimeGod"));
     }
 
-    // A10: the server's drop-ranking event, when its first field is 1, shows the lobby's button;
+    // The server's drop-ranking event, when its first field is 1, shows the lobby's button;
     // the event asks for its state and the rankings, and the answer shows the items gathered.
     [Fact]
     public void TheDropRankingEventAsksForItsRankingsAndShowsTheItemsGathered()
@@ -292,7 +292,7 @@ public class ActivitiesTests
             1, 0, 100, 1, 0, 200, 1, 0, 300, 1, 0, 400);
     }
 
-    // A19: the server's choose-a-reward gift shows the lobby's button; the gift asks for its state,
+    // The server's choose-a-reward gift shows the lobby's button; the gift asks for its state,
     // and a reward chosen for tomorrow is confirmed to the server; once chosen, no other is.
     [Fact]
     public void TheChooseARewardGiftSendsTheRewardChosenForTomorrow()
@@ -313,7 +313,7 @@ public class ActivitiesTests
         Assert.Equal("已经选择过了~", Flash());
     }
 
-    // A19: a state with nothing to choose for tomorrow (0) shows the gift without its choice.
+    // A state with nothing to choose for tomorrow (0) shows the gift without its choice.
     [Fact]
     public void TheChooseARewardGiftWithNoChoiceForTomorrowHidesTheChoice()
     {
@@ -334,7 +334,7 @@ public class ActivitiesTests
         return EldaRaCore.GetIntance().GetUICameraGO().GetGameObjectByName("FlashDialog").GetComponentByName<UILabel>("Label_Content").text;
     }
 
-    // A9: the server's returning-player state shows the lobby's button, which opens the pack with
+    // The server's returning-player state shows the lobby's button, which opens the pack with
     // the time left (a day); its close button closes it.
     [Fact]
     public void TheReturningPlayerPackOpensFromTheLobbyWhileTheServerHasItOpen()
@@ -387,7 +387,7 @@ public class ActivitiesTests
         return Boot.Sent();
     }
 
-    // A2: the hub opens on the monthly sign-in with the count of the core's last sign-in (3 this
+    // The hub opens on the monthly sign-in with the count of the core's last sign-in (3 this
     // month, none today); the next day of the core's sign-in table signs in, and the core's answer
     // shows its reward.
     [Fact]
@@ -407,7 +407,7 @@ public class ActivitiesTests
         Assert.NotNull(Boot.Find("RewardBoxDialog"));
     }
 
-    // A3: the login-days reward (3 days in the core's globals; the player made today, on day 2)
+    // The login-days reward (3 days in the core's globals; the player made today, on day 2)
     // opens from the hub with a row a day, each with the core's rewards of that day; the first
     // day's button asks for its reward, and the core's answer shows it, and the day, taken in the
     // core, as received after the others.
@@ -438,7 +438,7 @@ public class ActivitiesTests
         Assert.Equal("第二天", Boot.Text("DailyRewardItem/DayText"));
     }
 
-    // A3: a hundred-day login reward names its hundredth day in numerals ("一百", the tens digit
+    // A hundred-day login reward names its hundredth day in numerals ("一百", the tens digit
     // zero).
     [Fact]
     public void TheLoginDaysRewardNamesTheHundredthDay()
@@ -454,7 +454,7 @@ public class ActivitiesTests
         Assert.True(Boot.Shows("第一百天"));
     }
 
-    // A3: a wing gift among the claimed day's rewards is used when the reward box closes; a
+    // A wing gift among the claimed day's rewards is used when the reward box closes; a
     // diamond reward whose id is an item's is not.
     [Fact]
     public void TheLoginDaysWingGiftIsUsedWhenTheRewardBoxCloses()
@@ -479,7 +479,7 @@ public class ActivitiesTests
         Assert.Equal(new[] { "useItem 303 1 1 1" }, Boot.Sent().Where(command => command.StartsWith("useItem")));
     }
 
-    // A27: the player's shop discount shows the hub's banner tab, which asks for the discount's
+    // The player's shop discount shows the hub's banner tab, which asks for the discount's
     // time; the server's answer shows its days.
     [Fact]
     public void TheShopDiscountBannerShowsTheServersDays()
@@ -493,7 +493,7 @@ public class ActivitiesTests
         Assert.Equal("[32ffd1]12月13日10时-12月20日22时", Boot.Text("Label_TimeBeginEnd"));
     }
 
-    // A24: the server's shake event shows the lobby's beauty button, which opens the beauties of
+    // The server's shake event shows the lobby's beauty button, which opens the beauties of
     // the table. The one picked
     // listens after 4 s; one shake, then the valid 3 s, asks the core for the reward, whose
     // answer (50 of reward type 1, status 0) shows with her shake line; the back button closes all.
@@ -518,7 +518,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("Beautys"));
     }
 
-    // A25: the server's strengthen promotion (open, two hours left, its row 1) opens from the hub
+    // The server's strengthen promotion (open, two hours left, its row 1) opens from the hub
     // with the time left, the index's description and the icons of the core's row (put as Player
     // puts it); its button goes to the system the row names.
     [Fact]
@@ -537,7 +537,7 @@ public class ActivitiesTests
         Assert.Equal(ESubSys.Friend, core.CurSubSys);
     }
 
-    // A12: the server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for
+    // The server's resource exchange (two hours left, item 5: exchangeable, 0 of 3 done, for
     // 10 souls, one coin) opens from the hub, the currencies named as SpecialItemInfoDataMap.csv
     // names them; its button asks to exchange item 5, and the server's success (item 5, 1) counts
     // one exchange.
@@ -556,7 +556,7 @@ public class ActivitiesTests
         Assert.Equal("[5aff7d]1/3[-]", Boot.Text("Label_Num"));
     }
 
-    // A16: the server's activity-points reward (open, two hours left, the table's tier 1 complete)
+    // The server's activity-points reward (open, two hours left, the table's tier 1 complete)
     // opens from the hub with the index's description, the time left and the tier, whose button
     // asks for its reward.
     [Fact]
@@ -575,7 +575,7 @@ public class ActivitiesTests
         Assert.Equal(new[] { "getActivityReward " + type + " 1" }, Boot.Sent());
     }
 
-    // A20: the server's share gift (open for a day, one reward, ready to claim) opens from the hub
+    // The server's share gift (open for a day, one reward, ready to claim) opens from the hub
     // with the core's rewards of that gift, and asks for its state; its claim button asks for the
     // share status, and the server's answer (received) shows the gift as taken and its rewards.
     [Fact]
@@ -597,7 +597,7 @@ public class ActivitiesTests
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
-    // A11: the server's drop-item exchange (a day left; offer 2: 3 exchanges left, for 1 coin, one
+    // The server's drop-item exchange (a day left; offer 2: 3 exchanges left, for 1 coin, one
     // reward) opens from the hub; its button asks to exchange offer 2, and the server's success
     // (offer 2, 2 left) shows the exchanges left.
     [Fact]
@@ -615,7 +615,7 @@ public class ActivitiesTests
         Assert.Equal("剩余次数：2", Boot.Text("Label_LastTimes"));
     }
 
-    // A12: an offer the server adds while the drop-item exchange is open (offer 4, one exchange
+    // An offer the server adds while the drop-item exchange is open (offer 4, one exchange
     // left) shows in a cell of its own beside offer 2.
     [Fact]
     public void TheDropItemExchangeShowsAnOfferTheServerAddsWhileOpen()
@@ -630,7 +630,7 @@ public class ActivitiesTests
         Assert.True(Boot.Shows("剩余次数：1"));
     }
 
-    // A6: the core's status of a commerce event (the combat award: open, a day left, no items yet)
+    // The core's status of a commerce event (the combat award: open, a day left, no items yet)
     // opens its tab from the hub with the index's description and a row for each of the index's
     // items that the core holds (item 7), with its rewards.
     [Fact]
@@ -647,7 +647,7 @@ public class ActivitiesTests
         Assert.Equal("3", Boot.Text("Con_Item/RewardItemPrefab/Label_ItemCount"));
     }
 
-    // A13: the hub asks the core for the double drops; once the core reports them running
+    // The hub asks the core for the double drops; once the core reports them running
     // (activity 1), they open from the hub with their row of double_drop_reward_item, and its go
     // button leaves the hub for the campaign.
     [Fact]
@@ -664,7 +664,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
 
-    // A14: the server's extra-attempts event (open, a day left, one field open) opens from the hub
+    // The server's extra-attempts event (open, a day left, one field open) opens from the hub
     // with the index's description; its go button leaves the hub.
     [Fact]
     public void TheExtraAttemptsEventOpensFromTheHubAndItsGoButtonLeavesIt()
@@ -680,7 +680,7 @@ public class ActivitiesTests
         Assert.Null(Boot.Find("WelfareSysPanel"));
     }
 
-    // A26: the server's refresh-store event (open, a day left) opens from the hub with the index's
+    // The server's refresh-store event (open, a day left) opens from the hub with the index's
     // description; its go button leaves the hub for the shop (which has no shops from the core's
     // tables to show).
     [Fact]
@@ -697,7 +697,7 @@ public class ActivitiesTests
         Assert.Equal("没有任何商店可以查看", Flash());
     }
 
-    // A13: the core's double-drop event (activity 900 of its index, two hours left) opens from the
+    // The core's double-drop event (activity 900 of its index, two hours left) opens from the
     // hub with that record's description.
     [Fact]
     public void TheDoubleDropEventOpensFromTheHubWithItsRecordsDescription()
@@ -711,7 +711,7 @@ public class ActivitiesTests
         Assert.Equal("Double drops", Boot.Text("Label_Description"));
     }
 
-    // A17: the core's index showing the event showcase opens the hub on its picture.
+    // The core's index showing the event showcase opens the hub on its picture.
     [Fact]
     public void TheEventShowcaseOpensFromTheHubOnItsPicture()
     {
@@ -720,7 +720,7 @@ public class ActivitiesTests
         Assert.NotNull(Boot.Find("Texture_Show"));
     }
 
-    // A4: the core's open lucky day shows its tab; the hub opens on it and, with no draw state in
+    // The core's open lucky day shows its tab; the hub opens on it and, with no draw state in
     // the core yet, asks for both draws' state and rewards.
     [Fact]
     public void TheLuckyDayOpensFromTheHubAndAsksForTheDrawsState()
@@ -734,7 +734,7 @@ public class ActivitiesTests
         Assert.Equal(new[] { "requestLuckStatus " + luckyDay, "requestLuckStatus " + jackpot, "showLuck 0 " + luckyDay, "showLuck 0 " + jackpot }, sent.TakeLast(4));
     }
 
-    // A4: with the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
+    // With the core's draw (its eight drop ids) and their rewards, the hub's lucky day shows
     // each card's reward in the draw's order, and asks for nothing; once the wash has turned the
     // cards over and shuffled them, a card picked draws it; a second card picked before the core
     // has answered the first draws nothing more.
@@ -771,7 +771,7 @@ public class ActivitiesTests
         Marshal.FreeHGlobal(states[0]);
     }
 
-    // A15: the server's sort index running the combat-power ranking and the core's status show the
+    // The server's sort index running the combat-power ranking and the core's status show the
     // lobby's button; the ranking asks for the status and shows the player's power and rank, and
     // the core's rewards of the tier at 100 points, ready to claim, which its button asks for and shows.
     [Fact]
@@ -796,7 +796,7 @@ public class ActivitiesTests
         Assert.Equal("30", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
-    // A15: the ranking's five tab buttons bear the core's tabs' names, and each opens its own page: the
+    // The ranking's five tab buttons bear the core's tabs' names, and each opens its own page: the
     // rank rewards with their text, the leaderboard asked of the core, the introduction of the card its
     // text names, the rules, '#' a line break.
     [Fact]

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// F1-F16: the battle and the PvE screens through the program's own joins. The program starts as
+// The battle and the PvE screens through the program's own joins. The program starts as
 // Player starts it and logs in (Boot); the core's battle callbacks come as EldaRaCore's overrides;
 // the tables the battle reads are the shipped ones (Data/), the children of the prefabs that the
 // screens count the shipped views (Data/Resources/Views.txt), the levels' anchors the placeholder
@@ -68,7 +68,7 @@ public class BattleTests : IDisposable
         Frames(frames);
     }
 
-    // F4 to F1: the player's first battle, entered before any chapter was chosen on the map, runs to
+    // The player's first battle, entered before any chapter was chosen on the map, runs to
     // its result and lands on the campaign map, which shows its first chapter (the map's shipped tables).
     [Fact]
     public void ABattleRunsFromTheCoresCallbacksToItsResultAndBackToTheCampaignMap()
@@ -186,7 +186,7 @@ public class BattleTests : IDisposable
         Assert.Null(Active("Panel_MopUpList"));
     }
 
-    // N10: the campaign map asks for the scene events; the core's list (two games, 2 and 3 of
+    // The campaign map asks for the scene events; the core's list (two games, 2 and 3 of
     // them, after no new one) shows their count on its button, which lists each game that often,
     // named by the core's table with its rewards; a guess cup's Go starts it, the chosen cup goes to
     // the core, and its answer shows the won reward under the cup and on the reward screen.
@@ -231,7 +231,7 @@ public class BattleTests : IDisposable
         Assert.Equal("300", Active("MiniGameRewardUI/Grid/Item0/Label_ItemCount").GetComponent<UILabel>().text);
     }
 
-    // F1: the campaign map, from the lobby's battle button, is left by its back and lobby buttons for the lobby.
+    // The campaign map, from the lobby's battle button, is left by its back and lobby buttons for the lobby.
     [Theory]
     [InlineData("Button_Back")]
     [InlineData("Button_Lobby")]
@@ -574,7 +574,7 @@ public class BattleTests : IDisposable
         Assert.NotNull(Active("ActivityScenePanel/Sprite_Background"));
     }
 
-    // F4: a field other than 101, which has no opera to preload, preloads the units the core holds
+    // A field other than 101, which has no opera to preload, preloads the units the core holds
     // for it (their resources the shipped unit_depends table's), starts and ends: the field, its
     // unit and its ready signal come as the core hands them, held back until the level has loaded.
     [Fact]
@@ -600,7 +600,7 @@ public class BattleTests : IDisposable
         Assert.NotNull(Active("ShowRewardBattleWinPanel"));
     }
 
-    // F1: the campaign map shows a chapter's stars as the core holds the player's record of its
+    // The campaign map shows a chapter's stars as the core holds the player's record of its
     // field (101, the primary one of node 1 of the scene "1"); with all of them its chest opens to
     // be claimed, and once the core holds it taken it reads taken.
     [Fact]
@@ -626,7 +626,7 @@ public class BattleTests : IDisposable
         Assert.Equal("宝箱已领取", Active("RewardBoxPanel/Label_Tips").GetComponent<UILabel>().text);
     }
 
-    // F10: the expedition's rival the core holds for its node shows, his squad his line-up's cards,
+    // The expedition's rival the core holds for its node shows, his squad his line-up's cards,
     // and his challenge goes to the line-up, which holds the heroes the core counts alive (their
     // health put); its start asks the core for the expedition's fight.
     [Fact]

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// I2 and I15: the native core's answers reach the screens as FromServer events that EldaRaCore
+// The native core's answers reach the screens as FromServer events that EldaRaCore
 // pumps, named after the callback and carrying its arguments, or what the listeners read instead.
 [Collection("GameClient")]
 public class CoreAnswerTests

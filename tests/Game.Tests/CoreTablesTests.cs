@@ -49,7 +49,7 @@ public class CoreTablesTests
         return Boot.Find(parent).GetGameObjectByName(name).GetComponent<UILabel>().text;
     }
 
-    // E1: an item the core adds shows in the bag with its name, its texts and its price.
+    // An item the core adds shows in the bag with its name, its texts and its price.
     [Fact]
     public void AnItemTheCoreAddsShowsInTheBagWithItsNameAndDetail()
     {
@@ -64,7 +64,7 @@ public class CoreTablesTests
         Assert.Equal("40", Boot.Text("Label_SalePrice"));
     }
 
-    // H1, H6: a hero of the core's card table, all his initial star's fragments held, is listed by
+    // A hero of the core's card table, all his initial star's fragments held, is listed by
     // his name; his recruitment costs his initial star's coins, and the core's answer reveals him.
     [Fact]
     public void AHeroOfTheCardTableIsRecruitedForHisInitialStarsCoins()
@@ -94,7 +94,7 @@ public class CoreTablesTests
         Assert.Equal("Zhao", Label("ShowHeroDialog", "Label_CardName"));
     }
 
-    // H1: a hero with stars, his equipment's slots each wanting an item of the core's table, is
+    // A hero with stars, his equipment's slots each wanting an item of the core's table, is
     // listed by his name and opens his detail screen.
     [Fact]
     public void AHeroWithStarsIsListedAndOpensHisDetail()
@@ -115,7 +115,7 @@ public class CoreTablesTests
         Assert.True(Boot.Shows("Guan[FFFFFF]"));
     }
 
-    // H10: the player's next star image, as the core's table holds it, is activated through the core.
+    // The player's next star image, as the core's table holds it, is activated through the core.
     [Fact]
     public void TheNextStarImageIsActivatedThroughTheCore()
     {
@@ -128,7 +128,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "playerImageActive 1" }, Boot.Sent());
     }
 
-    // B7: stamina is bought while the player's VIP level allows more purchases than he has made
+    // Stamina is bought while the player's VIP level allows more purchases than he has made
     // (the core's count), which its dialog shows; once he has made them all, the VIP window answers.
     [Fact]
     public void StaminaIsBoughtWithinTheVipCount()
@@ -149,7 +149,7 @@ public class CoreTablesTests
         Assert.Equal("VIP等级不足", Boot.Text("TipWindowDialog/Label_Title"));
     }
 
-    // E10: a title the player holds is listed on the titles screen and equipped through the core.
+    // A title the player holds is listed on the titles screen and equipped through the core.
     [Fact]
     public void AHeldTitleIsListedAndEquipped()
     {
@@ -166,7 +166,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "equipSmartName 5" }, Boot.Sent());
     }
 
-    // E10: a held title picked and then hidden is only hidden through the core, not equipped.
+    // A held title picked and then hidden is only hidden through the core, not equipped.
     [Fact]
     public void APickedTitleThatIsThenHiddenIsNotEquipped()
     {
@@ -181,7 +181,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
     }
 
-    // F15: the training platforms show from the core's table, locked, with the price that unlocks
+    // The training platforms show from the core's table, locked, with the price that unlocks
     // them; short of the price, the diamond shortage's tip shows; unlocking one goes to the core.
     [Fact]
     public void TheTrainingPlatformsShowAndOneIsUnlocked()
@@ -206,7 +206,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "unlcokPlatform 1" }, Boot.Sent());
     }
 
-    // V2: the real-time PvP, with the player's camp in the core's record, asks for the camps' scores.
+    // The real-time PvP, with the player's camp in the core's record, asks for the camps' scores.
     [Fact]
     public void RealTimePvpWithACampAsksForTheCampsScores()
     {
@@ -222,7 +222,7 @@ public class CoreTablesTests
         Assert.Contains("requestCampScore", Boot.Sent());
     }
 
-    // A10: the drop ranking's exchange rows, as the core's table holds their items, show their
+    // The drop ranking's exchange rows, as the core's table holds their items, show their
     // counts left, and an exchange goes to the core.
     [Fact]
     public void TheDropRankingsExchangeRowsShowAndExchangeThroughTheCore()
@@ -245,7 +245,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "exchangeDropRankRewards 1" }, Boot.Sent());
     }
 
-    // S11: the treasure hunt lists the core's chests by their titles.
+    // The treasure hunt lists the core's chests by their titles.
     [Fact]
     public void TheTreasureHuntListsTheCoresChests()
     {
@@ -257,7 +257,7 @@ public class CoreTablesTests
         Assert.Equal(new[] { "Silver chest", "Gold chest" }, new[] { 0, 1 }.Select(i => Label("Box" + i, "Label_Title")));
     }
 
-    // S11: the premium chest shows the cost of the core's cost row that the server names, and the
+    // The premium chest shows the cost of the core's cost row that the server names, and the
     // opens left.
     [Fact]
     public void ThePremiumChestShowsItsCostRowsPrice()
@@ -274,7 +274,7 @@ public class CoreTablesTests
         Assert.Equal("3/5", Boot.Text("NumLabel"));
     }
 
-    // S4: the first top-up panel shows the rewards of the core's row, and while the activity runs,
+    // The first top-up panel shows the rewards of the core's row, and while the activity runs,
     // its recharge button.
     [Fact]
     public void TheFirstTopUpPanelShowsItsRowAndTheRechargeButton()

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in as the program uses it (issue 23): what Unity does with a missing file, a
+// The engine stand-in as the program uses it: what Unity does with a missing file, a
 // destroyed script's coroutines, the placeholders of the art and levels that are not in the
 // repository, and their blank animations, each through the job that stopped on it.
 [Collection("GameClient")]

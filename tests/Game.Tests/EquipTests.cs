@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// E1 and E6 as far as the build holds them: the core's answers to the bag and fashion requests,
+// The bag and the fashions as far as the build holds them: the core's answers to their requests,
 // through GameClientAdapter, into the bags that BagSystem and PlayerFashionSys read.
 [Collection("GameClient")]
 public class EquipTests
@@ -142,7 +142,7 @@ public class EquipScreensTests
         EngineLoop.RunFrames(5);
     }
 
-    // E1: the bag lists what the core added; all of it is sold, and the core's answer empties the bag.
+    // The bag lists what the core added; all of it is sold, and the core's answer empties the bag.
     [Fact]
     public void AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
     {
@@ -162,7 +162,7 @@ public class EquipScreensTests
         EngineLoop.RunFrames(5);
         Assert.Null(Boot.Find("0"));
     }
-    // The player's screen (E5) on one of its tabs.
+    // The player's screen on one of its tabs.
     static EldaRaCore PlayerScreen(string tab)
     {
         EldaRaCore core = Lobby();
@@ -175,7 +175,7 @@ public class EquipScreensTests
         return core;
     }
 
-    // E6: a fashion in the bag is put on through the core.
+    // A fashion in the bag is put on through the core.
     [Fact]
     public void AFashionInTheBagIsEquippedThroughTheCore()
     {
@@ -186,7 +186,7 @@ public class EquipScreensTests
         Assert.Equal(new[] { "equipFashion 1 11" }, Boot.Sent());
     }
 
-    // E6: the bag of a player who holds no wings opens empty, with no wings to describe.
+    // The bag of a player who holds no wings opens empty, with no wings to describe.
     [Fact]
     public void AnEmptyWingsBagOpensWithNothingToEquip()
     {
@@ -196,7 +196,7 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("FashionInfo"));
     }
 
-    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
+    // The dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
     [Fact]
     public void TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
     {
@@ -221,7 +221,7 @@ public class EquipScreensTests
         Assert.Equal(2, core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_);
     }
 
-    // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
+    // The artifact tab shows the forge's costs from the core's quality row and forges once.
     [Fact]
     public void TheArtifactTabShowsTheForgeCostsAndForgesOnce()
     {
@@ -239,7 +239,7 @@ public class EquipScreensTests
         Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());
     }
 
-    // E9: on the talent tab the core's talent is picked and upgraded with money.
+    // On the talent tab the core's talent is picked and upgraded with money.
     [Fact]
     public void ATalentIsUpgradedWithMoneyFromTheTalentTab()
     {
@@ -255,7 +255,7 @@ public class EquipScreensTests
         Assert.Equal(new[] { "upgradeWeaponTalent 0 0 0 1 0 0" }, Boot.Sent());
     }
 
-    // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
+    // The settings' title button opens the titles, none held here; hiding the title is sent to the core.
     [Fact]
     public void TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
     {
@@ -270,7 +270,7 @@ public class EquipScreensTests
         Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
     }
 
-    // E8: the war souls' tab asks the core for their state; its activation answer is announced.
+    // The war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
     public void TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
     {
@@ -285,7 +285,7 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("战魂激活成功"));
     }
 
-    // H10: the star image's activation asks nothing while the core's table holds no next star.
+    // The star image's activation asks nothing while the core's table holds no next star.
     [Fact]
     public void WithNoNextStarTheStarImageSaysAllAreActive()
     {
@@ -294,7 +294,7 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("星象已全部激活"));
         Assert.Empty(Boot.Sent());
     }
-    // E11: a reward the core hands the schedule shows its item's tip while held, and hides it when let go.
+    // A reward the core hands the schedule shows its item's tip while held, and hides it when let go.
     [Fact]
     public void AHeldRewardShowsTheItemsTipUntilLetGo()
     {
@@ -319,7 +319,7 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("RewardTips"));
     }
 
-    // E4: an item to be had elsewhere shows where to get it: the stage of its drop path, which the
+    // An item to be had elsewhere shows where to get it: the stage of its drop path, which the
     // core holds not reached, shows locked and says so.
     [Fact]
     public void AnItemsSourcesShowFromTheBag()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// I15: the event manager that EldaRaCore hands out, as the sub-systems and dialogs use it.
+// The event manager that EldaRaCore hands out, as the sub-systems and dialogs use it.
 [Collection("GameClient")]
 public class EventRulesTests
 {

@@ -7,7 +7,7 @@ using EVDEFEN.Data;
 using UnityEngine;
 using Xunit;
 
-// The family (guild) jobs G1-G10, each entered as the program enters it (the lobby's Family
+// The family (guild) jobs, each entered as the program enters it (the lobby's Family
 // button and the family NPCs call the entries used here), its buttons clicked, the core's answers
 // delivered through GameClientAdapter's callbacks, the screen read and the commands the core was
 // handed checked; then the rules they rest on.
@@ -165,7 +165,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyDismissGuy 101" }, Sent());
     }
 
-    // G2: a members reply that failed before any list came leaves the hall's list empty, selects
+    // A members reply that failed before any list came leaves the hall's list empty, selects
     // no one and, as after every reply, asks for the family's info.
     [Fact]
     public void AFailedMembersReplyLeavesTheHallsListEmpty()
@@ -180,7 +180,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyFamilyInfoRequest 7" }, Sent());
     }
 
-    // G2, G4, G5, G9: the hall's activities and gifts are the rows of the gift table (its prayer and
+    // The hall's activities and gifts are the rows of the gift table (its prayer and
     // invasion, its salary and donation); a gift's button opens its screen.
     [Fact]
     public void TheHallListsTheActivitiesAndGiftsOfItsTable()
@@ -197,7 +197,7 @@ public class FamilyTests : IDisposable
         Assert.NotNull(Find("FamilySalary"));
     }
 
-    // G4, G9: the hall's second gift opens the warehouse, its second activity the barbarian invasion.
+    // The hall's second gift opens the warehouse, its second activity the barbarian invasion.
     [Fact]
     public void TheHallsSecondGiftAndActivityOpenTheWarehouseAndTheInvasion()
     {
@@ -218,7 +218,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(ESubSys.Barbarianbreakout, m_core.CurSubSys);
     }
 
-    // G2: the hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
+    // The hall's events are the core's log lines, each written by FamilyHistroyLogConfig's
     // template (template 7: a building raised, named by the level table).
     [Fact]
     public void TheHallsEventsAreTheCoresLogLinesInTheirTemplates()
@@ -256,7 +256,7 @@ public class FamilyTests : IDisposable
         Assert.DoesNotContain(Sent(), c => c.StartsWith("familyLevUp"));
     }
 
-    // G4: the warehouse shows its chest's progress and each donation at the core's price (one short
+    // The warehouse shows its chest's progress and each donation at the core's price (one short
     // of diamonds refused), and donates.
     [Fact]
     public void TheWarehouseShowsTheChestsProgressAndDonates()
@@ -328,7 +328,7 @@ public class FamilyTests : IDisposable
         Assert.Contains("为军团祈福吧", Texts()); // FamilyFeteConfigMap's talk, while no prayer is logged
     }
 
-    // G6 from the lobby: the core's answer opens the prayer, whose screen shows the logs the core
+    // From the lobby: the core's answer opens the prayer, whose screen shows the logs the core
     // sends. The prayer's level (not in the repository) hands out its figure ZuoCi, which the
     // screen waits for; the table of its texts ships (FamilyFeteConfigMap.csv).
     [Fact]
@@ -488,7 +488,7 @@ public class FamilyTests : IDisposable
         Boot.RunUntil(() => core.CurSubSys == ESubSys.FIELD);
     }
 
-    // G9: the invasion's map shows the core's cities (the first's two battles, one passed and one open,
+    // The invasion's map shows the core's cities (the first's two battles, one passed and one open,
     // and its first kill); a touched city shows its panel, whose dispatch leads through the line-up
     // (the leader in health) back to the map, which sends the fight for that city.
     [Fact]
@@ -529,7 +529,7 @@ public class FamilyTests : IDisposable
         Assert.Contains("southAttackFight 1", Boot.Sent());
     }
 
-    // G9: a second city the core opens while the invasion is shown (its refresh of all the data)
+    // A second city the core opens while the invasion is shown (its refresh of all the data)
     // stands beside the first, and is touched there.
     [Fact]
     public void TheInvasionShowsTheCityTheCoreOpensWhileItIsShown()
@@ -552,7 +552,7 @@ public class FamilyTests : IDisposable
         Assert.Equal("Yongchang", Texts("CityInfoPanel")[0]);
     }
 
-    // G9: the invasion's rewards are the core's: a city's box lists its won wave's, the bounty list
+    // The invasion's rewards are the core's: a city's box lists its won wave's, the bounty list
     // and the plot theirs, and each claim, once the core answers it, opens the reward box with them.
     [Fact]
     public void TheInvasionsBoxBountiesAndPlotShowTheCoresRewardsAndEachClaimOpensTheRewardBox()
@@ -603,7 +603,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "800", "金币" }, Texts("RewardBoxDialog/RewardsList"));
     }
 
-    // G9: the invasion's report has a tab per city; the first city's tab lists its battles, the newest
+    // The invasion's report has a tab per city; the first city's tab lists its battles, the newest
     // first, each against the opponent the core holds for its field.
     [Fact]
     public void TheInvasionsReportHasATabPerCityListingItsBattlesWithTheirOpponents()
@@ -779,7 +779,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { 3, 2, 1 }, SortedLevels(false, 2, 3, 1));
     }
 
-    // G2: the rank caps of the family's level (put as Player puts them) show in the hall, and a
+    // The rank caps of the family's level (put as Player puts them) show in the hall, and a
     // member is appointed to a rank while its cap has room: the confirmation sends the appointment.
     [Fact]
     public void AMemberIsAppointedToARankWhileTheCapOfTheFamilysLevelHasRoom()
@@ -805,7 +805,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "familyMemberRankAppoint 101 2 1" }, Sent());
     }
 
-    // G3: the leader raises the chamber at the costs of the level's row (put as Player puts it),
+    // The leader raises the chamber at the costs of the level's row (put as Player puts it),
     // shown against the family's coin and stone; the confirmation sends the level-up, whose result
     // shows when the core answers.
     [Fact]
@@ -835,7 +835,7 @@ public class FamilyTests : IDisposable
         Assert.Equal(new[] { "1级", "2级" }, Texts("BuildUpParticle"));
     }
 
-    // G3: the Welfare and WorkShop tabs list the functions FamilyLevelUpDataConfig.csv counts in
+    // The Welfare and WorkShop tabs list the functions FamilyLevelUpDataConfig.csv counts in
     // each (1 and 2); a function the core holds raised shows its level, the cost of its level's row
     // (put as Player puts it) and its welfare line (FamilyBulidWelfare.csv); below its building's
     // top level (put as Player puts it) its level-up is sent, at that level it is full.
@@ -873,7 +873,7 @@ public class FamilyTests : IDisposable
         Assert.DoesNotContain(EngineLoop.Roots.SelectMany(Active), go => go.name == "FamilyBuildMgrSys");
     }
 
-    // G6: the prayer's row of the prayer building's level (put as Player puts it) fills the prayer
+    // The prayer's row of the prayer building's level (put as Player puts it) fills the prayer
     // screen: the family's prayers left, the player's own, the cost against his prayer coins; its
     // button starts a prayer.
     [Fact]

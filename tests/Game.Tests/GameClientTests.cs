@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using Xunit;
 
-// I1 and I2: the managed wrapper over the native core, and the core's callbacks into it.
+// The managed wrapper over the native core, and the core's callbacks into it.
 [Collection("GameClient")]
 public class GameClientTests
 {

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Heroes, pets and runes (H1-H10, P1-P4, R1-R4) as far as the build holds them: the core's answers
+// Heroes, pets and runes as far as the build holds them: the core's answers
 // to their requests, through GameClientAdapter, into the bags their screens read, and on to the
 // screens as the FromServer events EldaRaCore pumps.
 [Collection("GameClient")]
@@ -179,7 +179,7 @@ public class HeroScreensTests
         };
     }
 
-    // H1, H6: a hero whose fragments are all there is recruitable; the confirmation asks the core,
+    // A hero whose fragments are all there is recruitable; the confirmation asks the core,
     // and its answer reveals the new hero, speaking his figure's line of HeroSoundMap.csv.
     [Fact]
     public void ARecruitableHeroInTheBagIsActivatedOnConfirmAndRevealed()
@@ -200,7 +200,7 @@ public class HeroScreensTests
         Assert.Contains(GameObject.Find("GameAudio").GetComponents<AudioSource>(), source => source.clip?.name == "Player_Boy01_1"); // its voice, Sound/Player_Boy01_1
     }
 
-    // H1: a starred hero whose star row the core's table lacks is left out of the bag, which still
+    // A starred hero whose star row the core's table lacks is left out of the bag, which still
     // lists the recruitable one.
     [Fact]
     public void AHeroWhoseStarRowTheCoreLacksIsLeftOutOfTheBag()
@@ -219,7 +219,7 @@ public class HeroScreensTests
         Assert.Equal("可招募", Boot.Text("Label_Hero_FragmentInfo"));
     }
 
-    // H9: the soul box's draw goes to the core, and its answer shows the boxes and the next cost.
+    // The soul box's draw goes to the core, and its answer shows the boxes and the next cost.
     [Fact]
     public void ASoulBoxDrawShowsWhatTheCoreDrew()
     {
@@ -239,7 +239,7 @@ public class HeroScreensTests
         Assert.Equal("120", Boot.Text("Label_AgainCost"));
     }
 
-    // R1: one-key equip finds no rune to put on the player's own hero until the core adds one,
+    // One-key equip finds no rune to put on the player's own hero until the core adds one,
     // then asks the core.
     [Fact]
     public void OneKeyEquipWaitsForARuneThenAsksTheCore()
@@ -255,7 +255,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAutoRune " + GameClient.LEADER_CARD_BEGIN }, Boot.Sent());
     }
 
-    // R1: the rune screen opens for a player none of whose heroes is active yet, and its one-key
+    // The rune screen opens for a player none of whose heroes is active yet, and its one-key
     // equip says there is no rune.
     [Fact]
     public void TheRuneScreenOpensWithNoActiveHero()
@@ -265,7 +265,7 @@ public class HeroScreensTests
         Assert.True(Boot.Shows("无符文可用，请前往符文秘境获取新符文！"));
     }
 
-    // R1: the rune screen totals the properties of the runes its hero wears (the core's rune in his
+    // The rune screen totals the properties of the runes its hero wears (the core's rune in his
     // first slot, its id the card's times ten, with its main property 4 at 50), each by the name the
     // core gives it, its value and TGPropIconConfig.csv's icon.
     [Fact]
@@ -282,7 +282,7 @@ public class HeroScreensTests
         Assert.Equal("Prop_Attack", Boot.Find("RuneProps/FuWenPropInfo/Sprite_PropIcon").GetComponent<UISprite>().spriteName);
     }
 
-    // H8: another player's line-up is asked of the core; its answer opens the dialog on the player
+    // Another player's line-up is asked of the core; its answer opens the dialog on the player
     // and the cards of his line-up that the core learned.
     [Fact]
     public void AnotherPlayersLineupOpensOnTheCoresAnswer()
@@ -303,7 +303,7 @@ public class HeroScreensTests
         Assert.Equal("95", Boot.Find("TeamCards").GetGameObjectByName("Label_Speed").GetComponent<UILabel>().text);
     }
 
-    // H9: a draw's result from the core shows its boxes (and no more), and a hero drawn is revealed.
+    // A draw's result from the core shows its boxes (and no more), and a hero drawn is revealed.
     [Fact]
     public void ADrawnHeroIsShownAmongTheBoxesAndRevealed()
     {
@@ -320,7 +320,7 @@ public class HeroScreensTests
         Assert.Equal("Zhao", Boot.Find("ShowHeroDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
-    // H9: the lobby's recruit button opens the recruit screen, with the core's costs of ten draws
+    // The lobby's recruit button opens the recruit screen, with the core's costs of ten draws
     // while their free draws wait (the time left, and the coins' free draws left), whose back button
     // returns to the lobby.
     [Fact]
@@ -345,7 +345,7 @@ public class HeroScreensTests
         Assert.NotNull(Boot.Find("LobbySystem"));
     }
 
-    // R2: the rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
+    // The rune workshop's decompose lists the runes no hero wears; one picked goes to the core.
     // Its recast shows the rune's property against the core's range for its colour and the essence
     // a rune of that colour costs, and refuses while it is short.
     [Fact]
@@ -400,7 +400,7 @@ public class HeroScreensTests
         return core;
     }
 
-    // H2: a hero with the fragments and coins of his next star is starred up on confirm.
+    // A hero with the fragments and coins of his next star is starred up on confirm.
     [Fact]
     public void AHeroWithHisFragmentsIsStarredUpFromHisDetailScreen()
     {
@@ -418,7 +418,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "cardStarUp 1001" }, Boot.Sent());
     }
 
-    // H3: the hero's experience bar shows the core's row of his level; an experience item held down
+    // The hero's experience bar shows the core's row of his level; an experience item held down
     // on the upgrade dialog is used on him, at the leader's level short of that row's experience.
     [Fact]
     public void AnExpItemPressedOnTheUpgradeDialogIsUsedOnTheHero()
@@ -459,7 +459,7 @@ public class HeroScreensTests
         return core;
     }
 
-    // P1: a pet picked in the pet bag shows its level, and is decomposed on confirm.
+    // A pet picked in the pet bag shows its level, and is decomposed on confirm.
     [Fact]
     public void APetPickedInThePetBagIsDecomposedOnConfirm()
     {
@@ -471,7 +471,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petDecompose 70" }, Boot.Sent());
     }
 
-    // P1: the star-up asks the core's star row for its coins (200): with fewer the coin shortage
+    // The star-up asks the core's star row for its coins (200): with fewer the coin shortage
     // opens and nothing is sent; with enough the star-up is sent.
     [Fact]
     public void APetsStarUpIsSentWithEnoughCoinsAndOpensTheCoinShortageWithout()
@@ -492,7 +492,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petStarUp 70" }, Boot.Sent());
     }
 
-    // P1: the feeding tab's slot of a pet exp item the bag holds (with the core's row of the pet's
+    // The feeding tab's slot of a pet exp item the bag holds (with the core's row of the pet's
     // level), held down, feeds it to the pet.
     [Fact]
     public void APetExpItemHeldOnTheFeedingTabIsFedToThePet()
@@ -510,7 +510,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useItem 30055 1 1 70" }, Boot.Sent());
     }
 
-    // P1: the pet bag pads its list with empty slots up to eight: one pet and seven, then, once the
+    // The pet bag pads its list with empty slots up to eight: one pet and seven, then, once the
     // core activates four more, five pets and three.
     [Fact]
     public void ThePetBagPadsItsListToEightSlotsAsPetsAreActivated()
@@ -527,7 +527,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { 5, 3 }, new[] { "PetBagItem", "PetBagItem_Holder" }.Select(name => list.Cast<Transform>().Count(t => t.name == name && t.gameObject.activeSelf)));
     }
 
-    // H4: a bond the core activates while a hero is recruited shows once his reveal is closed.
+    // A bond the core activates while a hero is recruited shows once his reveal is closed.
     [Fact]
     public void ABondActivatedWithANewHeroShowsAfterHisReveal()
     {
@@ -551,7 +551,7 @@ public class HeroScreensTests
         return hero;
     }
 
-    // E2: the first piece is picked on the hero's equipment tab; strengthening it goes to the core.
+    // The first piece is picked on the hero's equipment tab; strengthening it goes to the core.
     // The awaken tab opens from level 30 and awakens it.
     [Fact]
     public void AHerosEquipmentIsStrengthenedFromHisEquipmentTab()
@@ -571,7 +571,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipAwaken 1001 0 0" }, Boot.Sent());
     }
 
-    // E2: a piece fed with exp items (at the leader's level 23; its level wants 100, it holds 50)
+    // A piece fed with exp items (at the leader's level 23; its level wants 100, it holds 50)
     // takes from the five kinds in the bag (30 each) by quick add only what its level still lacks;
     // the strengthen sends them.
     [Fact]
@@ -596,7 +596,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "equipFeedExp 1001 0 1 50 2 601 1 602 1" }, Boot.Sent());
     }
 
-    // P2: a pet the core added is picked for the hero's empty pet slot on his equipment tab.
+    // A pet the core added is picked for the hero's empty pet slot on his equipment tab.
     [Fact]
     public void APetIsBoundToTheHeroFromHisEquipmentTab()
     {
@@ -610,7 +610,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petCombineCard 1001 70 0" }, Boot.Sent());
     }
 
-    // H7: a general of a team in the core's table is opened from the generals' screen; once the
+    // A general of a team in the core's table is opened from the generals' screen; once the
     // core says his loyalty is full, his promotion goes to the core.
     // A general of a team in the core's table (his gift the item 30101, three in the bag), opened from the generals' screen.
     static EldaRaCore General()
@@ -641,7 +641,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "upgradeGeneralStage 1001" }, Boot.Sent());
     }
 
-    // H7: the player's own general (1990) in a team shows his figure though a hero came into the
+    // The player's own general (1990) in a team shows his figure though a hero came into the
     // bag after his card, and his gift goes to him.
     [Fact]
     public void ThePlayersOwnGeneralShowsHisFigureAndTakesHisGift()
@@ -666,7 +666,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useGeneralItem 1990 30101" }, Boot.Sent());
     }
 
-    // H5: a hero not recruited, short of the fragments of his two first stars, opens in the preview.
+    // A hero not recruited, short of the fragments of his two first stars, opens in the preview.
     [Fact]
     public void AHeroShortOfHisFragmentsOpensInThePreview()
     {
@@ -687,7 +687,7 @@ public class HeroScreensTests
         Assert.Equal("0/10", preview.GetGameObjectByName("Label_Debris").GetComponent<UILabel>().text);
     }
 
-    // P3: the awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
+    // The awakening tab of a pet that takes human form once awakened previews him in the pet reveal.
     [Fact]
     public void APetsAwakeningTabPreviewsHimInThePetReveal()
     {
@@ -697,7 +697,7 @@ public class HeroScreensTests
         Assert.Contains("pet", Boot.Find("PetShowDialog").GetGameObjectByName("Label_CardName").GetComponent<UILabel>().text);
     }
 
-    // P4: the pet set to follow on its info screen comes to the lobby's player figure (its level placed
+    // The pet set to follow on its info screen comes to the lobby's player figure (its level placed
     // as the scene would hold it), following him with its name shown.
     [Fact]
     public void APetSetToFollowFollowsThePlayersFigureInTheLobbyWithItsName()
@@ -712,7 +712,7 @@ public class HeroScreensTests
         Assert.Equal("pet", Boot.Find("PetNameLabel").GetComponent<UILabel>().text);
     }
 
-    // R3: the workshop's filter, started with no rune of the bag matching it, says so; with one, lists
+    // The workshop's filter, started with no rune of the bag matching it, says so; with one, lists
     // it and shows the first (no hero wears it).
     [Fact]
     public void TheWorkshopsFilterListsTheRunesThatMatch()
@@ -731,7 +731,7 @@ public class HeroScreensTests
         Assert.True(Boot.Shows("[85d8ff]未镶嵌"));
     }
 
-    // R4: runes won in a fight show one after the other in the reward dialog, which closes after the last.
+    // Runes won in a fight show one after the other in the reward dialog, which closes after the last.
     [Fact]
     public void RunesWonShowOneAfterTheOtherInTheRewardDialog()
     {
@@ -751,7 +751,7 @@ public class HeroScreensTests
         Assert.Null(Boot.Find("RewardRuneDialog"));
     }
 
-    // R4: a rune another player shows in chat opens, from its link, in the chat's rune dialog.
+    // A rune another player shows in chat opens, from its link, in the chat's rune dialog.
     [Fact]
     public void ARuneShownInChatOpensFromItsLink()
     {
@@ -763,7 +763,7 @@ public class HeroScreensTests
         Assert.Contains(Boot.Find("ChatRuneDialog").GetComponentsInChildren<UILabel>(), label => label.text.EndsWith("符文  +5"));
     }
 
-    // H2: a hero's rank-up shows the coins of the core's row for his rank, and goes to the core on confirm.
+    // A hero's rank-up shows the coins of the core's row for his rank, and goes to the core on confirm.
     [Fact]
     public void AHerosRankUpShowsItsCoinsAndGoesToTheCoreOnConfirm()
     {
@@ -777,7 +777,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "cardOfficialRankUp 1001" }, Boot.Sent());
     }
 
-    // H2: a hero's skill shows the core's row and the cost of its slot's level, and levels up through the core;
+    // A hero's skill shows the core's row and the cost of its slot's level, and levels up through the core;
     // the skill points it then lacks show their price and are refused when short.
     [Fact]
     public void AHerosSkillShowsItsCostAndLevelsUpThroughTheCore()
@@ -809,7 +809,7 @@ public class HeroScreensTests
         Assert.Empty(Boot.Sent());
     }
 
-    // H7: the general's gift, his team's in the core's table, shows with the count held and is given through the core.
+    // The general's gift, his team's in the core's table, shows with the count held and is given through the core.
     [Fact]
     public void AGeneralsGiftShowsWithItsCountAndIsGivenThroughTheCore()
     {
@@ -822,7 +822,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "useGeneralItem 1001 30101" }, Boot.Sent());
     }
 
-    // P1: the pet's star-up tab shows what the core's star row asks: its fragments first, then its
+    // The pet's star-up tab shows what the core's star row asks: its fragments first, then its
     // items, and its coins.
     [Fact]
     public void APetsStarUpTabShowsTheCoresStarRow()
@@ -837,7 +837,7 @@ public class HeroScreensTests
         Assert.EndsWith("500", Boot.Text("Coin/Label_Count"));
     }
 
-    // P2: a pet the core holds bound to the hero shows in his slot, and is taken off through the core.
+    // A pet the core holds bound to the hero shows in his slot, and is taken off through the core.
     [Fact]
     public void APetBoundToTheHeroShowsInHisSlotAndIsTakenOffThroughTheCore()
     {
@@ -854,7 +854,7 @@ public class HeroScreensTests
         Assert.Equal(new[] { "petUncombineCard 1001 0" }, Boot.Sent());
     }
 
-    // R1: a rune picked in the workshop's strengthening shows the cost of the core's row for its
+    // A rune picked in the workshop's strengthening shows the cost of the core's row for its
     // level, and is strengthened through the core up to the table's highest level.
     [Fact]
     public void ARuneIsStrengthenedFromTheWorkshopAtTheCoresCost()

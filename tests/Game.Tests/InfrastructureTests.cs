@@ -357,7 +357,7 @@ public class InfrastructureTests
         Assert.NotSame(main, resources.GetResourceByPath<UnityEngine.GameObject>("UI/MainPanel"));
     }
 
-    // I7: the start's update check asks the update server (NetServerLocation's address, this machine)
+    // The start's update check asks the update server (NetServerLocation's address, this machine)
     // for the client's file list, downloads a file that changed into the version folder, and the
     // tables loaded after it read that file.
     [Fact]

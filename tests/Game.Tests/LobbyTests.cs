@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The start, the login and the lobby (jobs L1-L6, B1-B12), through the program as Player starts it.
+// The start, the login and the lobby, through the program as Player starts it.
 [Collection("GameClient")]
 public class LobbyTests
 {
@@ -42,7 +42,7 @@ public class LobbyTests
         LazyUpMgr.GetInstance().CheckLazyUpEvent(); // the lobby's refresh of its reminders
     }
 
-    // B8: the head opens the settings with the player's record and the leader's card, the figure table blank.
+    // The head opens the settings with the player's record and the leader's card, the figure table blank.
     [Fact]
     public void TheHeadInTheLobbyOpensTheSettings()
     {
@@ -53,7 +53,7 @@ public class LobbyTests
         Assert.Equal("Liu", Boot.Find("Label_LeadName").GetComponent<UILabel>().text);
     }
 
-    // H7: the generals' screen, opened by the menu button the core's table of systems maps to it,
+    // The generals' screen, opened by the menu button the core's table of systems maps to it,
     // goes back to the lobby once its close has played.
     [Fact]
     public void TheGeneralsScreensBackGoesToTheLobby()
@@ -82,7 +82,7 @@ public class LobbyTests
         Assert.Equal(ESubSys.LOGIN, core.CurSubSys);
     }
 
-    // I3: a text command waits for the client's next update and reaches the core in its order.
+    // A text command waits for the client's next update and reaches the core in its order.
     [Fact]
     public void TextCommandsReachTheCoreAtTheNextUpdateInTheirOrder()
     {
@@ -95,7 +95,7 @@ public class LobbyTests
         Assert.Equal(new[] { "randomName", "createPlayer Liu 1" }, Boot.Sent());
     }
 
-    // B1: a lobby button that names its system switches to it.
+    // A lobby button that names its system switches to it.
     [Fact]
     public void TheLobbysMailButtonOpensTheMail()
     {
@@ -104,7 +104,7 @@ public class LobbyTests
         Assert.Equal(ESubSys.Email, core.CurSubSys);
     }
 
-    // L3: a player without a name creates the role: the name typed is sent with the profession
+    // A player without a name creates the role: the name typed is sent with the profession
     // picked; a name's CJK characters pass only as MatchName.csv lists them (traditional ones).
     [Fact]
     public void APlayerWithoutANameCreatesTheRoleWithTheNameTyped()
@@ -123,7 +123,7 @@ public class LobbyTests
         Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("createPlayer"));
     }
 
-    // B7: the top bar shows the currencies as the core reports them.
+    // The top bar shows the currencies as the core reports them.
     [Fact]
     public void TheTopBarShowsTheCoinsAndDiamondsTheCoreReports()
     {
@@ -134,7 +134,7 @@ public class LobbyTests
         Assert.Equal("35", Boot.Find("Label_DiamondCount").GetComponent<UILabel>().text);
     }
 
-    // B7: stamina is not bought while the player holds the most the global value allows.
+    // Stamina is not bought while the player holds the most the global value allows.
     [Fact]
     public void StaminaIsNotBoughtAtItsCap()
     {
@@ -145,7 +145,7 @@ public class LobbyTests
         Assert.True(Boot.Shows("当前体力已达上限，无法购买！"));
     }
 
-    // L5: the real-name button stands while the core marks the reward open, and claims it.
+    // The real-name button stands while the core marks the reward open, and claims it.
     [Fact]
     public void TheRealNameRewardIsClaimedFromItsLobbyButton()
     {
@@ -159,7 +159,7 @@ public class LobbyTests
         Assert.Contains("getRealNameReward", Boot.Sent());
     }
 
-    // N6, N7 (issue 26): the core's answers reach the lobby as it reads them, in another order than
+    // The core's answers reach the lobby as it reads them, in another order than
     // their callbacks take them: the lucky cat's and the snatch's buttons stand while the core
     // says they run, and the cat's asks for the screen's info.
     [Fact]
@@ -178,7 +178,7 @@ public class LobbyTests
         Assert.Null(Boot.Find("Button_LuckyCat"));
     }
 
-    // B5: the lobby's upgrade button opens the secretary's advice.
+    // The lobby's upgrade button opens the secretary's advice.
     [Fact]
     public void TheUpgradeButtonOpensTheSecretary()
     {
@@ -187,7 +187,7 @@ public class LobbyTests
         Assert.NotNull(Boot.Find("SecretaryDialog"));
     }
 
-    // B9: a gift code typed in the settings' exchange goes to the core.
+    // A gift code typed in the settings' exchange goes to the core.
     [Fact]
     public void AGiftCodeIsSentForExchange()
     {
@@ -199,7 +199,7 @@ public class LobbyTests
         Assert.Contains("activatecode_exchange CODE42", Boot.Sent());
     }
 
-    // B10, B11: the quests and the schedule open on their ChangeSys and go back to the lobby.
+    // The quests and the schedule open on their ChangeSys and go back to the lobby.
     [Theory]
     [InlineData(ESubSys.DailyTask, "DailyTaskSys")]
     [InlineData(ESubSys.Schedule, "ScheduleDialog")]
@@ -214,7 +214,7 @@ public class LobbyTests
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
     }
 
-    // L6: the loading screen tells the update check, then the tables' loading, and is gone at the login.
+    // The loading screen tells the update check, then the tables' loading, and is gone at the login.
     [Fact]
     public void TheLoadingScreenTellsWhatLoadsUntilTheLogin()
     {
@@ -229,7 +229,7 @@ public class LobbyTests
         Assert.Null(Boot.Find("LoadingSystem"));
     }
 
-    // B3: the lobby's PvE button lists its table's entrances; an open one without an NPC opens its system.
+    // The lobby's PvE button lists its table's entrances; an open one without an NPC opens its system.
     [Fact]
     public void ThePvEButtonListsItsEntrancesAndOneOpensItsSystem()
     {
@@ -243,7 +243,7 @@ public class LobbyTests
         Assert.Equal(ESubSys.FightFieldMapSys, core.CurSubSys);
     }
 
-    // B8: the settings' rename, without the rename card it needs, sends the name typed once its
+    // The settings' rename, without the rename card it needs, sends the name typed once its
     // price in diamonds is confirmed, and not while the diamonds held are short of the core's price.
     [Fact]
     public void ARenameIsSentOnlyWhenThePriceIsCoveredAndConfirmed()
@@ -264,7 +264,7 @@ public class LobbyTests
         Assert.Contains("updatePlayerName Zhao", Boot.Sent());
     }
 
-    // B6: a player at the guide's first step (the core's record of the player) sees the guide's
+    // A player at the guide's first step (the core's record of the player) sees the guide's
     // hand and mask on the lobby button the step names; the click on it saves the step to the core.
     [Fact]
     public void TheGuidePointsAtTheButtonItsStepNamesAndItsClickSavesTheStep()
@@ -279,7 +279,7 @@ public class LobbyTests
         Assert.Null(Boot.Find("Panel_GuideSystem"));
     }
 
-    // B4: after the core's level-up the lobby foreshows the systems of the nearest level above the
+    // After the core's level-up the lobby foreshows the systems of the nearest level above the
     // player's in the level-up table; the button opens the foreshow, whose close shows the next one.
     [Fact]
     public void TheForeshowTellsTheSystemsOfTheNextLevelOneAfterAnother()
@@ -295,7 +295,7 @@ public class LobbyTests
         Assert.True(Boot.Shows("arena at 5"));
     }
 
-    // B4: a system the auto guide names, open at the player's level in the core's limit-system
+    // A system the auto guide names, open at the player's level in the core's limit-system
     // table, is announced on entering the lobby by its name, marked as told to the core, and closed.
     [Fact]
     public void TheLobbyAnnouncesASystemThatOpenedAtThePlayersLevel()
@@ -313,7 +313,7 @@ public class LobbyTests
         Assert.False(Boot.Shows("the arena"));
     }
 
-    // B4 at a level-up: the core reports the rise on the quests screen (its level table puts each
+    // At a level-up: the core reports the rise on the quests screen (its level table puts each
     // level's caps), the level-up dialog shows it and, once closed, the unlock dialog the new system.
     [Fact]
     public void ALevelUpOnTheQuestsScreenShowsTheSystemItOpened()
@@ -334,7 +334,7 @@ public class LobbyTests
         Boot.RunUntil(() => Boot.Shows("the arena"));
     }
 
-    // B2: the lobby's level (a scene, not in the repository: the test puts the NPC node it holds,
+    // The lobby's level (a scene, not in the repository: the test puts the NPC node it holds,
     // and the player's profession the core's record of a created player holds) gets the player's
     // figure named over its head and the NPC's tag; a touch on the NPC shows the NPC's talk (the
     // dialog table) for its systems (the core's limit table).
@@ -353,7 +353,7 @@ public class LobbyTests
         Assert.True(Boot.Shows("What brings you here?"));
     }
 
-    // B1: the main and the branch quest the core adds show in the lobby's tracker (Panel_Task); a
+    // The main and the branch quest the core adds show in the lobby's tracker (Panel_Task); a
     // quest the core then reports done shows its reward mark (not the selection's) and is claimed
     // from its box.
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static GameClient;
 
-// Mini-games (N1-N10): the program started as Player starts it and signed in to the lobby, its
+// Mini-games: the program started as Player starts it and signed in to the lobby, its
 // player's profession given (Boot.PlaceLobbyLevel, Boot.ToLobby), then each game's screen reached as the program reaches it, its buttons clicked,
 // the commands it sends read from the core stand-in and the core's answers delivered through
 // GameClientAdapter's callbacks.
@@ -66,7 +66,7 @@ public class MiniGamesTests : IDisposable
         return p;
     }
 
-    // N6: the lobby opens the lucky cat once the core's answer says it runs; the answer fills the
+    // The lobby opens the lucky cat once the core's answer says it runs; the answer fills the
     // screen, a buy asks for the current tier and the won diamonds roll in.
     [Fact]
     public void TheLuckyCatShowsTheTierBuysItAndRollsTheWonDiamonds()
@@ -103,7 +103,7 @@ public class MiniGamesTests : IDisposable
         return fields.ToArray();
     }
 
-    // N7: the one-yuan snatch opens from the lobby when the core says it runs, shows its wheel,
+    // The one-yuan snatch opens from the lobby when the core says it runs, shows its wheel,
     // costs and luck, and a single draw asks the core for one.
     [Fact]
     public void TheSnatchShowsItsWheelAndCostsAndADrawAsksForOne()
@@ -134,7 +134,7 @@ public class MiniGamesTests : IDisposable
         Frames();
     }
 
-    // N5: the slots screen shows the spins left; a result from the core sets them and stands on
+    // The slots screen shows the spins left; a result from the core sets them and stands on
     // the reels until it is collected, and then a spin with spins left asks the core for one; back
     // goes to the lobby.
     [Fact]
@@ -168,7 +168,7 @@ public class MiniGamesTests : IDisposable
         Frames();
     }
 
-    // N10: a random event of the campaign map starts rock-paper-scissors; the chosen gesture goes
+    // A random event of the campaign map starts rock-paper-scissors; the chosen gesture goes
     // to the core, and its answer plays the duel and opens the reward screen.
     [Fact]
     public void RockPaperScissorsSendsTheGestureAndShowsTheDuelAndTheReward()
@@ -191,7 +191,7 @@ public class MiniGamesTests : IDisposable
         Assert.NotNull(Boot.Find("MiniGameRewardUI"));
     }
 
-    // N10: the equip master opens from its table (EquipMasterData) and a confirmed quit reports the game ended.
+    // The equip master opens from its table (EquipMasterData) and a confirmed quit reports the game ended.
     [Fact]
     public void TheEquipMasterOpensFromItsTableAndAQuitReportsTheGame()
     {
@@ -204,7 +204,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 5 1 0", Sent());
     }
 
-    // N10: the cooking wine game opens from its table (CookingWineData) and a confirmed quit reports the game ended.
+    // The cooking wine game opens from its table (CookingWineData) and a confirmed quit reports the game ended.
     [Fact]
     public void TheCookingWineOpensFromItsTableAndAQuitReportsTheGame()
     {
@@ -216,7 +216,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 7 1 0", Sent());
     }
 
-    // N10: the quiz opens on one of the five questions of its table (FAQData) and a confirmed quit reports the game ended.
+    // The quiz opens on one of the five questions of its table (FAQData) and a confirmed quit reports the game ended.
     [Fact]
     public void TheQuizOpensOnAQuestionOfItsTableAndAQuitReportsTheGame()
     {
@@ -229,7 +229,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 6 1 0", Sent());
     }
 
-    // N10: the quiz asks five questions of its table, each answer marked as its row's right one
+    // The quiz asks five questions of its table, each answer marked as its row's right one
     // (FAQData: the first) or not, a question left past its time (15 seconds) as wrong, and after
     // the fifth the count of right answers goes to the core.
     [Fact]
@@ -252,7 +252,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("sceneEventGame 6 0 3", Sent());
     }
 
-    // N10: an answer in a question's last second (of its 15) is marked once and the quiz goes on
+    // An answer in a question's last second (of its 15) is marked once and the quiz goes on
     // to the second question, not past it.
     [Fact]
     public void TheQuizGoesOnToTheNextQuestionAfterAnAnswerInItsLastSecond()
@@ -273,7 +273,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("二", Label("QuestionTitle"));
     }
 
-    // N8: the card duel opens in its arena and shows the duels left today from the core's answer;
+    // The card duel opens in its arena and shows the duels left today from the core's answer;
     // with none left, a start is refused (a start with duels left: EngineInUseTests); its rules show
     // SwearingDescriptionDataMap's page.
     [Fact]
@@ -297,7 +297,7 @@ public class MiniGamesTests : IDisposable
         Assert.True(Shows("Play a card of the round's theme.\nAnger makes the next blow harder.\n"));
     }
 
-    // N8: in a started duel (its two figures, cards 1237 and 1418, in the core) the player plays the
+    // In a started duel (its two figures, cards 1237 and 1418, in the core) the player plays the
     // first card dealt from SwearingCard.csv each round until a round is won or lost: the loser's
     // health bar drops by the winning card's damage, the winner's stays full.
     [Fact]
@@ -332,7 +332,7 @@ public class MiniGamesTests : IDisposable
         Frames();
     }
 
-    // N9: the dice board asks the core for its state when the board has loaded, shows the throws
+    // The dice board asks the core for its state when the board has loaded, shows the throws
     // left and the rounds; a throw asks the core, whose answer walks the player's figure the thrown
     // number of squares to the square's reward (the core's squares of the round); with the reward
     // taken the npc throws and the next throw asks the core again; a throw the core refuses moves nothing.
@@ -395,7 +395,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("2000", Label("Label_ItemCount"));
     }
 
-    // N4: the mine, entered from the lobby, asks the core for the player's own mine, the others'
+    // The mine, entered from the lobby, asks the core for the player's own mine, the others'
     // and the robbery log; the own answer shows the mine's state, the own area the player's figure
     // under the title the core holds, and the log gets a row a robbery; back, and back again, go to the lobby.
     [Fact]
@@ -446,7 +446,7 @@ public class MiniGamesTests : IDisposable
         Frames(60);
     }
 
-    // N1: the farm, entered from the lobby, asks the core for the player's farm, shows the seeds
+    // The farm, entered from the lobby, asks the core for the player's farm, shows the seeds
     // the core counts, buys advanced seeds, and a refreshed own farm asks for its wish tree.
     [Fact]
     public void TheFarmShowsTheSeedsBuysSeedsAndAsksForItsWishTree()
@@ -468,7 +468,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("getWishingTreeInfo 0", Sent());
     }
 
-    // N1: the farm's back reloads the lobby's level, whose scene comes back whole: the player's
+    // The farm's back reloads the lobby's level, whose scene comes back whole: the player's
     // figure, its path and its camera, which takes a touch.
     [Fact]
     public void AfterTheFarmsBackTheLobbysSceneIsWholeAndTakesATouch()
@@ -483,7 +483,7 @@ public class MiniGamesTests : IDisposable
         AssertTheLobbysSceneIsWhole();
     }
 
-    // N8, B2: the card duel, from the lobby's PvE list, loads its own level; after its Back the
+    // The card duel, from the lobby's PvE list, loads its own level; after its Back the
     // lobby's scene is built again: its path and its camera, which takes a touch.
     [Fact]
     public void AfterTheCardDuelsBackTheLobbysSceneIsWholeAndTakesATouch()
@@ -514,7 +514,7 @@ public class MiniGamesTests : IDisposable
         Frames(120);
     }
 
-    // N1: a tap on the farm's land area zooms to the lands and shows the buttons of the player's own
+    // A tap on the farm's land area zooms to the lands and shows the buttons of the player's own
     // and the core's lands; a touch on a ripe land opens its harvest, whose confirmation asks the
     // core to reap it, and one on a land the core holds none of tells its opening condition; the
     // buff button shows the core's buff (its price and reward), the time and the purchases left of
@@ -560,7 +560,7 @@ public class MiniGamesTests : IDisposable
         Assert.DoesNotContain("buyFarmBuff 1", Sent());
     }
 
-    // N2: a tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
+    // A tap on the farm's wish tree zooms to it and asks the core for the player's tree; the
     // core's answer shows the tree's level and wishes, and a wish past the day's count (the
     // core's global value, 0 from its stand-in) is refused.
     [Fact]
@@ -581,7 +581,7 @@ public class MiniGamesTests : IDisposable
         Assert.DoesNotContain("doWishingTreeReward 0", Sent());
     }
 
-    // N2: the core's next answer for the player's own tree, ripe now (state 1) and its wish no
+    // The core's next answer for the player's own tree, ripe now (state 1) and its wish no
     // longer waiting, stops the wish countdown of the answer before: its button stays a harvest.
     [Fact]
     public void ARipeOwnTreeKeepsItsHarvestButtonPastAnEarlierWishCountdown()
@@ -596,7 +596,7 @@ public class MiniGamesTests : IDisposable
         Assert.Equal("[f5f5f5]收 获[-]", Find("Button_MyWish").GetComponentByName<UILabel>("Label").text);
     }
 
-    // N3: the farm asks the core for the pond's settings; a tap on the pond opens the fishing
+    // The farm asks the core for the pond's settings; a tap on the pond opens the fishing
     // screen with the vitality and the costs, a rod refresh the player can pay for asks the core,
     // and the first rod it hands out shows the guide and tells the core it was seen.
     [Fact]
@@ -619,7 +619,7 @@ public class MiniGamesTests : IDisposable
         Assert.Contains("fishGuideOK", Sent());
     }
 
-    // N3: a rod the core hands out casts; the ring's clip (the placeholder's, over at once) ends
+    // A rod the core hands out casts; the ring's clip (the placeholder's, over at once) ends
     // unanswered, a miss the core is told of, and a tap on the ring, still shown, asks nothing more.
     [Fact]
     public void ACastsMissIsTheOneResultTheCoreIsAskedFor()

@@ -5,7 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using Xunit;
 
-// I4: the TCP session to the gate, on a listener of the test's own on this machine.
+// The TCP session to the gate, on a listener of the test's own on this machine.
 [Collection("GameClient")]
 public class NetSessionTests
 {

@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// The platform SDK (jobs L4, S3's pay bridge): the sign-in and the pay page answer through MSDKMgr
-// as the SDK does; the real-name check (L5) is reported when the player comes back from it; the
+// The platform SDK: the sign-in and the pay page answer through MSDKMgr
+// as the SDK does; the real-name check is reported when the player comes back from it; the
 // push switches (XG) are the core's, asked and turned over by text commands.
 [Collection("GameClient")]
 public class PlatformTests

@@ -4,7 +4,7 @@ using System.Linq;
 using BundleData;
 using Xunit;
 
-// I10: the config tables written and read back through the precompiled ProtoSerializer,
+// The config tables written and read back through the precompiled ProtoSerializer,
 // called the way ProtoSerializerMgr calls it.
 public class ProtoSerializerTests
 {

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// PvP, arena, conquest, leaderboards (jobs V1-V7), through the program as Player starts it: the
+// PvP, arena, conquest, leaderboards, through the program as Player starts it: the
 // lobby, the limit system's switch (PubMethod.ChangeSysCheckOpen, what the NPCs and buttons call),
 // the core's answers as its callbacks or EldaRaCore's overrides deliver them.
 [Collection("GameClient")]
@@ -142,7 +142,7 @@ public class PvpTests
         Assert.DoesNotContain("challegeWorship 9", Boot.Sent());
     }
 
-    // V1: the arena's daily and rank rewards are the core's tiers, each titled by what it asks and
+    // The arena's daily and rank rewards are the core's tiers, each titled by what it asks and
     // showing its rewards.
     [Fact]
     public void TheArenasDailyAndRankRewardsListTheCoresTiersWithTheirRewards()
@@ -335,7 +335,7 @@ public class PvpTests
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
-    // V2: the real-time PvP board's gift previews the core's rewards of its drop type (under their
+    // The real-time PvP board's gift previews the core's rewards of its drop type (under their
     // plan, without error), and its records panel (a first blood too) and rolling record show the
     // core's records in their texts.
     [Fact]

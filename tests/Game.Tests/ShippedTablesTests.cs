@@ -2,12 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs that the tables shipped in Data/ unblock (issue 24), through the game's own screens:
+// The jobs that the tables shipped in Data/ unblock, through the game's own screens:
 // the program starts and logs in as Player does (Boot) and reads the shipped tables, none written here.
 [Collection("GameClient")]
 public class ShippedTablesTests
 {
-    // B4: a lobby button whose system the core's limit table locks above the player's level tells
+    // A lobby button whose system the core's limit table locks above the player's level tells
     // the player with the second line of the system's dialog (DialogEditor's Talk_System).
     [Fact]
     public void ALockedLobbyButtonShowsItsNotOpenMessage()
@@ -19,7 +19,7 @@ public class ShippedTablesTests
         Assert.Equal(ESubSys.LOBBY, core.CurSubSys);
     }
 
-    // L3: a new player gets the core's random name in the name field, creates the role with it and,
+    // A new player gets the core's random name in the name field, creates the role with it and,
     // once the core confirms it, reaches the lobby.
     [Fact]
     public void ANewPlayerCreatesARoleWithTheCoresRandomNameAndReachesTheLobby()
@@ -36,7 +36,7 @@ public class ShippedTablesTests
         Boot.RunUntil(() => core.CurSubSys == ESubSys.LOBBY);
     }
 
-    // B5: the lobby's upgrade adviser shows its category, the category's title and, for the title,
+    // The lobby's upgrade adviser shows its category, the category's title and, for the title,
     // its entry (Secretary, Secretary_TitleItems, Secretary_ListItems).
     [Fact]
     public void TheAdviserShowsItsCategoryTitleAndEntry()
@@ -52,7 +52,7 @@ public class ShippedTablesTests
         Assert.True(Boot.Shows("Hero levels"));
     }
 
-    // B8: the settings' head icons are the profession's own and the usable ones of HeadIconData;
+    // The settings' head icons are the profession's own and the usable ones of HeadIconData;
     // choosing one asks the core for it.
     [Fact]
     public void TheSettingsListTheHeadIconsAndOneIsChosen()
@@ -71,7 +71,7 @@ public class ShippedTablesTests
         Assert.Equal(new[] { "changeHeadIcon 101" }, Boot.Sent());
     }
 
-    // B1: the lobby's battle button shows a tip of LobbyTipsConfig for the player's level.
+    // The lobby's battle button shows a tip of LobbyTipsConfig for the player's level.
     [Fact]
     public void TheLobbyShowsATipAtItsBattleButton()
     {
@@ -80,7 +80,7 @@ public class ShippedTablesTests
         Assert.Equal("The campaign waits beyond the battle button.", Boot.Text("Label_FightWarning"));
     }
 
-    // O7, G10, H8: a nearby player's menu offers the family invite, the join and the line-up
+    // A nearby player's menu offers the family invite, the join and the line-up
     // (RoleFunction's rows 3, 4 and 6 of the lobby's players) and each asks the core.
     [Fact]
     public void ANearbyPlayersMenuInvitesToTheFamilyJoinsHisAndAsksForHisLineUp()
@@ -109,7 +109,7 @@ public class ShippedTablesTests
         Assert.Equal(new[] { "familyInviteJoinRequest Sun" }, Boot.Sent());
     }
 
-    // N6 and every screen's help: the lucky cat's help button shows its text of NPCWordInstruction.
+    // The lucky cat and every screen's help: the lucky cat's help button shows its text of NPCWordInstruction.
     [Fact]
     public void TheLuckyCatsHelpShowsItsText()
     {
@@ -121,7 +121,7 @@ public class ShippedTablesTests
         Assert.True(Boot.Shows("Pay the cat's price and it pays back diamonds.\nThe higher the tier the more it may give."));
     }
 
-    // V2: real-time PvP's ticker tells the fights of the core's random names with PvpRecordText's
+    // Real-time PvP's ticker tells the fights of the core's random names with PvpRecordText's
     // lines (a win or a loss in the camp battle).
     [Fact]
     public void RealTimePvpsTickerTellsAFightOfTheCoresRandomNames()
@@ -145,7 +145,7 @@ public class ShippedTablesTests
         Assert.True(Boot.Shows("Sun beat Wei.") || Boot.Shows("Sun lost to Wei."));
     }
 
-    // N9: the dice board's throw asks the core with millionaire.csv's first row (where the npc's
+    // The dice board's throw asks the core with millionaire.csv's first row (where the npc's
     // chase starts), from the board that the PvE list opens.
     [Fact]
     public void TheDiceBoardsThrowAsksTheCoreWithItsTablesFirstRow()
@@ -159,7 +159,7 @@ public class ShippedTablesTests
         Assert.Equal(new[] { "rollTravelChinaDice 1 0" }, Boot.Sent());
     }
 
-    // G4: the warehouse (the warehouse NPC's talk opens it) shows a chest on each of its view's nodes
+    // The warehouse (the warehouse NPC's talk opens it) shows a chest on each of its view's nodes
     // for the core's chest values, and a chest the donations have reached is claimed.
     [Fact]
     public void TheWarehouseShowsTheCoresChestsAndOneIsClaimed()
@@ -178,7 +178,7 @@ public class ShippedTablesTests
         Assert.Equal(new[] { "familyDonateChest 0" }, Boot.Sent());
     }
 
-    // N1: the farm's level (its view's lands) shows on each land the sign the code puts where the
+    // The farm's level (its view's lands) shows on each land the sign the code puts where the
     // core's farm holds no crop.
     [Fact]
     public void TheFarmShowsASignOnEachOfItsLands()

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Shops, recharge and paid events (jobs S1-S13), through the program as Player starts it: the
+// Shops, recharge and paid events, through the program as Player starts it: the
 // lobby's buttons and the screens' own calls, the core's answers as its callbacks and its server
 // messages. No purchase is granted by a click: the core's answer is what changes the screen.
 [Collection("GameClient")]
@@ -52,7 +52,7 @@ public class ShopsTests
         EngineLoop.RunFrames(30);
     }
 
-    // S1: the stocked shop opens on its tab; while the core runs a discount for it (put as Player
+    // The stocked shop opens on its tab; while the core runs a discount for it (put as Player
     // puts it) the tab, the count and the goods show it, the count as the core's state says, until
     // the core's state says it is used up. A refresh shows its cost (the core's) and is asked of the
     // core once the player holds its currency.
@@ -104,7 +104,7 @@ public class ShopsTests
         Assert.DoesNotContain("enterShop", Boot.Sent());
     }
 
-    // S1 from the lobby: its Shop button opens the shop of the core's limit table on every press
+    // From the lobby: its Shop button opens the shop of the core's limit table on every press
     // (the button's shop type, reset at each press, is the variety store's again).
     [Fact]
     public void TheLobbysShopButtonOpensTheShopOnEveryPress()
@@ -205,7 +205,7 @@ public class ShopsTests
         Assert.Contains("getMonthCardRewards 1", Boot.Sent());
     }
 
-    // S5: with both cards from the core, each card shows its price in digits.
+    // With both cards from the core, each card shows its price in digits.
     [Fact]
     public void TheMonthCardTabShowsBothCardsPrices()
     {
@@ -375,7 +375,7 @@ public class ShopsTests
         Assert.DoesNotContain(Boot.Sent(), c => c.StartsWith("buyCoin"));
     }
 
-    // S12 from a shortage: the resource-lack window's go button opens the coin-buying dialog for
+    // From a shortage: the resource-lack window's go button opens the coin-buying dialog for
     // gold and the stamina one for points, and tells its listeners (the practice screen among them)
     // without a throw. The window's rows ship in CommonWindowTips.csv.
     [Theory]
@@ -394,7 +394,7 @@ public class ShopsTests
         Assert.Equal("", errors.ToString());
     }
 
-    // S13: the backflow shop asks for its state and shows the core's credit; its refresh (its
+    // The backflow shop asks for its state and shows the core's credit; its refresh (its
     // cost and the item that may pay instead put as Player puts them) costs credit while the
     // player holds no such item, and is asked of the core.
     [Fact]
@@ -435,7 +435,7 @@ public class ShopsTests
         Boot.Core<ClientImport.ThandleMoneyChange>("set_handleMoneyChange")(core.local_client_id_, money, money);
     }
 
-    // S1: the core's goods (put as Player puts them) list at their price in the shop, red when the
+    // The core's goods (put as Player puts them) list at their price in the shop, red when the
     // currency they cost is short; one is bought through its dialog when that currency pays for it,
     // else the currency's get-path dialog opens, naming it as SpecialItemInfoDataMap.csv does.
     [Theory]
@@ -461,7 +461,7 @@ public class ShopsTests
         Assert.Equal(getPath, Boot.Find("ItemGetFromDialog/HeadInfo/Label_ItemName")?.GetComponent<UILabel>().text);
     }
 
-    // S13: the backflow shop shows the credit held (not the diamonds) and lists the core's goods at
+    // The backflow shop shows the credit held (not the diamonds) and lists the core's goods at
     // their credit price, red when the credit is short; one is bought.
     [Fact]
     public void TheBackflowShopListsTheCoresGoodsAtTheirCreditPriceAndBuysOne()
@@ -483,7 +483,7 @@ public class ShopsTests
         Assert.Equal(new[] { "buy_shop_item 8 5 301" }, Boot.Sent());
     }
 
-    // S12: the coin dialog counts the purchases a day the core allows and those made (put as
+    // The coin dialog counts the purchases a day the core allows and those made (put as
     // Player puts them), shows the coins a purchase gives and buys once; the core's answer, once
     // it counts the purchase, leaves one fewer and rolls the purchase's record by and keeps it at the bottom.
     [Fact]
@@ -513,7 +513,7 @@ public class ShopsTests
         Assert.Equal(new[] { "20", "500" }, new[] { "Label_CostGoldNum", "Label_GainCoinNum" }.Select(label => Boot.Text("BuyRecordItemOnBottom/" + label)));
     }
 
-    // S6: the top-up gift tab lists the core's gift rows (put as Player puts them); a row the
+    // The top-up gift tab lists the core's gift rows (put as Player puts them); a row the
     // recharge activity reports complete is claimed.
     [Fact]
     public void TheTopUpGiftTabListsTheCoresRowsAndClaimsACompleteOne()
@@ -533,7 +533,7 @@ public class ShopsTests
         Assert.Equal(new[] { "GetRechargeRewardByIndex 32 3" }, Boot.Sent());
     }
 
-    // S7: the daily discount shows the core's offers of the day (put as Player puts them), the
+    // The daily discount shows the core's offers of the day (put as Player puts them), the
     // normal one and the VIP one; the normal one is bought.
     [Fact]
     public void TheDailyDiscountShowsTheCoresOffersOfTheDayAndBuysOne()
@@ -555,7 +555,7 @@ public class ShopsTests
         Assert.Equal(new[] { "dailyDiscountBuyItem 0" }, Boot.Sent());
     }
 
-    // S9: the group-buy shows the core's row (put as Player puts it: its title, five discount
+    // The group-buy shows the core's row (put as Player puts it: its title, five discount
     // tiers, its reward) with the server's record of it, and buys it.
     [Fact]
     public void TheGroupBuyShowsTheCoresRowWithTheServersRecordAndBuysIt()

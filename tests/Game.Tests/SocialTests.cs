@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// Chat, friends, mail, teams, nearby players (O1, O2, O5, O6, O7), through the program as Player
+// Chat, friends, mail, teams, nearby players, through the program as Player
 // starts it: the lobby's buttons, the screens' clicks, the commands that reach the core and the
 // core's answers as its callbacks.
 [Collection("GameClient")]
@@ -54,7 +54,7 @@ public class SocialTests : IDisposable
         return core;
     }
 
-    // O5: a mail the core delivers is listed and opened (its read state sent); its attachment is
+    // A mail the core delivers is listed and opened (its read state sent); its attachment is
     // taken with the confirm button, and the core's answer shows the reward.
     [Fact]
     public void TheMailListsANewMailOpensItAndTakesItsAttachment()
@@ -82,7 +82,7 @@ public class SocialTests : IDisposable
         Assert.Equal("500", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
     }
 
-    // O2: the friends the core reports are listed; stamina is sent to all of them and the core's
+    // The friends the core reports are listed; stamina is sent to all of them and the core's
     // answer is told.
     [Fact]
     public void TheFriendListShowsTheCoresFriendsAndSendsThemAllStamina()
@@ -98,7 +98,7 @@ public class SocialTests : IDisposable
         Assert.Equal("赠送体力成功！", Flash());
     }
 
-    // O2: stamina from a QQ friend (the core's flag) marks the QQ tab while the friends are shown;
+    // Stamina from a QQ friend (the core's flag) marks the QQ tab while the friends are shown;
     // all the stamina is asked for from the friends list, and the core's answer is told.
     [Fact]
     public void StaminaFromAQqFriendMarksTheQqTabAndAllOfItIsAskedForFromTheShownList()
@@ -116,7 +116,7 @@ public class SocialTests : IDisposable
         Assert.Equal("没有可领取体力", Flash());
     }
 
-    // O7: a player the core places in the lobby is listed by the nearby button; the player's menu
+    // A player the core places in the lobby is listed by the nearby button; the player's menu
     // asks the core to add them as a friend.
     [Fact]
     public void ANearbyPlayerTheCorePlacesIsListedAndAddedAsAFriend()
@@ -136,7 +136,7 @@ public class SocialTests : IDisposable
         Assert.Equal(new[] { "applyAddFriend Sun" }, Boot.Sent());
     }
 
-    // O1: the mini chat opens the chat; a line typed is sent on the world channel, and a line the
+    // The mini chat opens the chat; a line typed is sent on the world channel, and a line the
     // core delivers is shown.
     [Fact]
     public void TheChatSendsTheLineTypedAndShowsTheLinesTheCoreDelivers()
@@ -153,7 +153,7 @@ public class SocialTests : IDisposable
         Assert.Contains(EngineLoop.Roots, root => Array.Exists(root.GetComponentsInChildren<UILabel>(), label => label.text.Contains("hi there")));
     }
 
-    // O1, O6: a team link in a line the core delivers joins that team when touched.
+    // A team link in a line the core delivers joins that team when touched.
     [Fact]
     public void ATeamLinkInAChatLineAsksToJoinTheTeam()
     {
@@ -169,7 +169,7 @@ public class SocialTests : IDisposable
         Assert.Equal("请求已发送", Flash());
     }
 
-    // O1: the chat settings choose the mini chat's channels: world lines are shown there until the
+    // The chat settings choose the mini chat's channels: world lines are shown there until the
     // world channel is unchecked.
     [Fact]
     public void TheMiniChatShowsOnlyTheChannelsChosenInItsSettings()
@@ -192,7 +192,7 @@ public class SocialTests : IDisposable
         Assert.False(InMini("second"));
     }
 
-    // O2: the friend search asks the core for recommendations and opens with its answer; then it
+    // The friend search asks the core for recommendations and opens with its answer; then it
     // asks for the name typed, and refuses a friend's name or the player's own.
     [Fact]
     public void TheFriendSearchSendsTheNameTypedAndRefusesAFriendsOrTheOwnName()
@@ -219,7 +219,7 @@ public class SocialTests : IDisposable
         Assert.Empty(Boot.Sent());
     }
 
-    // O4: the friend screen's call-back list shows the QQ friends that the core marks as lapsed;
+    // The friend screen's call-back list shows the QQ friends that the core marks as lapsed;
     // calling one asks the core for a code, which its answer hands back.
     [Fact]
     public void TheCallBackListShowsTheLapsedQqFriendsAndCallsOne()
@@ -242,7 +242,7 @@ public class SocialTests : IDisposable
         Assert.Equal("CODE42", SummonFriendsSys.GetIns().CbFriendsCDK["qian"]);
     }
 
-    // O3: the bind-by-code screen has one caller, the returning-player pack, which hides its
+    // The bind-by-code screen has one caller, the returning-player pack, which hides its
     // call-friend button; the core's bind answer is kept as the bound friend all the same.
     [Fact]
     public void TheBindScreensOnlyEntryIsHiddenAndTheCoresBindAnswerIsKept()
@@ -274,7 +274,7 @@ public class SocialTests : IDisposable
         return new GameClient.KTeamPartner_Pack { playerName_ = name, familyName_ = "", p_id_ = id, lev_ = 30, leader_flag_ = leader ? 1 : 0 };
     }
 
-    // O6: the lobby's team tab creates a team; the core's answer opens the player's team with its
+    // The lobby's team tab creates a team; the core's answer opens the player's team with its
     // leader, who invites a friend from the invitation's friend list.
     [Fact]
     public void TheLobbyTeamTabCreatesATeamWhoseLeaderInvitesAFriend()
@@ -304,7 +304,7 @@ public class SocialTests : IDisposable
         Assert.Equal("开始自动匹配", Flash());
     }
 
-    // O6: the leader's goal panel offers the team scenes of team_scenes.
+    // The leader's goal panel offers the team scenes of team_scenes.
     [Fact]
     public void TheLeadersGoalPanelOffersTheTeamScenes()
     {
@@ -316,7 +316,7 @@ public class SocialTests : IDisposable
         Assert.True(Boot.Shows("Team dungeon"));
     }
 
-    // O6: a member who does not lead is refused the leader's actions; the core's word that the
+    // A member who does not lead is refused the leader's actions; the core's word that the
     // leader kicked them is told and closes their team screen.
     [Fact]
     public void AMemberIsRefusedTheLeadersActionsAndIsKicked()
@@ -336,7 +336,7 @@ public class SocialTests : IDisposable
         Assert.True(Boot.Find("Panel_Task").activeSelf);
     }
 
-    // O6: a player the core reports joining the leader's team is told and listed on the lobby's
+    // A player the core reports joining the leader's team is told and listed on the lobby's
     // team tab, where the leader kicks them from their row's menu.
     [Fact]
     public void AJoinedMemberIsListedOnTheLobbyTeamTabAndKickedByTheLeader()
@@ -354,7 +354,7 @@ public class SocialTests : IDisposable
         Assert.Equal("踢出玩家Zhao", Flash());
     }
 
-    // O6: a player without a team browses the teams from the lobby's team tab and asks to join
+    // A player without a team browses the teams from the lobby's team tab and asks to join
     // one; the core's answer is told. An invitation the core delivers is accepted from the
     // invited list.
     [Fact]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// I15: how the sub-system manager behind EldaRaCore switches screens on ChangeSys events.
+// How the sub-system manager behind EldaRaCore switches screens on ChangeSys events.
 [Collection("GameClient")]
 public class SwitchRulesTests
 {
