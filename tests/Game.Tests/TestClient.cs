@@ -19,7 +19,7 @@ public static class TestClient
 
     public static List<object[]> CallsOf(GameClient client, string name)
     {
-        lock (Calls) return Calls.Where(c => c.Name == name && c.Args.Length > 0 && (c.Args[0] as GameClient) == client).Select(c => c.Args.Skip(1).ToArray()).ToList();
+        lock (Calls) return Calls.Where(c => c.Name == name && c.Args.Length > 0 && c.Args[0] == client).Select(c => c.Args.Skip(1).ToArray()).ToList();
     }
 
     static readonly Type RecordingClient = Build();
