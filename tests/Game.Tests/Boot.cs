@@ -308,6 +308,10 @@ public static class Boot
             .SelectMany(t => t.GetFields(statics).Where(f => !f.IsLiteral && !f.IsInitOnly)).ToList();
         s_firstStatics ??= fields.ToDictionary(f => f, f => f.FieldType == f.DeclaringType ? null : f.GetValue(null));
         foreach (FieldInfo field in fields) field.SetValue(null, s_firstStatics[field]);
+        // The game's timers go with the last run's screens (a repeat timer of one would send its
+        // command in this run), and their clock starts again with the engine's.
+        ((System.Collections.IDictionary)typeof(TimerHelper).GetField("m_timers", statics).GetValue(null)).Clear();
+        typeof(TimerHelper).GetField("m_curTime", statics).SetValue(null, 0.0);
     }
 
     // The lobby's level, a scene not in the repository, as the next lobby load would bring it: the
