@@ -68,31 +68,31 @@ public class ArenaRankSysUI
 		this.m_addCostLabel = TGCommonFunc.GetComponentByName<UILabel>(this.m_noCountBox, "Label_AddCost");
 		this.m_sceneSlider = TGCommonFunc.GetComponentByName<UISlider>(this.m_gameObject, "Slider_SceneMove");
 		this.m_sceneSlider.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.OnSliderValueChange)));
-		GameObject go = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Daily");
-		this.m_dailyRewardRed = TGCommonFunc.GetGameObjectByName(go, "Sprite_Tip");
-		TGCommonFunc.AddBtnMsg(go, new UIMsgDelegate(this.OnDailyReward), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject go2 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Reward");
-		this.m_rankRewardRed = TGCommonFunc.GetGameObjectByName(go2, "Sprite_Tip");
-		TGCommonFunc.AddBtnMsg(go2, new UIMsgDelegate(this.OnRankReward), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_RankList");
-		TGCommonFunc.AddBtnMsg(btn, new UIMsgDelegate(this.OnRankList), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn2 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_ChallegeRecord");
-		TGCommonFunc.AddBtnMsg(btn2, new UIMsgDelegate(this.OnBattleRecord), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn3 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_WorShip");
-		TGCommonFunc.AddBtnMsg(btn3, new UIMsgDelegate(this.OnOneKeyWarship), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn4 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Reset");
-		TGCommonFunc.AddBtnMsg(btn4, new UIMsgDelegate(this.OnReset), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject dailyBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Daily");
+		this.m_dailyRewardRed = TGCommonFunc.GetGameObjectByName(dailyBtn, "Sprite_Tip");
+		TGCommonFunc.AddBtnMsg(dailyBtn, new UIMsgDelegate(this.OnDailyReward), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject rewardBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Reward");
+		this.m_rankRewardRed = TGCommonFunc.GetGameObjectByName(rewardBtn, "Sprite_Tip");
+		TGCommonFunc.AddBtnMsg(rewardBtn, new UIMsgDelegate(this.OnRankReward), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject rankListBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_RankList");
+		TGCommonFunc.AddBtnMsg(rankListBtn, new UIMsgDelegate(this.OnRankList), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject recordBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_ChallegeRecord");
+		TGCommonFunc.AddBtnMsg(recordBtn, new UIMsgDelegate(this.OnBattleRecord), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject worshipBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_WorShip");
+		TGCommonFunc.AddBtnMsg(worshipBtn, new UIMsgDelegate(this.OnOneKeyWarship), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject resetBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Reset");
+		TGCommonFunc.AddBtnMsg(resetBtn, new UIMsgDelegate(this.OnReset), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		this.m_refreshBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Refresh");
 		this.m_refreshLabel = TGCommonFunc.GetComponentByName<UILabel>(this.m_refreshBtn, "Label");
 		TGCommonFunc.AddBtnMsg(this.m_refreshBtn, new UIMsgDelegate(this.OnRefresh), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn5 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_AddChallegeCount");
-		TGCommonFunc.AddBtnMsg(btn5, new UIMsgDelegate(this.OnBuyCount), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
-		GameObject btn6 = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Back");
-		TGCommonFunc.AddBtnMsg(btn6, new UIMsgDelegate(this.OnBackBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject addCountBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_AddChallegeCount");
+		TGCommonFunc.AddBtnMsg(addCountBtn, new UIMsgDelegate(this.OnBuyCount), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
+		GameObject backBtn = TGCommonFunc.GetGameObjectByName(this.m_gameObject, "Button_Back");
+		TGCommonFunc.AddBtnMsg(backBtn, new UIMsgDelegate(this.OnBackBtn), UIButtonMsg.Trigger.OnClick, AudioType.ASE_LOBBY_MENU_BUTTON_START);
 		// The local player's box is a separate instance from the pooled opponent boxes and is
 		// never put in m_playerUILsit.
-		GameObject gameObject2 = PubMethod.GetInstanceGObyPath("ArenaRankSys/ArenaPlayerUIBox", EldaRaCore.GetIntance().GetUICameraGO());
-		this.m_localPlayerUI = new ArenaPlayerBoxUI(gameObject2, this.m_callBack);
+		GameObject localPlayerGo = PubMethod.GetInstanceGObyPath("ArenaRankSys/ArenaPlayerUIBox", EldaRaCore.GetIntance().GetUICameraGO());
+		this.m_localPlayerUI = new ArenaPlayerBoxUI(localPlayerGo, this.m_callBack);
 	}
 
 	public void SetRemainCount(string countStr)

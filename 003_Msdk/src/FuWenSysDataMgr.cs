@@ -771,22 +771,22 @@ public class FuWenSysDataMgr
         int cpLen = 0;
         // Suit counts use the card from the last GetFuWenCardData call, not the card either rune
         // belongs to.
-        List<FuWenSysItemData> dataList2 = GetEquipedItems(m_cardData.m_cardID);
-        if (dataList2 == null)
+        List<FuWenSysItemData> equipedList = GetEquipedItems(m_cardData.m_cardID);
+        if (equipedList == null)
         {
             return dataList;
         }
-        for (int i = 0; i < dataList2.Count; i++)
+        for (int i = 0; i < equipedList.Count; i++)
         {
-            if (dataList2[i] == null)
+            if (equipedList[i] == null)
             {
                 continue;
             }
-            if (select.m_suitID == dataList2[i].m_suitID)
+            if (select.m_suitID == equipedList[i].m_suitID)
             {
                 seLen++;
             }
-            if (compare.m_suitID == dataList2[i].m_suitID)
+            if (compare.m_suitID == equipedList[i].m_suitID)
             {
                 cpLen++;
             }
@@ -970,23 +970,23 @@ public class FuWenSysDataMgr
             // reverses that order through m_sortTypeToNumDic.
             itemList.Sort((beyond, compare) =>
             {
-                int num = 1;
+                int sortSign = 1;
                 if (m_sortTypeToNumDic.ContainsKey((int)type))
                 {
-                    num = m_sortTypeToNumDic[(int)type];
+                    sortSign = m_sortTypeToNumDic[(int)type];
                 }
                 if (type == EFuWenSortType.QualityHightToLow ||
                     type == EFuWenSortType.QualityLowToHight)
                 {
                     if (beyond.m_quality > compare.m_quality)
                     {
-                        return -1 * num;
+                        return -1 * sortSign;
                     }
                     else if (beyond.m_quality == compare.m_quality)
                     {
-                        return 0 * num;
+                        return 0 * sortSign;
                     }
-                    return 1 * num;
+                    return 1 * sortSign;
                 }
                 else if (type == EFuWenSortType.GetTime)
                 {

@@ -336,9 +336,7 @@ public class PubMethod
     //获取职业对应的资源字符串
     public static string GetPlayerResByProfession(EPlayerProfession profession)
     {
-        // Key 1 is used directly here, not the enum value used by the sibling methods. It gives
-        // the same fallback only while Player_Boy01 equals 1.
-        string res = m_playerInfoDic[1].PrefabName;
+        string res = m_playerInfoDic[(int)EPlayerProfession.Player_Boy01].PrefabName;
         if (m_playerInfoDic.ContainsKey((int)profession))
         {
             res = m_playerInfoDic[(int)profession].PrefabName;
@@ -1805,15 +1803,15 @@ public class PubMethod
         }
     }
 
-    /// <summary>
-    /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
-    /// non-null.
-    /// </summary>
     public static GameObject GetInstanceGobyPrefab(UnityEngine.Object prefab, GameObject parent)
     {
         return GetInstanceGobyPrefab(prefab as GameObject, parent);
     }
 
+    /// <summary>
+    /// Same placement rule as GetInstanceGObyPath, but for a prefab already in hand; prefab must be
+    /// non-null.
+    /// </summary>
     public static GameObject GetInstanceGobyPrefab(GameObject prefab, GameObject parent)
     {
         GameObject _go = GameObject.Instantiate(prefab) as GameObject;
@@ -2544,8 +2542,8 @@ public class PubMethod
         _itemData.Costype = (int)specialItemInfo.CostType;
         _itemData.ItemIcon = specialItemInfo.Icon;
         _itemData.UseAtlas = GetAtlasByAtlasName(specialItemInfo.Atlas, false, isGray);
-        _itemData.QualityBgName = GetQualityBGName((byte)(int)specialItemInfo.quality, 0, false);
-        _itemData.QualityColor = GetQualityColor((byte)(int)specialItemInfo.quality);
+        _itemData.QualityBgName = GetQualityBGName((byte)specialItemInfo.quality, 0, false);
+        _itemData.QualityColor = GetQualityColor((byte)specialItemInfo.quality);
         _itemData.ItemName = string.Empty;
         _itemData.IsDebris = false;
         // Shows the player's current balance of that currency as the count.
@@ -3128,7 +3126,7 @@ public class PubMethod
             {
                 // The plunder and bless events are checked by family-active ids 2 and 1. When
                 // open, this leaves for the family level and returns, skipping the later checks.
-                bool open = limitType == ELimitSystemType.ELIMITSYSTEM_FAMILY_PLUNDER ? GameClient.game_client_.GetFamilyActiveOpen(2) == 1 : GameClient.game_client_.GetFamilyActiveOpen(1) == 1;
+                bool open = limitType == ELimitSystemType.ELIMITSYSTEM_FAMILY_PLUNDER ? GameClient.game_client_.GetFamilyActiveOpen(2) == 1 : GameClient.game_client_.GetFamilyActiveOpen((int)GameClient.FamilyActivityType.BLESS) == 1;
                 if (open)
                 {
                     Family.FamilySysChamber.FamilySysChamber.Getinstance().ExitToLobby(LevelIdx.FAMILY);

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// E1 and E6 as far as the build holds them: the core's answers to the bag and fashion requests,
+// The bag and the fashions as far as the build holds them: the core's answers to their requests,
 // through GameClientAdapter, into the bags that BagSystem and PlayerFashionSys read.
 [Collection("GameClient")]
 public class EquipTests
@@ -142,9 +142,9 @@ public class EquipScreensTests
         EngineLoop.RunFrames(5);
     }
 
-    // E1: the bag lists what the core added; all of it is sold, and the core's answer empties the bag.
+    // The bag lists what the core added; all of it is sold, and the core's answer empties the bag.
     [Fact]
-    public void E1_AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
+    public void AnItemSoldFromTheBagLeavesItWhenTheCoreTakesIt()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301 });
@@ -162,7 +162,7 @@ public class EquipScreensTests
         EngineLoop.RunFrames(5);
         Assert.Null(Boot.Find("0"));
     }
-    // The player's screen (E5) on one of its tabs.
+    // The player's screen on one of its tabs.
     static EldaRaCore PlayerScreen(string tab)
     {
         EldaRaCore core = Lobby();
@@ -175,9 +175,9 @@ public class EquipScreensTests
         return core;
     }
 
-    // E6: a fashion in the bag is put on through the core.
+    // A fashion in the bag is put on through the core.
     [Fact]
-    public void E6_AFashionInTheBagIsEquippedThroughTheCore()
+    public void AFashionInTheBagIsEquippedThroughTheCore()
     {
         PlayerScreen("Toggle0");
         Boot.Click("Button_Bag", 20);
@@ -186,9 +186,9 @@ public class EquipScreensTests
         Assert.Equal(new[] { "equipFashion 1 11" }, Boot.Sent());
     }
 
-    // E6: the bag of a player who holds no wings opens empty, with no wings to describe.
+    // The bag of a player who holds no wings opens empty, with no wings to describe.
     [Fact]
-    public void E6_AnEmptyWingsBagOpensWithNothingToEquip()
+    public void AnEmptyWingsBagOpensWithNothingToEquip()
     {
         PlayerScreen("Toggle1");
         Boot.Click("Button_Bag", 20);
@@ -196,9 +196,9 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("FashionInfo"));
     }
 
-    // E7: the dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
+    // The dye shop shows the core's colour plans of the worn fashion's hair, steps to the next and dyes with it; the core's answer shows the success.
     [Fact]
-    public void E7_TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
+    public void TheDyeShopStepsToTheNextHairPlanAndAsksTheCoreToDye()
     {
         EldaRaCore core = PlayerScreen("Toggle0");
         core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_ = 1;
@@ -221,9 +221,9 @@ public class EquipScreensTests
         Assert.Equal(2, core.Fashion_bag_.getPlayerFashion(11).hair_plant_id_);
     }
 
-    // E9: the artifact tab shows the forge's costs from the core's quality row and forges once.
+    // The artifact tab shows the forge's costs from the core's quality row and forges once.
     [Fact]
-    public void E9_TheArtifactTabShowsTheForgeCostsAndForgesOnce()
+    public void TheArtifactTabShowsTheForgeCostsAndForgesOnce()
     {
         EldaRaCore core = Lobby();
         CoreHost.putWeaponQuality(0, 100, 301, 2);
@@ -239,9 +239,9 @@ public class EquipScreensTests
         Assert.Equal(new[] { "handleWeaponMsg 0 1" }, Boot.Sent());
     }
 
-    // E9: on the talent tab the core's talent is picked and upgraded with money.
+    // On the talent tab the core's talent is picked and upgraded with money.
     [Fact]
-    public void E9_ATalentIsUpgradedWithMoneyFromTheTalentTab()
+    public void ATalentIsUpgradedWithMoneyFromTheTalentTab()
     {
         Lobby();
         CoreHost.putWeaponTalent(0, new GameClient.SSpeWeaponTalentLevel { m_level = 0 }, "+{0}", new GameClient.WeaponTalentAttrLevel { m_attr_maxexp = 10, m_attr_value = 5 });
@@ -255,9 +255,9 @@ public class EquipScreensTests
         Assert.Equal(new[] { "upgradeWeaponTalent 0 0 0 1 0 0" }, Boot.Sent());
     }
 
-    // E10: the settings' title button opens the titles, none held here; hiding the title is sent to the core.
+    // The settings' title button opens the titles, none held here; hiding the title is sent to the core.
     [Fact]
-    public void E10_TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
+    public void TheSettingsOpenTheTitlesWhereTheTitleIsHidden()
     {
         Lobby();
         Boot.Click("Sprite_HeadIcon", 20);
@@ -270,9 +270,9 @@ public class EquipScreensTests
         Assert.Equal(new[] { "hideSmartName" }, Boot.Sent());
     }
 
-    // E8: the war souls' tab asks the core for their state; its activation answer is announced.
+    // The war souls' tab asks the core for their state; its activation answer is announced.
     [Fact]
-    public void E8_TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
+    public void TheWarSoulsTabAsksTheCoreAndAnnouncesAnActivation()
     {
         EldaRaCore core = Lobby();
         Open(GameClient.ELimitSystemType.ELST_PLAYER_SYS);
@@ -285,18 +285,18 @@ public class EquipScreensTests
         Assert.True(Boot.Shows("战魂激活成功"));
     }
 
-    // H10: the star image's activation asks nothing while the core's table holds no next star.
+    // The star image's activation asks nothing while the core's table holds no next star.
     [Fact]
-    public void H10_WithNoNextStarTheStarImageSaysAllAreActive()
+    public void WithNoNextStarTheStarImageSaysAllAreActive()
     {
         PlayerScreen("Toggle2");
         Boot.Click("Btn_Activate");
         Assert.True(Boot.Shows("星象已全部激活"));
         Assert.Empty(Boot.Sent());
     }
-    // E11: a reward the core hands the schedule shows its item's tip while held, and hides it when let go.
+    // A reward the core hands the schedule shows its item's tip while held, and hides it when let go.
     [Fact]
-    public void E11_AHeldRewardShowsTheItemsTipUntilLetGo()
+    public void AHeldRewardShowsTheItemsTipUntilLetGo()
     {
         EldaRaCore core = Lobby();
         CoreHost.putItemData(new GameClient.SItemData { item_sid_ = 301, itemName_ = "Ore" });
@@ -319,10 +319,10 @@ public class EquipScreensTests
         Assert.Null(Boot.Find("RewardTips"));
     }
 
-    // E4: an item to be had elsewhere shows where to get it: the stage of its drop path, which the
+    // An item to be had elsewhere shows where to get it: the stage of its drop path, which the
     // core holds not reached, shows locked and says so.
     [Fact]
-    public void E4_AnItemsSourcesShowFromTheBag()
+    public void AnItemsSourcesShowFromTheBag()
     {
         EldaRaCore core = Lobby();
         CoreHost.putSceneData(new GameClient.SSceneData { scene_data_id_ = 1, sceneName_ = "1", sceneTitle_ = "Chapter" });
