@@ -45,8 +45,8 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 	public ShipLendArrowSysUI(Action<MiniGameEventType, object> callBack)
 	{
 		this.callBack = callBack;
-		GameObject uicameraGO = EldaRaCore.GetIntance().GetUICameraGO();
-		gameObject = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/ShipLendArrowGame"] as GameObject, uicameraGO);
+		GameObject uiCameraGO = EldaRaCore.GetIntance().GetUICameraGO();
+		gameObject = PubMethod.GetInstanceGobyPrefab(MiniGamesSys.GetInstance().assetBundleDic["MiniGamesSys/ShipLendArrowGame"] as GameObject, uiCameraGO);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
 		EnterUI = TGCommonFunc.GetGameObjectByName(gameObject, "Enter");
@@ -95,8 +95,8 @@ public class ShipLendArrowSysUI : MiniGamesSysUIBase
 			return;
 		}
 		this.callBack = callBack;
-		GameObject uicameraGO = EldaRaCore.GetIntance().GetUICameraGO();
-		gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uicameraGO);
+		GameObject uiCameraGO = EldaRaCore.GetIntance().GetUICameraGO();
+		gameObject = PubMethod.GetInstanceGobyPrefab(obj as GameObject, uiCameraGO);
 
 		MainUI = TGCommonFunc.GetGameObjectByName(gameObject, "MainUI");
 		EnterUI = TGCommonFunc.GetGameObjectByName(gameObject, "Enter");
