@@ -63,7 +63,7 @@ public class ActivityConfigUpdataManager : IEventHandler
                     resData.fileLocalName = data.m_paraList[1].ToString();
                     resData.fileServerName = data.m_paraList[1].ToString();
                     resData.MD5 = data.m_paraList[2].ToString();
-                    // activityUpdateResList must already be filled by getLocalActivityConfig, or
+                    // activityResList must already be filled by getLocalActivityConfig, or
                     // adding to it fails.
                     saveActivityUpdate(resData, resData.fileLocalName, data.m_paraList[3].ToString());
                 }
@@ -97,8 +97,8 @@ public class ActivityConfigUpdataManager : IEventHandler
     IEnumerator getLocalActivityConfig()
     {
         // The persistentDataPath version file is read into activityResList and the streaming
-        // assets one into activityUpdateResList, so later saves write the streaming assets list
-        // plus new downloads.
+        // assets one into activityUpdateResList, so later saves write the earlier downloads plus
+        // new ones.
         WWW www = new WWW("file:///" + loaclUpdateXmlPath + "ActivityResourceVersion.xml");//读取本地下载的资源
         while (!www.isDone)
         {
@@ -157,7 +157,7 @@ public class ActivityConfigUpdataManager : IEventHandler
             return;
         }
         fnCreateFile(fileName, fileContent);
-        activityUpdateResList.Add(dt);
+        activityResList.Add(dt);
     }
 
     void saveActivityConfig()
@@ -168,9 +168,9 @@ public class ActivityConfigUpdataManager : IEventHandler
         // parserFile reads back.
         XmlElement root = doc.CreateElement("Files");
         doc.AppendChild(root);
-        for (int i = 0; i < activityUpdateResList.Count; i++)
+        for (int i = 0; i < activityResList.Count; i++)
         {
-            XmlElement ele = activityUpdateResList[i].getElement(doc);
+            XmlElement ele = activityResList[i].getElement(doc);
             root.AppendChild(ele);
         }
         doc.Save(loaclUpdateXmlPath + "ActivityResourceVersion.xml");
