@@ -157,6 +157,7 @@ public class ActivityConfigUpdataManager : IEventHandler
             return;
         }
         fnCreateFile(fileName, fileContent);
+        activityResList.RemoveAll(res => res.fileLocalName == dt.fileLocalName);
         activityResList.Add(dt);
     }
 

@@ -213,6 +213,30 @@ public class InfrastructureTests
     }
 
     [Fact]
+    public void AnActivityConfigTheServerReplacesKeepsOneEntryWithItsNewMD5()
+    {
+        UnityEngine.EngineLoop.Reset();
+        string folder = UnityEngine.Application.persistentDataPath + "/";
+        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files><File fileLocalName=\"act_old.xml\" fileServerName=\"act_old.xml\" MD5=\"3\" /></Files>");
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.initGameClient();
+        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, "act_old.xml", 9, "<old/>");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        File.Delete(folder + "ActivityResourceVersion.xml");
+
+        Assert.Equal("sendActivityFileName act_old.xml,9", Boot.Sent().LastOrDefault());
+    }
+
+    [Fact]
     public void BundleIndexReadAndAnAssetFoundInItsBundle()
     {
         var table = new BundleData.BundleDatatable();
