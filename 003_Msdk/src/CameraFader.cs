@@ -53,11 +53,12 @@ public class CameraFader : MonoBehaviour {
 
     private void TweenEnd()
     {
+        // Disabling before the callback leaves the sprite at the final alpha, and a fade that the
+        // callback starts still plays.
+        m_tweenAlpha.enabled = false;
         if (m_callBack != null)
         {
             m_callBack();
         }
-        // Disabling after the callback leaves the sprite at the final alpha.
-        m_tweenAlpha.enabled = false;
     }
 }

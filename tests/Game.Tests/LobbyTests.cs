@@ -42,6 +42,19 @@ public class LobbyTests
         LazyUpMgr.GetInstance().CheckLazyUpEvent(); // the lobby's refresh of its reminders
     }
 
+    // The lobby's camera fade: a fade that the end of another starts (a fade-in after the fade-out)
+    // plays to its own end.
+    [Fact]
+    public void AFadeStartedWhenTheCameraFadeEndsPlaysToItsEnd()
+    {
+        Boot.ToLobby();
+        CameraFader fader = Boot.Find("CameraFader1").GetComponent<CameraFader>();
+        bool fadedIn = false;
+        fader.PlayCameraFade(0f, 1f, 0.1f, () => fader.PlayCameraFade(1f, 0f, 0.1f, () => fadedIn = true));
+        EngineLoop.RunFrames(15);
+        Assert.True(fadedIn);
+    }
+
     // The head opens the settings with the player's record and the leader's card, the figure table blank.
     [Fact]
     public void TheHeadInTheLobbyOpensTheSettings()
