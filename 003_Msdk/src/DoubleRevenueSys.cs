@@ -57,9 +57,6 @@ public class DoubleRevenueSys : IEventHandler, IDoubleRevenueCall
                 }
             }
         }
-        // Every event routed here resets the countdown's starting point, not only the data reply,
-        // so activityOverTime counts from the last event of any kind.
-        timeStamp = UnityEngine.Time.unscaledTime;
         return false;
     }
 
@@ -167,6 +164,8 @@ public class DoubleRevenueSys : IEventHandler, IDoubleRevenueCall
         beginTime = (long)serverData.m_paraList[1];
         endTime = (long)serverData.m_paraList[2];
         cutDownTime = (int)serverData.m_paraList[3];
+        // The countdown starts from this reply, so activityOverTime counts from the data's arrival.
+        timeStamp = UnityEngine.Time.unscaledTime;
         int id = (int)serverData.m_paraList[0];
 
         sysType = (int)serverData.m_paraList[4];
@@ -215,8 +214,8 @@ public class DoubleRevenueSys : IEventHandler, IDoubleRevenueCall
     {
         get
         {
-            // Seconds left, clamped at 0: a countdown of 100 with 30 s since the last event gives
-            // 70.
+            // Seconds left, clamped at 0: a countdown of 100 with 30 s since the data arrived
+            // gives 70.
             long leftTime = (long)(cutDownTime - (int)(UnityEngine.Time.unscaledTime - timeStamp));
             return leftTime >= 0 ? leftTime : 0;
         }
