@@ -48,10 +48,6 @@ public class TimeLimitDiscountMgr : IEventHandler, IDiscoutCall
         EldaRaCore.HandleGMCmd("getTimeLimitDiscountData");
     }
 
-    /// <summary>
-    /// Any event, not only server ones, resets timeStamp, so activityOverTime counts from the last
-    /// event handled rather than from the last status message.
-    /// </summary>
     public bool HandleMessage(GameEvent evt)
     {
         if (evt.EvtType == EventMainType.FromServer)
@@ -63,7 +59,6 @@ public class TimeLimitDiscountMgr : IEventHandler, IDiscoutCall
             }
         }
 
-        timeStamp = Time.unscaledTime;
         // Returning false lets other handlers also receive the same event.
         return false;
     }
@@ -97,6 +92,8 @@ public class TimeLimitDiscountMgr : IEventHandler, IDiscoutCall
             m_timeLimitDiscountState.begin_time_ = serState.begin_time_;
             m_timeLimitDiscountState.end_time_ = serState.end_time_;
             m_timeLimitDiscountState.remain_time_ = serState.remain_time_;
+            // activityOverTime counts from the status message that set the remaining time.
+            timeStamp = Time.unscaledTime;
             // The subIDs list is shared with the message object rather than copied element by
             // element.
             m_timeLimitDiscountState.subIDs_ = serState.subIDs_;

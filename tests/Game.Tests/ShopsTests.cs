@@ -295,6 +295,22 @@ public class ShopsTests
         Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Boot.Text("Label_TimeBeginEnd"));
     }
 
+    // Its countdown runs from the core's status (an hour left), not from a later message of
+    // another kind (the group buy's).
+    [Fact]
+    public void TheTimeLimitedDiscountCountsDownFromTheCoresStatus()
+    {
+        EldaRaCore core = Lobby();
+        long begin = (long)GameClient.getDateSec();
+        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 3600L, 0);
+        EngineLoop.RunFrames(450);
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
+        EngineLoop.RunFrames(30);
+        Assert.StartsWith("倒计时:[32ffd1]00:59:4", Boot.Text("Label_TimeCountDown"));
+    }
+
     [Fact]
     public void TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
     {
