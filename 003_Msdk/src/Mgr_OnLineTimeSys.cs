@@ -355,13 +355,13 @@ public class OnLineTimeSysManager : IEventHandler
 
     void CheckStates()
     {
-        foreach (KeyValuePair<int, int> valuePair in itemsState)
+        foreach (OnLineTimeItemData data in InitDataMap())
         {
-            // Sends a claim request for the first entry not in state 3, in enumeration order; at
-            // most one request per call.
-            if (valuePair.Value != 3)
+            // Sends a claim request, by item id, for the first reward in the table's order that the
+            // server lists as not yet taken (any state but 2); at most one request per call.
+            if (itemsState.ContainsKey(data.seconds) && itemsState[data.seconds] != 2)
             {
-                EldaRaCore.HandleGMCmd(string.Format("onlineGetAwardItem {0}", valuePair.Key));
+                EldaRaCore.HandleGMCmd(string.Format("onlineGetAwardItem {0}", data.id));
                 break;
             }
         }

@@ -94,8 +94,8 @@ public class ActivitiesTests
 
     // The core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
     // shows the lobby's online button; the panel shows the time and the core's reward row, asks for
-    // the status and claims the reward not yet taken; once the status has it ready, its button
-    // claims it, and the core's answer (taken) shows its rewards.
+    // the status and claims the reward not yet taken, by its id; once the status has it ready, its
+    // button claims it, and the core's answer (taken) shows its rewards.
     [Fact]
     public void TheOnlineRewardButtonShowsTheTimeOnlineAndClaimsTheRewardNotYetTaken()
     {
@@ -115,13 +115,32 @@ public class ActivitiesTests
         Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Boot.Text("Label_TotalTime"));
         Assert.Equal("10", Boot.Text("OnLineItem/Label_Time"));
         Assert.Equal("5", Boot.Text("Con_Items/0/Label_ItemCount"));
-        Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 600" }, Boot.Sent());
+        Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 1" }, Boot.Sent());
         Status(1);
         Boot.Click("Button_Get");
         Assert.Equal(new[] { "onlineGetAwardItem 1", "onlineGetStatus" }, Boot.Sent());
         Boot.Core<ClientImport.THandleSingleOnlineRewardStatus>("set_handleSingleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
         EngineLoop.RunFrames(5);
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+    }
+
+    // With the first reward taken and the second ready, opening the online panel claims the
+    // second, by its item id.
+    [Fact]
+    public void TheOnlinePanelClaimsTheFirstRewardNotYetTakenByItsId()
+    {
+        EldaRaCore core = Lobby();
+        CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
+        CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
+        Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 1500, 1);
+        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
+        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 2, 1200, 1);
+        Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
+        EngineLoop.RunFrames(5);
+        Boot.Sent();
+
+        Boot.Click("Button_OnlineReward", 60);
+        Assert.Contains("onlineGetAwardItem 2", Boot.Sent());
     }
 
     // A carnival's reward list as the core's tables hold it: that reward (money) alone.
