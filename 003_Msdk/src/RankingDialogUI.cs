@@ -158,14 +158,13 @@ public class RankingDialogUI : UIBase
         }
         // Pads with placeholders numbered after the real rows, e.g. 7 rows shown gives
         // placeholders ranked 8, 9 and 10. All placeholders are hidden first so a longer list
-        // leaves none behind; with 10 or more rows the old placeholders keep their earlier state.
+        // leaves none behind, also one of 10 or more rows, which needs none.
+        for (int i = 0; i < m_rankingItemNoneUiList.Count; ++i)
+        {
+            m_rankingItemNoneUiList[i].Enable(false);
+        }
         if (num < MINSHOWCOUNT)
         {
-            for (int i = 0; i < m_rankingItemNoneUiList.Count; ++i)
-            {
-                m_rankingItemNoneUiList[i].Enable(false);
-            }
-
             for (int i = 0; i < MINSHOWCOUNT - num; ++i)
             {
                 if (m_rankingItemNoneUiList.Count == i)

@@ -335,6 +335,30 @@ public class PvpTests
         Assert.Equal(ESubSys.PVPHeroChooseSys, core.CurSubSys);
     }
 
+    // The real-time PvP board pads a short page with placeholder rows up to ten; a later page of
+    // ten rows leaves none of them shown.
+    [Fact]
+    public void ARealTimePvpBoardOfTenRowsShowsNoPlaceholderOfAnEarlierShortOne()
+    {
+        EldaRaCore core = Boot.ToLobby();
+        PVPNew.PVPSys.m_pvpOpenInfo = null;
+        long now = (long)GameClient.getDateSec();
+        CoreHost.putPvpMatch(new GameClient.SPvpData { pvp_type_ = 1, open_day_ = new int[7], ex_win_ = 3 }, now - 60, now + 600);
+        Assert.True(PVPNew.PVPSys.PVPHasOpen());
+        CoreHost.putHuLaoPvpInfo(new GameClient.SPlayerArena { camp_flag_ = 2 });
+        Assert.Equal(string.Empty, PubMethod.ChangeSysCheckOpen(PVPNew.PVPSys.m_pvpOpenInfo.limitType));
+        Boot.RunUntil(() => core.CurSubSys == ESubSys.PVPSystem);
+        Boot.Core<ClientImport.ThandleInitArenaSuccess>("set_handleInitArenaSuccess")(core.local_client_id_);
+        Boot.RunUntil(() => Boot.Find("Btn_Match") != null);
+        Boot.Click("Btn_RankList");
+        var board = Boot.Core<ClientImport.ThandleShowPvpBoardList>("set_handleShowPvpBoardList");
+        IntPtr Arena(int rank) => Boot.Native(new GameClient.SArena { sort_index_ = rank, player_id_ = 8 + rank, playerName_ = "P" + rank });
+        board(core.local_client_id_, 2, 0, 1, Pointers(20, Arena(1)));
+        board(core.local_client_id_, 2, 0, 10, Pointers(20, Enumerable.Range(1, 10).Select(Arena).ToArray()));
+        EngineLoop.RunFrames(2);
+        Assert.DoesNotContain(Boot.Find("RankingList").transform.Cast<Transform>(), row => row.gameObject.activeSelf && row.name.StartsWith("RankingDialogItemForNone"));
+    }
+
     // The real-time PvP board's gift previews the core's rewards of its drop type (under their
     // plan, without error), and its records panel (a first blood too) and rolling record show the
     // core's records in their texts.
