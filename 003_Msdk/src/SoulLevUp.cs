@@ -194,6 +194,7 @@ public class SoulLevUp
                 else
                 {
                     go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/LevUpItem"], m_grid.gameObject);
+                    m_attris.Add(go);
                 }
                 UILabel label = TGCommonFunc.GetComponentByName<UILabel>(go, "name");
                 label.text = attrs[i].m_des;
@@ -203,9 +204,7 @@ public class SoulLevUp
                 label.text = attrs[i].m_next.ToString();
                 label = TGCommonFunc.GetComponentByName<UILabel>(go, "add");
                 label.text = string.Format("(+{0})", attrs[i].m_add);
-                // Reused rows are added again, so the list gains an entry on every call even when
-                // no row was created. Rows past attrs.Count keep their old text and stay visible.
-                m_attris.Add(go);
+                // Rows past attrs.Count keep their old text and stay visible.
             }
         }
         // Ask the grid to lay out again next update for the new row count, then move it back to
