@@ -196,6 +196,7 @@ public class SoulLevUp
                     go = PubMethod.GetInstanceGobyPrefab((GameObject)SoulSys.m_ObjDic["PlayerSys/SoulSys/LevUpItem"], m_grid.gameObject);
                     m_attris.Add(go);
                 }
+                go.SetActive(true);
                 UILabel label = TGCommonFunc.GetComponentByName<UILabel>(go, "name");
                 label.text = attrs[i].m_des;
                 label = TGCommonFunc.GetComponentByName<UILabel>(go, "cur");
@@ -204,7 +205,11 @@ public class SoulLevUp
                 label.text = attrs[i].m_next.ToString();
                 label = TGCommonFunc.GetComponentByName<UILabel>(go, "add");
                 label.text = string.Format("(+{0})", attrs[i].m_add);
-                // Rows past attrs.Count keep their old text and stay visible.
+            }
+            // Rows past attrs.Count, left from a longer earlier list, are hidden.
+            for (int i = attrs.Count; i < m_attris.Count; i++)
+            {
+                m_attris[i].SetActive(false);
             }
         }
         // Ask the grid to lay out again next update for the new row count, then move it back to
