@@ -397,9 +397,8 @@ partial class GameClientAdapter
                 return;
             }
             List<GameClient.PlayerReward> rewardlist = new List<GameClient.PlayerReward>();
-            // Null pointers are skipped. The client handler runs once per non-null reward and gets
-            // the list built so far each time. So with three valid rewards it is called with lists
-            // of one, two, then three items, and it is never called when size is zero.
+            // Null pointers are skipped. The client handler runs once, after the loop, with every
+            // non-null reward, and with an empty list when size is zero.
             for (int i = 0; i < size; ++i) {
                 if (rewards[i] == System.IntPtr.Zero)
                 {
@@ -410,8 +409,8 @@ partial class GameClientAdapter
                     typeof(GameClient.PlayerReward));
                 rewardlist.Add(rw_tmp);
                 outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, "handlePvpExReward");
-                game_client.handleSeniorChestRequest(result, rewardlist);
             }
+            game_client.handleSeniorChestRequest(result, rewardlist);
 
         }
         catch (System.Exception ex)

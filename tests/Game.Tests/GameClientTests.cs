@@ -53,6 +53,22 @@ public class GameClientTests
     }
 
     [Fact]
+    public void ASeniorChestResultReachesTheClientOnceWithAllItsRewardsOrNone()
+    {
+        var client = TestClient.Start();
+        var chestRequest = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleSeniorChestRequest>(TestClient.CoreCallback("set_handleSeniorChestRequest"));
+        var rewards = new System.IntPtr[10];
+        rewards[0] = rewards[1] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 5, reward_count_ = 2 });
+
+        chestRequest(client.local_client_id_, 0, 2, rewards);
+        chestRequest(client.local_client_id_, 3, 0, new System.IntPtr[10]);
+
+        var calls = TestClient.CallsOf(client, "handleSeniorChestRequest");
+        Assert.Equal(new object[] { 0, 3 }, calls.ConvertAll(c => c[0]));
+        Assert.Equal(2, ((System.Collections.Generic.List<GameClient.PlayerReward>)calls[0][1]).Count);
+    }
+
+    [Fact]
     public void TheCoreReadsNoFileLongerThanItsBuffer()
     {
         TestClient.Start();
