@@ -309,7 +309,7 @@ partial class GameClientAdapter
 			{
 				 temp = (GameClient.SFamily_FamilyInfo_Pack)Marshal.PtrToStructure(family, typeof(GameClient.SFamily_FamilyInfo_Pack));
 			}
-			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(" handleFreshFamily: family={0},familyId={1},leader={2}", temp.family_name_,temp.family_id_,temp.leader_name_));		
+			outputLog(GameClient.EGameLogLevel.EGameLogLevel_Normal, string.Format(" handleFreshFamily: family={0},familyId={1},leader={2}", temp?.family_name_,temp?.family_id_,temp?.leader_name_));		
 			
 			game_clinet.family_data_ = temp;
 			game_clinet.handleFreshFamily(temp);

@@ -658,6 +658,14 @@ public class FamilyTests : IDisposable
     }
 
     [Fact]
+    public void ARefreshWithNoFamilyClearsTheCachedOne()
+    {
+        InFamily(2);
+        Core<ClientImport.ThandleFreshFamily>("set_handleFreshFamily")(m_core.local_client_id_, IntPtr.Zero);
+        Assert.Null(m_core.family_data_);
+    }
+
+    [Fact]
     public void APlayerExpelledOnTheFamilyLevelIsSentBackToTheLobby()
     {
         EldaRaCore core = InTheLobbyInAFamily();
