@@ -248,6 +248,7 @@ public abstract partial class GameClient
         idip_forbid_system_ = new List<IDIPForbiddenSystem>();
         activity_type_progress = new Dictionary<int, int>();
         activity_type_done = new Dictionary<int, int>();
+        challege_everyday_states_ = null;
         backflow_datas_ = new Dictionary<byte, SBackflowData>();
         backflow_datas_by_value_ = new Dictionary<byte, Dictionary<byte, Dictionary<byte, SBackflowData>>>();
         backflow_credit_tips = new List<string>();

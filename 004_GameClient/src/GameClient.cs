@@ -286,6 +286,7 @@ public abstract partial class GameClient
     /// Keyed by Int64 player id, with one state value per player.
     /// </summary>
     public Dictionary<Int64, int> m_homeWishPlayerStateDic;
+    public Dictionary<byte, byte> challege_everyday_states_;	// 每日挑战: guid -> state
 
     /// <summary>
     /// Starts as an empty string rather than null, so string operations on it do not need a null

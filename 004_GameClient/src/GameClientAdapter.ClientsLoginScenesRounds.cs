@@ -1109,8 +1109,6 @@ internal partial class GameClientAdapter
 
 	private static Dictionary<int, byte> six_fight_states_ = null;
 
-	private static Dictionary<byte, byte> challege_everyday_states_ = null;
-
 	private static Dictionary<int, int> accept_player_god_act_score = null;
 
 	private static List<GameClient.PlayerGodCardActTopItem> accept_god_act_top_score = null;

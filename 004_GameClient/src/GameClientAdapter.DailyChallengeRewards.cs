@@ -15,10 +15,10 @@ internal partial class GameClientAdapter {
                 return;
             }
 
-            // Lazily created on the first status or reward callback; both handlers must share this
-            // one table.
-            if(null == challege_everyday_states_){
-                challege_everyday_states_ = new Dictionary<byte, byte>();
+            // Lazily created on the client's first status or reward callback; both handlers must
+            // share the client's one table.
+            if(null == pGameClient.challege_everyday_states_){
+                pGameClient.challege_everyday_states_ = new Dictionary<byte, byte>();
             }
             // count is trusted as the number of valid entries; a count above the array length
             // throws, and the exception is logged below.
@@ -32,17 +32,17 @@ internal partial class GameClientAdapter {
                 }
                 // A later record for the same guid overwrites the earlier one, so within one batch
                 // the last state wins.
-                if(!challege_everyday_states_.ContainsKey(pState.guid_)){
-                    challege_everyday_states_.Add(pState.guid_, pState.state_);
+                if(!pGameClient.challege_everyday_states_.ContainsKey(pState.guid_)){
+                    pGameClient.challege_everyday_states_.Add(pState.guid_, pState.state_);
                 }
                 else {
-                    challege_everyday_states_[pState.guid_] = pState.state_;
+                    pGameClient.challege_everyday_states_[pState.guid_] = pState.state_;
                 }
             }
 
-            // The shared table is passed, not a copy, so it holds every guid seen across calls and
-            // later callbacks keep changing it.
-            pGameClient.HandleChallegeEverydayStatusCmd(reputation, challege_everyday_states_);
+            // The client's table is passed, not a copy, so it holds every guid seen across its calls
+            // and later callbacks keep changing it.
+            pGameClient.HandleChallegeEverydayStatusCmd(reputation, pGameClient.challege_everyday_states_);
         }
         catch (Exception e) {
             // Exceptions are logged, not rethrown, so none escapes back into the native caller.
@@ -60,11 +60,11 @@ internal partial class GameClientAdapter {
                 return;
             }
 
-            if(null == challege_everyday_states_){
-                challege_everyday_states_ = new Dictionary<byte, byte>();
+            if(null == pGameClient.challege_everyday_states_){
+                pGameClient.challege_everyday_states_ = new Dictionary<byte, byte>();
             }
 
-            // Collects only this batch's records, while the shared table also gets their states.
+            // Collects only this batch's records, while the client's table also gets their states.
             List<GameClient.SChallegeEverydayState> pStateList = new List<GameClient.SChallegeEverydayState>();
             for (int i = 0; i < count; ++i) {
                 GameClient.SChallegeEverydayState pState =
@@ -72,11 +72,11 @@ internal partial class GameClientAdapter {
                 if (null == pState) {
                     continue;
                 }
-                if(!challege_everyday_states_.ContainsKey(pState.guid_)){
-                    challege_everyday_states_.Add(pState.guid_, pState.state_);
+                if(!pGameClient.challege_everyday_states_.ContainsKey(pState.guid_)){
+                    pGameClient.challege_everyday_states_.Add(pState.guid_, pState.state_);
                 }
                 else {
-                    challege_everyday_states_[pState.guid_] = pState.state_;
+                    pGameClient.challege_everyday_states_[pState.guid_] = pState.state_;
                 }
 
                 pStateList.Add(pState);

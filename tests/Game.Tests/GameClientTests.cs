@@ -69,6 +69,23 @@ public class GameClientTests
     }
 
     [Fact]
+    public void EachClientHearsOnlyItsOwnDailyChallengeStates()
+    {
+        var first = TestClient.Start();
+        var second = TestClient.Start();
+        var status = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleChallegeEverydayStatus>(TestClient.CoreCallback("set_handleChallegeEverydayStatus"));
+        var states = new System.IntPtr[20];
+
+        states[0] = Boot.Native(new GameClient.SChallegeEverydayState { guid_ = 1, state_ = 2 });
+        status(first.local_client_id_, 0, states, 1);
+        states[0] = Boot.Native(new GameClient.SChallegeEverydayState { guid_ = 3, state_ = 1 });
+        status(second.local_client_id_, 0, states, 1);
+
+        var heard = (System.Collections.Generic.Dictionary<byte, byte>)Assert.Single(TestClient.CallsOf(second, "HandleChallegeEverydayStatusCmd"))[1];
+        Assert.Equal(new byte[] { 3 }, heard.Keys);
+    }
+
+    [Fact]
     public void TheCoreReadsNoFileLongerThanItsBuffer()
     {
         TestClient.Start();
