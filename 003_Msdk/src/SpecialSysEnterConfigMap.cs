@@ -130,7 +130,7 @@ public class SpecailSysEnterConfigData : LocalDataBase
                 if (!string.IsNullOrEmpty(atoms[i]))
                 {
                     var reward = new PlayerReward();
-                    reward.reward_type_ = (byte)Enum.Parse(typeof(ERewardType), atoms[i], ignoreCase: true);
+                    reward.reward_type_ = (byte)(int)Enum.Parse(typeof(ERewardType), atoms[i], ignoreCase: true);
                     if (!string.IsNullOrEmpty(TGCommonFunc.RemoveBlankChar(atoms[i + 1])))
                     {
                         reward.reward_id_ = getInt(TGCommonFunc.RemoveBlankChar(atoms[i + 1]));
