@@ -123,15 +123,15 @@ public class SpecailSysEnterConfigData : LocalDataBase
             UnOpenWord = atoms[5];
             Decrip = atoms[6];
             // After column 6, cells come in pairs of reward type and id. Empty type cells are
-            // skipped. An odd trailing type cell makes atoms[i + 1] throw, and a blank id leaves
-            // reward_id_ at its default.
+            // skipped. A blank id, or none after a trailing type cell, leaves reward_id_ at its
+            // default.
             for (int i = 7; i < atoms.Length; i += 2)
             {
                 if (!string.IsNullOrEmpty(atoms[i]))
                 {
                     var reward = new PlayerReward();
                     reward.reward_type_ = (byte)(int)Enum.Parse(typeof(ERewardType), atoms[i], ignoreCase: true);
-                    if (!string.IsNullOrEmpty(TGCommonFunc.RemoveBlankChar(atoms[i + 1])))
+                    if (i + 1 < atoms.Length && !string.IsNullOrEmpty(TGCommonFunc.RemoveBlankChar(atoms[i + 1])))
                     {
                         reward.reward_id_ = getInt(TGCommonFunc.RemoveBlankChar(atoms[i + 1]));
                     }

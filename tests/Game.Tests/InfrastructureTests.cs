@@ -323,6 +323,17 @@ public class InfrastructureTests
         Assert.Null(TGLocalDataManager.GetLocalDataMap<FamilyGodBlessConfigMap>());
     }
 
+    // The systems' entrances as a server's update hands them, with their rewards: an item and its
+    // id, then coins, whose type needs no id, ending the row without the id's cell.
+    [Fact]
+    public void AnEntrancesRewardWithoutItsIdCellLoads()
+    {
+        StartedCore();
+        ServerTableReloaded("SpecialSysEnterConfig.csv", "id,type,texture,limit,npc,unopen,descrip\n1,pve,,ELST_FIELDMAP,,Not open yet,Campaign,ERewardType_Item,5,ERewardType_Coin\n", () => { });
+        SpecailSysEnterConfigData campaign = TGLocalDataManager.GetLocalDataMap<SpecialSysEnterConfigMap>().GetDataById(1);
+        Assert.Equal(new[] { ((int)GameClient.ERewardType.ERewardType_Item, 5), ((int)GameClient.ERewardType.ERewardType_Coin, 0) }, campaign.ItemList.Select(reward => ((int)reward.reward_type_, reward.reward_id_)));
+    }
+
     [Fact]
     public void PlayerSettingSavedIsReadAfterARestart()
     {
