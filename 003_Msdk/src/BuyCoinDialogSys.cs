@@ -54,15 +54,15 @@ public class BuyCoinDialogSys:IEventHandler
         int allBuyCoinTimes = EldaRaCore.GetIntance().getAllBuyCurrencyTime( 2 );//可拜财神的次数
         int curHasBuyTimes = EldaRaCore.GetIntance().getPlayerBuyCurrencyTime(0);//已经拜财神的次数
 
+            // The batch size is read from the global var before the refresh, so the confirm labels
+            // show the batch that is bought.
+            m_buyCoinSerialTime = (int)EldaRaCore.GetIntance().getGlobalVar("GV_BuyCoinSerialTime");
+
             // The UI is created before RefreshAddCoinDialog, which dereferences m_buyCoinDialogUI
             // without a null check.
             if (m_buyCoinDialogUI == null)
                 m_buyCoinDialogUI = new BuyCoinDialogUI(OnCommenEvent);
             RefreshAddCoinDialog(allBuyCoinTimes, curHasBuyTimes);
-
-            // The batch size is read from the global var after the first refresh, so the first
-            // build of the confirm labels uses the previous value (10 initially).
-            m_buyCoinSerialTime = (int)EldaRaCore.GetIntance().getGlobalVar("GV_BuyCoinSerialTime");
 
             // Registering on every show relies on CloseBuyCoinSys unregistering; results arrive
             // through HandleMessage.

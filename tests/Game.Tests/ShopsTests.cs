@@ -529,6 +529,21 @@ public class ShopsTests
         Assert.Equal(new[] { "20", "500" }, new[] { "Label_CostGoldNum", "Label_GainCoinNum" }.Select(label => Boot.Text("BuyRecordItemOnBottom/" + label)));
     }
 
+    // The coin dialog's batch purchase, at its first opening, confirms as many purchases as the
+    // core's batch size (a global value) and the coins that many give.
+    [Fact]
+    public void TheCoinDialogsBatchConfirmsTheCoresBatchSizeAtItsFirstOpening()
+    {
+        Lobby(("GV_BuyCoinSerialTime", 5));
+        CoreHost.putAllBuyCurrencyTime(2, 20);
+        CoreHost.putAllRewardCoin(5, 2500);
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Btn_Right_P");
+        Assert.Equal("[85d8ff]连续使用[-]5[85d8ff]次拜财神[-]", Boot.Text("ConfirmBuyCoin/Label_UseTime"));
+        Assert.Equal("2500", Boot.Text("ConfirmBuyCoin/Label_CoinNum"));
+    }
+
     // The top-up gift tab lists the core's gift rows (put as Player puts them); a row the
     // recharge activity reports complete is claimed.
     [Fact]
