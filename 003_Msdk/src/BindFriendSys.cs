@@ -140,11 +140,15 @@ public class BindFriendSys : IEventHandler
 	}
 
 	/// <summary>
-	/// The result code is ignored; only openId is shown.
+	/// Only a successful result (1, as the friend call-back's reply counts it) shows openId as bound;
+	/// a failure leaves the bind step on screen.
 	/// </summary>
 	private void AckBindFriend(int result, string openId)
 	{
-		this.m_bindFriendSysUI.DisplayBindInfo(openId);
+		if (result == 1)
+		{
+			this.m_bindFriendSysUI.DisplayBindInfo(openId);
+		}
 	}
 
 	/// <summary>

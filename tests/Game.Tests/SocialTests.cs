@@ -258,6 +258,19 @@ public class SocialTests : IDisposable
         Assert.Null(Boot.Find("BindFriendSys"));
     }
 
+    // The bind-by-code screen, opened by its system, stays on its bind step when the core's
+    // answer to the bind is a failure: the bound friend's panel shows only on success.
+    [Fact]
+    public void AFailedBindDoesNotShowTheBoundFriendsPanel()
+    {
+        EldaRaCore core = Lobby();
+        BindFriendSys.GetIns().OpenUI();
+        EngineLoop.RunFrames(5);
+        Assert.NotNull(Boot.Find("UIFind"));
+        Boot.Message(core, EMsgCmdID.CMD_SQ_INVITE_CALLBACK, 2, "qian");
+        Assert.Null(Boot.Find("UIBindInfo"));
+    }
+
     // The core's record of the player's team (the player, Liu, has the id 0 in the core) with
     // these members, the first led, the one named by id having joined or left.
     void Team(EldaRaCore core, long memberId, byte joinFlag, params GameClient.KTeamPartner_Pack[] members)
