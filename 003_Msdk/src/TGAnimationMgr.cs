@@ -23,8 +23,7 @@ public class TGAnimationMgr : MonoBehaviour {
     {
         List<string> animationNames = new List<string>();
         animationNames.Add(animName);
-        // Plays in reverse. BeginAnimationsReverse does not set m_charater, so this plays only
-        // after BeginAnimations or EndAnimations has set it.
+        // Plays in reverse.
         BeginAnimationsReverse(0, animationNames, allAnimPlayDone);
     }
 
@@ -42,6 +41,10 @@ public class TGAnimationMgr : MonoBehaviour {
         m_playing = true;
         m_bLoop = false;
 
+        if (m_charater == null)
+        {
+            m_charater = this.gameObject;
+        }
         m_animationNames.Clear();
         for (int i = 0; i < animationNames.Count; i++)
         {

@@ -59,6 +59,19 @@ public class EngineRulesTests
     }
 
     [Fact]
+    public void TGAnimationMgr_ReverseAsTheFirstCall_PlaysAndCallsBack()
+    {
+        GameObject hero = Object.Instantiate(Resources.Load<GameObject>("Heroes/Hero"));
+        var animations = hero.AddComponent<TGAnimationMgr>();
+        bool done = false;
+
+        animations.BeginAnimationsReverse(0, new List<string> { "intro" }, () => done = true);
+        EngineLoop.Step();
+
+        Assert.True(done);
+    }
+
+    [Fact]
     public void LongPressListener_FiresAfterSevenTenthsOfASecond_AndADragCancelsIt()
     {
         var button = new GameObject("Button");
