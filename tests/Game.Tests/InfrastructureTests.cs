@@ -188,8 +188,12 @@ public class InfrastructureTests
         Assert.Equal("sendActivityFileName act_sign.xml,7", Boot.Sent().LastOrDefault());
     }
 
-    [Fact]
-    public void ActivityConfigsDownloadedInAnEarlierSessionStayInTheVersionFileAfterANewBatch()
+    // A download an earlier session saved stays in the version file after a new batch, and one the
+    // batch replaces keeps one entry, with its new MD5.
+    [Theory]
+    [InlineData("act_new.xml", "act_old.xml,3,act_new.xml,9")]
+    [InlineData("act_old.xml", "act_old.xml,9")]
+    public void ActivityConfigsOfAnEarlierSessionAreKeptOnceInTheVersionFileAfterANewBatch(string replaced, string reported)
     {
         UnityEngine.EngineLoop.Reset();
         string folder = UnityEngine.Application.persistentDataPath + "/";
@@ -202,38 +206,14 @@ public class InfrastructureTests
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
 
-        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, "act_new.xml", 9, "<new/>");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, replaced, 9, "<new/>");
         core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
         GameClient.gameClientUpdate();
         File.Delete(folder + "ActivityResourceVersion.xml");
 
-        Assert.Equal("sendActivityFileName act_old.xml,3,act_new.xml,9", Boot.Sent().LastOrDefault());
-    }
-
-    [Fact]
-    public void AnActivityConfigTheServerReplacesKeepsOneEntryWithItsNewMD5()
-    {
-        UnityEngine.EngineLoop.Reset();
-        string folder = UnityEngine.Application.persistentDataPath + "/";
-        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files><File fileLocalName=\"act_old.xml\" fileServerName=\"act_old.xml\" MD5=\"3\" /></Files>");
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
-        core.initGameClient();
-        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
-        manager.requestAvtivityConfigVersion();
-        UnityEngine.EngineLoop.RunFrames(3);
-
-        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, "act_old.xml", 9, "<old/>");
-        core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
-        manager.requestAvtivityConfigVersion();
-        UnityEngine.EngineLoop.RunFrames(3);
-        GameClient.gameClientUpdate();
-        File.Delete(folder + "ActivityResourceVersion.xml");
-
-        Assert.Equal("sendActivityFileName act_old.xml,9", Boot.Sent().LastOrDefault());
+        Assert.Equal("sendActivityFileName " + reported, Boot.Sent().LastOrDefault());
     }
 
     [Fact]
