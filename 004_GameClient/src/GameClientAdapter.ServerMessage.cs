@@ -1175,8 +1175,11 @@ internal partial class GameClientAdapter
 				{
 					var result = stream.ReadInt32();
 					var openid = stream.ReadStr();
-					// The bound open id is stored whatever the result value is.
-					game_client.bind_friend_open_id_ = openid;
+					// The bound open id is stored only on success (1), as BindFriendSys shows it.
+					if (result == 1)
+					{
+						game_client.bind_friend_open_id_ = openid;
+					}
 					game_client.handleFriendBind(result, openid);
 				}
 				else if (cmd_id == (int)EMsgCmdID.CMD_QUERY_BIND_FRIEND)

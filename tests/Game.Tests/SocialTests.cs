@@ -269,6 +269,7 @@ public class SocialTests : IDisposable
         Assert.NotNull(Boot.Find("UIFind"));
         Boot.Message(core, EMsgCmdID.CMD_SQ_INVITE_CALLBACK, 2, "qian");
         Assert.Null(Boot.Find("UIBindInfo"));
+        Assert.Equal("", core.bind_friend_open_id_);
     }
 
     // The core's record of the player's team (the player, Liu, has the id 0 in the core) with
