@@ -53,6 +53,39 @@ public class GameClientTests
     }
 
     [Fact]
+    public void ASeniorChestResultReachesTheClientOnceWithAllItsRewardsOrNone()
+    {
+        var client = TestClient.Start();
+        var chestRequest = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleSeniorChestRequest>(TestClient.CoreCallback("set_handleSeniorChestRequest"));
+        var rewards = new System.IntPtr[10];
+        rewards[0] = rewards[1] = Boot.Native(new GameClient.PlayerReward { reward_type_ = 1, reward_id_ = 5, reward_count_ = 2 });
+
+        chestRequest(client.local_client_id_, 0, 2, rewards);
+        chestRequest(client.local_client_id_, 3, 0, new System.IntPtr[10]);
+
+        var calls = TestClient.CallsOf(client, "handleSeniorChestRequest");
+        Assert.Equal(new object[] { 0, 3 }, calls.ConvertAll(c => c[0]));
+        Assert.Equal(2, ((System.Collections.Generic.List<GameClient.PlayerReward>)calls[0][1]).Count);
+    }
+
+    [Fact]
+    public void EachClientHearsOnlyItsOwnDailyChallengeStates()
+    {
+        var first = TestClient.Start();
+        var second = TestClient.Start();
+        var status = Marshal.GetDelegateForFunctionPointer<ClientImport.ThandleChallegeEverydayStatus>(TestClient.CoreCallback("set_handleChallegeEverydayStatus"));
+        var states = new System.IntPtr[20];
+
+        states[0] = Boot.Native(new GameClient.SChallegeEverydayState { guid_ = 1, state_ = 2 });
+        status(first.local_client_id_, 0, states, 1);
+        states[0] = Boot.Native(new GameClient.SChallegeEverydayState { guid_ = 3, state_ = 1 });
+        status(second.local_client_id_, 0, states, 1);
+
+        var heard = (System.Collections.Generic.Dictionary<byte, byte>)Assert.Single(TestClient.CallsOf(second, "HandleChallegeEverydayStatusCmd"))[1];
+        Assert.Equal(new byte[] { 3 }, heard.Keys);
+    }
+
+    [Fact]
     public void TheCoreReadsNoFileLongerThanItsBuffer()
     {
         TestClient.Start();

@@ -188,6 +188,34 @@ public class InfrastructureTests
         Assert.Equal("sendActivityFileName act_sign.xml,7", Boot.Sent().LastOrDefault());
     }
 
+    // A download an earlier session saved stays in the version file after a new batch, and one the
+    // batch replaces keeps one entry, with its new MD5.
+    [Theory]
+    [InlineData("act_new.xml", "act_old.xml,3,act_new.xml,9")]
+    [InlineData("act_old.xml", "act_old.xml,9")]
+    public void ActivityConfigsOfAnEarlierSessionAreKeptOnceInTheVersionFileAfterANewBatch(string replaced, string reported)
+    {
+        UnityEngine.EngineLoop.Reset();
+        string folder = UnityEngine.Application.persistentDataPath + "/";
+        File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files><File fileLocalName=\"act_old.xml\" fileServerName=\"act_old.xml\" MD5=\"3\" /></Files>");
+        GameClient.initGameClientEnv((text, level) => { }, "", "");
+        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core.initGameClient();
+        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.replace, replaced, 9, "<new/>");
+        core.ReceieveConfigFileFormServer(EActConfigUpdateType.additional_finish, "", 0, "");
+        manager.requestAvtivityConfigVersion();
+        UnityEngine.EngineLoop.RunFrames(3);
+        GameClient.gameClientUpdate();
+        File.Delete(folder + "ActivityResourceVersion.xml");
+
+        Assert.Equal("sendActivityFileName " + reported, Boot.Sent().LastOrDefault());
+    }
+
     [Fact]
     public void BundleIndexReadAndAnAssetFoundInItsBundle()
     {
@@ -273,6 +301,17 @@ public class InfrastructureTests
         Assert.Null(voices.GetHeroSoundListByResName("Hero_LiuBei"));
         Assert.NotNull(TGLocalDataManager.GetLocalDataMap<MillionaireDataMap>());
         Assert.Null(TGLocalDataManager.GetLocalDataMap<FamilyGodBlessConfigMap>());
+    }
+
+    // The systems' entrances as a server's update hands them, with their rewards: an item and its
+    // id, then coins, whose type needs no id, ending the row without the id's cell.
+    [Fact]
+    public void AnEntrancesRewardWithoutItsIdCellLoads()
+    {
+        StartedCore();
+        ServerTableReloaded("SpecialSysEnterConfig.csv", "id,type,texture,limit,npc,unopen,descrip\n1,pve,,ELST_FIELDMAP,,Not open yet,Campaign,ERewardType_Item,5,ERewardType_Coin\n", () => { });
+        SpecailSysEnterConfigData campaign = TGLocalDataManager.GetLocalDataMap<SpecialSysEnterConfigMap>().GetDataById(1);
+        Assert.Equal(new[] { ((int)GameClient.ERewardType.ERewardType_Item, 5), ((int)GameClient.ERewardType.ERewardType_Coin, 0) }, campaign.ItemList.Select(reward => ((int)reward.reward_type_, reward.reward_id_)));
     }
 
     [Fact]

@@ -295,6 +295,22 @@ public class ShopsTests
         Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Boot.Text("Label_TimeBeginEnd"));
     }
 
+    // Its countdown runs from the core's status (an hour left), not from a later message of
+    // another kind (the group buy's).
+    [Fact]
+    public void TheTimeLimitedDiscountCountsDownFromTheCoresStatus()
+    {
+        EldaRaCore core = Lobby();
+        long begin = (long)GameClient.getDateSec();
+        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 3600L, 0);
+        EngineLoop.RunFrames(450);
+        Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
+        WelfareSysManager.getInstance().show();
+        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
+        EngineLoop.RunFrames(30);
+        Assert.StartsWith("倒计时:[32ffd1]00:59:4", Boot.Text("Label_TimeCountDown"));
+    }
+
     [Fact]
     public void TheGroupBuyButtonComesWithTheActivityAndItsScreenWithTheCoresRecords()
     {
@@ -511,6 +527,21 @@ public class ShopsTests
         EngineLoop.RunFrames(60);
         Assert.Null(Boot.Find("BuyRecordItem"));
         Assert.Equal(new[] { "20", "500" }, new[] { "Label_CostGoldNum", "Label_GainCoinNum" }.Select(label => Boot.Text("BuyRecordItemOnBottom/" + label)));
+    }
+
+    // The coin dialog's batch purchase, at its first opening, confirms as many purchases as the
+    // core's batch size (a global value) and the coins that many give.
+    [Fact]
+    public void TheCoinDialogsBatchConfirmsTheCoresBatchSizeAtItsFirstOpening()
+    {
+        Lobby(("GV_BuyCoinSerialTime", 5));
+        CoreHost.putAllBuyCurrencyTime(2, 20);
+        CoreHost.putAllRewardCoin(5, 2500);
+        PublicDialogSys.GetInstance().ShowSysTypeDialog((int)ESysTypeDialog.BuyCoin);
+        EngineLoop.RunFrames(2);
+        Boot.Click("Btn_Right_P");
+        Assert.Equal("[85d8ff]连续使用[-]5[85d8ff]次拜财神[-]", Boot.Text("ConfirmBuyCoin/Label_UseTime"));
+        Assert.Equal("2500", Boot.Text("ConfirmBuyCoin/Label_CoinNum"));
     }
 
     // The top-up gift tab lists the core's gift rows (put as Player puts them); a row the
