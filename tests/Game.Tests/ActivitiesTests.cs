@@ -717,28 +717,19 @@ public class ActivitiesTests
     }
 
     // The core's double-drop event (activity 900 of its index, two hours left) opens from the
-    // hub with that record's description.
+    // hub with that record's description, and its countdown runs from the core's data, not from
+    // the hub's later events.
     [Fact]
-    public void TheDoubleDropEventOpensFromTheHubWithItsRecordsDescription()
+    public void TheDoubleDropEventOpensFromTheHubWithItsRecordsDescriptionAndCountdown()
     {
         EldaRaCore core = Lobby();
         long now = (long)GameClient.getDateSec();
         Index(GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
         Boot.Core<ClientImport.ThandleDoubleDropActivityData>("set_handleDoubleDropActivityData")(core.local_client_id_, 900, now - 60, now + 7200, 7200, 0);
+        EngineLoop.RunFrames(450);
 
         WelfareTab(core, GameClient.ActivityType.ActivityType_AccLoginSendDouble, "Double drops");
         Assert.Equal("Double drops", Boot.Text("Label_Description"));
-    }
-
-    // Its countdown runs from the core's data (two hours), not from the hub's later events.
-    [Fact]
-    public void TheDoubleDropCountdownRunsFromTheCoresData()
-    {
-        EldaRaCore core = Lobby();
-        long now = (long)GameClient.getDateSec();
-        Boot.Core<ClientImport.ThandleDoubleDropActivityData>("set_handleDoubleDropActivityData")(core.local_client_id_, 900, now - 60, now + 7200, 7200, 0);
-        EngineLoop.RunFrames(450);
-        WelfareTab(core, GameClient.ActivityType.ActivityType_AccLoginSendDouble);
         Assert.StartsWith("倒计时:[32ffd1]01:59:4", Boot.Text("Label_TimeCountDown"));
     }
 

@@ -282,32 +282,21 @@ public class ShopsTests
         Assert.True(DailyDiscountSysManager.getInstance().haveReward());
     }
 
+    // The time-limited discount shows the period the core sends, and its countdown runs from the
+    // core's status (an hour left), not from a later message of another kind (the group buy's).
     [Fact]
-    public void TheTimeLimitedDiscountShowsThePeriodTheCoreSends()
-    {
-        EldaRaCore core = Lobby();
-        long begin = (long)GameClient.getDateSec();
-        Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 86400L, 0);
-        Assert.True(TimeLimitDiscountMgr.Instance().Opened(GameClient.ActivityType.TIME_LIMIT_DISCOUNT));
-        WelfareSysManager.getInstance().show();
-        WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
-        EngineLoop.RunFrames(5);
-        Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Boot.Text("Label_TimeBeginEnd"));
-    }
-
-    // Its countdown runs from the core's status (an hour left), not from a later message of
-    // another kind (the group buy's).
-    [Fact]
-    public void TheTimeLimitedDiscountCountsDownFromTheCoresStatus()
+    public void TheTimeLimitedDiscountShowsThePeriodAndCountdownTheCoreSends()
     {
         EldaRaCore core = Lobby();
         long begin = (long)GameClient.getDateSec();
         Boot.Message(core, EMsgCmdID.CMD_TIME_LIMIT_DISCOUNT_STATUS, 1, begin, begin + 86400, 3600L, 0);
+        Assert.True(TimeLimitDiscountMgr.Instance().Opened(GameClient.ActivityType.TIME_LIMIT_DISCOUNT));
         EngineLoop.RunFrames(450);
         Boot.Message(core, EMsgCmdID.CMD_GROUP_PURCHASE_SEND, 0, 1);
         WelfareSysManager.getInstance().show();
         WelfareSysManager.getInstance().showRightSystem(GameClient.ActivityType.TIME_LIMIT_DISCOUNT);
         EngineLoop.RunFrames(30);
+        Assert.Contains(PubMethod.GetBeginEndTime(GameClient.getDateTime(begin), GameClient.getDateTime(begin + 86400)), Boot.Text("Label_TimeBeginEnd"));
         Assert.StartsWith("倒计时:[32ffd1]00:59:4", Boot.Text("Label_TimeCountDown"));
     }
 
