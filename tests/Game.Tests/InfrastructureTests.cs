@@ -155,20 +155,26 @@ public class InfrastructureTests
     }
 
 
-    [Fact]
-    public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
+    // A program started anew, with its own activity config manager: the manager of an earlier
+    // test listens to an earlier core.
+    static ActivityConfigUpdataManager ActivityConfigManagerOfANewStart(out EldaRaCore core)
     {
         UnityEngine.EngineLoop.Reset();
-        string folder = UnityEngine.Application.persistentDataPath + "/";
-        File.Delete(folder + "ActivityResourceVersion.xml"); // the list a previous session saved: none yet
         GameClient.initGameClientEnv((text, level) => { }, "", "");
         GameClient.startLoadConfig();
         GameClient.gameClientUpdate(); // the clients earlier tests closed go
-        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
+        core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
         core.initGameClient();
-        // a program started anew: the manager of an earlier test listens to an earlier core
         typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
+        return ActivityConfigUpdataManager.GetInstance();
+    }
+
+    [Fact]
+    public void ActivityConfigsTheServerPushesAreSavedAndReportedAtTheNextRequest()
+    {
+        ActivityConfigUpdataManager manager = ActivityConfigManagerOfANewStart(out EldaRaCore core);
+        string folder = UnityEngine.Application.persistentDataPath + "/";
+        File.Delete(folder + "ActivityResourceVersion.xml"); // the list a previous session saved: none yet
 
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
@@ -195,14 +201,9 @@ public class InfrastructureTests
     [InlineData("act_old.xml", "act_old.xml,9")]
     public void ActivityConfigsOfAnEarlierSessionAreKeptOnceInTheVersionFileAfterANewBatch(string replaced, string reported)
     {
-        UnityEngine.EngineLoop.Reset();
+        ActivityConfigUpdataManager manager = ActivityConfigManagerOfANewStart(out EldaRaCore core);
         string folder = UnityEngine.Application.persistentDataPath + "/";
         File.WriteAllText(folder + "ActivityResourceVersion.xml", "<Files><File fileLocalName=\"act_old.xml\" fileServerName=\"act_old.xml\" MD5=\"3\" /></Files>");
-        GameClient.initGameClientEnv((text, level) => { }, "", "");
-        var core = new EldaRaCore(new UnityEngine.GameObject("Start").AddComponent<UIRoot>());
-        core.initGameClient();
-        typeof(ActivityConfigUpdataManager).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-        ActivityConfigUpdataManager manager = ActivityConfigUpdataManager.GetInstance();
         manager.requestAvtivityConfigVersion();
         UnityEngine.EngineLoop.RunFrames(3);
 
