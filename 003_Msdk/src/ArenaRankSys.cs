@@ -896,8 +896,8 @@ public class ArenaRankSys : SubSysBase, IArenaRankEventCall
             // Results 1 and 4 are wins (challenge won, defence won). 2 and 3 are losses, and 3
             // alone offers revenge.
             bool win = logList[index].fight_result_ == 1 || logList[index].fight_result_ == 4;
-            // The text shows |fight_result_|, which is the result code itself, not a point change.
-            data.m_changeNum = string.Format(win ? "[2dff46]+{0}" : "[ff0000]-{0}", Mathf.Abs(logList[index].fight_result_));
+            // The text shows |rank_change_|, the places gained on a win or lost on a loss.
+            data.m_changeNum = string.Format(win ? "[2dff46]+{0}" : "[ff0000]-{0}", Mathf.Abs(logList[index].rank_change_));
 			data.m_icon = PubMethod.GetPlayerTextureIconById(logList[index].head_icon_id_);
 			data.m_id = logList[index].log_id_;
 			data.m_playerLevel = logList[index].target_level_.ToString();
