@@ -996,7 +996,7 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
         
         // A family not yet cached is added only while the cache holds fewer than 20 entries, which
         // is one page. The list is then re-sorted and redrawn. A known family gets its data
-        // refreshed under the same 20-entry limit, and its notice is shown.
+        // refreshed under the same 20-entry limit. Either way its notice is shown.
         if (!m_familyDatasDic.ContainsKey(info.family_id_))
         {
             if(m_familyDatasDic.Count < m_onGroupCount)
@@ -1012,9 +1012,9 @@ public class FamilyListSys : IEventHandler, FamilyList.IFamilyListCall
             {
                 m_familyDatasDic[info.family_id_].SetData(info, m_familyDatasDic.Count != 0 && m_applies.Count < m_applyTotalCount, !m_applies.Contains(info.family_id_), m_applies.Contains(info.family_id_), info.leader_id_);
             }
-            SetFamilyNoticeData(info);
             
         }
+        SetFamilyNoticeData(info);
         
         m_ui.SetSelectFamily(m_curGuide, (m_familyDatasDic.Count != 0 && m_applies.Count < m_applyTotalCount), !m_applies.Contains(m_curGuide));
     }

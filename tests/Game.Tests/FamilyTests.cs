@@ -697,9 +697,19 @@ public class FamilyTests : IDisposable
         Click("Button_Search");
         Assert.Contains("输入序号有误！", Texts());
         Assert.Empty(Sent());
-        UIInput.Type(Find("FamilyListSys/Input_Info"), "7", false);
+        UIInput.Type(Find("FamilyListSys/Input_Info"), "9", false);
         Click("Button_Search");
-        Assert.Equal(new[] { "familySearchByIDRequest 7" }, Sent());
+        Assert.Equal(new[] { "familySearchByIDRequest 9" }, Sent());
+        var found = new IntPtr[50];
+        found[0] = Native(new GameClient.SFamily_FamilyBase { guid_ = 9, name_ = "Han" });
+        Core<ClientImport.ThandleSearchFamilyRsp>("set_handleSearchFamilyRsp")(m_core.local_client_id_, 0, found);
+        Frames(30);
+        Click("FamilyInfo"); // the found family, not among the browsed ones, shows its notice
+        Core<ClientImport.ThandleFamilyFamilyInfoRsp>("set_handleFamilyFamilyInfoRsp")(m_core.local_client_id_, 0,
+            Native(new GameClient.SFamily_FamilyInfo_Pack { family_id_ = 9, family_name_ = "Han", notice_ = "all welcome" }), Native(new GameClient.SFamily_Active { build_lev_ = new int[10] }));
+        Frames(30);
+        Assert.Equal("all welcome", Find("Label_Notice").GetComponent<UILabel>().text);
+        Sent();
 
         Click("Button_CreateFamily");
         Click("Button_Create");
