@@ -784,6 +784,12 @@ public class TGSkillTypeEventInfo
                     }
                     break;
 
+                case TGSkillEffectType.FloatChange:
+                    {
+                        obj = new FloatPropertyChangEffectInfo(skillTypeInfo.m_effectList[i] as FloatPropertyChangEffectInfo);
+                    }
+                    break;
+
                 case TGSkillEffectType.Scale:
                     {
                         obj = new ScaleEffectInfo(skillTypeInfo.m_effectList[i] as ScaleEffectInfo);
