@@ -388,9 +388,12 @@ public class RewardBoxDialogUI
                 {
                     if (combinData[combinIndex].ItemId == nomelaData.ItemId && combinData[combinIndex].RewardType == nomelaData.RewardType)
                     {
-                        // The stored entry is changed in place, so the caller's first item of each
-                        // ItemId/RewardType pair gets the summed count. Example: counts 3 and 2 of
-                        // the same item leave one entry with 5.
+                        // The stored entry is copied before the counts are summed, so the caller's
+                        // items keep their own counts. Example: counts 3 and 2 of the same item leave
+                        // one entry with 5. The copy takes the cost type and stars too, which the
+                        // copy constructor leaves out and the slot and its tip read.
+                        ItemNormalData first = combinData[combinIndex];
+                        combinData[combinIndex] = new ItemNormalData(first) { Costype = first.Costype, m_starIcon = first.m_starIcon, m_starIconCount = first.m_starIconCount };
                         combinData[combinIndex].ItemCount += nomelaData.ItemCount;
                         isCombine = true;
                         break;
