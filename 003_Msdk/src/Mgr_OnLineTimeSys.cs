@@ -755,8 +755,8 @@ public class UIOnLineTimePanelScript
         int index = 0;
         if (m_datas != null)
         {
-            // Assumes items holds at least as many views as m_datas has entries.
-            for (int i = t_noCompls.Count; i < m_datas.Count; i++)
+            // Only as many entries as there are views are shown.
+            for (int i = t_noCompls.Count; i < m_datas.Count && i < items.Count; i++)
             {
                 items[i].data = t_compls[index];
                 items[i].setShow(m_getState(t_compls[index].seconds));

@@ -95,17 +95,19 @@ public class ActivitiesTests
     // The core's online-time status (5 minutes online, a reward at 10 minutes not yet taken)
     // shows the lobby's online button; the panel shows the time and the core's reward row, asks for
     // the status and claims the reward not yet taken, by its id; once the status has it ready, its
-    // button claims it, and the core's answer (taken) shows its rewards.
+    // button claims it, and the core's answer (taken) shows its rewards. A hot update that adds a
+    // reward at 20 minutes asks for the status again, and the lobby counts down to that reward.
     [Fact]
     public void TheOnlineRewardButtonShowsTheTimeOnlineAndClaimsTheRewardNotYetTaken()
     {
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_OnlineReward"));
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
-        void Status(int state)
+        void Status(params int[] states)
         {
             Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 300, 1);
-            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, state);
+            for (int i = 0; i < states.Length; i++)
+                Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, i + 1, 600 * (i + 1), states[i]);
             Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
             EngineLoop.RunFrames(5);
         }
@@ -122,6 +124,13 @@ public class ActivitiesTests
         Boot.Core<ClientImport.THandleSingleOnlineRewardStatus>("set_handleSingleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
         EngineLoop.RunFrames(5);
         Assert.Equal("5", Boot.Find("RewardBoxDialog").GetComponentByName<UILabel>("Label_ItemCount").text);
+
+        CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
+        OnlineTableUpdated(core);
+        Assert.Equal(new[] { "onlineGetStatus" }, Boot.Sent());
+        Status(2, 0);
+        EngineLoop.RunFrames(1, 1.5f);
+        Assert.Equal("14分59秒", Boot.Text("Label_RemainTime"));
     }
 
     // With the first reward taken and the second ready, opening the online panel claims the
@@ -141,6 +150,15 @@ public class ActivitiesTests
 
         Boot.Click("Button_OnlineReward", 60);
         Assert.Contains("onlineGetAwardItem 2", Boot.Sent());
+    }
+
+    // The core's hot update of the online-time table, as the welfare hub hears it.
+    static void OnlineTableUpdated(EldaRaCore core)
+    {
+        var types = new byte[100];
+        types[0] = (byte)GameClient.ActivityType.ActivityType_OnLineTime;
+        Boot.Core<ClientImport.ThandleCommerceConfigHotUpdate>("set_handleCommerceConfigHotUpdate")(core.local_client_id_, "OnlineReward.csv", types, 1);
+        EngineLoop.RunFrames(5);
     }
 
     // A carnival's reward list as the core's tables hold it: that reward (money) alone.
