@@ -733,7 +733,7 @@ public class UIOnLineTimePanelScript
         List<OnLineTimeItemData> t_compls = new List<OnLineTimeItemData>();
         for (int i = 0; i < items.Count; i++)
         {
-            if (m_datas != null)
+            if (m_datas != null && i < m_datas.Count)
             {
                 // States are looked up by seconds, matching the award_seconds_ keys set by the
                 // server handlers.
@@ -755,7 +755,8 @@ public class UIOnLineTimePanelScript
         int index = 0;
         if (m_datas != null)
         {
-            // Only as many entries as there are views are shown.
+            // Only as many entries as there are views are shown; views beyond the entries keep
+            // what they showed.
             for (int i = t_noCompls.Count; i < m_datas.Count && i < items.Count; i++)
             {
                 items[i].data = t_compls[index];

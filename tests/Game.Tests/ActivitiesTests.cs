@@ -134,22 +134,33 @@ public class ActivitiesTests
     }
 
     // With the first reward taken and the second ready, opening the online panel claims the
-    // second, by its item id.
+    // second, by its item id. A hot update that leaves the second alone in the table: the status
+    // that follows shows it in the first row.
     [Fact]
     public void TheOnlinePanelClaimsTheFirstRewardNotYetTakenByItsId()
     {
         EldaRaCore core = Lobby();
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
-        Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 1500, 1);
-        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
-        Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 2, 1200, 1);
-        Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
-        EngineLoop.RunFrames(5);
+        void Status()
+        {
+            Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 1500, 1);
+            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
+            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 2, 1200, 1);
+            Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
+            EngineLoop.RunFrames(5);
+        }
+        Status();
         Boot.Sent();
 
         Boot.Click("Button_OnlineReward", 60);
         Assert.Contains("onlineGetAwardItem 2", Boot.Sent());
+
+        CoreHost.putOnlineRewardData(null);
+        CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
+        OnlineTableUpdated(core);
+        Status();
+        Assert.Equal("20", Boot.Text("OnLineItem/Label_Time"));
     }
 
     // The core's hot update of the online-time table, as the welfare hub hears it.
