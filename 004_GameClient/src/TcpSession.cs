@@ -124,6 +124,7 @@ public sealed class TcpSession {
     /// </summary>
     public void AcceptConnect(System.Net.Sockets.Socket s) {
         m_cSocket = s;
+        m_curRecBuffer.ResetBuffer();
         Receive();
         ChangeStatus(SESSION_STATUS.CONNECT_SUCCESS);
     }
@@ -140,6 +141,7 @@ public sealed class TcpSession {
             }
 
             m_cSocket.Connect(m_strAddress, m_iPort);
+            m_curRecBuffer.ResetBuffer();
             Receive();
             ChangeStatus(SESSION_STATUS.CONNECT_SUCCESS);
         } catch (System.Exception e) {
@@ -326,6 +328,7 @@ public sealed class TcpSession {
             if (m_cSocket.Connected) {
                 m_reconnect_count = 0;
                 ChangeStatus(SESSION_STATUS.CONNECT_SUCCESS);
+                m_curRecBuffer.ResetBuffer();
                 Receive();
             } else {
                 DisConnect();
@@ -341,8 +344,8 @@ public sealed class TcpSession {
     }
 
     /// <summary>
-    /// The buffer is reset before each read, so every read fills it from offset 0 and can take at
-    /// most m_bufferSize bytes.
+    /// The buffer is reset when a connection starts; each read adds after the bytes of an unfinished
+    /// frame, so a frame can take at most m_bufferSize bytes.
     /// </summary>
     private bool Receive() {
         try {
@@ -350,8 +353,7 @@ public sealed class TcpSession {
                 throw new Exception("Error , the socket is null.");
             }
 
-            m_curRecBuffer.ResetBuffer();
-            m_cSocket.BeginReceive(m_curRecBuffer.m_lstBuffer, 0, m_bufferSize, SocketFlags.None, ReceiveCallBack, null);
+            m_cSocket.BeginReceive(m_curRecBuffer.m_lstBuffer, m_curRecBuffer.WriteIndex, m_bufferSize - m_curRecBuffer.WriteIndex, SocketFlags.None, ReceiveCallBack, null);
 
             return true;
         } catch (System.Exception e) {
@@ -439,21 +441,28 @@ public sealed class TcpSession {
     }
 
     /// <summary>
-    /// Each read of 6 or more bytes becomes one StreamBuffer on the receive queue. Reads shorter
-    /// than 6 bytes are dropped.
+    /// Each whole frame received, a 4-byte length and then that many bytes (the 2-byte protocol id
+    /// and the body), becomes one StreamBuffer on the receive queue. The bytes of an unfinished
+    /// frame move to the buffer's start and wait for the next read.
     /// </summary>
     private void ProcessPacket(StreamBuffer cReceiveBuffer) {
         try {
             int size = cReceiveBuffer.WriteIndex - cReceiveBuffer.ReadIndex;
             bool check = size >= 6;
-            if (check) {
-                byte[] data = cReceiveBuffer.Read(size);
+            while (check && size >= 4 + BitConverter.ToInt32(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex)) {
+                int len = 4 + BitConverter.ToInt32(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex);
+                byte[] data = cReceiveBuffer.Read(len);
                 check = data != null;
                 if (check) {
-                    StreamBuffer sb = new StreamBuffer(data, size);
+                    StreamBuffer sb = new StreamBuffer(data, len);
                     m_cReceiveQueue.Enqueue(sb);
                 }
+                size -= len;
+                check = size >= 6;
             }
+            Array.Copy(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex, cReceiveBuffer.m_lstBuffer, 0, size);
+            cReceiveBuffer.ResetBuffer();
+            cReceiveBuffer.Write(size);
         } catch (System.Exception e) {
             if (m_writeLogFunc != null) {
                 m_writeLogFunc(GameClient.EGameLogLevel.EGameLogLevel_0, e.StackTrace);
