@@ -137,7 +137,7 @@ public class FamilyDonateItem
                 int coin = (int)GameClient.game_client_.player_.coin_;
                 int money = (int)GameClient.game_client_.player_.money_;
 
-                // DiamondCost is checked against coin_, while every other type is checked against
+                // CoinCost is checked against coin_, while every other type is checked against
                 // money_, matching how the item data sets m_noMoney.
                 bool canDonate = m_data.m_type == FamilyDonateItemType.CoinCost ? coin >= m_data.m_cost_count : money >= m_data.m_cost_count;
                 
