@@ -449,8 +449,8 @@ public sealed class TcpSession {
         try {
             int size = cReceiveBuffer.WriteIndex - cReceiveBuffer.ReadIndex;
             bool check = size >= 6;
-            while (check && size >= 4 + BitConverter.ToInt32(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex)) {
-                int len = 4 + BitConverter.ToInt32(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex);
+            int len;
+            while (check && size >= (len = 4 + BitConverter.ToInt32(cReceiveBuffer.m_lstBuffer, cReceiveBuffer.ReadIndex))) {
                 byte[] data = cReceiveBuffer.Read(len);
                 check = data != null;
                 if (check) {

@@ -103,22 +103,14 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         Assert.Null(Boot.Find("Button_OnlineReward"));
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
-        void Status(params int[] states)
-        {
-            Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 300, 1);
-            for (int i = 0; i < states.Length; i++)
-                Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, i + 1, 600 * (i + 1), states[i]);
-            Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
-            EngineLoop.RunFrames(5);
-        }
-        Status(0);
+        OnlineStatus(core, 300, 0);
 
         Boot.Click("Button_OnlineReward", 60);
         Assert.Equal("[CAEFFF]今日在线[-][5AFF7D]5[-][CAEFFF]分钟[-]", Boot.Text("Label_TotalTime"));
         Assert.Equal("10", Boot.Text("OnLineItem/Label_Time"));
         Assert.Equal("5", Boot.Text("Con_Items/0/Label_ItemCount"));
         Assert.Equal(new[] { "onlineGetStatus", "onlineGetAwardItem 1" }, Boot.Sent());
-        Status(1);
+        OnlineStatus(core, 300, 1);
         Boot.Click("Button_Get");
         Assert.Equal(new[] { "onlineGetAwardItem 1", "onlineGetStatus" }, Boot.Sent());
         Boot.Core<ClientImport.THandleSingleOnlineRewardStatus>("set_handleSingleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
@@ -128,7 +120,7 @@ public class ActivitiesTests
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
         OnlineTableUpdated(core);
         Assert.Equal(new[] { "onlineGetStatus" }, Boot.Sent());
-        Status(2, 0);
+        OnlineStatus(core, 300, 2, 0);
         EngineLoop.RunFrames(1, 1.5f);
         Assert.Equal("14分59秒", Boot.Text("Label_RemainTime"));
     }
@@ -142,15 +134,7 @@ public class ActivitiesTests
         EldaRaCore core = Lobby();
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 1, award_seconds_ = 600, rewards_ = Rewards(5) });
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
-        void Status()
-        {
-            Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, 1500, 1);
-            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 1, 600, 2);
-            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, 2, 1200, 1);
-            Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
-            EngineLoop.RunFrames(5);
-        }
-        Status();
+        OnlineStatus(core, 1500, 2, 1);
         Boot.Sent();
 
         Boot.Click("Button_OnlineReward", 60);
@@ -159,8 +143,19 @@ public class ActivitiesTests
         CoreHost.putOnlineRewardData(null);
         CoreHost.putOnlineRewardData(new GameClient.SOnlineRewardActivityItem { item_id_ = 2, award_seconds_ = 1200, rewards_ = Rewards(5) });
         OnlineTableUpdated(core);
-        Status();
+        OnlineStatus(core, 1500, 2, 1);
         Assert.Equal("20", Boot.Text("OnLineItem/Label_Time"));
+    }
+
+    // The core's online-time status: the seconds online, then each reward's state, the Nth reward
+    // (item id N) at N times 10 minutes.
+    static void OnlineStatus(EldaRaCore core, int online, params int[] states)
+    {
+        Boot.Core<ClientImport.THandleBeginOnlineRewardStatus>("set_handleBeginOnlineRewardStatus")(core.local_client_id_, online, 1);
+        for (int i = 0; i < states.Length; i++)
+            Boot.Core<ClientImport.THandleOnlineRewardStatus>("set_handleOnlineRewardStatus")(core.local_client_id_, i + 1, 600 * (i + 1), states[i]);
+        Boot.Core<ClientImport.THandleEndOnlineRewardStatus>("set_handleEndOnlineRewardStatus")(core.local_client_id_);
+        EngineLoop.RunFrames(5);
     }
 
     // The core's hot update of the online-time table, as the welfare hub hears it.
